@@ -1,0 +1,7 @@
+using VRFCommon;
+using System.Data.SQLite;
+using VRFModel;
+
+namespace VRFDataBase
+{
+}

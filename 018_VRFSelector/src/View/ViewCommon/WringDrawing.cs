@@ -1,0 +1,17 @@
+using System;
+
+namespace VRFSelector.View.ViewCommon
+{
+    /// <summary>
+    /// Holds no state, and its constructor does nothing.
+    /// </summary>
+    [Serializable]
+    public class WringDrawing
+    {
+        public WringDrawing()
+        {
+            
+        }
+
+    }
+}

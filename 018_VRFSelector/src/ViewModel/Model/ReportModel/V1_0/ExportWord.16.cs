@@ -1,0 +1,373 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using VRFCommon;
+using Xceed.Words.NET;
+using VRFModel.Enum;
+using VRFSelector.ViewModel.Utility;
+using VRFSelector.ViewModel.Logic;
+using System.Data;
+using Table = Xceed.Words.NET.Table;
+using Paragraph = Xceed.Words.NET.Paragraph;
+using System.Windows.Documents;
+using CurtainWellSelector.ViewModel.Parameters;
+using System.Data.SqlClient;
+using VRFModel;
+using VRFSelector.NewCfg;
+using VRFData.AirVolumeTable;
+using VRFModel.Calculation.IEERCalculation;
+using VRFModel.MinimumAnchorageLength;
+using NPOI.OpenXmlFormats.Dml.WordProcessing;
+using System.Drawing.Imaging;
+using VRFSelector.Utility;
+using NPOI.OpenXmlFormats.Dml;
+using System.Runtime.InteropServices.ComTypes;
+
+namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
+{
+    /// <summary>
+    /// 导出word
+    /// </summary>
+    public partial class ExportWord
+    {
+        #region   导出word
+        /// <summary>
+        /// 创建室内机参数表
+        /// </summary>
+        /// <param name="parametersLogic"></param>
+        /// <param name="idus"></param>
+        static void CreateIDUParameterSheet(DocX document, ReportParametersLogic parametersLogic,
+             List<ModelUnits> idus, ParameterType parameter, bool IsMetric)
+        {
+            // Set when a full table has just been merged, so the end-of-list check below does not
+            // merge the same table twice. It is cleared for every unit.
+            bool bInsertNewtable = false;
+            int iIduCount = 0;//计数一个表4个室内机
+            // Position of the current unit within its table. It restarts at 4 for each new table.
+            int iRowCount = 4;//室内机参数从第四行开始，1,2,3表示表头的某几行
+            Xceed.Words.NET.Table iduTable = null;//创建表格
+            foreach (ModelUnits item in idus)
+            {
+                bInsertNewtable = false;
+                // Fresh-air units of both kinds are skipped before any counter changes, so they
+                // take no column and do not count toward the four units per table.
+                if (item.m_SelectorType == SelectorType.ST_FreshFan) 
+                    continue;
+                if (item.m_SelectorType == SelectorType.ST_HYPER_FreshFan)
+                    continue;
+                if (item.m_SelectorType != SelectorType.ST_FreshFan)
+                {
+                    // Both the metric and the imperial rows are fetched for every unit. Groups
+                    // that use no unit conversion read only the metric rows.
+                    DataRow[] iduMetricInfoRows_Row = parametersLogic.GetIDUMetricParameter(item);
+                    DataRow[] iduImperialInfoRows_Row = parametersLogic.GetIDUImperialParameter(item);
+
+                    //创建室内机新表头
+                    if (iIduCount == 0)
+                        iduTable = InitTable(document, item.m_interfaceTypes, IsMetric);
+
+                    //为新表头添加室内机
+                    int iRowIndex = 0;
+                    
+
+                    // The order of m_interfaceTypes sets the order of the row blocks. iRowIndex is
+                    // passed by ref and carries on from one block to the next. Each block must
+                    // write exactly as many rows as GetTableRowCount allots to that type, or later
+                    // blocks will land on the wrong rows.
+                    foreach (var interfaceType in item.m_interfaceTypes)
+                    {
+                        switch (interfaceType)
+                        {
+                            case ParameterInterfaceType.name:
+                                {
+                                    ExportIDU_PT0(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.IDUHeatingCapacity_Nominal:
+                                {
+                                    ExportIDU_PT1(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.rtdHeatingCOP:
+                                {
+                                    ExportIDU_PT2(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.Heating_ST_Performance_SoundPressure:
+                                {
+                                    ExportIDU_PT3(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.RatedCoolingCapacity:
+                                {
+                                    ExportIDU_PT4(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.EER:
+                                {
+                                    ExportIDU_PT5(iduTable, parametersLogic, iduMetricInfoRows_Row, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.CoolingSoundPressure:
+                                {
+                                    ExportIDU_PT6(iduTable, parametersLogic, iduMetricInfoRows_Row,
+                                                    ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.ApplicableCondensingTemperature:
+                                {
+                                    ExportIDU_PT7(iduTable, parametersLogic, iduMetricInfoRows_Row,
+                                                    ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.IDUPower:
+                                {
+                                    ExportIDU_PT8(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.ApplicableRatedVoltage:
+                                {
+                                    ExportIDU_PT9(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.Dimension:
+                                {
+                                    ExportIDU_PT10(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.Weight:
+                                {
+                                    ExportIDU_PT11(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.RefrigeratingAirVolume:
+                                {
+                                    ExportIDU_PT12(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.FanAirVolume_Nominal:
+                                {
+                                    ExportIDU_PT13(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.HDI:
+                                {
+                                    ExportIDU_PT14(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.ExternalStaticPressure:
+                                {
+                                    ExportIDU_PT15(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.LineConnectionMethod:
+                                {
+                                    ExportIDU_PT16(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.PipingDiameter_LiquidAndGas:
+                                {
+                                    ExportIDU_PT17(iduTable, parametersLogic, iduMetricInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.PipingDiameter_AfterSoldering:
+                                {
+                                    // The piping groups take the unit itself rather than its
+                                    // parameter rows.
+                                    ExportIDU_PT18(iduTable, parametersLogic,item, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.RefrigerantPipingMath:
+                                {
+                                    ExportIDU_PT19(iduTable, parametersLogic, item, IsMetric,
+                                                     ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                            case ParameterInterfaceType.SystemDrainagePipe:
+                                {
+                                    ExportIDU_PT20(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
+                                    break;
+                                }
+                        }
+                    }
+
+                    iIduCount++;
+                    // Moves the start position to the next unit. Over one table it runs from 4 to
+                    // 7, one step per unit, and the table has eight columns, four of them wide.
+                    // Each ExportIDU_PT call also gets it by ref and may change it.
+                    iRowCount++;
+
+                    // A table is full after four units. Merging its cells here, before the
+                    // counters reset, means the next kept unit opens a new table through
+                    // InitTable.
+                    if (iIduCount == 4)
+                    {
+                        InitTableMerge(iduTable, item.m_interfaceTypes, IsMetric);
+                        iIduCount = 0;
+                        iRowCount = 4;
+                        bInsertNewtable = true;
+                    }
+
+                    // Closes the last table when the list ends partway through a group of four.
+                    // The flag stops a second merge when that last unit has just filled a table at
+                    // the step above.
+                    if (idus[idus.Count - 1] == item && !bInsertNewtable)
+                    {
+                        InitTableMerge(iduTable, idus[idus.Count - 1].m_interfaceTypes, IsMetric);
+                    }
+                }
+
+            }
+        }
+
+        /// <summary>
+        /// Adds an empty paragraph and then an anchor paragraph, and puts the table after the
+        /// anchor. The table has one row per parameter line and eight columns. The four narrow
+        /// columns (width 6) are for labels and the four wide ones (width 10) hold one unit each.
+        /// </summary>
+        private static Xceed.Words.NET.Table InitTable(DocX document, List<ParameterInterfaceType> m_interfaceTypes, bool IsMetric)
+        {
+            document.InsertParagraph();
+            var p = document.InsertParagraph();
+            var table = p.InsertTableAfterSelf(GetTableRowCount(m_interfaceTypes, IsMetric), 8);
+            float[] widths = new float[] { 6,6,6,6,10,10,10,10 };
+            SetTableStyle(table, widths, _tableTotalWidth);
+            SetTableBorder(table);
+            return table;
+        }
+
+        /// <summary>
+        /// 获取表格行数
+        /// </summary>
+        /// <param name="m_interfaceTypes"></param>
+        /// <param name="IsMetric"></param>
+        /// <returns></returns>
+        private static int GetTableRowCount(List<ParameterInterfaceType> m_interfaceTypes, bool IsMetric)
+        {
+            int rowCount = 0;
+            foreach (var interfaceType in m_interfaceTypes)
+            {
+                switch (interfaceType)
+                {
+                    case ParameterInterfaceType.name:
+                        {
+                            rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.IDUHeatingCapacity_Nominal:
+                        {
+                            rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.rtdHeatingCOP:
+                        {
+                            rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.Heating_ST_Performance_SoundPressure:
+                        {
+                            rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.RatedCoolingCapacity:
+                        {
+                            if (IsMetric) rowCount++; else rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.EER:
+                        {
+                            if (IsMetric) rowCount++; else rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.CoolingSoundPressure:
+                        {
+                            rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.ApplicableCondensingTemperature:
+                        {
+                           rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.IDUPower:
+                        {
+                            rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.ApplicableRatedVoltage:
+                        {
+                            // In imperial mode the rated-voltage group gets no row at all.
+                            if(IsMetric)rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.Dimension:
+                        {
+                            if (IsMetric) rowCount = rowCount + 3; else rowCount = rowCount + 5;
+                            break;
+                        }
+                    case ParameterInterfaceType.Weight:
+                        {
+                            if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
+                            break;
+                        }
+                    case ParameterInterfaceType.RefrigeratingAirVolume:
+                        {
+                            if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
+                            break;
+                        }
+                    case ParameterInterfaceType.FanAirVolume_Nominal:
+                        {
+                            if (IsMetric) rowCount = rowCount + 3; else rowCount = rowCount + 5;
+                            break;
+                        }
+                    case ParameterInterfaceType.HDI:
+                        {
+                            // HDI takes 4 rows in metric and 6 in imperial.
+                            if (IsMetric) rowCount = rowCount + 4; else rowCount = rowCount + 6;
+                            break;
+                        }
+                    case ParameterInterfaceType.ExternalStaticPressure:
+                        {
+                            if (IsMetric) rowCount = rowCount + 1; else rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.LineConnectionMethod:
+                        {
+                            rowCount++;
+                            break;
+                        }
+                    case ParameterInterfaceType.PipingDiameter_LiquidAndGas:
+                        {
+                            rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.PipingDiameter_AfterSoldering:
+                        {
+                            rowCount = rowCount + 2;
+                            break;
+                        }
+                    case ParameterInterfaceType.RefrigerantPipingMath:
+                        {
+                            if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
+                            break;
+                        }
+                    case ParameterInterfaceType.SystemDrainagePipe:
+                        {
+                            // The drainage pipe group has the largest difference between the two
+                            // modes: 3 rows in metric against 6 in imperial.
+                            if (IsMetric) rowCount = rowCount + 3; else rowCount = rowCount + 6;
+                            break;
+                        }
+
+                }
+            }
+            return rowCount;
+        }
+        #endregion
+    }
+}

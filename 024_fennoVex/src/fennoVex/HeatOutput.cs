@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Windows.Forms;
+
+namespace fennoVex
+{
+    public partial class heatOutput : Form
+    {
+        /// <summary>
+        /// Holds only leaf node names, never the parent "detail", so Count is the number of checked
+        /// leaves. Only the keys are read.
+        /// </summary>
+        private Dictionary<string, bool> SelectedItemMap;
+        private const int MAXBAR = 100;
+
+        
+        public heatOutput()
+        {
+            this.InitializeComponent();
+            this.SelectedItemMap = new Dictionary<string, bool>();
+            this.progressBar1.Maximum = heatOutput.MAXBAR;
+            this.treeView1.ExpandAll();
+            string selectlangle = Init.selectlangle;
+            // Any other language leaves the designer's text in place.
+            switch (selectlangle)
+            {
+                case "English":
+                    this.getxml("English");
+                    return;
+                case "Chinese":
+                    this.getxml("Chinese");
+                    return;
+                default:
+                    return;
+            }
+        }
+
+        /// <summary>
+        /// Localizes only the form's direct child controls and the first two tree levels. Names
+        /// with no key keep their designer text.
+        /// </summary>
+        private void getxml(string name)
+        {
+            foreach (Control control in this.Controls)
+            {
+                foreach (string key in XmlOperator.ReadXML(name, "output").Keys)
+                {
+                    if (key == control.Name)
+                    {
+                        control.Text = XmlOperator.ReadXML(name, "output")[control.Name];
+                    }
+                }
+            }
+            foreach (TreeNode tn in this.treeView1.Nodes)
+            {
+                foreach (string key2 in XmlOperator.ReadXML(name, "output").Keys)
+                {
+                    if (key2 == tn.Name)
+                    {
+                        tn.Text = XmlOperator.ReadXML(name, "output")[tn.Name];
+                    }
+                }
+                foreach (TreeNode ctn in tn.Nodes)
+                {
+                    foreach (string key3 in XmlOperator.ReadXML(name, "output").Keys)
+                    {
+                        if (key3 == ctn.Name)
+                        {
+                            ctn.Text = XmlOperator.ReadXML(name, "output")[ctn.Name];
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Logs names and check states of the first two tree levels to the console.
+        /// </summary>
+        private void showTreeNodes()
+        {
+            TreeNodeCollection nodes = this.treeView1.Nodes;
+            foreach (TreeNode node in nodes)
+            {
+                string text = node.Text;
+                bool is2 = node.Checked;
+                Console.WriteLine("[Node]Name:" + text + ",Checked:" + is2);
+                TreeNodeCollection nodes2 = node.Nodes;
+                if (nodes2.Count > 0)
+                {
+                    foreach (TreeNode node2 in nodes2)
+                    {
+                        string text2 = node2.Text;
+                        bool is4 = node2.Checked;
+                        Console.WriteLine("[ChildNode]Name:" + text2 + ",Checked:" + is4);
+                    }
+                }
+            }
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            folderBrowserDialog.ShowDialog();
+            string selectedPath = folderBrowserDialog.SelectedPath;
+            this.button2.Enabled = false;
+            // SelectedPath is empty when the folder dialog is closed without a choice.
+            if (selectedPath != null && selectedPath.Length != 0)
+            {
+                int count = this.SelectedItemMap.Count;
+                // This guard also keeps the division below from ever running with a zero count.
+                if (count == 0)
+                {
+                    MessageBox.Show("Please select the items need to output!");
+                }
+                else
+                {
+                    // The folder name joins the time parts without separators or padding.
+                    // CreateDirectory does not fail on an existing folder, so two exports in the
+                    // same minute write into the same one.
+                    selectedPath = Directory.CreateDirectory(string.Concat(new string[]
+                    {
+                        selectedPath,
+                        "\\",
+                        DateTime.Now.Year.ToString(),
+                        DateTime.Now.Month.ToString(),
+                        DateTime.Now.Day.ToString(),
+                        DateTime.Now.Hour.ToString(),
+                        DateTime.Now.Minute.ToString()
+                    })).ToString();
+                    // Step per item is the integer share of 100 across every checked leaf. For
+                    // example, 3 leaves give 33 each. Only pipeline and wiring advance the bar, so
+                    // it can stay well short of 100 until it is forced full below.
+                    int num = heatOutput.MAXBAR / count;
+                    this.progressBar1.Value = 0;
+                    int num2 = 0;
+                    if (this.SelectedItemMap.ContainsKey("pipeline"))
+                    {
+                        HeatRecoveryPipeForm heatPipeline = heat.getheatPipeline();
+                        heatPipeline.saveAllPipeImages(selectedPath);
+                        num2++;
+                        // A ProgressBar throws if Value goes above Maximum, so each step is added
+                        // only while it still fits.
+                        if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                        {
+                            this.progressBar1.Value += num;
+                        }
+                    }
+                    if (this.SelectedItemMap.ContainsKey("wiring"))
+                    {
+                        HeatRecoveryWiringForm wiring = heat.getWiring();
+                        // The wiring export is skipped when there is no wiring form, and the bar
+                        // does not advance for it.
+                        if (wiring != null)
+                        {
+                            wiring.saveAllTransImages(selectedPath);
+                            wiring.saveAllPowerImages(selectedPath);
+                            if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                            {
+                                this.progressBar1.Value += num;
+                            }
+                        }
+                        num2++;
+                    }
+                    // The two format boxes are not part of the tree selection and do not count
+                    // toward the step size.
+                    if (this.dxf_checkBox.Checked)
+                    {
+                        HeatRecoveryPipeForm heatPipeline2 = heat.getheatPipeline();
+                        heatPipeline2.drawAllUnitDXF(selectedPath);
+                        num2++;
+                        if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                        {
+                            this.progressBar1.Value += num;
+                        }
+                    }
+                    if (this.xls_checkBox.Checked)
+                    {
+                        // Only outtype 8 or 7 writes a spreadsheet. Any other value writes
+                        // nothing.
+                        if (Base.outtype == 8)
+                        {
+                            HeatoperateEXcelmethodPro.getexcel(selectedPath);
+                        }
+                        else if (Base.outtype == 7)
+                        {
+                            operateEXcelmethodAll.getexcel(selectedPath);
+                        }
+                    }
+                    // Forced to the maximum because integer steps and leaves that never advance
+                    // the bar leave it short, so the check below always passes.
+                    this.progressBar1.Value = heatOutput.MAXBAR;
+                    if (this.progressBar1.Value == heatOutput.MAXBAR)
+                    {
+                        MessageBox.Show("Done!");
+                    }
+                    this.button2.Enabled = true;
+                }
+            }
+        }
+
+        private void button2_Click(object sender, EventArgs e)
+        {
+            this.progressBar1.Value = 0;
+            this.showTreeNodes();
+        }
+
+        /// <summary>
+        /// Setting Checked on another node inside this handler raises AfterCheck again for that
+        /// node. Checking a parent therefore re-enters once per child, and unchecking the last
+        /// child re-enters for the parent.
+        /// </summary>
+        private void treeView1_AfterChecked(object sender, TreeViewEventArgs e)
+        {
+            TreeNode node = e.Node;
+            TreeNode parent = node.Parent;
+            TreeNodeCollection nodes = node.Nodes;
+            if (node.Checked)
+            {
+                if (nodes != null && nodes.Count != 0)
+                {
+                    foreach (TreeNode node2 in nodes)
+                    {
+                        node2.Checked = true;
+                        if (!this.SelectedItemMap.ContainsKey(node2.Name))
+                        {
+                            this.SelectedItemMap.Add(node2.Name, true);
+                        }
+                    }
+                }
+                else if (!this.SelectedItemMap.ContainsKey(node.Name))
+                {
+                    this.SelectedItemMap.Add(node.Name, true);
+                }
+            }
+            else
+            {
+                if (this.SelectedItemMap.ContainsKey(node.Name))
+                {
+                    this.SelectedItemMap.Remove(node.Name);
+                }
+                if (parent != null)
+                {
+                    if (this.allChildrenUnChecked(parent) && parent.Checked)
+                    {
+                        parent.Checked = false;
+                    }
+                }
+                else if (nodes != null && nodes.Count != 0)
+                {
+                    foreach (TreeNode node3 in nodes)
+                    {
+                        node3.Checked = false;
+                        if (this.SelectedItemMap.ContainsKey(node3.Name))
+                        {
+                            this.SelectedItemMap.Remove(node3.Name);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns true for a node with no children.
+        /// </summary>
+        private bool allChildrenUnChecked(TreeNode node)
+        {
+            TreeNodeCollection nodes = node.Nodes;
+            foreach (TreeNode node2 in nodes)
+            {
+                if (node2.Checked)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,2996 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Drawing;
+using System.IO;
+using System.Data;
+using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using NPOI.HSSF.Util;
+using NPOI.SS.Util;
+using fennoVex.ADO;
+using fennoVex.drawPicture;
+
+namespace fennoVex
+{
+    class operateEXcelmethodPro
+    {
+        /// <summary>
+        /// Selects the number format and font in Getcellstyle. 默认 is the only value the methods
+        /// here pass.
+        /// </summary>
+        public enum stylexls
+        {
+            头,
+            url,
+            时间,
+            数字,
+            钱,
+            百分比,
+            中文大写,
+            科学计数法,
+            默认
+        }
+
+        public static IFont font;
+
+        public static void getexcel(string path1)
+        {
+            inoroutcount.getincount();
+            // The name joins year, month, day, hour and minute without separators or padding.
+            // Exports made within the same minute get the same name, and FileMode.Create below
+            // replaces the earlier file.
+            object pathstr = path1 + "\\NewReport" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + ".xls";
+            // HSSFWorkbook writes the binary .xls format, which matches the extension in the name.
+            IWorkbook wb = new HSSFWorkbook();
+            // Tabs appear in creation order. Excel limits sheet names to 31 characters and rejects
+            // duplicates.
+            ISheet sheetcover = wb.CreateSheet("Cover");
+            ISheet sheetproposal = wb.CreateSheet("Proposal");
+            ISheet sheetcondition = wb.CreateSheet("Condition");
+            ISheet sheetsystem = wb.CreateSheet("System");
+            ISheet sheetindoor = wb.CreateSheet("IDU SPEC");
+            ISheet sheetoutdoor = wb.CreateSheet("ODU SPEC");
+            ISheet sheetpiping = wb.CreateSheet("Piping");
+            ISheet sheetspec = wb.CreateSheet("SPEC");
+            // The shared font must exist before any getcellstyleYoubian call, since that method
+            // sets size and name on it. Every style that method returns points at this one font.
+            font = wb.CreateFont();
+            ISheet sheetpipe = wb.CreateSheet("Pipe arrangement diagram");
+            ISheet sheetpower = wb.CreateSheet("Power supply  diagram");
+            ISheet sheettr = wb.CreateSheet("Transmition line  diagram");
+            IRow cover = sheetcover.CreateRow(0);
+            // Each CreateCell(0) makes a new cell in column 0, so these writes reach only the
+            // style object a fresh cell reports. getCover then recreates row 0.
+            cover.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            // The chained assignment sets background and then foreground to yellow. The next two
+            // lines overwrite both with white, so the net effect is a SQUARES pattern on white.
+            cover.CreateCell(0).CellStyle.FillForegroundColor = cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            cover.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+
+            // The builders run in tab order. Each reads the current design through mainHome, so
+            // the pipe and wiring forms must be populated when the export starts.
+            getCover(wb, sheetcover);
+            getProposal(wb, sheetproposal);
+            getCondition(wb, sheetcondition);
+            getSystem(wb, sheetsystem);
+            getIndoor(wb, sheetindoor);
+            getOutdoor(wb, sheetoutdoor);
+            getPiping(wb, sheetpiping);
+            getSpec(wb, sheetspec);
+            // path1 serves both as the output folder and as the folder where the pipe, power and
+            // trans images are looked up.
+            getpipepicture(wb, sheetpipe, path1);
+            getpowerpicture(wb, sheetpower, path1);
+            gettrpicture(wb, sheettr, path1);
+            // The file is opened only after every sheet is built. An exception in any builder
+            // leaves no partial file, and an earlier file with the same name is untouched.
+            using (FileStream stream = new FileStream(pathstr.ToString(), FileMode.Create))
+            {
+                wb.Write(stream);
+            }
+        }
+
+        public static void getCover(IWorkbook workbook, ISheet sheettr)
+        {
+            // Column widths are in 1/256 of a character, so 256 * 30 is 30 characters.
+            sheettr.SetColumnWidth(1, 256 * 30);
+            sheettr.SetColumnWidth(2, 256 * 5);
+            sheettr.SetColumnWidth(3, 256 * 50);
+            // The title spans columns A to G of row 0.
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            // Same fill sequence as in getexcel: yellow on both colours, then white on both.
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            // Row height is in twentieths of a point, so 400 is 20 pt.
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Cover");
+
+            // The logo is read from the application folder. A missing file throws
+            // FileNotFoundException and stops the whole export, since every sheet reads it.
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            // This anchor fills column A of row 1, from the left edge to dx 1023 of the same
+            // column.
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            //第二行
+            IRow biaoge = sheettr.CreateRow(2);
+            ICell guan = biaoge.CreateCell(0);
+            guan.CellStyle = getcellstyleKuang(workbook);
+            guan.SetCellValue("Change for" );
+            ICell yong = biaoge.CreateCell(1);
+            yong.CellStyle = getcellstyleKuang(workbook);
+            yong.SetCellValue("Life");
+
+
+            //第三行
+            bytes1 = File.ReadAllBytes(Application.StartupPath + "\\valvafen.jpg");
+            picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            // This picture covers columns B to C and runs from row 5 to the top of row 11.
+            anchor = new HSSFClientAnchor(0, 0, 1023, 0, 1, 5, 2, 11);
+            pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            //第18行
+            IRow projectname = sheettr.CreateRow(17);
+            ICell celprojectname = projectname.CreateCell(1);
+            celprojectname.CellStyle = getcellstyleWubian(workbook);
+            celprojectname.SetCellValue("Project Name:");
+            ICell celprojectname2 = projectname.CreateCell(3);
+            celprojectname2.CellStyle = getcellstyleWubian(workbook);
+            celprojectname2.SetCellValue(Init.strcompany);
+
+
+            IRow location = sheettr.CreateRow(18);
+            ICell celllocation = location.CreateCell(1);
+            celllocation.CellStyle = getcellstyleWubian(workbook);
+            celllocation.SetCellValue("Location:");
+            ICell celllocation2 = location.CreateCell(3);
+            celllocation2.CellStyle = getcellstyleWubian(workbook);
+            celllocation2.SetCellValue(Init.strcountry);
+
+
+            IRow designer = sheettr.CreateRow(19);
+            ICell celldesigner = designer.CreateCell(1);
+            celldesigner.CellStyle = getcellstyleWubian(workbook);
+            celldesigner.SetCellValue("Designer:");
+            ICell celldesigner2 = designer.CreateCell(3);
+
+            celldesigner2.CellStyle = getcellstyleWubian(workbook);
+            celldesigner2.SetCellValue("——");
+
+            IRow contractno = sheettr.CreateRow(20);
+            ICell cellcontractno = contractno.CreateCell(1);
+            cellcontractno.CellStyle = getcellstyleWubian(workbook);
+            cellcontractno.SetCellValue("Contract NO:");
+            ICell cellcontractno2 = contractno.CreateCell(3);
+            cellcontractno2.CellStyle = getcellstyleWubian(workbook);
+            cellcontractno2.SetCellValue("——");
+
+            IRow DateofDesign = sheettr.CreateRow(21);
+            ICell cellDateofDesign = DateofDesign.CreateCell(1);
+            cellDateofDesign.CellStyle = getcellstyleWubian(workbook);
+            cellDateofDesign.SetCellValue("Date of Design:");
+            ICell cellDateofDesign2 = DateofDesign.CreateCell(3);
+            cellDateofDesign2.CellStyle = getcellstyleWubian(workbook);
+            // The text uses the current culture's date format, captured at export time.
+            cellDateofDesign2.SetCellValue(DateTime.Now.ToString());
+
+            IRow From = sheettr.CreateRow(22);
+            ICell cellFrom = From.CreateCell(1);
+            cellFrom.CellStyle = getcellstyleWubian(workbook);
+            cellFrom.SetCellValue("From:");
+            ICell cellFrom2 = From.CreateCell(3);
+            cellFrom2.CellStyle = getcellstyleWubian(workbook);
+            cellFrom2.SetCellValue("——");
+
+            IRow remark = sheettr.CreateRow(23);
+            // 600 twentieths of a point is 30 pt, taller than the default row to leave room for
+            // wrapped text.
+            remark.Height = 600;
+            ICell cellremark = remark.CreateCell(1);
+            cellremark.CellStyle = getcellstyleWubian(workbook);
+            cellremark.SetCellValue("Remark:");
+            ICell cellremark2 = remark.CreateCell(3);
+            cellremark2.CellStyle = getcellstyleWubian(workbook);
+            cellremark2.SetCellValue("——");
+
+            IRow note = sheettr.CreateRow(25);
+            remark.Height = 1200;
+            ICell cellnote = note.CreateCell(1);
+            cellnote.CellStyle = getcellstyleWubian(workbook);
+            cellnote.SetCellValue("Note:");
+            ICell cellnote2 = note.CreateCell(3);
+            cellnote2.CellStyle = getcellstyleWubian(workbook);
+            cellnote2.SetCellValue("——");
+
+        }
+
+        public static void getProposal(IWorkbook workbook, ISheet sheettr)
+        {
+            // Paper size 9 is A4 in the Excel paper size codes.
+            sheettr.PrintSetup.PaperSize = (short)9;
+            // Merges for the part title (rows 4 to 5) and the Unit line (row 6), each across
+            // columns B to F.
+            sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(6, 6, 1, 5));
+
+            sheettr.SetColumnWidth(3, 256 * 30);
+            sheettr.SetColumnWidth(2, 256 * 20);
+            sheettr.SetColumnWidth(4, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Proposal");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            IRow biaoge = sheettr.CreateRow(2);
+            ICell guan = biaoge.CreateCell(0);
+            guan.CellStyle = getcellstyleKuang(workbook);
+            guan.SetCellValue("Change for");
+            ICell yong = biaoge.CreateCell(1);
+            yong.CellStyle = getcellstyleKuang(workbook);
+            yong.SetCellValue("Life");
+
+            IRow part1 = sheettr.CreateRow(4);
+            ICell celpart1 = part1.CreateCell(1);
+            celpart1.CellStyle = getcellstyleDaziti(workbook);
+            celpart1.SetCellValue("Part 1    Project Proposal");
+
+
+            IRow danwei = sheettr.CreateRow(6);
+
+            ICell celldanwei = danwei.CreateCell(1);
+            celldanwei.CellStyle = getcellstyleWubian(workbook);
+            celldanwei.SetCellValue("Unit");
+            // Data rows begin one row below the header at row 8. hang stays the next free row for
+            // the rest of the method.
+            int hang = 9;
+            IRow qty = sheettr.CreateRow(8);
+            ICell cellqty = qty.CreateCell(1);
+            cellqty.CellStyle = getcellstyleYoubian(workbook);
+            cellqty.SetCellValue("Qty");
+            ICell cellmodels = qty.CreateCell(2);
+            cellmodels.CellStyle = getcellstyleYoubian(workbook);
+            cellmodels.SetCellValue("Models");
+            ICell celldescription = qty.CreateCell(3);
+            celldescription.CellStyle = getcellstyleYoubian(workbook);
+            celldescription.SetCellValue("Description");
+            ICell cellprice = qty.CreateCell(4);
+            cellprice.CellStyle = getcellstyleYoubian(workbook);
+            cellprice.SetCellValue("Price");
+            LowTempPipeForm formjiben = mainHome.getPipeline();
+            LowTempWiringForm formdian = mainHome.getWiring();
+            Dictionary<string, int> pjdict = formjiben.getBranchPipeListcount();//获取冷媒分叉管matrix
+            Dictionary<string, int> ingeshu = formjiben.getAllIndoorModelToTypeDict();//获取内机个数
+            Dictionary<string, int> outgeshu = formjiben.getAllOutdoorModelToTypeDict();//获取外机个数
+            Dictionary<int, Dictionary<string, int>> tran = formdian.getTransmissionControllerInfo();//获取传输线信息
+            Dictionary<int, Dictionary<string, int>> trantele = formdian.getTransmissionTeleControllerInfo();//获取传输线的远程
+            // Controller counts are totalled per model across all transmission systems. {1: {A:
+            // 2}, 2: {A: 1, B: 1}} becomes {A: 3, B: 1}, and a model seen again is added, not
+            // replaced. allgateway does the same for the remote entries.
+            Dictionary<string, int> all = new Dictionary<string, int>();
+            Dictionary<string, int> allgateway = new Dictionary<string, int>();
+            foreach (KeyValuePair<int, Dictionary<string, int>> kv in tran)
+            {
+                foreach (KeyValuePair<string, int> ktype in kv.Value)
+                {
+                    if (!all.Keys.Contains(ktype.Key))
+                    {
+                        all.Add(ktype.Key, ktype.Value);
+                    }
+                    else
+                    {
+                        all[ktype.Key] += ktype.Value;
+                    }
+                }
+            }
+            foreach (KeyValuePair<int, Dictionary<string, int>> kv in trantele)
+            {
+                foreach (KeyValuePair<string, int> ktype in kv.Value)
+                {
+                    if (!allgateway.Keys.Contains(ktype.Key))
+                    {
+                        allgateway.Add(ktype.Key, ktype.Value);
+                    }
+                    else
+                    {
+                        allgateway[ktype.Key] += ktype.Value;
+                    }
+                }
+            }
+            // Indoor and outdoor models share one table, one row per model showing its count.
+            // Description and Price stay blank for manual entry.
+            foreach (KeyValuePair<string, int> kv in ingeshu)
+            {
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(kv.Value);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                celmodel.SetCellValue(kv.Key);
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue("");
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                celnumber.SetCellValue("");
+                hang += 1;
+            }
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(kv.Value);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                celmodel.SetCellValue(kv.Key);
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue("");
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                celnumber.SetCellValue("");
+                hang += 1;
+            }
+            // One blank row, then the section title, then a blank row before the next header. Each
+            // section uses three rows before its header row.
+            hang += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 5));
+            IRow outdoor = sheettr.CreateRow(hang);
+            ICell celoutdoor = outdoor.CreateCell(1);
+            celoutdoor.CellStyle = getcellstyleWubian(workbook);
+            celoutdoor.SetCellValue("Mode Exchanger");
+            hang += 2;
+            //qty
+            IRow Hqty = sheettr.CreateRow(hang);
+            ICell cellHqty = Hqty.CreateCell(1);
+            cellHqty.CellStyle = getcellstyleYoubian(workbook);
+            cellHqty.SetCellValue("Qty");
+            ICell cellHmodels = Hqty.CreateCell(2);
+            cellHmodels.CellStyle = getcellstyleYoubian(workbook);
+            cellHmodels.SetCellValue("Models");
+            ICell cellHdescription = Hqty.CreateCell(3);
+            cellHdescription.CellStyle = getcellstyleYoubian(workbook);
+            cellHdescription.SetCellValue("Description");
+            ICell cellHprice = Hqty.CreateCell(4);
+            cellHprice.CellStyle = getcellstyleYoubian(workbook);
+            cellHprice.SetCellValue("Price");
+            // These two steps put the Controller title one blank row below the Mode Exchanger
+            // header.
+            hang += 1;
+            hang += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 5));
+            IRow tranline = sheettr.CreateRow(hang);
+            ICell celltranline = tranline.CreateCell(1);
+            celltranline.CellStyle = getcellstyleWubian(workbook);
+            celltranline.SetCellValue("Controller");
+            hang += 2;
+
+            //qty
+            IRow Zqty = sheettr.CreateRow(hang);
+            ICell cellZqty = Zqty.CreateCell(1);
+            cellZqty.CellStyle = getcellstyleYoubian(workbook);
+            cellZqty.SetCellValue("Qty");
+            ICell cellZmodels = Zqty.CreateCell(2);
+            cellZmodels.CellStyle = getcellstyleYoubian(workbook);
+            cellZmodels.SetCellValue("Models");
+            ICell cellZdescription = Zqty.CreateCell(3);
+            cellZdescription.CellStyle = getcellstyleYoubian(workbook);
+            cellZdescription.SetCellValue("Description");
+            ICell cellZprice = Zqty.CreateCell(4);
+            cellZprice.CellStyle = getcellstyleYoubian(workbook);
+            cellZprice.SetCellValue("Price");
+            hang += 1;
+            // One row per controller model with its total from all.
+            foreach (KeyValuePair<string, int> kv in all)
+            {
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(kv.Value);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                celmodel.SetCellValue(kv.Key);
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue("");
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                celnumber.SetCellValue("");
+                hang += 1;
+            }
+            hang += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 5));
+            IRow tranlinedengji = sheettr.CreateRow(hang);
+            ICell celltranlinedengji = tranlinedengji.CreateCell(1);
+            celltranlinedengji.CellStyle = getcellstyleWubian(workbook);
+            celltranlinedengji.SetCellValue("Integrated Controller (including gateway, etc.)");
+            hang += 2;
+
+            //qty
+            IRow Gqty = sheettr.CreateRow(hang);
+            ICell cellGqty = Gqty.CreateCell(1);
+            cellGqty.CellStyle = getcellstyleYoubian(workbook);
+            cellGqty.SetCellValue("Qty");
+            ICell cellGmodels = Gqty.CreateCell(2);
+            cellGmodels.CellStyle = getcellstyleYoubian(workbook);
+            cellGmodels.SetCellValue("Models");
+            ICell cellGdescription = Gqty.CreateCell(3);
+            cellGdescription.CellStyle = getcellstyleYoubian(workbook);
+            cellGdescription.SetCellValue("Description");
+            ICell cellGprice = Gqty.CreateCell(4);
+            cellGprice.CellStyle = getcellstyleYoubian(workbook);
+            cellGprice.SetCellValue("Price");
+            hang += 1;
+            // One row per remote controller model with its total from allgateway.
+            foreach (KeyValuePair<string, int> kv in allgateway)
+            {
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(kv.Value);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                celmodel.SetCellValue(kv.Key);
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue("");
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                celnumber.SetCellValue("");
+                hang += 1;
+            }
+        }
+
+
+        public static void getCondition(IWorkbook workbook, ISheet sheettr)
+        {
+
+            sheettr.PrintSetup.PaperSize = (short)9;
+            // Merges are declared up front for fixed rows. Each pairs with a row written below: 4
+            // part title, 7 temperature, 10 Cooling, 12 to 13 label column, 17 Heating, 19 to 20
+            // label column, 24 power, 29 refrigerant. Moving a row means moving its merge here
+            // too.
+            sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(7, 8, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(17, 17, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(12, 13, 1, 1));
+            sheettr.AddMergedRegion(new CellRangeAddress(19, 20, 1, 1));
+            sheettr.AddMergedRegion(new CellRangeAddress(24, 25, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(29, 30, 1, 5));
+            sheettr.SetColumnWidth(1, 256 * 20);
+            sheettr.SetColumnWidth(3, 256 * 30);
+            sheettr.SetColumnWidth(2, 256 * 20);
+            sheettr.SetColumnWidth(4, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
+            //公司抬头
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Condition");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            IRow biaoge = sheettr.CreateRow(2);
+            ICell guan = biaoge.CreateCell(0);
+            guan.CellStyle = getcellstyleKuang(workbook);
+            guan.SetCellValue("Change for");
+            ICell yong = biaoge.CreateCell(1);
+            yong.CellStyle = getcellstyleKuang(workbook);
+            yong.SetCellValue("Life");
+
+
+
+            IRow part1 = sheettr.CreateRow(4);
+            ICell celpart1 = part1.CreateCell(1);
+            celpart1.CellStyle = getcellstyleDaziti(workbook);
+            celpart1.SetCellValue("Part 2    Project Design Conditions");
+
+            IRow wendu = sheettr.CreateRow(7);
+            ICell celwendu = wendu.CreateCell(1);
+            celwendu.CellStyle = getcellstyleDaziti(workbook);
+            celwendu.SetCellValue("2.1 Temperature");
+
+            IRow lend = sheettr.CreateRow(10);
+            lend.Height = 800;
+            ICell cellend = lend.CreateCell(1);
+            cellend.CellStyle = getcellstyleWubian(workbook);
+            cellend.SetCellValue("Cooling");
+
+            // Row numbers are written as offset plus the Cooling title row (2 + 10 = 12), so the
+            // table stays tied to row 10.
+            IRow jizai = sheettr.CreateRow(2 + 10);
+            ICell jizaikong1 = jizai.CreateCell(1);
+            jizaikong1.CellStyle = getcellstyleYoubian(workbook);
+            jizaikong1.SetCellValue("");
+            ICell cellgqwd = jizai.CreateCell(2);
+            cellgqwd.CellStyle = getcellstyleYoubian(workbook);
+            cellgqwd.SetCellValue("Dry Bulb Temp");
+            ICell celllswd = jizai.CreateCell(3);
+            celllswd.CellStyle = getcellstyleYoubian(workbook);
+            celllswd.SetCellValue("Wet Bulb Temp");
+            ICell cellsdxd = jizai.CreateCell(4);
+            cellsdxd.CellStyle = getcellstyleYoubian(workbook);
+            cellsdxd.SetCellValue("Relative Humidity");
+            // Only the unit labels switch between °C and °F. The values below are written as they
+            // come from Base, without conversion.
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)
+            {
+                IRow jizaidanwei = sheettr.CreateRow(3 + 10);
+                ICell cellkong = jizaidanwei.CreateCell(1);
+                cellkong.CellStyle = getcellstyleYoubian(workbook);
+                ICell cellgqwddanwei = jizaidanwei.CreateCell(2);
+                cellgqwddanwei.CellStyle = getcellstyleYoubian(workbook);
+                cellgqwddanwei.SetCellValue("(deg °C)");
+                ICell celllswddanwei = jizaidanwei.CreateCell(3);
+                celllswddanwei.CellStyle = getcellstyleYoubian(workbook);
+                celllswddanwei.SetCellValue("(deg °C)");
+                ICell cellsdxddanwei = jizaidanwei.CreateCell(4);
+                cellsdxddanwei.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxddanwei.SetCellValue("(%)");
+            }
+            else
+            {
+                IRow jizaidanwei = sheettr.CreateRow(3 + 10);
+                ICell cellkong = jizaidanwei.CreateCell(1);
+                cellkong.CellStyle = getcellstyleYoubian(workbook);
+                ICell cellgqwddanwei = jizaidanwei.CreateCell(2);
+                cellgqwddanwei.CellStyle = getcellstyleYoubian(workbook);
+                cellgqwddanwei.SetCellValue("(deg °F)");
+                ICell celllswddanwei = jizaidanwei.CreateCell(3);
+                celllswddanwei.CellStyle = getcellstyleYoubian(workbook);
+                celllswddanwei.SetCellValue("(deg °F)");
+                ICell cellsdxddanwei = jizaidanwei.CreateCell(4);
+                cellsdxddanwei.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxddanwei.SetCellValue("(%)");
+            }
+
+            IRow room = sheettr.CreateRow(4 + 10);
+            ICell cellnr = room.CreateCell(1);
+            cellnr.CellStyle = getcellstyleYoubian(workbook);
+            cellnr.SetCellValue("Indoor");
+            ICell cellgqt = room.CreateCell(2);
+            cellgqt.CellStyle = getcellstyleYoubian(workbook);
+            cellgqt.SetCellValue(Base.baseganqiucoldorroomin);
+            ICell cellls = room.CreateCell(3);
+            cellls.CellStyle = getcellstyleYoubian(workbook);
+            cellls.SetCellValue(Base.baseganqiucoldorroomout);
+            ICell cellsd = room.CreateCell(4);
+            cellsd.CellStyle = getcellstyleYoubian(workbook);
+            // The humidity fraction is shown as a whole percentage: "0.55" becomes 55.
+            // double.Parse follows the current culture and throws FormatException on non-numeric
+            // text.
+            cellsd.SetCellValue(Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100d));
+
+
+            IRow surroundings = sheettr.CreateRow(5 + 10);
+            ICell cellsurroundings = surroundings.CreateCell(1);
+            cellsurroundings.CellStyle = getcellstyleYoubian(workbook);
+            cellsurroundings.SetCellValue("Outdoor");
+            ICell cellgprt = surroundings.CreateCell(2);
+            cellgprt.CellStyle = getcellstyleYoubian(workbook);
+            cellgprt.SetCellValue(Base.baseganqiucoldorroomout);
+            ICell cellls2 = surroundings.CreateCell(3);
+            cellls2.CellStyle = getcellstyleYoubian(workbook);
+            cellls2.SetCellValue("");
+            ICell cellsd2 = surroundings.CreateCell(4);
+            cellsd2.CellStyle = getcellstyleYoubian(workbook);
+            cellsd2.SetCellValue(Math.Round(double.Parse(Base.basexiangduihot) * 100d));
+
+            // The heating block uses the same layout from base 17: title at 17, header at 19,
+            // units at 20, rows at 21 and 22.
+            IRow jizai2 = sheettr.CreateRow(15 + 2);
+            jizai2.Height = 800;
+            ICell jizaikong2 = jizai2.CreateCell(1);
+            jizaikong2.CellStyle = getcellstyleWubian(workbook);
+            jizaikong2.SetCellValue("Heating");
+
+            IRow jizai3 = sheettr.CreateRow(17 + 2);
+            ICell jizaikong3 = jizai3.CreateCell(1);
+            jizaikong3.CellStyle = getcellstyleYoubian(workbook);
+            jizaikong3.SetCellValue("");
+            ICell cellgqwd1 = jizai3.CreateCell(2);
+            cellgqwd1.CellStyle = getcellstyleYoubian(workbook);
+            cellgqwd1.SetCellValue("Dry Bulb Temp");
+            ICell celllswd1 = jizai3.CreateCell(3);
+            celllswd1.CellStyle = getcellstyleYoubian(workbook);
+            celllswd1.SetCellValue("Wet Bulb Temp");
+            ICell cellsdxd1 = jizai3.CreateCell(4);
+            cellsdxd1.CellStyle = getcellstyleYoubian(workbook);
+            cellsdxd1.SetCellValue("Relative Humidity");
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)
+            {
+                IRow jizai4 = sheettr.CreateRow(18 + 2);
+                 ICell cellgqwd4 = jizai4.CreateCell(1);
+                cellgqwd4.CellStyle = getcellstyleYoubian(workbook);
+                ICell celllswd4 = jizai4.CreateCell(2);
+                celllswd4.CellStyle = getcellstyleYoubian(workbook);
+                celllswd4.SetCellValue("(deg °C)");
+                ICell cellsdxd4 = jizai4.CreateCell(3);
+                cellsdxd4.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxd4.SetCellValue("(deg °C)");
+                ICell cellsdxd40 = jizai4.CreateCell(4);
+                cellsdxd40.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxd40.SetCellValue("(%)");
+            }
+            else
+            {
+                IRow jizai4 = sheettr.CreateRow(18 + 2);
+                ICell cellgqwd4 = jizai4.CreateCell(1);
+                cellgqwd4.CellStyle = getcellstyleYoubian(workbook);
+                ICell celllswd4 = jizai4.CreateCell(2);
+                celllswd4.CellStyle = getcellstyleYoubian(workbook);
+                celllswd4.SetCellValue("(deg °F)");
+                ICell cellsdxd4 = jizai4.CreateCell(3);
+                cellsdxd4.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxd4.SetCellValue("(deg °F)");
+                ICell cellsdxd40 = jizai4.CreateCell(4);
+                cellsdxd40.CellStyle = getcellstyleYoubian(workbook);
+                cellsdxd40.SetCellValue("(%)");
+            }
+      
+
+            IRow room2 = sheettr.CreateRow(19 + 2);
+            ICell cellnr2 = room2.CreateCell(1);
+            cellnr2.CellStyle = getcellstyleYoubian(workbook);
+            cellnr2.SetCellValue("Indoor");
+            ICell cellgqt2 = room2.CreateCell(2);
+            cellgqt2.CellStyle = getcellstyleYoubian(workbook);
+            cellgqt2.SetCellValue(Base.baseganqiucoldorroomin);
+            ICell cellls2rr = room2.CreateCell(3);
+            cellls2rr.CellStyle = getcellstyleYoubian(workbook);
+            cellls2rr.SetCellValue(Base.baseganqiuhot);
+            ICell cellsd2rr = room2.CreateCell(4);
+            cellsd2rr.CellStyle = getcellstyleYoubian(workbook);
+            cellsd2rr.SetCellValue(Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100d));
+
+
+            IRow surroundings2 = sheettr.CreateRow(20 + 2);
+            ICell cellsurroundings2 = surroundings2.CreateCell(1);
+            cellsurroundings2.CellStyle = getcellstyleYoubian(workbook);
+            cellsurroundings2.SetCellValue("Outdoor");
+            ICell cellgprt2 = surroundings2.CreateCell(2);
+            cellgprt2.CellStyle = getcellstyleYoubian(workbook);
+            cellgprt2.SetCellValue("");
+            ICell cellls2rrr = surroundings2.CreateCell(3);
+            cellls2rrr.CellStyle = getcellstyleYoubian(workbook);
+            cellls2rrr.SetCellValue("");
+            ICell cellsd2rrr = surroundings2.CreateCell(4);
+            cellsd2rrr.CellStyle = getcellstyleYoubian(workbook);
+            cellsd2rrr.SetCellValue("");
+
+
+            IRow part2 = sheettr.CreateRow(22+2);
+            ICell celpart2 = part2.CreateCell(1);
+            celpart2.CellStyle = getcellstyleDaziti(workbook);
+            celpart2.SetCellValue("2.2  Power Supply");
+
+            IRow yudian = sheettr.CreateRow(24+2);
+            ICell cellyd = yudian.CreateCell(1);
+            cellyd.CellStyle = getcellstyleYoubian(workbook);
+            cellyd.SetCellValue("Voltage");
+            ICell cellyingx = yudian.CreateCell(2);
+            cellyingx.CellStyle = getcellstyleYoubian(workbook);
+            // Voltage, frequency and refrigerant are fixed text, not read from the design.
+            cellyingx.SetCellValue("208V-230V");
+
+            IRow pinlv = sheettr.CreateRow(25+2);
+            ICell cellpl = pinlv.CreateCell(1);
+            cellpl.CellStyle = getcellstyleYoubian(workbook);
+            cellpl.SetCellValue("Frequency");
+            ICell cellyll = pinlv.CreateCell(2);
+            cellyll.CellStyle = getcellstyleYoubian(workbook);
+            cellyll.SetCellValue("60");
+
+            IRow part3 = sheettr.CreateRow(27+2);
+            ICell celpart3 = part3.CreateCell(1);
+            celpart3.CellStyle = getcellstyleDaziti(workbook);
+            celpart3.SetCellValue("2.3  Refrigerant");
+
+            IRow lengmei = sheettr.CreateRow(29+2);
+            ICell celllengmei = lengmei.CreateCell(1);
+            celllengmei.CellStyle = getcellstyleYoubian(workbook);
+            celllengmei.SetCellValue("Refrigerant");
+            ICell cellyingxu = lengmei.CreateCell(2);
+            cellyingxu.CellStyle = getcellstyleYoubian(workbook);
+            cellyingxu.SetCellValue("R410A");
+        }
+
+
+        public static void getSystem(IWorkbook workbook, ISheet sheettr)
+        {
+            sheettr.PrintSetup.PaperSize = (short)9;
+            sheettr.SetColumnWidth(1, 256 * 15);
+            sheettr.SetColumnWidth(2, 256 * 15);
+            sheettr.SetColumnWidth(3, 256 * 15);
+            sheettr.SetColumnWidth(4, 256 * 15);
+            sheettr.SetColumnWidth(5, 256 * 30);
+            // The title spans columns A to H. The section title rows below merge B to G.
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
+            sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(7, 8, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
+            //公司抬头
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("System");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            LowTempPipeForm formjiben = mainHome.getPipeline();
+            Dictionary<string, int> ingeshu = formjiben.getAllIndoorModelToTypeDict();//获取内机个数
+            Dictionary<string, int> outgeshu = formjiben.getAllOutdoorModelToTypeDict();//获取外机个数
+            double neiji = 0;
+            double waiji = 0;
+
+            // The capacity totals count every unit, not every model. A model with count 3 and a
+            // value of 24 adds 72. The lookup runs once per model, outside the count loop. Rows[0]
+            // throws IndexOutOfRangeException when the model has no row. double.Parse follows the
+            // current culture's decimal separator.
+            foreach (KeyValuePair<string, int> kv in ingeshu)//内机
+            {
+                DataSet ds = database.getAccessinordoor(3, kv.Key);
+                for (int i = 0; i < kv.Value; i++)
+                {
+                    neiji += double.Parse(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                }
+            }
+            // The outdoor total sums the rated cooling column per unit. The outdoor rows further
+            // down show the nominal columns instead.
+            foreach (KeyValuePair<string, int> kv in outgeshu)//外机
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+                for (int i = 0; i < kv.Value; i++)
+                {
+                    waiji += double.Parse(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
+                }
+            }
+
+            //第二行
+            IRow biaoge = sheettr.CreateRow(2);
+            ICell guan = biaoge.CreateCell(0);
+            guan.CellStyle = getcellstyleKuang(workbook);
+            guan.SetCellValue("Change for");
+            ICell yong = biaoge.CreateCell(1);
+            yong.CellStyle = getcellstyleKuang(workbook);
+            yong.SetCellValue("Life");
+
+            //第三行
+            IRow part1 = sheettr.CreateRow(4);
+            ICell celpart1 = part1.CreateCell(1);
+            celpart1.CellStyle = getcellstyleDaziti(workbook);
+            celpart1.SetCellValue("Part 3     System");
+
+            //第四行
+            IRow rongliangbili = sheettr.CreateRow(7);
+            ICell cellrongliangbili = rongliangbili.CreateCell(1);
+            cellrongliangbili.CellStyle = getcellstyleDaziti(workbook);
+            cellrongliangbili.SetCellValue("3.1  Unit Output");
+
+            //第五行
+            IRow neizaijieguo = sheettr.CreateRow(10);
+            neizaijieguo.Height = 600;
+            ICell cellneizaijieguo = neizaijieguo.CreateCell(1);
+            cellneizaijieguo.CellStyle = getcellstyleWubian(workbook);
+            cellneizaijieguo.SetCellValue("Indoor/Outdoor Capacity Ratio");
+
+
+            //第六行
+            sheettr.AddMergedRegion(new CellRangeAddress(12, 12, 1, 2));
+            sheettr.AddMergedRegion(new CellRangeAddress(12, 12, 3, 4));
+            IRow feidao = sheettr.CreateRow(12);
+            ICell celfeidao = feidao.CreateCell(1);
+            celfeidao.CellStyle = getcellstyleYoubian(workbook);
+            celfeidao.SetCellValue("Total capacity of ODU(MBH)");
+            ICell cellwaijirongliang = feidao.CreateCell(2);
+            cellwaijirongliang.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellFerenceJiFenGuan = feidao.CreateCell(3);
+            cellFerenceJiFenGuan.CellStyle = getcellstyleYoubian(workbook);
+            cellFerenceJiFenGuan.SetCellValue("Total capacity of IDU(MBH)");
+            ICell cellZhuGuan = feidao.CreateCell(4);
+            cellZhuGuan.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellrongliang = feidao.CreateCell(5);
+            cellrongliang.CellStyle = getcellstyleYoubian(workbook);
+            cellrongliang.SetCellValue("Indoor/Outdoor Capacity Ratio");
+
+
+            //第七行
+            sheettr.AddMergedRegion(new CellRangeAddress(13, 13, 1, 2));
+            sheettr.AddMergedRegion(new CellRangeAddress(13, 13, 3, 4));
+            IRow feidaoshuju = sheettr.CreateRow(13);
+            ICell cellfeidaoshuju = feidaoshuju.CreateCell(1);
+            cellfeidaoshuju.CellStyle = getcellstyleYoubian(workbook);
+            // waiji is a double, so fractions survive here: 120000 gives 120 and 95500 gives 95.5.
+            cellfeidaoshuju.SetCellValue(waiji / 1000);
+            ICell cellneijirongliang = feidaoshuju.CreateCell(2);
+            cellneijirongliang.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellgfjd = feidaoshuju.CreateCell(3);
+            cellgfjd.CellStyle = getcellstyleYoubian(workbook);
+            cellgfjd.SetCellValue(neiji);
+            ICell cellgznx = feidaoshuju.CreateCell(4);
+            cellgznx.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellrongliangg = feidaoshuju.CreateCell(5);
+            cellrongliangg.CellStyle = getcellstyleYoubian(workbook);
+            // Ratio of indoor to outdoor cooling capacity, rounded to two places. The sheet shows
+            // waiji / 1000 and neiji as they are, so neiji is scaled by 1000 to compare on the
+            // same base. For example, neiji 96 and waiji 120000 give 96000 / 120000 = 0.8. Both
+            // are doubles, so waiji = 0 yields Infinity, or NaN when neiji is also 0, and does not
+            // throw.
+            double bilibian = Math.Round(neiji * 1000 / waiji, 2);
+            cellrongliangg.SetCellValue(bilibian);
+
+
+            //第八行
+            sheettr.AddMergedRegion(new CellRangeAddress(15, 15, 1, 6));
+            IRow rowwaiji = sheettr.CreateRow(15);
+            rowwaiji.Height = 600;
+            ICell celrowwaiiji = rowwaiji.CreateCell(1);
+            celrowwaiiji.CellStyle = getcellstyleWubian(workbook);
+            celrowwaiiji.SetCellValue("Outdoor Unit");
+
+            // The Model header spans rows 17 to 19 in column B, beside the sub-label row and the
+            // unit row.
+            sheettr.AddMergedRegion(new CellRangeAddress(17, 19, 1, 1));
+            IRow waijibiaotou = sheettr.CreateRow(17);
+            ICell cellwaiji = waijibiaotou.CreateCell(1);
+            cellwaiji.CellStyle = getcellstyleYoubian(workbook);
+            cellwaiji.SetCellValue("Model");
+            ICell cellwaijirong = waijibiaotou.CreateCell(2);
+            cellwaijirong.CellStyle = getcellstyleYoubian(workbook);
+            cellwaijirong.SetCellValue("Cooling Capacity");
+            ICell cellwaijirijre = waijibiaotou.CreateCell(3);
+            cellwaijirijre.CellStyle = getcellstyleYoubian(workbook);
+            cellwaijirijre.SetCellValue("Heating Capacity");
+            ICell cellwaijilengliang = waijibiaotou.CreateCell(4);
+            cellwaijilengliang.CellStyle = getcellstyleYoubian(workbook);
+            cellwaijilengliang.SetCellValue("Cooling Input Power");
+            ICell cellwaijin = waijibiaotou.CreateCell(5);
+            cellwaijin.CellStyle = getcellstyleYoubian(workbook);
+            cellwaijin.SetCellValue("Heating Input Power");
+
+
+            sheettr.AddMergedRegion(new CellRangeAddress(18, 18, 2, 5));
+            IRow kenglkengl = sheettr.CreateRow(18);
+            ICell kengl = kenglkengl.CreateCell(1);
+            kengl.CellStyle = getcellstyleYoubian(workbook);
+            ICell kenglshidao = kenglkengl.CreateCell(2);
+            kenglshidao.CellStyle = getcellstyleYoubian(workbook);
+            kenglshidao.SetCellValue("(Rated/Revised/Sensible)");
+            ICell kengluzhileng = kenglkengl.CreateCell(3);
+            kengluzhileng.CellStyle = getcellstyleYoubian(workbook);
+            ICell kenglrongliang = kenglkengl.CreateCell(4);
+            kenglrongliang.CellStyle = getcellstyleYoubian(workbook);
+            ICell kenglshug = kenglkengl.CreateCell(5);
+            kenglshug.CellStyle = getcellstyleYoubian(workbook);
+
+
+            IRow zhizherng = sheettr.CreateRow(19);
+            ICell cellqytype = zhizherng.CreateCell(1);
+            cellqytype.CellStyle = getcellstyleYoubian(workbook);
+            cellqytype.SetCellValue("Model");
+            ICell cellmod = zhizherng.CreateCell(2);
+            cellmod.CellStyle = getcellstyleYoubian(workbook);
+            cellmod.SetCellValue("MBH");
+            ICell cellpricetype = zhizherng.CreateCell(3);
+            cellpricetype.CellStyle = getcellstyleYoubian(workbook);
+            cellpricetype.SetCellValue("MBH");
+            ICell cellprictype = zhizherng.CreateCell(4);
+            cellprictype.CellStyle = getcellstyleYoubian(workbook);
+            cellprictype.SetCellValue("kW");
+            ICell celllast = zhizherng.CreateCell(5);
+            celllast.CellStyle = getcellstyleYoubian(workbook);
+            celllast.SetCellValue("kW");
+
+
+            // Outdoor rows start right under the unit row 19, one per model, not per unit.
+            int hang = 20;
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(kv.Key);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                // int.Parse followed by integer division truncates to whole thousands, so 95500
+                // gives "95". A stored value with a decimal point makes int.Parse throw
+                // FormatException. The result is written as text, not as a number.
+                celmodel.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制冷量"].ToString()) / 1000).ToString());
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制热量"].ToString()) / 1000).ToString());
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                celnumber.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                ICell celnumber1 = furuise.CreateCell(5);
+                celnumber1.CellStyle = getcellstyleYoubian(workbook);
+                celnumber1.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
+                hang += 1;
+            }
+            // Leaves one blank row, then the Indoor Unit title. Another blank row follows before
+            // its header.
+            hang += 2;
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 6));
+            IRow rowneiji = sheettr.CreateRow(hang);
+            rowneiji.Height = 600;
+            ICell celrowneiji = rowneiji.CreateCell(1);
+            celrowneiji.CellStyle = getcellstyleWubian(workbook);
+            celrowneiji.SetCellValue("Indoor Unit");
+            hang += 2;
+            // Header merges: B and F span three rows and E spans two, matching the sub-label and
+            // unit rows created next.
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 2, 1, 1));
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 2, 5, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 1, 4, 4));
+            IRow neijibiaotou = sheettr.CreateRow(hang);
+            ICell cellneiji = neijibiaotou.CreateCell(1);
+            cellneiji.CellStyle = getcellstyleYoubian(workbook);
+            cellneiji.SetCellValue("Model");
+            ICell cellneijirong = neijibiaotou.CreateCell(2);
+            cellneijirong.CellStyle = getcellstyleYoubian(workbook);
+            cellneijirong.SetCellValue("Cooling Capacity");
+            ICell cellneijirijre = neijibiaotou.CreateCell(3);
+            cellneijirijre.CellStyle = getcellstyleYoubian(workbook);
+            cellneijirijre.SetCellValue("Heating Capacity");
+            ICell cellneijikeng = neijibiaotou.CreateCell(4);
+            cellneijikeng.CellStyle = getcellstyleYoubian(workbook);
+            cellneijikeng.SetCellValue("Allocated Load(Cooling / Heating)");
+            ICell cellneijiuo = neijibiaotou.CreateCell(5);
+            cellneijiuo.CellStyle = getcellstyleYoubian(workbook);
+            cellneijiuo.SetCellValue("Descriptionr");
+
+            hang += 1;
+            // The sub-label spans the two capacity columns C and D.
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 2, 3));
+            IRow neijijweif = sheettr.CreateRow(hang);
+            ICell cellneijidd = neijijweif.CreateCell(1);
+            cellneijidd.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellneijilllk = neijijweif.CreateCell(2);
+            cellneijilllk.CellStyle = getcellstyleYoubian(workbook);
+            cellneijilllk.SetCellValue("(Rated/Revised/Sensible)");
+            ICell cellneijiklkl = neijijweif.CreateCell(3);
+            cellneijiklkl.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellneijikewk = neijijweif.CreateCell(4);
+            cellneijikewk.CellStyle = getcellstyleYoubian(workbook);
+            ICell neijioiiie = neijijweif.CreateCell(5);
+            neijioiiie.CellStyle = getcellstyleYoubian(workbook);
+
+            hang += 1;
+            IRow zhishzengzhrng = sheettr.CreateRow(hang);
+            ICell celqytyperwr = zhishzengzhrng.CreateCell(1);
+            celqytyperwr.CellStyle = getcellstyleYoubian(workbook);
+            ICell celpriccetype = zhishzengzhrng.CreateCell(2);
+            celpriccetype.CellStyle = getcellstyleYoubian(workbook);
+            celpriccetype.SetCellValue("MBH");
+            ICell celpricetfype = zhishzengzhrng.CreateCell(3);
+            celpricetfype.CellStyle = getcellstyleYoubian(workbook);
+            celpricetfype.SetCellValue("MBH");
+            ICell cellprictdtype = zhishzengzhrng.CreateCell(4);
+            cellprictdtype.CellStyle = getcellstyleYoubian(workbook);
+            cellprictdtype.SetCellValue("MBH");
+            ICell celllfast = zhishzengzhrng.CreateCell(5);
+            celllfast.CellStyle = getcellstyleYoubian(workbook);
+           
+            hang += 1;
+            // One row per indoor unit node, not per model, so a model used three times yields
+            // three rows. The model name comes from getIndoorModel for each node.
+            List<WindowsApplication1.util.BlockNode> indoorlistall = formjiben.getAllIndoorList();
+            foreach (WindowsApplication1.util.BlockNode node in indoorlistall)
+            { 
+                string s= formjiben.getIndoorModel(node.getNodeName());
+                DataSet ds = database.getAccessinordoor(3, s);
+                IRow furuise = sheettr.CreateRow(hang);
+                ICell celfrings = furuise.CreateCell(1);
+                celfrings.CellStyle = getcellstyleYoubian(workbook);
+                celfrings.SetCellValue(s);
+                ICell celmodel = furuise.CreateCell(2);
+                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                celmodel.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                ICell celdescript = furuise.CreateCell(3);
+                celdescript.CellStyle = getcellstyleYoubian(workbook);
+                celdescript.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
+                ICell celnumber = furuise.CreateCell(4);
+                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                // allocatedLoad goes on the cooling side of the slash when node.cooling is true,
+                // and on the heating side otherwise. The result is "12/--" or "--/12".
+                if (node.cooling)
+                {
+                    celnumber.SetCellValue(node.allocatedLoad + "/--");
+                } else
+                {
+                    celnumber.SetCellValue("--/" + node.allocatedLoad);
+                }
+                ICell celnumber1 = furuise.CreateCell(5);
+                celnumber1.CellStyle = getcellstyleYoubian(workbook);
+                celnumber1.SetCellValue("");
+                hang += 1;
+            }
+            hang += 2;
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 6));
+            IRow rownjautouhuan = sheettr.CreateRow(hang);
+            rownjautouhuan.Height = 600;
+            ICell celronjautouhua = rownjautouhuan.CreateCell(1);
+            celronjautouhua.CellStyle = getcellstyleWubian(workbook);
+            celronjautouhua.SetCellValue("Fresh air");
+            hang += 2;
+            // Model spans two rows in column B, and Description spans E to F across both rows.
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 1, 1, 1));
+            sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 1, 4, 5));
+            IRow neijaittaaioa = sheettr.CreateRow(hang);
+            ICell ceneijajitre = neijaittaaioa.CreateCell(1);
+            ceneijajitre.CellStyle = getcellstyleYoubian(workbook);
+            ceneijajitre.SetCellValue("Model");
+            ICell celkkeltype = neijaittaaioa.CreateCell(2);
+            celkkeltype.CellStyle = getcellstyleYoubian(workbook);
+            celkkeltype.SetCellValue("Rated air flow");
+            ICell cellmlptrpe = neijaittaaioa.CreateCell(3);
+            cellmlptrpe.CellStyle = getcellstyleYoubian(workbook);
+            cellmlptrpe.SetCellValue("Designed air flow");
+            ICell cellytpprype = neijaittaaioa.CreateCell(4);
+            cellytpprype.CellStyle = getcellstyleYoubian(workbook);
+            cellytpprype.SetCellValue("Description");
+            ICell celltpprtype = neijaittaaioa.CreateCell(5);
+            celltpprtype.CellStyle = getcellstyleYoubian(workbook);
+            hang += 1;
+
+            IRow zhizritret = sheettr.CreateRow(hang);
+            ICell celqtytype1 = zhizritret.CreateCell(1);
+            celqtytype1.CellStyle = getcellstyleYoubian(workbook);
+            ICell celmod1 = zhizritret.CreateCell(2);
+            celmod1.CellStyle = getcellstyleYoubian(workbook);
+            celmod1.SetCellValue("cfm");
+            ICell celpricetype1 = zhizritret.CreateCell(3);
+            celpricetype1.CellStyle = getcellstyleYoubian(workbook);
+            celpricetype1.SetCellValue("cfm");
+            ICell celprictype1 = zhizritret.CreateCell(4);
+            celprictype1.CellStyle = getcellstyleYoubian(workbook);
+            ICell celllast1 = zhizritret.CreateCell(5);
+            celllast1.CellStyle = getcellstyleYoubian(workbook);
+            hang += 1;
+        }
+
+
+        public static void getIndoor(IWorkbook workbook, ISheet sheettr)
+        {
+            sheettr.SetColumnWidth(0, 256 * 20);
+            sheettr.SetColumnWidth(1, 256 * 15);
+            sheettr.SetColumnWidth(2, 256 * 15);
+            sheettr.SetColumnWidth(3, 256 * 15);
+            sheettr.SetColumnWidth(4, 256 * 15);
+            sheettr.SetColumnWidth(5, 256 * 15);
+            sheettr.SetColumnWidth(6, 256 * 20);
+            sheettr.SetColumnWidth(7, 256 * 15);
+            sheettr.SetColumnWidth(8, 256 * 20);
+            sheettr.SetColumnWidth(9, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
+            //公司抬头
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Indoor");
+
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+
+            IRow guanx = sheettr.CreateRow(2);
+            ICell cellguanx = guanx.CreateCell(0);
+            cellguanx.CellStyle = getcellstyleKuang(workbook);
+            cellguanx.SetCellValue("Change for Life");
+
+            // Data starts under the header at row 3, one row per model; the count does not repeat
+            // rows.
+            int hangshu = 4;
+
+            IRow header = sheettr.CreateRow(3);
+            ICell celheader = header.CreateCell(0);
+            celheader.CellStyle = getcellstyleYoubian(workbook);
+            celheader.SetCellValue("Indoor Model");
+            ICell cellrongliang = header.CreateCell(1);
+            cellrongliang.CellStyle = getcellstyleYoubian(workbook);
+            cellrongliang.SetCellValue("Cooling Capacity MBH");
+            ICell cellre = header.CreateCell(2);
+            cellre.CellStyle = getcellstyleYoubian(workbook);
+            cellre.SetCellValue("Heating Capacity MBH");
+            ICell cellfenglaing = header.CreateCell(3);
+            cellfenglaing.CellStyle = getcellstyleYoubian(workbook);
+            cellfenglaing.SetCellValue("Air Volume (CFM)");
+            ICell cellke = header.CreateCell(4);
+            cellke.CellStyle = getcellstyleYoubian(workbook);
+            cellke.SetCellValue("Static pressure(Pa)");
+            ICell cellzhaoliagn = header.CreateCell(5);
+            cellzhaoliagn.CellStyle = getcellstyleYoubian(workbook);
+            cellzhaoliagn.SetCellValue("Sound pressure(dB(A))");
+            ICell cellxingzhuang = header.CreateCell(6);
+            cellxingzhuang.CellStyle = getcellstyleYoubian(workbook);
+            cellxingzhuang.SetCellValue("Dimension(inch)");
+            ICell cellxingzhua = header.CreateCell(7);
+            cellxingzhua.CellStyle = getcellstyleYoubian(workbook);
+            cellxingzhua.SetCellValue("Power Supply");
+            ICell cellxingza = header.CreateCell(8);
+            cellxingza.CellStyle = getcellstyleYoubian(workbook);
+            cellxingza.SetCellValue("Minimum current(A)");
+            ICell cellxingz = header.CreateCell(9);
+            cellxingz.CellStyle = getcellstyleYoubian(workbook);
+            cellxingz.SetCellValue("Fusing current(A)");
+
+            LowTempPipeForm formjiben = mainHome.getPipeline();
+            Dictionary<string, int> ingeshu = formjiben.getAllIndoorModelToTypeDict();//获取内机个数
+
+            foreach (KeyValuePair<string, int> kv in ingeshu)//内机
+            {
+                
+                DataSet ds = database.getAccessinordoor(3, kv.Key);
+
+                IRow jiantou = sheettr.CreateRow(hangshu);
+                ICell celneijiup = jiantou.CreateCell(0);
+                celneijiup.CellStyle = getcellstyleYoubian(workbook);
+                celneijiup.SetCellValue(kv.Key);
+                ICell celrongliangup = jiantou.CreateCell(1);
+                celrongliangup.CellStyle = getcellstyleYoubian(workbook);
+                // Values are written as text through ToString, so Excel stores them as strings,
+                // not numbers.
+                celrongliangup.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                ICell cellrerup = jiantou.CreateCell(2);
+                cellrerup.CellStyle = getcellstyleYoubian(workbook);
+                cellrerup.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
+                ICell cellfenglaingup = jiantou.CreateCell(3);
+                cellfenglaingup.CellStyle = getcellstyleYoubian(workbook);
+                cellfenglaingup.SetCellValue(ds.Tables[0].Rows[0]["风量英制"].ToString());
+                ICell cellkeup = jiantou.CreateCell(4);
+                cellkeup.CellStyle = getcellstyleYoubian(workbook);
+                cellkeup.SetCellValue(ds.Tables[0].Rows[0]["静压"].ToString());
+                ICell cellzhaoliagnup = jiantou.CreateCell(5);
+                cellzhaoliagnup.CellStyle = getcellstyleYoubian(workbook);
+                cellzhaoliagnup.SetCellValue(ds.Tables[0].Rows[0]["噪音级"].ToString());
+                ICell cellxingzhuangup = jiantou.CreateCell(6);
+                cellxingzhuangup.CellStyle = getcellstyleYoubian(workbook);
+                cellxingzhuangup.SetCellValue(ds.Tables[0].Rows[0]["外形英制"].ToString());
+                ICell cellxingzhuaup = jiantou.CreateCell(7);
+                cellxingzhuaup.CellStyle = getcellstyleYoubian(workbook);
+                cellxingzhuaup.SetCellValue(ds.Tables[0].Rows[0]["电源"].ToString());
+                ICell cellxingzaup = jiantou.CreateCell(8);
+                cellxingzaup.CellStyle = getcellstyleYoubian(workbook);
+                cellxingzaup.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
+                ICell cellxingzup = jiantou.CreateCell(9);
+                cellxingzup.CellStyle = getcellstyleYoubian(workbook);
+                cellxingzup.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                hangshu += 1;
+            }
+
+
+        }
+
+        public static void getOutdoor(IWorkbook workbook, ISheet sheettr)
+        {
+            sheettr.SetColumnWidth(0, 256 * 20);
+            sheettr.SetColumnWidth(1, 256 * 20);
+            sheettr.SetColumnWidth(2, 256 * 20);
+            sheettr.SetColumnWidth(3, 256 * 20);
+            sheettr.SetColumnWidth(4, 256 * 20);
+            sheettr.SetColumnWidth(5, 256 * 20);
+            sheettr.SetColumnWidth(6, 256 * 20);
+            sheettr.SetColumnWidth(7, 256 * 20);
+            sheettr.SetColumnWidth(8, 256 * 20);
+            sheettr.SetColumnWidth(9, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
+            //公司抬头
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Outdoor");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            IRow guanx = sheettr.CreateRow(2);
+            ICell cellguanx = guanx.CreateCell(0);
+            cellguanx.CellStyle = getcellstyleKuang(workbook);
+            cellguanx.SetCellValue("Change for Life");
+
+            int hangshu = 4;
+
+            IRow header = sheettr.CreateRow(3);
+            ICell celheader = header.CreateCell(0);
+            celheader.CellStyle = getcellstyleYoubian(workbook);
+            celheader.SetCellValue("Outdoor Model");
+            ICell cellrongliang = header.CreateCell(1);
+            cellrongliang.CellStyle = getcellstyleYoubian(workbook);
+            cellrongliang.SetCellValue("Nominal Cooling capacity (btu/h)");
+            ICell cellre = header.CreateCell(2);
+            cellre.CellStyle = getcellstyleYoubian(workbook);
+            cellre.SetCellValue("Rated Cooling capacity(btu/h)");
+            ICell cellfenglaing = header.CreateCell(3);
+            cellfenglaing.CellStyle = getcellstyleYoubian(workbook);
+            cellfenglaing.SetCellValue("Power input of cooling(KW)");
+            ICell cellke = header.CreateCell(4);
+            cellke.CellStyle = getcellstyleYoubian(workbook);
+            cellke.SetCellValue("Nominal heating capacity(btu/h)");
+            ICell cellzhaoliagn = header.CreateCell(5);
+            cellzhaoliagn.CellStyle = getcellstyleYoubian(workbook);
+            cellzhaoliagn.SetCellValue("Rated heating capacity(btu/h)");
+            ICell cellxingzhuang = header.CreateCell(6);
+            cellxingzhuang.CellStyle = getcellstyleYoubian(workbook);
+            cellxingzhuang.SetCellValue("Power input of heating(KW)");
+            ICell cellxingzhua = header.CreateCell(7);
+            cellxingzhua.CellStyle = getcellstyleYoubian(workbook);
+            cellxingzhua.SetCellValue("Air mass flow of Imperial unit System(cfm)");
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> outgeshu = form.getAllOutdoorModelToTypeDict();//获取外机个数
+            foreach (KeyValuePair<string, int> kv in outgeshu)//外机
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+
+                IRow jiantou = sheettr.CreateRow(hangshu);
+                ICell cellwaijiup = jiantou.CreateCell(0);
+                cellwaijiup.CellStyle = getcellstyleYoubian(workbook);
+                cellwaijiup.SetCellValue(kv.Key);
+                ICell cellrongliangup = jiantou.CreateCell(1);
+                cellrongliangup.CellStyle = getcellstyleYoubian(workbook);
+                // Whole thousands are written as text, so 95500 gives "95". A value with a decimal
+                // point makes int.Parse throw FormatException.
+                cellrongliangup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制冷量"].ToString()) / 1000).ToString());
+                ICell cellrerup = jiantou.CreateCell(2);
+                cellrerup.CellStyle = getcellstyleYoubian(workbook);
+                cellrerup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["额定制冷量"].ToString()) / 1000).ToString());
+                ICell cellfenglaingup = jiantou.CreateCell(3);
+                cellfenglaingup.CellStyle = getcellstyleYoubian(workbook);
+                cellfenglaingup.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                ICell cellkeup = jiantou.CreateCell(4);
+                cellkeup.CellStyle = getcellstyleYoubian(workbook);
+                cellkeup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制热量"].ToString()) / 1000).ToString());
+                ICell celllcellzhaoliagnup = jiantou.CreateCell(5);
+                celllcellzhaoliagnup.CellStyle = getcellstyleYoubian(workbook);
+                celllcellzhaoliagnup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["额定制热量"].ToString()) / 1000).ToString());
+                ICell cellzhaoliagnup = jiantou.CreateCell(6);
+                cellzhaoliagnup.CellStyle = getcellstyleYoubian(workbook);
+                cellzhaoliagnup.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
+                ICell cellxingzhuangup = jiantou.CreateCell(7);
+                cellxingzhuangup.CellStyle = getcellstyleYoubian(workbook);
+                cellxingzhuangup.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
+                hangshu += 1;
+            }
+
+        }
+
+
+
+        public static void getPiping(IWorkbook workbook, ISheet sheettr)
+        {
+            sheettr.PrintSetup.PaperSize = (short)9;
+            sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
+            sheettr.AddMergedRegion(new CellRangeAddress(6, 6, 1, 5));
+
+            sheettr.SetColumnWidth(3, 256 * 20);
+            sheettr.SetColumnWidth(2, 256 * 20);
+            sheettr.SetColumnWidth(4, 256 * 20);
+            sheettr.SetColumnWidth(5, 256 * 20);
+            sheettr.SetColumnWidth(6, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Piping");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            //第二行
+            IRow biaoge = sheettr.CreateRow(2);
+            ICell guan = biaoge.CreateCell(0);
+            guan.CellStyle = getcellstyleKuang(workbook);
+            guan.SetCellValue("Change for");
+            ICell yong = biaoge.CreateCell(1);
+            yong.CellStyle = getcellstyleKuang(workbook);
+            yong.SetCellValue("Life");
+
+
+            //第三行
+            IRow part1 = sheettr.CreateRow(4);
+            ICell celpart1 = part1.CreateCell(1);
+            celpart1.CellStyle = getcellstyleDaziti(workbook);
+            celpart1.SetCellValue("3.2  Piping List");
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<int, List<SystemCheck_Lowtemp.LengthItem>> dzulist = form.getLengthInfoOfAllSystems();
+            List<Dictionary<string, SystemCheck_Lowtemp.LengthItem>> key = new List<Dictionary<string, SystemCheck_Lowtemp.LengthItem>>();
+            Dictionary<string, SystemCheck_Lowtemp.LengthItem> hehe = new Dictionary<string, SystemCheck_Lowtemp.LengthItem>();
+
+            // dzulist is read by position 0 to Count - 1, so its keys must be exactly those
+            // integers. A gap in the keys raises KeyNotFoundException.
+            for (int i = 0; i < dzulist.Count; i++)
+            {
+                List<SystemCheck_Lowtemp.LengthItem> dzu = dzulist[i];
+                hehe = new Dictionary<string, SystemCheck_Lowtemp.LengthItem>();
+                for (int j = 0; j < dzu.Count; j++)
+                {
+                    // Items are keyed by getType(). Two items with the same type in one system
+                    // make Add throw ArgumentException.
+                    hehe.Add(dzu[j].getType(), dzu[j]);
+                }
+                key.Add(hehe);
+            }
+
+
+            sheettr.AddMergedRegion(new CellRangeAddress(8, 9, 1, 1));
+            sheettr.AddMergedRegion(new CellRangeAddress(8, 9, 6, 6));
+            IRow header = sheettr.CreateRow(8);
+            ICell celheader = header.CreateCell(1);
+            celheader.CellStyle = getcellstyleYoubian(workbook);
+            celheader.SetCellValue("Location");
+            ICell cellrongliang = header.CreateCell(2);
+            cellrongliang.CellStyle = getcellstyleYoubian(workbook);
+            cellrongliang.SetCellValue("Liquid");
+            ICell cellre = header.CreateCell(3);
+            cellre.CellStyle = getcellstyleYoubian(workbook);
+            cellre.SetCellValue("Gas(Low pressure)");
+            ICell cellfenglaing = header.CreateCell(4);
+            cellfenglaing.CellStyle = getcellstyleYoubian(workbook);
+            cellfenglaing.SetCellValue("Gas(High  pressure)");
+            ICell cellke = header.CreateCell(5);
+            cellke.CellStyle = getcellstyleYoubian(workbook);
+            cellke.SetCellValue("Total Length");
+            ICell cellke1 = header.CreateCell(6);
+            cellke1.CellStyle = getcellstyleYoubian(workbook);
+            cellke1.SetCellValue("Number of Elbows");
+            string strmm = "mm";
+            string strm = "m";
+            // Only UNIT_BRITISH switches these labels to inch and ft. Any other value keeps mm and
+            // m.
+            if (Init.UNIT == Init.UNIT_BRITISH)
+            {
+                strmm = "inch";
+                strm = "ft";
+            }
+            IRow rang = sheettr.CreateRow(9);
+            ICell cellquzhina = rang.CreateCell(1);
+            cellquzhina.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellksdklkl = rang.CreateCell(2);
+            cellksdklkl.CellStyle = getcellstyleYoubian(workbook);
+            cellksdklkl.SetCellValue(strmm);
+            ICell celldadadja = rang.CreateCell(3);
+            celldadadja.CellStyle = getcellstyleYoubian(workbook);
+            celldadadja.SetCellValue(strmm);
+            ICell cellklklcdc = rang.CreateCell(4);
+            cellklklcdc.CellStyle = getcellstyleYoubian(workbook);
+            cellklklcdc.SetCellValue(strmm);
+            ICell cellf = rang.CreateCell(5);
+            cellf.CellStyle = getcellstyleYoubian(workbook);
+            cellf.SetCellValue(strm);
+            ICell cellsdpic = rang.CreateCell(6);
+            cellsdpic.CellStyle = getcellstyleYoubian(workbook);
+            // Pipe rows come from project 0 only. n = pipelineofall.Count fixes every later row:
+            // data in rows 10 to 9 + n, a blank bordered row at 10 + n, the remark at 11 + n, the
+            // limit table from 14 + n to 28 + n, and the size table header at 31 + n. With n = 3,
+            // the remark lands on row 14 and the limit table header on row 17.
+            List<WindowsApplication1.util.LineInfo> pipelineofall = form.getSingleProjectPipeList(0);
+            for (int i = 0; i < pipelineofall.Count; i++)
+            {
+                WindowsApplication1.util.LineInfo pipeline = pipelineofall[i];
+                IRow qwe = sheettr.CreateRow(10 + i);
+                ICell asd = qwe.CreateCell(1);
+                asd.SetCellValue(pipeline.name);
+                asd.CellStyle = getcellstyleYoubian(workbook);
+                ICell zxc = qwe.CreateCell(2);
+                zxc.SetCellValue(pipeline.liquidDiameter);
+                zxc.CellStyle = getcellstyleYoubian(workbook);
+                ICell vbn = qwe.CreateCell(3);
+                vbn.SetCellValue(pipeline.gasDiameter);
+                vbn.CellStyle = getcellstyleYoubian(workbook);
+                ICell ghj = qwe.CreateCell(4);
+                ghj.SetCellValue("--");
+                ghj.CellStyle = getcellstyleYoubian(workbook);
+                ICell qazcdc = qwe.CreateCell(5);
+                qazcdc.SetCellValue(pipeline.length);
+                qazcdc.CellStyle = getcellstyleYoubian(workbook);
+                ICell sdfcv = qwe.CreateCell(6);
+                sdfcv.SetCellValue(0);
+                sdfcv.CellStyle = getcellstyleYoubian(workbook);
+            }
+            // A blank bordered row that closes the pipe table at row 10 + n, so the border runs
+            // one row past the data.
+            IRow uiii = sheettr.CreateRow(10 + pipelineofall.Count);
+            ICell ggg = uiii.CreateCell(1);
+            ggg.CellStyle = getcellstyleYoubian(workbook);
+            ggg.SetCellValue("");
+            ICell hhh = uiii.CreateCell(2);
+            hhh.SetCellValue("");
+            hhh.CellStyle = getcellstyleYoubian(workbook);
+            ICell jjj = uiii.CreateCell(3);
+            jjj.SetCellValue("");
+            jjj.CellStyle = getcellstyleYoubian(workbook);
+            ICell lll = uiii.CreateCell(4);
+            lll.SetCellValue("");
+            lll.CellStyle = getcellstyleYoubian(workbook);
+            ICell aaa = uiii.CreateCell(5);
+            aaa.SetCellValue("");
+            aaa.CellStyle = getcellstyleYoubian(workbook);
+            ICell bbb = uiii.CreateCell(6);
+            bbb.SetCellValue("");
+            bbb.CellStyle = getcellstyleYoubian(workbook);
+
+            // Each merge here repeats the offset of the row created right after it. If a row
+            // moves, its AddMergedRegion must move with it.
+            sheettr.AddMergedRegion(new CellRangeAddress(11 + pipelineofall.Count, 11 + pipelineofall.Count, 1, 6));
+            IRow tiaojin = sheettr.CreateRow(11 + pipelineofall.Count);
+            ICell xianzhi = tiaojin.CreateCell(1);
+            xianzhi.CellStyle = getcellstyleWubian(workbook);
+            xianzhi.SetCellValue("Remarks:High pressure Gas pipe and low pressure Gas pipe is only for Heat Recovery Units");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(14 + pipelineofall.Count, 15 + pipelineofall.Count, 1, 4));
+            IRow zumu = sheettr.CreateRow(14 + pipelineofall.Count);
+            ICell zhixian = zumu.CreateCell(1);
+            zhixian.CellStyle = getcellstyleYoubian(workbook);
+            zhixian.SetCellValue("Item");
+            ICell jixian = zumu.CreateCell(2);
+            jixian.CellStyle = getcellstyleYoubian(workbook);
+            ICell one = zumu.CreateCell(3);
+            one.CellStyle = getcellstyleYoubian(workbook);
+            ICell znx = zumu.CreateCell(4);
+            znx.CellStyle = getcellstyleYoubian(workbook);
+            ICell hek = zumu.CreateCell(5);
+            hek.CellStyle = getcellstyleYoubian(workbook);
+            hek.SetCellValue("Limited Length(≤)");
+            ICell od = zumu.CreateCell(6);
+            od.CellStyle = getcellstyleYoubian(workbook);
+            od.SetCellValue("Actual Length");
+
+            IRow one2 = sheettr.CreateRow(15 + pipelineofall.Count);
+            ICell znx2 = one2.CreateCell(1);
+            znx2.CellStyle = getcellstyleYoubian(workbook);
+            ICell hek2 = one2.CreateCell(2);
+            hek2.CellStyle = getcellstyleYoubian(workbook);
+            ICell od2 = one2.CreateCell(3);
+            od2.CellStyle = getcellstyleYoubian(workbook);
+            ICell od3 = one2.CreateCell(4);
+            od3.CellStyle = getcellstyleYoubian(workbook);
+            ICell od1 = one2.CreateCell(5);
+            od1.CellStyle = getcellstyleYoubian(workbook);
+            //根据全局变量显示英尺还是米
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)
+            {
+                od1.SetCellValue("m");
+                ICell od4 = one2.CreateCell(6);
+                od4.CellStyle = getcellstyleYoubian(workbook);
+                od4.SetCellValue("m");
+            }
+            else
+            {
+                od1.SetCellValue("ft");
+                ICell od4 = one2.CreateCell(6);
+                od4.CellStyle = getcellstyleYoubian(workbook);
+                od4.SetCellValue("ft");
+            }
+
+            sheettr.AddMergedRegion(new CellRangeAddress(16 + pipelineofall.Count, 16 + pipelineofall.Count, 1, 4));
+            IRow hang = sheettr.CreateRow(16 + pipelineofall.Count);
+            ICell zhong = hang.CreateCell(1);
+            zhong.CellStyle = getcellstyleYoubian(workbook);
+            zhong.SetCellValue("Actual total length of connecting pipe");
+            ICell guoyu = hang.CreateCell(2);
+            guoyu.CellStyle = getcellstyleYoubian(workbook);
+            ICell of = hang.CreateCell(3);
+            of.CellStyle = getcellstyleYoubian(workbook);
+            ICell er = hang.CreateCell(4);
+            er.CellStyle = getcellstyleYoubian(workbook);
+
+            ICell sixtymeters1 = hang.CreateCell(5);
+            sixtymeters1.CellStyle = getcellstyleYoubian(workbook);
+            // Every later lookup on temp uses an exact type string. A string that getType() did
+            // not produce raises KeyNotFoundException. When there are no systems, key is empty and
+            // key[0] throws ArgumentOutOfRangeException.
+            Dictionary<string, SystemCheck_Lowtemp.LengthItem> temp = key[0];//现只有 一个项目情况
+            sixtymeters1.SetCellValue(temp["Total length"].getLimit_M());
+            ICell sixtymeters2 = hang.CreateCell(6);
+            sixtymeters2.CellStyle = getcellstyleYoubian(workbook);
+            sixtymeters2.SetCellValue(temp["Total length"].getActuralLength());
+
+            sheettr.AddMergedRegion(new CellRangeAddress(17 + pipelineofall.Count, 18 + pipelineofall.Count, 1, 3));
+            IRow meiguiyuan = sheettr.CreateRow(17 + pipelineofall.Count);
+            ICell yuanchuang = meiguiyuan.CreateCell(1);
+            yuanchuang.CellStyle = getcellstyleYoubian(workbook);
+            yuanchuang.SetCellValue("Length from ODU to the farthest IDU");
+            ICell stringleng = meiguiyuan.CreateCell(2);
+            stringleng.CellStyle = getcellstyleYoubian(workbook);
+            ICell stringleng1 = meiguiyuan.CreateCell(3);
+            stringleng1.CellStyle = getcellstyleYoubian(workbook);
+            ICell ketlk = meiguiyuan.CreateCell(4);
+            ketlk.CellStyle = getcellstyleYoubian(workbook);
+            ketlk.SetCellValue("Actual Length");
+            ICell llllk = meiguiyuan.CreateCell(5);
+            llllk.CellStyle = getcellstyleYoubian(workbook);
+            llllk.SetCellValue(temp["Length of farthest pipe(Actual length)"].getLimit_M());
+            ICell wwwq = meiguiyuan.CreateCell(6);
+            wwwq.CellStyle = getcellstyleYoubian(workbook);
+            wwwq.SetCellValue(temp["Length of farthest pipe(Actual length)"].getActuralLength());
+
+            IRow siguyuan = sheettr.CreateRow(18 + pipelineofall.Count);
+            ICell dddd = siguyuan.CreateCell(1);
+            dddd.CellStyle = getcellstyleYoubian(workbook);
+            dddd.SetCellValue("Length from ODU to the farthest IDU");
+            ICell zzzz = siguyuan.CreateCell(2);
+            zzzz.CellStyle = getcellstyleYoubian(workbook);
+            ICell er2 = siguyuan.CreateCell(3);
+            er2.CellStyle = getcellstyleYoubian(workbook);
+            ICell uiuiui = siguyuan.CreateCell(4);
+            uiuiui.CellStyle = getcellstyleYoubian(workbook);
+            uiuiui.SetCellValue("Equivalent Length");
+            ICell bbbbb = siguyuan.CreateCell(5);
+            bbbbb.CellStyle = getcellstyleYoubian(workbook);
+            ICell vvvvv = siguyuan.CreateCell(6);
+            vvvvv.CellStyle = getcellstyleYoubian(workbook);
+
+
+            sheettr.AddMergedRegion(new CellRangeAddress(19 + pipelineofall.Count, 19 + pipelineofall.Count, 1, 4));
+            IRow jijkk = sheettr.CreateRow(19 + pipelineofall.Count);
+            ICell mama = jijkk.CreateCell(1);
+            mama.CellStyle = getcellstyleYoubian(workbook);
+            mama.SetCellValue("Difference of the pipelength from the farthest IDU to the nearest IDU");
+            ICell jeje = jijkk.CreateCell(2);
+            jeje.CellStyle = getcellstyleYoubian(workbook);
+            ICell djij = jijkk.CreateCell(3);
+            djij.CellStyle = getcellstyleYoubian(workbook);
+            ICell didi = jijkk.CreateCell(4);
+            didi.CellStyle = getcellstyleYoubian(workbook);
+            ICell jmj = jijkk.CreateCell(5);
+            jmj.CellStyle = getcellstyleYoubian(workbook);
+            // This limit is fixed text, not taken from a LengthItem, and the actual column stays a
+            // dash.
+            jmj.SetCellValue("40");
+            ICell jdkj = jijkk.CreateCell(6);
+            jdkj.CellStyle = getcellstyleYoubian(workbook);
+            jdkj.SetCellValue("——");
+
+
+            sheettr.AddMergedRegion(new CellRangeAddress(20 + pipelineofall.Count, 20 + pipelineofall.Count, 1, 4));
+            IRow dgdljdd = sheettr.CreateRow(20 + pipelineofall.Count);
+            ICell djkjdd = dgdljdd.CreateCell(1);
+            djkjdd.CellStyle = getcellstyleYoubian(workbook);
+            djkjdd.SetCellValue("Distance from the first indoor branch pipe to the farthest IDU");
+            ICell ldkjlkd = dgdljdd.CreateCell(2);
+            ldkjlkd.CellStyle = getcellstyleYoubian(workbook);
+            ICell lkdlkkd = dgdljdd.CreateCell(3);
+            lkdlkkd.CellStyle = getcellstyleYoubian(workbook);
+            ICell lkklkd = dgdljdd.CreateCell(4);
+            lkklkd.CellStyle = getcellstyleYoubian(workbook);
+            ICell kdlkd = dgdljdd.CreateCell(5);
+            kdlkd.CellStyle = getcellstyleYoubian(workbook);
+            kdlkd.SetCellValue(temp["Equivalent from the first branch to the farthest IDU"].getLimit_M());
+            ICell kdikid = dgdljdd.CreateCell(6);
+            kdikid.CellStyle = getcellstyleYoubian(workbook);
+            kdikid.SetCellValue(temp["Equivalent from the first branch to the farthest IDU"].getActuralLength());
+
+            sheettr.AddMergedRegion(new CellRangeAddress(21 + pipelineofall.Count, 22 + pipelineofall.Count, 1, 3));
+            IRow jdijid = sheettr.CreateRow(21 + pipelineofall.Count);
+            ICell dkijdj = jdijid.CreateCell(1);
+            dkijdj.CellStyle = getcellstyleYoubian(workbook);
+            dkijdj.SetCellValue("Maximum height difference H between IDU and ODU");
+            ICell didjid = jdijid.CreateCell(2);
+            didjid.CellStyle = getcellstyleYoubian(workbook);
+            ICell idjdij = jdijid.CreateCell(3);
+            idjdij.CellStyle = getcellstyleYoubian(workbook);
+            ICell djdij = jdijid.CreateCell(4);
+            djdij.CellStyle = getcellstyleYoubian(workbook);
+            djdij.SetCellValue("When ODU is in upper side");
+            ICell djid = jdijid.CreateCell(5);
+            djid.CellStyle = getcellstyleYoubian(workbook);
+            djid.SetCellValue(temp["Height difference between ODU & IDU(ODU at upper)"].getLimit_M());
+            ICell oedeod = jdijid.CreateCell(6);
+            oedeod.CellStyle = getcellstyleYoubian(workbook);
+            oedeod.SetCellValue(temp["Height difference between ODU & IDU(ODU at upper)"].getActuralLength());
+
+            IRow vbbbbbbb = sheettr.CreateRow(22 + pipelineofall.Count);
+            ICell cvvv = vbbbbbbb.CreateCell(1);
+            cvvv.CellStyle = getcellstyleYoubian(workbook);
+            ICell vv = vbbbbbbb.CreateCell(2);
+            vv.CellStyle = getcellstyleYoubian(workbook);
+            ICell xzxzz = vbbbbbbb.CreateCell(3);
+            xzxzz.CellStyle = getcellstyleYoubian(workbook);
+            ICell bfgfdg = vbbbbbbb.CreateCell(4);
+            bfgfdg.CellStyle = getcellstyleYoubian(workbook);
+            bfgfdg.SetCellValue("When ODU is in lower side");
+            ICell erwerwe = vbbbbbbb.CreateCell(5);
+            erwerwe.CellStyle = getcellstyleYoubian(workbook);
+            erwerwe.SetCellValue(temp["Height difference between ODU & IDU(ODU at lower)"].getLimit_M());
+            ICell werwer = vbbbbbbb.CreateCell(6);
+            werwer.CellStyle = getcellstyleYoubian(workbook);
+            werwer.SetCellValue(temp["Height difference between ODU & IDU(ODU at lower)"].getActuralLength());
+
+            IRow cbbcbbcb = sheettr.CreateRow(23 + pipelineofall.Count);
+            sheettr.AddMergedRegion(new CellRangeAddress(23 + pipelineofall.Count, 23 + pipelineofall.Count, 1, 4));
+            ICell cbcb = cbbcbbcb.CreateCell(1);
+            cbcb.CellStyle = getcellstyleYoubian(workbook);
+            cbcb.SetCellValue("The maximum height difference between outdoor unit and hydro box");
+            ICell cbbcv = cbbcbbcb.CreateCell(2);
+            cbbcv.CellStyle = getcellstyleYoubian(workbook);
+            ICell cvbcv = cbbcbbcb.CreateCell(3);
+            cvbcv.CellStyle = getcellstyleYoubian(workbook);
+            ICell cbcvb = cbbcbbcb.CreateCell(4);
+            cbcvb.CellStyle = getcellstyleYoubian(workbook);
+            ICell cdc = cbbcbbcb.CreateCell(5);
+            cdc.CellStyle = getcellstyleYoubian(workbook);
+            // The limits on this row and the later fixed rows come from FIXED_PIPE_LENGTH. No
+            // actual value is measured for them, so the actual column shows a dash.
+            cdc.SetCellValue(fennoVex.drawPicture.SystemCheck_Lowtemp.FIXED_PIPE_LENGTH.getOduToHydroHeigth());
+            ICell one11 = cbbcbbcb.CreateCell(6);
+            one11.CellStyle = getcellstyleYoubian(workbook);
+            one11.SetCellValue("——");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(24 + pipelineofall.Count, 24 + pipelineofall.Count, 1, 4));
+            IRow a2 = sheettr.CreateRow(24 + pipelineofall.Count);
+            ICell b2 = a2.CreateCell(1);
+            b2.CellStyle = getcellstyleYoubian(workbook);
+            b2.SetCellValue("Maximum height difference h between IDUs");
+            ICell c2 = a2.CreateCell(2);
+            c2.CellStyle = getcellstyleYoubian(workbook);
+            ICell d2 = a2.CreateCell(3);
+            d2.CellStyle = getcellstyleYoubian(workbook);
+            ICell e2 = a2.CreateCell(4);
+            e2.CellStyle = getcellstyleYoubian(workbook);
+            ICell f2 = a2.CreateCell(5);
+            f2.CellStyle = getcellstyleYoubian(workbook);
+            f2.SetCellValue(temp["Height difference between IDU"].getLimit_M());
+            ICell g2 = a2.CreateCell(6);
+            g2.CellStyle = getcellstyleYoubian(workbook);
+            g2.SetCellValue(temp["Height difference between IDU"].getActuralLength());
+
+            sheettr.AddMergedRegion(new CellRangeAddress(25 + pipelineofall.Count, 25 + pipelineofall.Count, 1, 4));
+            IRow a3 = sheettr.CreateRow(25 + pipelineofall.Count);
+            ICell b3 = a3.CreateCell(1);
+            b3.CellStyle = getcellstyleYoubian(workbook);
+            b3.SetCellValue("Maximum length of main pipe");
+            ICell c3 = a3.CreateCell(2);
+            c3.CellStyle = getcellstyleYoubian(workbook);
+            ICell d3 = a3.CreateCell(3);
+            d3.CellStyle = getcellstyleYoubian(workbook);
+            ICell e3 = a3.CreateCell(4);
+            e3.CellStyle = getcellstyleYoubian(workbook);
+            ICell f3 = a3.CreateCell(5);
+            f3.CellStyle = getcellstyleYoubian(workbook);
+            f3.SetCellValue(fennoVex.drawPicture.SystemCheck_Lowtemp.FIXED_PIPE_LENGTH.getMaxMainLength());
+            ICell g3 = a3.CreateCell(6);
+            g3.CellStyle = getcellstyleYoubian(workbook);
+            g3.SetCellValue("——");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(26 + pipelineofall.Count, 26 + pipelineofall.Count, 1, 4));
+            IRow a4 = sheettr.CreateRow(26 + pipelineofall.Count);
+            ICell b4 = a4.CreateCell(1);
+            b4.CellStyle = getcellstyleYoubian(workbook);
+            b4.SetCellValue("Length from IDU to the nearest branch pipe");
+            ICell c4 = a4.CreateCell(2);
+            c4.CellStyle = getcellstyleYoubian(workbook);
+            ICell d4 = a4.CreateCell(3);
+            d4.CellStyle = getcellstyleYoubian(workbook);
+            ICell e4 = a4.CreateCell(4);
+            e4.CellStyle = getcellstyleYoubian(workbook);
+            ICell f4 = a4.CreateCell(5);
+            f4.CellStyle = getcellstyleYoubian(workbook);
+            f4.SetCellValue(fennoVex.drawPicture.SystemCheck_Lowtemp.FIXED_PIPE_LENGTH.getIduToBranchLength());
+            ICell g4 = a4.CreateCell(6);
+            g4.CellStyle = getcellstyleYoubian(workbook);
+            g4.SetCellValue("——");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(27 + pipelineofall.Count, 27 + pipelineofall.Count, 1, 4));
+            IRow a5 = sheettr.CreateRow(27 + pipelineofall.Count);
+            ICell b5 = a5.CreateCell(1);
+            b5.CellStyle = getcellstyleYoubian(workbook);
+            b5.SetCellValue("The length of the maximum refrigerant pipe between outdoor unit and hydro box");
+            ICell c5 = a5.CreateCell(2);
+            c5.CellStyle = getcellstyleYoubian(workbook);
+            ICell d5 = a5.CreateCell(3);
+            d5.CellStyle = getcellstyleYoubian(workbook);
+            ICell e5 = a5.CreateCell(4);
+            e5.CellStyle = getcellstyleYoubian(workbook);
+            ICell f5 = a5.CreateCell(5);
+            f5.CellStyle = getcellstyleYoubian(workbook);
+            f5.SetCellValue(fennoVex.drawPicture.SystemCheck_Lowtemp.FIXED_PIPE_LENGTH.getOduToHydroLength());
+            ICell g5 = a5.CreateCell(6);
+            g5.CellStyle = getcellstyleYoubian(workbook);
+            g5.SetCellValue("——");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(28 + pipelineofall.Count, 28 + pipelineofall.Count, 1, 4));
+            IRow a6 = sheettr.CreateRow(28 + pipelineofall.Count);
+            ICell b6 = a6.CreateCell(1);
+            b6.CellStyle = getcellstyleYoubian(workbook);
+            b6.SetCellValue("The length of connection pipe between hydro box and water tank");
+            ICell c6 = a6.CreateCell(2);
+            c6.CellStyle = getcellstyleYoubian(workbook);
+            ICell d6 = a6.CreateCell(3);
+            d6.CellStyle = getcellstyleYoubian(workbook);
+            ICell e6 = a6.CreateCell(4);
+            e6.CellStyle = getcellstyleYoubian(workbook);
+            ICell f6 = a6.CreateCell(5);
+            f6.CellStyle = getcellstyleYoubian(workbook);
+            f6.SetCellValue(fennoVex.drawPicture.SystemCheck_Lowtemp.FIXED_PIPE_LENGTH.getHydroToWaterTankLength());
+            ICell g6 = a6.CreateCell(6);
+            g6.CellStyle = getcellstyleYoubian(workbook);
+            g6.SetCellValue("——");
+
+            sheettr.AddMergedRegion(new CellRangeAddress(31 + pipelineofall.Count, 32 + pipelineofall.Count, 3, 3));
+            IRow a8 = sheettr.CreateRow(31 + pipelineofall.Count);
+            ICell b8 = a8.CreateCell(1);
+            b8.CellStyle = getcellstyleYoubian(workbook);
+            b8.SetCellValue("Pipe Size");
+            ICell c8 = a8.CreateCell(2);
+            c8.CellStyle = getcellstyleYoubian(workbook);
+            c8.SetCellValue("Total Length");
+            ICell d8 = a8.CreateCell(3);
+            d8.CellStyle = getcellstyleYoubian(workbook);
+            d8.SetCellValue("Number of Elbows");
+
+            IRow a9 = sheettr.CreateRow(32 + pipelineofall.Count);
+            ICell b9 = a9.CreateCell(1);
+            b9.CellStyle = getcellstyleYoubian(workbook);
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)//国际
+            {
+                b9.SetCellValue("mm");
+                ICell c9 = a9.CreateCell(2);
+                c9.CellStyle = getcellstyleYoubian(workbook);
+                c9.SetCellValue("m");
+            }
+            else
+            {
+                b9.SetCellValue("inch");
+                ICell c9 = a9.CreateCell(2);
+                c9.CellStyle = getcellstyleYoubian(workbook);
+                c9.SetCellValue("ft");
+            }
+        
+            ICell d9 = a9.CreateCell(3);
+            d9.CellStyle = getcellstyleYoubian(workbook);
+
+            // The size rows follow the unit row at 32 + n directly.
+            int and = 33 + pipelineofall.Count;
+            Dictionary<string, double> testdice = new Dictionary<string, double>();
+            Dictionary<string, int> qg = form.getBranchPipeListcount();
+            // If UNIT is neither metric nor British, testdice stays empty and no size rows are
+            // written. getPipeDict must hold "gas_mm" or "gas_inch", or the indexer throws
+            // KeyNotFoundException.
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)
+            {
+                testdice = form.getPipeDict()["gas_mm"];
+            }
+            else if (Init.UNIT == Init.UNIT_BRITISH)
+            {
+                testdice = form.getPipeDict()["gas_inch"];
+            }
+            foreach (KeyValuePair<string, double> kv in testdice)
+            {
+                IRow tihuanbiao = sheettr.CreateRow(and);
+                ICell dayaidy = tihuanbiao.CreateCell(1);
+                dayaidy.CellStyle = getcellstyleYoubian(workbook);
+                dayaidy.SetCellValue(kv.Key);
+                ICell aisdoioa = tihuanbiao.CreateCell(2);
+                aisdoioa.CellStyle = getcellstyleYoubian(workbook);
+                aisdoioa.SetCellValue(kv.Value);
+                ICell vzvssd = tihuanbiao.CreateCell(3);
+                vzvssd.CellStyle = getcellstyleYoubian(workbook);
+                vzvssd.SetCellValue("");
+                and += 1;
+            }
+            and += 1;
+            // The section title merge covers two rows, so the Models/Qty header starts two rows
+            // below it, after one blank row above the title.
+            sheettr.AddMergedRegion(new CellRangeAddress(and, and+1, 1, 5));
+            IRow f3rwer = sheettr.CreateRow(and);
+            ICell zhildfg = f3rwer.CreateCell(1);
+            zhildfg.CellStyle = getcellstyleDaziti(workbook);
+            zhildfg.SetCellValue("3.3  Branch Header");
+            and += 2;
+            IRow bt = sheettr.CreateRow(and);
+            ICell llf = bt.CreateCell(1);
+            llf.CellStyle = getcellstyleYoubian(workbook);
+            llf.SetCellValue("Models");
+            ICell fff = bt.CreateCell(2);
+            fff.CellStyle = getcellstyleYoubian(workbook);
+            fff.SetCellValue("Qty");
+            and += 1;
+            // One row per branch pipe model with its count, taken from getBranchPipeListcount.
+            foreach (KeyValuePair<string, int> kv in qg)
+            {
+                IRow wadad = sheettr.CreateRow(and);
+                ICell adsdef = wadad.CreateCell(1);
+                adsdef.CellStyle = getcellstyleYoubian(workbook);
+                adsdef.SetCellValue(kv.Key);
+                ICell dsads = wadad.CreateCell(2);
+                dsads.CellStyle = getcellstyleYoubian(workbook);
+                dsads.SetCellValue(kv.Value);
+                and += 1;
+            }
+        }
+
+
+        public static void getSpec(IWorkbook workbook, ISheet sheettr)
+        {
+            // Paper size 9 is A4, as on the other sheets.
+            sheettr.PrintSetup.PaperSize = (short)9;
+            sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
+
+            sheettr.SetColumnWidth(1, 256 * 20);
+            sheettr.SetColumnWidth(2, 256 * 20);
+            sheettr.SetColumnWidth(3, 256 * 20);
+            sheettr.SetColumnWidth(4, 256 * 20);
+            sheettr.SetColumnWidth(5, 256 * 20);
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
+
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("SPEC");
+
+            byte[] bytes1 = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
+            int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+            HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+            HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, 1, 0, 2);
+            HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> outgeshu = form.getAllOutdoorModelToTypeDict();//获取外机个数
+
+            IRow guanx = sheettr.CreateRow(2);
+            ICell cellguanx = guanx.CreateCell(0);
+            cellguanx.CellStyle = getcellstyleKuang(workbook);
+            cellguanx.SetCellValue("Change for");
+            ICell cellyong = guanx.CreateCell(1);
+            cellyong.CellStyle = getcellstyleKuang(workbook);
+            cellyong.SetCellValue("Life");
+
+            IRow zhohji = sheettr.CreateRow(4);
+            ICell celzongj = zhohji.CreateCell(1);
+            celzongj.CellStyle = getcellstyleDaziti(workbook);
+            celzongj.SetCellValue("3.4     Additional refrigerant required");
+
+            IRow celme = sheettr.CreateRow(6);
+            ICell diallptype = celme.CreateCell(1);
+            diallptype.CellStyle = getcellstyleYoubian(workbook);
+            diallptype.SetCellValue("Refrigerant");
+            ICell diallpmod = celme.CreateCell(2);
+            diallpmod.CellStyle = getcellstyleYoubian(workbook);
+            diallpmod.SetCellValue("Net Weight(lb)");
+
+            IRow mulpen = sheettr.CreateRow(7);
+            ICell cellmulpen = mulpen.CreateCell(1);
+            cellmulpen.CellStyle = getcellstyleYoubian(workbook);
+            cellmulpen.SetCellValue("R410A");
+            ICell celdalnu = mulpen.CreateCell(2);
+            celdalnu.CellStyle = getcellstyleYoubian(workbook);
+            // The coolant supplement is converted for the "Net Weight(lb)" header. In metric it is
+            // multiplied by 2.2046, the kilogram-to-pound factor, so 5 becomes 11.023. In British
+            // it is multiplied by 0.0625, which divides by 16, so 40 becomes 2.5. Any other UNIT
+            // value leaves the cell empty. The result is stored as text rounded to three places.
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)//kg
+            {
+                // The total passes through ToString and Double.Parse, both in the current culture,
+                // so it round-trips as long as the culture does not change in between. A
+                // non-numeric value throws FormatException.
+                Double zongliang = Double.Parse(form.getTotalCoolantSupplement().ToString());
+                Double ff = zongliang * 2.2046d;
+                celdalnu.SetCellValue(Math.Round(ff, 3).ToString());
+            }
+            else if (Init.UNIT == Init.UNIT_BRITISH)//磅
+            {
+                Double zongliang = Double.Parse(form.getTotalCoolantSupplement().ToString());
+                Double ff = zongliang * 0.0625d;
+                celdalnu.SetCellValue(Math.Round(ff, 3).ToString());
+            }
+            sheettr.AddMergedRegion(new CellRangeAddress(9, 10, 1, 5));
+            IRow dangshu = sheettr.CreateRow(9);
+            ICell shang = dangshu.CreateCell(1);
+            shang.CellStyle = getcellstyleDaziti(workbook);
+            shang.SetCellValue("3.5  Electric System Config");
+
+            IRow lk = sheettr.CreateRow(11);
+            ICell lkl = lk.CreateCell(1);
+            lkl.CellStyle = getcellstyleWubian(workbook);
+            lkl.SetCellValue("ODU Main");
+
+            // Data rows start at 14, under the header at 13.
+            int lankeng = 14;
+            IRow tangyaji = sheettr.CreateRow(13);
+            ICell tangyiaji = tangyaji.CreateCell(1);
+            tangyiaji.CellStyle = getcellstyleYoubian(workbook);
+            tangyiaji.SetCellValue("ID");
+            ICell cellqiguan = tangyaji.CreateCell(2);
+            cellqiguan.CellStyle = getcellstyleYoubian(workbook);
+            cellqiguan.SetCellValue("ODU Model");
+            ICell cellyeg = tangyaji.CreateCell(3);
+            cellyeg.CellStyle = getcellstyleYoubian(workbook);
+            cellyeg.SetCellValue("Circuit Breaker(A)");
+            ICell cellgyg = tangyaji.CreateCell(4);
+            cellgyg.CellStyle = getcellstyleYoubian(workbook);
+            cellgyg.SetCellValue("MCA(A)");
+            ICell cellggu = tangyaji.CreateCell(5);
+            cellggu.CellStyle = getcellstyleYoubian(workbook);
+            cellggu.SetCellValue("MOP(A)");
+
+
+            // The ID column receives the model's count (kv.Value), one row per model.
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+                IRow selectcon = sheettr.CreateRow(lankeng);
+                ICell celorner = selectcon.CreateCell(1);
+                celorner.CellStyle = getcellstyleYoubian(workbook);
+                celorner.SetCellValue(kv.Value);
+                ICell cellprice = selectcon.CreateCell(2);
+                cellprice.CellStyle = getcellstyleYoubian(workbook);
+                cellprice.SetCellValue(kv.Key);
+                ICell cellspe = selectcon.CreateCell(3);
+                cellspe.CellStyle = getcellstyleYoubian(workbook);
+                cellspe.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
+                ICell cellnum = selectcon.CreateCell(4);
+                cellnum.CellStyle = getcellstyleYoubian(workbook);
+                cellnum.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
+                ICell celltype = selectcon.CreateCell(5);
+                celltype.CellStyle = getcellstyleYoubian(workbook);
+                celltype.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
+                lankeng += 1;
+            }
+            lankeng += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 5));
+            IRow shaus = sheettr.CreateRow(lankeng);
+            ICell danpshaus = shaus.CreateCell(1);
+            danpshaus.CellStyle = getcellstyleWubian(workbook);
+            danpshaus.SetCellValue("Outdoor Unit");
+            lankeng += 2;
+            sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 2));
+            IRow ludingl = sheettr.CreateRow(lankeng);
+            ICell celmoteprice = ludingl.CreateCell(1);
+            celmoteprice.CellStyle = getcellstyleYoubian(workbook);
+            celmoteprice.SetCellValue("ODU Model");
+            ICell cellqtype = ludingl.CreateCell(2);
+            cellqtype.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellkk = ludingl.CreateCell(3);
+            cellkk.CellStyle = getcellstyleYoubian(workbook);
+            cellkk.SetCellValue("Circuit Breaker(A)");
+            ICell cellhj = ludingl.CreateCell(4);
+            cellhj.CellStyle = getcellstyleYoubian(workbook);
+            cellhj.SetCellValue("MCA(A)");
+            ICell celmo = ludingl.CreateCell(5);
+            celmo.CellStyle = getcellstyleYoubian(workbook);
+            celmo.SetCellValue("MOP(A)");
+
+
+            lankeng += 1;
+            // Each row merges columns B and C, matching the merged ODU Model header above.
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+                sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 2));
+                IRow zhigqencn = sheettr.CreateRow(lankeng);
+                ICell cellor = zhigqencn.CreateCell(1);
+                cellor.CellStyle = getcellstyleYoubian(workbook);
+                cellor.SetCellValue(kv.Key);
+                ICell celpric = zhigqencn.CreateCell(2);
+                celpric.CellStyle = getcellstyleYoubian(workbook);
+                ICell celspec = zhigqencn.CreateCell(3);
+                celspec.CellStyle = getcellstyleYoubian(workbook);
+                celspec.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
+                ICell celnumbjk = zhigqencn.CreateCell(4);
+                celnumbjk.CellStyle = getcellstyleYoubian(workbook);
+                celnumbjk.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
+                ICell celtyp = zhigqencn.CreateCell(5);
+                celtyp.CellStyle = getcellstyleYoubian(workbook);
+                celtyp.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
+                lankeng += 1;
+            }
+
+            lankeng += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 5));
+            IRow ludingl1 = sheettr.CreateRow(lankeng);
+            ICell danpshaus1 = ludingl1.CreateCell(1);
+            danpshaus1.CellStyle = getcellstyleWubian(workbook);
+            danpshaus1.SetCellValue("IDU Electric");
+            lankeng += 2;
+            IRow tangyaji2 = sheettr.CreateRow(lankeng);
+            ICell tangyiaji2 = tangyaji2.CreateCell(1);
+            tangyiaji2.CellStyle = getcellstyleYoubian(workbook);
+            tangyiaji2.SetCellValue("ID");
+            ICell cellqiguan2 = tangyaji2.CreateCell(2);
+            cellqiguan2.CellStyle = getcellstyleYoubian(workbook);
+            cellqiguan2.SetCellValue("IDU Model");
+            ICell cellyeg2 = tangyaji2.CreateCell(3);
+            cellyeg2.CellStyle = getcellstyleYoubian(workbook);
+            cellyeg2.SetCellValue("Circuit Breaker(A)");
+            ICell cellgyg2 = tangyaji2.CreateCell(4);
+            cellgyg2.CellStyle = getcellstyleYoubian(workbook);
+            cellgyg2.SetCellValue("MCA(A)");
+            ICell cellggu2 = tangyaji2.CreateCell(5);
+            cellggu2.CellStyle = getcellstyleYoubian(workbook);
+            cellggu2.SetCellValue("MOP(A)");
+
+            // Indoor rows follow the same pattern: count in column B, model in column C.
+            lankeng += 1; Dictionary<string, int> ingeshu = form.getAllIndoorModelToTypeDict();//获取内机个数
+            foreach (KeyValuePair<string, int> kv in ingeshu)
+            {
+                DataSet ds = database.getAccessinordoor(3, kv.Key);
+                IRow cou = sheettr.CreateRow(lankeng);
+                ICell celcound1 = cou.CreateCell(1);
+                celcound1.CellStyle = getcellstyleYoubian(workbook);
+                celcound1.SetCellValue(kv.Value);
+                ICell celcou = cou.CreateCell(2);
+                celcou.CellStyle = getcellstyleYoubian(workbook);
+                celcou.SetCellValue(kv.Key);
+                ICell celcoun3 = cou.CreateCell(3);
+                celcoun3.CellStyle = getcellstyleYoubian(workbook);
+                celcoun3.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                ICell celcoun4 = cou.CreateCell(4);
+                celcoun4.CellStyle = getcellstyleYoubian(workbook);
+                celcoun4.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
+                ICell celcoun5 = cou.CreateCell(5);
+                celcoun5.CellStyle = getcellstyleYoubian(workbook);
+                celcoun5.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                lankeng += 1;
+            }
+        }
+
+
+        /// <summary>
+        /// Material list with one row per indoor model, then outdoor model, then branch pipe model,
+        /// each with its count written as text.
+        /// </summary>
+        public static void getlist(IWorkbook workbook, ISheet sheet)
+        {
+            sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 2));
+            sheet.SetColumnWidth(0, 256 * 30);
+            sheet.SetColumnWidth(2, 256 * 30);
+            IRow parameter = sheet.CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("List of materials");
+
+            IRow rang = sheet.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru1.SetCellValue("Model");
+            ICell rru2 = rang.CreateCell(1);
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru2.SetCellValue("Quantity");
+            ICell rru3 = rang.CreateCell(2);
+            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru3.SetCellValue("Mode");
+            int w = 0;
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> a = form.getBranchPipeListcount();//获取冷媒分叉管matrix
+            Dictionary<string, int> ingeshu = form.getAllIndoorModelToTypeDict();//获取内机个数
+            Dictionary<string, int> outgeshu = form.getAllOutdoorModelToTypeDict();//获取外机个数
+            foreach (KeyValuePair<string, int> kv in ingeshu)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value.ToString());
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // Only "English" and "Chinese" fill the Mode cell. Any other language value leaves
+                // it blank.
+                switch (Init.selectlangle)
+                { 
+                    case "English":
+                        // Reads through IndoorUnit.db, not database. Rows[0] throws when the model
+                        // has no row.
+                        js.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型英语"].ToString());
+                        break;
+                    case "Chinese":
+                        js.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型"].ToString());
+                        break;
+                }
+
+                w += 1;
+            }
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value.ToString());
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // In English the outdoor mode is fixed text. In Chinese it is read from the
+                // outdoor table.
+                switch (Init.selectlangle)
+                {
+                    case "English":
+                        js.SetCellValue("Low-temp");
+                        break;
+                    case "Chinese":
+                        js.SetCellValue(fennoVex.ADO.database.getAccessinordoor(4, kv.Key).Tables[0].Rows[0]["外机类型"].ToString());
+                        break;
+                }
+                w += 1;
+            }
+            foreach (KeyValuePair<string, int> kv in a)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key.ToString());
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value.ToString());
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                js.SetCellValue("Branch pipe");
+                w += 1;
+            }
+        }
+
+        public static void getinparam(IWorkbook workbook, ISheet sheet)
+        {
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> ingeshu = form.getAllIndoorModelToTypeDict();//获取内机个数
+
+            sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 14));
+            IRow parameter = sheet.CreateRow(0);
+            sheet.SetColumnWidth(0, 256 * 30);
+            sheet.SetColumnWidth(5, 256 * 30);
+            sheet.SetColumnWidth(6, 256 * 30);
+            sheet.SetColumnWidth(8, 256 * 30);
+            sheet.SetColumnWidth(9, 256 * 40);
+            sheet.SetColumnWidth(10, 256 * 30);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Indoor parameters");
+
+            IRow rang = sheet.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru1.SetCellValue("Indoor Model");
+            ICell rru2 = rang.CreateCell(1);
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru2.SetCellValue("Cooling Capacity Imperial unit(btu/h)");
+            ICell rru3 = rang.CreateCell(2);
+            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru3.SetCellValue("Cooling Capacity Metric unit(KW)");
+
+            ICell rru4 = rang.CreateCell(3);
+            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru4.SetCellValue("Heating Capacity Imperial unit(btu/h)");
+            ICell rru5 = rang.CreateCell(4);
+            rru5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru5.SetCellValue("Heating Capacity Metric unit(KW)");
+
+            ICell rru6 = rang.CreateCell(5);
+            rru6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru6.SetCellValue("Air Volume Imperial unit(cfm)");
+            ICell rru7 = rang.CreateCell(6);
+            rru7.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru7.SetCellValue("Air Volume Metric unit(mm)");
+
+            ICell rru8 = rang.CreateCell(7);
+            rru8.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru8.SetCellValue("Static pressure(Pa)");
+            ICell rru9 = rang.CreateCell(8);
+            rru9.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru9.SetCellValue("Sound pressure level(dB(A))");
+
+            ICell rru10 = rang.CreateCell(9);
+            rru10.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru10.SetCellValue("Shape of Imperial unit System(in)");
+            ICell rru11 = rang.CreateCell(10);
+            rru11.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru11.SetCellValue("Shape of Metric unit System(mm)");
+
+            ICell rru12 = rang.CreateCell(11);
+            rru12.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru12.SetCellValue("Power(V)");
+            ICell rru13 = rang.CreateCell(12);
+            rru13.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru13.SetCellValue("Minimum current(A)");
+            ICell rru14 = rang.CreateCell(13);
+            rru14.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru14.SetCellValue("Fusing current(A)");
+            ICell rru15 = rang.CreateCell(14);
+            rru15.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru15.SetCellValue("Static pressure(Pa)");
+
+            int w = 0;
+            
+
+            foreach (KeyValuePair<string, int> kv in ingeshu)
+            {
+                DataSet ds = database.getAccessinordoor(3, kv.Key);
+
+                // One row per unit, not per model, so a model with count 3 is repeated three
+                // times. The lookup still runs once per model.
+                for (int i = 0; i < kv.Value; i++)
+                {
+                    IRow tt = sheet.CreateRow(w + 2);
+                    // w moves right after the row is created, so the next pass writes to the
+                    // following row.
+                    w += 1;
+                    tt.Height = 400;
+                    ICell hg = tt.CreateCell(0);
+                    hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hg.SetCellValue(kv.Key);
+
+                    ICell hguy = tt.CreateCell(1);
+                    hguy.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hguy.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                    ICell hgih = tt.CreateCell(2);
+                    hgih.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgih.SetCellValue(ds.Tables[0].Rows[0]["制冷量国际制"].ToString());
+                    ICell hgi = tt.CreateCell(3);
+                    hgi.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgi.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
+                    ICell hgj = tt.CreateCell(4);
+                    hgj.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgj.SetCellValue(ds.Tables[0].Rows[0]["制热量国际制"].ToString());
+                    ICell hgk = tt.CreateCell(5);
+                    hgk.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgk.SetCellValue(ds.Tables[0].Rows[0]["风量英制"].ToString());
+                    ICell hgl = tt.CreateCell(6);
+                    hgl.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgl.SetCellValue(ds.Tables[0].Rows[0]["风量国际制"].ToString());
+                    ICell hgm = tt.CreateCell(7);
+                    hgm.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgm.SetCellValue(ds.Tables[0].Rows[0]["静压"].ToString());
+                    ICell hgn = tt.CreateCell(8);
+                    hgn.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgn.SetCellValue(ds.Tables[0].Rows[0]["噪音级"].ToString());
+                    ICell hgo = tt.CreateCell(9);
+                    hgo.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgo.SetCellValue(ds.Tables[0].Rows[0]["外形英制"].ToString());
+                    ICell hgp = tt.CreateCell(10);
+                    hgp.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgp.SetCellValue(ds.Tables[0].Rows[0]["外形国际制"].ToString());
+                    ICell hgq = tt.CreateCell(11);
+                    hgq.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgq.SetCellValue(ds.Tables[0].Rows[0]["电源"].ToString());
+                    ICell hgr = tt.CreateCell(12);
+                    hgr.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgr.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
+                    ICell hgs = tt.CreateCell(13);
+                    hgs.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgs.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                    ICell hgt = tt.CreateCell(14);
+                    hgt.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgt.SetCellValue("Static pressure");
+                }
+            }
+
+        }
+
+        public static void getoutparam(IWorkbook workbook, ISheet sheetout)
+        {
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> outgeshu = form.getAllOutdoorModelToTypeDict();//获取外机个数
+
+            sheetout.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
+            IRow parameter = sheetout.CreateRow(0);
+            sheetout.SetColumnWidth(0, 256 * 30);
+            sheetout.SetColumnWidth(5, 256 * 30);
+            sheetout.SetColumnWidth(6, 256 * 30);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Outdoor parameters");
+
+            IRow rang = sheetout.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.SetCellValue("Outdoor Model");
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru2 = rang.CreateCell(1);
+            rru2.SetCellValue("Nominal Cooling capacitybtu/h)");
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru3 = rang.CreateCell(2);
+            rru3.SetCellValue("Rated Cooling capacity(btu/h)");
+            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru4 = rang.CreateCell(3);
+            rru4.SetCellValue("Power input of cooling(KW)");
+            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru5 = rang.CreateCell(4);
+            rru5.SetCellValue("Nominal heating capacity(btu/h)");
+            rru5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru6 = rang.CreateCell(5);
+            rru6.SetCellValue("Rated heating capacity(btu/h)");
+            rru6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru7 = rang.CreateCell(6);
+            rru7.SetCellValue("Power input of heating(KW)");
+            rru7.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru8 = rang.CreateCell(7);
+            rru8.SetCellValue("Air mass flow of Imperial unit System(cfm)");
+            rru8.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            int w = 0;
+            foreach (KeyValuePair<string, int> kv in outgeshu)
+            {
+                DataSet ds = database.getAccessinordoor(4, kv.Key);
+                // One row per outdoor unit, repeated kv.Value times from a single lookup.
+                for (int i = 0; i < kv.Value; i++)
+                {
+                    IRow tt = sheetout.CreateRow(w + 2);
+                    w += 1;
+                    tt.Height = 400;
+                    ICell hg = tt.CreateCell(0);
+                    hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hg.SetCellValue(kv.Key);
+
+                    ICell hguy = tt.CreateCell(1);
+                    hguy.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hguy.SetCellValue(ds.Tables[0].Rows[0]["标称制冷量"].ToString());
+                    ICell hgih = tt.CreateCell(2);
+                    hgih.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgih.SetCellValue(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
+                    ICell hgi = tt.CreateCell(3);
+                    hgi.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgi.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    ICell hgj = tt.CreateCell(4);
+                    hgj.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgj.SetCellValue(ds.Tables[0].Rows[0]["标称制热量"].ToString());
+                    ICell hgk = tt.CreateCell(5);
+                    hgk.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgk.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    ICell hgl = tt.CreateCell(6);
+                    hgl.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgl.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    ICell hgm = tt.CreateCell(7);
+                    hgm.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    hgm.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                }
+            }
+        }
+
+
+        public static void getqiguan(IWorkbook workbook, ISheet sheet)
+        {
+            sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 1));
+            sheet.SetColumnWidth(0, 256 * 30);
+            sheet.SetColumnWidth(1, 256 * 30);
+            IRow parameter = sheet.CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Gas pipe parameters");
+
+            IRow rang = sheet.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru2 = rang.CreateCell(1);
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, double> a = new Dictionary<string, double>();
+            // For metric the column labels are Chinese text. Any UNIT value other than the two
+            // leaves the dictionary empty and the header cells blank.
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)//国际
+            {
+                a = form.getPipeDict()["gas_mm"];
+                rru1.SetCellValue("管径(mm)");
+                rru2.SetCellValue("管长(m)");
+            }
+            else if (Init.UNIT == Init.UNIT_BRITISH)
+            {
+                a = form.getPipeDict()["gas_inch"];
+                rru1.SetCellValue("Diameter(inch)");
+                rru2.SetCellValue("Length(feet)");
+            }
+            int w = 0;
+            foreach (KeyValuePair<string, double> kv in a)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell yyi = tt.CreateCell(1);
+                yyi.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                yyi.SetCellValue(kv.Value.ToString());
+                w += 1;
+            }
+        }
+
+
+        public static void getyeguan(IWorkbook workbook, ISheet sheet)
+        {
+            LowTempPipeForm form = mainHome.getPipeline();
+            sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 1));
+            sheet.SetColumnWidth(0, 256 * 30);
+            sheet.SetColumnWidth(1, 256 * 30);
+            IRow parameter = sheet.CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Liquid pipe parameters");
+
+            IRow rang = sheet.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell rru2 = rang.CreateCell(1);
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            Dictionary<string, double> a = new Dictionary<string, double>();
+            // Same unit rule as getqiguan, reading the liquid entries. getPipeDict must hold the
+            // matching key or the indexer throws KeyNotFoundException.
+            if (Init.UNIT == Init.UNIT_INTERNATIONVER)//国际
+            {
+                a = form.getPipeDict()["liquid_mm"];
+                rru1.SetCellValue("管径(mm)");
+                rru2.SetCellValue("管长(m)");
+            }
+            else if (Init.UNIT == Init.UNIT_BRITISH)
+            {
+                a = form.getPipeDict()["liquid_inch"];
+                rru1.SetCellValue("Diameter(inch)");
+                rru2.SetCellValue("Length(feet)");
+            }
+            int w = 0;
+            foreach (KeyValuePair<string, double> kv in a)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell yyi = tt.CreateCell(1);
+                yyi.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                yyi.SetCellValue(kv.Value.ToString());
+                w += 1;
+            }
+        }
+
+        public static void getpipepicture(IWorkbook workbook, ISheet sheetpipe, string path1)
+        {
+            sheetpipe .AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
+            IRow parameter = sheetpipe .CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Pipe arrangement diagram");
+
+
+            // The image count is the length of AddOutdoorUnit.dsoutarray, or
+            // IndoorUnit.System_Count when that list is empty. Index i maps to the file
+            // pipe{i}.jpg directly inside path1.
+            int a = AddOutdoorUnit.dsoutarray.Count;
+            if (a == 0)
+            {
+                a = IndoorUnit.System_Count;
+            }
+            int hang = 1;
+            int spacecol = 0;
+            for (int i = 0; i < a; i++)
+            {
+                string picname = "pipe" + i + ".jpg";
+                // The first missing index leaves the whole method, not just this pass. If pipe0
+                // and pipe2 exist but pipe1 does not, only pipe0 is placed.
+                if (File.Exists(path1 + "\\" + picname) == false)
+                {
+                    return;
+                }
+                int width = 0;
+                int height = 0;
+                // Width and height are read while the stream is still open. The using block closes
+                // the file before ReadAllBytes opens it again below.
+                using (FileStream fs = new FileStream(path1 + "\\" + picname, FileMode.Open))
+                {
+                    Image img = Image.FromStream(fs, true);
+                    width = img.Width;
+                    height = img.Height;
+                }
+                // Set once from the first image only. It is never reset, so later pictures shift
+                // it by fixed steps.
+                if (spacecol == 0)
+                {
+                    spacecol = height / 18;
+                }
+
+                byte[] bytes1 = File.ReadAllBytes(path1 + "\\" + picname);
+                // Added as JPEG whatever the file actually holds. The name only promises the .jpg
+                // extension.
+                int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+                HSSFPatriarch patriarch = (HSSFPatriarch)sheetpipe.CreateDrawingPatriarch();
+                // HSSFClientAnchor takes dx1, dy1, dx2, dy2, col1, row1, col2, row2. dx runs 0 to
+                // 1023 across a column, so 1023 reaches the right edge of col2, and dy2 = 0 stops
+                // at the top of row2. Columns come from width / 80 and rows from height / 18 in
+                // integer pixels. A 900 x 720 image spans columns 0 to 13 (900 / 80 = 11, plus 2)
+                // and ends at row 40 (720 / 18 = 40).
+                HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, hang, width / 80 + 2, spacecol);
+                HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+                // hang and spacecol grow by the same step, taken from the current image's height,
+                // while spacecol started at the first image's height / 18. So every picture keeps
+                // the row span of the first picture and only its top row moves down. With a first
+                // image 720 px high, the first picture covers rows 1 to 40 and the next one covers
+                // rows 43 to 82, whatever the next image's own height is.
+                hang += height / 18 + 2;
+                spacecol += height / 18 + 2;
+            }
+        }
+        public static void getpowerpicture(IWorkbook workbook, ISheet sheetpower , string path1)
+        {
+            sheetpower.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
+            IRow parameter = sheetpower.CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Power supply  diagram");
+
+            // Same count rule and layout as getpipepicture, reading power{i}.jpg from path1.
+            // Heights come from the first image, and the loop stops at the first missing file.
+            int a = AddOutdoorUnit.dsoutarray.Count;
+            if (a == 0)
+            {
+                a = IndoorUnit.System_Count;
+            }
+
+            int hang = 1;
+            int spacecol = 0;
+            for (int i = 0; i < a; i++)
+            {
+                string picname = "power" + i + ".jpg";
+                if (File.Exists(path1 + "\\" + picname) == false)
+                {
+                    return;
+                }
+                int width = 0;
+                int height = 0;
+                using (FileStream fs = new FileStream(path1 + "\\" + picname, FileMode.Open))
+                {
+                    Image img = Image.FromStream(fs, true);
+                    width = img.Width;
+                    height = img.Height;
+                }
+                if (spacecol == 0)
+                {
+                    spacecol = height / 18;
+                }
+                byte[] bytes1 = File.ReadAllBytes(path1 + "\\" + picname);
+                int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+                HSSFPatriarch patriarch = (HSSFPatriarch)sheetpower.CreateDrawingPatriarch();
+                // Same anchor arithmetic as the pipe diagram: columns up to width / 80 + 2, rows
+                // down to spacecol.
+                HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, hang, width / 80 + 2, spacecol);
+                HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+                hang += height / 18 + 2;
+                spacecol += height / 18 + 2;
+            }
+        }
+
+        public static void gettrpicture(IWorkbook workbook, ISheet sheettr , string path1)
+        {
+
+            sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
+            IRow parameter = sheettr.CreateRow(0);
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Transmition line  diagram");
+
+            // Same count rule and layout as getpipepicture, reading trans{i}.jpg from path1. The
+            // header row here also gets the fill lines used on the other sheets.
+            int a = AddOutdoorUnit.dsoutarray.Count;
+            if (a == 0)
+            {
+                a = IndoorUnit.System_Count;
+            }
+
+            int hang = 1;
+            int spacecol = 0;
+            for (int i = 0; i < a; i++)
+            {
+                string picname = "trans" + i + ".jpg";
+                if (File.Exists(path1 + "\\" + picname) == false)
+                {
+                    return;
+                }
+                int width = 0;
+                int height = 0;
+                using (FileStream fs = new FileStream(path1 + "\\" + picname, FileMode.Open))
+                {
+                    Image img = Image.FromStream(fs, true);
+                    width = img.Width;
+                    height = img.Height;
+                }
+                if (spacecol == 0)
+                {
+                    spacecol = height / 18;
+                }
+
+                byte[] bytes1 = File.ReadAllBytes(path1 + "\\" + picname);
+                int picId1 = workbook.AddPicture(bytes1, PictureType.JPEG);
+
+                HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
+                // Same anchor arithmetic as the pipe diagram. Every picture spans the first
+                // picture's row count.
+                HSSFClientAnchor anchor = new HSSFClientAnchor(0, 0, 1023, 0, 0, hang, width / 80 + 2, spacecol);
+                HSSFPicture pict1 = (HSSFPicture)patriarch.CreatePicture(anchor, picId1);
+                hang += height / 18 + 2;
+                spacecol += height / 18 + 2;
+            }
+        }
+
+
+        public static void getbudget(IWorkbook workbook, ISheet sheet)
+        {
+            sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 3));
+            sheet.SetColumnWidth(0, 256 * 30);
+            sheet.SetColumnWidth(2, 256 * 30);
+            IRow parameter = sheet.CreateRow(0);
+            parameter.Height = 400;
+            ICell head = parameter.CreateCell(0);
+            IFont f = workbook.CreateFont();
+            parameter.CreateCell(0).CellStyle.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            f.FontHeightInPoints = 20;
+            f.FontName = "微软雅黑";
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Budget");
+
+            IRow rang = sheet.CreateRow(1);
+            ICell rru1 = rang.CreateCell(0);
+            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru1.SetCellValue("Model");
+            ICell rru2 = rang.CreateCell(1);
+            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru2.SetCellValue("Quantity");
+            ICell rru3 = rang.CreateCell(2);
+            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru3.SetCellValue("Unit Price");
+            ICell rru4 = rang.CreateCell(3);
+            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            rru4.SetCellValue("Total Price");
+            int w = 0;
+            foreach (KeyValuePair<string, int> kv in inoroutcount.incount)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value);
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // The unit price starts at 0, so every Total Price formula shows 0 until a price
+                // is typed in.
+                js.SetCellValue(0);
+                ICell pf = tt.CreateCell(3);
+                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // Excel rows are 1-based and data starts at 0-based row 2, so row index w + 2 is
+                // Excel row w + 3. The first item gets "B3*C3", the second "B4*C4".
+                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                w += 1;
+            }
+
+            LowTempPipeForm form = mainHome.getPipeline();
+            Dictionary<string, int> a = form.getBranchPipeListcount();//获取冷媒分叉管matrix
+            foreach (KeyValuePair<string, int> kv in inoroutcount.outcount)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key);
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value);
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                js.SetCellValue(0);
+                ICell pf = tt.CreateCell(3);
+                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // Outdoor rows continue the same w counter, so their formula rows follow the
+                // indoor rows without a gap.
+                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                w += 1;
+            }
+            foreach (KeyValuePair<string, int> kv in a)
+            {
+                IRow tt = sheet.CreateRow(w + 2);
+                tt.Height = 400;
+                ICell hg = tt.CreateCell(0);
+                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                hg.SetCellValue(kv.Key.ToString());
+                ICell pg = tt.CreateCell(1);
+                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                pg.SetCellValue(kv.Value);
+                ICell js = tt.CreateCell(2);
+                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                js.SetCellValue(0);
+                ICell pf = tt.CreateCell(3);
+                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                // Branch pipe rows also continue w, so the formulas stay aligned with their own
+                // row.
+                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                w += 1;
+            }
+            IRow tt1 = sheet.CreateRow(w + 2);
+            ICell hg1 = tt1.CreateCell(1);
+            hg1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell pg1 = tt1.CreateCell(2);
+            pg1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell js1 = tt1.CreateCell(3);
+            js1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell pf1 = tt1.CreateCell(0);
+            pf1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            pf1.SetCellValue("Total");
+            // The total row sits at 0-based w + 2, which is Excel row w + 3, so each sum ends at
+            // Excel row w + 2, the last data row. With 4 items the totals read sum(B3:B6) and sit
+            // on row 7.
+            int hanggongz = w + 2;
+            hg1.SetCellFormula("sum(B3:B" + hanggongz + ")");
+            pg1.SetCellFormula("sum(C3:C" + hanggongz + ")");
+            js1.SetCellFormula("sum(D3:D" + hanggongz + ")");
+        }
+
+        /// <summary>
+        /// Section title style: 14 pt, left-aligned, wrapped. A new style and font are added on
+        /// each call.
+        /// </summary>
+        public static ICellStyle getcellstyleDaziti(IWorkbook wb)
+        {
+            ICellStyle cs = wb.CreateCellStyle();
+            IFont font1 = wb.CreateFont();
+            font1.FontHeightInPoints = 14;
+            font1.Boldweight = 3;
+            font1.FontName = "微软雅黑";
+            cs.SetFont(font1);
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            return cs;
+        }
+        /// <summary>
+        /// Bordered table style. Each call adds a new cell style to the workbook but reuses the
+        /// static font, so setting size or name here changes every cell built with this method.
+        /// font stays null until getexcel creates it, so calling this method first throws
+        /// NullReferenceException.
+        /// </summary>
+        public static ICellStyle getcellstyleYoubian(IWorkbook wb)
+        {
+            // The .xls format allows roughly 4000 cell styles per workbook. Every cell here gets a
+            // fresh style, so the number of table cells per export is bounded by that limit.
+            ICellStyle cs = wb.CreateCellStyle();
+            font.FontHeightInPoints = 10;
+            font.FontName = "微软雅黑";
+            cs.SetFont(font);
+            cs.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs.BorderLeft = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs.BorderRight = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            return cs;
+        }
+        /// <summary>
+        /// 8 pt borderless left style for the small tag in row 2. A new font is added per call.
+        /// </summary>
+        public static ICellStyle getcellstyleKuang(IWorkbook wb)
+        {
+            ICellStyle cs = wb.CreateCellStyle();
+            IFont font1 = wb.CreateFont();
+            font1.FontHeightInPoints = 8;
+            font1.FontName = "微软雅黑";
+            cs.SetFont(font1);
+
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            return cs;
+        }
+        /// <summary>
+        /// 12 pt borderless left style for section labels.
+        /// </summary>
+        public static ICellStyle getcellstyleWubian(IWorkbook wb)
+        {
+            ICellStyle cs = wb.CreateCellStyle();
+            IFont font1 = wb.CreateFont();
+            font1.FontHeightInPoints = 12;
+            font1.FontName = "微软雅黑";
+            cs.SetFont(font1);
+
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Left;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            return cs;
+        }
+        /// <summary>
+        /// 15 pt centered style for sheet titles. The merge across row 0 decides how wide the
+        /// centring runs.
+        /// </summary>
+        public static ICellStyle getcellstylehead(IWorkbook wb)
+        {
+            ICellStyle cs = wb.CreateCellStyle();
+            IFont font1 = wb.CreateFont();
+            font1.FontHeightInPoints = 15;
+            font1.FontName = "微软雅黑";
+            cs.SetFont(font1);
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            return cs;
+        }
+
+
+        //以下关于单元格式样式
+        private static ICellStyle Getcellstyle(IWorkbook wb, stylexls str)
+        {
+            // Builds a double blue border style whose number format and font depend on str. Three
+            // fonts are added to the workbook on every call, whichever branch is taken.
+            ICellStyle cs = wb.CreateCellStyle();
+            IFont font1 = wb.CreateFont();
+            font1.FontHeightInPoints = 10;
+            font1.FontName = "微软雅黑";
+            IFont funcling = wb.CreateFont();
+            funcling.FontName = "微软雅黑";
+            IFont color = wb.CreateFont();
+            color.Color = HSSFColor.BLUE.index;
+            color.IsItalic = true;
+            color.FontName = "微软雅黑";
+
+            cs.BorderBottom = NPOI.SS.UserModel.BorderStyle.Double;
+            cs.BorderLeft = NPOI.SS.UserModel.BorderStyle.Double;
+            cs.BorderRight = NPOI.SS.UserModel.BorderStyle.Double;
+            cs.BorderTop = NPOI.SS.UserModel.BorderStyle.Double;
+            cs.BottomBorderColor = HSSFColor.BLUE.index;
+            cs.TopBorderColor = HSSFColor.BLUE.index;
+            cs.LeftBorderColor = HSSFColor.BLUE.index;
+            cs.RightBorderColor = HSSFColor.BLUE.index;
+            cs.FillForegroundColor = HSSFColor.WHITE.index;
+            cs.FillBackgroundColor = HSSFColor.WHITE.index;
+            cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
+            cs.VerticalAlignment = VerticalAlignment.Center;
+            cs.WrapText = true;//自动换行
+            cs.Indention = 0;//缩进
+            // Only 头 uses the 10 pt font and url uses the blue italic one. The other cases use the
+            // font that has only its name set.
+            switch (str)
+            {
+                case stylexls.头:
+                    cs.SetFont(font1);
+                    break;
+                case stylexls.时间:
+                    IDataFormat format1 = wb.CreateDataFormat();
+                    // Custom format strings need CreateDataFormat. The built-in ones further down
+                    // come from GetBuiltinFormat and need no registration.
+                    cs.DataFormat = format1.GetFormat("yyyy/mm/dd");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.数字:
+                    cs.DataFormat = HSSFDataFormat.GetBuiltinFormat("0.00");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.钱:
+                    IDataFormat format = wb.CreateDataFormat();
+                    cs.DataFormat = format.GetFormat("￥#,##0");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.url:
+                    // 1 is the single-underline code.
+                    color.Underline = 1;
+                    cs.SetFont(color);
+                    break;
+                case stylexls.百分比:
+                    cs.DataFormat = HSSFDataFormat.GetBuiltinFormat("0.00%");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.中文大写:
+                    IDataFormat format3 = wb.CreateDataFormat();
+                    cs.DataFormat = format3.GetFormat("[DbNum2][$-804]0");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.科学计数法:
+                    cs.DataFormat = HSSFDataFormat.GetBuiltinFormat("0.00E+00");
+                    cs.SetFont(funcling);
+                    break;
+                case stylexls.默认:
+                    cs.SetFont(funcling);
+                    break;
+            }
+            return cs;
+        }
+
+    }
+}
