@@ -206,7 +206,21 @@ namespace VRFCommon
         public void Log(LogType logType, string msg)
         {
             lock (locker)
-            { }
+            {
+                switch (logType)
+                {
+                    case LogType.Debug:
+                        if (logDebug.IsDebugEnabled) logDebug.Debug(msg); break;
+                    case LogType.Info:
+                        if (logInfo.IsInfoEnabled) logInfo.Info(msg); break;
+                    case LogType.Warn:
+                        if (logWarn.IsWarnEnabled) logWarn.Warn(msg); break;
+                    case LogType.Error:
+                        if (logError.IsErrorEnabled) logError.Error(msg); break;
+                    case LogType.Fatal:
+                        if (logFatal.IsFatalEnabled) logFatal.Fatal(msg); break;
+                }
+            }
         }
 
         /// <summary>

@@ -98,7 +98,7 @@ namespace RegisterDll
                 #endregion
 
                 #region 读取注册
-                RegistryKey myRegedit = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
+                RegistryKey myRegedit = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
                 myRegedit = myRegedit.OpenSubKey("SOFTWARE\\JALSATO\\" + UUID);
                 string regist = myRegedit.GetValue("Key", string.Empty).ToString();
                 myRegedit.Close();

@@ -13,6 +13,7 @@ using VRFSelector.View.UserControls;
 using VRFCommon.Helper;
 using VRFCommon.OEMConfigManager;
 using VRFCommon.Units;
+using Utiltity = VRFCommon.Units.Utiltity;
 
 namespace VRFSelector.Projects
 {
