@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using VRFDrawing.Factory;
-using WpfDrawing.Util;
 
 namespace DiagramDesigner
 {
@@ -73,6 +72,11 @@ namespace DiagramDesigner
 
         #endregion
         #endregion
+
+        static Connector()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(Connector), new FrameworkPropertyMetadata(typeof(Connector)));
+        }
 
         public Connector()
         {

@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Xml;
 using System.IO;
 using WpfDrawing.Companont;
-using WpfDrawing.Util;
 
 namespace DiagramDesigner
 {

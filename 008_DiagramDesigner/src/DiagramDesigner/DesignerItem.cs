@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using WpfDrawing.Util;
 
 namespace DiagramDesigner
 {
@@ -95,7 +94,7 @@ namespace DiagramDesigner
         {
             MoveThumbTemplateProperty = DependencyProperty.RegisterAttached("MoveThumbTemplate", typeof(System.Windows.Controls.ControlTemplate), typeof(DesignerItem));
             IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(DesignerItem), new FrameworkPropertyMetadata(false));
-            MyBorderTicknessProperty = DependencyProperty.Register("BorderTickness", typeof(Thickness), typeof(DesignerItem), new PropertyMetadata(new Thickness(0)));
+            MyBorderTicknessProperty = DependencyProperty.Register("MyBorderTickness", typeof(Thickness), typeof(DesignerItem), new PropertyMetadata(new Thickness(0)));
             MyPaddingTicknessProperty = DependencyProperty.Register("MyPaddingTickness", typeof(Thickness), typeof(DesignerItem), new PropertyMetadata(new Thickness(0)));
             FrameworkElement.DefaultStyleKeyProperty.OverrideMetadata(typeof(DesignerItem), new FrameworkPropertyMetadata(typeof(DesignerItem)));
             

@@ -77,6 +77,10 @@ namespace DiagramDesigner
 			e.Handled = false;
 		}
 		Guid groupId = Guid.Empty;bool isGroup = false;Guid groupParentId = Guid.Empty;
+		static Node()
+		{
+			DefaultStyleKeyProperty.OverrideMetadata(typeof(Node), new FrameworkPropertyMetadata(typeof(Node)));
+		}
 		/// <summary>
 		/// A Node always starts as a group. GroupId stays Guid.Empty until it is assigned.
 		/// </summary>

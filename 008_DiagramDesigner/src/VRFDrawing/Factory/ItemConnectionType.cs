@@ -1,0 +1,12 @@
+namespace VRFDrawing.Factory
+{
+    /// <summary>
+    /// 连接管类型
+    /// </summary>
+    public enum ItemConnectionType
+    {
+        ItemToItem,
+        ItemToNode,
+        NodeToNode
+    }
+}
