@@ -8,7 +8,28 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
+// Built into each VALVAFENCAD folder: the folder's project defines its version (e.g. CAD2017) and so picks the namespace of its AutoCADConnector.
+#if CAD2017
+namespace VALVAFEN.CAD2017
+#elif CAD2018
+namespace VALVAFEN.CAD2018
+#elif CAD2019
+namespace VALVAFEN.CAD2019
+#elif CAD2020
+namespace VALVAFEN.CAD2020
+#elif CAD2021
+namespace VALVAFEN.CAD2021
+#elif CAD2022
+namespace VALVAFEN.CAD2022
+#elif CAD2024LT
+namespace VALVAFEN.CAD2024LT
+#elif CAD2025
+namespace VALVAFEN.CAD2025
+#elif CAD2025LT
+namespace VALVAFEN.CAD2025LT
+#else
 namespace VALVAFEN.CAD2024
+#endif
 {
     public class AutoCadHelper : BaseCAD.BaseAutoCadHelper
     {
@@ -23,13 +44,27 @@ namespace VALVAFEN.CAD2024
         public object obj_MText;
 
         /// <summary>
+        /// ProgID主版本号（2017=21，2018=22，2019/2020=23，2021-2024=24，2025=25）
+        /// </summary>
+#if CAD2017
+        private const string AcadVersion = "21";
+#elif CAD2018
+        private const string AcadVersion = "22";
+#elif CAD2019 || CAD2020
+        private const string AcadVersion = "23";
+#elif CAD2025 || CAD2025LT
+        private const string AcadVersion = "25";
+#else
+        private const string AcadVersion = "24";
+#endif
+        /// <summary>
         /// dwg缓存标识
         /// </summary>
-        private string proId = "ObjectDBX.AxDbDocument.24";
+        private string proId = "ObjectDBX.AxDbDocument." + AcadVersion;
         /// <summary>
         /// AcadApplication对象
         /// </summary>
-        private string ApptionProgid = "AutoCAD.Application.24";
+        private string ApptionProgid = "AutoCAD.Application." + AcadVersion;
 
         /// <summary>
         /// 缓存的ProId的值

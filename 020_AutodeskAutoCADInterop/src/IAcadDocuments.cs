@@ -114,7 +114,6 @@ namespace Autodesk.AutoCAD.Interop
 namespace Autodesk.AutoCAD.Interop.Common
 {
     [Guid("274499C2-9B74-41FA-8B9F-F6797F5EDD17")]
-    [TypeIdentifier("ffc2a8db-a497-4087-941c-c5b5462237ea", "Autodesk.AutoCAD.Interop.Common.AcDimLUnits")]
     public enum AcDimLUnits
     {
         /// <summary>
@@ -130,7 +129,6 @@ namespace Autodesk.AutoCAD.Interop.Common
     }
 
     [Guid("8E2410B4-33F8-4F80-9CF0-542434B7AC62")]
-    [TypeIdentifier("ffc2a8db-a497-4087-941c-c5b5462237ea", "Autodesk.AutoCAD.Interop.Common.AcRowType")]
     public enum AcRowType
     {
         acUnknownRow = 0,
@@ -144,7 +142,6 @@ namespace Autodesk.AutoCAD.Interop.Common
     }
 
     [Guid("1E841973-7BB8-467C-A7D4-09B2EDFA8D6A")]
-    [TypeIdentifier("ffc2a8db-a497-4087-941c-c5b5462237ea", "Autodesk.AutoCAD.Interop.Common.AcTableDirection")]
     public enum AcTableDirection
     {
         /// <summary>
@@ -156,7 +153,6 @@ namespace Autodesk.AutoCAD.Interop.Common
 
     [Guid("13D9FE78-5155-483F-9283-C941034E8106")]
     [ComImport]
-    [TypeIdentifier]
     public interface IAxDbDocument : IAcadDatabase
     {
         /// <summary>

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Autodesk.AutoCAD.Interop;
+using BaseCAD;
+using VALVAFEN.CAD2024;
+using Xunit;
+
+namespace VALVAFENCAD2024.Tests
+{
+    /// <summary>Drives 001's AutoCadHelper, as OutPutDWG does, against the AutoCAD stand-in.</summary>
+    public class AutoCadHelperTests : IDisposable
+    {
+        private readonly string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        private readonly AcadApplication acad = new AcadApplication();
+        private readonly BaseAutoCadHelper cad;
+        private readonly string library;
+
+        public AutoCadHelperTests()
+        {
+            Directory.CreateDirectory(dir);
+            // The connector attaches with Marshal.GetActiveObject, which Mono lacks: the helper gets the
+            // stand-in AutoCAD as OpenCad would hand it the running one.
+            var helper = (AutoCadHelper)FormatterServices.GetUninitializedObject(typeof(AutoCadHelper));
+            typeof(AutoCadHelper).GetField("proId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, "ObjectDBX.AxDbDocument.24");
+            helper.obj_Acad = acad;
+            cad = helper;
+            library = Path.Combine(dir, "VRF_Wring.dwg");
+            File.WriteAllLines(library, new[]
+            {
+                "BLOCK\tODU\t0,0,0", "AcDbAttribute\t0\t256\t0,0,0\tMODEL\t", "AcDbAttribute\t0\t256\t0,0,0\tNAME\t", "AcDbLine\t0\t256\t0,0,0,100,0,0", "END",
+                "BLOCK\tA$C1\t0,0,0", "END",
+            });
+        }
+
+        public void Dispose() => Directory.Delete(dir, true);
+
+        [Fact]
+        public void ExportDrawsBlocksWithAttributesAndColouredLinesAndSaves()
+        {
+            acad.Documents.Add();
+            cad.CloseAll();
+            Assert.Equal(0, acad.Documents.Count);
+
+            cad.LoadLine();
+            cad.AddDocument();
+            // New drawings start from AutoCAD's template, which holds the program's layers.
+            foreach (var name in Enum.GetNames(typeof(Layer)).Skip(1))
+                acad.Documents.Item(0).Layers.Add(name);
+            cad.GetBlocksFromDwg(library, 3);
+            var odu = cad.InsertBlock(Layer.Equipment, 100, 200, "ODU", new Dictionary<string, string> { { "MODEL", "VRF-250" } });
+            cad.SetEntityColor(odu, CADColorIndex.RED);
+            cad.ConnectLine(new List<Point> { new Point(0, 0), new Point(100, 0), new Point(100, 50) }, 5);
+            var path = Path.Combine(dir, "P_ODU1_Wring.dwg");
+            cad.SaveAs(path);
+            cad.ZoomAll();
+            cad.Close();
+
+            Assert.Equal(0, acad.Documents.Count);
+            var saved = File.ReadAllLines(path);
+            Assert.Contains("BLOCK\tODU\t0,0,0", saved);
+            Assert.Contains("AcDbBlockReference\tEquipment\t1\t100,200,0\tODU\t1,1,1,0\tMODEL=VRF-250;NAME=", saved);
+            Assert.Equal(new[] { "0,0,0,100,0,0", "100,0,0,100,50,0" }, saved.Where(l => l.StartsWith("AcDbLine\tEquipment\t5\t")).Select(l => l.Split('\t')[3]));
+        }
+
+        [Fact]
+        public void InsertBlockFailsWithoutLibraryOrBlock()
+        {
+            cad.AddDocument();
+            Assert.Equal("Dwg文件未加载", Assert.Throws<Exception>(() => cad.InsertBlock(Layer.Layer0, 0, 0, "ODU", new Dictionary<string, string>())).Message);
+            cad.GetBlocksFromDwg(library);
+            Assert.Equal("找不到图块：[IDU9]，请确认图库中存在！", Assert.Throws<Exception>(() => cad.InsertBlock(Layer.Layer0, 0, 0, "IDU9", new Dictionary<string, string>())).Message);
+        }
+
+        [Fact]
+        public void BlockLibraryListsAndRenamesBlocksAndSavesTheLibrary()
+        {
+            cad.GetBlocksFromDwg(library);
+            Assert.Equal(new[] { "ODU" }, cad.GetBlockItemNames());
+
+            var renamed = Path.Combine(dir, "VRF_Wring2.dwg");
+            cad.RenameBlockItemName("ODU", "ODU1", renamed);
+            cad.GetBlocksFromDwg(renamed);
+            Assert.Equal(new[] { "ODU1" }, cad.GetBlockItemNames());
+        }
+    }
+}
