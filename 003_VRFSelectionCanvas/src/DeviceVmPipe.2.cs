@@ -1,4 +1,3 @@
-using DeviceLibrary.ViewModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using VRFCommon.Enum;
-using VRFCommon.Model;
 using VRFSelectionCanvas.Enum;
-using VRFSelectionCanvas.HelperClass;
 using VRFSelectionCanvas.Model;
-using VRFSelectionCanvas.ViewModel;
 
 namespace VRFSelectionCanvas
 {

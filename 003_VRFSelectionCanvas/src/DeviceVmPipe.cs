@@ -29,7 +29,7 @@ namespace VRFSelectionCanvas
 		/// 渐变格式
 		/// </summary>
 		[NonSerialized]
-		private DoubleCollection _GradientFormat = new DoubleCollection();
+		private object _GradientFormat; // held untyped and made on first read, so the pipe model loads without WPF (Mono)
 		
 		private DeviceVm _UpstreamDev;
 
@@ -157,7 +157,7 @@ namespace VRFSelectionCanvas
 
 		public DoubleCollection m_GradientFormat
 		{
-			get { return _GradientFormat; }
+			get { return (DoubleCollection)(_GradientFormat ?? (_GradientFormat = new DoubleCollection())); }
 			set
 			{
 				UpdateProperty(ref _GradientFormat, value);

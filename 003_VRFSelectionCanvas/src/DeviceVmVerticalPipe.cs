@@ -6,7 +6,6 @@ using System.Drawing;
 using Point = System.Windows.Point;
 using System.Windows.Media;
 using System.Collections.ObjectModel;
-using VRFSelectionCanvas.View;
 using Color = System.Windows.Media.Color;
 using Brushes = System.Windows.Media.Brushes;
 using Image = System.Windows.Controls.Image;

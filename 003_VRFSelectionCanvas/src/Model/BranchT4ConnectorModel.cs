@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using VRFSelectionCanvas.Enum;
-using VRFSelectionCanvas.VM;
 
 namespace VRFSelectionCanvas.Model
 {

@@ -368,6 +368,14 @@ namespace VRFSelectionCanvas.Model
             }
             return pp;
         }
+        /// <summary>
+        /// Same coordinates as pm.
+        /// </summary>
+        public bool GetResultOfTwoPointEqual(PointModel pm)
+        {
+            return Helpers.GeometricCalculationHelper.GetResultOfTwoPointEqual(this, pm);
+        }
+
         /// <summary>GetPoint(배관포인트를 만드는 함수)</summary>
         public Point GetPoint()
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using VRFSelectionCanvas.Enum;
-using VRFCommon;
 
 namespace VRFSelectionCanvas.Model
 {

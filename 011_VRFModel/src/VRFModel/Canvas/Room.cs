@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VRFCommon.Data;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFCommon.Units;

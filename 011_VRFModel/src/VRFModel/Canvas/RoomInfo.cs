@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using VRFCommon.Data;
 using VRFModel.Common;
 using VRFCommon.Units;
 using VRFModel.Enum;

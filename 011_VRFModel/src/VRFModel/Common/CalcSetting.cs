@@ -89,9 +89,9 @@ namespace VRFModel.Common
         }
 
         /// <summary>
-        /// Defaults to RE_Set.中国版 when not set.
+        /// Defaults to RE_Set.S_RE when not set.
         /// </summary>
-        private RE_Set _diaSet = RE_Set.中国版;
+        private RE_Set _diaSet = RE_Set.S_RE;
         public RE_Set m_DiaSet
         {
             set { _diaSet = value; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using VRFModel.Enum;
-using VRFSelectionCanvas.Model.Common;
 namespace VRFModel.Common
 {
     /// <summary>

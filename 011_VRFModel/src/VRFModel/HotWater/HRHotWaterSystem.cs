@@ -233,7 +233,7 @@ namespace VRFModel.HotWater
                 Value += room.m_RoomArea.CalcValue * room.m_HeatLoadIndex.CalcValue;
             }
             VRFCommon.Units.Energy Eneger = new VRFCommon.Units.Energy();
-            Eneger.SetValue(Value, EnergyUnit.w);
+            Eneger.SetValue(Value, EnergyUnit.W);
             return Eneger;
         }
 

@@ -1,7 +1,5 @@
 using System;
-using VRFModel.ProductModel;
 using VRFModel.Common;
-using VRFModel.Properties;
 
 namespace VRFModel.IndoorUnit
 {

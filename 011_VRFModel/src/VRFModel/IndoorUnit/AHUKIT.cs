@@ -1,8 +1,6 @@
 using VRFCommon;
 using VRFCommon.Units;
 using VRFModel.Common;
-using VRFModel.IDUSeries;
-using VRFModel.Interface;
 using System;
 
 namespace VRFModel.IndoorUnit

@@ -91,7 +91,7 @@ namespace VRFModel.IndoorUnit
         {
             // New units start in unit-type selection mode, which makes GetUnitAirFlow produce the
             // three-speed H/M/L text unless the mode is changed later.
-            this.m_SelectorType = SelectorType.UnitType;
+            this.m_SelectorType = SelectorType.VRF;
         }
         /// <summary>
         /// 
@@ -1189,7 +1189,7 @@ namespace VRFModel.IndoorUnit
         /// <returns></returns>
         public string GetUnitAirFlow()
         {
-            if (this.m_SelectorType == SelectorType.UnitType || this.m_SelectorType == SelectorType.ModelType)
+            if (this.m_SelectorType == SelectorType.VRF || this.m_SelectorType == SelectorType.Umatch)
             {
                 // A NaN airflow is shown as " - " with spaces, while a zero is later shown as "-"
                 // without spaces, so the two cases produce different text.
@@ -1217,7 +1217,7 @@ namespace VRFModel.IndoorUnit
             // Ducted selection has four speeds and lists SS first, then H, M and L; the local
             // names are shifted against the speeds they hold. Zero values are not replaced with
             // "-" in this branch.
-            if (this.m_SelectorType == SelectorType.Dact)
+            if (this.m_SelectorType == SelectorType.RoofTop)
             {
                 string l_s_AirFlow = double.IsNaN(this.m_WindVol_H.UIValue) ? " - " : this.m_WindVol_H.UIValue.ToString();
                 string l_s_AirFlow_H = double.IsNaN(this.m_WindVol_M.UIValue) ? " - " : this.m_WindVol_M.UIValue.ToString();

@@ -1,6 +1,5 @@
 using System;
 using VRFModel.Common;
-using VRFModel.Properties;
 using VRFModel.OutdoorUnit;
 
 namespace VRFModel.IndoorUnit

@@ -2,8 +2,6 @@ using VRFCommon;
 using VRFCommon.Units;
 using VRFModel.Common;
 using VRFModel.Enum;
-using VRFModel.IDUSeries;
-using VRFModel.Interface;
 using VRFModel.OutdoorUnit;
 using System;
 using System.Collections.ObjectModel;
@@ -48,7 +46,7 @@ namespace VRFModel.IndoorUnit
         {
             // Fixes the selector type at construction, and CopyData passes it on to the matched
             // outdoor unit.
-            this.m_SelectorType = VRFCommon.SelectorType.R_Rooftop;
+            this.m_SelectorType = VRFCommon.SelectorType.RoofTop;
         }
         #endregion
         #region property

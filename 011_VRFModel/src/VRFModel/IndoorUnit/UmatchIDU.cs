@@ -2,12 +2,9 @@ using VRFCommon;
 using VRFCommon.Units;
 using VRFModel.Common;
 using VRFModel.Enum;
-using VRFModel.IDUSeries;
-using VRFModel.Interface;
 using VRFModel.OutdoorUnit;
 using System;
 using System.Collections.ObjectModel;
-using VRFCommon.SelectorDic;
 
 namespace VRFModel.IndoorUnit
 {
@@ -42,7 +39,7 @@ namespace VRFModel.IndoorUnit
 
         public UmatchIDU()
         {
-            this.m_SelectorType = SelectorType.R_Umatch;
+            this.m_SelectorType = SelectorType.Umatch;
         }
 
         #endregion

@@ -1,7 +1,5 @@
 using VRFModel.Common;
 using VRFModel.Enum;
-using VRFModel.IDUSeries;
-using VRFModel.Interface;
 using System;
 
 namespace VRFModel.IndoorUnit

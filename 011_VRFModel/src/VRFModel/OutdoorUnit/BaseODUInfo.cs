@@ -793,7 +793,7 @@ namespace VRFModel.OutdoorUnit
         {
             switch (m_ODUType.m_SelectorType)
             {
-                case SelectorType.SelectorTypeModular:
+                case SelectorType.VRF:
                     {
                         double douActual_C = 0;
                         double douActual_S = 0;
@@ -822,8 +822,8 @@ namespace VRFModel.OutdoorUnit
                         m_douActualPI_H = new Energy() { CalcValue = douActualPI_H };
                     }
                     break;
-                case SelectorType.SelectorTypeOutdoor:
-                case SelectorType.SelectorTypeHRU:
+                case SelectorType.Umatch:
+                case SelectorType.RoofTop:
                     CalcCoolingCapa();
                     CalcHeatingCapa();
                     CalcCoolingPI();

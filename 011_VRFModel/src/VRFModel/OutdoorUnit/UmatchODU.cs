@@ -1,9 +1,7 @@
 using System;
 using ModelBase = VRFModel.Common.BaseModel;
 using VRFModel.Common;
-using VRFModel.Properties;
 using VRFCommon.Units;
-using VRFCommon.Services;
 
 namespace VRFModel.OutdoorUnit
 {
@@ -178,7 +176,7 @@ namespace VRFModel.OutdoorUnit
         /// <summary>
         /// 计算物理性能外部产品实际性能
         /// </summary>
-        public void CalcActualCapa()
+        public override void CalcActualCapa()
         {
             // Each step reads one rated value and one or two correction factors and writes one
             // actual value. The order does not matter, because no step reads what another step

@@ -66,7 +66,7 @@ namespace VRFModel.Piping.PipeDevice
             get
             {
                 // Inch sizes use "/" and every other unit uses ";" as the separator.
-                return UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.DIA_INCHI ? "/" : ";";
+                return UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Fraction ? "/" : ";";
             }
         }
 

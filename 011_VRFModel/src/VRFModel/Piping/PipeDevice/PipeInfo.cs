@@ -130,23 +130,23 @@ namespace VRFModel.Piping.PipeDevice
                         // empty string is what gets passed to SetValue.
                         if (array[1] == "-")
                         {
-                            value.SetValue(array[0], PipeDimensionUnit.DIA_INCHI);
+                            value.SetValue(array[0], PipeDimensionUnit.Fraction);
                         }
                         else
                         {
-                            value.SetValue(array[1], PipeDimensionUnit.DIA_INCHI);
+                            value.SetValue(array[1], PipeDimensionUnit.Fraction);
                         }
                     }
                     else
                     {
                         // Only the part before the first '/' is used here; any further parts are
                         // ignored.
-                        value.SetValue(array[0], PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(array[0], PipeDimensionUnit.Fraction);
                     }
                 }
                 else
                 {
-                    value.SetValue(strValue, PipeDimensionUnit.DIA_INCHI);
+                    value.SetValue(strValue, PipeDimensionUnit.Fraction);
                 }
             }
             return value;
@@ -166,32 +166,32 @@ namespace VRFModel.Piping.PipeDevice
                     {
                         // Unlike the static GetValue, this passes the field to SetValue without a
                         // null check and without splitting on '/'.
-                        value.SetValue(m_Gas_LowEspIncreas, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_Gas_LowEspIncreas, PipeDimensionUnit.Fraction);
                     }
                     else
                     {
-                        value.SetValue(m_Gas_LowEsp, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_Gas_LowEsp, PipeDimensionUnit.Fraction);
                     }
                     break;
                 case DiaType.GasHigh:
                     if (IsIncrease)
                     {
-                        value.SetValue(m_Gas_HighEspIncreas, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_Gas_HighEspIncreas, PipeDimensionUnit.Fraction);
                     }
                     else
                     {
-                        value.SetValue(m_Gas_HighEsp, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_Gas_HighEsp, PipeDimensionUnit.Fraction);
                     }
                     break;
                 case DiaType.Liquid:
                 default:
                     if (IsIncrease)
                     {
-                        value.SetValue(m_LiquidIncreas, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_LiquidIncreas, PipeDimensionUnit.Fraction);
                     }
                     else
                     {
-                        value.SetValue(m_Liquid, PipeDimensionUnit.DIA_INCHI);
+                        value.SetValue(m_Liquid, PipeDimensionUnit.Fraction);
                     }
                     break;
             }

@@ -80,7 +80,7 @@ namespace VRFModel.Piping.PipeDevice
             value = new PipeDimension();
             if (!string.IsNullOrEmpty(strValue))
             {
-                value.SetValue(strValue, PipeDimensionUnit.DIA_INCHI);
+                value.SetValue(strValue, PipeDimensionUnit.Fraction);
             }
             return value;
         }
