@@ -6,8 +6,7 @@ namespace WindowsApplication1
 	using System.Windows.Forms;
 	using fennoVex;
 	using fennoVex.drawPicture;
-	using fennoVex.Init;
-	using WindowsApplication1.vector;
+	using static fennoVex.Init;
 
     using WindowsApplication1.util;
 
@@ -159,7 +158,7 @@ namespace WindowsApplication1
 		{
 			this.vScrollBar1 = new System.Windows.Forms.VScrollBar();
 			this.hScrollBar1 = new System.Windows.Forms.HScrollBar();
-			this.vectShapes1 = new WindowsApplication1.vector.vectShapes(this.vScrollBar1, this.hScrollBar1, nodeTable, this.pictureType, this.selectedProjectID);
+			this.vectShapes1 = new WindowsApplication1.vectShapes(this.vScrollBar1, this.hScrollBar1, nodeTable, this.pictureType, this.selectedProjectID);
 
 			this.SuspendLayout();
 

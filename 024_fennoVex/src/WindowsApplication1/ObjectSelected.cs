@@ -1,5 +1,4 @@
 using System;
-using WindowsApplication1.view;
 
 namespace WindowsApplication1
 {

@@ -6,8 +6,7 @@ namespace WindowsApplication1
 	using System.Windows.Forms;
 	using fennoVex;
 	using fennoVex.drawPicture;
-	using fennoVex.Init;
-	using WindowsApplication1.vector;
+	using static fennoVex.Init;
     using WindowsApplication1.util;
 
 	public class PhotovoltaicBoardForm : Form
@@ -161,7 +160,7 @@ namespace WindowsApplication1
 		{
 			this.vScrollBar1 = new System.Windows.Forms.VScrollBar();
 			this.hScrollBar1 = new System.Windows.Forms.HScrollBar();
-			this.vectShapes1 = new WindowsApplication1.vector.vectShapes_photovoltaic(this.vScrollBar1, this.hScrollBar1, this.pictureType, this.rows, this.cols, this.outdoorNode, this.pvBoardName);
+			this.vectShapes1 = new WindowsApplication1.vectShapes_photovoltaic(this.vScrollBar1, this.hScrollBar1, this.pictureType, this.rows, this.cols, this.outdoorNode, this.pvBoardName);
 
 			this.SuspendLayout();
 

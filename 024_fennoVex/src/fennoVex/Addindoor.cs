@@ -1,4 +1,3 @@
-using fennoVex.Design.Online;
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -36,21 +36,21 @@ namespace fennoVex
             IFont newFontBlue = wb.CreateFont();
             newFontBlue.FontName = "微软雅黑";
             IFont newFontUrl = wb.CreateFont();
-            newFontUrl.Color = HSSFColor.BLUE.index;
+            newFontUrl.Color = HSSFColor.Blue.Index;
             newFontUrl.IsItalic = true;
             newFontUrl.FontName = "微软雅黑";
-            style.BorderBottom = NPOI.SS.UserModel.BorderStyle.DOUBLE;
-            style.BorderLeft = NPOI.SS.UserModel.BorderStyle.DOUBLE;
-            style.BorderRight = NPOI.SS.UserModel.BorderStyle.DOUBLE;
-            style.BorderTop = NPOI.SS.UserModel.BorderStyle.DOUBLE;
-            style.BottomBorderColor = HSSFColor.BLUE.index;
-            style.TopBorderColor = HSSFColor.BLUE.index;
-            style.LeftBorderColor = HSSFColor.BLUE.index;
-            style.RightBorderColor = HSSFColor.BLUE.index;
-            style.FillForegroundColor = HSSFColor.WHITE.index;
-            style.FillBackgroundColor = HSSFColor.WHITE.index;
-            style.Alignment = HorizontalAlignment.CENTER;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.BorderBottom = NPOI.SS.UserModel.BorderStyle.Double;
+            style.BorderLeft = NPOI.SS.UserModel.BorderStyle.Double;
+            style.BorderRight = NPOI.SS.UserModel.BorderStyle.Double;
+            style.BorderTop = NPOI.SS.UserModel.BorderStyle.Double;
+            style.BottomBorderColor = HSSFColor.Blue.Index;
+            style.TopBorderColor = HSSFColor.Blue.Index;
+            style.LeftBorderColor = HSSFColor.Blue.Index;
+            style.RightBorderColor = HSSFColor.Blue.Index;
+            style.FillForegroundColor = HSSFColor.White.Index;
+            style.FillBackgroundColor = HSSFColor.White.Index;
+            style.Alignment = HorizontalAlignment.Center;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             style.Indention = 0;
             switch (str)
@@ -77,7 +77,7 @@ namespace fennoVex
                     style.SetFont(newFontBlue);
                     break;
                 case stylexls.url:
-                    newFontUrl.Underline = (byte)1;
+                    newFontUrl.Underline = FontUnderlineType.Single;
                     style.SetFont(newFontUrl);
                     break;
                 case stylexls.百分比:
@@ -136,11 +136,11 @@ namespace fennoVex
             ISheet sheetpower = workbook.CreateSheet("Power supply  diagram");
             ISheet sheettr = workbook.CreateSheet("Transmition line  diagram");
             IRow rowpic = sheet.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             getCover(workbook, sheet);
             getProposal(workbook, sheetinside);
             getCondition(workbook, sheetcondition);
@@ -173,11 +173,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(3, 10240);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             // Row heights are in twentieths of a point, so 400 is a 20 pt row.
             rowpic.Height = 400;
             // CreateCell on column 0 again replaces any cell made there earlier on this row. This
@@ -293,11 +293,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -555,11 +555,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -788,11 +788,11 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(7, 8, 1, 5));
             sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -1131,11 +1131,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(9, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -1242,11 +1242,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(9, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -1341,11 +1341,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(6, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -1890,11 +1890,11 @@ namespace fennoVex
             sheettr.SetColumnWidth(5, 5120);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -2103,7 +2103,7 @@ namespace fennoVex
             IRow rowpic = sheetpipe.CreateRow(0);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont newFont = workbook.CreateFont();
             newFont.FontHeightInPoints = 20;
             newFont.FontName = "微软雅黑";
@@ -2229,11 +2229,11 @@ namespace fennoVex
         {
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rowpic.CreateCell(0).CellStyle.FillForegroundColor =
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
             tancell.CellStyle = getcellstylehead(workbook);
@@ -2292,7 +2292,7 @@ namespace fennoVex
             IRow rowpic = sheet.CreateRow(0);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             /* 
              * 字体对象 
              */
@@ -2407,7 +2407,7 @@ namespace fennoVex
             sheet.SetColumnWidth(10, 7680);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             /* 
              * 字体对象 
              */
@@ -2615,7 +2615,7 @@ namespace fennoVex
             IRow rowpic = sheet.CreateRow(0);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             /* 
              * 字体对象 
              */
@@ -2672,7 +2672,7 @@ namespace fennoVex
             IRow rowpic = sheet.CreateRow(0);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             /* 
              * 字体对象 
              */
@@ -2730,7 +2730,7 @@ namespace fennoVex
             IRow rowpic = sheet.CreateRow(0);
             rowpic.Height = 400;
             ICell tancell = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             /* 
              * 字体对象 
              */
@@ -2848,8 +2848,8 @@ namespace fennoVex
             newFont.Boldweight = 3;
             newFont.FontName = "微软雅黑";
             cellstyle.SetFont(newFont);
-            cellstyle.Alignment = HorizontalAlignment.LEFT;
-            cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyle.Alignment = HorizontalAlignment.Left;
+            cellstyle.VerticalAlignment = VerticalAlignment.Center;
             cellstyle.WrapText = true;
             return cellstyle;
         }
@@ -2868,12 +2868,12 @@ namespace fennoVex
             font.FontHeightInPoints = 10;
             font.FontName = "微软雅黑";
             cellstyle.SetFont(font);
-            cellstyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cellstyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cellstyle.BorderRight = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cellstyle.BorderTop = NPOI.SS.UserModel.BorderStyle.MEDIUM;
-            cellstyle.Alignment = HorizontalAlignment.CENTER;
-            cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyle.BorderBottom = NPOI.SS.UserModel.BorderStyle.Medium;
+            cellstyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Medium;
+            cellstyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Medium;
+            cellstyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Medium;
+            cellstyle.Alignment = HorizontalAlignment.Center;
+            cellstyle.VerticalAlignment = VerticalAlignment.Center;
             cellstyle.WrapText = true;
             return cellstyle;
         }
@@ -2887,8 +2887,8 @@ namespace fennoVex
             newFont.FontHeightInPoints = 8;
             newFont.FontName = "微软雅黑";
             cellstyle.SetFont(newFont);
-            cellstyle.Alignment = HorizontalAlignment.LEFT;
-            cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyle.Alignment = HorizontalAlignment.Left;
+            cellstyle.VerticalAlignment = VerticalAlignment.Center;
             cellstyle.WrapText = true;
             return cellstyle;
         }
@@ -2903,8 +2903,8 @@ namespace fennoVex
             newFont.FontHeightInPoints = 12;
             newFont.FontName = "微软雅黑";
             cellstyle.SetFont(newFont);
-            cellstyle.Alignment = HorizontalAlignment.LEFT;
-            cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyle.Alignment = HorizontalAlignment.Left;
+            cellstyle.VerticalAlignment = VerticalAlignment.Center;
             cellstyle.WrapText = true;
             return cellstyle;
         }
@@ -2918,8 +2918,8 @@ namespace fennoVex
             newFont.FontHeightInPoints = 15;
             newFont.FontName = "微软雅黑";
             cellstyle.SetFont(newFont);
-            cellstyle.Alignment = HorizontalAlignment.CENTER;
-            cellstyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellstyle.Alignment = HorizontalAlignment.Center;
+            cellstyle.VerticalAlignment = VerticalAlignment.Center;
             cellstyle.WrapText = true;
             return cellstyle;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using fennoVex;
-using fennoVex.Common;
 using System.Text.RegularExpressions;
 
 namespace fennoVex

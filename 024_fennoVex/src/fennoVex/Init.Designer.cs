@@ -238,6 +238,7 @@ namespace fennoVex
             /// 光伏系统--光伏背板图
             /// </summary>
             PhotovoltaicBoard,
+            MonitorAndGuidance,
         }
 
         private System.Windows.Forms.Button btnTrue;

@@ -131,6 +131,7 @@ namespace fennoVex
         /// These match the items of cbocompany, and btnTrue_Click switches on the same literals.
         /// </summary>
         public static string CHINESE = "Chinese";
+        public const string EnglishVer = "English", ChineseVer = "Chinese";
         
 
         /// <summary>

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using fennoVex.drawPicture;
 using System.Drawing;
 using WindowsApplication1;
-using WindowsApplication3;
 using System.Data;
 using System.Reflection;
 

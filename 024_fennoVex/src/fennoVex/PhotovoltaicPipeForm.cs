@@ -10,7 +10,6 @@ using WindowsApplication1.util;
 
 using System.Drawing;
 using fennoVex.drawPicture;
-using Xml_File;
 
 namespace fennoVex {
     public partial class PhotovoltaicPipeForm : Form {

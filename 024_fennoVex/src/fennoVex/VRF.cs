@@ -15,7 +15,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using WindowsApplication1.util;
-using fennoVex.Photovoltaic;
 
 namespace fennoVex
 {

@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using fennoVex.ADO;
-using dao;
+using static fennoVex.dao;
 using static fennoVex.VRFIndoorUnit;
 using System.Data.OleDb;
 using System.Runtime.InteropServices;

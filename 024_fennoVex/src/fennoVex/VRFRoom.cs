@@ -7,9 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using fennoVex.ADO;
 using System.Linq;
-using greenDownload;
 using fennoVex;
-using Wel;
 namespace fennoVex
 {
 public class VRFRoom : Form

@@ -8,7 +8,7 @@ using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using System.Collections.Generic;
 using fennoVex.drawPicture;
-using fennoVex.drawPicture.SystemCheck_Lowtemp;
+using static fennoVex.drawPicture.SystemCheck_Lowtemp;
 using NPOI.SS.Formula.Functions;
 using NPOI.HSSF.Util;
 
@@ -65,11 +65,11 @@ namespace fennoVex
             ISheet sheetbudget = workbook.CreateSheet("成本预算");
 
             IRow rows = sheetlist.CreateRow(0);
-            rows.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rows.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             rows.CreateCell(0).CellStyle.FillForegroundColor =
-            rows.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rows.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rows.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rows.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rows.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rows.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             // Each call fills one sheet. The picture sheets take path1 because they read their
             // .jpg files from the same folder the report is written to.
             getlist(workbook, sheetlist);//材料清单
@@ -108,7 +108,7 @@ namespace fennoVex
             // Height is in twips (1/20 point): 20 * 20 = 400, which is 20 pt.
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -202,7 +202,7 @@ namespace fennoVex
 
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -394,7 +394,7 @@ namespace fennoVex
             IRow row1 = sheet.CreateRow(0);
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -435,7 +435,7 @@ namespace fennoVex
             IRow row1 = sheet.CreateRow(0);
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -478,7 +478,7 @@ namespace fennoVex
             IRow row1 = sheetpipe.CreateRow(0);
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -620,11 +620,11 @@ namespace fennoVex
         {
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
             IRow row1 = sheettr.CreateRow(0);
-            row1.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            row1.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             row1.CreateCell(0).CellStyle.FillForegroundColor =
-            row1.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            row1.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            row1.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            row1.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            row1.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            row1.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
             cell1.CellStyle = getcellstylehead(workbook);
@@ -698,7 +698,7 @@ namespace fennoVex
             IRow row1 = sheet.CreateRow(0);
             row1.Height = 20 * 20;
             ICell cell1 = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont headFont = workbook.CreateFont();
             headFont.FontHeightInPoints = 20;
             headFont.FontName = "微软雅黑";
@@ -822,8 +822,8 @@ namespace fennoVex
             headFont.FontHeightInPoints = 15;
             headFont.FontName = "微软雅黑";
             style.SetFont(headFont);
-            style.Alignment = HorizontalAlignment.CENTER;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Center;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -842,22 +842,22 @@ namespace fennoVex
             IFont contentFont = wb.CreateFont();
             contentFont.FontName = "微软雅黑";
             IFont urlFont = wb.CreateFont();
-            urlFont.Color = HSSFColor.BLUE.index;
+            urlFont.Color = HSSFColor.Blue.Index;
             urlFont.IsItalic = true;
             urlFont.FontName = "微软雅黑";
-            style.BorderBottom = BorderStyle.DOUBLE;
-            style.BorderLeft = BorderStyle.DOUBLE;
-            style.BorderRight = BorderStyle.DOUBLE;
-            style.BorderTop = BorderStyle.DOUBLE;
-            style.BottomBorderColor = HSSFColor.BLUE.index;
-            style.TopBorderColor = HSSFColor.BLUE.index;
-            style.LeftBorderColor = HSSFColor.BLUE.index;
-            style.RightBorderColor = HSSFColor.BLUE.index;
+            style.BorderBottom = BorderStyle.Double;
+            style.BorderLeft = BorderStyle.Double;
+            style.BorderRight = BorderStyle.Double;
+            style.BorderTop = BorderStyle.Double;
+            style.BottomBorderColor = HSSFColor.Blue.Index;
+            style.TopBorderColor = HSSFColor.Blue.Index;
+            style.LeftBorderColor = HSSFColor.Blue.Index;
+            style.RightBorderColor = HSSFColor.Blue.Index;
             style.FillForegroundColor =
-            style.FillBackgroundColor = HSSFColor.WHITE.index;
+            style.FillBackgroundColor = HSSFColor.White.Index;
 
-            style.Alignment = HorizontalAlignment.CENTER;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Center;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
 
             style.Indention = (short)0;
@@ -885,7 +885,7 @@ namespace fennoVex
                     break;
                 case stylexls.url:
                     // An underline value of 1 means a single underline.
-                    urlFont.Underline = (byte)1;
+                    urlFont.Underline = FontUnderlineType.Single;
                     style.SetFont(urlFont);
                     break;
                 case stylexls.百分比:

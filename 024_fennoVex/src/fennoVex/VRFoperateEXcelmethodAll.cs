@@ -2,6 +2,9 @@ using log4net;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
+using VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using NPOI.SS.Util;
 using System;
 using System.Collections.Generic;
@@ -39,11 +42,11 @@ namespace fennoVex
             ISheet sheetbudget = workbook.CreateSheet("Budget");
             IRow row0 = sheet.CreateRow(0);//创建第一行
 
-            row0.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            row0.CreateCell(0).CellStyle.FillForegroundColor = row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            row0.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            row0.CreateCell(0).CellStyle.FillForegroundColor = row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             //CellStyleFillBackgroundColor：背景颜色
-            row0.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            row0.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
 
             getlist(workbook, sheet);
             getinparam(workbook, sheetin);
@@ -78,7 +81,7 @@ namespace fennoVex
             // Row height is counted in twips, and 20 * 20 = 400 twips is 20 points.
             row0.Height = 20 * 20;
             ICell cell0 = row0.CreateCell(0);
-            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -195,7 +198,7 @@ namespace fennoVex
             sheet.SetColumnWidth(10, 30 * 256);
             row0.Height = 20 * 20;
             ICell cell0 = row0.CreateCell(0);
-            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -406,7 +409,7 @@ namespace fennoVex
             sheet.SetColumnWidth(1, 30 * 256);
             row0.Height = 20 * 20;
             ICell cell0 = row0.CreateCell(0);
-            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -468,7 +471,7 @@ namespace fennoVex
             sheet.SetColumnWidth(1, 30 * 256);
             row0.Height = 20 * 20;
             ICell cell0 = row0.CreateCell(0);
-            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -522,7 +525,7 @@ namespace fennoVex
             IRow rowpic = sheetpipe.CreateRow(0);
             rowpic.Height = 20 * 20;
             ICell cell0 = rowpic.CreateCell(0);
-            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            rowpic.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -693,11 +696,11 @@ namespace fennoVex
         {
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
             IRow rowpic = sheettr.CreateRow(0);
-            rowpic.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpic.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             //CellStyleFillBackgroundColor：背景颜色
-            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpic.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowpic.Height = 20 * 20;
             ICell cell0 = rowpic.CreateCell(0);
             cell0.CellStyle = getcellstylehead(workbook);
@@ -814,7 +817,7 @@ namespace fennoVex
             IRow row0 = sheet.CreateRow(0);
             row0.Height = 20 * 20;
             ICell cell0 = row0.CreateCell(0);
-            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row0.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font1 = workbook.CreateFont();
             font1.FontHeightInPoints = 20;
             font1.FontName = "微软雅黑";
@@ -940,8 +943,8 @@ namespace fennoVex
             cellStyle.SetFont(fontxls1);
 
             //设置内容对齐样式
-            cellStyle.Alignment = HorizontalAlignment.CENTER;//对齐方式
-            cellStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle.Alignment = HorizontalAlignment.Center;//对齐方式
+            cellStyle.VerticalAlignment = VerticalAlignment.Center;
             cellStyle.WrapText = true;
             return cellStyle;
         }
@@ -958,29 +961,29 @@ namespace fennoVex
             IFont fontxls2 = wb.CreateFont();
             fontxls2.FontName = "微软雅黑";
             IFont fontxls3 = wb.CreateFont();
-            fontxls3.Color = HSSFColor.BLUE.index;
+            fontxls3.Color = HSSFColor.Blue.Index;
             fontxls3.IsItalic = true;
             fontxls3.FontName = "微软雅黑";
 
             //边框
-            cellStyle.BorderBottom = BorderStyle.DOUBLE;
-            cellStyle.BorderLeft = BorderStyle.DOUBLE;
-            cellStyle.BorderRight = BorderStyle.DOUBLE;
-            cellStyle.BorderTop = BorderStyle.DOUBLE;
+            cellStyle.BorderBottom = BorderStyle.Double;
+            cellStyle.BorderLeft = BorderStyle.Double;
+            cellStyle.BorderRight = BorderStyle.Double;
+            cellStyle.BorderTop = BorderStyle.Double;
             //TopBorderColor：上边框的颜色 
             //LeftBorderColor：左边框的颜色 
             //RightBorderColor：右边框的颜色 
-            cellStyle.BottomBorderColor = HSSFColor.BLUE.index;
-            cellStyle.TopBorderColor = HSSFColor.BLUE.index;
-            cellStyle.LeftBorderColor = HSSFColor.BLUE.index;
-            cellStyle.RightBorderColor = HSSFColor.BLUE.index;
+            cellStyle.BottomBorderColor = HSSFColor.Blue.Index;
+            cellStyle.TopBorderColor = HSSFColor.Blue.Index;
+            cellStyle.LeftBorderColor = HSSFColor.Blue.Index;
+            cellStyle.RightBorderColor = HSSFColor.Blue.Index;
             //CellStyleFillBackgroundColor：背景颜色
-            cellStyle.FillForegroundColor = HSSFColor.WHITE.index;
-            cellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            cellStyle.FillForegroundColor = HSSFColor.White.Index;
+            cellStyle.FillBackgroundColor = HSSFColor.White.Index;
 
             //设置内容对齐样式
-            cellStyle.Alignment = HorizontalAlignment.CENTER;//对齐方式
-            cellStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle.Alignment = HorizontalAlignment.Center;//对齐方式
+            cellStyle.VerticalAlignment = VerticalAlignment.Center;
             cellStyle.WrapText = true;
             //缩进
             cellStyle.Indention = 0;
@@ -1013,7 +1016,7 @@ namespace fennoVex
                     break;
                 case stylexls.url:
                     // Underline 1 is a single underline, as opposed to 0 for none.
-                    fontxls3.Underline = 1;//0为没有下滑线
+                    fontxls3.Underline = FontUnderlineType.Single;//0为没有下滑线
                     cellStyle.SetFont(fontxls3);
                     break;
                 case stylexls.百分比:

@@ -9,9 +9,11 @@ using fennoVex.drawPicture;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
+using VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using NPOI.SS.Util;
 using System.IO;
-using WindowsApplication1.db;
 using WindowsApplication1;
 using database = fennoVex.ADO.database;
 
@@ -77,10 +79,10 @@ namespace fennoVex
                 ISheet powerPicture = wb.CreateSheet("Power supply  diagram");//电源电路图
                 ISheet trPicture = wb.CreateSheet("Transmition line  diagram");//通信连接图
                 IRow where = Cover.CreateRow(0);//背景颜色
-                where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-                where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-                where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-                where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+                where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+                where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+                where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+                where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
                 getCover(wb, Cover);
                 getProposal(wb, proposal);
                 getCondition(wb, condition);
@@ -112,10 +114,10 @@ namespace fennoVex
             // The title in row 0 is merged across columns 0 to 6 so it centres over the page.
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -224,10 +226,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -492,10 +494,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -721,10 +723,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(7, 8, 1, 5));
             sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -999,25 +1001,25 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(add1, add1, 1, 6));
             IRow row12 = sheettr.CreateRow(add1);
             row12.Height = 30 * 20;
-            ICell cell12 = row12.CreateCell(1);
-            cell12.CellStyle = getcellstyleWubian(workbook);
-            cell12.SetCellValue("Fresh air");
+            ICell cell12a = row12.CreateCell(1);
+            cell12a.CellStyle = getcellstyleWubian(workbook);
+            cell12a.SetCellValue("Fresh air");
             add1 = add1 + 2;
             sheettr.AddMergedRegion(new CellRangeAddress(add1, add1 + 1, 1, 1));
             sheettr.AddMergedRegion(new CellRangeAddress(add1, add1 + 1, 4, 5));
             IRow row13 = sheettr.CreateRow(add1);
-            ICell cell13 = row13.CreateCell(1);
-            cell13.CellStyle = getcellstyleYoubian(workbook);
-            cell13.SetCellValue("Model");
-            ICell cell14 = row13.CreateCell(2);
-            cell14.CellStyle = getcellstyleYoubian(workbook);
-            cell14.SetCellValue("Rated air flow");
-            ICell cell15 = row13.CreateCell(3);
-            cell15.CellStyle = getcellstyleYoubian(workbook);
-            cell15.SetCellValue("Designed air flow");
-            ICell cell16 = row13.CreateCell(4);
-            cell16.CellStyle = getcellstyleYoubian(workbook);
-            cell16.SetCellValue("Description");
+            ICell cell13a = row13.CreateCell(1);
+            cell13a.CellStyle = getcellstyleYoubian(workbook);
+            cell13a.SetCellValue("Model");
+            ICell cell14a = row13.CreateCell(2);
+            cell14a.CellStyle = getcellstyleYoubian(workbook);
+            cell14a.SetCellValue("Rated air flow");
+            ICell cell15a = row13.CreateCell(3);
+            cell15a.CellStyle = getcellstyleYoubian(workbook);
+            cell15a.SetCellValue("Designed air flow");
+            ICell cell16a = row13.CreateCell(4);
+            cell16a.CellStyle = getcellstyleYoubian(workbook);
+            cell16a.SetCellValue("Description");
             ICell cell17 = row13.CreateCell(5);
             cell17.CellStyle = getcellstyleYoubian(workbook);
             add1++;
@@ -1077,10 +1079,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(9, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -1185,10 +1187,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(9, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -1279,10 +1281,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(6, 10 * 512);//设置列宽
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -1811,10 +1813,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(5, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -2023,7 +2025,7 @@ namespace fennoVex
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2129,7 +2131,7 @@ namespace fennoVex
             sheet.SetColumnWidth(10, 20 * 384);
             in0row.Height = 20 * 20;
             ICell in0cell = in0row.CreateCell(0);
-            in0row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            in0row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2335,7 +2337,7 @@ namespace fennoVex
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2389,7 +2391,7 @@ namespace fennoVex
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2438,7 +2440,7 @@ namespace fennoVex
             IRow row1 = sheetpipe.CreateRow(0);//
             row1.Height = 20 * 20;
             ICell cell = row1.CreateCell(0);
-            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row1.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2556,10 +2558,10 @@ namespace fennoVex
         {
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
             IRow row20 = sheettr.CreateRow(0);//背景颜色
-            row20.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            row20.CreateCell(0).CellStyle.FillForegroundColor = row20.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            row20.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            row20.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            row20.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            row20.CreateCell(0).CellStyle.FillForegroundColor = row20.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            row20.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            row20.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             row20.Height = 20 * 20;
             ICell yzc = row20.CreateCell(0);
             yzc.CellStyle = getcellstylehead(workbook);
@@ -2662,7 +2664,7 @@ namespace fennoVex
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
             ICell yzc = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2779,8 +2781,8 @@ namespace fennoVex
             tittlefont.Boldweight = 3;
             tittlefont.FontName = "微软雅黑";
             style.SetFont(tittlefont);
-            style.Alignment = HorizontalAlignment.LEFT;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Left;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -2794,12 +2796,12 @@ namespace fennoVex
             font.FontHeightInPoints = (short)10;
             font.FontName = "微软雅黑";
             style.SetFont(font);
-            style.BorderBottom = BorderStyle.MEDIUM;
-            style.BorderLeft = BorderStyle.MEDIUM;
-            style.BorderRight = BorderStyle.MEDIUM;
-            style.BorderTop = BorderStyle.MEDIUM;
-            style.Alignment = HorizontalAlignment.CENTER;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.BorderBottom = BorderStyle.Medium;
+            style.BorderLeft = BorderStyle.Medium;
+            style.BorderRight = BorderStyle.Medium;
+            style.BorderTop = BorderStyle.Medium;
+            style.Alignment = HorizontalAlignment.Center;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -2811,8 +2813,8 @@ namespace fennoVex
             tittlefont.FontHeightInPoints = 8;
             tittlefont.FontName = "微软雅黑";
             style.SetFont(tittlefont);
-            style.Alignment = HorizontalAlignment.LEFT;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Left;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -2824,8 +2826,8 @@ namespace fennoVex
             tittlefont.FontHeightInPoints = 12;
             tittlefont.FontName = "微软雅黑";
             style.SetFont(tittlefont);
-            style.Alignment = HorizontalAlignment.LEFT;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Left;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -2837,8 +2839,8 @@ namespace fennoVex
             tittlefont.FontHeightInPoints = 15;
             tittlefont.FontName = "微软雅黑";
             style.SetFont(tittlefont);
-            style.Alignment = HorizontalAlignment.CENTER;
-            style.VerticalAlignment = VerticalAlignment.CENTER;
+            style.Alignment = HorizontalAlignment.Center;
+            style.VerticalAlignment = VerticalAlignment.Center;
             style.WrapText = true;
             return style;
         }
@@ -2856,22 +2858,22 @@ namespace fennoVex
             IFont indentfont = wb.CreateFont();
             indentfont.FontName = "微软雅黑";
             IFont urlfont = wb.CreateFont();
-            urlfont.Color = HSSFColor.BLUE.index;
+            urlfont.Color = HSSFColor.Blue.Index;
             urlfont.IsItalic = true;
             urlfont.FontName = "微软雅黑";
             //设置边框和边框颜色
-            cStyle.BorderBottom = BorderStyle.DOUBLE;
-            cStyle.BorderLeft = BorderStyle.DOUBLE;
-            cStyle.BorderRight = BorderStyle.DOUBLE;
-            cStyle.BorderTop = BorderStyle.DOUBLE;
-            cStyle.BottomBorderColor = HSSFColor.BLUE.index;
-            cStyle.TopBorderColor = HSSFColor.BLUE.index;
-            cStyle.LeftBorderColor = HSSFColor.BLUE.index;
-            cStyle.RightBorderColor = HSSFColor.BLUE.index;
-            cStyle.FillForegroundColor = HSSFColor.WHITE.index;
-            cStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            cStyle.Alignment = HorizontalAlignment.CENTER;
-            cStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cStyle.BorderBottom = BorderStyle.Double;
+            cStyle.BorderLeft = BorderStyle.Double;
+            cStyle.BorderRight = BorderStyle.Double;
+            cStyle.BorderTop = BorderStyle.Double;
+            cStyle.BottomBorderColor = HSSFColor.Blue.Index;
+            cStyle.TopBorderColor = HSSFColor.Blue.Index;
+            cStyle.LeftBorderColor = HSSFColor.Blue.Index;
+            cStyle.RightBorderColor = HSSFColor.Blue.Index;
+            cStyle.FillForegroundColor = HSSFColor.White.Index;
+            cStyle.FillBackgroundColor = HSSFColor.White.Index;
+            cStyle.Alignment = HorizontalAlignment.Center;
+            cStyle.VerticalAlignment = VerticalAlignment.Center;
             cStyle.WrapText = true;
             cStyle.Indention = 0;
             switch (str)
@@ -2896,7 +2898,7 @@ namespace fennoVex
                     cStyle.SetFont(indentfont);
                     break;
                 case stylexls.url:
-                    urlfont.Underline = 1;
+                    urlfont.Underline = FontUnderlineType.Single;
                     cStyle.SetFont(urlfont);
                     break;
                 case stylexls.百分比:

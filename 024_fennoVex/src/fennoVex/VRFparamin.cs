@@ -1,5 +1,3 @@
-using System.Management;
-using System.Management.Instrumentation;
 using System.Windows.Forms;
 
 namespace fennoVex

@@ -19,14 +19,7 @@ using System.Diagnostics;
 using System.Threading;
 using fennoVex;
 using System.Xml.Serialization;
-using fennoVex.hr.translation;
 using fennoVex.util;
-using fennoVex.hr.adapter;
-using fennoVex.hr.instance.indooroption.codeswitch;
-using fennoVex.hr.instance.indooroption.rankswitch;
-using fennoVex.hr.tablemodel.outdoor;
-using fennoVex.hr.serialize.outdoor.tablemodel.indoor;
-using fennoVex.hr.button;
 using fennoVex.ADO;
 using WindowsApplication1.util;
 

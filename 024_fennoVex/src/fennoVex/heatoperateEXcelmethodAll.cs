@@ -11,7 +11,7 @@ using NPOI.SS.Util;
 using System.Runtime.Remoting;
 using NPOI.HSSF.Util;
 using fennoVex.ADO;
-using fennoVex.drawPicture.SystemCheck_Lowtemp;
+using static fennoVex.drawPicture.SystemCheck_Lowtemp;
 
 namespace fennoVex
 {
@@ -48,10 +48,10 @@ namespace fennoVex
             ISheet sheettr = workbook.CreateSheet("Transmition line  diagram");
             ISheet sheetbudget = workbook.CreateSheet("Budget");
             IRow rowpower = sheet.CreateRow(0);
-            rowpower.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            rowpower.CreateCell(0).CellStyle.FillForegroundColor = rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowpower.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowpower.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            rowpower.CreateCell(0).CellStyle.FillForegroundColor = rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowpower.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             getlist(workbook, sheet);
             getinparam(workbook, sheetin);
             getoutparam(workbook, sheetout);
@@ -703,10 +703,10 @@ namespace fennoVex
            
             sheettr.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(0, 0, 0, 12));
             IRow rowtr = sheettr.CreateRow(0);
-            rowtr.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            rowtr.CreateCell(0).CellStyle.FillForegroundColor = rowtr.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowtr.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowtr.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowtr.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            rowtr.CreateCell(0).CellStyle.FillForegroundColor = rowtr.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowtr.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowtr.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             rowtr.Height = 20 * 20;
             ICell celltr = rowtr.CreateCell(0);
             celltr.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
@@ -928,7 +928,7 @@ namespace fennoVex
             
             Inormal.FontName = "微软雅黑";
             IFont Iurl = wb.CreateFont();
-            Iurl.Color = HSSFColor.BLUE.index;
+            Iurl.Color = HSSFColor.Blue.Index;
             Iurl.IsItalic = true;
             Iurl.FontName = "微软雅黑";
 
@@ -940,12 +940,12 @@ namespace fennoVex
             cellStyle.BorderLeft = NPOI.SS.UserModel.BorderStyle.Double;
             cellStyle.BorderRight = NPOI.SS.UserModel.BorderStyle.Double;
             cellStyle.BorderTop = NPOI.SS.UserModel.BorderStyle.Double;
-            cellStyle.BottomBorderColor = HSSFColor.BLUE.index;
-            cellStyle.TopBorderColor = HSSFColor.BLUE.index;
-            cellStyle.LeftBorderColor = HSSFColor.BLUE.index;
-            cellStyle.RightBorderColor = HSSFColor.BLUE.index;
-            cellStyle.FillForegroundColor = HSSFColor.WHITE.index;
-            cellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
+            cellStyle.BottomBorderColor = HSSFColor.Blue.Index;
+            cellStyle.TopBorderColor = HSSFColor.Blue.Index;
+            cellStyle.LeftBorderColor = HSSFColor.Blue.Index;
+            cellStyle.RightBorderColor = HSSFColor.Blue.Index;
+            cellStyle.FillForegroundColor = HSSFColor.White.Index;
+            cellStyle.FillBackgroundColor = HSSFColor.White.Index;
 
             cellStyle.Alignment = HorizontalAlignment.Center;
             cellStyle.VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment.Center;
@@ -982,7 +982,7 @@ namespace fennoVex
                 case stylexls.url:
                     // Underline is set only on the fresh font made by this call, so no other style
                     // is affected.
-                    Iurl.Underline = HSSFFont.U_SINGLE;
+                    Iurl.Underline = FontUnderlineType.Single;
                     cellStyle.SetFont(Iurl);
                     break;
                 case stylexls.百分比:

@@ -1,5 +1,4 @@
 using fennoVex.ADO;
-using IrisSkin2;
 using NPOI.HSSF.Util;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;

@@ -1,5 +1,4 @@
 using fennoVex.ADO;
-using IrisSkin2;
 using System.Windows.Forms;
 
 namespace fennoVex

@@ -10,7 +10,6 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using fennoVex.ADO;
-using fennoVex.om.util;
 using fennoVex.util;
 using update;
 using WindowsApplication1.util;

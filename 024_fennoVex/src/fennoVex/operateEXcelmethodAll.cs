@@ -2,6 +2,9 @@ using fennoVex.ADO;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
+using VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using NPOI.SS.Util;
 using System;
 using System.Collections.Generic;
@@ -46,13 +49,13 @@ namespace fennoVex
 
             //工作簿样式
             IRow rowbudj = sheet.CreateRow(0);
-            rowbudj.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            rowbudj.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             // The chained assignment sets both fill colours to yellow, and the next two lines set
             // them back to white. Only the white values and the SQUARES pattern remain. getlist
             // later creates row 0 of this sheet again.
-            rowbudj.CreateCell(0).CellStyle.FillForegroundColor = rowbudj.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            rowbudj.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            rowbudj.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            rowbudj.CreateCell(0).CellStyle.FillForegroundColor = rowbudj.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            rowbudj.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            rowbudj.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             //配料单
             getlist(workbook, sheet);
             //内机参数
@@ -93,7 +96,7 @@ namespace fennoVex
             // Row height is in twips: 20*20 = 400 twips, which is 20 points.
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -211,9 +214,9 @@ namespace fennoVex
             fontnei.FontName = "微软雅黑";
             cellStyle.SetFont(fontnei); //通过字体样式指定给样式
             //水平居中
-            cellStyle.Alignment = HorizontalAlignment.CENTER;
+            cellStyle.Alignment = HorizontalAlignment.Center;
             //垂直居中
-            cellStyle.VerticalAlignment = VerticalAlignment.CENTER;
+            cellStyle.VerticalAlignment = VerticalAlignment.Center;
             //自动换行
             cellStyle.WrapText = true;
             return cellStyle;
@@ -234,25 +237,25 @@ namespace fennoVex
             font2.FontName = "微软雅黑";
 
             IFont font3 = wb.CreateFont();
-            font3.Color = HSSFColor.BLUE.index;//网址，蓝色
+            font3.Color = HSSFColor.Blue.Index;//网址，蓝色
             font3.IsItalic = true;//网址，斜体
             font3.FontName = "微软雅黑";
             //border设置
-            style1.BorderBottom = BorderStyle.DOUBLE;
-            style1.BorderLeft = BorderStyle.DOUBLE;
-            style1.BorderRight = BorderStyle.DOUBLE;
-            style1.BorderTop = BorderStyle.DOUBLE;
-            style1.BottomBorderColor = HSSFColor.BLUE.index;         //边框颜色设置
-            style1.TopBorderColor = HSSFColor.BLUE.index;
-            style1.LeftBorderColor = HSSFColor.BLUE.index;
-            style1.RightBorderColor = HSSFColor.BLUE.index;
+            style1.BorderBottom = BorderStyle.Double;
+            style1.BorderLeft = BorderStyle.Double;
+            style1.BorderRight = BorderStyle.Double;
+            style1.BorderTop = BorderStyle.Double;
+            style1.BottomBorderColor = HSSFColor.Blue.Index;         //边框颜色设置
+            style1.TopBorderColor = HSSFColor.Blue.Index;
+            style1.LeftBorderColor = HSSFColor.Blue.Index;
+            style1.RightBorderColor = HSSFColor.Blue.Index;
             // No fill pattern is set here, so these fill colours have no visible effect unless a
             // pattern is added.
-            style1.FillForegroundColor = HSSFColor.WHITE.index;
-            style1.FillBackgroundColor = HSSFColor.WHITE.index;
+            style1.FillForegroundColor = HSSFColor.White.Index;
+            style1.FillBackgroundColor = HSSFColor.White.Index;
             //对齐方式设置
-            style1.Alignment = HorizontalAlignment.CENTER;              //横向居中
-            style1.VerticalAlignment = VerticalAlignment.CENTER;            //垂直居中
+            style1.Alignment = HorizontalAlignment.Center;              //横向居中
+            style1.VerticalAlignment = VerticalAlignment.Center;            //垂直居中
             style1.WrapText = true;                                     //自动换行
             style1.Indention = 0;                                       //缩进设置
             switch (str)
@@ -280,7 +283,7 @@ namespace fennoVex
                     style1.SetFont(font2);
                     break;
                 case stylexls.url:
-                    font3.Underline = 1;//单下划线
+                    font3.Underline = FontUnderlineType.Single;//单下划线
                     style1.SetFont(font3);
                     break;
                 case stylexls.百分比:
@@ -317,7 +320,7 @@ namespace fennoVex
             IRow row = sheet.CreateRow(0);
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -449,7 +452,7 @@ namespace fennoVex
             sheet.SetColumnWidth(10, 7680);//7680  表格宽度
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -668,7 +671,7 @@ namespace fennoVex
           
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -726,7 +729,7 @@ namespace fennoVex
             IRow row = sheet.CreateRow(0);
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -780,7 +783,7 @@ namespace fennoVex
             IRow row = sheetpipe.CreateRow(0);
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
-            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.CENTER;
+            row.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont font = workbook.CreateFont();
             font.FontHeightInPoints = 20;
             font.FontName = "微软雅黑";
@@ -961,12 +964,12 @@ namespace fennoVex
             //标题
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));//合并单元格0，0至0，12
             IRow row = sheettr.CreateRow(0);
-            row.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            row.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             // As on the materials sheet, the later assignments leave both fill colours white. The
             // title cell is then created again below with the head style.
-            row.CreateCell(0).CellStyle.FillForegroundColor = row.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            row.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            row.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            row.CreateCell(0).CellStyle.FillForegroundColor = row.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            row.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            row.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             row.Height = (short)(20 * 20);
             ICell cell = row.CreateCell(0);
             cell.CellStyle = getcellstylehead(workbook);

@@ -7,6 +7,9 @@ using System.Data;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using HorizontalAlignment = NPOI.SS.UserModel.HorizontalAlignment;
+using VerticalAlignment = NPOI.SS.UserModel.VerticalAlignment;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 using NPOI.HSSF.Util;
 using NPOI.SS.Util;
 using fennoVex.ADO;
@@ -63,12 +66,12 @@ namespace fennoVex
             IRow cover = sheetcover.CreateRow(0);
             // Each CreateCell(0) makes a new cell in column 0, so these writes reach only the
             // style object a fresh cell reports. getCover then recreates row 0.
-            cover.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            cover.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             // The chained assignment sets background and then foreground to yellow. The next two
             // lines overwrite both with white, so the net effect is a SQUARES pattern on white.
-            cover.CreateCell(0).CellStyle.FillForegroundColor = cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            cover.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            cover.CreateCell(0).CellStyle.FillForegroundColor = cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            cover.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            cover.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
 
             // The builders run in tab order. Each reads the current design through mainHome, so
             // the pipe and wiring forms must be populated when the export starts.
@@ -102,11 +105,11 @@ namespace fennoVex
             // The title spans columns A to G of row 0.
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
             // Same fill sequence as in getexcel: yellow on both colours, then white on both.
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             // Row height is in twentieths of a point, so 400 is 20 pt.
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
@@ -230,10 +233,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 256 * 20);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -490,10 +493,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             //公司抬头
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -747,10 +750,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
             //公司抬头
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -1112,10 +1115,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             //公司抬头
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -1232,10 +1235,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             //公司抬头
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -1332,10 +1335,10 @@ namespace fennoVex
             sheettr.SetColumnWidth(6, 256 * 20);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -1886,10 +1889,10 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
 
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -2658,10 +2661,10 @@ namespace fennoVex
 
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 12));
             IRow parameter = sheettr.CreateRow(0);
-            parameter.CreateCell(0).CellStyle.FillPattern = FillPatternType.SQUARES;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.YELLOW.index;
-            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.WHITE.index;
-            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.WHITE.index;
+            parameter.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            parameter.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            parameter.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             parameter.Height = 400;
             ICell head = parameter.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
@@ -2926,7 +2929,7 @@ namespace fennoVex
             IFont funcling = wb.CreateFont();
             funcling.FontName = "微软雅黑";
             IFont color = wb.CreateFont();
-            color.Color = HSSFColor.BLUE.index;
+            color.Color = HSSFColor.Blue.Index;
             color.IsItalic = true;
             color.FontName = "微软雅黑";
 
@@ -2934,12 +2937,12 @@ namespace fennoVex
             cs.BorderLeft = NPOI.SS.UserModel.BorderStyle.Double;
             cs.BorderRight = NPOI.SS.UserModel.BorderStyle.Double;
             cs.BorderTop = NPOI.SS.UserModel.BorderStyle.Double;
-            cs.BottomBorderColor = HSSFColor.BLUE.index;
-            cs.TopBorderColor = HSSFColor.BLUE.index;
-            cs.LeftBorderColor = HSSFColor.BLUE.index;
-            cs.RightBorderColor = HSSFColor.BLUE.index;
-            cs.FillForegroundColor = HSSFColor.WHITE.index;
-            cs.FillBackgroundColor = HSSFColor.WHITE.index;
+            cs.BottomBorderColor = HSSFColor.Blue.Index;
+            cs.TopBorderColor = HSSFColor.Blue.Index;
+            cs.LeftBorderColor = HSSFColor.Blue.Index;
+            cs.RightBorderColor = HSSFColor.Blue.Index;
+            cs.FillForegroundColor = HSSFColor.White.Index;
+            cs.FillBackgroundColor = HSSFColor.White.Index;
             cs.Alignment = NPOI.SS.UserModel.HorizontalAlignment.Center;
             cs.VerticalAlignment = VerticalAlignment.Center;
             cs.WrapText = true;//自动换行
@@ -2969,7 +2972,7 @@ namespace fennoVex
                     break;
                 case stylexls.url:
                     // 1 is the single-underline code.
-                    color.Underline = 1;
+                    color.Underline = FontUnderlineType.Single;
                     cs.SetFont(color);
                     break;
                 case stylexls.百分比:

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WindowsApplication1.sqlTable;
 using System.Reflection;
 using System.Data;
 using WindowsApplication1.util;

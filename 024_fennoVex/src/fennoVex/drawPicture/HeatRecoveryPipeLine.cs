@@ -3350,5 +3350,17 @@ namespace fennoVex.drawPicture
         {
             return OUTDOOR_TYPE_T0_COUNT;
         }
+        public void menuCmd(Init.PictureType picType, int step)
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetTransmissionControllerInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetTransmissionTeleControllerInfo()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -309,7 +309,7 @@ namespace fennoVex.drawPicture
 
         private Dictionary<string, string> getOutdoorPower(string model)
         {
-            System.Data.OleDb.OleDbConnection conn = ADO.database.getOleDbConnection();
+            OleDbConnection conn = ADO.database.getOleDbConnection();
             System.Data.DataSet outputSet = ADO.database.getStaticAccess(conn, 4, model);
             if (outputSet.Tables.Count > 0)
             {
@@ -402,6 +402,47 @@ namespace fennoVex.drawPicture
         public void menuCmd(Init.PictureType picType, int step)
         {
             ((drawPicture)this.trasmissionLine).menuCmd(picType, step);
+        }
+        public Dictionary<string, int> GetTransmissionControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionControllerInfo();
+        }
+
+        public Dictionary<string, int> GetTransmissionTeleControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionTeleControllerInfo();
+        }
+        public Dictionary<string, int> getBranchPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public bool isThisFormVerified()
+        {
+            throw new NotSupportedException();
+        }
+        public double getTotalCoolantSupplement()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, Dictionary<string, double>> getPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetLengthInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetCoolanInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetIndoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetOutdoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Drawing;
 using WindowsApplication1;
 using WindowsApplication1.util;
 using System.Reflection;
-using Init;
+using static fennoVex.Init;
 using System.Windows.Forms;
 using System.Data;
 using fennoVex.ADO;
@@ -628,6 +628,38 @@ namespace fennoVex.drawPicture
                 loopAllElements(NodeType.TeleController);
             }
             return TeleControllerInfo;
+        }
+        public Dictionary<string, int> getBranchPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public bool isThisFormVerified()
+        {
+            throw new NotSupportedException();
+        }
+        public double getTotalCoolantSupplement()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, Dictionary<string, double>> getPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetLengthInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetCoolanInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetIndoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetOutdoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
         }
     }
 }

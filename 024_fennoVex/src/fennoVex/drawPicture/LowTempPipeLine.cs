@@ -2439,5 +2439,17 @@ namespace fennoVex.drawPicture
         #endregion
 
         #endregion
+        public void menuCmd(Init.PictureType picType, int step)
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetTransmissionControllerInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetTransmissionTeleControllerInfo()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

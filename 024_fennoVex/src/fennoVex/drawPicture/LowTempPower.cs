@@ -5,15 +5,12 @@ using log4net;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.Util;
-using sds;
-using Sheng.winform.Controls;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using System.Management;
 using System.Windows.Forms;
 using WindowsApplication1;
 using WindowsApplication1.util;
@@ -403,5 +400,53 @@ namespace fennoVex.drawPicture
         }
         public void drawBranchBlock(BlockNode bNode, Point start)
         { }
+        /// <summary>
+        /// Menu commands are handled by the transmission drawing.
+        /// </summary>
+        public void menuCmd(Init.PictureType picType, int step)
+        {
+            this.trasmissionLine.menuCmd(picType, step);
+        }
+        public Dictionary<string, int> GetTransmissionControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionControllerInfo();
+        }
+
+        public Dictionary<string, int> GetTransmissionTeleControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionTeleControllerInfo();
+        }
+        public Dictionary<string, int> getBranchPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public bool isThisFormVerified()
+        {
+            throw new NotSupportedException();
+        }
+        public double getTotalCoolantSupplement()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, Dictionary<string, double>> getPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetLengthInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetCoolanInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetIndoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetOutdoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

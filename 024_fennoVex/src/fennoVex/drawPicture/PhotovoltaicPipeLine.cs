@@ -7,6 +7,7 @@ using WindowsApplication1;
 
 namespace fennoVex.drawPicture
 {
+    using util = WindowsApplication1.util;
     class PhotovoltaicPipeLine : drawPicture
     {
 
@@ -15,7 +16,7 @@ namespace fennoVex.drawPicture
 
         private vectShapes_photovoltaic board;
         private util.BlockNode[,] blockNodeTable;
-        private System.Data.OleDb.OleDbConnection con;
+        private OleDbConnection con;
 
         /// <summary>
         /// True during a verify pass. Drawing methods add default lengths and unit counts when

@@ -348,5 +348,53 @@ namespace fennoVex.drawPicture
        {
        }
         #endregion
+        /// <summary>
+        /// Menu commands are handled by the transmission drawing.
+        /// </summary>
+        public void menuCmd(Init.PictureType picType, int step)
+        {
+            this.trasmissionLine.menuCmd(picType, step);
+        }
+        public Dictionary<string, int> GetTransmissionControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionControllerInfo();
+        }
+
+        public Dictionary<string, int> GetTransmissionTeleControllerInfo()
+        {
+            return this.trasmissionLine.GetTransmissionTeleControllerInfo();
+        }
+        public Dictionary<string, int> getBranchPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public bool isThisFormVerified()
+        {
+            throw new NotSupportedException();
+        }
+        public double getTotalCoolantSupplement()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, Dictionary<string, double>> getPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetLengthInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetCoolanInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetIndoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetOutdoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

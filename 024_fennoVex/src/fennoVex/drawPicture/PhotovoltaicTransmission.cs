@@ -607,5 +607,37 @@ namespace fennoVex.drawPicture
             }
             return TeleControllerInfo;
         }
+        public Dictionary<string, int> getBranchPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public bool isThisFormVerified()
+        {
+            throw new NotSupportedException();
+        }
+        public double getTotalCoolantSupplement()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, Dictionary<string, double>> getPipeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetLengthInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, double> GetCoolanInfo()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetIndoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
+        public Dictionary<string, int> GetOutdoorModelToTypeDict()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

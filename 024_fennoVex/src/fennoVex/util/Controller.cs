@@ -123,7 +123,7 @@ namespace fennoVex.util
             {
                 TreeNode bpnode = new TreeNode();
                 bpnode.Text = "bp-"+n;
-                bpnode.Name = Init.DALLENEX_BRANCHEPIPE;
+                bpnode.Name = Init.TREE_NODE_BRANCHEPIPE;
                 pipeView.Nodes.Add(bpnode);
             }
         }
@@ -220,7 +220,7 @@ namespace fennoVex.util
                 XmlNode xn = xe.ChildNodes[i];
                 TreeNode node = new TreeNode();
                 node.Text = xn.InnerText;
-                node.Name = Init.DALLENEX_IDU;
+                node.Name = Init.TREE_NODE_IDU;
                 treeview.Nodes.Add(node);
             }
         }

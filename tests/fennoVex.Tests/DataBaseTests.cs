@@ -1,0 +1,60 @@
+using System;
+using System.Data;
+using System.Linq;
+using fennoVex.ADO;
+using Xunit;
+
+namespace fennoVex.Tests
+{
+    // database.cs opens "DataBase.mdb" relative to the working folder, as the program does from its own folder.
+    public class DataBaseTests
+    {
+        public DataBaseTests()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        }
+
+        [Fact]
+        public void TwoQuestionMarksBindByPosition()
+        {
+            DataSet ds = new database().getAccessadjust(0, "35", "0.5");
+
+            Assert.Single(ds.Tables[0].Rows);
+            Assert.Equal(1.0, double.Parse((string)ds.Tables[0].Rows[0]["InDBT_27"]), 3);
+            Assert.Empty(new database().getAccessadjust(0, "0.5", "35").Tables[0].Rows);
+        }
+
+        [Fact]
+        public void RangeLookupMatchesMinExclusiveMaxInclusive()
+        {
+            var con = database.getOleDbConnection();
+
+            DataTable upTo12 = database.getStaticAccess(con, 11, "12").Tables[0];
+            DataTable above12 = database.getStaticAccess(con, 11, "12.5").Tables[0];
+
+            Assert.All(upTo12.Rows.Cast<DataRow>(), r => Assert.Equal("6.35", r["液管管径毫米"]));
+            Assert.All(above12.Rows.Cast<DataRow>(), r => Assert.Equal("12.7", r["气管管径毫米"]));
+            Assert.Equal(2, above12.Rows.Count);
+        }
+
+        [Fact]
+        public void ModelByTypeAndCapacityPicksUnitsAtOrAboveTheLoad()
+        {
+            DataTable t = database.getmodelRongliang(4, "Wall-mounted", 12).Tables[0];
+
+            Assert.Equal(new[] { "VWM12A", "VWM18A", "VWM24A" }, t.Rows.Cast<DataRow>().Select(r => (string)r["内机型号"]).ToArray());
+            Assert.Equal(12.0, (double)t.Rows[0]["制冷量英制"]);
+        }
+
+        [Fact]
+        public void EditedRoomLoadIsWrittenAndResetFromTheDefault()
+        {
+            database.getcoolLoad("175", "Office", "冷负荷指标编辑");
+            Assert.Equal("175", new database().getAccess(2, "办公室").Tables[0].Rows[0]["冷负荷指标编辑"]);
+
+            DataRow room = database.getuser(1).Tables[0].Select("建筑类型及房间名称英语 = 'Office'")[0];
+            database.getcoolLoad(room["冷负荷指标"].ToString(), room["建筑类型及房间名称英语"].ToString(), "冷负荷指标编辑");
+            Assert.Equal("150", new database().getAccess(9, "Office").Tables[0].Rows[0]["冷负荷指标编辑"]);
+        }
+    }
+}
