@@ -12,24 +12,18 @@ using System.Windows.Threading;
 using VRFSelector.Common;
 using VRFCommon;
 using VRFSelector.View.SelectionCanvasControls.ViewModel;
-using VRFSelector.ViewModel.Command;
 using System.Windows.Input;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
 using VRFSelector.ViewModel.Model.WelcomeModel;
-using VRFWCFService.WebSvrComService;
 using System.Runtime.InteropServices;
 using System.IO;
 using VRF_Selector;
 using System.ComponentModel;
 using AHUSelectorPlatform;
-using VRFModel.Interface;
-using VRFWCFService.Service.Contract.HRService;
-using VRFSelector.Common.Extensions;
 using VRFSelector.View;
 using VRFSelector.View.Dialog;
 using System.Windows.Controls.Primitives;
-using VRFSelector.View.HelpButton;
 using System.Diagnostics;
 using VRFCommon.OEMConfigManager;
 using VRFCommon.Helper;
@@ -223,7 +217,7 @@ namespace VRFSelector
         {
             try
             {
-                ConfigInfo configInfo = OEMConfigManager.ConfigInfo.GetInstance();
+                ConfigInfo configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
                 return configInfo.SoftName();
             }
             catch (Exception exe)
@@ -579,11 +573,11 @@ namespace VRFSelector
             {
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.ConnectedtoDrawing:
-                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.manualSelection;
+                    case SelectionDesignMode.Canvas:
+                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.Process;
                         break;
-                    case SelectionDesignMode.manualSelection:
-                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.ConnectedtoDrawing;
+                    case SelectionDesignMode.Process:
+                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.Canvas;
                         break;
                 }
             }
@@ -1104,7 +1098,7 @@ namespace VRFSelector
                     {
                         PageConst.CurrentFlow = "BtnOutdoorUnits";
                     }
-                    if (proj.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.IP)
+                    if (proj.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.North_American)
                     {
                         PageConst.UpdateImperialCalcType();
                     }
@@ -1114,10 +1108,10 @@ namespace VRFSelector
                     PageConst.CurrentSelectionDesignMode = proj.GetCurrProject().m_SelectionDesignMode;
                     switch (PageConst.CurrentSelectionDesignMode)
                     {
-                        case SelectionDesignMode.manualSelection:
+                        case SelectionDesignMode.Process:
                             PageConst.CurrentFlowSetColor = "BtnIndoorUnits";
                             PageCommon.ShowPage("BtnIndoorUnits");
-                            PageConst.ProjectDesignMode = SelectionDesignMode.manualSelection;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                             // Background priority lets the indoor-units page render before the
                             // drawing page is built. Errors from that build are only logged,
                             // because the open has already reported success.
@@ -1134,10 +1128,10 @@ namespace VRFSelector
                             }), DispatcherPriority.Background);
                             break;
 
-                        case SelectionDesignMode.ConnectedtoDrawing:
+                        case SelectionDesignMode.Canvas:
                             PageCommon.ShowPage("BtnDrawing");
                             PageConst.CurrentFlowSetColor = "BtnDrawing";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.ConnectedtoDrawing;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                             PageDrawing.CreateInstance(true);
                             break;
 
@@ -1194,7 +1188,7 @@ namespace VRFSelector
                 {
                     PageConst.CurrentFlow = "BtnOutdoorUnits";
                 }
-                if (proj.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.IP)
+                if (proj.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.North_American)
                 {
                     PageConst.UpdateImperialCalcType();
                 }
@@ -1202,7 +1196,7 @@ namespace VRFSelector
                 PageConst.CurrentSelectionDesignMode = proj.GetCurrProject().m_SelectionDesignMode;
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.manualSelection:
+                    case SelectionDesignMode.Process:
                         // The frame is refreshed when it already shows a non-welcome page, so the
                         // indoor-units page reloads for the new project. MainPage is set in the
                         // constructor, so the null case only applies before a window exists.
@@ -1214,7 +1208,7 @@ namespace VRFSelector
                             PageConst.MainPage.winFrame.Refresh();
                         }
 
-                        PageConst.ProjectDesignMode = SelectionDesignMode.manualSelection;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                         System.Windows.Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                         {
                             try
@@ -1229,12 +1223,12 @@ namespace VRFSelector
 
                         break;
 
-                    case SelectionDesignMode.ConnectedtoDrawing:
+                    case SelectionDesignMode.Canvas:
                         // Unlike OpenNewProj, this shows the Building page while highlighting
                         // Drawing.
                         PageCommon.ShowPage("BtnBuilding");
                         PageConst.CurrentFlowSetColor = "BtnDrawing";
-                        PageConst.ProjectDesignMode = SelectionDesignMode.ConnectedtoDrawing;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                         PageDrawing.CreateInstance(true);
                         break;
                 }
@@ -1461,7 +1455,7 @@ namespace VRFSelector
         {
             switch (sender)
             {
-                case SelectionDesignMode.manualSelection:
+                case SelectionDesignMode.Process:
                     BtnIndoorUnits.Visibility = Visibility.Visible;
                     BtnOutdoorUnits.Visibility = Visibility.Visible;
                     BtnPiping.Visibility = Visibility.Visible;
@@ -1479,7 +1473,7 @@ namespace VRFSelector
 
                     break;
 
-                case SelectionDesignMode.ConnectedtoDrawing:
+                case SelectionDesignMode.Canvas:
                     BtnIndoorUnits.Visibility = Visibility.Hidden;
                     BtnOutdoorUnits.Visibility = Visibility.Hidden;
                     BtnPiping.Visibility = Visibility.Hidden;
@@ -1506,11 +1500,11 @@ namespace VRFSelector
         {
             switch (sender)
             {
-                case SelectionDesignMode.manualSelection:
+                case SelectionDesignMode.Process:
                     BtnChange.Visibility = Visibility.Hidden;
                     break;
 
-                case SelectionDesignMode.ConnectedtoDrawing:
+                case SelectionDesignMode.Canvas:
                     BtnChange.Visibility = Visibility.Visible;
                     break;
             }
@@ -1792,11 +1786,11 @@ namespace VRFSelector
             {
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.ConnectedtoDrawing:
-                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.manualSelection;
+                    case SelectionDesignMode.Canvas:
+                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.Process;
                         break;
-                    case SelectionDesignMode.manualSelection:
-                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.ConnectedtoDrawing;
+                    case SelectionDesignMode.Process:
+                        PageConst.CurrentSelectionDesignMode = SelectionDesignMode.Canvas;
                         break;
                 }
             }

@@ -1,4 +1,3 @@
-using Lierda.WPFHelper;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;

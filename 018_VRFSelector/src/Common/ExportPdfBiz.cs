@@ -103,7 +103,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -194,7 +194,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return false;
             }
         }
@@ -256,7 +256,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -376,7 +376,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -433,7 +433,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -557,7 +557,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -833,7 +833,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -950,7 +950,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -1075,7 +1075,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
         /// <summary>
@@ -1573,7 +1573,7 @@ namespace VRFSelector.Common
             catch (Exception ex)
             {
 
-                VRFHelper.Logger.Log(LogType.E, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
 
         }

@@ -1,5 +1,4 @@
 using FileUtility;
-using TorriRen.LangPack;
 using System;
 using System.IO.Compression;
 using System.Windows;
@@ -7,7 +6,6 @@ using System.Windows.Controls;
 using VRFCommon;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.ReportModel;
-using VRFSelector.ViewModel.Resources;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Model;
 using Xceed.Words.NET;

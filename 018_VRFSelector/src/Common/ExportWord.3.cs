@@ -442,7 +442,7 @@ namespace VRFSelector.Common
 
             ctP.AddNewPPr().AddNewJc().val = st_jc;
             ctP.AddNewPPr().AddNewSpacing().line = line; //设定段落行间距
-            ctP.AddNewPPr().AddNewSpacing().lineRule = ST_LineSpacingRule.lines;
+            ctP.AddNewPPr().AddNewSpacing().lineRule = ST_LineSpacingRule.auto;
             XWPFParagraph pj = new XWPFParagraph(ctP, m_Docx);
             // A freshly created paragraph has no runs. One is created so the font settings and
             // text below have a run to go on.
@@ -481,7 +481,7 @@ namespace VRFSelector.Common
 
             ctP.AddNewPPr().AddNewJc().val = st_jc;
             ctP.AddNewPPr().AddNewSpacing().line = line;  //设定段落行间距
-            ctP.AddNewPPr().AddNewSpacing().lineRule = ST_LineSpacingRule.lines;
+            ctP.AddNewPPr().AddNewSpacing().lineRule = ST_LineSpacingRule.auto;
             XWPFParagraph pj = new XWPFParagraph(ctP, m_Docx);
             // All text and formatting go into a single first run. A null strText leaves that run
             // empty but still styled.

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using NPOI.OpenXmlFormats.Wordprocessing;
 using NPOI.XWPF.UserModel;
 using VRFCommon;
-using VRFCommon.Extension;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.ReportModel;
@@ -107,8 +106,8 @@ namespace VRFSelector.Common
                 m_SecPr.pgSz.h = 16838;//纸张高度
                 m_SecPr.pgMar.left = 1420;//页边距内左侧宽度
                 m_SecPr.pgMar.right = 1420;//页边距内右侧宽度
-                m_SecPr.pgMar.bottom = "1420";//边距下边
-                m_SecPr.pgMar.top = "1420";//页边距内上部高度
+                m_SecPr.pgMar.bottom = 1420;//边距下边
+                m_SecPr.pgMar.top = 1420;//页边距内上部高度
                 // The section properties go on the body before any content is added, so every page
                 // uses this size and these margins.
                 M_docx.Document.body.sectPr = m_SecPr;

@@ -1,18 +1,13 @@
 using CefSharp;
-using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Interop.Word;
-using NPOI.HWPF;
-using NPOI.HWPF.UserModel;
 using NPOI.OpenXmlFormats.Wordprocessing;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XWPF.UserModel;
-using NPOI.XWPF.UserModel.ToCField;
 using PdfSharp;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
 using PdfSharp.Quality;
-using PdfSharp.Xps;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,16 +17,10 @@ using System.Windows.Media;
 using System.Windows.Xps.Packaging;
 using TalsaNor;
 using VRFModel.Enum;
-using VRFProject.Projects.Sys.View;
-using VRFSelectionCanvas.Base.Render;
-using VRFSelectionCanvas.SelectionCanvas;
-using VRFSelector.Common.VRF;
 using VRFSelector.Model;
 using VRFSelector.View;
-using VRFSelector.Resources.Languages;
 using VRFSelector.ViewModel.Model;
 using static System.Net.Mime.MediaTypeNames;
-using FlowDirection = NPOI.OpenXmlFormats.Vml.Office.FlowDirection;
 using Table = NPOI.XWPF.UserModel.XWPFTable;
 using TableRow = NPOI.XWPF.UserModel.XWPFTableRow;
 using TableCell = NPOI.XWPF.UserModel.XWPFTableCell;
@@ -39,11 +28,8 @@ using Application = Microsoft.Office.Interop.Word.Application;
 using Color = System.Drawing.Color;
 using Document = Microsoft.Office.Interop.Word.Document;
 using HFPage = Xceed.Words.NET.HFPage;
-using VRFModel.Selection.Pipe;
 using VRFSelector.ViewModel.Model.ReportModel;
-using VRFSelector.ViewModel.Utilities;
 using System.Windows.Interop;
-using VRFSelector.WPFHelper.Base.Views;
 
 namespace VRFSelector.Common
 {
@@ -220,7 +206,7 @@ namespace VRFSelector.Common
         /// limit; two-level items use column 1 as the sub-label and shift the values to columns 2
         /// and 3.
         /// </summary>
-        private static void OutputPiping1ToWord(XWPFDocument m_Docx, ReportModel.Piping piping)
+        private static void OutputPiping1ToWord(XWPFDocument m_Docx, VRFSelector.ViewModel.Model.ReportModel.Piping piping)
         {
             var pfunits = PageConst.PreferenceUnitsModel.PreferenceInfo.Units;
 

@@ -96,7 +96,7 @@ namespace VRFSelector.Common
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return dicItem;
         }

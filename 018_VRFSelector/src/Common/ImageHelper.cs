@@ -215,7 +215,7 @@ namespace VRFSelector.Common
             catch (Exception ex)
             {
                 // A failed write is only logged, so later tiles are still attempted.
-                VRFHelper.Logger.Log(LogType.Fetal, ex);
+                VRFHelper.Logger.Log(LogType.Fatal, ex);
             }
             finally
             {

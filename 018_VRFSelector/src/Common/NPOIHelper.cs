@@ -31,6 +31,7 @@ using System.Windows.Forms;
 using VRFSelector.ViewModel.Model.ReportModel;
 using VRFSelector.ViewModel.Model;
 using VRFModel.Enum;
+using BorderStyle = NPOI.SS.UserModel.BorderStyle;
 
 namespace VRFSelector.Common
 {

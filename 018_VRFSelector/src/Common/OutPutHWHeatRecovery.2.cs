@@ -1,24 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VRFCAD.Utils;
-using VRFDataBase.DataBase.Model.Device;
-using VRFDataBase.DataBase.Model.Products;
-using VRFModel.Device.ModeUnit;
-using VRFModel.Indoor;
-using VRFSelectionCanvas.CAD;
 
 
 
 using System.Windows.Threading;
-using VRFSelector.FileUtility;
 using System.Data;
 using VRFSelectionLogic;
 using TalsaNor;
 using System.Drawing;
-using VRFModel.Product;
-using VRFCommon.UIData;
-using VRFProject.Room;
 using VRFProject.Piping;
 using VRFCommon.Units.Enum;
 using VRFCommon.Units;
@@ -37,7 +27,7 @@ namespace VRFSelector.Common
         /// under keys made from a device guid, a slot index and a suffix, and the polylines are
         /// drawn from them afterwards.
         /// </summary>
-        private void DrawPipingXIndoor_HeatRec_RecursiveFunction(HWHeatRecoveryPipingSys pipingRecSys, PipingComponent.BaseConnDev baseConnDev, Point startPoint)
+        private void DrawPipingXIndoor_HeatRec_RecursiveFunction(HWHeatRecoveryPipingSys pipingRecSys, VRFProject.Piping.PipingComponent.BaseConnDev baseConnDev, Point startPoint)
         {
             try
             {
@@ -64,7 +54,7 @@ namespace VRFSelector.Common
                         //绘制室内机的名称
                         collkeyValuepair.Clear();
 
-                        PipingComponent.Device.P_IDU pIDU = baseConnDev as PipingComponent.Device.P_IDU;
+                        VRFProject.Piping.PipingComponent.Device.P_IDU pIDU = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_IDU;
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
                             // A blank name becomes an empty string, so the block attribute is
@@ -143,14 +133,14 @@ namespace VRFSelector.Common
                         // connected to that converter directly.
                         if (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.BranchCombined)
                         {
-                            var CombinedOut = pIDU.m_UpstreamDev as PipingComponent.BranchCombined;
-                            var CombinedConvertOut = CombinedOut.m_UpstreamDev as PipingComponent.BaseModeCvert;
+                            var CombinedOut = pIDU.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
+                            var CombinedConvertOut = CombinedOut.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
                             if (CombinedConvertOut.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU && (CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8))
                             {
                                 CvertOutDu = true;
                             }
                         }
-                        var temp = pIDU.m_UpstreamDev as PipingComponent.BaseModeCvert;
+                        var temp = pIDU.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
 
                         // Stacked layout: the header goes at the origin and the parameter frame
                         // goes 50 units lower (PARALIST1). In the else branch the frame is placed
@@ -159,26 +149,26 @@ namespace VRFSelector.Common
                         {
                             //当内机后面带有 换向阀时 的绘制
                             //绘制IDU 的图头部分
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "IDU2", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "IDU2", collkeyValuepair);
                             // Colour 0 makes the block's contents ByBlock, so they follow the
                             // block entity's colour.
                             cad.SetEntityColor(obj, 0);
                             //绘制之后，将Y轴上移
                             drawPoint.Y -= 50;
                             //绘制室内机的图框
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "PARALIST1", collkeyValuepair1);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "PARALIST1", collkeyValuepair1);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         }
                         else
                         {
                             //正常单个内机的绘制
                             //绘制IDU 的图头部分
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "IDU1", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "IDU1", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);
                             //绘制之后X轴右移50
                             drawPoint.X += 50;
                             //绘制室内机的图框
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "PARALIST", collkeyValuepair1);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "PARALIST", collkeyValuepair1);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         }
 
@@ -193,7 +183,7 @@ namespace VRFSelector.Common
                     case VRFProject.Piping.Enum.DevType.BranchY:
                         #region BranchY
                         //管路线长为 50
-                        var BranchY = baseConnDev as PipingComponent.BranchY;
+                        var BranchY = baseConnDev as VRFProject.Piping.PipingComponent.BranchY;
                         collkeyValuepair.Clear();
                         //绘制Branch的名称
                         if (!collkeyValuepair.ContainsKey("NAME"))
@@ -215,7 +205,7 @@ namespace VRFSelector.Common
                             collkeyValuepair.Add("GCWTS", $"{BranchY.m_Pipe1.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({BranchY.m_Pipe1.m_iElbows})");
                         }
                         //绘制三通第一个开关
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "BRANCHY2_1", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "BRANCHY2_1", collkeyValuepair);
                         // Upper branch: the tee block at the origin, then the upper subtree from
                         // one column right.
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
@@ -276,7 +266,7 @@ namespace VRFSelector.Common
                         // subtree starts 50 to the right of it.
                         drawPoint.X -= 25;
                         //绘制左边朝右的开关块
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MARKETL1_1", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MARKETL1_1", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         drawPoint.X += 50;
                         //绘制下路的管路
@@ -293,7 +283,7 @@ namespace VRFSelector.Common
                         #endregion
                     case VRFProject.Piping.Enum.DevType.BranchCombined:
                         #region BranchCombined
-                        var BranchCombined = baseConnDev as PipingComponent.BranchCombined;
+                        var BranchCombined = baseConnDev as VRFProject.Piping.PipingComponent.BranchCombined;
 
                         collkeyValuepair.Clear();
                         //绘制Branch的名称
@@ -303,15 +293,15 @@ namespace VRFSelector.Common
                         }
 
                         //绘制组合分歧管 第一个开关块 2~3
-                        var upstreamdevCombined = BranchCombined.m_UpstreamDev as PipingComponent.BaseModeCvert;
+                        var upstreamdevCombined = BranchCombined.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
 
                         // A combined branch fed by an SC converter, or by a two-port converter, is
                         // drawn inline to the right and carries the labels of that converter's
                         // first pipe. Any other upstream gets the BRANCHCOMBINED2 block, and the
                         // branch continues 50 units lower.
-                        if ((upstreamdevCombined != null && upstreamdevCombined.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.SC) || BranchCombined.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
+                        if ((upstreamdevCombined != null && upstreamdevCombined.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series) || BranchCombined.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
                         {
-                            var ModeCvert2_ = BranchCombined.m_UpstreamDev as PipingComponent.ModeCvert2;
+                            var ModeCvert2_ = BranchCombined.m_UpstreamDev as VRFProject.Piping.PipingComponent.ModeCvert2;
 
                             if (!collkeyValuepair.ContainsKey("QGYG3"))
                             {
@@ -323,13 +313,13 @@ namespace VRFSelector.Common
                             {
                                 collkeyValuepair.Add("GCWTS3", $"{ModeCvert2_.m_Pipe1.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert2_.m_Pipe1.m_iElbows})");
                             }
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "BRANCHCOMBINED1", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "BRANCHCOMBINED1", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             drawPoint.X += 50;
                         }
                         else
                         {
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "BRANCHCOMBINED2", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "BRANCHCOMBINED2", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             drawPoint.Y -= 50;
                         }
@@ -340,7 +330,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert1:
                         #region ModeCvert1
-                        var ModeCvert1 = baseConnDev as PipingComponent.ModeCvert1;
+                        var ModeCvert1 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert1;
                         collkeyValuepair.Clear();
                         // The BU converter draws one block and continues right along its only
                         // port. The else branch also labels the series pipe, m_Pipe_Next, and then
@@ -361,7 +351,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("GCYTS", $"{ModeCvert1.m_Pipe1.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert1.m_Pipe1.m_iElbows})");
                             }
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT1", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT1", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             // The port's subtree starts one column right of the converter.
                             drawPoint.X += 50;
@@ -396,7 +386,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("GCYTS_SC", $"{ModeCvert1.m_Pipe_Next.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert1.m_Pipe_Next.m_iElbows})");
                             }
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT1_SC", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT1_SC", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             drawPoint.X += 50;
                             /////绘制下游管路
@@ -416,7 +406,7 @@ namespace VRFSelector.Common
                             drawPoint.Y -= uph;
                             // This LINE block sits on the dropped row and leads into the next
                             // converter.
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             if (!PipingLineDic.Keys.Contains(key0))
                             {
@@ -435,7 +425,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert2:
                         #region ModeCvert2
-                        var ModeCvert2 = baseConnDev as PipingComponent.ModeCvert2;
+                        var ModeCvert2 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert2;
                         collkeyValuepair.Clear();
                         // BU converter with two ports: port 1 on the block's row and port 2 one
                         // row lower.
@@ -465,7 +455,7 @@ namespace VRFSelector.Common
                                 // Port 1 takes two columns: a labelled LINE block at x0 + 50, and
                                 // the subtree from x0 + 100.
                                 drawPoint.X += 50;
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 drawPoint.X += 50;
                                 //递归绘制管路
@@ -533,7 +523,7 @@ namespace VRFSelector.Common
                                 if (Math.Abs(drawPoint.Y - startPoint.Y) >= ph)
                                 {
 
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
 
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.X += 50;
@@ -543,7 +533,7 @@ namespace VRFSelector.Common
                                 else
                                 {
 
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "POLYL1", collkeyValuepair);
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "POLYL1", collkeyValuepair);
 
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.Y -= 50;
@@ -563,7 +553,7 @@ namespace VRFSelector.Common
                                     PipingLineDic[key0].Add(new Point { X = drawPoint.X, Y = drawPoint.Y });
                                     drawPoint.X -= 25;
                                     //绘制管路
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "POLYL2", new Dictionary<string, string>());
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "POLYL2", new Dictionary<string, string>());
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.X += 50;
                                     //递归绘制管路
@@ -576,7 +566,7 @@ namespace VRFSelector.Common
                             drawPoint.X = startPoint.X;
                             drawPoint.Y = startPoint.Y;
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT2", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT2", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         }
                         else
@@ -599,7 +589,7 @@ namespace VRFSelector.Common
                                 }
 
                                 drawPoint.X += 50;
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 drawPoint.X += 50;
                                 //递归绘制管路
@@ -654,7 +644,7 @@ namespace VRFSelector.Common
                                 if (Math.Abs(drawPoint.Y - startPoint.Y) >= ph)
                                 {
 
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
 
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.X += 50;
@@ -663,7 +653,7 @@ namespace VRFSelector.Common
                                 }
                                 else
                                 {
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "POLYL1", collkeyValuepair);
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "POLYL1", collkeyValuepair);
 
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.Y -= 50;
@@ -680,7 +670,7 @@ namespace VRFSelector.Common
                                     PipingLineDic[key0].Add(new Point { X = drawPoint.X + 25, Y = drawPoint.Y });
 
                                     //绘制管路
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "POLYL2", new Dictionary<string, string>());
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "POLYL2", new Dictionary<string, string>());
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                     drawPoint.X += 50;
                                     //递归绘制管路
@@ -702,7 +692,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("GCWTS_SC", $"{ModeCvert2.m_Pipe_Next.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert2.m_Pipe_Next.m_iElbows})");
                             }
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, startPoint.X, startPoint.Y, "MODECVERT2_SC", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, startPoint.X, startPoint.Y, "MODECVERT2_SC", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             //绘制前面的线连接
                             string key_ = $"{ModeCvert2.m_Pipe_Next.m_NextDev.m_GuidSelf}[{0}]pipeModeCvertSeries";
@@ -720,7 +710,7 @@ namespace VRFSelector.Common
                             //绘制竖线 起始点预处理
                             var uph = CalculatePipingHeight_HeatRec(ModeCvert2.m_Pipe2.m_NextDev);
                             drawPoint.Y -= uph;
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             if (!PipingLineDic.Keys.Contains(key_))
                             {
@@ -738,7 +728,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert4:
                         #region ModeCvert4
-                        var ModeCvert4 = baseConnDev as PipingComponent.ModeCvert4;
+                        var ModeCvert4 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert4;
                         collkeyValuepair.Clear();
                         // BU converters spread their ports horizontally. SC converters stack them
                         // vertically and continue the series to the next converter.
@@ -783,7 +773,7 @@ namespace VRFSelector.Common
                             }
 
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT4", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT4", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             int uph = 0;
                             int uph1 = 0;
@@ -872,7 +862,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("GCWTS_SC", $"{ModeCvert4.m_Pipe_Next.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert4.m_Pipe_Next.m_iElbows})");
                             }
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT4_SC", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT4_SC", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             int uph = 0;
                             int uph1 = 0;
@@ -981,7 +971,7 @@ namespace VRFSelector.Common
                             // bottom port's subtree below that port's row. The next converter is
                             // then drawn one column to the right of the end of that line.
                             drawPoint.Y -= uph__;
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             if (!PipingLineDic.Keys.Contains(key1))
                             {
@@ -997,7 +987,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert8:
                         #region ModeCvert8
-                        var ModeCvert8 = baseConnDev as PipingComponent.ModeCvert8;
+                        var ModeCvert8 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert8;
                         collkeyValuepair.Clear();
                         if (ModeCvert8.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU)
                         {
@@ -1072,7 +1062,7 @@ namespace VRFSelector.Common
                             }
 
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT8", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT8", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             int uph = 0;
                             int uph1 = 0;
@@ -1214,7 +1204,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("GCWTS_SC", $"{ModeCvert8.m_Pipe_Next.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert8.m_Pipe_Next.m_iElbows})");
                             }
                             //绘制换向阀的开关块
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MODECVERT8_SC", collkeyValuepair);
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MODECVERT8_SC", collkeyValuepair);
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             int uph = 0;
                             int uph1 = 0;
@@ -1391,7 +1381,7 @@ namespace VRFSelector.Common
                             //绘制竖线 起始点预处理
                             var uph__ = CalculatePipingHeight_HeatRec(ModeCvert8.m_Pipe8.m_NextDev);
                             drawPoint.Y -= uph__;
-                            obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
+                            obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "LINE", new Dictionary<string, string>());
                             cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                             if (!PipingLineDic.Keys.Contains(key1))
                             {
@@ -1409,7 +1399,7 @@ namespace VRFSelector.Common
                     // downstream recursion.
                     case VRFProject.Piping.Enum.DevType.WaterTank:
                         #region  WaterTank
-                        var WaterTank = baseConnDev as PipingComponent.Device.P_WaterTank;
+                        var WaterTank = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_WaterTank;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
@@ -1422,7 +1412,7 @@ namespace VRFSelector.Common
                             collkeyValuepair.Add("FAILTOODU", str_h);
                         }
                         //绘制水箱的开关块
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "WATERTANK", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "WATERTANK", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         #endregion
                         break;
@@ -1430,14 +1420,14 @@ namespace VRFSelector.Common
                     // downstream.
                     case VRFProject.Piping.Enum.DevType.HeatingRoom:
                         #region HeatingRoom
-                        var HeatingRoom = baseConnDev as PipingComponent.Device.P_HeatingRoom;
+                        var HeatingRoom = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_HeatingRoom;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
                             collkeyValuepair.Add("NAME", $"");
                         }
                         //绘制采暖房间的图框
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "HEATINGROOM", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "HEATINGROOM", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         #endregion
                         break;
@@ -1446,7 +1436,7 @@ namespace VRFSelector.Common
                     // single downstream device is drawn from two columns to the right.
                     case VRFProject.Piping.Enum.DevType.HRGenerator:
                         #region HRGenerator
-                        var HRGenerator = baseConnDev as PipingComponent.Device.P_HRGenerator;
+                        var HRGenerator = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_HRGenerator;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
@@ -1473,38 +1463,38 @@ namespace VRFSelector.Common
                                 break;
                             case VRFProject.Piping.Enum.DevType.BranchY:
                             case VRFProject.Piping.Enum.DevType.BranchZ:
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.BranchCombined:
-                                var BranchCombined_ = HRGenerator.m_UpstreamDev as PipingComponent.BranchCombined;
+                                var BranchCombined_ = HRGenerator.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
                                 // Both sides insert the same block, so a generator under a
                                 // combined branch gets GENERATOR2 whatever feeds that branch.
                                 if (BranchCombined_.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
                                 {
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 }
                                 else
                                 {
-                                    obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                    obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                     cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 }
                                 break;
                             case VRFProject.Piping.Enum.DevType.ModeCvert1:
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.ModeCvert2:
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.ModeCvert4:
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.ModeCvert8:
-                                obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
+                                obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.WaterTank:
@@ -1539,7 +1529,7 @@ namespace VRFSelector.Common
                         // downstream device one column further.
                         drawPoint.X += 50;
                         //绘制开关块
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MARKETL2", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MARKETL2", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         drawPoint.X += 50;
                         //递归绘制管路
@@ -1556,14 +1546,14 @@ namespace VRFSelector.Common
                     // second is placed below the first branch's subtree.
                     case VRFProject.Piping.Enum.DevType.SanTong:
                         #region SanTong
-                        var SanTong = baseConnDev as PipingComponent.SanTong;
+                        var SanTong = baseConnDev as VRFProject.Piping.PipingComponent.SanTong;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
                             collkeyValuepair.Add("NAME", $"");
                         }
                         //绘制水管三通的名称的图框
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "SANTON", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "SANTON", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         //绘制管路
                         collkeyValuepair.Clear();
@@ -1580,7 +1570,7 @@ namespace VRFSelector.Common
                         // subtree from x0 + 100.
                         drawPoint.X += 50;
                         //绘制开关块
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MARKETL2", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MARKETL2", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         //下面是第一个支路的管路
                         drawPoint.X += 50;
@@ -1622,7 +1612,7 @@ namespace VRFSelector.Common
                             collkeyValuepair.Add("GCWTS", $"{SanTong.m_WaterPipe2.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({SanTong.m_WaterPipe2.m_iElbows})");
                         }
                         //绘制开关块
-                        obj = cad.InsertBlock(VRFProject.Projsecton.ClsVRFProj.UIlayer, drawPoint.X, drawPoint.Y, "MARKETL1", collkeyValuepair);
+                        obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "MARKETL1", collkeyValuepair);
                         cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                         //绘制管路
                         drawPoint.X += 50;

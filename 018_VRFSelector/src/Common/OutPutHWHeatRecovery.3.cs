@@ -1,6 +1,5 @@
 using System;
 using VRFProject.Piping;
-using VRFProject.Piping.BasePort;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
@@ -52,15 +51,15 @@ namespace VRFSelector.Common
                             case DevType.InnerDev:
                             case DevType.CPipe:
                                 break;
-                            case DevType.Branch_Y:
+                            case DevType.BranchY:
                                 width += 50;
                                 break;
                             case DevType.Branch_Combined:
                             case DevType.Branch_CH_REC:
-                            case DevType.ModeCvert_1:
-                            case DevType.ModeCvert_2:
-                            case DevType.ModeCvert_4:
-                            case DevType.ModeCvert_8:
+                            case DevType.ModeCvert1:
+                            case DevType.ModeCvert2:
+                            case DevType.ModeCvert4:
+                            case DevType.ModeCvert8:
                             case DevType.HRGenerator:
                             case DevType.SanTong:
                             case DevType.Branch_BS_REC:
@@ -68,7 +67,7 @@ namespace VRFSelector.Common
                                 break;
                         }
                         break;
-                    case DevType.Branch_Y:
+                    case DevType.BranchY:
                         width += 100;
                         branchY = (BranchY)baseConnDev;
                         width1 = CalculatePipingWidth_HeatRec(branchY.m_Pipe1.m_NextDev, 0);
@@ -157,7 +156,7 @@ namespace VRFSelector.Common
                             case DevType.InnerDev:
                             case DevType.OutDev:
                                 break;
-                            case DevType.Branch_Y:
+                            case DevType.BranchY:
                                 height += 50;
                                 break;
                             case DevType.CPipe:
@@ -168,7 +167,7 @@ namespace VRFSelector.Common
                                 height += 100;
                                 break;
 
-                            case DevType.ModeCvert_1:
+                            case DevType.ModeCvert1:
                                 ModeCvert1 modeCvert11 = (ModeCvert1)baseConnDev.m_UpstreamDev;
                                 if (modeCvert11.m_ModeCvertType == ModeCvertType.Head_H)
                                 {
@@ -180,7 +179,7 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.ModeCvert_2:
+                            case DevType.ModeCvert2:
                                 ModeCvert2 modeCvert21 = (ModeCvert2)baseConnDev.m_UpstreamDev;
                                 if (modeCvert21.m_ModeCvertType == ModeCvertType.Head_H)
                                 {
@@ -192,7 +191,7 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.ModeCvert_4:
+                            case DevType.ModeCvert4:
                                 ModeCvert4 modeCvert41 = (ModeCvert4)baseConnDev.m_UpstreamDev;
                                 // The first indoor unit under a Head_H converter with 4 or 8
                                 // outlets reserves 150 when less than 150 is laid out so far,
@@ -215,7 +214,7 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.ModeCvert_8:
+                            case DevType.ModeCvert8:
                                 ModeCvert8 modeCvert81 = (ModeCvert8)baseConnDev.m_UpstreamDev;
                                 if (modeCvert81.m_ModeCvertType == ModeCvertType.Head_H)
                                 {
@@ -270,7 +269,7 @@ namespace VRFSelector.Common
                         break;
                     case DevType.OutDev:
                         break;
-                    case DevType.Branch_Y:
+                    case DevType.BranchY:
                         branchY = (BranchY)baseConnDev;
                         // The second child receives the running height after the first child is
                         // added. Children whose sizing depends on preHeight, such as the 4- and
@@ -289,7 +288,7 @@ namespace VRFSelector.Common
                         branchCombined = (BranchCombined)baseConnDev;
                         switch (baseConnDev.m_UpstreamDev.m_DevType)
                         {
-                            case DevType.ModeCvert_2:
+                            case DevType.ModeCvert2:
                                 height += CalculatePipingHeight_HeatRec(branchCombined.m_ToIDU.m_NextDev, height);
                                 // Under a 2-outlet converter, a combined branch takes at least 100
                                 // even when its downstream unit needs less.
@@ -299,8 +298,8 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.ModeCvert_4:
-                            case DevType.ModeCvert_8:
+                            case DevType.ModeCvert4:
+                            case DevType.ModeCvert8:
                                 height += 50;
                                 height += CalculatePipingHeight_HeatRec(branchCombined.m_ToIDU.m_NextDev, height);
                                 if (branchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.InnerDev)
@@ -319,7 +318,7 @@ namespace VRFSelector.Common
                                 break;
                         }
                         break;
-                    case DevType.ModeCvert_1:
+                    case DevType.ModeCvert1:
                         modeCvert1 = (ModeCvert1)baseConnDev;
                         height += CalculatePipingHeight_HeatRec(modeCvert1.m_Pipe1.m_NextDev);
                         if (modeCvert1.m_ModeCvertType == ModeCvertType.Tail_R)
@@ -328,7 +327,7 @@ namespace VRFSelector.Common
                         }
 
                         break;
-                    case DevType.ModeCvert_2:
+                    case DevType.ModeCvert2:
                         modeCvert2 = (ModeCvert2)baseConnDev;
                         if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.Branch_Combined)
                         {
@@ -349,7 +348,7 @@ namespace VRFSelector.Common
                         }
 
                         break;
-                    case DevType.ModeCvert_4:
+                    case DevType.ModeCvert4:
                         modeCvert4 = (ModeCvert4)baseConnDev;
                         // A Tail_R converter with 4 outlets uses a fixed 150 for its body. It then
                         // sizes only its last outlet plus whatever continues after it on
@@ -382,7 +381,7 @@ namespace VRFSelector.Common
                         }
 
                         break;
-                    case DevType.ModeCvert_8:
+                    case DevType.ModeCvert8:
                         modeCvert8 = (ModeCvert8)baseConnDev;
                         if (modeCvert8.m_ModeCvertType == ModeCvertType.Tail_R)
                         {

@@ -1,7 +1,4 @@
 using BaseCAD;
-using DataBaseManager.BLL;
-using GMVRF_PipeSize;
-using IM.BLL;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -11,8 +8,6 @@ using VRFProject.Piping;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFSelectionCanvas;
-using VRFSelectionCanvas.SelectionData;
-using VRFSelector.Common.Data;
 
 namespace VRFSelector.Common
 {

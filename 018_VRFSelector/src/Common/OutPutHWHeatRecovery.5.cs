@@ -7,7 +7,6 @@ using VRFCommon.Units;
 using VRFProject.BMS;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping.Enum;
-using VRFProject.SpecialPipingComponent;
 using VRFProject.Wring;
 using VRFProject.Wring.WringDevice;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace VRFSelector.Common
 {
-    public class OutPutHWHeatRecovery
+    public partial class OutPutHWHeatRecovery
     {
 
 		/// <summary>

@@ -2,15 +2,12 @@ using BaseCAD;
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using VRFProject.Device;
 using VRFProject.Piping;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.IndoorUnit;
-using VRFProject.IndoorUnit.Enum;
 using System.Drawing;
-using Unit = VRFCommon.Units.Unit;
 using VRFCommon.Units.Enum;
 using VRFCommon.Units;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using BaseCAD;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
-using VRFModel.Message;
 using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;

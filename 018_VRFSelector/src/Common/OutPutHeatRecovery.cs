@@ -1,5 +1,5 @@
 using BaseCAD;
-using PageConst;
+using static VRFSelector.Common.PageConst;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

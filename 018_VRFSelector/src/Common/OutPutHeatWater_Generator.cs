@@ -1321,13 +1321,13 @@ namespace VRFSelector.Common
                         {
                             p.Y -= 25;
                             p.X += 50;
-                            string attrKey = string.Format("{0}[{1}]FirstBranchToGenratorLine", br.m_GuidSelf, 1);
-                            if (!PipingLineDic.Keys.Contains(attrKey))
+                            string attrKey1 = string.Format("{0}[{1}]FirstBranchToGenratorLine", br.m_GuidSelf, 1);
+                            if (!PipingLineDic.Keys.Contains(attrKey1))
                             {
-                                PipingLineDic.Add(attrKey, new List<Point>());
+                                PipingLineDic.Add(attrKey1, new List<Point>());
                             }
 
-                            PipingLineDic[attrKey].Add(new Point() { X = p.X, Y = p.Y });
+                            PipingLineDic[attrKey1].Add(new Point() { X = p.X, Y = p.Y });
 
                             // For the first branch off the main pipe, p.X is now
                             // outdoorPolyPoint.X rather than a value derived from startPoint. The
@@ -1335,7 +1335,7 @@ namespace VRFSelector.Common
                             // outdoor riser's X. The outdoor pass must already have set this
                             // field, or the line and the device start from X = 0.
                             p.X = outdoorPolyPoint.X;
-                            PipingLineDic[attrKey].Add(new Point() { X = p.X, Y = p.Y });
+                            PipingLineDic[attrKey1].Add(new Point() { X = p.X, Y = p.Y });
                         }
 
                         p.Y = startPoint.Y;

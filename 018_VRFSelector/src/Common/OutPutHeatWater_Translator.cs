@@ -1,5 +1,4 @@
 using BaseCAD;
-using VRFCommon.Enums;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
 using VRFModel.BMS;
@@ -17,8 +16,6 @@ using VRFProject.Project;
 using VRFProject.Wring;
 using VRFProject.Wring.WringDevice;
 using VRFSelectionLogic.IndoorDesignContext;
-using VRFSelector.SelectorPageBasic;
-using VRFSelectorCommon.ControlService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

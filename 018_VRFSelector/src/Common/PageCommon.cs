@@ -15,6 +15,7 @@ using VRFSelector.View.PipingCompoent;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.UserControls;
 using VRFSelector.ViewModel.Model.PipingModel;
+using Size = System.Windows.Size;
 
 namespace VRFSelector.Common
 {
@@ -1461,10 +1462,10 @@ namespace VRFSelector.Common
             // Normal and any other setting keep factor 1.
             switch (PageConst.PreferenceUnitsModel.PreferenceInfo.Views.m_ImageClarity)
             {
-                case VRFCommon.Views.ImageClarity.Clear:
+                case VRFCommon.Views.ImageClarity.HD:
                     iFlag = 2;
                     break;
-                case VRFCommon.Views.ImageClarity.Normal:
+                case VRFCommon.Views.ImageClarity.Default:
                     break;
             }
             Sz.Width *= iFlag;

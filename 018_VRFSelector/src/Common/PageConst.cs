@@ -125,16 +125,16 @@ namespace VRFSelector.Common
             UnitsSetting.CalcType = CalcType.Imperial;
             PreferenceUnitsModel.PreferenceInfo.Units.CalcType = UnitsSetting.CalcType;
             PreferenceUnitsModel.PreferenceInfo.Units.TemperatureUnit = TemperatureUnit.F;
-            PreferenceUnitsModel.PreferenceInfo.Units.PowerUnit = EnergyUnit.BrH;
-            PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit = PipeDimensionUnit.In;
+            PreferenceUnitsModel.PreferenceInfo.Units.PowerUnit = EnergyUnit.kBtu;
+            PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit = PipeDimensionUnit.Fraction;
             PreferenceUnitsModel.PreferenceInfo.Units.VolumeUnit = VolumeUnit.FT;
             PreferenceUnitsModel.PreferenceInfo.Units.WindVolUnit = WindVolUnit.CFM;
-            PreferenceUnitsModel.PreferenceInfo.Units.WaterFlowUnit = WaterFlowUnit.GImperial;
-            PreferenceUnitsModel.PreferenceInfo.Units.WeightUnit = WeightUnit.Kg;
-            PreferenceUnitsModel.PreferenceInfo.Units.LengthUnit = LengthUnit.FT;
+            PreferenceUnitsModel.PreferenceInfo.Units.WaterFlowUnit = WaterFlowUnit.GPM;
+            PreferenceUnitsModel.PreferenceInfo.Units.WeightUnit = WeightUnit.kg;
+            PreferenceUnitsModel.PreferenceInfo.Units.LengthUnit = LengthUnit.ft;
             PreferenceUnitsModel.PreferenceInfo.Units.PressureUnit = PressureUnit.Psi;
-            PreferenceUnitsModel.PreferenceInfo.Units.HeatLoadUnit = HeatLoadUnit.BTUHH;
-            PreferenceUnitsModel.PreferenceInfo.Units.AreaUnit = AreaUnit.Ft2;
+            PreferenceUnitsModel.PreferenceInfo.Units.HeatLoadUnit = HeatLoadUnit.Btu_ft2_h;
+            PreferenceUnitsModel.PreferenceInfo.Units.AreaUnit = AreaUnit.ft2;
             PreferenceUnitsModel.PreferenceInfo.Units.WringDiaUnit = WringDiaUnit.AWG;
             //默认
             UnitsSetting.CalcType = PreferenceUnitsModel.PreferenceInfo.Units.CalcType;
@@ -153,7 +153,7 @@ namespace VRFSelector.Common
             UnitsSetting.WringDiaUnit = PreferenceUnitsModel.PreferenceInfo.Units.WringDiaUnit;
             // Replaces the value copied just above, based on CalcType. Because CalcType was set to
             // Imperial at the top, this always yields AWG.
-            UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.Metric ? WringDiaUnit.mmSquare : WringDiaUnit.AWG;
+            UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.Metric ? WringDiaUnit.mm2 : WringDiaUnit.AWG;
         }
         #endregion
 

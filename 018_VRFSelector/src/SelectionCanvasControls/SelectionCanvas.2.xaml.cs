@@ -18,9 +18,8 @@ using VRFSelector.ViewModel.Logic;
 using VRFSelector.ViewModel.Model.OutdoorModel;
 using VRFSelector.ViewModel.Model;
 using VRFSelectionCanvas;
-using VRFSelectionCanvas.Controls;
 using VRFSelectionCanvas.Model;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.View;
 using VRFSelector.View.Dialog;
 using VRFSelectionCanvas.Enum;
@@ -50,7 +49,7 @@ namespace VRFSelector.SelectionCanvasControls
                 switch (vmCanvas.m_MouseOperationStatus)
                 {
                     //添加管子
-                    case MouseOperationStatus.AddPipeStatus:
+                    case MouseOperationStatus.Line:
 
                         //添加管子设备
                         VisualTreeHelper.HitTest(myDesignerCanvas, new HitTestFilterCallback(PreviewMouseLeftButtomHitTestFilter), new HitTestResultCallback(MyHitTestResult),
@@ -133,12 +132,12 @@ namespace VRFSelector.SelectionCanvasControls
                         }
                         // The mode returns to normal whether or not the riser was added to a
                         // system.
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
 
                         break;
 
                     //添加室内机
-                    case MouseOperationStatus.AddIndoorStatus:
+                    case MouseOperationStatus.Indoor:
                         var p = e.GetPosition(myDesignerCanvas);
                         vmIndoor.CurrentSelectIndoor = new Indoor();
                         // The indoor data list is built from the current system before the dialog
@@ -178,13 +177,13 @@ namespace VRFSelector.SelectionCanvasControls
                         vmIndoor.GetSystemIDU();
                         vmIndoor.m_WaitingIDUs.Clear();
 
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
 
 
                         break;
 
                     //添加室外机
-                    case MouseOperationStatus.AddOutdoorStatus:
+                    case MouseOperationStatus.Outdoor:
 
                         Point tempPoint = e.GetPosition(myDesignerCanvas);
 
@@ -192,7 +191,7 @@ namespace VRFSelector.SelectionCanvasControls
                         //生成100% 部分负载率基础数据
                         OutdoorBaseInfo tempOutdoorBaseInfo = new OutdoorBaseInfo();
 
-                        tempOutdoorBaseInfo.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.COOLING); //获取所有的冷媒列表
+                        tempOutdoorBaseInfo.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.VRF); //获取所有的冷媒列表
                         tempOutdoorBaseInfo.m_RefrigerantType = vmOutdoor.m_RefrigerantTypeLast;
 
                         // If the last used refrigerant is not offered any more, fall back to the
@@ -209,7 +208,7 @@ namespace VRFSelector.SelectionCanvasControls
 
                         //电源
                         tempOutdoorBaseInfo.PowerCollection =
-                                    vmOutdoor.GetElectricSource(tempOutdoorBaseInfo.OutdoorType.Name, SelectorType.COOLING,
+                                    vmOutdoor.GetElectricSource(tempOutdoorBaseInfo.OutdoorType.Name, SelectorType.VRF,
                                     tempOutdoorBaseInfo.m_RefrigerantType);
                         if (tempOutdoorBaseInfo.PowerCollection.Count() > 0) tempOutdoorBaseInfo.Power = tempOutdoorBaseInfo.PowerCollection[0];
                         else tempOutdoorBaseInfo.Power = string.Empty;
@@ -273,46 +272,46 @@ namespace VRFSelector.SelectionCanvasControls
                                 }
                             }
                         }
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
 
                         break;
 
-                    case MouseOperationStatus.AddConnectBranchYstatus:
+                    case MouseOperationStatus.BranchY:
 
                         // Each branch joint is placed at the click, then the mode returns to
                         // normal, so every joint needs a new tool choice.
-                        DeviceData tempYBranch = canvasLogic.SetBranchData(BlockType.Y_Branch, vmCanvas);
+                        DeviceData tempYBranch = canvasLogic.SetBranchData(BlockType.BranchY, vmCanvas);
                         DeviceVmBranchY tempDeviceVmYBranch = new DeviceVmBranchY(e.GetPosition(myDesignerCanvas), tempYBranch);
                         vmDrawing.AddDeviceToCanvas(tempDeviceVmYBranch, vmCanvas);
 
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                         break;
 
 
 
-                    case MouseOperationStatus.AddConnectBranchT4Status:
-                        DeviceData tempBranchT4 = canvasLogic.SetBranchData(BlockType.T4_Branch, vmCanvas);
+                    case MouseOperationStatus.BranchT4:
+                        DeviceData tempBranchT4 = canvasLogic.SetBranchData(BlockType.BranchT4, vmCanvas);
                         DeviceVmBranchT4 tempDeviceVmBranchT4 = new DeviceVmBranchT4(e.GetPosition(myDesignerCanvas), tempBranchT4);
                         vmDrawing.AddDeviceToCanvas(tempDeviceVmBranchT4, vmCanvas);
 
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                         break;
 
 
 
-                    case MouseOperationStatus.AddConnectBranchT8Status:
+                    case MouseOperationStatus.BranchT8:
 
-                        DeviceData tempBranchT8 = canvasLogic.SetBranchData(BlockType.T8_Branch, vmCanvas);
+                        DeviceData tempBranchT8 = canvasLogic.SetBranchData(BlockType.BranchT8, vmCanvas);
                         DeviceVmBranchT8 tempDeviceVmBranchT8 = new DeviceVmBranchT8(e.GetPosition(myDesignerCanvas), tempBranchT8);
                         vmDrawing.AddDeviceToCanvas(tempDeviceVmBranchT8, vmCanvas);
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
 
                         break;
 
 
 
 
-                    case MouseOperationStatus.AddDimensionStatus:
+                    case MouseOperationStatus.ScaleRuler:
                         // Only one scale ruler may exist on the canvas. Clicks made while one is
                         // already present add nothing, and the mode is kept.
                         if (!vmCanvas.Items.Any(item => item is ToolVmScaleRuler))
@@ -324,7 +323,7 @@ namespace VRFSelector.SelectionCanvasControls
                         break;
                     // Ranging and area rulers have no such limit, and the mode is kept so several
                     // can be placed.
-                    case MouseOperationStatus.AddRangingStatus:
+                    case MouseOperationStatus.RangingRuler:
                         ToolVmRangingRuler rulerVmRange = new ToolVmRangingRuler(e.GetPosition(myDesignerCanvas));
                         canvasLogic.UpdateToolBuildingInfo(rulerVmRange, vmCanvas);
                         vmDrawing.AddDeviceToCanvas(rulerVmRange, vmCanvas);
@@ -332,7 +331,7 @@ namespace VRFSelector.SelectionCanvasControls
 
                         break;
 
-                    case MouseOperationStatus.AddAreaStatus:
+                    case MouseOperationStatus.AreaRuler:
                         ToolVmAreaRuler rulerVmArea = new ToolVmAreaRuler(e.GetPosition(myDesignerCanvas));
                         canvasLogic.UpdateToolBuildingInfo(rulerVmArea, vmCanvas);
                         vmDrawing.AddDeviceToCanvas(rulerVmArea, vmCanvas);
@@ -428,7 +427,7 @@ namespace VRFSelector.SelectionCanvasControls
                             // height so it does not cover the device. For example, a cursor at
                             // (300, 200) and an item height of 40 put it at (300, 240).
                             Canvas.SetTop(ConnectEdit, ptInWindow.Y + tempDeviceVm.ItemHeight);
-                            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                         }
                     }
                     // The drag ends after any device hit, whether or not the edit box was opened.
@@ -469,7 +468,7 @@ namespace VRFSelector.SelectionCanvasControls
                 {
                     // With no hit, the drag is ended only for a free point. A point in any other
                     // state stays captured and follows the mouse.
-                    if (myDesignerCanvas.DragPipeMiddlePoint.PointModel.PointStatus == PointStatus.IsFreePoint)
+                    if (myDesignerCanvas.DragPipeMiddlePoint.PointModel.PointStatus == PointStatus.IsFree)
                     {
                         //鼠标捕获释放
                         myDesignerCanvas.DragPipeMiddlePoint.ReleaseMouseCapture();
@@ -533,14 +532,14 @@ namespace VRFSelector.SelectionCanvasControls
                             if (myDesignerCanvas.QuickSelectDevices.Count(item => item is DeviceVmIndoor || item is DeviceVmOutdoor) > 0)
                             {
                                 vmCanvas.m_MouseOperationStatus =
-                                MouseOperationStatus.QuickSelectChooseMainPipe;
+                                MouseOperationStatus.QuickConnectSelectedMainPipe;
                             }
                         }
                     }
 
 
                     break;
-                case MouseOperationStatus.QuickSelectChooseMainPipe:
+                case MouseOperationStatus.QuickConnectSelectedMainPipe:
                     myDesignerCanvas.QuickSelectMainPipe =
                         vmCanvas.GetQuickSelectedMainPipe();
 
@@ -560,7 +559,7 @@ namespace VRFSelector.SelectionCanvasControls
                         myDesignerCanvas.QuickSelectDevices.Clear();
                         myDesignerCanvas.QuickSelectMainPipe = null;
 
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.NormalStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                     }
 
 
@@ -578,7 +577,7 @@ namespace VRFSelector.SelectionCanvasControls
                     //若按下的是左键，且鼠标操作模式为拖动画布，则对点的开始点进行设置
                     switch (vmCanvas.m_MouseOperationStatus)
                     {
-                        case MouseOperationStatus.DragCanvasStatus:
+                        case MouseOperationStatus.PanDrag:
                             // The start point is stored in screen coordinates rather than canvas
                             // coordinates. Panning moves the canvas under the mouse, so a
                             // canvas-relative origin would shift while dragging.
@@ -597,10 +596,10 @@ namespace VRFSelector.SelectionCanvasControls
                         // DragCanvasStatus never overwrites it and panning cannot become the mode
                         // restored on release.
                         vmCanvas.m_TempMouseOperationStatus = vmCanvas.m_MouseOperationStatus ==
-                                                             MouseOperationStatus.DragCanvasStatus
+                                                             MouseOperationStatus.PanDrag
                             ? vmCanvas.m_TempMouseOperationStatus
                             : vmCanvas.m_MouseOperationStatus;
-                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.DragCanvasStatus;
+                        vmCanvas.m_MouseOperationStatus = MouseOperationStatus.PanDrag;
 
 
                     }
@@ -651,7 +650,7 @@ namespace VRFSelector.SelectionCanvasControls
                         // saved slot to NormalStatus so a later press starts from a known value.
                         vmCanvas.m_MouseOperationStatus = vmCanvas.m_TempMouseOperationStatus;
                         vmCanvas.m_TempMouseOperationStatus =
-                            MouseOperationStatus.NormalStatus;
+                            MouseOperationStatus.Free;
                     }
                     break;
                 case MouseButton.Right:

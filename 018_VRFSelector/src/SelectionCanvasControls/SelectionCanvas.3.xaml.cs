@@ -1,4 +1,3 @@
-using Lierda.WPFHelper.WPFControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,25 +9,16 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using VRFCommon;
-using VRFCommon.Attributes;
 using VRFCommon.Enum;
-using VRFModel.Ex;
-using VRFProject.Design.IDU;
-using VRFProject.HXSelector;
 using VRFProject.OutdoorUnit;
 using VRFProject.Project;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
 using VRFSelector.Common;
-using VRFSelector.CostCalculation;
-using VRFSelector.Helper;
 using VRFSelector.Model;
-using VRFSelector.PAFCommon;
 using VRFSelector.View;
 using VRFSelector.View.Dialog;
-using VRFSelector.View.Drawing.开平面;
-using VRFSelector.View.PAF;
 using VRFSelector.View.ViewCommon;
 using VRFSelector.ViewModel;
 
@@ -112,21 +102,21 @@ namespace VRFSelector.SelectionCanvasControls
         private void DeviceMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
-            UiResources res = LanguageHelper.GetElement(menu);
+            LanguageHelper.GetElement(menu);
             this.CreateLayerMenuItem(menu, 5, VRFSelectionCanvas.Enum.BlockType.Breach);
         }
 
         private void BreachMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
-            UiResources res = LanguageHelper.GetElement(menu);
+            LanguageHelper.GetElement(menu);
             this.CreateLayerMenuItem(menu, 6, VRFSelectionCanvas.Enum.BlockType.Breach);
         }
 
         private void PipeMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
-            UiResources res = LanguageHelper.GetElement(menu);
+            LanguageHelper.GetElement(menu);
         }
 
 

@@ -10,19 +10,11 @@ using System.Windows.Media;
 using VRFDataBase;
 using System.Windows.Media.Effects;
 using VRFSelectionCanvas.Enum;
-using VRFCommon.VRFHelper;
-using VRFDrawing.Model.Drawing;
-using VRFDrawing.Util.Drawing;
-using VRFCommon.Helper.ExcelHelper;
 using VRFCommon.Enum;
-using VRFSelector.Common.Enum;
-using VRFCommon.DataBase.DAO;
-using VRFCommon.DataBase.Bean;
 using System.Windows.Forms;
 using VRFSelector.Common;
 using VRFSelector.View.SelectionCanvasControls;
 using System.Windows.Threading;
-using VRFDataBase.MessageManage;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Helpers;
 using VRFSelectionCanvas.Model;
@@ -31,43 +23,15 @@ using WpfImage = System.Windows.Controls.Image;
 using System.Drawing.Imaging;
 using VRFSelector.View.SelectionCanvasControls.Controls.Device;
 using VRFSelector.View.SelectionCanvasControls.ViewModel;
-using VRFCommon.dll;
 
 using VRFSelector.View.SelectionCanvasControls.Controls.Compoent;
-using VRFCommon.DataBase.MessageManage;
-using VRFSelector.View.SelectionCanvasControls.Controls.LeftWindow;
 using VRFSelector.View.Dialog;
-using VRFModel.Properties;
-using VRFSelector.Report.UserControls;
-using VRFSelectionLogic.BLL.Selection.Common.Enum;
-using VRFSelector.View.SelectionCanvasControls.Controls.CustomAttach;
 using VRFSelector.Model;
-using VRFSelector.View.FormSlectReturnGasSection;
-using VRFSelector.Common.Helper;
-using VRFSelector.BusinessManage.ACTION;
-using VRFSelector.Logger;
-using VRFSelector.View.Dialog.CompressorSelect;
-using VRFSelector.View.CreateSelectionReport;
-using VRFSelector.ImportData;//导入导出
 
 using VRFSelector.ViewModel.Logic;
-using VRFSelector.ViewModel.Util;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
-using VRFSelector.View.SelectionCanvasControls.LeftWindow;
-using VRFSelector.Language;
-using VRFSelector.View.Dialog.Coordinate;
-using VRFSelector.Language.SelectionCanvas;
-using VRFSelector.View.Dialog.DiscreteCoilSelect;
-using VRFSelector.View.Dialog.UserDefineTest;
 
-using VRFSelectionLogic.BLL.Selection.Common.Class;
-using VRFCommon.DLL;
-using VRFSelector.Common.Model.Directory;
-using VRFSelector.View.SelectionCanvasControls.Controls.Text;
-using VRFSelector.Util;
 using VRFSelector.ViewModel;
-using VRFSelector.Model.Message_Model;
-using Lierda.WPFHelper.DataMode;
 
 namespace VRFSelector.SelectionCanvasControls
 {
@@ -100,7 +64,7 @@ namespace VRFSelector.SelectionCanvasControls
                         deviceVmsSelecteds.Add(device);
                     }
                 }
-                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.ToolMovingDevice;
+                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.MovingDevice;
                 // The right-clicked device is passed apart from the selection list, so the tool
                 // knows which device the pointer is holding.
                 myDesignerCanvas.ToolMovingDevice = new ToolVmMovingDevice(myDesignerCanvas.EditDeviceVm, deviceVmsSelecteds);
@@ -148,7 +112,7 @@ namespace VRFSelector.SelectionCanvasControls
                             tempDevices.Add(deviceVmCopy);
                         }
                     }
-                    vmCanvas.m_MouseOperationStatus = MouseOperationStatus.ToolCopyDevice;
+                    vmCanvas.m_MouseOperationStatus = MouseOperationStatus.CopyDevice;
                     myDesignerCanvas.ToolCopyDevice = new ToolVmCopyDevice(myDesignerCanvas.EditDeviceVm, tempDevices);
                     vmDrawing.AddDeviceToCanvas(myDesignerCanvas.ToolCopyDevice, vmCanvas);
                 }
@@ -434,7 +398,7 @@ namespace VRFSelector.SelectionCanvasControls
             {
                 // Load failures are only logged, so the user sees the old background remain with
                 // no message.
-                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.Exception, err);
+                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.Error, err);
             }
         }
 
@@ -450,7 +414,7 @@ namespace VRFSelector.SelectionCanvasControls
             }
             catch (Exception err)
             {
-                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.Exception, err);
+                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.Error, err);
             }
         }
 

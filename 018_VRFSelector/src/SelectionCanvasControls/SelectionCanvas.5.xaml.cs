@@ -6,27 +6,17 @@ using System.Windows.Controls;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFModel;
-using VRFSelectionCanvas.Global;
 using VRFSelectionCanvas.Model;
 using System.Windows;
 using System.Windows.Media;
 using DrawingImage = System.Drawing.Image;
 using WinForms = System.Windows.Forms;
-using VRFDataBase.Entity;
-using VRFModel.Interface;
-using VRFSelector.UserConst;
-using ModelData = VRFModel.ModelData;
-using VRFSelector.ControlAdjustmentInterface;
-using VRFSelector.CustomControlLibrary;
-using VRFProject.ModelData;
-using realTimeCheck = VRFModel.RealTimeCheck;
-using VRFSelector.Utility;
 using VRFSelector.ViewModel.Logic;
 using VRFProject;
 using System.Windows.Threading;
 using VRFProject.Piping.PipingComponent;
 using System.Windows.Media.Effects;
-using HvacHelper;
+using VRFProject.OutdoorUnit;
 
 namespace VRFSelector.SelectionCanvasControls
 {
@@ -128,7 +118,7 @@ namespace VRFSelector.SelectionCanvasControls
             ProjectSystem ProjSys = vmDrawing.m_VmOutdoor.LoadSystem(EditDevice.m_DeviceData.m_SysGuid);
             if (ProjSys != null)
             {
-                ProjSys.m_PipingSys.CanvasDisConnect(EditDevice, null, PointPosition.Unknown, false);
+                ProjSys.m_PipingSys.CanvasDisConnect(EditDevice, null, PointPosition.None, false);
             }
             EditDevice.DisConnect();
         }
@@ -142,7 +132,7 @@ namespace VRFSelector.SelectionCanvasControls
             ProjectSystem ProjSys = vmDrawing.m_VmOutdoor.LoadSystem(dvp.m_PipeData.m_SysGuid);
             if (ProjSys != null)
             {
-                ProjSys.m_PipingSys.CanvasDisConnect(null, dvp, PointPosition.Unknown, false);
+                ProjSys.m_PipingSys.CanvasDisConnect(null, dvp, PointPosition.None, false);
             }
             dvp.DisConnect();
         }
@@ -285,7 +275,7 @@ namespace VRFSelector.SelectionCanvasControls
                     {
                         vertPipe = dvvp1;
                         horPipe = vertPipe.m_HorizontalPipe;
-                        ProjSys.m_PipingSys.CanvasDisConnect(vertPipe, horPipe, PointPosition.Unknown, false);
+                        ProjSys.m_PipingSys.CanvasDisConnect(vertPipe, horPipe, PointPosition.None, false);
 
                         vertPipe.DisConnect();
                         horPipe.m_PipeData.m_SysGuid = Guid.Empty;
@@ -296,7 +286,7 @@ namespace VRFSelector.SelectionCanvasControls
                     {
                         vertPipe = dvvp2;
                         horPipe = vertPipe.m_HorizontalPipe;
-                        ProjSys.m_PipingSys.CanvasDisConnect(vertPipe, horPipe, PointPosition.Unknown, false);
+                        ProjSys.m_PipingSys.CanvasDisConnect(vertPipe, horPipe, PointPosition.None, false);
 
                         vertPipe.DisConnect();
                         horPipe.m_PipeData.m_SysGuid = Guid.Empty;
@@ -343,11 +333,11 @@ namespace VRFSelector.SelectionCanvasControls
                     {
                         switch (DevicePoint.PointPosition)
                         {
-                            case PointPosition.BranchYTotalInlet:
+                            case PointPosition.Total:
                                 waitPipe.m_NextDev = waitBranch;
                                 break;
-                            case PointPosition.BranchYFirstOutlet:
-                            case PointPosition.BranchYSecondOutlet:
+                            case PointPosition.Branch1:
+                            case PointPosition.Branch2:
                                 waitBranch.ReplaceCanvasBranchPipe(DevicePoint.PointPosition, waitPipe);
                                 break;
                             default:
@@ -490,7 +480,7 @@ namespace VRFSelector.SelectionCanvasControls
                             ProjectSystem ProjSys = vmDrawing.m_VmOutdoor.LoadSystem(originPipe.m_PipeData.m_SysGuid);
                             if (ProjSys != null)
                             {
-                                ProjSys.m_PipingSys.CanvasDisConnect(pipeCut.m_NextDev, originPipe, PointPosition.Unknown, false);
+                                ProjSys.m_PipingSys.CanvasDisConnect(pipeCut.m_NextDev, originPipe, PointPosition.None, false);
                             }
                         }
 

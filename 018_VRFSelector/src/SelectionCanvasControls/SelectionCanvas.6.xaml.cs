@@ -87,7 +87,7 @@ namespace VRFSelector.SelectionCanvasControls
                     // riser of type None is left out entirely.
                     switch (verticalVm.m_IndoorOutdoorType)
                     {
-                        case Enum.IndoorOutdoorType.None:
+                        case Enum.IndoorOutdoorType.Default:
                             break;
                         case Enum.IndoorOutdoorType.Indoor:
                             indoors.Add(verticalVm);

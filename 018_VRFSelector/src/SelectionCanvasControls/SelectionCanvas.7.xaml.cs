@@ -48,7 +48,7 @@ namespace VRFSelector.SelectionCanvasControls
                             {
                                 // Vertical pipes of type None are neither grouped nor removed, so
                                 // they stay in deviceVms.
-                                case VRFSelectionCanvas.Enum.IndoorOutdoorType.None:
+                                case VRFSelectionCanvas.Enum.IndoorOutdoorType.Default:
                                     break;
                                 case VRFSelectionCanvas.Enum.IndoorOutdoorType.Indoor:
                                     indoors.Add(vmVerticalPipe);
@@ -107,7 +107,7 @@ namespace VRFSelector.SelectionCanvasControls
                 var outdoorTrunkEnd = outdoorTrunkPoints.Last();
 
                 // 生成室内机分组干管
-                var indoorTrunkPoints = VRFSelectionCanvas.Helpers.GeometricCalculationHelper.GenerateGroupedIndoorTrunk(indoors.ToList(), 100, outdoorCenterPoint, outdoorTrunkPoints.Last(), ref normalPipeGroupRects);
+                var indoorTrunkPoints = VRFSelectionCanvas.Helpers.GeometricCalculationHelper.GenerateGroupedIndoorTrunk(indoors.ToList(), 100, outdoorCenterPoint, outdoorTrunkPoints.Last(), out normalPipeGroupRects);
                 groupRects.AddRange(normalPipeGroupRects);
                 
                 // 连接室外机干管与室内机干管

@@ -1,6 +1,5 @@
 #region
 
-using Lierda.WPFHelper;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -10,37 +9,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using VRFCommon;
-using VRFCommon.ResEnum;
-using VRFDataBase.Entities;
-using VRFModel.ExchangeExcel;
 using VRFProject;
-using VRFProject.Config;
-using VRFProject.Device;
-using VRFProject.Indoor;
-using VRFProject.InstallingSite;
 using VRFProject.OutdoorUnit;
-using VRFSelection;
-using VRFSelection.IndoorUnitSelect;
-using VRFSelection.OutdoorUnitSelect;
-using VRFSelection.SystemBalance;
-using VRFSelection.SystemPiping;
-using VRFSelection.SystemPiping.Entities;
-using VRFSelection.SystemSelect;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Helpers;
 using VRFSelectionCanvas.Model;
 using VRFSelector.Common;
-using VRFSelector.Common.EquipComInterface;
-using VRFSelector.Common.PageConst;
-using VRFSelector.Common.Tools;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.View;
 using VRFSelector.View.SelectionCanvasControls.Controls.Compoent;
 using VRFSelector.View.UserControls;
-using VRFSelector.View.UserControls.UCModelNotFind;
-using VRFSelector.NewVersionCheck;
-using VRFSelector.View.UcBalanceControls;
-using VRFSelectionCanvas.Cad;
 using Point = System.Windows.Point;
 using Rectangle = System.Windows.Shapes.Rectangle;
 
@@ -57,13 +36,13 @@ namespace VRFSelector.SelectionCanvasControls
             // collection while a foreach walks it throws. Selected outdoor units are swapped for
             // every outdoor unit of their system.
             IsExcitODUDevice(itemsToRemove);//不是初始连接时候不可以进入这里----记住
-            vmDrawing.SetDeviceAction(itemsToRemove, DeviceAction.NONE);
+            vmDrawing.SetDeviceAction(itemsToRemove, DeviceAction.None);
 
             foreach (var item in itemsToRemove)
             {
                 if (item is DeviceVm deviceVm)
                 {
-                    deviceVm.m_DeviceData.m_DeviceAction = DeviceAction.DELETE;
+                    deviceVm.m_DeviceData.m_DeviceAction = DeviceAction.Delete;
                     DeviceVmPipe pipeTotal = null;// 记录主管
                     DeviceVmPipe pipeBranch1 = null;// 记录上面的支管
                     DeviceVmPipe pipeBranch2 = null;// 记录下面的支管
@@ -338,9 +317,9 @@ namespace VRFSelector.SelectionCanvasControls
 
             // 检测是否与设备碰撞
             var intersectingDevicePrimary1 = GeometricCalculationHelper.FindFirstIntersectingDevice(testA, testB, allDevs,
-                connectionExtension: connectionExtension, groupRects: groupRects);
+                null, connectionExtension, groupRects: groupRects);
             var intersectingDevicePrimary2 = GeometricCalculationHelper.FindFirstIntersectingDevice(testC, testD, allDevs,
-                connectionExtension: connectionExtension, groupRects: groupRects);
+                null, connectionExtension, groupRects: groupRects);
 
             // 检测平移后是否与非平行的管道产生交点
             DeviceVm intersectingNonParallelDevice = null;
@@ -349,12 +328,12 @@ namespace VRFSelector.SelectionCanvasControls
             if (translateAB && i >= 2)
             {
                 intersectingNonParallelDevice = GeometricCalculationHelper.FindFirstIntersectingDevice(tempPointList[i - 2], testA, 
-                    allDevs, connectionExtension: connectionExtension, groupRects: groupRects);
+                    allDevs, null, connectionExtension, groupRects: groupRects);
             }
             else if (!translateAB && i + 3 < tempPointList.Count)
             {
                 intersectingNonParallelDevice = GeometricCalculationHelper.FindFirstIntersectingDevice(testD, tempPointList[i + 3], 
-                    allDevs, connectionExtension: connectionExtension, groupRects: groupRects);
+                    allDevs, null, connectionExtension, groupRects: groupRects);
             }
 
             // 如果平移后没有碰撞，应用平移

@@ -1,4 +1,3 @@
-using Lierda.WPFHelper.Controls;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using VRFCommon;
 using VRFCommon.Enum;
-using VRFCommon.VRFHelper;
 using VRFModel;
 using VRFModel.Common;
 using VRFProject;
@@ -30,9 +28,7 @@ using VRFSelector.View.UserControls;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Logic;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.ViewModel.Model.LogicModel;
 using VRFSelector.ViewModel.Model.OutdoorModel;
-using VRFSelector.ViewModel.ProjectObject;
 using WindowsFormsForDeviceCode = System.Windows.Forms;
 namespace VRFSelector.SelectionCanvasControls
 {
@@ -86,7 +82,7 @@ namespace VRFSelector.SelectionCanvasControls
                         switch (vmCanvas.m_MouseOperationStatus)
                         {
                             // 默认状态操作
-                            case MouseOperationStatus.Default:
+                            case MouseOperationStatus.Free:
                                 vmCanvas.ClearSelectedItemsCommand.Execute(null);
                                 myDesignerCanvas.DragPipeMiddlePoint = null;
                                 break;
@@ -100,7 +96,7 @@ namespace VRFSelector.SelectionCanvasControls
                                 {
                                     pipeMiddlePoint.ReleaseMouseCapture();
                                 }
-                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Default;
+                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                                 break;
                         }
                     }
@@ -111,7 +107,7 @@ namespace VRFSelector.SelectionCanvasControls
                     {
                         switch (vmCanvas.m_MouseOperationStatus)
                         {
-                            case MouseOperationStatus.Default:
+                            case MouseOperationStatus.Free:
                                 vmCanvas.ClearSelectedItemsCommand.Execute(null);
                                 myDesignerCanvas.DragPipeMiddlePoint = null;
                                 break;
@@ -122,7 +118,7 @@ namespace VRFSelector.SelectionCanvasControls
                                 {
                                     pipeMiddlePoint.ReleaseMouseCapture();
                                 }
-                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Default;
+                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                                 break;
                         }
                         // Unlike Space, Escape also throws away the copy buffer, so a later Ctrl+V
@@ -158,7 +154,7 @@ namespace VRFSelector.SelectionCanvasControls
                             case MouseOperationStatus.DragToCopySelectedDevice:
                             case MouseOperationStatus.PasteFromClipboard:
                                 vmCanvas.ClearItemsCopy();
-                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Default;
+                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                                 break;
                         }
                         // The locations of all devices on the working floor are handed to undo.
@@ -184,7 +180,7 @@ namespace VRFSelector.SelectionCanvasControls
                                     pipeMiddlePoint.ReleaseMouseCapture();
                                 }
                                 vmCanvas.ClearItemsCopy();
-                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Default;
+                                vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                                 break;
                         }
                         vmCanvas.RedoCommand.Execute(systemTree.GetAllDeviceFloorLocation(vmCanvas.m_WorkingLayer.FloorGuid));
@@ -387,7 +383,7 @@ namespace VRFSelector.SelectionCanvasControls
             var window = new WinSelectSystem(vmCanvas.m_VmSelectSystem);
             window.Owner = Window.GetWindow(this);
             window.ShowDialog();
-            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Default;
+            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
             if (window.IsConfirm)
             {
                 var deviceVms = vmCanvas.GetSelectSystemDeviceVmList(window.ReturnSystemGuid);
@@ -474,7 +470,7 @@ namespace VRFSelector.SelectionCanvasControls
             {
                 // Any failure during the check is logged and swallowed, so the button never brings
                 // the canvas down.
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
        /// <summary>
@@ -586,10 +582,10 @@ namespace VRFSelector.SelectionCanvasControls
             // collections. This lets the selected item be one of the collection's own entries. If
             // nothing matches, the result is null and the next lookup throws.
             outdoor.OutdoorBaseInfoModel.OutdoorType = outdoor.OutdoorBaseInfoModel.OutdoorTypeCollection.FirstOrDefault(p => p.Name == outdoor.OutdoorBaseInfoModel.OutdoorType.Name);
-            outdoor.OutdoorBaseInfoModel.PowerCollection = vmOutdoor.GetElectricSource(outdoor.OutdoorBaseInfoModel.OutdoorType.Name, SelectorType.Manual, outdoor.OutdoorBaseInfoModel.m_RefrigerantType);
+            outdoor.OutdoorBaseInfoModel.PowerCollection = vmOutdoor.GetElectricSource(outdoor.OutdoorBaseInfoModel.OutdoorType.Name, SelectorType.VRF, outdoor.OutdoorBaseInfoModel.m_RefrigerantType);
             outdoor.OutdoorBaseInfoModel.OutdoorSeriesCollection = vmOutdoor.GetOutdoorSeries(outdoor.OutdoorBaseInfoModel.OutdoorType.Name, outdoor.OutdoorBaseInfoModel.Power, outdoor.OutdoorBaseInfoModel.OutdoorSeries.m_ODUType.m_SelectorType, outdoor.OutdoorBaseInfoModel.m_RefrigerantType);
             outdoor.OutdoorBaseInfoModel.OutdoorSeries = outdoor.OutdoorBaseInfoModel.OutdoorSeriesCollection.FirstOrDefault(p => p.SeriesFlag == outdoor.OutdoorBaseInfoModel.OutdoorSeries.SeriesFlag);
-            outdoor.OutdoorBaseInfoModel.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.Manual);
+            outdoor.OutdoorBaseInfoModel.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.VRF);
             outdoor.OutdoorBaseInfoModel.MaxConnectionIndexCollection = vmOutdoor.GetMaxConnectionIndex(outdoor.OutdoorBaseInfoModel.OutdoorSeries, true);
 
             outdoor.HeatingDesignCondition = vmOutdoor.CurrentOutdoorShow.HeatingDesignCondition.CloneObject();
@@ -641,7 +637,7 @@ namespace VRFSelector.SelectionCanvasControls
             }
             switch (blockType)
             {
-                case BlockType.IDU:
+                case BlockType.Indoor:
                     var deviceSV_IDU = this.vmDrawing.m_VmOutdoor.GetSystemIDU(sysGuid, deviceGuid);
                     if (deviceSV_IDU != null)
                     {
@@ -663,7 +659,7 @@ namespace VRFSelector.SelectionCanvasControls
                         }
                     }
                     break;
-                case BlockType.ODU:
+                case BlockType.Outdoor:
 
                     var projectSystem = this.vmDrawing.m_VmOutdoor.GetProjectSystem(sysGuid);
                     // If the system has no basic outdoor units, nothing is placed.
@@ -721,7 +717,7 @@ namespace VRFSelector.SelectionCanvasControls
             var items = new ObservableCollection<SelectableDesignerItemViewModelBase>();
             switch (blockType)
             {
-                case BlockType.IDU:
+                case BlockType.Indoor:
                     if (deviceDatas != null)
                     {
                         foreach (var iduDevice in deviceDatas)
@@ -736,7 +732,7 @@ namespace VRFSelector.SelectionCanvasControls
                         }
                     }
                     break;
-                case BlockType.ODU:
+                case BlockType.Outdoor:
                 // Every type other than IDU takes the outdoor path, which needs projectSystem to
                 // be non-null.
                 default:

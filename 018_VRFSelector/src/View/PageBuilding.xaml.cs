@@ -1,4 +1,3 @@
-using Lierda.WPFHelper;
 using System.Linq;
 using System;
 using System.Windows.Controls;
@@ -14,10 +13,7 @@ using VRFSelector.ViewModel;
 using VRFSelector.View.Dialog;
 using VRFSelector.ViewModel.Model.DrawingModel;
 using System.Windows;
-using VRFSelector.Common.Property;
 using VRFDataBase;
-using VRFSelector.View.Setting;
-using VRFModel.Interface;
 using System.ComponentModel;
 namespace VRFSelector.View
 {

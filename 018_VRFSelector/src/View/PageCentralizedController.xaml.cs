@@ -10,7 +10,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using VRFCommon;
 using VRFDrawing;
-using VRFDrawing.Screen;
 using VRFSelector.Common;
 using VRFSelector.View.DragDropStyle;
 using VRFSelector.ViewModel;

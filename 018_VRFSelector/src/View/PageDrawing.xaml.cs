@@ -8,11 +8,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
-using Lierda.WPFHelper;
-using VRFCAD;
 using VRFCommon;
 using VRFCommon.OEMConfigManager;
-using VRFCommon.VRFHelper;
 using VRFModel;
 using VRFModel.Canvas;
 using VRFModel.Enum;
@@ -20,17 +17,11 @@ using VRFProject;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFProject.Project;
-using VRFProject.ProjectEnum;
 using VRFSelector.Common;
 using static VRFSelector.Common.PageConst;
 using VRFSelector.Model;
-using VRFSelector.Module;
-using VRFSelector.Module.MsgDlg;
-using VRFSelector.Module.OutdoorLogic;
-using VRFSelector.Module.Third;
 using VRFSelector.View.Dialog;
 using VRFSelector.View.SelectionCanvasControls.ViewModel;
-using VRFSelector.View.Settings;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.OutdoorModel;
@@ -317,53 +308,53 @@ namespace VRFSelector.View
         {
             switch (action)
             {
-                case DeviceDataUpdateAction.Add:
+                case DeviceDataUpdateAction.AddIndoor_ToProject:
                     vm.AddDevice(sender);
                     break;
 
-                case DeviceDataUpdateAction.Delete:
+                case DeviceDataUpdateAction.DeleteIndoor_FromProject:
                     DeleteIndoorDevice(sender);
                     break;
 
-                case DeviceDataUpdateAction.DeleteSystemIndoor:
+                case DeviceDataUpdateAction.DeleteSystemIndoor_FromProject:
                     DeleteSystemIndoor(sender);
                     break;
 
-                case DeviceDataUpdateAction.MoveFlood:
-                case DeviceDataUpdateAction.MoveBuild:
+                case DeviceDataUpdateAction.MoveIndoor_SystemToProject:
+                case DeviceDataUpdateAction.MoveIndoor_ProjectToSystem:
                     MoveDeviceFlood(sender);
                     break;
 
-                case DeviceDataUpdateAction.CreateSystem:
+                case DeviceDataUpdateAction.Create_System:
                     vm.CreateSystemTree(sender);
                     break;
 
-                case DeviceDataUpdateAction.DeleteSystem:
+                case DeviceDataUpdateAction.Delete_System:
                     DeleteSystem(sender);
                     break;
 
-                case DeviceDataUpdateAction.EditSystem:
+                case DeviceDataUpdateAction.Edit_System:
                     vm.EditSystemNode(sender);
                     break;
 
-                case DeviceDataUpdateAction.EditDevice:
+                case DeviceDataUpdateAction.Edit_Indoor:
                     vm.EditDevice(sender);
                     break;
 
-                case DeviceDataUpdateAction.EditVReturn:
+                case DeviceDataUpdateAction.SystemDeviceDataChange:
                     UpdateVerticalPipe(sender);
                     break;
-                case DeviceDataUpdateAction.DeleteSystemBranchWait:
+                case DeviceDataUpdateAction.ReleaseSystemBranch:
                     vm.RemoveSystemBranchTom_WaitBranch(sender.m_SysGuid);
                     break;
-                case DeviceDataUpdateAction.SystemModify:
+                case DeviceDataUpdateAction.SystemNameChange:
                     ProjectSystem system = vm.m_VmOutdoor.LoadSystem(sender.m_SysGuid);
                     if (system != null)
                     {
                         vm.EditSystem(system);
                     }
                     break;
-                case DeviceDataUpdateAction.AutoSelectedUpdate:
+                case DeviceDataUpdateAction.SystemAutoSelectedChange:
                     vm.SystemAutoSelectedUpdate(sender);
                     break;
             }
@@ -439,7 +430,7 @@ namespace VRFSelector.View
                             // The pipe's indoor/outdoor type is set from its kind only when the
                             // system's own floor node is connected. Otherwise it falls back to
                             // Default.
-                            if ((fn.TreeNodeType != TreeNodeType.NotConnect) && (fn.TreeNodeType != TreeNodeType.DeviceNode))
+                            if ((fn.TreeNodeType != TreeNodeType.UndeployedDevices) && (fn.TreeNodeType != TreeNodeType.DeviceNode))
                             {
                                 if (vpipe.m_OutdoorFloorVerticalPipeType == OutdoorFloorVerticalPipeType.VReturn)
                                 {
@@ -861,7 +852,7 @@ namespace VRFSelector.View
                 DeviceNode deviceNode = TvSystemDrawing.SelectedItem as DeviceNode;
                 switch (deviceNode.DeviceData.m_BlockType)
                 {
-                    case BlockType.Device_Indoor:
+                    case BlockType.Indoor:
                         NewIndoorWindow(sender, e as MouseButtonEventArgs);
 
                         break;
@@ -893,7 +884,7 @@ namespace VRFSelector.View
 
             var outdoorBaseInfo = new OutdoorBaseInfo();
             outdoorBaseInfo.RefrigerantTypesCollection =
-                vm.m_VmOutdoor.GetAllRefrigerantTypes(SelectorType.CoolOnly);
+                vm.m_VmOutdoor.GetAllRefrigerantTypes(SelectorType.VRF);
             outdoorBaseInfo.m_RefrigerantType = vm.m_VmOutdoor.m_RefrigerantTypeLast;
             // The default refrigerant is the last one used if it is still offered, then the first
             // one offered, and R410A if none is offered.
@@ -915,7 +906,7 @@ namespace VRFSelector.View
             {
                 outdoorBaseInfo.OutdoorType = outdoorBaseInfo.OutdoorTypeCollection[0];
                 outdoorBaseInfo.PowerCollection =
-                    vm.m_VmOutdoor.GetElectricSource(outdoorBaseInfo.OutdoorType.Name, SelectorType.CoolOnly,outdoorBaseInfo.m_RefrigerantType);
+                    vm.m_VmOutdoor.GetElectricSource(outdoorBaseInfo.OutdoorType.Name, SelectorType.VRF,outdoorBaseInfo.m_RefrigerantType);
                 if (outdoorBaseInfo.PowerCollection.Count() > 0)
                 {
                     outdoorBaseInfo.Power = outdoorBaseInfo.PowerCollection[0];
@@ -996,7 +987,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1010,7 +1001,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1032,7 +1023,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1046,7 +1037,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1078,7 +1069,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1103,7 +1094,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1223,21 +1214,21 @@ namespace VRFSelector.View
             ObservableCollection<SelectableDesignerItemViewModelBase> srcItems = new ObservableCollection<SelectableDesignerItemViewModelBase>();
             VmSelectionCanvas srcCanvas = vm.m_VmRoomDevManagement.GetFloorVmCanvas(source.FloorGuid);
             VmSelectionCanvas tarCanvas = vm.m_VmRoomDevManagement.GetFloorVmCanvas(target.FloorGuid);
-            if (deviceData.m_BlockType == BlockType.Device_Indoor)
+            if (deviceData.m_BlockType == BlockType.Indoor)
             {
                 SystemIDU grayUID = project.GetTotalProjectIDU().FirstOrDefault(item => item.m_DeviceData.m_DeviceGuid == deviceData.m_DeviceGuid);
                 if (grayUID != null)
                 {
                     // The refrigerant is checked when a unit leaves the unconnected list and again
                     // when it enters a system. A failed check aborts the whole drop.
-                    if (source.TreeNodeType == TreeNodeType.NotConnect)
+                    if (source.TreeNodeType == TreeNodeType.UndeployedDevices)
                     {
                         if (!vm.CheckRefrigerant(target.SystemGuid, grayUID.m_DeviceData))
                         {
                             return;
                         }
                     }
-                    if (target.TreeNodeType != TreeNodeType.NotConnect)
+                    if (target.TreeNodeType != TreeNodeType.UndeployedDevices)
                     {
                         if (!vm.CheckRefrigerant(target.SystemGuid, grayUID.m_DeviceData))
                         {
@@ -1249,10 +1240,10 @@ namespace VRFSelector.View
                 // distinguishes units already drawn on some floor canvas from units that exist
                 // only in the tree.
                 if (source.TreeNodeType == TreeNodeType.DeviceNode
-                    || source.TreeNodeType == TreeNodeType.NotConnect)
+                    || source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     if (target.TreeNodeType == TreeNodeType.DeviceNode
-                        || target.TreeNodeType == TreeNodeType.NotConnect)
+                        || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                         vm.DragMoveDevice(source, target, deviceData.m_DeviceGuid);
                     else
                     {
@@ -1276,7 +1267,7 @@ namespace VRFSelector.View
                             // before the tree node moves.
                             ObservableCollection<DeviceData> deviceDatas = new ObservableCollection<DeviceData>();
                             deviceDatas.Add(deviceData);
-                            srcItems = Canvas.CreateDevice(BlockType.Device_Indoor, p,
+                            srcItems = Canvas.CreateDevice(BlockType.Indoor, p,
                                 target.SystemGuid, target.FloorGuid, deviceDatas);
                             vm.MoveDeviceInToCanvas(tarCanvas, srcItems,
                                 target.SystemGuid, target.FloorGuid);
@@ -1300,7 +1291,7 @@ namespace VRFSelector.View
                     if (device != null)
                     {
                         srcItems.Add(srcCanvas.GetItems(device.m_DeviceData.m_DeviceGuid));
-                        if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.NotConnect)
+                        if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                         {
                             vm.MoveDeviceOutOfCanvas(srcCanvas, srcItems, target.SystemGuid, target.FloorGuid);
                             vm.DragMoveDevice(vm.m_SystemTree.GetDeviceFloor(device.m_DeviceData), target, deviceData.m_DeviceGuid);
@@ -1319,11 +1310,11 @@ namespace VRFSelector.View
                 // An outdoor unit may move only within its own system and never to the unconnected
                 // list.
                 if (source.SystemGuid != target.SystemGuid
-                     || target.TreeNodeType == TreeNodeType.NotConnect)
+                     || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                     return;
 
                 if (source.TreeNodeType == TreeNodeType.DeviceNode
-                    || source.TreeNodeType == TreeNodeType.NotConnect)
+                    || source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     ProjectSystem proSys = vm.m_VmOutdoor.GetProjectSystem(deviceData.m_SysGuid);
                     srcItems = Canvas.CreateDevice(BlockType.System, p,
@@ -1333,7 +1324,7 @@ namespace VRFSelector.View
                     vm.DragMoveDevice(source, target, deviceData.m_DeviceGuid);
                 }
                 else if (target.TreeNodeType == TreeNodeType.DeviceNode
-                    || target.TreeNodeType == TreeNodeType.NotConnect)
+                    || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     // When an outdoor unit leaves a canvas, every outdoor item of that system is
                     // taken with it.
@@ -1359,9 +1350,9 @@ namespace VRFSelector.View
             ObservableCollection<SelectableDesignerItemViewModelBase> srcItems = new ObservableCollection<SelectableDesignerItemViewModelBase>();
             ObservableCollection<Guid> guids = new ObservableCollection<Guid>();
             VmSelectionCanvas tarCanvas = vm.m_VmRoomDevManagement.GetFloorVmCanvas(target.FloorGuid);
-            if (source.TreeNodeType == TreeNodeType.DeviceNode || source.TreeNodeType == TreeNodeType.NotConnect)
+            if (source.TreeNodeType == TreeNodeType.DeviceNode || source.TreeNodeType == TreeNodeType.UndeployedDevices)
             {
-                if (target.TreeNodeType != TreeNodeType.DeviceNode && target.TreeNodeType != TreeNodeType.NotConnect)
+                if (target.TreeNodeType != TreeNodeType.DeviceNode && target.TreeNodeType != TreeNodeType.UndeployedDevices)
                 {
                     // Each unit of the dragged floor node is collected. A unit already on a canvas
                     // leaves its old canvas only if it is on another floor. A unit not yet drawn
@@ -1387,17 +1378,17 @@ namespace VRFSelector.View
                         else
                         {
                             ObservableCollection<DeviceData> deviceDatas = new ObservableCollection<DeviceData>();
-                            if (devNode.TreeNodeType == TreeNodeType.IndoorNode)
+                            if (devNode.TreeNodeType == TreeNodeType.DeviceIdu)
                             {
                                 deviceDatas.Add(devNode.DeviceData);
-                                ObservableCollection<SelectableDesignerItemViewModelBase> tmpItems = Canvas.CreateDevice(BlockType.Device_Indoor, p,
+                                ObservableCollection<SelectableDesignerItemViewModelBase> tmpItems = Canvas.CreateDevice(BlockType.Indoor, p,
                                 source.SystemGuid, source.FloorGuid, deviceDatas);
                                 foreach (var tmp in tmpItems)
                                 {
                                     srcItems.Add(tmp);
                                 }
                             }
-                            else if (devNode.TreeNodeType == TreeNodeType.OutdoorNode && source.SystemGuid == target.SystemGuid)
+                            else if (devNode.TreeNodeType == TreeNodeType.DeviceOdu && source.SystemGuid == target.SystemGuid)
                             {
                                 ProjectSystem proSys = vm.m_VmOutdoor.GetProjectSystem(devNode.DeviceData.m_SysGuid);
                                 ObservableCollection<SelectableDesignerItemViewModelBase> tmpItems = Canvas.CreateDevice(BlockType.System, p,
@@ -1409,11 +1400,11 @@ namespace VRFSelector.View
                             }
                         }
                     }
-                    if (source.TreeNodeType == TreeNodeType.NotConnect)
+                    if (source.TreeNodeType == TreeNodeType.UndeployedDevices)
                     {
                         vm.CheckRefrigerant(srcItems, target.SystemGuid);
                     }
-                    if (target.TreeNodeType != TreeNodeType.NotConnect)
+                    if (target.TreeNodeType != TreeNodeType.UndeployedDevices)
                     {
                         vm.CheckRefrigerant(srcItems, target.SystemGuid);
                     }
@@ -1435,7 +1426,7 @@ namespace VRFSelector.View
                 {
                     // Outdoor units go along only within the same system, and all their canvas
                     // items go together. Indoor unit guids are kept for the tree move below.
-                    if (devNode.TreeNodeType == TreeNodeType.OutdoorNode && source.SystemGuid == target.SystemGuid)
+                    if (devNode.TreeNodeType == TreeNodeType.DeviceOdu && source.SystemGuid == target.SystemGuid)
                     {
                         var allDevice = srcCanvas.GetAllOutdoorDeviceToDelete(devNode.DeviceData.m_SysGuid);
 
@@ -1444,17 +1435,17 @@ namespace VRFSelector.View
                             srcItems.Add(dev);
                         }
                     }
-                    else if (devNode.TreeNodeType == TreeNodeType.IndoorNode)
+                    else if (devNode.TreeNodeType == TreeNodeType.DeviceIdu)
                     {
                         srcItems.Add(srcCanvas.GetItems(devNode.DeviceData.m_DeviceGuid));
                         guids.Add(devNode.DeviceData.m_DeviceGuid);
                     }
                 }
-                if (source.TreeNodeType == TreeNodeType.NotConnect)
+                if (source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     vm.CheckRefrigerant(srcItems, target.SystemGuid);
                 }
-                if (target.TreeNodeType != TreeNodeType.NotConnect)
+                if (target.TreeNodeType != TreeNodeType.UndeployedDevices)
                 {
                     vm.CheckRefrigerant(srcItems, target.SystemGuid);
                 }
@@ -1463,7 +1454,7 @@ namespace VRFSelector.View
                     vm.MoveDeviceSystemToSystem(srcItems,
                     target.SystemGuid, target.FloorGuid);
                 }
-                if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.NotConnect)
+                if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     vm.MoveDeviceOutOfCanvas(srcCanvas, srcItems,
                         target.SystemGuid, target.FloorGuid);
@@ -1572,7 +1563,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1632,7 +1623,7 @@ namespace VRFSelector.View
                         unit.m_DeviceData.m_SysGuid = src.SystemGuid;
                         unit.m_DeviceData.m_FloorGuid = src.FloorGuid;
                         unit.m_DeviceData.m_LayerGuid = vm.m_VmSelectionCanvas.m_WorkingLayer.LayerGuid;
-                        Canvas.AddDeviceToCanvas(BlockType.Device_Indoor, vm.m_VmSelectionCanvas, src.SystemGuid, unit.m_DeviceData.m_DeviceGuid, default(Point));
+                        Canvas.AddDeviceToCanvas(BlockType.Indoor, vm.m_VmSelectionCanvas, src.SystemGuid, unit.m_DeviceData.m_DeviceGuid, default(Point));
                         vm.AddDevice(unit.m_DeviceData);
                     }
                     vm.m_VmIndoor.m_WaitingIDUs.Clear();
@@ -1640,7 +1631,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1651,7 +1642,7 @@ namespace VRFSelector.View
                 DeviceNode node = ((MenuItem)e.OriginalSource).DataContext as DeviceNode;
                 if (node != null)
                 {
-                    if (node.DeviceData.m_BlockType == BlockType.Device_Indoor)
+                    if (node.DeviceData.m_BlockType == BlockType.Indoor)
                     {
                         vm.LoadVmIndoorIduData(node.DeviceData.m_DeviceGuid);
                         vm.m_VmIndoor.ReLoadBaseIDUSeriesIndoorName();
@@ -1676,7 +1667,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1727,7 +1718,7 @@ namespace VRFSelector.View
             // from their canvas.
             SystemNode systemNode = vm.m_SystemTree.SystemList.FirstOrDefault(item => item.SystemGuid == systemFloorNode.SystemGuid);
 
-            if (systemNode != null && systemFloorNode.TreeNodeType != TreeNodeType.NotConnect)
+            if (systemNode != null && systemFloorNode.TreeNodeType != TreeNodeType.UndeployedDevices)
             {
                 Canvas.DeleteSystemTreeDevice(vmSelectionCanvas, systemNode.SystemGuid, deviceAction, systemFloorNode);
             }
@@ -1746,7 +1737,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1772,7 +1763,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1787,7 +1778,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1799,7 +1790,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1815,7 +1806,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -1828,7 +1819,7 @@ namespace VRFSelector.View
 
             var outdoorBaseInfo = new OutdoorBaseInfo();
             outdoorBaseInfo.RefrigerantTypesCollection =
-                vm.m_VmOutdoor.GetAllRefrigerantTypes(SelectorType.CoolOnly);
+                vm.m_VmOutdoor.GetAllRefrigerantTypes(SelectorType.VRF);
             outdoorBaseInfo.m_RefrigerantType = vm.m_VmOutdoor.m_RefrigerantTypeLast;
             if (!outdoorBaseInfo.RefrigerantTypesCollection.Contains(outdoorBaseInfo.m_RefrigerantType))
             {
@@ -1845,7 +1836,7 @@ namespace VRFSelector.View
                 vm.m_VmOutdoor.GetOutdoorType(outdoorBaseInfo.m_RefrigerantType, true);
             outdoorBaseInfo.OutdoorType = outdoorBaseInfo.OutdoorTypeCollection[0];
             outdoorBaseInfo.PowerCollection =
-                vm.m_VmOutdoor.GetElectricSource(outdoorBaseInfo.OutdoorType.Name, SelectorType.CoolOnly, outdoorBaseInfo.m_RefrigerantType);
+                vm.m_VmOutdoor.GetElectricSource(outdoorBaseInfo.OutdoorType.Name, SelectorType.VRF, outdoorBaseInfo.m_RefrigerantType);
             if (outdoorBaseInfo.PowerCollection.Count() > 0)
             {
                 outdoorBaseInfo.Power = outdoorBaseInfo.PowerCollection[0];
@@ -1976,7 +1967,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 

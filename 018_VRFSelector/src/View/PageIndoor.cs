@@ -220,7 +220,7 @@ namespace VRFSelector.View
             }
             // Umatch and Roof Top units cannot be copied, so both copy entries are hidden whatever
             // the selection.
-            if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RooTop)
+            if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RoofTop)
             {
 
                 CopyNor.Visibility = System.Windows.Visibility.Collapsed ;
@@ -242,7 +242,7 @@ namespace VRFSelector.View
             {
                 switch (vmIndoor.m_SelectorType)
                 {
-                    case VRFCommon.SelectorType.Norminal:
+                    case VRFCommon.SelectorType.VRF:
                         vmIndoor.CurrentSelectIndoor = new Indoor();
                         vmIndoor.CurrentSelectIndoor.IduSeries = CurrentPageIndoorSeries;
                         vmIndoor.CurrentSelectIndoorId = Guid.Empty;
@@ -263,7 +263,7 @@ namespace VRFSelector.View
                         umatch.Owner = Window.GetWindow(this);
                         PageCommon.ShowDialog(umatch);
                         break;
-                    case VRFCommon.SelectorType.RooTop:
+                    case VRFCommon.SelectorType.RoofTop:
                         if (InitVmIndoorOutdoor() == 0)
                             return;
                         WinAddRoofTopUnit winrfTop = new WinAddRoofTopUnit(vmIndoor, vmOutdoor, 0, false);
@@ -290,7 +290,7 @@ namespace VRFSelector.View
 
         private void SetVmIndoorOutdoor(BaseIndoor baseIndoor)
         {
-            if (vmIndoor.m_SelectorType == SelectorType.RooTop)
+            if (vmIndoor.m_SelectorType == SelectorType.RoofTop)
             {
                 // The dialog works on a clone, so the row's stored model is not edited in place.
                 // The Id and SysId recorded here identify which unit and system the result belongs
@@ -375,7 +375,7 @@ namespace VRFSelector.View
         /// </summary>
         private int InitVmIndoorOutdoor()
         {
-            if (vmIndoor.m_SelectorType == VRFCommon.SelectorType.RooTop)
+            if (vmIndoor.m_SelectorType == VRFCommon.SelectorType.RoofTop)
             {
                 vmIndoor.CurrentSelectIndoor = new Indoor();
                 vmIndoor.CurrentSelectIndoor.PowerCollection = vmIndoor.GetElectricSource();
@@ -458,7 +458,7 @@ namespace VRFSelector.View
             // The error icon column bound to IsUnConnected is added outside the column model
             // collection. Visibility flags therefore index only the text columns after it.
             NormalIndoorList.Columns.Add(DataGridHelper.CreateImg("ico\\error.png", "IsUnConnected"));
-            if (vmIndoor.m_SelectorType == SelectorType.Norminal)
+            if (vmIndoor.m_SelectorType == SelectorType.VRF)
             {
                 vmIndoor.DgNormalIndoorUnit = new ObservableCollection<DataGridColumnModel>()
                 {
@@ -622,7 +622,7 @@ namespace VRFSelector.View
         {
             switch (vmIndoor.m_SelectorType)
             {
-                case VRFCommon.SelectorType.Norminal:
+                case VRFCommon.SelectorType.VRF:
                     vmIndoor.CurrentSelectIndoor = new Indoor();
                     vmIndoor.CurrentSelectIndoor.IduSeries = CurrentPageIndoorSeries;
                     vmIndoor.CurrentSelectIndoorId = Guid.Empty;
@@ -640,7 +640,7 @@ namespace VRFSelector.View
                     umatch.Owner = Window.GetWindow(this);
                     PageCommon.ShowDialog(umatch);
                     break;
-                case VRFCommon.SelectorType.RooTop:
+                case VRFCommon.SelectorType.RoofTop:
                     if (InitVmIndoorOutdoor() == 0)
                         return;
                     WinAddRoofTopUnit winrfTop = new WinAddRoofTopUnit(vmIndoor, vmOutdoor, 0, false);
@@ -678,11 +678,11 @@ namespace VRFSelector.View
             for (int i = 0; i < currentItems.Count; i++)
             {
                 BaseIndoor currentItem = currentItems[i];
-                if (vmIndoor.m_SelectorType == SelectorType.Norminal)
+                if (vmIndoor.m_SelectorType == SelectorType.VRF)
                 {
                     vmIndoor.DeleteIndoorUnitCollection(currentItem.Id);
                 }
-                else if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RooTop)
+                else if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RoofTop)
                 {
                     vmOutdoor.DeleteOutdoor(currentItem.SysId);
                     vmIndoor.DeleteIndoorUnitCollection(currentItem.Id);
@@ -827,7 +827,7 @@ namespace VRFSelector.View
         #region DataGrid
         private void UpdateDataGrid()
         {
-            if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RooTop)
+            if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RoofTop)
             {
                 NormalPanel.Visibility = System.Windows.Visibility.Visible;
                 FreshPanel.Visibility = System.Windows.Visibility.Collapsed;
@@ -984,7 +984,7 @@ namespace VRFSelector.View
                 baseIndoor.IndoorModel.IduSeries = idu;
                 switch (vmIndoor.m_SelectorType)
                 {
-                    case VRFCommon.SelectorType.Norminal:
+                    case VRFCommon.SelectorType.VRF:
                         vmIndoor.CurrentSelectIndoor = (Indoor)baseIndoor.IndoorModel.CloneObject();
                         vmIndoor.CurrentSelectIndoorId = baseIndoor.Id;
                         vmIndoor.CurrentSelectIndoorSysId = baseIndoor.SysId;
@@ -1006,7 +1006,7 @@ namespace VRFSelector.View
                         umatch.Owner = Window.GetWindow(this);
                         PageCommon.ShowDialog(umatch);
                         break;
-                    case VRFCommon.SelectorType.RooTop:
+                    case VRFCommon.SelectorType.RoofTop:
                         SetVmIndoorOutdoor(baseIndoor);
                         WinAddRoofTopUnit winDuct = new WinAddRoofTopUnit(vmIndoor, vmOutdoor, 2, true);
                         Rect rd1 = SystemParameters.WorkArea;
@@ -1048,7 +1048,7 @@ namespace VRFSelector.View
             currentItem.IndoorModel.IduSeries = idu;
             switch (vmIndoor.m_SelectorType)
             {
-                case VRFCommon.SelectorType.Norminal:
+                case VRFCommon.SelectorType.VRF:
                     vmIndoor.CurrentSelectIndoor = (Indoor)currentItem.IndoorModel.CloneObject();
                     vmIndoor.CurrentSelectIndoorId = currentItem.Id;
                     vmIndoor.CurrentSelectIndoorSysId = currentItem.SysId;
@@ -1066,7 +1066,7 @@ namespace VRFSelector.View
                     umatch.Owner = Window.GetWindow(this);
                     PageCommon.ShowDialog(umatch);
                     break;
-                case VRFCommon.SelectorType.RooTop:
+                case VRFCommon.SelectorType.RoofTop:
                     SetVmIndoorOutdoor(currentItem);
                     WinAddRoofTopUnit winDuct = new WinAddRoofTopUnit(vmIndoor, vmOutdoor, 2, true);
                     Rect rd1 = SystemParameters.WorkArea;
@@ -1096,7 +1096,7 @@ namespace VRFSelector.View
                 BtnNorCopy.Visibility = System.Windows.Visibility.Visible;
                 BtnNorEdit.Visibility = System.Windows.Visibility.Visible;
                 BtnNorDelete.Visibility = System.Windows.Visibility.Visible;
-                if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RooTop)
+                if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RoofTop)
                 {
                     BtnNorCopy.Visibility = System.Windows.Visibility.Collapsed;
                 }
@@ -1167,11 +1167,11 @@ namespace VRFSelector.View
                 for (int i = 0; i < TempIndoorList.Count; i++)
                 {
                     BaseIndoor currentItem = TempIndoorList[i];
-                    if (vmIndoor.m_SelectorType == SelectorType.Norminal)
+                    if (vmIndoor.m_SelectorType == SelectorType.VRF)
                     {
                         vmIndoor.DeleteIndoorUnitCollection(currentItem.Id);
                     }
-                    else if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RooTop)
+                    else if (vmIndoor.m_SelectorType == SelectorType.Umatch || vmIndoor.m_SelectorType == SelectorType.RoofTop)
                     {
                         vmOutdoor.DeleteOutdoor(currentItem.SysId);
                         vmIndoor.DeleteIndoorUnitCollection(currentItem.Id);

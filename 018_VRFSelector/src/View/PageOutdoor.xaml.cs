@@ -13,19 +13,16 @@ using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.OutdoorModel;
 using VRFSelector.View.Dialog;
 using VRFSelector.ViewModel.Manager;
-using VRFSelector.Model.Common;
 using System.Data;
 using VRFProject.Project;
 using VRFModel;
 using VRFModel.Enum;
 using VRFCommon;
-using VRFCommon.PublicConst;
 using VRFProject.OutdoorUnit;
 
 using System.Windows.Markup;
 using System.Globalization;
 
-using VRFSelectorPlatform;
 namespace VRFSelector.View
 {
     public partial class PageOutdoor : Page
@@ -237,7 +234,7 @@ namespace VRFSelector.View
                 }
                 else
                 {
-                    outdoorBaseInfo.m_RefrigerantType = RefrigerantType.R410;
+                    outdoorBaseInfo.m_RefrigerantType = RefrigerantType.R410A;
                 }
             }
 
@@ -1151,7 +1148,7 @@ namespace VRFSelector.View
                 }
                 else
                 {
-                    outdoorBaseInfo.m_RefrigerantType = RefrigerantType.R410;
+                    outdoorBaseInfo.m_RefrigerantType = RefrigerantType.R410A;
                 }
             }
 

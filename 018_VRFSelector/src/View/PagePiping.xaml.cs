@@ -15,10 +15,8 @@ using System.Windows.Threading;
 
 using VRFProject.Piping;
 using VRFProject.Piping.Enum;
-using VRFProject.Piping.PipeLength;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.Piping.PipingCheck;
 using VRFProject.Piping.PipingSys;
 using VRFProject.Piping.Helper;
 
@@ -33,7 +31,6 @@ using VRFSelector.ViewModel.PipingModel;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.PipingModel;
 
-using VRFCommon.Tree;
 using VRFModel.Enum;
 using VRFModel;
 
@@ -290,7 +287,7 @@ namespace VRFSelector.View
             item.IsSelected = true;
             item.BringIntoView();
 
-            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
             {
                 this.IsCanvasModel = true;
                 this.ToolBar.Visibility = Visibility.Collapsed;
@@ -352,7 +349,7 @@ namespace VRFSelector.View
         private void PipingCanvas_Drop(object sender, DragEventArgs e)
         {
             // In canvas (scheme) mode, nothing can be added from the lists or the toolbar.
-            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
             {
                 //方案模式，管道页面禁止拖入组件
                 return;
@@ -467,7 +464,7 @@ namespace VRFSelector.View
             try
             {
                 //方案模式下不允许操作
-                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
                 {
                     return;
                 }
@@ -581,7 +578,7 @@ namespace VRFSelector.View
             try
             {
                 //方案模式下不允许操作
-                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
                 {
                     return;
                 }
@@ -628,7 +625,7 @@ namespace VRFSelector.View
             try
             {
                 //方案模式下不允许操作
-                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+                if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
                 {
                     return;
                 }
@@ -669,7 +666,7 @@ namespace VRFSelector.View
         private void listBoxWaitingIDU_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             //方案模式下不允许操作
-            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
             {
                 return;
             }
@@ -730,7 +727,7 @@ namespace VRFSelector.View
         private void listBoxWaitingHRGenerator_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             //方案模式下不允许操作
-            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
             {
                 return;
             }
@@ -793,7 +790,7 @@ namespace VRFSelector.View
         private void listBoxConnComponent_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             //方案模式下不允许操作
-            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.CanvasModel)
+            if (PageConst.ProjectDesignMode == VRFCommon.SelectionDesignMode.Canvas)
             {
                 return;
             }
@@ -1301,7 +1298,7 @@ namespace VRFSelector.View
                                 // so it is never moved or deleted with its group.
                                 if (VP_BranchY != null && VP_BranchY.m_PipeBranchY.m_UpstreamDev != null &&
                                     VP_BranchY.m_PipeBranchY.m_UpstreamDev.m_DevType ==
-                                    VRFProject.Piping.Enum.DevType.OutdoorUnit)
+                                    VRFProject.Piping.Enum.DevType.ODU)
                                 {
                                     VP_BranchY.m_IsSelected = false;
                                 }
@@ -1365,7 +1362,7 @@ namespace VRFSelector.View
                             // which keeps them out of the delete set.
                             if (VP_BranchY != null && VP_BranchY.m_PipeBranchY.m_UpstreamDev != null &&
                                 VP_BranchY.m_PipeBranchY.m_UpstreamDev.m_DevType ==
-                                VRFProject.Piping.Enum.DevType.OutdoorUnit)
+                                VRFProject.Piping.Enum.DevType.ODU)
                             {
                                 VP_BranchY.m_IsSelected = false;
                             }

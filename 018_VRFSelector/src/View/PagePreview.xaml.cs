@@ -14,6 +14,8 @@ using VRFSelector.Common;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.ReportModel;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
+using VmReport = VRFSelector.ViewModel.Model.ReportModel.V1_0.VmReport;
+using ExportWord = VRFSelector.ViewModel.Model.ReportModel.V1_0.ExportWord;
 
 namespace VRFSelector.View
 {
@@ -135,14 +137,14 @@ namespace VRFSelector.View
                 // every node is false is the warning shown.
                 if (VmReport.NodeX.Count(item => item.Checked == true || item.Checked == null) == 0)
                 {
-                    VmReport.Message.Add(MesType.Warning, "ErrorMessage008");
+                    VmReport.Message.Add(MesType.Warn, "ErrorMessage008");
                     PageCommon.ShowMsg(VmReport.Message);
                     return;
                 }
 
                 if (!IsWeb && !IsXps)
                 {
-                    VmReport.Message.Add(MesType.Warning, "ErrorMessage009");
+                    VmReport.Message.Add(MesType.Warn, "ErrorMessage009");
                     PageCommon.ShowMsg(VmReport.Message);
                     return;
                 }

@@ -18,7 +18,7 @@ namespace VRFSelector.View
 {
     public partial class PageWelcome : Page
     {
-        OEMConfigManager.ConfigInfo configInfo;
+        VRFCommon.OEMConfigManager.ConfigInfo configInfo;
         VmWecome vm = VmWecome.GetInstance();
         SoftwareHelper sfhelp = SoftwareHelper.GetInstance();
         public VmLogin vmLogin = new VmLogin();
@@ -42,7 +42,7 @@ namespace VRFSelector.View
             InitializeComponent();
             // Applies translated texts after InitializeComponent, once the named elements exist.
             LanguageHelper.GetElement(this);
-            configInfo = OEMConfigManager.ConfigInfo.GetInstance();
+            configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
             this.KeyDown += PageWecome_KeyDown;
             this.DataContext = vm;
         }
@@ -79,8 +79,8 @@ namespace VRFSelector.View
                     string projPath = dialog.FileName;
                     // The path is recorded and added to the history list before the project is
                     // opened, so a file that fails to open still appears in the recent list.
-                    WelcomeModel.SaveDocPath.CurrentOpenFilePath = dialog.FileName;
-                    WelcomeModel.SaveDocPath.SaveHistoryList(FileType.Normal, "");
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = dialog.FileName;
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.SaveHistoryList(FileType.Normal, "");
                     projHelper.OpenProject(projPath);
                     // Keeps the current area when no project is loaded; otherwise the project's
                     // area overrides the user's setting, and the same value is copied into both
@@ -107,7 +107,7 @@ namespace VRFSelector.View
                     {
                         PageConst.CurrentFlow = "BtnOutdoorUnits";
                     }
-                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.Imperial)
+                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.North_American)
                     {
                         PageConst.UpdateImperialCalcType();
                     }
@@ -197,7 +197,7 @@ namespace VRFSelector.View
                 PathModel item = (PathModel)listBox.SelectedItem;
 
                 var projHelper = ProjectContainerHelpr.GetInstance();
-                WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
+                VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
                 // CurrentOpenFilePath is already set when the file turns out to be missing; the
                 // method then returns silently and the entry stays in the history list.
                 if (!File.Exists(item.FilePath))
@@ -213,7 +213,7 @@ namespace VRFSelector.View
                 {
                     MessageBox.Show(LanguageHelper.GetControlLanguage("P30002"));
                 }
-                if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.Imperial)
+                if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.North_American)
                 {
                     PageConst.UpdateImperialCalcType();
                 }
@@ -286,12 +286,12 @@ namespace VRFSelector.View
                 // Runs only when the startup flag is set; it is cleared before opening, so a
                 // second Loaded event (for example after navigating back to this page) never
                 // reopens the same project.
-                if (WelcomeModel.SaveDocPath.IfClickOpenFile)
+                if (VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.IfClickOpenFile)
                 {
                     //选择标记复位
-                    WelcomeModel.SaveDocPath.IfClickOpenFile = false;
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.IfClickOpenFile = false;
                     var projHelper = ProjectContainerHelpr.GetInstance();
-                    string projPath = WelcomeModel.SaveDocPath.OpenProjFilePath;
+                    string projPath = VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.OpenProjFilePath;
                     ThreadManager.OpenThread();
                     projHelper.OpenProject(projPath);
                     vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
@@ -303,7 +303,7 @@ namespace VRFSelector.View
                     {
                         MessageBox.Show(LanguageHelper.GetControlLanguage("P30002"));
                     }
-                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.Imperial)
+                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == VRFModel.Enum.Area.North_American)
                     {
                         PageConst.UpdateImperialCalcType();
                     }

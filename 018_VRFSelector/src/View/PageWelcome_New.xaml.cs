@@ -79,7 +79,7 @@ namespace VRFSelector.View
         private void BtnNewProject_MouseDown(object sender, MouseButtonEventArgs e)
         {
             //tips:点击新建项目
-            WinProjectSetting setting = new WinProjectSetting(SelectionDesignMode.AreaStatistics, false);
+            WinProjectSetting setting = new WinProjectSetting(SelectionDesignMode.Process, false);
             setting.Owner = Window.GetWindow(this);
             PageCommon.ShowDialog(setting);
             e.Handled = true;
@@ -88,7 +88,7 @@ namespace VRFSelector.View
         private void BtnNewProject2_MouseDown(object sender, MouseButtonEventArgs e)
         {
             //tips:点击新建项目
-            WinProjectSetting setting = new WinProjectSetting(SelectionDesignMode.LayoutSpan, false);
+            WinProjectSetting setting = new WinProjectSetting(SelectionDesignMode.Canvas, false);
             setting.Owner = Window.GetWindow(this);
             PageCommon.ShowDialog(setting);
             e.Handled = true;
@@ -110,10 +110,10 @@ namespace VRFSelector.View
                     // path closes it on failure.
                     ThreadManager.OpenThread();
                     string url = dialog.FileName;
-                    WelcomeModel.SaveDocPath.CurrentOpenFilePath = dialog.FileName;
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = dialog.FileName;
                     // The history entry is written before the project is opened, so a file that
                     // then fails to open still stays in the list.
-                    WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal, "");
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal, "");
                     projHelper.OpenProject(url);
                     // Without a current project the user's previous area is kept. Otherwise the
                     // project's area wins and is copied to the preference and user-info models.
@@ -138,7 +138,7 @@ namespace VRFSelector.View
                     }
                     // American-area projects switch the calculation type to imperial after
                     // preferences are reloaded. A reload after this point could undo it.
-                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.America)
+                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.North_American)
                     {
                         PageConst.UpdateImperialCalcType();
                     }
@@ -150,7 +150,7 @@ namespace VRFSelector.View
                     PageConst.CurrentSelectionDesignMode = projHelper.GetCurrProject().m_SelectionDesignMode;
                     switch (PageConst.CurrentSelectionDesignMode)
                     {
-                        case SelectionDesignMode.AreaStatistics:
+                        case SelectionDesignMode.Process:
                             // Both branches show the same page. The frame is refreshed only when
                             // the main page already holds something other than the welcome page.
                             if (PageConst.MainPage == null || PageConst.MainPage.winFrame.Source.ToString().Contains("PageWelcome.xaml"))
@@ -162,7 +162,7 @@ namespace VRFSelector.View
                                 PageCommon.ShowPage("BtnIndoorUnits");
                                 PageConst.MainPage.winFrame.Refresh();
                             }
-                            PageConst.ProjectDesignMode = SelectionDesignMode.AreaStatistics;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Process;
 
                             // Drawing creation is queued at Background priority, so it runs after
                             // the indoor-units page has been shown. A failure there is only logged
@@ -179,10 +179,10 @@ namespace VRFSelector.View
                                 }
                             }), DispatcherPriority.Background);
                             break;
-                        case SelectionDesignMode.LayoutSpan:
+                        case SelectionDesignMode.Canvas:
                             PageCommon.ShowPage("BtnDrawing");
                             PageConst.CurrentFlowSetColor = "BtnDrawing";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.LayoutSpan;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                             // In layout mode the drawing is the target page, so it is created at
                             // once. Any exception goes to the outer catch, which closes the busy
                             // thread and shows the message.
@@ -249,7 +249,7 @@ namespace VRFSelector.View
                 // item.
                 PathModel item = (PathModel)list.SelectedItem;
                 ProjectContainerHelpr projHelper = ProjectContainerHelpr.GetInstance();
-                WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
+                VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
 
                 // A history entry whose file no longer exists is removed from the list and a
                 // warning is shown. Nothing is opened.
@@ -275,7 +275,7 @@ namespace VRFSelector.View
                 {
                     MessageBox.Show(LanguageHelper.GetControlLanguage("P30002"));
                 }
-                if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.America)
+                if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.North_American)
                 {
                     PageConst.UpdateImperialCalcType();
                 }
@@ -287,10 +287,10 @@ namespace VRFSelector.View
 
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.AreaStatistics:
+                    case SelectionDesignMode.Process:
                         PageCommon.ShowPage("BtnIndoorUnits");
                         PageConst.CurrentFlow = "BtnIndoorUnits";
-                        PageConst.ProjectDesignMode = SelectionDesignMode.AreaStatistics;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                         Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                         {
                             try
@@ -304,10 +304,10 @@ namespace VRFSelector.View
                         }), DispatcherPriority.Background);
 
                         break;
-                    case SelectionDesignMode.LayoutSpan:
+                    case SelectionDesignMode.Canvas:
                         PageCommon.ShowPage("BtnDrawing");
                         PageConst.CurrentFlow = "BtnDrawing";
-                        PageConst.ProjectDesignMode = SelectionDesignMode.LayoutSpan;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                         PageDrawing.CreateInstance(true);
                         break;
                     default:
@@ -355,15 +355,15 @@ namespace VRFSelector.View
         {
             try
             {
-                if (WelcomeModel.SaveDocPath.IfClickOpenFile)
+                if (VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.IfClickOpenFile)
                 {
                     // The flag is reset before opening. Reloading this page, or a failed open,
                     // will then not try the same file again.
-                    WelcomeModel.SaveDocPath.IfClickOpenFile = false;
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.IfClickOpenFile = false;
 
                     ProjectContainerHelpr projHelper = ProjectContainerHelpr.GetInstance();
                     var filename = "";
-                    filename = WelcomeModel.SaveDocPath.OpenProjFilePath;
+                    filename = VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.OpenProjFilePath;
                     ThreadManager.OpenThread();
                     projHelper.OpenProject(filename);
                     vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
@@ -376,7 +376,7 @@ namespace VRFSelector.View
                     {
                         MessageBox.Show(LanguageHelper.GetControlLanguage("P30002"));
                     }
-                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.America)
+                    if (projHelper.GetCurrProject().m_ProjectContext.m_Area == Area.North_American)
                     {
                         PageConst.UpdateImperialCalcType();
                     }
@@ -390,10 +390,10 @@ namespace VRFSelector.View
 
                     switch (PageConst.CurrentSelectionDesignMode)
                     {
-                        case SelectionDesignMode.AreaStatistics:
+                        case SelectionDesignMode.Process:
                             PageCommon.ShowPage("BtnIndoorUnits");
                             PageConst.CurrentFlow = "BtnIndoorUnits";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.AreaStatistics;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                             Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                             {
                                 try
@@ -406,10 +406,10 @@ namespace VRFSelector.View
                                 }
                             }), DispatcherPriority.Background);
                             break;
-                        case SelectionDesignMode.LayoutSpan:
+                        case SelectionDesignMode.Canvas:
                             PageCommon.ShowPage("BtnDrawing");
                             PageConst.CurrentFlow = "BtnDrawing";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.LayoutSpan;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                             PageDrawing.CreateInstance(true);
                             break;
                         default:

@@ -14,7 +14,6 @@ using VRFSelector.View.Dialog;
 using VRFSelector.View.UserControls;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.ViewModel.Model.IndoorUnit;
 using VRFSelector.ViewModel.Model.IndoorModel;
 using System.Windows.Controls.Primitives;
 
@@ -69,7 +68,7 @@ namespace VRFSelector.View
 
             LanguageHelper.GetElement(this);
             WindLeve1.Visibility = Visibility.Collapsed;
-            VmManagement = new VmRoomDevManagement(true, true);
+            VmManagement = new VmRoomDevManagement(true, true, false);
             VmManagement.m_IDU = vm.CurrentSelectIndoor;
 
             // Only the Zero radio is preset here. For an edit, GetDropODU sets the radio from

@@ -16,7 +16,6 @@ using VRFProject;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFSelector.ViewModel.Model.IndoorModel;
-using VRFSelector.ViewModel.Model.IndoorUnit;
 using VRFSelector.Model;
 using VRFSelector.View.UserControls;
 using System.Windows.Media;
@@ -682,15 +681,15 @@ namespace VRFSelector.View
         private void WriteControlValue()
         {
             xml.WriteData("InDBT_C", new Temperature() { UIValue = vm.CurrentSelectIndoor.DryBulb }
-                .GetValue(Units.Enum.TemperatureUnit.C)); // 干球温度
+                .GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)); // 干球温度
             xml.WriteData("InWBT_C", new Temperature()
             {
                 UIValue = vm.CurrentSelectIndoor.WetBulb
-            }.GetValue(Units.Enum.TemperatureUnit.C)); // 湿球温度
+            }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)); // 湿球温度
             xml.WriteData("InDBT_H", new Temperature()
             {
                 UIValue = vm.CurrentSelectIndoor.HeatDryBulb
-            }.GetValue(Units.Enum.TemperatureUnit.C)); // 制热干球
+            }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)); // 制热干球
 
             xml.WriteData("RelativeHumidity_C", vm.CurrentSelectIndoor.Humidity);
             // The text box value is stored without its sign. Only IsAboveOdu records which unit is
@@ -699,19 +698,19 @@ namespace VRFSelector.View
             xml.WriteData("IsAboveOdu", vm.CurrentSelectIndoor.IsAboveOdu);
             xml.WriteData("Cooling",
                 new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Cooling }
-                    .GetValue(Units.Enum.EnergyUnit.W));
+                    .GetValue(VRFCommon.Units.Enum.EnergyUnit.W));
             xml.WriteData("Sensible",
                 new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Sensible }
-                    .GetValue(Units.Enum.EnergyUnit.W));
+                    .GetValue(VRFCommon.Units.Enum.EnergyUnit.W));
             xml.WriteData("Heating",
                 new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Heating }
-                    .GetValue(Units.Enum.EnergyUnit.W));
+                    .GetValue(VRFCommon.Units.Enum.EnergyUnit.W));
             xml.WriteData("StaticPrussure",
                 new Pressure() { UIValue = vm.CurrentSelectIndoor.StaticPressure }
-                    .GetValue(Units.Enum.PressureUnit.Pa));
+                    .GetValue(VRFCommon.Units.Enum.PressureUnit.Pa));
             xml.WriteData("FreshAir",
                 new WindVol() { UIValue = vm.CurrentSelectIndoor.FreshAir }
-                    .GetValue(Units.Enum.WindVolUnit.m3_h));
+                    .GetValue(VRFCommon.Units.Enum.WindVolUnit.m3h));
             xml.WriteData("SensibleIsVisible", vm.CurrentSelectIndoor.SensibleIsVisible);
             if (vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.新风)
             {

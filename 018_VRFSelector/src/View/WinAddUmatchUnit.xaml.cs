@@ -19,12 +19,10 @@ using VRFProject.OutdoorUnit;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFSelector.Model;
-using VRFSelector.Model.Thermal;
 using VRFSelector.View.Dialog;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.IndoorModel;
-using VRFSelector.ViewModel.Model.Thermal;
 using VRFProject.Project;
 using VRFModel;
 namespace VRFSelector.View
@@ -130,14 +128,14 @@ namespace VRFSelector.View
                 TxtDropODU.Text = "0";
             }
 
-            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.ODU)
+            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.OduAbove)
             {
                 Odu.IsChecked = true; TxtDropODU.Visibility = System.Windows.Visibility.Visible;
                 ZeroValue.Visibility = System.Windows.Visibility.Collapsed;
                 TxtDropODU.Text = vm.CurrentSelectIndoor.DropFromOdu.ToString();
             }
 
-            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.IDU)
+            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.IduAbove)
             {
                 Idu.IsChecked = true;
                 TxtDropODU.Visibility = System.Windows.Visibility.Visible;
@@ -549,13 +547,13 @@ namespace VRFSelector.View
                 ZeroValue.Visibility = System.Windows.Visibility.Visible;
                 TxtDropODU.Text = "0";
             }
-            else if (index == DropFromIdu.ODU)
+            else if (index == DropFromIdu.OduAbove)
             {
                 TxtDropODU.Visibility = System.Windows.Visibility.Visible;
                 ZeroValue.Visibility = System.Windows.Visibility.Collapsed;
                 TxtDropODU.Text = xml.SelectData("DropFromOdu");
             }
-            else if (index == DropFromIdu.IDU)
+            else if (index == DropFromIdu.IduAbove)
             {
                 TxtDropODU.Visibility = System.Windows.Visibility.Visible;
                 ZeroValue.Visibility = System.Windows.Visibility.Collapsed;
@@ -599,7 +597,7 @@ namespace VRFSelector.View
             xml.WriteData("InDBT_C", new Temperature()
             {
                 UIValue = vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.IndoorDryBulb
-            }.GetValue()
+            }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)
             );//制冷风机进口枯球温度/室内干球温度到文件);
 
 
@@ -609,7 +607,7 @@ namespace VRFSelector.View
             xml.WriteData("InWBT_C", new Temperature()
             {
                 UIValue = vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.IndoorWebBulb
-            }.GetValue()
+            }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)
             );//制冷风机进口湿球温度/室内湿球温度到文件
             #endregion
 
@@ -617,20 +615,20 @@ namespace VRFSelector.View
             xml.WriteData("OutDBT_C", new Temperature()
             {
                 UIValue = vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.OutdoorDryBulb
-            }.GetValue()
+            }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)
             );//制冷风机进口干球温度/室外干球温度到文件);
 
             #endregion
             xml.WriteData("RelativeHumidity_C", vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.IndoorHumidity);//制冷风机进口相对湿度到文件
 
             #region 制热的条件
-            xml.WriteData("InDBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue()//制热风机进口干球温度/室内干球温度到文件
+            xml.WriteData("InDBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)//制热风机进口干球温度/室内干球温度到文件
             );
 
-            xml.WriteData("OutDBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue()//制热风机进口干球温度/室外干球温度到文件
+            xml.WriteData("OutDBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)//制热风机进口干球温度/室外干球温度到文件
            );
 
-            xml.WriteData("OutWBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue()//室外的湿球温度
+            xml.WriteData("OutWBT_H", new Temperature() { UIValue = vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C)//室外的湿球温度
            );
 
             xml.WriteData("RelativeHumidity_H", vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorHumidity);//制热风机进口相对湿度到文件
@@ -643,13 +641,13 @@ namespace VRFSelector.View
             xml.WriteData("IsAboveOdu", vm.CurrentSelectIndoor.IsAboveOdu);// 室内机相对于室外机的位置
 
             #region 制冷制热需求
-            xml.WriteData("Cooling", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Cooling }.GetValue());//室内机制冷输入到文件
-            xml.WriteData("Sensible", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Sensible }.GetValue());//室内机制冷显热需求
-            xml.WriteData("Heating", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Heating }.GetValue());//室内机制热输入到文件
+            xml.WriteData("Cooling", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Cooling }.GetValue(VRFCommon.Units.Enum.EnergyUnit.W));//室内机制冷输入到文件
+            xml.WriteData("Sensible", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Sensible }.GetValue(VRFCommon.Units.Enum.EnergyUnit.W));//室内机制冷显热需求
+            xml.WriteData("Heating", new Energy() { UIValue_Capa = vm.CurrentSelectIndoor.Heating }.GetValue(VRFCommon.Units.Enum.EnergyUnit.W));//室内机制热输入到文件
             #endregion
 
-            xml.WriteData("StaticPrussure", new Pressure() { UIValue = vm.CurrentSelectIndoor.StaticPressure }.GetValue());//室内机静压输入到文件
-            xml.WriteData("FreshAir", new WindVol() { UIValue = vm.CurrentSelectIndoor.FreshAir }.GetValue());//室内机新风风量输入到文件
+            xml.WriteData("StaticPrussure", new Pressure() { UIValue = vm.CurrentSelectIndoor.StaticPressure }.GetValue(VRFCommon.Units.Enum.PressureUnit.Pa));//室内机静压输入到文件
+            xml.WriteData("FreshAir", new WindVol() { UIValue = vm.CurrentSelectIndoor.FreshAir }.GetValue(VRFCommon.Units.Enum.WindVolUnit.m3h));//室内机新风风量输入到文件
 
             xml.WriteXML("UmatchDesignCondition.xml");
         }
@@ -762,7 +760,7 @@ namespace VRFSelector.View
                 vmOdr.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Clear();
                 var _collection = vmOdr.GetOutdoorSeries(vm.CurrentSelectIndoor.OutdoorType.Name,
                                                          vm.CurrentSelectIndoor.Power,
-                                                          SelectorType.DutyPrefer,
+                                                          SelectorType.Umatch,
                                                           RefrigerantType.R410A);
                 foreach (var item in _collection)
                 {

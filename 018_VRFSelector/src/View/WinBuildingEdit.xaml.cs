@@ -5,7 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using VRFModel.Canvas;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.Model;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.DrawingModel;

@@ -10,7 +10,7 @@ using VRFSelector.Common;
 using VRFSelector.Model;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
-using static VRFCommon.OEMConfigManager;
+using VRFCommon.OEMConfigManager;
 
 namespace VRFSelector.View
 {
@@ -43,7 +43,7 @@ namespace VRFSelector.View
 
             // The submittal button shows only in the EU area, and only when the config enables it.
             // It is collapsed everywhere else.
-            if (PageConst.ProjectHelper.GetCurrArea() == Area.EU)
+            if (PageConst.ProjectHelper.GetCurrArea() == Area.Europe)
             {
                 if (configInfo.getShowSubmittal())
                     SubmittalPanel.Visibility = Visibility.Visible;

@@ -166,7 +166,7 @@ namespace VRFSelector.View
                 case "Umatch":
                     return type == SelectorType.AHU;
                 case "RoofTop":
-                    return type == SelectorType.Roof_Top_Indoor;
+                    return type == SelectorType.RoofTop;
             }
             return true;
         }
@@ -198,8 +198,8 @@ namespace VRFSelector.View
                     DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.AHU);
                     break;
                 case "RoofTop":
-                    DgOutUnits.ItemsSource = Filter(vmParameters.OutdoorUnits, SelectorType.Roof_Top_Indoor);
-                    DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.Roof_Top_Indoor);
+                    DgOutUnits.ItemsSource = Filter(vmParameters.OutdoorUnits, SelectorType.RoofTop);
+                    DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.RoofTop);
                     break;
             }
             // With memory off, every tick is cleared on each filter change, including ticks on

@@ -14,7 +14,6 @@ using System.Windows.Input;
 using System.IO;
 using VRFSelector.View.Dialog;
 using VRFDataBase;
-using VRFSelector.Help;
 using VRFProject.Project;
 
 namespace VRFSelector.View
@@ -285,7 +284,7 @@ namespace VRFSelector.View
 
                 // Overrides the value copied on the previous line: wiring diameter follows the
                 // calculation type only, mm for SI and inch otherwise.
-                UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.SI ? WringDiaUnit.mm : WringDiaUnit.inch;
+                UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.Metric ? WringDiaUnit.mm2 : WringDiaUnit.in2;
                 #endregion
 
 
@@ -500,7 +499,7 @@ namespace VRFSelector.View
 
 				// Same rule as in OK: wiring diameter unit comes from the calculation type, not
 				// from the stored value.
-				UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.SI ? WringDiaUnit.mm : WringDiaUnit.inch;
+				UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.Metric ? WringDiaUnit.mm2 : WringDiaUnit.in2;
 				#endregion
 
 

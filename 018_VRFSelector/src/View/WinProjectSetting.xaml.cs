@@ -4,7 +4,6 @@ using VRFDataBase;
 using System.Windows.Controls;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel;
-using VRFCommon.UsingObject;
 using VRFSelector.Common;
 using VRFModel.Enum;
 using static VRFSelector.Common.PageConst;
@@ -212,7 +211,7 @@ namespace VRFSelector.View
                 SoftwareHelper.GetInstance().m_SelectionDesignMode = this._SelectionDesignMode;
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.SelectionByPackages:
+                    case SelectionDesignMode.Process:
                         PageCommon.ShowPage("BtnBuilding");
                         PageConst.CurrentFlow = "BtnIndoorUnits";
                         break;
@@ -260,7 +259,7 @@ namespace VRFSelector.View
         /// <param name="Edit">修改参数时使用</param>
         private void InitFreq(Area AreaCon, bool Edit)
         {
-            FrequenceType freType = FrequenceType.F50Hz;
+            FrequenceType freType = FrequenceType._50Hz;
             // The helper is always requested with 50Hz. The frequencies offered come from GetFreq
             // for the area.
             iduSeriesHelper = DBIDUSeriesHelper.GetInstance(AreaCon, freType);
@@ -277,30 +276,30 @@ namespace VRFSelector.View
                     // The other button is disabled in both branches, because only one frequency is
                     // valid for this area.
                     RdFrequency60.IsEnabled = Edit ? false : false;
-                    currentProjectInfo.FreType = FrequenceType.F50Hz;
+                    currentProjectInfo.FreType = FrequenceType._50Hz;
                     break;
                 case 60:
                     RdFrequency60.IsChecked = true;
                     RdFrequency60.IsEnabled = Edit ? false : true;
                     RdFrequency50.IsEnabled = Edit ? false : false;
-                    currentProjectInfo.FreType = FrequenceType.F60Hz;
+                    currentProjectInfo.FreType = FrequenceType._60Hz;
                     break;
                 case 110:
                     RdFrequency60.IsEnabled = Edit ? false : true;
                     RdFrequency50.IsEnabled = Edit ? false : true;
-                    FrequenceType freq1 = FrequenceType.F50Hz;
+                    FrequenceType freq1 = FrequenceType._50Hz;
                     // With no project loaded, the default is 60Hz for AMERICAN and 50Hz for all
                     // other areas. A loaded project's stored frequency wins in either case.
-                    if (AreaCon == Area.AMERICAN)
-                        freq1 = ProjectHelper.GetCurrProject() == null ? FrequenceType.F60Hz : ProjectHelper.GetCurrProject().m_ProjectContext.m_Freq;
+                    if (AreaCon == Area.Latin_American)
+                        freq1 = ProjectHelper.GetCurrProject() == null ? FrequenceType._60Hz : ProjectHelper.GetCurrProject().m_ProjectContext.m_Freq;
                     else
-                        freq1 = ProjectHelper.GetCurrProject() == null ? FrequenceType.F50Hz : ProjectHelper.GetCurrProject().m_ProjectContext.m_Freq;
+                        freq1 = ProjectHelper.GetCurrProject() == null ? FrequenceType._50Hz : ProjectHelper.GetCurrProject().m_ProjectContext.m_Freq;
                     switch (freq1)
                     {
-                        case FrequenceType.F60Hz:
+                        case FrequenceType._60Hz:
                             RdFrequency60.IsChecked = true;
                             break;
-                        case FrequenceType.F50Hz:
+                        case FrequenceType._50Hz:
                         default:
                             RdFrequency50.IsChecked = true;
                             break;
@@ -354,22 +353,22 @@ namespace VRFSelector.View
 
             if (area == m_StanderArea.Europe)
             {
-                m_Area = Area.EUROPE;
+                m_Area = Area.Europe;
             }
             else if (area == m_StanderArea.Africa)
-                m_Area = Area.AFRICA;
+                m_Area = Area.Africa;
             else if (area == m_StanderArea.Asia)
-                m_Area = Area.ASIA;
+                m_Area = Area.Asia;
             else if (area == m_StanderArea.Latin_American)
-                m_Area = Area.AMERICAN;
+                m_Area = Area.Latin_American;
             else if (area == m_StanderArea.Middle_East)
-                m_Area = Area.CENTEAST;
+                m_Area = Area.Middle_East;
             else if (area == m_StanderArea.North_American)
-                m_Area = Area.NORTHAMERICA;
+                m_Area = Area.North_American;
             else if (area == m_StanderArea.Taiwan)
-                m_Area = Area.TAIWAN;
+                m_Area = Area.Taiwan;
             else if (area == m_StanderArea.Australia)
-                m_Area = Area.AUSTRALIA;
+                m_Area = Area.Australia;
             return m_Area;
         }
 
@@ -381,28 +380,28 @@ namespace VRFSelector.View
             string m_Area = string.Empty;
             switch ((Area)area)
             {
-                case Area.EUROPE:
+                case Area.Europe:
                     m_Area = LanguageHelper.GetControlLanguage("Europe");
                     break;
-                case Area.AFRICA:
+                case Area.Africa:
                     m_Area = LanguageHelper.GetControlLanguage("Africa");
                     break;
-                case Area.ASIA:
+                case Area.Asia:
                     m_Area = LanguageHelper.GetControlLanguage("Asia");
                     break;
-                case Area.AMERICAN:
+                case Area.Latin_American:
                     m_Area = LanguageHelper.GetControlLanguage("Latin American");
                     break;
-                case Area.CENTEAST:
+                case Area.Middle_East:
                     m_Area = LanguageHelper.GetControlLanguage("Middle East");
                     break;
-                case Area.NORTHAMERICA:
+                case Area.North_American:
                     m_Area = LanguageHelper.GetControlLanguage("North American");
                     break;
-                case Area.TAIWAN:
+                case Area.Taiwan:
                     m_Area = LanguageHelper.GetControlLanguage("Taiwan");
                     break;
-                case Area.AUSTRALIA:
+                case Area.Australia:
                     m_Area = LanguageHelper.GetControlLanguage("Australia");
                     break;
                 default:

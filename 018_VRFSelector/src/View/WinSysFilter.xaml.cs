@@ -9,11 +9,10 @@ using VRFCommon;
 using VRFProject.OutdoorUnit;
 using VRFProject.Project;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
 using System.Windows.Input;
-using VRFDataBase.Model;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -404,9 +403,9 @@ namespace VRFSelector.View
             {
                 // Choosing ALL also empties the search box.
                 case "ALL": DgUnits.ItemsSource = Vm_CenterController.UnitList; SearchInput.Text = ""; break;
-                case "VRF": DgUnits.ItemsSource = Filter(SelectorType.Vrf); break;
+                case "VRF": DgUnits.ItemsSource = Filter(SelectorType.VRF); break;
                 case "Umatch": DgUnits.ItemsSource = Filter(SelectorType.Umatch); break;
-                case "RoofTop": DgUnits.ItemsSource = Filter(SelectorType.Roof); break;
+                case "RoofTop": DgUnits.ItemsSource = Filter(SelectorType.RoofTop); break;
                 default:
                     break;
             }
@@ -419,9 +418,9 @@ namespace VRFSelector.View
                 switch (selectName.ToString())
                 {
                     case "ALL": DgUnits.ItemsSource = Vm_CenterController.UnitList; break;
-                    case "VRF": DgUnits.ItemsSource = Filter(SelectorType.Vrf); break;
+                    case "VRF": DgUnits.ItemsSource = Filter(SelectorType.VRF); break;
                     case "Umatch": DgUnits.ItemsSource = Filter(SelectorType.Umatch); break;
-                    case "RoofTop": DgUnits.ItemsSource = Filter(SelectorType.Roof); break;
+                    case "RoofTop": DgUnits.ItemsSource = Filter(SelectorType.RoofTop); break;
                     default:
                         break;
                 }

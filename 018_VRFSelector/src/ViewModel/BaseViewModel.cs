@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.ServiceModel;
 using System.Runtime.CompilerServices;
 
 namespace VRFSelector.ViewModel

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.View.UserControls;
 using VRFModel.BMS;
 using VRFModel.Enum;
@@ -16,8 +16,6 @@ using VRFProject.Wring;
 using VRFProject.Wring.WringDevice;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.WringModel;
-using VRFModel.Shared;
-using VRFModel.Base;
 using VRFModel;
 using VRFCommon;
 using VRFCommon.OEMConfigManager;
@@ -162,8 +160,8 @@ namespace VRFSelector.ViewModel
                 systemWring.WringTotallLength = system.m_WringSys.m_WringLength;
                 switch (systemWring.SystemType)
                 {
-                    case FuncType.HeatPump:
-                    case FuncType.CoolOnly:
+                    case FuncType.Heatpump:
+                    case FuncType.CoolingOnly:
                     case FuncType.Multi:
                         var wringPump = system.m_WringSys as HeatPumpWringSys;
                         systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)wringPump).m_ODU);
@@ -379,7 +377,7 @@ namespace VRFSelector.ViewModel
                     wringCtr.m_IsFirstIDUControl = ctr.m_IsFirstIDUControl;
                     wringCtr.m_ID = ctr.m_ID;
                     wringCtr.InitWringIDUs(system,_ProjSys.m_ODUName);
-                    if (wringCtr.m_ControllerType == ControllerType.centralizedController)
+                    if (wringCtr.m_ControllerType == ControllerType.GC)
                     {
                         WRXSeriesControllersList.Add(wringCtr);
                         continue;
@@ -799,8 +797,8 @@ namespace VRFSelector.ViewModel
             }
             switch (CurrentOutdoorShow.SystemType)
             {
-                case FuncType.HeatPump:
-                case FuncType.CoolOnly:
+                case FuncType.Heatpump:
+                case FuncType.CoolingOnly:
                 case FuncType.Multi:
                     InitLoad(DgnCanvas, CurrentOutdoorShow);
                     break;
@@ -1272,7 +1270,7 @@ namespace VRFSelector.ViewModel
             x = X + 160 + 20;
             // The connection lines are drawn only when at least one controller is not a
             // centralized one.
-            if (controllers.Any(item => item.m_ControllerType != ControllerType.centralizedController))
+            if (controllers.Any(item => item.m_ControllerType != ControllerType.GC))
             {
                 x = X + 160 + 20;
                 CtrlConnectionLine(DgnCanvas, X, Y, controllers, IsHideGroupController);
@@ -1314,7 +1312,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         private void CtrlConnectionLine(Canvas DgnCanvas, double X, double Y, ObservableCollection<ControllerWring> controllers, bool IsHideGroupController)
         {
-            var NoMulti = controllers.FirstOrDefault(item => item.m_ControllerType != ControllerType.centralizedController && !item.m_IsMultiControl);
+            var NoMulti = controllers.FirstOrDefault(item => item.m_ControllerType != ControllerType.GC && !item.m_IsMultiControl);
             var Multi = controllers.FirstOrDefault(item => item.m_IsMultiControl);
 
             if (NoMulti != null)

@@ -1,7 +1,6 @@
 using System.Linq;
 using VRFModel.Canvas;
 using VRFModel.Enum;
-using VRFProject.Hydrobox;
 using VRFProject.Project;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.OutdoorUnit;
@@ -9,7 +8,6 @@ using VRFSelector.Common;
 using VRFCommon.Units;
 using VRFCommon;
 using VRFSelectionCanvas.Model;
-using VRFProject.Piping.PipingInfo;
 
 namespace VRFSelector.ViewModel
 {
@@ -234,7 +232,7 @@ namespace VRFSelector.ViewModel
                     if (m_IsConnectToODU == OutdoorFloorVerticalPipeType.ODU)
                     {
                         m_BranchPipe1StatusPanelVisable = true;
-                        if (m_VerticalPipeBranchDirection == VerticalPipeBranchDirection.None)
+                        if (m_VerticalPipeBranchDirection == VerticalPipeBranchDirection.Default)
                         {
                             //如果用户没有设置立管的分支方向，或者设置了None，则默认为朝右
                             m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Right;
@@ -247,7 +245,7 @@ namespace VRFSelector.ViewModel
                     break;
                 default:
                     m_BranchPipe1StatusPanelVisable = false;
-                    m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.None;
+                    m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Default;
                     break;
             }
         }
@@ -279,7 +277,7 @@ namespace VRFSelector.ViewModel
                 }
             }
             //连接类型为空
-            m_ConnectorStatus = VerticalPipeType.Null;
+            m_ConnectorStatus = VerticalPipeType.NoConnect;
             return m_ConnectorStatus;
         }
         /// <summary>
@@ -491,7 +489,7 @@ namespace VRFSelector.ViewModel
 
 
         #region 私有变量
-        private VerticalPipeType _ConnectorStatus = VerticalPipeType.Null;
+        private VerticalPipeType _ConnectorStatus = VerticalPipeType.NoConnect;
         /// <summary>
         /// 名称
         /// </summary>

@@ -9,11 +9,11 @@ namespace VRFSelector.ViewModel
     /// </summary>
     public class VmAbout
     {
-        public ObservableCollection<SoftwareVersionInfoModel.VersionInfo> VersionInfos { get; set; }
+        public ObservableCollection<VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo> VersionInfos { get; set; }
 
         public VmAbout()
         {
-            VersionInfos = new ObservableCollection<SoftwareVersionInfoModel.VersionInfo>();
+            VersionInfos = new ObservableCollection<VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo>();
             Init();
         }
 

@@ -1,4 +1,3 @@
-using LierdaWPFHelper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -6,7 +5,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 
-using VRFSelector.Management;
 
 using VRFProject;
 using VRFProject.IndoorUnit;
@@ -24,10 +22,7 @@ using VRFModel.IndoorUnit;
 using VRFCommon;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFSelector.ViewModel.Model.CADSettingModel;
-using VRFCommon.Command;
 using static VRFSelectionCanvas.Model.DeviceData;
-using VRFWCFService;
 using System.Windows.Threading;
 
 namespace VRFSelector.ViewModel
@@ -294,7 +289,7 @@ namespace VRFSelector.ViewModel
         #region 系统树操作
         public void AddFloorToNotConnectedList(BuildFloorNode floorNode)
         {
-            VRFModel.Canvas.SystemFloor systemFloor = new VRFModel.Canvas.SystemFloor(Guid.Empty, floorNode.FloorGuid, m_VmRoomDevManagement.GetFloor(floorNode.FloorGuid), VRFModel.Enum.TreeNodeType.NotConnectedFloor9);
+            VRFModel.Canvas.SystemFloor systemFloor = new VRFModel.Canvas.SystemFloor(Guid.Empty, floorNode.FloorGuid, m_VmRoomDevManagement.GetFloor(floorNode.FloorGuid), VRFModel.Enum.TreeNodeType.FloorUndeployedDevices);
 
             //如果是NotConnectedFloor，系统ID设为Guid.Empty
             SystemFloorNode systemFloorNode = new SystemFloorNode(systemFloor, m_VmRoomDevManagement.GetFloorNode(floorNode.FloorGuid));
@@ -392,7 +387,7 @@ namespace VRFSelector.ViewModel
             {
                 // The system's own pool floor is skipped. Only real floors are emptied into the
                 // unassigned pool.
-                if (item.TreeNodeType == VRFModel.Enum.TreeNodeType.NotConnectedPool0)
+                if (item.TreeNodeType == VRFModel.Enum.TreeNodeType.UndeployedDevices)
                 {
                 }
                 else
@@ -701,11 +696,11 @@ namespace VRFSelector.ViewModel
                 // it is typed as deployed.
                 if (sysGuid == Guid.Empty)
                 {
-                    treeNodeType = VRFModel.Enum.TreeNodeType.NotConnectedFloor9;
+                    treeNodeType = VRFModel.Enum.TreeNodeType.FloorUndeployedDevices;
                 }
                 else
                 {
-                    treeNodeType = VRFModel.Enum.TreeNodeType.DeployedFloor3;
+                    treeNodeType = VRFModel.Enum.TreeNodeType.SystemFloor;
                 }
 
                 VRFModel.Canvas.SystemFloor systemFloor = new VRFModel.Canvas.SystemFloor(sysGuid, floorGuid, floor, treeNodeType);
@@ -881,7 +876,7 @@ namespace VRFSelector.ViewModel
                     //如果不是移动到未连接列表
                     if (item.DeviceData.m_BlockType == BlockType.BuildSystem)
                     {
-                        if (target.TreeNodeType == VRFModel.Enum.TreeNodeType.NotConnectedPool0)
+                        if (target.TreeNodeType == VRFModel.Enum.TreeNodeType.UndeployedDevices)
                         {
                             continue;
                         }
@@ -903,7 +898,7 @@ namespace VRFSelector.ViewModel
                     }
                     // Every target except the unassigned pool must accept the device's
                     // refrigerant. A device that fails is left where it is and the loop moves on.
-                    if (target.TreeNodeType != VRFModel.Enum.TreeNodeType.NotConnectedPool0)
+                    if (target.TreeNodeType != VRFModel.Enum.TreeNodeType.UndeployedDevices)
                     {
                         if (!CheckRefrigerant(target.SystemGuid, item.DeviceData))
                         {
@@ -1029,7 +1024,7 @@ namespace VRFSelector.ViewModel
             while (i < device.Count)
             {
                 DeviceVm vmDevice = device[i] as DeviceVm;
-                if (vmDevice != null && vmDevice.m_BlockType == BlockType.IndoorUnit)
+                if (vmDevice != null && vmDevice.m_BlockType == BlockType.Indoor)
                 {
                     if (!CheckRefrigerant(sysGuid, vmDevice.m_DeviceData))
                     {
@@ -1200,7 +1195,7 @@ namespace VRFSelector.ViewModel
             {
                 switch (deviceData.m_BlockType)
                 {
-                    case BlockType.IndoorUnit:
+                    case BlockType.Indoor:
                         // The cast assumes that an IndoorUnit block is drawn as DeviceVmIndoor. If
                         // GetItems returns another type, the cast throws.
                         DeviceVmIndoor EditDevice = (DeviceVmIndoor)canvas.GetItems(deviceData.m_SysGuid, deviceData.m_DeviceGuid);
@@ -1375,7 +1370,7 @@ namespace VRFSelector.ViewModel
                         {
                             currBranch.m_DeviceData.m_SysGuid = systemGuid;
                             //201712 更新垂直管和第一个分歧管的与系统绑定
-                            if (currBranch.m_IndoorOutdoorType == IndoorOutdoorType.None)
+                            if (currBranch.m_IndoorOutdoorType == IndoorOutdoorType.Default)
                             {
                                 if (currBranch.m_UpstreamDev is DeviceVmVerticalPipe)
                                 {
@@ -1696,7 +1691,7 @@ namespace VRFSelector.ViewModel
             if (source.SystemGuid != target.SystemGuid)
             {
                 SystemIDU sysIDU;
-                if (source.TreeNodeType == VRFModel.Enum.TreeNodeType.NotConnectedPool0)
+                if (source.TreeNodeType == VRFModel.Enum.TreeNodeType.UndeployedDevices)
                     sysIDU = m_VmOutdoor.GetUnConnectedSystemIDU(device);
                 else
                     sysIDU = m_VmOutdoor.GetConnectedSystemIDU(source.SystemGuid, device);
@@ -1708,8 +1703,8 @@ namespace VRFSelector.ViewModel
                     return;
                 }
                 //移动到 待分配池
-                if (target.TreeNodeType == VRFModel.Enum.TreeNodeType.NotConnectedPool0 ||
-                    target.TreeNodeType == VRFModel.Enum.TreeNodeType.NotConnectedFloor9)
+                if (target.TreeNodeType == VRFModel.Enum.TreeNodeType.UndeployedDevices ||
+                    target.TreeNodeType == VRFModel.Enum.TreeNodeType.FloorUndeployedDevices)
                 {
                     m_VmOutdoor.AddUnconnectedSystemIDU(sysIDU);
                 }
@@ -1951,7 +1946,7 @@ namespace VRFSelector.ViewModel
             device.m_Name = systemIDU.m_IDUName;
             device.m_Model = systemIDU.m_IDUInfo.m_strModel;
             device.m_CustomerModel = systemIDU.m_IDUInfo.m_strModelCustomer;
-            device.m_BlockType = BlockType.IndoorUnit;
+            device.m_BlockType = BlockType.Indoor;
             device.m_DeviceMesType = DeviceMesType.SystemTree;
             return device;
         }
@@ -2054,10 +2049,10 @@ namespace VRFSelector.ViewModel
             outdoor.OutdoorBaseInfoModel.OutdoorType = outdoor.OutdoorBaseInfoModel.OutdoorTypeCollection.FirstOrDefault(p => p.Name == outdoor.OutdoorBaseInfoModel.OutdoorType.Name);
 
             outdoor.OutdoorBaseInfoModel.PowerCollection = m_VmOutdoor.GetElectricSource(outdoor.OutdoorBaseInfoModel.OutdoorType.Name,
-                                                                                         SelectorType.ManualSelector,
+                                                                                         SelectorType.VRF,
                                                                                          outdoor.OutdoorBaseInfoModel.m_RefrigerantType);
 
-            outdoor.OutdoorBaseInfoModel.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.ManualSelector);
+            outdoor.OutdoorBaseInfoModel.RefrigerantTypesCollection = vmOutdoor.GetAllRefrigerantTypes(SelectorType.VRF);
             outdoor.OutdoorBaseInfoModel.OutdoorSeriesCollection = m_VmOutdoor.GetOutdoorSeries(outdoor.OutdoorBaseInfoModel.OutdoorType.Name,
                                                                                                 outdoor.OutdoorBaseInfoModel.Power,
                                                                                                  outdoor.OutdoorBaseInfoModel.OutdoorSeries.m_ODUType.m_SelectorType,
@@ -2066,16 +2061,16 @@ namespace VRFSelector.ViewModel
             outdoor.OutdoorBaseInfoModel.OutdoorSeries = outdoor.OutdoorBaseInfoModel.OutdoorSeriesCollection.FirstOrDefault(p => p.SeriesFlag == outdoor.OutdoorBaseInfoModel.OutdoorSeries.SeriesFlag);
             outdoor.OutdoorBaseInfoModel.MaxConnectionIndexCollection = m_VmOutdoor.GetMaxConnectionIndex(outdoor.OutdoorBaseInfoModel.OutdoorSeries, true);
 
-            outdoor.HeatingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.HeatingDesignCondition.CloneObject() as HeatingDesignConditionModel;
-            outdoor.CoolingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.CoolingDesignCondition.CloneObject() as CoolingDesignConditionModel;
-            outdoor.WaterDesignCondition = m_VmOutdoor.CurrentOutdoorShow.WaterDesignCondition.CloneObject() as WaterDesignConditionModel;
-            outdoor.AltitudeDesignCondition = m_VmOutdoor.CurrentOutdoorShow.AltitudeDesignCondition.CloneObject() as AltitudeDesignConditionModel;
+            outdoor.HeatingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.HeatingDesignCondition.CloneObject() as OutdoorHeatingDesignCondition;
+            outdoor.CoolingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.CoolingDesignCondition.CloneObject() as OutdoorCoolingDesignCondition;
+            outdoor.WaterDesignCondition = m_VmOutdoor.CurrentOutdoorShow.WaterDesignCondition.CloneObject() as WaterOutdoorDesignCondition;
+            outdoor.AltitudeDesignCondition = m_VmOutdoor.CurrentOutdoorShow.AltitudeDesignCondition.CloneObject() as AltitudeOutdoorDesignCondition;
 
 
-            outdoor.OutdoorSelectionModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorSelectionModel.CloneObject() as OutdoorSelectionModel;
+            outdoor.OutdoorSelectionModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorSelectionModel.CloneObject() as OutdoorSelection;
 
-            outdoor.WaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.WaterSystemDesignModel.CloneObject() as WaterSystemDesignModel;
-            outdoor.HRWaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.HRWaterSystemDesignModel.CloneObject() as WaterSystemDesignModel;
+            outdoor.WaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.WaterSystemDesignModel.CloneObject() as WaterSystemDesign;
+            outdoor.HRWaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.HRWaterSystemDesignModel.CloneObject() as HRWaterSystemDesign;
 
             // If no manual bounds were set, the range shown defaults to 50 to 135.
             outdoor.ManualSelectionBasicUnit.LowerBound = m_VmOutdoor.CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound == null ? "50" : m_VmOutdoor.CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound;

@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using VRFCommon;
 using VRFCommon.Helper;
 using VRFCommon.Units;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.IndoorModel;
 

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Model;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 
 namespace VRFSelector.ViewModel
 {

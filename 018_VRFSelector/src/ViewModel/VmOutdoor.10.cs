@@ -3,19 +3,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 
 using VRFDataBase;
-using VRFDrawing.Model;
 using TalsaNor;
 using VRFModel;
 using VRFProject;
-using VRFProject.Controller;
-using VRFProject.DrawingObj;
 using VRFProject.IndoorUnit;
-using VRFProject.Log;
 using VRFProject.OutdoorUnit;
-using VRFProject.OutdoorUnit.Module;
-using VRFProject.PipingConnector.OutdoorNode;
-using VRFSelectionLogic.Assemble;
-using VRFSelectionLogic.IDUSelection;
 
 namespace VRFSelector.ViewModel
 {

@@ -10,7 +10,7 @@ namespace VRFSelector.ViewModel
     using Microsoft.Win32;
     using VRFModel.Common;
     using VRFSelector.Common;
-    using VRFSelector.Common.PageConst;
+    using static VRFSelector.Common.PageConst;
     using VRFSelector.Model;
     using VRFSelector.ViewModel.Model;
     using VRFSelector.ViewModel.Model.OutdoorModel;
@@ -347,7 +347,7 @@ namespace VRFSelector.ViewModel
             }
             else
             {
-                VRFCommon.VRFHelper.Logger.Log(LogType.INFO, "GetBaseInfo():外机信息为null" );
+                VRFCommon.VRFHelper.Logger.Log(LogType.Info, "GetBaseInfo():外机信息为null" );
             }
             return od;
         }

@@ -14,20 +14,11 @@ using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFSelectionLogic;
 using VRFSelectionLogic.OutdoorDesignContext;
-using VRFSelectionLogic.Outdoor.Logic;
-using VRFSelectionLogic.Indoor.Logic;
-using VRFSelector.Dialog.VRFDialog;
-using VRFSelector.Dialog.WarningDialog;
 using VRFSelector.Model;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.ViewModel.Model.Air;
-using VRFSelector.ViewModel.Model.HotWater;
 using System.Collections.Concurrent;
 using VRFSelector.Common;
-using VRFProject.IndoorUnit.Air;
-using VRFSelector.Dialog;
 using VRFSelector.ViewModel.Model.OutdoorModel;
-using VRFSelector.View.System;
 using VRFSelector.View;
 
 namespace VRFSelector.ViewModel

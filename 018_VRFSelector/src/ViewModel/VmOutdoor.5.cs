@@ -1,6 +1,5 @@
 #region using
 
-using Lierda.WPFHelper;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
@@ -20,17 +19,12 @@ using VRFProject.Project;
 using VRFSelectionLogic.OutdoorDesignContext;
 using VRFSelector.Common;
 using VRFSelector.Model;
-using VRFSelector.Service;
 using VRFSelector.ViewModel.Logic;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.ViewModel.Model.CustomHXDesign;
-using VRFSelector.ViewModel.Model.HotWater;
 using VRFSelector.ViewModel.Model.OutdoorModel;
 using VRFCommon.Units;
-using VRFSelector.Model.Constants;
 using VRFProject;
 using VRFDataBase;
-using VRFDataBase.TypeDatabase;
 using VRFSelectionLogic;
 using VRFSelector;
 using System.Windows.Threading;

@@ -1,5 +1,4 @@
 using CefSharp;
-using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -45,7 +44,7 @@ namespace VRFSelector.ViewModel
             List<ODUSeries> outdoorSeriesList = new List<ODUSeries>();
             List<BaseIDUInfo> baseIduInfoList = new List<BaseIDUInfo>();
             ObservableCollection<SystemIDU> systemIduList = new ObservableCollection<SystemIDU>();
-            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             // Automatic selection clears the manual flag that the basic-unit editing methods set.
             CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = false;
             // Humidity is held as a fraction in the design condition and shown as a percentage,
@@ -83,7 +82,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         /// <param name="oduInfo">室外机对象</param>
         /// <param name="context">室外机上下文对象</param>
-        private void SetOudoorInfo(BaseODUInfo oduInfo, OutdoorDesignContext.BaseODUDgnContext context)
+        private void SetOudoorInfo(BaseODUInfo oduInfo, VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context)
         {
             OutdoorSelection outdoorSelection = CurrentOutdoorDesign.OutdoorSelectionModel;
             OutdoorBaseInfo outdoorBaseInfo = CurrentOutdoorDesign.OutdoorBaseInfoModel;
@@ -196,7 +195,7 @@ namespace VRFSelector.ViewModel
             int index = baseODUInfoList.IndexOf(oduInfo);
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
             baseODUInfoList[index] = oduInfo;
-            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
 
             // Capacity is recalculated against the current design context and connected indoor
@@ -215,7 +214,7 @@ namespace VRFSelector.ViewModel
         public void UpdateOutdoorInfoByBasic(OutdoorBasicUnit basicUnit, bool isEdit, bool isCanvas)
         {
             CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = true;
-            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             BaseODUInfo oduInfo = baseODUInfoList.FirstOrDefault(p => p.m_GuidSelf == basicUnit.Id);
             ManualSelection selectOutdoorModel = CurrentOutdoorDesign.ManualSelectionBasicUnit;
             double lowerLimit = Convert.ToDouble(selectOutdoorModel.LowerBound);
@@ -233,7 +232,7 @@ namespace VRFSelector.ViewModel
                 // before it is read as kW, e.g. 1500 becomes 150 kW; imperial values are used as
                 // Btu/h unchanged.
                 maxCapa = maxCapa / 10.0;
-                energy.SetValue(maxCapa, EnergyUnit.kw);
+                energy.SetValue(maxCapa, EnergyUnit.kW);
             }
             // The checks run in order and only the first failure is shown: below the lower bound,
             // then above the upper bound, then larger than the largest allowed combination. The
@@ -304,7 +303,7 @@ namespace VRFSelector.ViewModel
             // starts from a cached outdoor unit.
             BaseODUInfo oduInfo = new BaseODUInfo();
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
-            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
             oduInfo = this.oduSelectHelper.ModifyOutdoorUnitCapacity(project.m_ProjectContext.m_CalcSetting, oduInfo, context, baseIduInfoList);
             SychornizeOutdoorUnit(basicUnit, oduInfo);
@@ -322,7 +321,7 @@ namespace VRFSelector.ViewModel
             //室外机实际容量
             BaseODUInfo oduInfo = new BaseODUInfo();
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
-            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
             oduInfo = this.oduSelectHelper.ModifyOutdoorUnitCapacity(project.m_ProjectContext.m_CalcSetting, oduInfo, context, baseIduInfoList);
             SetOudoorInfo(oduInfo, context);

@@ -9,34 +9,15 @@ using VRFSelector.ViewModel.Model;
 
 using VRFDataBase;
 using VRFDataBase.Interface;
-using VRFModel.Enum.ExcelHarder;
 using VRFModel.HotWater;
 using VRFCommon.Units;
-using VRFModel.ComboData;
 using VRFModel.OutdoorUnit;
-using Lierda.WPFHelper;
-using VRFCommon.Constant;
 using VRFSelector.ViewModel.Model.OutdoorModel;
-using VRFCAD;
-using VRFCAD.Entity;
-using VRFCAD.InterFace;
-using VRFCAD.Enum;
-using VRFDataBase.DAO;
 using VRFModel;
-using VRFModel.ScoreCalculate;
-using AHUSelector.Enum;
-using VRFModel.OutdoorUnitAmount;
-using VRFModel.Enum.VRFOption;
-using VRFSelector.Platform.Version;
 using System.Windows;
 using VRFModel.Piping;
-using VRFSelector.Platform.PageDefine;
-using VRFSelector.ViewModel.AfterChange;
-using VRFModel.Enum.ConfigItem;
-using VRFSelector.Common.RedisUtil;
 using VRFSelectionLogic;
 using VRFSelector.Projects;
-using VRFCommon.Units.Temperature;
 
 namespace VRFSelector.ViewModel
 {
@@ -55,7 +36,7 @@ namespace VRFSelector.ViewModel
             Mes mes = new Mes();
             string JalsatoUnitName = CurrentOutdoorDesign.OutdoorBaseInfoModel.JalsatoOutdoorName;
 
-            HRHotWaterModel currentHRHotWaterModel = CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel;
+            HRHotWater currentHRHotWaterModel = CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel;
 
             double oTotalWater = currentHRHotWaterModel.TotalWaterConsum;//外机总热回收热水用量           
             // The check is given the tank volume the user selected, which is read before the slots

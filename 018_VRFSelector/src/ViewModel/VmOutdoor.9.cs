@@ -35,33 +35,33 @@ namespace VRFSelector.ViewModel
                 var maxPower = LsGenerators.Max(item => item.m_power.UIValue_Capa);
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL1Value > maxPower)
                 {
-                    mes.Add(MesType.Warning, "Error092");
+                    mes.Add(MesType.Warn, "Error092");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL2Value > maxPower)
                 {
-                    mes.Add(MesType.Warning, "Error091");
+                    mes.Add(MesType.Warn, "Error091");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL3Value > maxPower) {
-                    mes.Add(MesType.Warning, "Error090");
+                    mes.Add(MesType.Warn, "Error090");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL4Value > maxPower) {
-                    mes.Add(MesType.Warning, "Error089");
+                    mes.Add(MesType.Warn, "Error089");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL5Value > maxPower) {
-                    mes.Add(MesType.Warning, "Error088");
+                    mes.Add(MesType.Warn, "Error088");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
                 if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL6Value > maxPower) {
-                    mes.Add(MesType.Warning, "Error087");
+                    mes.Add(MesType.Warn, "Error087");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
@@ -75,7 +75,7 @@ namespace VRFSelector.ViewModel
                     || (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL6Value < 0)
                 )
                 {
-                    mes.Add(MesType.Warning, "Error034");
+                    mes.Add(MesType.Warn, "Error034");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }
@@ -106,7 +106,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT1Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel1.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error086");
+                            mes.Add(MesType.Warn, "Error086");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -115,7 +115,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT2Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel2.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error085");
+                            mes.Add(MesType.Warn, "Error085");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -124,7 +124,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT3Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel3.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error084");
+                            mes.Add(MesType.Warn, "Error084");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -133,7 +133,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT4Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel4.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error083");
+                            mes.Add(MesType.Warn, "Error083");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -142,7 +142,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT5Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel5.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error082");
+                            mes.Add(MesType.Warn, "Error082");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -151,7 +151,7 @@ namespace VRFSelector.ViewModel
                     {
                         if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT6Value > CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel6.m_MaxWater.UIValue)
                         {
-                            mes.Add(MesType.Warning, "Error081");
+                            mes.Add(MesType.Warn, "Error081");
                             PageCommon.ShowEditOutdoorMsg(mes);
                             return false;
                         }
@@ -160,37 +160,37 @@ namespace VRFSelector.ViewModel
                 else {
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT1Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error086");
+                        mes.Add(MesType.Warn, "Error086");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT2Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error085");
+                        mes.Add(MesType.Warn, "Error085");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT3Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error084");
+                        mes.Add(MesType.Warn, "Error084");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT4Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error083");
+                        mes.Add(MesType.Warn, "Error083");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT5Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error082");
+                        mes.Add(MesType.Warn, "Error082");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT6Value > maxPower)
                     {
-                        mes.Add(MesType.Warning, "Error081");
+                        mes.Add(MesType.Warn, "Error081");
                         PageCommon.ShowEditOutdoorMsg(mes);
                         return false;
                     }
@@ -204,7 +204,7 @@ namespace VRFSelector.ViewModel
                     || (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT6Value < 0)
                 )
                 {
-                    mes.Add(MesType.Warning, "Error035");
+                    mes.Add(MesType.Warn, "Error035");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     return false;
                 }

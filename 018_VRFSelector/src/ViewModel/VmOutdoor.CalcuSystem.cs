@@ -12,7 +12,6 @@ using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFProject.Project;
-using VRFSelectionLogic.Outdoor;
 using VRFSelectionLogic.OutdoorDesignContext;
 using VRFSelector.Common;
 using VRFSelector.ViewModel.Model;

@@ -9,7 +9,7 @@ using VRFSelector.ViewModel.PipingModel;
 using System.Windows.Threading;
 using VRFSelector.ViewModel.Model.PipingModel;
 using VRFProject.OutdoorUnit;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFProject.Project;
 using VRFSelector.ViewModel;
 using VRFCommon;

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using VRFProject;
 using VRFProject.OutdoorUnit;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Model.WringModel;
 
 namespace VRFSelector.ViewModel

@@ -8,7 +8,7 @@ namespace VRFSelector.ViewModel
     using VRFCommon;
     using System.Windows;    
     using VRFSelector.ViewModel.Logic;
-    using VRFSelector.Common.PageConst;
+    using static VRFSelector.Common.PageConst;
     using System.Collections.ObjectModel;
     using VRFSelector.Common;
     using VRFModel.Enum;

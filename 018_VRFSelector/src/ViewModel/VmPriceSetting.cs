@@ -18,7 +18,7 @@ using VRFDataBase;
 using VRFModel.DevicePrice;
 using VRFModel.Enum;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.PriceModel;
 
@@ -28,7 +28,7 @@ namespace VRFSelector.ViewModel
     {
         private static DBDevicePriceHelper DPHelper;
         private IniHelper PreferenceMessage;
-        private OEMConfigManager.ConfigInfo configInfo;
+        private VRFCommon.OEMConfigManager.ConfigInfo configInfo;
         private Dictionary<string, Dictionary<string, string>> PreferenceDic = new Dictionary<string, Dictionary<string, string>>();
         private LangKeyDisplay _CurrentSelectionType;
         private LangKeyDisplay _CurrentSeriesType;
@@ -45,13 +45,13 @@ namespace VRFSelector.ViewModel
 
         public VmPriceSetting(VmPreference vmPreference)
         {
-            this.configInfo = OEMConfigManager.ConfigInfo.GetInstance();
+            this.configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
             this.PreferenceInfo = vmPreference.PreferenceInfo;
             // CalcType.SI sets m_IsMetric to false. Every other calc type is treated as metric.
             // This flag picks the price rows, the update tables and the unit suffixes below.
             switch (this.PreferenceInfo.Units.CalcType)
             {
-                case CalcType.SI:
+                case CalcType.Metric:
                     this.m_IsMetric = false;
                     break;
 
@@ -251,7 +251,7 @@ namespace VRFSelector.ViewModel
                                     specification[i].m_UnitStr = "/ft";
                                 }
                                 break;
-                            case DevicePriceType.Refrigeration:
+                            case DevicePriceType.Refrigerant:
                                 if (this.m_IsMetric)
                                 {
                                     specification[i].m_UnitStr = "/kg";
@@ -354,7 +354,7 @@ namespace VRFSelector.ViewModel
                             }
                             break;
 
-                        case DevicePriceType.Refrigeration:
+                        case DevicePriceType.Refrigerant:
                             if (this.m_IsMetric)
                             {
                                 text += "/kg";
@@ -623,7 +623,7 @@ namespace VRFSelector.ViewModel
                 case DevicePriceType.InstallMent:
                 case DevicePriceType.OptionalControllerAPPInterface:
                 case DevicePriceType.HighBuildingConnectional:
-                case DevicePriceType.Refrigeration:
+                case DevicePriceType.Refrigerant:
                 case DevicePriceType.Accessories:
                 case DevicePriceType.News:
                     result = $"Model = '{value}'";

@@ -68,7 +68,7 @@ namespace VRFSelector.ViewModel
                 Custom = new CustomerInfo();
                 // Set on the field rather than the property, so no FreType notification fires for
                 // the default. CurrentVersion stays unset in this mode.
-                freType = FrequenceType.Frequence50HZ;
+                freType = FrequenceType._50Hz;
             }
         }
 

@@ -5,7 +5,7 @@ namespace VRFSelector.ViewModel
     using System.Linq;
     using VRFProject.OutdoorUnit;
     using System.Windows;
-    using VRFSelector.Common.PageConst;
+    using static VRFSelector.Common.PageConst;
 
     /// <summary>
     /// 系统信息ViewModel
@@ -71,11 +71,11 @@ namespace VRFSelector.ViewModel
             {
                 if (vm.NotConnectionIndoorCollection.Count > 0)
                 {
-                    PageConstant.CurrentFlow = "BtnOutdoorUnits";
+                    PageConst.CurrentFlow = "BtnOutdoorUnits";
                 }
                 else
                 {
-                    PageConstant.CurrentFlow = "BtnIndoorUnits";
+                    PageConst.CurrentFlow = "BtnIndoorUnits";
                 }
             }
         }

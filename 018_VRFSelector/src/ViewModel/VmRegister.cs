@@ -6,8 +6,7 @@ namespace VRFSelector.ViewModel
     using VRFSelector.Common;
     using VRFSelector.ViewModel.Logic;
     using VRFSelector.ViewModel.Model;
-    using VRFSelector.ViewModel.Security.Model;
-    using PageConst = VRFSelector.Common.PageConst.PageConstant;
+    using PageConst = VRFSelector.Common.PageConst;
     /// <summary>
     /// 注册ViewModel类
     /// </summary>

@@ -20,7 +20,6 @@ using VRFProject.Piping.PipingSys;
 using VRFProject.Wring;
 using VRFProject.Wring.WringDevice;
 using VRFSelector.Common;
-using VRFSelector.ViewModel.BMS;
 using VRFSelector.ViewModel.Model.ReportModel;
 using CheckType = VRFModel.Enum.PipingCheckItemType;
 using PipingVm = VRFSelector.ViewModel.Model.PipingModel;
@@ -512,7 +511,7 @@ namespace VRFSelector.ViewModel
                     }
                     // Mode converters are taken from the wiring system here, while GetProposalInfo
                     // takes them from the piping system.
-                    if (item.m_WringSys.m_WringSysType == WringSysType.HeatRecoverySys)
+                    if (item.m_WringSys.m_WringSysType == WringSysType.HeatRecovery)
                     {
                         // Assumes a wiring system of the HeatRecoverySys type is a
                         // HeatRecoveryWringSys.
@@ -847,7 +846,7 @@ namespace VRFSelector.ViewModel
                     // Normal, ceiling and wall-mounted units go to IDUSystem, fresh-air units
                     // (FUSA and HRV) go to NewWindSystem, and AHU kits go to AHUKITSystem. Other
                     // types are left out of this section.
-                    if (idu.m_IDUInfo.m_IDUType == IDUType.Normal || idu.m_IDUInfo.m_IDUType == IDUType.Ceiling || idu.m_IDUInfo.m_IDUType == IDUType.IndoorWallMounted)
+                    if (idu.m_IDUInfo.m_IDUType == IDUType.NormalIDU || idu.m_IDUInfo.m_IDUType == IDUType.Ceiling || idu.m_IDUInfo.m_IDUType == IDUType.IndoorWallMounted)
                     {
                         IDUSystem idusystem = new IDUSystem();
                         idusystem.strIdusModel = idu.m_IDUInfo.m_strModelCustomer;
@@ -1083,14 +1082,14 @@ namespace VRFSelector.ViewModel
                     {
                         TotalPipe pipe = new TotalPipe();
                         // Rows are later sorted by this IPS value, not by the displayed diameter.
-                        pipe.PipeOrder = item.m_douGaseHigh.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS);
+                        pipe.PipeOrder = item.m_douGaseHigh.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction);
                         pipe.PipediaCol = item.m_douGaseHigh.Value;
                         pipe.Elbows = item.m_iElbows.ToString();
                         pipe.Length = item.m_douLength.UIValue.ToString();
-                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseHigh.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS)));
+                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseHigh.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)));
                         // The metric or imperial thickness is chosen by the user's unit
                         // preference.
-                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.IS)
+                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.Imperial)
                         {
                             pipe.Thickness = Thickness.Thickness_metric;
                         }
@@ -1119,12 +1118,12 @@ namespace VRFSelector.ViewModel
                     if (item.m_douGaseLow.Value != null && item.m_douGaseLow.Value != "0")
                     {
                         TotalPipe pipe = new TotalPipe();
-                        pipe.PipeOrder = item.m_douGaseLow.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS);
+                        pipe.PipeOrder = item.m_douGaseLow.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction);
                         pipe.PipediaCol = item.m_douGaseLow.Value;
                         pipe.Elbows = item.m_iElbows.ToString();
                         pipe.Length = item.m_douLength.UIValue.ToString();
-                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseLow.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS)));
-                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.IS)
+                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseLow.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)));
+                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.Imperial)
                         {
                             pipe.Thickness = Thickness.Thickness_metric;
                         }
@@ -1153,11 +1152,11 @@ namespace VRFSelector.ViewModel
                     {
                         TotalPipe pipe = new TotalPipe();
                         pipe.PipediaCol = item.m_douLiquid.Value;
-                        pipe.PipeOrder = item.m_douLiquid.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS);
+                        pipe.PipeOrder = item.m_douLiquid.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction);
                         pipe.Elbows = item.m_iElbows.ToString();
                         pipe.Length = item.m_douLength.UIValue.ToString();
-                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douLiquid.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.IPS)));
-                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.IS)
+                        VRFDataBase.PipingThickness Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douLiquid.GetValue(VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)));
+                        if (VRFSelector.Common.PageConst.PreferenceUnitsModel.PreferenceInfo.Units.CalcType == VRFCommon.Units.Enum.CalcType.Imperial)
                         {
                             pipe.Thickness = Thickness.Thickness_metric;
                         }
@@ -1165,7 +1164,7 @@ namespace VRFSelector.ViewModel
                         {
                             // Only the imperial liquid-pipe path looks the thickness up again,
                             // using the diameter converted to IM units instead of the IPS value.
-                            Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(VRFCommon.Units.PipeDimensionCvrt.Cvert(item.m_douLiquid.Value, VRFCommon.Units.Enum.PipeDimensionUnit.IM)));
+                            Thickness = dbPipingThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(VRFCommon.Units.PipeDimensionCvrt.Cvert(item.m_douLiquid.Value, VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)));
                             pipe.Thickness = Thickness.Thicknesss_im;
 
                         }
@@ -1250,15 +1249,15 @@ namespace VRFSelector.ViewModel
                     {
                         switch (item.m_CheckType)
                         {
-                            case CheckType.TotalPipeLen:
+                            case CheckType.TotalActualLength:
                                 piping.TotalPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.TotalLenth = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeLenReal:
+                            case CheckType.ODU_FarestIDU_Actual:
                                 piping.Ouds_Idus_ActualLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_T = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeLenEqui:
+                            case CheckType.ODU_FarestIDU_Equival:
                                 piping.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1266,30 +1265,30 @@ namespace VRFSelector.ViewModel
                                 piping.Idus_PipeLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxLenth_M = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxInnPipeLen1st:
+                            case CheckType.FirstBranch_FarestIDU:
                                 // In the heat pump layout the first-branch limit is marked with
                                 // "*". The heat recovery branch below leaves out both the mark and
                                 // IsCheck.
                                 piping.FirstBranch_IdusPipeLength = item.m_Limit.UIValue.ToString() + "*";
                                 piping.MaxLenth_H = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallAbove:
+                            case CheckType.ODU_IDU_Above_Fall:
                                 piping.Odus_Idus_Upper = item.m_Limit.UIValue.ToString();
                                 piping.MaxFallHeight_Up = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallBelow:
+                            case CheckType.ODU_IDU_Below_Fall:
                                 piping.Odus_Idus_Lower = item.m_Limit.UIValue.ToString();
                                 piping.MaxFallHeight_Down = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallIndoor:
+                            case CheckType.IDUs_Fall:
                                 piping.Idus_Gap = item.m_Limit.UIValue.ToString();
                                 piping.idusFallHeight = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.TruncMainPipeLen:
+                            case CheckType.MainPipe:
                                 piping.MainPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.FirstBranchLength = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.TruncPipeLength:
+                            case CheckType.IDU_NearestBranch:
                                 piping.Idus_BranchPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.dMaxLengthBetweenIdacAndBranch = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1327,15 +1326,15 @@ namespace VRFSelector.ViewModel
                     {
                         switch (item.m_CheckType)
                         {
-                            case CheckType.TotalPipeLen:
+                            case CheckType.TotalActualLength:
                                 piping.TotalPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.TotalLenth = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeLenReal:
+                            case CheckType.ODU_FarestIDU_Actual:
                                 piping.Ouds_Idus_ActualLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_T = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeLenEqui:
+                            case CheckType.ODU_FarestIDU_Equival:
                                 piping.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1343,27 +1342,27 @@ namespace VRFSelector.ViewModel
                                 piping.Idus_PipeLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxLenth_M = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxInnPipeLen1st:
+                            case CheckType.FirstBranch_FarestIDU:
                                 piping.FirstBranch_IdusPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxLenth_H = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallAbove:
+                            case CheckType.ODU_IDU_Above_Fall:
                                 piping.Odus_Idus_Upper = item.m_Limit.UIValue.ToString();
                                 piping.MaxFallHeight_Up = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallBelow:
+                            case CheckType.ODU_IDU_Below_Fall:
                                 piping.Odus_Idus_Lower = item.m_Limit.UIValue.ToString();
                                 piping.MaxFallHeight_Down = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxPipeFallIndoor:
+                            case CheckType.IDUs_Fall:
                                 piping.Idus_Gap = item.m_Limit.UIValue.ToString();
                                 piping.idusFallHeight = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.TruncMainPipeLen:
+                            case CheckType.MainPipe:
                                 piping.MainPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.FirstBranchLength = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.TruncPipeLength:
+                            case CheckType.IDU_NearestBranch:
                                 piping.Idus_BranchPipeLength = item.m_Limit.UIValue.ToString();
                                 piping.dMaxLengthBetweenIdacAndBranch = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1404,52 +1403,52 @@ namespace VRFSelector.ViewModel
             {
                 switch (item.m_CheckType)
                 {
-                    case CheckType.TotalPipeLen:
+                    case CheckType.TotalActualLength:
                         piping2.iTlength_str = item.m_Limit.UIValue.ToString();
                         piping2.TotalLenth = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal:
+                    case CheckType.ODU_FarestIDU_Actual:
                         piping2.Ouds_Idus_ActualLength = item.m_Limit.UIValue.ToString();
                         piping2.MaxOdusToidus_T = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenEqui:
+                    case CheckType.ODU_FarestIDU_Equival:
                         piping2.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                         piping2.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                         break;
 
-                    case CheckType.MaxPipeLenReal_Ex_Translator:
+                    case CheckType.Translator_ODU:
                         piping2.len_Odus_Translator = item.m_Limit.UIValue.ToString();
                         piping2.dFirstLength = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFall_Ex_Translator:
+                    case CheckType.Translator_ODU_Fall:
                         piping2.fallHei_Odus_Translator = item.m_Limit.UIValue.ToString();
                         piping2.FallHOdusToTranOrGen = item.m_Actual.UIValue.ToString();
                         break;
 
 
-                    case CheckType.MaxPipeLenReal_Translator_WT:
+                    case CheckType.Translator_WaterTank:
                         piping2.len_Translator_waterTank = item.m_Limit.UIValue.ToString();
                         piping2.WaterTankLength = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFall_Translator_WT:
+                    case CheckType.Translator_WaterTank_Fall:
                         piping2.fallHei_Translator_waterTank = item.m_Limit.UIValue.ToString();
                         piping2.FallHTranOrGenToWtank = item.m_Actual.UIValue.ToString();
                         break;
 
 
-                    case CheckType.MaxInnPipeLen1st:
+                    case CheckType.FirstBranch_FarestIDU:
                         piping2.firtBrach_LastIdus = item.m_Limit.UIValue.ToString() + "*";
                         piping2.LenFmFirstBrchToIdus = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallAbove:
+                    case CheckType.ODU_IDU_Above_Fall:
                         piping2.fallHei_Up_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping2.MaxFallHeight_Up = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallBelow:
+                    case CheckType.ODU_IDU_Below_Fall:
                         piping2.fallHei_Down_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping2.MaxFallHeight_Down = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallIndoor:
+                    case CheckType.IDUs_Fall:
                         piping2.fallHei_Up_Idus_Idus = item.m_Limit.UIValue.ToString();
                         piping2.idusFallHeight = item.m_Actual.UIValue.ToString();
                         break;
@@ -1483,55 +1482,55 @@ namespace VRFSelector.ViewModel
             {
                 switch (item.m_CheckType)
                 {
-                    case CheckType.TotalPipeLen:
+                    case CheckType.TotalActualLength:
                         piping3.iTlength_str = item.m_Limit.UIValue.ToString();
                         piping3.TotalLenth = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal:
+                    case CheckType.ODU_FarestIDU_Actual:
                         piping3.Ouds_Idus_ActualLength = item.m_Limit.UIValue.ToString();
                         piping3.MaxOdusToidus_T = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenEqui:
+                    case CheckType.ODU_FarestIDU_Equival:
                         piping3.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                         piping3.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                         break;
 
-                    case CheckType.MaxInnPipeLen1st:
+                    case CheckType.FirstBranch_FarestIDU:
                         piping3.firtBrach_LastIdus = item.m_Limit.UIValue.ToString() + "*";
                         piping3.LenFmFirstBrchToIdus = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallAbove:
+                    case CheckType.ODU_IDU_Above_Fall:
                         piping3.fallHei_Up_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping3.MaxFallHeight_Up = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallBelow:
+                    case CheckType.ODU_IDU_Below_Fall:
                         piping3.fallHei_Down_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping3.MaxFallHeight_Down = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallIndoor:
+                    case CheckType.IDUs_Fall:
                         piping3.fallHei_Up_Idus_Idus = item.m_Limit.UIValue.ToString();
                         piping3.idusFallHeight = item.m_Actual.UIValue.ToString();
                         break;
 
 
                     // -gen
-                    case CheckType.MaxPipeFall_Gen_UnitOdus:
+                    case CheckType.Generator_ODU_Fall:
                         piping3.fallHei_Odus_Generator = item.m_Limit.UIValue.ToString();
                         piping3.FallHOdusToTranOrGen = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFall_Gen_WaterTank:
+                    case CheckType.Generator_WaterTank_Fall:
                         piping3.fallHei_Generator_waterTank = item.m_Limit.UIValue.ToString();
                         piping3.FallHTranOrGenToWtank = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal_Gen_UnitOdus:
+                    case CheckType.Generator_ODU:
                         piping3.len_Odus_Generator = item.m_Limit.UIValue.ToString();
                         piping3.LenFmOdusToGenor = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal_Gen_WaterTank:
+                    case CheckType.Generator_WaterTank:
                         piping3.len_Generator_waterTank = item.m_Limit.UIValue.ToString();
                         piping3.WaterTankLength = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeeLenReal_Gen_FirstBranch:
+                    case CheckType.Generator_FirstBranch:
                         piping3.len_fistBrch_Generator = item.m_Limit.UIValue.ToString();
                         piping3.LenFrmGatorToFstBrnch = item.m_Actual.UIValue.ToString();
                         break;
@@ -1566,15 +1565,15 @@ namespace VRFSelector.ViewModel
             {
                 switch (item.m_CheckType)
                 {
-                    case CheckType.TotalPipeLen:
+                    case CheckType.TotalActualLength:
                         piping4.iTlength_str = item.m_Limit.UIValue.ToString();
                         piping4.TotalLenth = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal:
+                    case CheckType.ODU_FarestIDU_Actual:
                         piping4.Ouds_Idus_ActualLength = item.m_Limit.UIValue.ToString();
                         piping4.MaxOdusToidus_T = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenEqui:
+                    case CheckType.ODU_FarestIDU_Equival:
                         piping4.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                         piping4.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                         break;
@@ -1582,33 +1581,33 @@ namespace VRFSelector.ViewModel
                         piping4.len_farIdus_CloseIdus = item.m_Limit.UIValue.ToString();
                         piping4.IdusLengthGap = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxInnPipeLen1st:
+                    case CheckType.FirstBranch_FarestIDU:
                         piping4.len_firtBrach_LastIdus = item.m_Limit.UIValue.ToString() + "*";
                         piping4.LenFmFirstBrchToIdus = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallAbove:
+                    case CheckType.ODU_IDU_Above_Fall:
                         piping4.fallHei_Up_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping4.MaxFallHeight_Up = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeFallBelow:
+                    case CheckType.ODU_IDU_Below_Fall:
                         piping4.fallHei_Down_Idus_Odus = item.m_Limit.UIValue.ToString();
                         piping4.MaxFallHeight_Down = item.m_Actual.UIValue.ToString();
                         break;
 
-                    case CheckType.MaxPipeFall_Gen_UnitOdus:
+                    case CheckType.Generator_ODU_Fall:
                         piping4.fallHei_Odus_Generator = item.m_Limit.UIValue.ToString();
                         piping4.FallHOdusToTranOrGen = item.m_Actual.UIValue.ToString();
                         break;
 
-                    case CheckType.MaxPipeFallIndoor:
+                    case CheckType.IDUs_Fall:
                         piping4.fallHei_Up_Idus_Idus = item.m_Limit.UIValue.ToString();
                         piping4.idusFallHeight = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.TruncMainPipeLen:
+                    case CheckType.MainPipe:
                         piping4.len_first = item.m_Limit.UIValue.ToString();
                         piping4.dFirstLength = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.TruncPipeLength:
+                    case CheckType.IDU_NearestBranch:
                         piping4.len_idus_closeBranch = item.m_Limit.UIValue.ToString();
                         piping4.dMaxLengthBetweenIdacAndBranch = item.m_Actual.UIValue.ToString();
                         break;
@@ -1616,7 +1615,7 @@ namespace VRFSelector.ViewModel
                         piping4.AllGeneratorPipeLength = item.m_Limit.UIValue.ToString();
                         piping4.AllGeneratorLen = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal_Gen_WaterTank:
+                    case CheckType.Generator_WaterTank:
                         piping4.len_Generator_waterTank = item.m_Limit.UIValue.ToString();
                         piping4.WaterTankLength = item.m_Actual.UIValue.ToString();
                         break;

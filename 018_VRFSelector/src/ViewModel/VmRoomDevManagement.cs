@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using VRFProject.Canvas;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.Model;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.DrawingModel;

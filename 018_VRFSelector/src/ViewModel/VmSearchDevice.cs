@@ -5,7 +5,7 @@ using System.Linq;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Project;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.Model;
 using VRFSelector.ViewModel;
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 
 namespace VRFSelector.ViewModel
 {

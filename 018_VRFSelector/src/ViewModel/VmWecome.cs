@@ -28,7 +28,7 @@ namespace VRFSelector.ViewModel
         public VmWecome()
         {
             RecentFiles = new ObservableCollection<PathModel>();
-            var lstPath =  WelcomeModel.SaveDocPath.GetHistoryList();
+            var lstPath =  VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.GetHistoryList();
             foreach (var item in lstPath)
             {
                     // FileInfo only splits the path to get Name; the file need not exist, and

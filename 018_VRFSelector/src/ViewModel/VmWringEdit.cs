@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.WringModel;
 using VRFDataBase;
@@ -13,7 +13,6 @@ using VRFProject.IndoorUnit;
 using VRFModel.BMS;
 using VRFModel.Enum;
 using VRFModel.Common;
-using Lierda.WPFHelper;
 using VRFProject.BMS;
 
 namespace VRFSelector.ViewModel
@@ -901,7 +900,7 @@ namespace VRFSelector.ViewModel
                     case ControllerType.Group:
                         result = result + 1;
                         break;
-                    case ControllerType.Wireless:
+                    case ControllerType.YK:
                         break;
                     default:
                         break;
@@ -1072,7 +1071,7 @@ namespace VRFSelector.ViewModel
                         case ControllerType.Group:
                             lstControllers.Add(controller.Guid_New);
                             break;
-                        case ControllerType.Wireless:
+                        case ControllerType.YK:
                             break;
                         default:
                             break;
@@ -1260,7 +1259,7 @@ namespace VRFSelector.ViewModel
                     mes.Add(MesType.Error, "ErrorMessage020", controller.m_Name);
                     return false;
                 }
-                if (controller.m_ControllerType != ControllerType.Wireless)
+                if (controller.m_ControllerType != ControllerType.YK)
                     n++;
             }
             // At most one wired controller per unit. Any group controller in the list fails at
@@ -1346,7 +1345,7 @@ namespace VRFSelector.ViewModel
             // an indoor unit keeps at most one group controller after sorting.
             for (int i = 0; i < ltControllers.Count; )
             {
-                if ((ltControllers[i].m_ControllerType != ControllerType.Wireless && !ltControllers[i].m_IsMultiControl))
+                if ((ltControllers[i].m_ControllerType != ControllerType.YK && !ltControllers[i].m_IsMultiControl))
                 {
                     ltControllerTemp.Add(ltControllers[i]);
                     ltControllers.RemoveAt(i);
@@ -1359,7 +1358,7 @@ namespace VRFSelector.ViewModel
             {
                 ltControllerTemp.Add(wiringtemp);
             }
-            ltControllerTemp.AddRange(ltControllers.FindAll(item=>item.m_ControllerType == ControllerType.Wireless));
+            ltControllerTemp.AddRange(ltControllers.FindAll(item=>item.m_ControllerType == ControllerType.YK));
             ltControllers.Clear();
             ltControllers.AddRange(ltControllerTemp);
 
@@ -1371,7 +1370,7 @@ namespace VRFSelector.ViewModel
             List<ControllerWring> ltSelectItems = new List<ControllerWring>();
             for (int i = 0; i < vmController.SelectControllerCollection.Count; )
             {
-                if ((vmController.SelectControllerCollection[i].m_ControllerType != ControllerType.Wireless && !vmController.SelectControllerCollection[i].m_IsMultiControl))
+                if ((vmController.SelectControllerCollection[i].m_ControllerType != ControllerType.YK && !vmController.SelectControllerCollection[i].m_IsMultiControl))
                 {
                     ltSelectItems.Add(vmController.SelectControllerCollection[i]);
                     vmController.SelectControllerCollection.RemoveAt(i);
@@ -1384,7 +1383,7 @@ namespace VRFSelector.ViewModel
             {
                 ltSelectItems.Add(wiringtemp1);
             }
-            ltSelectItems.AddRange(vmController.SelectControllerCollection.Where(item => item.m_ControllerType == ControllerType.Wireless));
+            ltSelectItems.AddRange(vmController.SelectControllerCollection.Where(item => item.m_ControllerType == ControllerType.YK));
             vmController.SelectControllerCollection.Clear();
             foreach (var item in ltSelectItems)
             {

@@ -197,7 +197,7 @@ namespace VRFSelector.ViewModel
                                         outdoorCenCtrl.CtrlName = "IDU:" + outdoorCenCtrl.IduCounts.ToString();
                                     }
                                     break;
-                                case SelectorType.UMatch:
+                                case SelectorType.Umatch:
                                     break;
                                 case SelectorType.RoofTop:
                                     break;
@@ -236,7 +236,7 @@ namespace VRFSelector.ViewModel
                     MCtrlGroupScadaID.CtrlImage = "indoor";
                     MCtrlGroupScadaID.CtrlName = null;
                     break;
-                case SelectorType.UMatch:
+                case SelectorType.Umatch:
                     // A UMatch unit with a built-in gateway is shown with that gateway and locked.
                     // Other UMatch units start blank.
                     if (system.m_ODUInfo.m_ODUType.m_IsincludeGateWay)
@@ -278,7 +278,7 @@ namespace VRFSelector.ViewModel
                 {
                     switch (bMS_ODU.m_ODUSys.m_SelectorType)
                     {
-                        case SelectorType.UMatch:
+                        case SelectorType.Umatch:
                             if (IsUmatchIncludeGateway(bMS_ODU.m_ODUSys.m_GuidSelf))
                             {
                                 bMS_ODU.DelController();
@@ -533,9 +533,9 @@ namespace VRFSelector.ViewModel
                             }
 
                             break;
-                        case SelectorType.UMatch:
+                        case SelectorType.Umatch:
                         case SelectorType.RoofTop:
-                            if (ODUInfo.m_SelectorType == SelectorType.UMatch && IsUmatchIncludeGateway(odU.m_ODUSys.m_GuidSelf))
+                            if (ODUInfo.m_SelectorType == SelectorType.Umatch && IsUmatchIncludeGateway(odU.m_ODUSys.m_GuidSelf))
                             {
                                 ODUInfo.IsUnClick = true;
                                 ODUInfo.CtrlImage = "XK";
@@ -584,10 +584,10 @@ namespace VRFSelector.ViewModel
                 var temp = GetCentralizedCtrlModel(centralController);
                 switch (centralController.Type)
                 {
-                    case CentralizedControllerType.CenterController:
+                    case CentralizedControllerType.CC:
                         DbCenterControl.Add(temp);
                         break;
-                    case CentralizedControllerType.Gateway:
+                    case CentralizedControllerType.NET:
                         DbGatewayControl.Add(temp);
                         break;
                 }
@@ -686,7 +686,7 @@ namespace VRFSelector.ViewModel
                     case SelectorType.IDU:
                         outdoor.CtrlName = "IDU:" + outdoor.IduCounts;
                         break;
-                    case SelectorType.UMatch:
+                    case SelectorType.Umatch:
                     case SelectorType.RoofTop:
                         //集控器中转
                         if (group.CentralizedCtrlModel.Model != null && IsUmatchIncludeGateway(outdoor.Sys_Guid) == false)
@@ -822,7 +822,7 @@ namespace VRFSelector.ViewModel
                                 return false;
                             }
                             break;
-                        case SelectorType.UMatch:
+                        case SelectorType.Umatch:
                             // The ME50-00/EG(M) model is refused as a group controller whenever
                             // the group holds a UMatch or RoofTop system. The check returns false
                             // without showing a message.
@@ -1053,7 +1053,7 @@ namespace VRFSelector.ViewModel
                     {
                         case SelectorType.IDU:
                             break;
-                        case SelectorType.UMatch:
+                        case SelectorType.Umatch:
                         case SelectorType.RoofTop:
                             // An existing local gateway is overwritten field by field and then
                             // stored again. Otherwise a new gateway is built from the model.
@@ -1889,7 +1889,7 @@ namespace VRFSelector.ViewModel
                 case SelectorType.IDU:
                     system.IsVRF = true;
                     break;
-                case SelectorType.UMatch:
+                case SelectorType.Umatch:
                     system.IsUMatch = true;
                     break;
                 case SelectorType.RoofTop:

@@ -21,7 +21,7 @@ namespace VRFSelector.View.Dialog
         /// <summary>
         /// Static field, so every About window shares one config instance.
         /// </summary>
-        private static OEMConfigManager.ConfigInfo configInfo = OEMConfigManager.ConfigInfo.GetInstance();
+        private static VRFCommon.OEMConfigManager.ConfigInfo configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
 
         public WinAbout()
         {
@@ -101,7 +101,7 @@ namespace VRFSelector.View.Dialog
             if (string.IsNullOrWhiteSpace(this.SearchBox.Text))
                 return true;
 
-            if (item is SoftwareVersionInfoModel.VersionInfo ver)
+            if (item is VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo ver)
                 return ver.m_Version.IndexOf(this.SearchBox.Text.Trim(), StringComparison.OrdinalIgnoreCase) >= 0;
 
             return false;
@@ -120,7 +120,7 @@ namespace VRFSelector.View.Dialog
                 return;
             }
 
-            this.TbVerContent.Text = (this.VersionList.SelectedItem as SoftwareVersionInfoModel.VersionInfo)?.m_Info;
+            this.TbVerContent.Text = (this.VersionList.SelectedItem as VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo)?.m_Info;
         }
 
         /// <summary>

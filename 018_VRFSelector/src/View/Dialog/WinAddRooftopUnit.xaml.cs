@@ -606,7 +606,7 @@ namespace VRFSelector.View.Dialog
 
                 vmOdr.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Clear();
 
-                var outdoorSeri = vmOdr.GetOutdoorSeries(vm.CurrentSelectIndoor.OutdoorType.Name, vm.CurrentSelectIndoor.Power, VRFCommon.SelectorType.OUWI, VRFModel.Enum.RefrigerantType.HFC);
+                var outdoorSeri = vmOdr.GetOutdoorSeries(vm.CurrentSelectIndoor.OutdoorType.Name, vm.CurrentSelectIndoor.Power, VRFCommon.SelectorType.RoofTop, VRFModel.Enum.RefrigerantType.HFC);
                 foreach (var item in outdoorSeri)
                 {
                     vmOdr.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Add(item);

@@ -376,7 +376,7 @@ namespace VRFSelector.View.Dialog
             if (vmWringEdit.IDUs.Count == 0)
             {
                 Mes mes = new Mes();
-                mes.Add(MesType.Error019, "ErrorMessage019");
+                mes.Add(MesType.Error, "ErrorMessage019");
                 PageCommon.ShowEditOutdoorMsg(mes);
                 return;
             }
@@ -861,7 +861,7 @@ namespace VRFSelector.View.Dialog
                 //校验当前控制器中有没有可增加的布线组
                 if(vmWringEdit.WringGroupList.Count == 0)
                 {
-                    mes.Add(MesType.Error019, "ErrorMessage021");
+                    mes.Add(MesType.Error, "ErrorMessage021");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     IsIDUWringEdit = false;
                     return;

@@ -8,12 +8,8 @@ using VRFSelector.Common;
 using VRFSelector.View.UserControls;
 using VRFSelector.ViewModel;
 using VRFSelectionCanvas.Model;
-using VRFModel.Calculate.Area;
 using VRFProject;
 using VRFModel.Canvas;
-using VRFModel.Data;
-using VRFSelector.ViewModel.Attibute;
-using VRFProject.Heating;
 using VRFSelector.ViewModel.Model;
 
 namespace VRFSelector.View.Dialog
@@ -95,10 +91,10 @@ namespace VRFSelector.View.Dialog
             // buttons as they are.
             switch (vm.m_VerticalPipe.m_VerticalPipeBranchDirection)
             {
-                case VerticalPipeBranchDirection.VerticalDown:
+                case VerticalPipeBranchDirection.Down:
                     RadioBranchP1Down.IsChecked = true;
                     break;
-                case VerticalPipeBranchDirection.VerticalUp:
+                case VerticalPipeBranchDirection.Up:
                     RadioBranchP1Up.IsChecked = true;
                     break;
             }
@@ -221,14 +217,14 @@ namespace VRFSelector.View.Dialog
                 switch (temp.Name)
                 {
                     case nameof(RadioBranchP1Down):
-                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.VerticalDown;
+                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Down;
                         break;
                     case nameof(RadioBranchP1Up):
-                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.VerticalUp;
+                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Up;
                         break;
                     default:
                         // Any unexpected sender name falls back to a downward branch.
-                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.VerticalDown;
+                        vm.m_VerticalPipe.m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Down;
                         break;
                 }
             }

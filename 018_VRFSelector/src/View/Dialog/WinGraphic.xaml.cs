@@ -95,14 +95,14 @@ namespace VRFSelector.View.Dialog
                 // Cool and Multi share one image. Any other FuncType value leaves the image empty.
                 switch (SystemType)
                 {
-                    case FuncType.Cool:
-                    case FuncType.Multi:
+                    case FuncType.CoolingOnly:
+                    case FuncType.Heatpump:
                         this.image.Source = new BitmapImage(new Uri("Pack://SiteofOrigin:,,,/Resourse/Image/Legend/graphic_Wring_HP.png"));
                         break;
-                    case FuncType.Hot:
+                    case FuncType.HeatRecovery:
                         this.image.Source = new BitmapImage(new Uri("Pack://SiteofOrigin:,,,/Resourse/Image/Legend/graphic_Wring_HR.png"));
                         break;
-                    case FuncType.Water:
+                    case FuncType.HeatWater:
                         this.image.Source = new BitmapImage(new Uri("Pack://SiteofOrigin:,,,/Resourse/Image/Legend/graphic_Wring_HW.png"));
                         break;
                 }

@@ -11,10 +11,9 @@ using VRFCommon;
 using VRFModel.Common;
 using VRFProject.Project;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.WringModel;
-using VRFSelector.ViewModel.ProjectOP;
 
 namespace VRFSelector.View.Dialog
 
@@ -121,7 +120,7 @@ namespace VRFSelector.View.Dialog
                     if (vm_WringEdit.currentControllerWring.IsIncludeIDU(item) && item.m_ischecked)
                     {
                         if (!vm_WringEdit.currentControllerWring.AddWringIDUs(item, ref msg))
-                            mes.Add(VRFModel.Enum.MesType.Warning, msg);
+                            mes.Add(VRFModel.Enum.MesType.Warn, msg);
                     }
                     else if (!vm_WringEdit.currentControllerWring.IsIncludeIDU(item) && !item.m_ischecked)
                     {
@@ -362,7 +361,7 @@ namespace VRFSelector.View.Dialog
                     DgUnits.ItemsSource = Filter(SelectorType.Umatch);
                     break;
                 case "RoofTop":
-                    DgUnits.ItemsSource = Filter(SelectorType.RooFTop);
+                    DgUnits.ItemsSource = Filter(SelectorType.RoofTop);
                     break;
                 default:
                     break;

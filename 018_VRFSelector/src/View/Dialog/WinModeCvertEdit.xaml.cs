@@ -9,7 +9,7 @@ using VRFModel.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFCommon.Units;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 
 namespace VRFSelector.View.Dialog
 {
@@ -92,12 +92,12 @@ namespace VRFSelector.View.Dialog
 				}
 				if (Idu.IsChecked == true)
 				{
-					vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu = DropFromIdu.Idu;
+					vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu = DropFromIdu.IduAbove;
 					vmModeCvertEdit.m_ModeCvert.m_douFailToODU = new Length() { UIValue = -  Convert.ToDouble(TxtDropODU.Text) };
 				}
 				if (Odu.IsChecked == true)
 				{
-					vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu = DropFromIdu.Odu;
+					vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu = DropFromIdu.OduAbove;
 					vmModeCvertEdit.m_ModeCvert.m_douFailToODU = new Length() { UIValue = Convert.ToDouble(TxtDropODU.Text) };
 				}
 				Close();
@@ -126,7 +126,7 @@ namespace VRFSelector.View.Dialog
 				ZeroValue.Visibility = Visibility.Visible;
 				TxtDropODU.Text = "0";
 			}
-			if (vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu == DropFromIdu.Odu)
+			if (vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu == DropFromIdu.OduAbove)
 			{
 				Odu.IsChecked = true;
 				TxtDropODU.Visibility = Visibility.Visible;
@@ -134,7 +134,7 @@ namespace VRFSelector.View.Dialog
 				TxtDropODU.Text = vmModeCvertEdit.m_ModeCvert.m_douFailToODU.UIValue.ToString();
 				TxtDropODU.Focus();
 			}
-			if (vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu == DropFromIdu.Idu)
+			if (vmModeCvertEdit.m_ModeCvert.m_IsAboveOdu == DropFromIdu.IduAbove)
 			{
 				Idu.IsChecked = true;
 				TxtDropODU.Visibility = Visibility.Visible;

@@ -1,6 +1,5 @@
 #region
 
-using Lierda.WPFHelper;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -328,14 +327,14 @@ namespace VRFSelector.View.Dialog
 
             // Values are converted back to Celsius, L/s and metres before saving, so the stored
             // defaults do not depend on the display unit.
-            xml.WriteData("InDBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorDryBulb }.GetValue(TemperatureUnit.Celsius));
-            xml.WriteData("InWBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorWebBulb }.GetValue(TemperatureUnit.Celsius));
-            xml.WriteData("OutDBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.OutdoorDryBulb }.GetValue(TemperatureUnit.Celsius));
+            xml.WriteData("InDBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorDryBulb }.GetValue(TemperatureUnit.C));
+            xml.WriteData("InWBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorWebBulb }.GetValue(TemperatureUnit.C));
+            xml.WriteData("OutDBT_C", new Temperature { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.OutdoorDryBulb }.GetValue(TemperatureUnit.C));
             xml.WriteData("RelativeHumidity_C", vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorHumidity);
 
-            xml.WriteData("InDBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue(TemperatureUnit.Celsius));
-            xml.WriteData("OutDBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue(TemperatureUnit.Celsius));
-            xml.WriteData("OutWBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue(TemperatureUnit.Celsius));
+            xml.WriteData("InDBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue(TemperatureUnit.C));
+            xml.WriteData("OutDBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue(TemperatureUnit.C));
+            xml.WriteData("OutWBT_H", new Temperature { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue(TemperatureUnit.C));
             xml.WriteData("RelativeHumidity_H", vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorHumidity);
             #endregion
 
@@ -352,7 +351,7 @@ namespace VRFSelector.View.Dialog
 
             xml.WriteData("PresureRange", vm.CurrentOutdoorShow.OutdoorSelectionModel.StaticPresureRange);
 
-            xml.WriteData("WaterFlow", new WaterFlow { UIValue = vm.CurrentOutdoorDesign.WaterDesignCondition.WaterFlow }.GetValue(WaterFlowUnit.LS));
+            xml.WriteData("WaterFlow", new WaterFlow { UIValue = vm.CurrentOutdoorDesign.WaterDesignCondition.WaterFlow }.GetValue(WaterFlowUnit.m3h));
 
             xml.WriteData("Altitude", new Length { UIValue = vm.CurrentOutdoorDesign.AltitudeDesignCondition.Altitude }.GetValue(LengthUnit.m));
 
@@ -1032,7 +1031,7 @@ namespace VRFSelector.View.Dialog
                     // raises the "Power" branch, which fills the series list and picks the first
                     // series by DisplayOrder.
                     vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.PowerCollection.Clear();
-                    var result = vm.GetElectricSource(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name, SelectorType.Depress,
+                    var result = vm.GetElectricSource(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name, SelectorType.VRF,
                         vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.m_RefrigerantType);
                     foreach (string item in result)
                     {
@@ -1052,7 +1051,7 @@ namespace VRFSelector.View.Dialog
                     if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.PowerCollection.Count <= 0) return;
                     vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Clear();
                     var result = vm.GetOutdoorSeries(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name,
-                        vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.Power, SelectorType.Depress, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.m_RefrigerantType);
+                        vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.Power, SelectorType.VRF, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.m_RefrigerantType);
                     foreach (var item in result)
                     {
                         vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Add(item);

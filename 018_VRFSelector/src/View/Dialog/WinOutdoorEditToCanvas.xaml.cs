@@ -19,12 +19,7 @@ using VRFSelector.ViewModel.Model.OutdoorModel;
 using VRFSelectionLogic;
 using VRFCommon;
 using VRFCommon.Units;
-using VRFCommon.VRFHelper;
-using VRFSelector.Service.PresenceCheck;
-using VRFSelector.Common.NavigationConst;
 using System.Windows.Documents;
-using VRFSelector.ViewModel.Bll;
-using VRFModel.Project;
 
 namespace VRFSelector.View.Dialog
 {
@@ -53,10 +48,10 @@ namespace VRFSelector.View.Dialog
         /// 当前选中的室内机
         /// </summary>
         private BaseIndoor CurrentSelectIndoor;
-        private OEMConfigManager.ConfigInfo configInfo;
+        private VRFCommon.OEMConfigManager.ConfigInfo configInfo;
         public WinOutdoorEditToCanvas(VmOutdoor _vm, bool _isEdit = false)
         {
-            configInfo = OEMConfigManager.ConfigInfo.GetInstance();
+            configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
             InitializeComponent();
             // The message TextBlock is published through PageConst so code outside this window can
             // show edit messages in it.
@@ -79,7 +74,7 @@ namespace VRFSelector.View.Dialog
                 ds = xml.ReadXML("OutdoorDesignCondition.xml");                
             }
             #region 根据OEM配置来显示和隐藏
-            if (PageConst.ProjectHelper.GetCurrArea() == Area.AS)
+            if (PageConst.ProjectHelper.GetCurrArea() == Area.Asia)
             {
                 if (configInfo.getShowSubmittal())
                 {
@@ -273,13 +268,13 @@ namespace VRFSelector.View.Dialog
         /// </summary>
         private void WriteControlValue()
         {//写入的是calc值
-            xml.WriteData("InDBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorDryBulb }.GetValue());
-            xml.WriteData("InWBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorWebBulb }.GetValue());
-            xml.WriteData("OutDBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.OutdoorDryBulb }.GetValue());
+            xml.WriteData("InDBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
+            xml.WriteData("InWBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorWebBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
+            xml.WriteData("OutDBT_C", new Temperature() { UIValue = vm.CurrentOutdoorDesign.CoolingDesignCondition.OutdoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
             xml.WriteData("RelativeHumidity_C", vm.CurrentOutdoorDesign.CoolingDesignCondition.IndoorHumidity);
-            xml.WriteData("InDBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue());
-            xml.WriteData("OutDBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue());
-            xml.WriteData("OutWBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue());
+            xml.WriteData("InDBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.IndoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
+            xml.WriteData("OutDBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorDryBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
+            xml.WriteData("OutWBT_H", new Temperature() { UIValue = vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorWebBulb }.GetValue(VRFCommon.Units.Enum.TemperatureUnit.C));
             xml.WriteData("RelativeHumidity_H", vm.CurrentOutdoorDesign.HeatingDesignCondition.OutdoorHumidity);
 
             xml.WriteData("LowerBound", vm.CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound);
@@ -292,8 +287,8 @@ namespace VRFSelector.View.Dialog
                 vm.CurrentOutdoorShow.OutdoorSelectionModel.StaticPresureRange = string.IsNullOrEmpty(vm.CurrentOutdoorDesign.OutdoorSelectionModel.StaticPresureRange) ? "0" : vm.CurrentOutdoorDesign.OutdoorSelectionModel.StaticPresureRange;
             }
             xml.WriteData("PresureRange", vm.CurrentOutdoorShow.OutdoorSelectionModel.StaticPresureRange);
-            xml.WriteData("WaterFlow", new WaterFlow() { UIValue = vm.CurrentOutdoorDesign.WaterDesignCondition.WaterFlow }.GetValue());
-            xml.WriteData("Altitude", new Length() { UIValue = vm.CurrentOutdoorDesign.AltitudeDesignCondition.Altitude }.GetValue());
+            xml.WriteData("WaterFlow", new WaterFlow() { UIValue = vm.CurrentOutdoorDesign.WaterDesignCondition.WaterFlow }.GetValue(VRFCommon.Units.Enum.WaterFlowUnit.m3h));
+            xml.WriteData("Altitude", new Length() { UIValue = vm.CurrentOutdoorDesign.AltitudeDesignCondition.Altitude }.GetValue(VRFCommon.Units.Enum.LengthUnit.m));
 
             // Defaults are saved on every confirm, so the next new outdoor unit starts from the
             // conditions used here.
@@ -526,7 +521,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank1Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT1Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank1Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank1Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT1Value,
                     };
@@ -548,7 +543,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank2Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT2Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank2Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank2Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT2Value
                     };
@@ -572,7 +567,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank3Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT3Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank3Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank3Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT3Value
                     };
@@ -594,7 +589,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank4Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT4Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank4Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank4Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT4Value
                     };
@@ -616,7 +611,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank5Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT5Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank5Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank5Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT5Value
                     };
@@ -638,7 +633,7 @@ namespace VRFSelector.View.Dialog
                 if (vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank6Model.m_UnitModel == "other")
                 {
                     UcHRWaterSytemDesign.OWT6Text.IsEnabled = true;
-                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank6Model.m_WaterTankVol = new Units.Volume()
+                    vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank6Model.m_WaterTankVol = new VRFCommon.Units.Volume()
                     {
                         UIValue = vm.CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT6Value
                     };
@@ -710,7 +705,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 this.Close();
             }
         }
@@ -781,7 +776,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -882,7 +877,7 @@ namespace VRFSelector.View.Dialog
                     // selected, which raises "Power"; that rebuilds the series list and picks the
                     // lowest DisplayOrder, which raises "OutdoorSeries".
                     vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.PowerCollection.Clear();
-                    var xPowerCollection = vm.GetElectricSource(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name);
+                    var xPowerCollection = vm.GetElectricSource(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name, SelectorType.VRF, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.m_RefrigerantType);
                     foreach (var xItem in xPowerCollection)
                     {
                         vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.PowerCollection.Add(xItem);
@@ -900,7 +895,7 @@ namespace VRFSelector.View.Dialog
                     }
 
                     vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Clear();
-                    var xSeriesCollection = vm.GetOutdoorSeries(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.Power);
+                    var xSeriesCollection = vm.GetOutdoorSeries(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorType.Name, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.Power, SelectorType.VRF, vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.m_RefrigerantType);
                     foreach (var xItem in xSeriesCollection)
                     {
                         vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Add(xItem);
@@ -1042,7 +1037,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using VRFModel.Entity;
 using VRFSelector.Common;
 using VRFSelector.ViewModel;
 namespace VRFSelector.View.Dialog

@@ -88,41 +88,41 @@ namespace VRFSelector.View.Dialog
                 switch (btn.Name)
                 {
                     case "PipeColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.PipeStart);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.pipeColor, 0);
                         break;
                     case "PipeColor2":
                         // The trailing 1 selects the second colour of the pipe, the one set by the
                         // PipeColor2 button.
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.PipeStart, 1);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.pipeColor, 1);
                         break;
                     case "ColorStart":
                     case "ColorMid":
                     case "ColorEnd":
                         // Tag is the last connection-point state clicked; if none has been clicked
                         // yet, GetTagUISettingType falls through to the Draw colours.
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, GetTagUISettingType(btn.Name));
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, GetTagUISettingType(btn.Name), 0);
                         // The fill colours are rebuilt before LoadPointColor runs again, so the
                         // three buttons show the colour just saved.
                         VmCanvasUI.InitPointFillColor();
                         VmCanvasUI.LoadPointColor(Tag); 
                         break;
                     case "DeviceColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.DeviceStart);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.deviceColor, 0);
                         break;
                     case "DeviceColor2":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.DeviceStart, 1);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.deviceColor, 1);
                         break;
                     case "CanvasColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.Canvas);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.canvasFillColor, 0);
                         break;
                     case "AreaRulerColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.AreaRuler);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.areaRulerColor, 0);
                         break;
                     case "DeviceInfoColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.STextBlock);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.DeviceInfoColor, 0);
                         break;
                     case "DeviceWindColor":
-                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.WindLineSelection);
+                        VmCanvasUI.CanvasUISetting.SaveColor(c, UISettingType.DeviceWindColor, 0);
                         break;
                 }
             }
@@ -142,7 +142,7 @@ namespace VRFSelector.View.Dialog
             {
                 VmCanvasUI.GetProject().m_CanvasUISettingModel.IsUsingProjectSetting = true;
             }
-            VmCanvasUI.Save();
+            VmCanvasUI.Save(false);
             VmCanvasUI.CanvasUISetting.InitUI();
             // This flag must be set before Close, because the Closed handler checks it to decide
             // whether to revert.
@@ -230,75 +230,75 @@ namespace VRFSelector.View.Dialog
             {
                 if (buttonName == "ColorStart")
                 {
-                    return UISettingType.PointFreeStart;
+                    return UISettingType.pointFreeStartColor;
                 }
                 else if (buttonName == "ColorMid")
                 {
-                    return UISettingType.PointFreeMid;
+                    return UISettingType.pointFreeMidColor;
                 }
                 else
                 {
-                    return UISettingType.PointFreeEnd;
+                    return UISettingType.pointFreeEndColor;
                 }
             }
             else if (Tag == "Lock")
             {
                 if (buttonName == "ColorStart")
                 {
-                    return UISettingType.PointLockStart;
+                    return UISettingType.pointLockStartColor;
                 }
                 else if (buttonName == "ColorMid")
                 {
-                    return UISettingType.PointLockMid;
+                    return UISettingType.pointLockMidColor;
                 }
                 else
                 {
-                    return UISettingType.PointLockEnd;
+                    return UISettingType.pointLockEndColor;
                 }
             }
             else if (Tag == "Over")
             {
                 if (buttonName == "ColorStart")
                 {
-                    return UISettingType.PointOverStart;
+                    return UISettingType.pointOverStartColor;
                 }
                 else if (buttonName == "ColorMid")
                 {
-                    return UISettingType.PointOverMid;
+                    return UISettingType.pointOverMidColor;
                 }
                 else
                 {
-                    return UISettingType.PointOverEnd;
+                    return UISettingType.pointOverEndColor;
                 }
             }
             else if (Tag == "Drag")
             {
                 if (buttonName == "ColorStart")
                 {
-                    return UISettingType.PointDragStart;
+                    return UISettingType.pointDragStartColor;
                 }
                 else if (buttonName == "ColorMid")
                 {
-                    return UISettingType.PointDragMid;
+                    return UISettingType.pointDragMidColor;
                 }
                 else
                 {
-                    return UISettingType.PointDragEnd;
+                    return UISettingType.pointDragEndColor;
                 }
             }
             else
             {
                 if (buttonName == "ColorStart")
                 {
-                    return UISettingType.PointDrawStart;
+                    return UISettingType.pointDrawingStartColor;
                 }
                 else if (buttonName == "ColorMid")
                 {
-                    return UISettingType.PointDrawMid;
+                    return UISettingType.pointDrawingMidColor;
                 }
                 else
                 {
-                    return UISettingType.PointDrawEnd;
+                    return UISettingType.pointDrawingEndColor;
                 }
             }
         }

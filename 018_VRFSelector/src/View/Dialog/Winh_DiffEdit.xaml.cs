@@ -7,7 +7,7 @@ using VRFModel.Enum;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 
 namespace VRFSelector.View.Dialog
 {
@@ -57,7 +57,7 @@ namespace VRFSelector.View.Dialog
 				ZeroValue.Visibility = Visibility.Visible;
 				TxtDropODU.Text = "0";
 			}
-			if (idu.m_IDUDgnContext.m_IsAboveOdu == DropFromIdu.Odu)
+			if (idu.m_IDUDgnContext.m_IsAboveOdu == DropFromIdu.OduAbove)
 			{
 				Odu.IsChecked = true;
 				TxtDropODU.Visibility = Visibility.Visible;
@@ -65,7 +65,7 @@ namespace VRFSelector.View.Dialog
 				TxtDropODU.Text = idu.m_IDUDgnContext.m_douFailToODU.UIValue.ToString();
 				TxtDropODU.Focus();
 			}
-			if (idu.m_IDUDgnContext.m_IsAboveOdu == DropFromIdu.Idu)
+			if (idu.m_IDUDgnContext.m_IsAboveOdu == DropFromIdu.IduAbove)
 			{
 				Idu.IsChecked = true;
 				TxtDropODU.Visibility = Visibility.Visible;
@@ -124,12 +124,12 @@ namespace VRFSelector.View.Dialog
 				}
 				if (Idu.IsChecked == true)
 				{
-					idu.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.Idu;
+					idu.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.IduAbove;
 					idu.m_IDUDgnContext.m_douFailToODU = new Length() { UIValue = -Convert.ToDouble(TxtDropODU.Text) };
 				}
 				if (Odu.IsChecked == true)
 				{
-					idu.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.Odu;
+					idu.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.OduAbove;
 					idu.m_IDUDgnContext.m_douFailToODU = new Length() { UIValue = Convert.ToDouble(TxtDropODU.Text) };
 				}
 				Close();

@@ -9,11 +9,6 @@ using System.Windows.Input;
 using System.IO;
 using Microsoft.Win32;
 using VRFSelector.Common;
-using VRFSelector.Library;
-using VPCommon.VPHelper;
-using VRFSelector.Properties;
-using VRFSelector.Common.PageResourceKeys;
-using VRFSelector.EventArgs;
 
 namespace VRFSelector.View.Dialog
 {

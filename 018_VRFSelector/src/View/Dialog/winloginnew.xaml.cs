@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Shapes;
 using VRFSelector.ViewModel;
 using VRFSelector.Common;
-using VRFSelector.Library;
 using Microsoft.Win32;
 using VRFSelector.ViewModel.Model;
 using System.Threading;
@@ -13,26 +12,14 @@ using System.Runtime.CompilerServices;
 using VRFCommon.OEMConfigManager;
 using VRFCommon;
 using NPOI.SS.Formula.Functions;
-using VRFCommon.Properties;
-using VRFCommon.MessageM;
 using System.Windows.Markup;
-using VRFSelector.Common.CommonKeyValue;
 using VRFSelector.Projects;
 using VRFProject;
-using VRFSelector.View.MRUDialog;
 using VRFDataBase;
 using VRFProject.Project;
 using System.IO;
-using VRFSelector.Common.PageResourceKeys;
 using System.Windows.Controls.Primitives;
-using Parameter = VRFProject.Parameter;
-using VRFSelector.View.Drawing;
 using VRFSelector.View.SelectionCanvasControls.ViewModel;
-using VRFSelector.ViewModel.ViewModel;
-using VRFSelector.Projects.Controller.File.Setting;
-using VRFCommon.ExpireManger;
-using VRFSelector.Common.ExpireManger;
-using VRFSelector.Language;
 
 namespace VRFSelector.View.Dialog
 {
@@ -173,20 +160,20 @@ namespace VRFSelector.View.Dialog
                     PageConst.ProjectHelper.GetCurrProject().m_CanvasUISettingModel.IsInit = true;
                 }
 
-                if (string.IsNullOrEmpty(WelcomeModel.SaveDocPath.CurrentOpenFilePath))
+                if (string.IsNullOrEmpty(VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath))
                 {
                     System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
                     saveFileDialog.Filter = "VRFX (*.vrfx)|*.vrfx";
                     if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
-                        WelcomeModel.SaveDocPath.CurrentOpenFilePath = saveFileDialog.FileName;
-                        WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal);
-                        projectHelper.SaveProject(WelcomeModel.SaveDocPath.CurrentOpenFilePath);
+                        VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = saveFileDialog.FileName;
+                        VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal);
+                        projectHelper.SaveProject(VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath);
                     }
                 }
                 else
                 {
-                    projectHelper.SaveProject(WelcomeModel.SaveDocPath.CurrentOpenFilePath);
+                    projectHelper.SaveProject(VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath);
                     PageCommon.ShowDialogAbout(LanguageHelper.GetControlLanguage("G10001"));
                 }
             }

@@ -1,18 +1,14 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using VRFSelector.Library;
 using VRFSelector.ViewModel;
 using VRFSelector.Common;
 using VRFCommon;
 using System.Windows.Media.Animation;
 using System.Windows.Controls.Primitives;
 using System.Text.RegularExpressions;
-using VRFSelector.Projects.Controller.File.Setting;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.Projects;
-using VP.Model.SubSystem;
-using VP.Resources;
 using VRFCommon.OEMConfigManager;
 
 namespace VRFSelector.View.Dialog

@@ -9,7 +9,6 @@ using VRFSelector.Common;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.OutdoorModel;
-using VRFSelector.ViewModel.ViewModel;
 
 namespace VRFSelector.View.Dialog
 {

@@ -4,18 +4,13 @@ using System.Windows.Media;
 using VRFSelector.View.ViewCommon;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFModel.Common;
-using VRFSelector.Language;
-using ViewModelW.ExpressionValidationRules;
 using VRFCommon.Units;
-using VRFWPFHelper;
 using VRFSelector.ViewModel;
 using System.Windows.Threading;
 using System.ComponentModel;
 using System.Windows.Controls;
 using VRFProject.Piping.PipingComponent;
-using VRFProject.Metadata;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.Piping.PipingComponent.Port;
 
 namespace VRFSelector.View.PipingCompoent
 {

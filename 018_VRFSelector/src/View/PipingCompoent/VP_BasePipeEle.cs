@@ -5,7 +5,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent;
-using VRFProject.Piping.Port;
 using VRFSelector.Common;
 
 namespace VRFSelector.View.PipingCompoent

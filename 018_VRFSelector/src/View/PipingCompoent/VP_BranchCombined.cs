@@ -9,10 +9,8 @@ using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping;
 using VRFSelector.View.PipingCompoent;
-using VRFProject.ToolandProcess;
 using System.ComponentModel;
 using System.Windows.Threading;
-using WPFHelper.Extension;
 
 namespace VRFSelector.View.PipingCompoent
 {

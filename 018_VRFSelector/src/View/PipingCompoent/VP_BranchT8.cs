@@ -1,22 +1,18 @@
 using VRFProject.Piping.PipingComponent.Device;
-using VRFSelector.View.PipingCompoent.CompoentConcreteClass;
 using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using VRFProject.BranchSelection;
 using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent;
-using VRFProject.Piping.PipingComponent.LogicManagement;
-using VRFSelectionCanvas.MouseToolRelated;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.ViewCommon;
 using VRFModel.Common;
-using VRFModel.NamesOfPipingComponent;
 using System.ComponentModel;
 using System.Windows.Threading;
 using System.Threading;
+using Size = System.Windows.Size;
 
 namespace VRFSelector.View.PipingCompoent
 {

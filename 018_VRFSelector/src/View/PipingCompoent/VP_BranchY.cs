@@ -400,7 +400,7 @@ namespace VRFSelector.View.PipingCompoent
                         PointCollection collPipe11 = new PointCollection();
                         switch (modeCvert.m_DevType)
                         {
-                            case VRFProject.Piping.Enum.DevType.COMBINEKIT:
+                            case VRFProject.Piping.Enum.DevType.CombineKIT:
                                 // Combine kit: rises to 55 above the converter entrance, runs to
                                 // 20 past its X, then comes down 5.
                                 collPipe1.Add(new Point(ptAbs1Second.X - ptStartAbs1.X, ptAbs1SecondEntrance.Y - ptStartAbs1.Y - 55));
@@ -452,7 +452,7 @@ namespace VRFSelector.View.PipingCompoent
                         PointCollection collPipe11 = new PointCollection();
                         switch (modeCvert.m_DevType)
                         {
-                            case VRFProject.Piping.Enum.DevType.COMBINEKIT:
+                            case VRFProject.Piping.Enum.DevType.CombineKIT:
                                 collPipe2.Add(new Point(ptAbs2Second.X - ptStartAbs2.X, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 55));
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 55));
                                 //往回的處理

@@ -6,7 +6,6 @@ using System.Windows.Threading;
 using VRFCommon.Units;
 using VRFModel.Common;
 using VRFProject.Piping.PipingComponent;
-using VRFProject.ViewModel.Model.PipingModel;
 using VRFSelector.ViewModel.Model.PipingModel;
 
 namespace VRFSelector.View.PipingCompoent
@@ -72,7 +71,7 @@ namespace VRFSelector.View.PipingCompoent
             string strDiameter = string.Empty;
             // The only difference between the two branches is the separator: inch values are
             // joined with "/", other units with ";".
-            if (UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Inch)
+            if (UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)
             {
                 // A size of "0" means that pipe is absent and is left out; the comparison is on
                 // the text value.

@@ -2,18 +2,15 @@ using System;
 using System.Windows.Controls;
 using System.Windows;
 using VRFSelector.View.ViewCommon;
-using VRFProject.Piping.PipingComponent.Calculation;
 using VRFDataBase;
 using VRFSelector.Common;
 using VRFProject.Piping.PipingComponent;
 using System.Windows.Media;
 using VRFProject;
-using VRFProject.ErrorTrace;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFSelector.View.PipingCompoent.Enum;
-using VRFProject.Piping.PipingError;
 using System.ComponentModel;
 
 namespace VRFSelector.View.PipingCompoent

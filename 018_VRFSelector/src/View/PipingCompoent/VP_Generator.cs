@@ -10,10 +10,8 @@ namespace VRFSelector.View.PipingCompoent
     using System.Threading;
     using VRFSelector.View.ViewCommon;
     using VRFProject.Piping.PipingComponent;
-    using VRFSelector.View.ViewResource;
     using VRFModel.Common;
     using System.ComponentModel;
-    using VRFSelector.ViewProperty;
     using VRFCommon.Units;
 
     /// <summary>

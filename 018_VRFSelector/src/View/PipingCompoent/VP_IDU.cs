@@ -5,15 +5,14 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
 using VRFCommon;
-using VRFCommon.Message;
 using VRFCommon.Units;
 using VRFModel.Common;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.ViewModel.Model.PipingModel.Device;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.ViewCommon;
 using VRFSelector.ViewModel.Model.PipingModel;
+using Size = System.Windows.Size;
 
 namespace VRFSelector.View.PipingCompoent
 {

@@ -7,9 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using VRFSelector.View;
-using VRFSelector.View.Common;
 using VRFSelector.View.PipingCompoent.Enum;
-using VRFCommon.ConfigurationConstant;
 using VRFSelector.View.ViewCommon;
 
 using VRFProject.Piping.PipingComponent;

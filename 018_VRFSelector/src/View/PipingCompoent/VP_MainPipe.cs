@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
-using VRFControls;
 using VRFSelector.View.PipingCompoent;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.ViewCommon;
@@ -11,7 +10,6 @@ using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingComponent;
 using PipingComponent = VRFProject.Piping.PipingComponent;
-using VRFProject.ExpTools;
 using VRFCommon.Units;
 
 namespace VRFSelector.View.PipingCompoent

@@ -5,14 +5,11 @@ using System.Windows.Threading;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using VRFProject.Piping.PipingComponent.ThermalIndoor;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping;
-using VRFSelector.UserControl.Piping;
 using VRFSelector.View.ViewCommon;
 using System.ComponentModel;
-using VRFSelector.UserControls;
 using System.Threading;
 
 namespace VRFSelector.View.PipingCompoent

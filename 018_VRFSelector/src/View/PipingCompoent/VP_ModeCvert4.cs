@@ -1,9 +1,7 @@
 using System.Linq;
-using VRFExceptions;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFSelector.Language;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.ViewCommon;
 using System;
@@ -566,7 +564,7 @@ namespace VRFSelector.View.PipingCompoent
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X, posTotalEnd.Y - posTotalStart.Y));
                         break;
-                    case DevType.YCombinedKIT:
+                    case DevType.BranchYCombinedKIT:
                     case DevType.B4RCUBEYCombinedKIT:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 72));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
@@ -595,7 +593,7 @@ namespace VRFSelector.View.PipingCompoent
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X + 20, posTotalEnd.Y - posTotalStart.Y - 50));
                         ext = -55;
                         break;
-                    case DevType.YCombinedKIT:
+                    case DevType.BranchYCombinedKIT:
                     case DevType.B4RCUBEYCombinedKIT:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 45));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));

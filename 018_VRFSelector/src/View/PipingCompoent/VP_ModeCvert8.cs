@@ -176,7 +176,7 @@ namespace VRFSelector.View.PipingCompoent
                     m_Offset = new Point(10, 15);
                     IntiPipe();
                     break;
-                case ModeCvertType.SC:
+                case ModeCvertType.Series:
                     m_Offset = new Point(10, 15);
                     IntiPipe_SC();
                     break;
@@ -1022,7 +1022,7 @@ namespace VRFSelector.View.PipingCompoent
                         pc_next.Add(new Point(BranchEndPoisition.X - BranchStartPoisition.X, BranchEndPoisition.Y - BranchStartPoisition.Y));
                         break;
                 }
-            else if (m_pipeModel.m_ModeCvertType == ModeCvertType.SC)
+            else if (m_pipeModel.m_ModeCvertType == ModeCvertType.Series)
                 switch (m_PipeModeCvert8.m_Pipe_Next.m_NextDev.m_DevType)
                 {
                     case DevType.P_HRBox:
@@ -1088,7 +1088,7 @@ namespace VRFSelector.View.PipingCompoent
             // The headers are aligned in grid cells relative to this converter's reference
             // position. In the SC layout they share its column and step down by rows. Otherwise
             // they share the row below and step right by 2 columns each.
-            if ((m_PipeModeCvert8 as BaseModeCvert).m_ModeCvertType == ModeCvertType.SC)
+            if ((m_PipeModeCvert8 as BaseModeCvert).m_ModeCvertType == ModeCvertType.Series)
             {
                 if (m_BranchC1 != null)
                 {
@@ -1350,7 +1350,7 @@ namespace VRFSelector.View.PipingCompoent
                     }
                 #endregion
                 #region 十字型
-                case ModeCvertType.SC:
+                case ModeCvertType.Series:
                     {
                     //自身每一支路的各个配管相对于自身位置的偏移
 

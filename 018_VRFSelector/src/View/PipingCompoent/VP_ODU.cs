@@ -5,11 +5,8 @@ namespace VRFSelector.View.PipingCompoent
     using System.Windows.Controls;
     using VRFSelector.View.PipingCompoent.Enum;
     using System;
-    using VRFSelector.ViewProperty;
-    using VRFSelector.View.ViewResource;
     using VRFProject.Piping.PipingComponent;
     using VRFProject.Piping.PipingComponent.Device;
-    using VRFSelector.ViewProperty.Enum;
     using System.Windows.Threading;
     using System.Threading;
     using VRFSelector.View.ViewCommon;

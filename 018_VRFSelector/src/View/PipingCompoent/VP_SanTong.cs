@@ -3,7 +3,6 @@ using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingComponent;
 using PipingComponent = VRFProject.Piping.PipingComponent;
-using VRFControls;
 using System;
 using System.Windows.Media;
 using System.Windows.Controls;
@@ -12,7 +11,6 @@ using VRFSelector.View.ViewCommon;
 using VRFSelector.View.ViewCommon;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.PipingCompoent;
-using VRFModel.Model.MultiVersion;
 
 namespace VRFSelector.View.PipingCompoent
 {

@@ -4,16 +4,12 @@ using System.Windows.Media;
 using VRFSelector.View.ViewCommon;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFModel.Common;
-using VRFSelector.Language;
-using ViewModelW.ExpressionValidationRules;
 using VRFCommon.Units;
-using VRFWPFHelper;
 using VRFSelector.ViewModel;
 using VRFProject.Piping.PipingComponent.Device;
 using System.ComponentModel;
 using System.Windows.Threading;
 using VRFProject.Piping.PipingComponent;
-using VRFProject.Metadata;
 using System.Windows.Controls;
 
 

@@ -3,7 +3,6 @@ using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingComponent;
 using PipingComponent = VRFProject.Piping.PipingComponent;
-using VRFControls;
 using System;
 using System.Windows.Media;
 using System.Windows.Controls;
@@ -15,7 +14,6 @@ using VRFSelector.View.PipingCompoent;
 using System.ComponentModel;
 using VRFSelector.ViewModel.Model.PipingModel;
 using VRFProject.Piping.Enum;
-using VRFModel.Model.MultiVersion;
 
 namespace VRFSelector.View.PipingCompoent
 {

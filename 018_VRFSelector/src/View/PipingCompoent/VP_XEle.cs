@@ -3,14 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using VRFCommon;
-using VRFProject.Piping.PipingComponent.XDevice;
-using VRFProject.ViewModel.Model.PipingModel.Device;
-using VRFProject.ViewModel.Model.PipingModel.XDevice;
-using VRFProject.ViewModel.Model.XDevice;
 using VRFSelector.Common;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.View.ViewCommon;
-using VRFSelector.ViewModel.Model.PipingModel.XDevice;
 
 namespace VRFSelector.View.PipingCompoent
 {

@@ -7,7 +7,7 @@ using System.Windows.Media;
 using VRFCommon;
 using VRFModel.Canvas;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.Model;
 using VRFSelector.View.Dialog;
 using VRFSelector.ViewModel;

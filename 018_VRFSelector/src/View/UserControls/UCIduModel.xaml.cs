@@ -33,7 +33,7 @@ namespace VRFSelector.View.UserControls
                 this.UmatchWring.Visibility = Visibility.Collapsed;
                 this.RooftopWring.Visibility = Visibility.Collapsed;
             }
-            else if (type == SelectorType.UnMatchIndoor)
+            else if (type == SelectorType.Umatch)
             {
                 // Hidden rather than Collapsed, so the VRF wiring keeps its layout space under the
                 // other wiring.
@@ -42,7 +42,7 @@ namespace VRFSelector.View.UserControls
                 this.RooftopWring.Visibility = Visibility.Collapsed;
                 line.HorizontalAlignment = System.Windows.HorizontalAlignment.Left;
             }
-            else if (type == SelectorType.Rooftop)
+            else if (type == SelectorType.RoofTop)
             {
                 this.VRFWring.Visibility = Visibility.Hidden;
                 this.UmatchWring.Visibility = Visibility.Collapsed;

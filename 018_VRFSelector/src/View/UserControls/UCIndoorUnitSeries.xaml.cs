@@ -9,11 +9,8 @@ using VRFSelector.Common;
 using VRFSelector.Model;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.Common.PageConst;
-using VRFSelector.ViewModel.ModelManager;
-using VRFSelector.ViewModel.DbManager;
+using static VRFSelector.Common.PageConst;
 using VRFCommon.OEMConfigManager;
-using VRFSelector.Language.Resources;
 using VRFCommon;
 
 namespace VRFSelector.View.UserControls
@@ -63,7 +60,7 @@ namespace VRFSelector.View.UserControls
             {
                 // General selection binds to the full allowed series collection; any other
                 // selector type binds to the series of the currently selected indoor unit.
-                if (vmIndoor.m_SelectorType == SelectorType.General)
+                if (vmIndoor.m_SelectorType == SelectorType.VRF)
                 {
                     listBoxIndoorSeries.ItemsSource = vmIndoor.IndoorUnitSeriesAllowCollection;
                 }

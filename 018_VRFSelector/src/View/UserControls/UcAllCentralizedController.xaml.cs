@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using VRFSelector.ViewModel.Model;
-using VRFSelector.ViewModel.DbManager;
 
 
 namespace VRFSelector.View.UserControls
@@ -38,7 +37,7 @@ namespace VRFSelector.View.UserControls
             //对于universal ahu和fresh 这里显示port_1即可，显示要对应相应的BO端口
             switch (centralizedController.m_SelectorType)
             {
-                case VRFCommon.SelectorType.General:  //VRF
+                case VRFCommon.SelectorType.VRF:  //VRF
                     VRF_Port.Visibility = Visibility.Visible;
                     break;
                 case VRFCommon.SelectorType.ComMultiAhu:

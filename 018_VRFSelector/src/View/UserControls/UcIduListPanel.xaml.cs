@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using VRFProject.CentralizedController;
 using VRFSelector.Common;
 
 namespace VRFSelector.View.UserControls
@@ -17,7 +16,7 @@ namespace VRFSelector.View.UserControls
             // Other selector types leave both port panels at their XAML defaults.
             switch (idu.m_SelectorType) 
             {
-                case VRFCommon.SelectorType.General:  //VRF
+                case VRFCommon.SelectorType.VRF:  //VRF
                     IDU_Port.Visibility = Visibility.Visible;
                     COM_Port.Visibility = Visibility.Collapsed;
                     break;

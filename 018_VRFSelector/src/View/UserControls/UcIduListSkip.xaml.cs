@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using VRFProject.OutdoorUnit.ModelPic;
 using VRFSelector.Common;
 
 namespace VRFSelector.View.UserControls

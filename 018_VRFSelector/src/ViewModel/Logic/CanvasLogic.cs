@@ -12,7 +12,6 @@ using VRFSelectionCanvas;
 using VRFSelectionCanvas.Model;
 using VRFSelectionCanvas.Enum;
 using VRFSelector.Model;
-using VRFSelector.ViewModel.VM;
 
 namespace VRFSelector.ViewModel.Logic
 {
@@ -56,7 +55,7 @@ namespace VRFSelector.ViewModel.Logic
 
                     // System-type nodes have no floor, so they get no building floor node. Every
                     // other type is linked to the floor with the matching guid.
-                    if (item.TreeNodeType == TreeNodeType.System)
+                    if (item.TreeNodeType == TreeNodeType.SystemNode)
                     {
                         systemTree.UndeployedDevices.Add(new SystemFloorNode(item, null));
                     }
@@ -90,7 +89,7 @@ namespace VRFSelector.ViewModel.Logic
             DeviceData device = new DeviceData();
             device.m_TopViewType = "FS-EL";
             device.m_DeviceGuid = Guid.NewGuid();
-            device.m_BlockType = BlockType.PIPE_VERTICAL;
+            device.m_BlockType = BlockType.VerticalPipe;
             device.m_FloorGuid = vmCanvas.m_WorkingLayer.FloorGuid;
             device.m_LayerGuid = vmCanvas.m_WorkingLayer.LayerGuid;
             device.m_DeviceWindMode = WindMode.Standard;
@@ -103,7 +102,7 @@ namespace VRFSelector.ViewModel.Logic
         public DeviceData SetIndoorData(SystemIDU idu,VmSelectionCanvas vmCanvas,bool IsEdit)
         {
             DeviceData model = new DeviceData();
-            model.m_BlockType = BlockType.INDOOR;
+            model.m_BlockType = BlockType.Indoor;
             // When editing, the layer guid stays unset so the device does not take the working
             // layer. The floor guid is always the working floor.
             if (!IsEdit)
@@ -171,7 +170,7 @@ namespace VRFSelector.ViewModel.Logic
             model.m_LayerGuid = vmCanvas.m_WorkingLayer.LayerGuid;
             model.m_SysGuid = system.m_GuidSelf;
             model.m_DeviceGuid = unit.m_GuidSelf;
-            model.m_BlockType = BlockType.ODU;
+            model.m_BlockType = BlockType.Outdoor;
             model.m_Name = system.m_ODUName;
             model.m_Model = unit.m_BasicUnit.m_strModel;
             model.m_CustomerModel = unit.m_BasicUnit.m_strModelCustomer;
@@ -196,26 +195,26 @@ namespace VRFSelector.ViewModel.Logic
             // can differ from the type passed in.
             switch (type)
             {
-                case BlockType.BRANCH_T4:
+                case BlockType.BranchT4:
                     model.m_Length = 20;
                     model.m_Width = 60;
                     model.m_Height = 10;
-                    model.m_BlockType = BlockType.BRANCH_T4;
+                    model.m_BlockType = BlockType.BranchT4;
                     model.m_TopViewType = "Branch-T4";
                     break;
-                case BlockType.BRANCH_T8:
+                case BlockType.BranchT8:
                     model.m_Length = 20;
                     model.m_Width = 100;
                     model.m_Height = 10;
-                    model.m_BlockType = BlockType.BRANCH_T8;
+                    model.m_BlockType = BlockType.BranchT8;
                     model.m_TopViewType = "Branch-T8";
                     break;
-                case BlockType.BRANCH_Y:
+                case BlockType.BranchY:
                 default:
                     model.m_Length = 15;
                     model.m_Width = 30;
                     model.m_Height = 10;
-                    model.m_BlockType = BlockType.BRANCH_Y;
+                    model.m_BlockType = BlockType.BranchY;
                     model.m_TopViewType = "Branch-Y";
                     break;
             }

@@ -11,15 +11,10 @@ using VRFSelectionLogic.IndoorDesignContext;
 using VRFSelector.Model;
 using VRFSelectionLogic.Common;
 using VRFModel.Enum;
-using VRFModel.IndoorUnit.Combination;
-using VRFModel.OutdoorUnit.Combination;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
-using VRFCommon.Log;
-using VRFSelector.CommonHelper;
 using VRFDataBase;
-using VRFSelector.DataBaseHelper;
 
 namespace VRFSelector.ViewModel.Logic
 {
@@ -264,7 +259,7 @@ namespace VRFSelector.ViewModel.Logic
             idu.IsAboveOdu = dgnContext.m_IsAboveOdu;
             // Units above the outdoor unit store the height difference as a negative value.
             // Example: 5 above gives -5, and 5 below gives 5.
-            if (idu.IsAboveOdu == DropFromIdu.IsAboveODU)
+            if (idu.IsAboveOdu == DropFromIdu.IduAbove)
             {
                 idu.DropFromOdu = -dgnContext.m_douFailToODU.UIValue;
             }
@@ -469,7 +464,7 @@ namespace VRFSelector.ViewModel.Logic
                     case VRFModel.Enum.IDUType.Duct:
                         idu = this.GetDuctSeriesByKey(key);
                         break;
-                    case VRFModel.Enum.IDUType.Normal:
+                    case VRFModel.Enum.IDUType.NormalIDU:
                         idu = this.GetNormalSeriesByKey(key);
                         break;
                     case VRFModel.Enum.IDUType.AHU_unmatch:
@@ -502,7 +497,7 @@ namespace VRFSelector.ViewModel.Logic
                         idu = this.GetDuctSeriesByKey(key);
                         break;
                     case VRFModel.Enum.IDUType.NewFreshAir:
-                    case VRFModel.Enum.IDUType.Normal:
+                    case VRFModel.Enum.IDUType.NormalIDU:
                     case VRFModel.Enum.IDUType.ERV:
                     case VRFModel.Enum.IDUType.UnitMix:
                     case VRFModel.Enum.IDUType.AHU_unmatch:
@@ -634,7 +629,7 @@ namespace VRFSelector.ViewModel.Logic
         {
             switch (iduType)
             {
-                case VRFModel.Enum.IDUType.Normal:
+                case VRFModel.Enum.IDUType.NormalIDU:
                 case VRFModel.Enum.IDUType.Duct:
                 case VRFModel.Enum.IDUType.AHU_unmatch:
                 case VRFModel.Enum.IDUType.SUB:
@@ -736,8 +731,8 @@ namespace VRFSelector.ViewModel.Logic
                                     }
                                     else
                                     {
-                                        tmpSP.SetValue(value, PressureUnit.inWg);
-                                        tmpSP2.SetValue(value, PressureUnit.inWg);
+                                        tmpSP.SetValue(value, PressureUnit.inWG);
+                                        tmpSP2.SetValue(value, PressureUnit.inWG);
                                     }
                                     // The lower bound is the option value minus 50 in calculation
                                     // units, floored at 0. Example: 80 gives 30, and 30 gives 0.
@@ -801,8 +796,8 @@ namespace VRFSelector.ViewModel.Logic
                                 }
                                 else
                                 {
-                                    tmpSP.SetValue(value, PressureUnit.inWg);
-                                    tmpSP2.SetValue(value2, PressureUnit.inWg);
+                                    tmpSP.SetValue(value, PressureUnit.inWG);
+                                    tmpSP2.SetValue(value2, PressureUnit.inWG);
                                 }
                                 // The Duct and AHU_unmatch lower bound is the low value minus 20,
                                 // floored at 0. Example: 50 gives 30, and 15 gives 0. The high

@@ -54,7 +54,7 @@ namespace VRFSelector.ViewModel.Logic
             DBIDUSpecificationMetricHelper IDUMetric = DBIDUSpecificationMetricHelper.GetInstance();
             Source_IDUImperial = new DataTable();
             Source_IDUMetric = new DataTable();
-            List<ModelUnits> IDU1 = IndoorUnits.FindAll(item => item.m_SelectorType == SelectorType.UnMatchODU);
+            List<ModelUnits> IDU1 = IndoorUnits.FindAll(item => item.m_SelectorType == SelectorType.Umatch);
             Source_IDUImperial = IDUImpl.IDUSpecificationImperial_Umatch;
             Source_IDUMetric = IDUMetric.IDUSpecificationMetric_Umatch;
             // Both calls share the same dictionary, so a system holding both kinds gets its
@@ -62,7 +62,7 @@ namespace VRFSelector.ViewModel.Logic
             SetIDUParametersData(ParametersData, IDU1, Source_IDUImperial, Source_IDUMetric, 2);
             DataTable Source_RoofTopImperial = new DataTable();
             DataTable Source_RoofTopMetric = new DataTable();
-            List<ModelUnits> IDU2 = IndoorUnits.FindAll(item => item.m_SelectorType == SelectorType.RoofTopIDU);
+            List<ModelUnits> IDU2 = IndoorUnits.FindAll(item => item.m_SelectorType == SelectorType.RoofTop);
             Source_RoofTopImperial = IDUImpl.IDUSpecificationImperial_RoofTop;
             Source_RoofTopMetric = IDUMetric.IDUSpecificationMetric_RoofTop;
             SetIDUParametersData(ParametersData, IDU2, Source_RoofTopImperial, Source_RoofTopMetric, 4);
@@ -208,19 +208,19 @@ namespace VRFSelector.ViewModel.Logic
             DBODUSpecificationMetricHelper ODUMetric = DBODUSpecificationMetricHelper.GetInstance();
             Source_ODUImperical = new DataTable();
             Source_ODUMetric = new DataTable();
-            List<ModelUnits> ODU1 = OutdoorUnits.FindAll(item => item.m_SelectorType == SelectorType.ODU);
+            List<ModelUnits> ODU1 = OutdoorUnits.FindAll(item => item.m_SelectorType == SelectorType.VRF);
             Source_ODUImperical = ODUImpl.ODUSpecificationImperical_VRF;
             Source_ODUMetric = ODUMetric.ODUSpecificationMetric_VRF;
             SetODUParametersData(ParametersData, ODU1, Source_ODUImperical, Source_ODUMetric, 1);
             DataTable Source_UmatchODUImperial = new DataTable();
             DataTable Source_UmatchODUMetric = new DataTable();
             List<PreferenceParameters> parameterses = new List<PreferenceParameters>();
-            List<ModelUnits> ODU2 = OutdoorUnits.FindAll(item => item.m_SelectorType == SelectorType.UnMatchODU);
+            List<ModelUnits> ODU2 = OutdoorUnits.FindAll(item => item.m_SelectorType == SelectorType.Umatch);
             Source_UmatchODUImperial = ODUImpl.ODUSpecificationImperical_Umatch;
             Source_UmatchODUMetric = ODUMetric.ODUSpecificationMetric_Umatch;
             // Passing UnMatchODU switches to the lookup keyed by the paired indoor model instead
             // of the outdoor model.
-            SetODUParametersData(ParametersData, ODU2, Source_UmatchODUImperial, Source_UmatchODUMetric, 3, SelectorType.UnMatchODU);
+            SetODUParametersData(ParametersData, ODU2, Source_UmatchODUImperial, Source_UmatchODUMetric, 3, SelectorType.Umatch);
             return ParametersData;
         }
 
@@ -229,7 +229,7 @@ namespace VRFSelector.ViewModel.Logic
         /// region and water-cooled filters below; any other value leaves both value sections empty
         /// apart from their header rows.
         /// </summary>
-        private void SetODUParametersData(Dictionary<string, List<DataTable>> ParametersData, List<ModelUnits> OutdoorUnits, DataTable Source_ODUImperical, DataTable Source_ODUMetric, int Type, SelectorType SelectorType = SelectorType.ODU)
+        private void SetODUParametersData(Dictionary<string, List<DataTable>> ParametersData, List<ModelUnits> OutdoorUnits, DataTable Source_ODUImperical, DataTable Source_ODUMetric, int Type, SelectorType SelectorType = SelectorType.VRF)
         {
             for (int i = 0; i < OutdoorUnits.Count; i++)
             {

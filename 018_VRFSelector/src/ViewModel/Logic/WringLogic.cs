@@ -1,5 +1,4 @@
 using System;
-using VRFSelector.ViewModel.VModel;
 using VRFSelector.Common;
 
 

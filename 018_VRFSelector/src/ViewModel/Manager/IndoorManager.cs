@@ -6,7 +6,6 @@ using VRFSelector.Common;
 using VRFModel.Enum;
 using VRFSelector.ViewModel.Manager;
 using VRFCommon;
-using VRFSelector.ViewModel.VM;
 using VRFSelector.ViewModel.Model;
 using System.Windows;
 using System.Windows.Threading;

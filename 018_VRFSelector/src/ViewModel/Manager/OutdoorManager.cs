@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using VRFSelector.Model;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.OutdoorModel;
-using VRFSelector.ViewModel.VM;
 using VRFSelector.Common;
 
 namespace VRFSelector.ViewModel.Manager

@@ -3,9 +3,7 @@ using System;
 namespace VRFSelector.ViewModel.Manager
 {
     using VRFModel.Common;
-    using VRFSelectionCanvas.Model.CAD;
     using VRFSelector.ViewModel.Model.DrawingModel;
-    using VRFSelector.ViewModel.Common;
     using VRFProject;
     using VRFProject.Project;
     using VRFModel.Enum;

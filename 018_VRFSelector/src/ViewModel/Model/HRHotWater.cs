@@ -1,8 +1,5 @@
-using CSharpControlLib.CustomControls;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using VRFDataBase.Service;
-using CSharpControlLib.CustomControls.CustomGridControl;
 using VRFCommon.Units;
 
 namespace VRFSelector.ViewModel.Model

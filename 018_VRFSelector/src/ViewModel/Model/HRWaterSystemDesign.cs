@@ -1,7 +1,5 @@
-using PMX_Prepare_Project.Model;
 using System;
 using VRFCommon;
-using VRFDataBase.Service;
 
 namespace VRFSelector.ViewModel.Model
 {

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using VRFCommon;
 using VRFSelector.Model;
-using VRFSelector.Model.ELV;
-using VRFSelector.Model.WiringBuildInModel.SwitcheControlWiring;
-using VRFSelector.Model.WiringBuildInModel.SwitchePowWiring;
 using VRFSelector.ViewModel.Model.WringModel;
 
 namespace VRFSelector.ViewModel.Model

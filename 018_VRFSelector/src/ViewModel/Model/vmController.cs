@@ -11,7 +11,6 @@ using VRFModel;
 using VRFModel.Common;
 using VRFProject.IndoorUnit;
 using VRFModel.Enum;
-using VRFSelector.ViewModel.Dealer;
 
 namespace VRFSelector.ViewModel.Model
 {
@@ -62,7 +61,7 @@ namespace VRFSelector.ViewModel.Model
             // Any indoor unit type other than Normal asks the database for fresh-air controllers.
             switch (idu.IDUType)
             {
-                case VRFModel.Enum.IDUType.Normal:
+                case VRFModel.Enum.IDUType.NormalIDU:
                     isfreshairControl = false;
                     break;
                 default:
@@ -140,7 +139,7 @@ namespace VRFSelector.ViewModel.Model
             // for every unit in the list. The list must contain at least one unit.
             switch (IDUs[0].IDUType)
             {
-                case VRFModel.Enum.IDUType.Normal:
+                case VRFModel.Enum.IDUType.NormalIDU:
                     isFreshAirController = false;
                     break;
                 default:
@@ -253,8 +252,8 @@ namespace VRFSelector.ViewModel.Model
                     {
                         // Only these five types count toward the unit's controller total. Entire
                         // and any other types are left out.
-                        n = CurrentIDU.m_obController.Count(p => p.m_ControllerType == VRFModel.Enum.ControllerType.WallController
-                        || p.m_ControllerType == VRFModel.Enum.ControllerType.LinKongYiQi
+                        n = CurrentIDU.m_obController.Count(p => p.m_ControllerType == VRFModel.Enum.ControllerType.XK
+                        || p.m_ControllerType == VRFModel.Enum.ControllerType.LC
                         || p.m_ControllerType == VRFModel.Enum.ControllerType.Malfunction
                         || p.m_ControllerType == VRFModel.Enum.ControllerType.COMMON
                         || p.m_ControllerType == VRFModel.Enum.ControllerType.Gateway
@@ -407,10 +406,10 @@ namespace VRFSelector.ViewModel.Model
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
             int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
             int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.WallController);
+            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
             int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
             int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LinKongYiQi);
+            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
             // The checks run against the selection as it stands before the new controller of the
             // given type is added. Only the first rule that fails reports a message.
             VRFCommon.SelectorType currentType = currentSystem.m_SelectorType;
@@ -441,7 +440,7 @@ namespace VRFSelector.ViewModel.Model
                     }
                     // In a Dry system, Entire and LinKongYiQi both require at least one COMMON
                     // controller already selected.
-                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LinKongYiQi) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LC) && (jzqn == 0))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17010");
                         result = false;
@@ -464,7 +463,7 @@ namespace VRFSelector.ViewModel.Model
                     switch(m_ControllerType)
                     {
                         case ControllerType.COMMON:
-                        case ControllerType.WallController:
+                        case ControllerType.XK:
                         case ControllerType.Malfunction:
                             if(globaln > 0)
                             {
@@ -494,7 +493,7 @@ namespace VRFSelector.ViewModel.Model
                             }
                             break;
                         // LinKongYiQi and Entire have no limit in AC systems.
-                        case ControllerType.LinKongYiQi:
+                        case ControllerType.LC:
                             break;
                     }
                     break;
@@ -526,10 +525,10 @@ namespace VRFSelector.ViewModel.Model
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
             int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
             int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.WallController);
+            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
             int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
             int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LinKongYiQi);
+            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
               
             VRFCommon.SelectorType currentType = this.currentSystem.m_SelectorType;
             switch (currentType)
@@ -550,7 +549,7 @@ namespace VRFSelector.ViewModel.Model
                         result = false;
                         break;
                     }
-                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LinKongYiQi) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LC) && (jzqn == 0))
                     {
                         mes.Add(MesType.Error, "W17010");
                         result = false;
@@ -567,7 +566,7 @@ namespace VRFSelector.ViewModel.Model
                     switch (m_ControllerType)
                     {
                         case ControllerType.COMMON:
-                        case ControllerType.WallController:
+                        case ControllerType.XK:
                         case ControllerType.Malfunction:
                             if (globaln > 0)
                             {
@@ -596,7 +595,7 @@ namespace VRFSelector.ViewModel.Model
                                 break;
                             }
                             break;
-                        case ControllerType.LinKongYiQi:
+                        case ControllerType.LC:
                             break;
                     }
                     break;
@@ -639,10 +638,10 @@ namespace VRFSelector.ViewModel.Model
            int n = SelectControllerCollection.Count;//室内机已选的控制器数               
            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
-           int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.WallController);
+           int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
-           int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LinKongYiQi);
+           int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {
@@ -670,10 +669,10 @@ namespace VRFSelector.ViewModel.Model
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
             int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
             int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.WallController);
+            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
             int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
             int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LinKongYiQi);
+            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {

@@ -90,7 +90,7 @@ namespace VRFSelector.ViewModel.PipingModel
             });
             #endregion
 
-            base.PipingCommHandler();
+            PipingCommHandler();
         }
         private void _HRPipingSys_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -373,7 +373,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         grp.m_EleColl.Add(IDU);
                     }
                     return;
-                case DevType.AHUKit:
+                case DevType.AHUKIT:
                     VPEle = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.AHUKIT, Dev, RootReferPt);
                     if (VPEle != null)
                     {
@@ -1070,7 +1070,7 @@ namespace VRFSelector.ViewModel.PipingModel
             }
             switch (Dev.m_DevType)
             {
-                case DevType.AHUKit:
+                case DevType.AHUKIT:
                     P_AHUKIT idu = Dev as P_AHUKIT;
                     VP_BaseDevELe idu_Ele = PipingCompoentFactory.GetVPEle(idu.m_GuidSelf);
                     if (idu_Ele != null)
@@ -1514,7 +1514,7 @@ namespace VRFSelector.ViewModel.PipingModel
             {
                 switch (IDU.m_DevType)
                 {
-                    case DevType.AHUKit:
+                    case DevType.AHUKIT:
                         P_AHUKIT idu = IDU as P_AHUKIT;
                         VP_BaseDevELe idu_Ele = PipingCompoentFactory.GetVPEle(idu.m_GuidSelf);
                         // An AHU kit not yet connected upstream has no pipes worth reporting, and

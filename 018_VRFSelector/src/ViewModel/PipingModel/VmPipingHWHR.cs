@@ -386,7 +386,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.AHUKit://150mm*100mm，标准图形
+				case DevType.AHUKIT://150mm*100mm，标准图形
 					Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.AHUKIT, Dev, RootReferPt);
 					if (Ele != null)
 					{
@@ -1269,7 +1269,7 @@ namespace VRFSelector.ViewModel.PipingModel
 
 			switch (Dev.m_DevType)
 			{
-				case DevType.AHUKit:
+				case DevType.AHUKIT:
 					P_AHUKIT AHU = Dev as P_AHUKIT;
 					VP_BaseDevELe AHUEle = PipingCompoentFactory.GetVPEle(AHU.m_GuidSelf);
 					if (AHUEle != null)
@@ -1785,7 +1785,7 @@ namespace VRFSelector.ViewModel.PipingModel
 			{
 				switch (idu.m_DevType)
 				{
-					case DevType.AHUKit:
+					case DevType.AHUKIT:
 						P_AHUKIT AHU = idu as P_AHUKIT;
 						VP_BaseDevELe AHUEle = PipingCompoentFactory.GetVPEle(AHU.m_GuidSelf);
 						// Only AHU kits connected upstream are checked, and a null view pipe is

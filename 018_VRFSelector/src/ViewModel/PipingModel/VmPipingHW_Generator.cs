@@ -225,7 +225,7 @@ namespace VRFSelector.ViewModel.PipingModel
             }
             catch (Exception ex)
             {
-                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.fatal, ex);
+                VRFCommon.VRFHelper.Logger.Log(VRFCommon.LogType.Fatal, ex);
             }
         }
 
@@ -382,7 +382,7 @@ namespace VRFSelector.ViewModel.PipingModel
                     break;
                 // The two generator sides are walked first; the pipe toward the outdoor unit is
                 // not followed here, so the outdoor side never joins an indoor group.
-                case DevType.BranchGenerator:
+                case DevType.GeneratorBranch:
                     var BranchGenerator = Dev as BranchGenerator;
                     InitIdrPipingGroup(grp, BranchGenerator.m_ToGenerator1.m_NextDev, RootReferPt);
                     InitIdrPipingGroup(grp, BranchGenerator.m_ToGenerator2.m_NextDev, RootReferPt);
@@ -929,7 +929,7 @@ namespace VRFSelector.ViewModel.PipingModel
             // and T8 branches report their own pipes but do not recurse further.
             switch (Dev.m_DevType)
             {
-                case DevType.BranchGenerator:
+                case DevType.GeneratorBranch:
                     {
                         var item = Dev as BranchGenerator;
                         // A device with no view element on the canvas is skipped together with

@@ -268,7 +268,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         }
                         break;
                     }
-                case DevType.AHUKit:
+                case DevType.AHUKIT:
                     //IDU组进行组件化
                     {
                         VP_BaseDevELe ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.AHUKIT, Dev, RootReferPt);

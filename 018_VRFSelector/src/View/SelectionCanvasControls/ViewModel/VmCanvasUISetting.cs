@@ -4,21 +4,16 @@ using System.IO;
 using System.Linq;
 using System.Windows.Media;
 using System.Xml.Linq;
-using VRFCAD;
 using VRFCommon;
 using VRFCommon.Enum;
 using VRFCommon.Helper;
 using VRFModel.Enum;
 using VRFProject.Canvas;
 using VRFProject.Project;
-using VRFSelector.Common.PageConst;
-using VRFSelector.Language;
-using VRFSelector.Language.Multilingual;
-using VRFSelector.View.SelectionCanvasControls.Model;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.DrawingModel;
 using VRFSelectionCanvas.Model;
-using VRFSelectionCanvas.Util;
 
 namespace VRFSelector.View.SelectionCanvasControls.ViewModel
 {
@@ -280,9 +275,9 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             {
                 GradientStops = new GradientStopCollection
                 {
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointFreeColor), 0),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointFreeColor1), 0.5),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointFreeColor2), 1)
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointFreeStartColor), 0),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointFreeMidColor), 0.5),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointFreeEndColor), 1)
                 }
             };
 
@@ -290,36 +285,36 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             {
                 GradientStops = new GradientStopCollection
                 {
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointOverColor), 0),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointOverColor1), 0.5),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointOverColor2), 1)
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointOverStartColor), 0),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointOverMidColor), 0.5),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointOverEndColor), 1)
                 }
             };
             IsDrag = new RadialGradientBrush
             {
                 GradientStops = new GradientStopCollection
                 {
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDragColor), 0),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDragColor1), 0.5),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDragColor2), 1)
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDragStartColor), 0),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDragMidColor), 0.5),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDragEndColor), 1)
                 }
             };
             IsLock = new RadialGradientBrush
             {
                 GradientStops = new GradientStopCollection
                 {
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointLockColor), 0),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointLockColor1), 0.5),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointLockColor2), 1)
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointLockStartColor), 0),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointLockMidColor), 0.5),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointLockEndColor), 1)
                 }
             };
             IsDrawing = new RadialGradientBrush
             {
                 GradientStops = new GradientStopCollection
                 {
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDrawingColor), 0),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDrawingColor1), 0.5),
-                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.PointDrawingColor2), 1)
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDrawingStartColor), 0),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDrawingMidColor), 0.5),
+                    new GradientStop(CanvasUISetting.ColorCustomerToColor(UISettingType.pointDrawingEndColor), 1)
 
                 }
             };
@@ -493,53 +488,53 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             // and text use ARGBFont (one colour).
             switch (uISettingType)
             {
-                case UISettingType.PipeColor:
+                case UISettingType.pipeColor:
                     uISettingModel.PipeColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBLine, canvasUISetting.PipeColor);
                     break;
 
-                case UISettingType.DeviceColor:
+                case UISettingType.deviceColor:
                     uISettingModel.DeviceColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBLine, canvasUISetting.DeviceColor);
                     break;
 
-                case UISettingType.PointFreeColor:
-                case UISettingType.PointFreeColor1:
-                case UISettingType.PointFreeColor2:
+                case UISettingType.pointFreeStartColor:
+                case UISettingType.pointFreeMidColor:
+                case UISettingType.pointFreeEndColor:
                     uISettingModel.PointFreeColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointFreeColor);
                     break;
 
-                case UISettingType.PointLockColor:
-                case UISettingType.PointLockColor1:
-                case UISettingType.PointLockColor2:
+                case UISettingType.pointLockStartColor:
+                case UISettingType.pointLockMidColor:
+                case UISettingType.pointLockEndColor:
                     uISettingModel.PointLockColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointLockColor);
                     break;
 
-                case UISettingType.PointOverColor:
-                case UISettingType.PointOverColor1:
-                case UISettingType.PointOverColor2:
+                case UISettingType.pointOverStartColor:
+                case UISettingType.pointOverMidColor:
+                case UISettingType.pointOverEndColor:
                     uISettingModel.PointOverColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointOverColor);
                     break;
 
-                case UISettingType.PointDragColor:
-                case UISettingType.PointDragColor1:
-                case UISettingType.PointDragColor2:
+                case UISettingType.pointDragStartColor:
+                case UISettingType.pointDragMidColor:
+                case UISettingType.pointDragEndColor:
                     uISettingModel.PointDragColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointDragColor);
                     break;
 
-                case UISettingType.PointDrawingColor:
-                case UISettingType.PointDrawingColor1:
-                case UISettingType.PointDrawingColor2:
+                case UISettingType.pointDrawingStartColor:
+                case UISettingType.pointDrawingMidColor:
+                case UISettingType.pointDrawingEndColor:
                     uISettingModel.PointDrawingColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointDrawingColor);
                     break;
 
-                case UISettingType.CanvasFillColor:
+                case UISettingType.canvasFillColor:
                     uISettingModel.CanvasFillColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.CanvasFillColor);
                     break;
 
-                case UISettingType.AreaRulerColor:
+                case UISettingType.areaRulerColor:
                     uISettingModel.AreaRulerColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.AreaRulerColor);
                     break;
 
-                case UISettingType.BackgroudColor:
+                case UISettingType.backgroudColor:
                     uISettingModel.BackgroudColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.BackgroudColor);
                     break;
 
@@ -672,44 +667,44 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
         {
             switch (uISettingType)
             {
-                case UISettingType.PipeColor:
+                case UISettingType.pipeColor:
                     return CanvasUISetting.PipeColor;
 
-                case UISettingType.DeviceColor:
+                case UISettingType.deviceColor:
                     return CanvasUISetting.DeviceColor;
 
-                case UISettingType.PointFreeColor:
-                case UISettingType.PointFreeColor1:
-                case UISettingType.PointFreeColor2:
+                case UISettingType.pointFreeStartColor:
+                case UISettingType.pointFreeMidColor:
+                case UISettingType.pointFreeEndColor:
                     return CanvasUISetting.PointFreeColor;
 
-                case UISettingType.PointLockColor:
-                case UISettingType.PointLockColor1:
-                case UISettingType.PointLockColor2:
+                case UISettingType.pointLockStartColor:
+                case UISettingType.pointLockMidColor:
+                case UISettingType.pointLockEndColor:
                     return CanvasUISetting.PointLockColor;
 
-                case UISettingType.PointOverColor:
-                case UISettingType.PointOverColor1:
-                case UISettingType.PointOverColor2:
+                case UISettingType.pointOverStartColor:
+                case UISettingType.pointOverMidColor:
+                case UISettingType.pointOverEndColor:
                     return CanvasUISetting.PointOverColor;
 
-                case UISettingType.PointDragColor:
-                case UISettingType.PointDragColor1:
-                case UISettingType.PointDragColor2:
+                case UISettingType.pointDragStartColor:
+                case UISettingType.pointDragMidColor:
+                case UISettingType.pointDragEndColor:
                     return CanvasUISetting.PointDragColor;
 
-                case UISettingType.PointDrawingColor:
-                case UISettingType.PointDrawingColor1:
-                case UISettingType.PointDrawingColor2:
+                case UISettingType.pointDrawingStartColor:
+                case UISettingType.pointDrawingMidColor:
+                case UISettingType.pointDrawingEndColor:
                     return CanvasUISetting.PointDrawingColor;
 
-                case UISettingType.CanvasFillColor:
+                case UISettingType.canvasFillColor:
                     return CanvasUISetting.CanvasFillColor;
 
-                case UISettingType.BackgroudColor:
+                case UISettingType.backgroudColor:
                     return CanvasUISetting.BackgroudColor;
 
-                case UISettingType.AreaRulerColor:
+                case UISettingType.areaRulerColor:
                     return CanvasUISetting.AreaRulerColor;
 
                 case UISettingType.DeviceInfoColor:
@@ -752,25 +747,25 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     {
                         // The 1 and 2 point variants have no entry of their own. All three colours
                         // of a point state live in the single element keyed by the base type.
-                        case UISettingType.PointFreeColor1:
+                        case UISettingType.pointFreeMidColor:
 
-                        case UISettingType.PointFreeColor2:
+                        case UISettingType.pointFreeEndColor:
 
-                        case UISettingType.PointLockColor1:
+                        case UISettingType.pointLockMidColor:
 
-                        case UISettingType.PointLockColor2:
+                        case UISettingType.pointLockEndColor:
 
-                        case UISettingType.PointOverColor1:
+                        case UISettingType.pointOverMidColor:
 
-                        case UISettingType.PointOverColor2:
+                        case UISettingType.pointOverEndColor:
 
-                        case UISettingType.PointDragColor1:
+                        case UISettingType.pointDragMidColor:
 
-                        case UISettingType.PointDragColor2:
+                        case UISettingType.pointDragEndColor:
 
-                        case UISettingType.PointDrawingColor1:
+                        case UISettingType.pointDrawingMidColor:
 
-                        case UISettingType.PointDrawingColor2:
+                        case UISettingType.pointDrawingEndColor:
                             break;
                         default:
                             // Matches on the integer stored in UISettingType. Every
@@ -857,55 +852,55 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
 
                     switch (EM)
                     {
-                        case UISettingType.PipeColor:
+                        case UISettingType.pipeColor:
                             // Line types carry two colours; the third slot is null.
                             CanvasUISetting.PipeColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], null);
                             break;
 
-                        case UISettingType.DeviceColor:
+                        case UISettingType.deviceColor:
                             CanvasUISetting.DeviceColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], null);
                             break;
 
-                        case UISettingType.PointFreeColor:
-                        case UISettingType.PointFreeColor1:
-                        case UISettingType.PointFreeColor2:
+                        case UISettingType.pointFreeStartColor:
+                        case UISettingType.pointFreeMidColor:
+                        case UISettingType.pointFreeEndColor:
                             CanvasUISetting.PointFreeColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], ocs[2]);
                             break;
 
-                        case UISettingType.PointLockColor:
-                        case UISettingType.PointLockColor1:
-                        case UISettingType.PointLockColor2:
+                        case UISettingType.pointLockStartColor:
+                        case UISettingType.pointLockMidColor:
+                        case UISettingType.pointLockEndColor:
                             CanvasUISetting.PointLockColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], ocs[2]);
                             break;
 
-                        case UISettingType.PointOverColor:
-                        case UISettingType.PointOverColor1:
-                        case UISettingType.PointOverColor2:
+                        case UISettingType.pointOverStartColor:
+                        case UISettingType.pointOverMidColor:
+                        case UISettingType.pointOverEndColor:
                             CanvasUISetting.PointOverColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], ocs[2]);
                             break;
 
-                        case UISettingType.PointDragColor:
-                        case UISettingType.PointDragColor1:
-                        case UISettingType.PointDragColor2:
+                        case UISettingType.pointDragStartColor:
+                        case UISettingType.pointDragMidColor:
+                        case UISettingType.pointDragEndColor:
                             CanvasUISetting.PointDragColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], ocs[2]);
                             break;
 
-                        case UISettingType.PointDrawingColor:
-                        case UISettingType.PointDrawingColor1:
-                        case UISettingType.PointDrawingColor2:
+                        case UISettingType.pointDrawingStartColor:
+                        case UISettingType.pointDrawingMidColor:
+                        case UISettingType.pointDrawingEndColor:
                             CanvasUISetting.PointDrawingColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, ocs[1], ocs[2]);
                             break;
 
-                        case UISettingType.CanvasFillColor:
+                        case UISettingType.canvasFillColor:
                             // Fill and text types carry one colour; Color1 and Color2 are null.
                             CanvasUISetting.CanvasFillColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, null, null);
                             break;
 
-                        case UISettingType.BackgroudColor:
+                        case UISettingType.backgroudColor:
                             CanvasUISetting.BackgroudColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, null, null);
                             break;
 
-                        case UISettingType.AreaRulerColor:
+                        case UISettingType.areaRulerColor:
                             CanvasUISetting.AreaRulerColor = new ColorMannagement(colorType, ocs[0], Thickness, Size, Opcity, null, null);
                             break;
 
@@ -962,25 +957,25 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             {
                 switch (uISettingType)
                 {
-                    case UISettingType.PointFreeColor1:
+                    case UISettingType.pointFreeMidColor:
 
-                    case UISettingType.PointFreeColor2:
+                    case UISettingType.pointFreeEndColor:
 
-                    case UISettingType.PointLockColor1:
+                    case UISettingType.pointLockMidColor:
 
-                    case UISettingType.PointLockColor2:
+                    case UISettingType.pointLockEndColor:
 
-                    case UISettingType.PointOverColor1:
+                    case UISettingType.pointOverMidColor:
 
-                    case UISettingType.PointOverColor2:
+                    case UISettingType.pointOverEndColor:
 
-                    case UISettingType.PointDragColor1:
+                    case UISettingType.pointDragMidColor:
 
-                    case UISettingType.PointDragColor2:
+                    case UISettingType.pointDragEndColor:
 
-                    case UISettingType.PointDrawingColor1:
+                    case UISettingType.pointDrawingMidColor:
 
-                    case UISettingType.PointDrawingColor2:
+                    case UISettingType.pointDrawingEndColor:
                         break;
                     default:
                         XElement ColorMannagementModel = root.Elements("ColorMannagementModel").FirstOrDefault(item => Int32.Parse(item.Element("UISettingType").Attribute("Value").Value) == (int)uISettingType);

@@ -203,7 +203,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
         /// </summary>
         public bool DrawingDeviceVmPipe()
         {
-            if (DraggedMiddlePoint.PointModel.PointPosition == PointPosition.Start && DraggedMiddlePoint.PointModel.PointStatus != PointStatus.Decided)
+            if (DraggedMiddlePoint.PointModel.PointPosition == PointPosition.StartPoint && DraggedMiddlePoint.PointModel.PointStatus != PointStatus.Decided)
             {
                 // The pipe's point order is reversed only when the start point being dragged sits
                 // at index 0. A start point already at the end is used as it is.
@@ -238,7 +238,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     case PointStatus.Decided:
                         break;
                     default:
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Normal;
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree;
                         break;
                 }
 
@@ -263,7 +263,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                         // Decided points keep their status even when the drag on them ends.
                         if (DraggedMiddlePoint.PointModel.PointStatus != PointStatus.Decided)
                         {
-                            DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Normal;
+                            DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree;
                         }
                         UpdatePreviewPoints(false);
                         PreviewDraggedMiddlePoint = null;
@@ -282,7 +282,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     }
                     else
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.Normal;
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsFree;
                         UpdatePreviewPoints(false);
                         PreviewDraggedMiddleLine = null;
                         DraggedMiddleLine = null;

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using VRFSelector.ViewModel;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
-using VRFSelectionCanvas.Helper;
 using VRFSelectionCanvas.Model;
 
 namespace VRFSelector.View.SelectionCanvasControls.ViewModel
@@ -207,7 +206,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddlePoint == null)
                     {
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.dragged;
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrag;
                         // Builds the preview from the dragged point's position in Points, so the
                         // point must belong to Points.
                         UpdatePreviewPoints(false, Points.IndexOf(DraggedMiddlePoint.PointModel));
@@ -224,7 +223,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddleLine == null)
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.dragged;
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsDrag;
                         // Passes both end indices of the segment. The code expects PointModel2 to
                         // sit right after PointModel1 in Points.
                         UpdatePreviewPoints(false, Points.IndexOf(DraggedMiddleLine.PointModel1), Points.IndexOf(DraggedMiddleLine.PointModel2));

@@ -263,7 +263,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             if (IsDrawing)
             {
                 //添加顶点
-                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Normal; //前一个控制点置为正常状态
+                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree; //前一个控制点置为正常状态
                 DraggedMiddlePoint = PointList[PointList.Count - 1]; //拖拽的控制点为最后添加的一个
             }
             else
@@ -282,7 +282,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     }
                     else
                     {
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Normal; //前一个控制点置为正常状态
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree; //前一个控制点置为正常状态
                         UpdatePreviewPoints(false);
                         PreviewDraggedMiddlePoint = null;
                         DraggedMiddlePoint = null;
@@ -299,7 +299,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     }
                     else
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.Normal; //前一个控制点置为正常状态
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsFree; //前一个控制点置为正常状态
                         // Called with no index, so it only clears the preview and resets
                         // PreviewIndex.
                         UpdatePreviewPoints(false);

@@ -3,7 +3,6 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
     using VRFCommon.Enum;
     using VRFModel.Enum;
     using VRFProject.Canvas;
-    using VRFSelectionCanvas.Converter;
     using VRFSelectionCanvas.Model;
     using System;
     using System.Windows.Media;
@@ -280,7 +279,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
 
             // The transparent colour is fixed in code and not read from settings. Its alpha is 0
             // and RGB is 255,255,255, so it draws nothing whatever its RGB is.
-            TransparentColor = new ColorMannagement(ColorType.Solid, new ColorCustomer(0, 255, 255, 255), 0, 0, 0);
+            TransparentColor = new ColorMannagement(ColorType.Single, new ColorCustomer(0, 255, 255, 255), 0, 0, 0);
         }
 
         /// <summary>
@@ -301,7 +300,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
             Pipe = InitSolidColorBrush(PipeColor);
             // This builds a second fixed transparent value instead of reading TransparentColor, so
             // Transparent stays see-through even if TransparentColor is changed.
-            Transparent = InitSolidColorBrush(new ColorMannagement(ColorType.Solid, new ColorCustomer(0, 255, 255, 255), 0, 0, 0));
+            Transparent = InitSolidColorBrush(new ColorMannagement(ColorType.Single, new ColorCustomer(0, 255, 255, 255), 0, 0, 0));
 
             // Selected and unselected states use different parts of one setting. Pipe and device
             // use DefaultColor for unselected and Color1 for selected. Device info and device wind
@@ -357,7 +356,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
         /// </summary>
         public ColorMannagement InitColorMannagement(ColorMannagementModel colorMannagement)
         {
-            if (colorMannagement.ColorType == ColorType.Solid)
+            if (colorMannagement.ColorType == ColorType.Single)
             {
                 var default_ = new ColorCustomer(colorMannagement.DefaultColor.A, colorMannagement.DefaultColor.R, colorMannagement.DefaultColor.G, colorMannagement.DefaultColor.B);
 
@@ -443,43 +442,43 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
         {
             switch (uISettingType)
             {
-                case UISettingType.PipeColorDefault:
+                case UISettingType.pipeColor:
                     return PipeColor.DefaultColor.ToColor();
-                case UISettingType.DeviceColorDefault:
+                case UISettingType.deviceColor:
                     return DeviceColor.DefaultColor.ToColor();
-                case UISettingType.PointFreeDefault:
+                case UISettingType.pointFreeStartColor:
                     return PointFreeColor.DefaultColor.ToColor();
-                case UISettingType.PointFreeColor1:
+                case UISettingType.pointFreeMidColor:
                     return PointFreeColor.Color1.ToColor();
-                case UISettingType.PointFreeColor2:
+                case UISettingType.pointFreeEndColor:
                     return PointFreeColor.Color2.ToColor();
-                case UISettingType.PointLockDefault:
+                case UISettingType.pointLockStartColor:
                     return PointLockColor.DefaultColor.ToColor();
-                case UISettingType.PointLockColor1:
+                case UISettingType.pointLockMidColor:
                     return PointLockColor.Color1.ToColor();
-                case UISettingType.PointLockColor2:
+                case UISettingType.pointLockEndColor:
                     return PointLockColor.Color2.ToColor();
-                case UISettingType.PointOverDefault:
+                case UISettingType.pointOverStartColor:
                     return PointOverColor.DefaultColor.ToColor();
-                case UISettingType.PointOverColor1:
+                case UISettingType.pointOverMidColor:
                     return PointOverColor.Color1.ToColor();
-                case UISettingType.PointOverColor2:
+                case UISettingType.pointOverEndColor:
                     return PointOverColor.Color2.ToColor();
-                case UISettingType.PointDragDefault:
+                case UISettingType.pointDragStartColor:
                     return PointDragColor.DefaultColor.ToColor();
-                case UISettingType.PointDragColor1:
+                case UISettingType.pointDragMidColor:
                     return PointDragColor.Color1.ToColor();
-                case UISettingType.PointDragColor2:
+                case UISettingType.pointDragEndColor:
                     return PointDragColor.Color2.ToColor();
-                case UISettingType.PointDrawingDefault:
+                case UISettingType.pointDrawingStartColor:
                     return PointDrawingColor.DefaultColor.ToColor();
-                case UISettingType.PointDrawingColor1:
+                case UISettingType.pointDrawingMidColor:
                     return PointDrawingColor.Color1.ToColor();
-                case UISettingType.PointDrawingColor2:
+                case UISettingType.pointDrawingEndColor:
                     return PointDrawingColor.Color2.ToColor();
-                case UISettingType.CanvasFillColorDefault:
+                case UISettingType.canvasFillColor:
                     return CanvasFillColor.DefaultColor.ToColor();
-                case UISettingType.BackgroudColorDefault:
+                case UISettingType.backgroudColor:
                     return BackgroudColor.DefaultColor.ToColor();
                 default:
                     return BackgroudColor.DefaultColor.ToColor();
@@ -495,7 +494,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
         {
             switch (uISettingType)
             {
-                case UISettingType.PipeColorDefault:
+                case UISettingType.pipeColor:
                     {
                         // Pipe and device keep two editable colours, so colorIndex picks which
                         // one: 0 for DefaultColor, 1 for Color1. Any other index changes nothing.
@@ -510,7 +509,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
                         }
                     }
                     break;
-                case UISettingType.DeviceColorDefault:
+                case UISettingType.deviceColor:
                     {
                         if (colorIndex == 0)
                         {
@@ -523,79 +522,79 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
                     }
 
                     break;
-                case UISettingType.PointFreeDefault:
+                case UISettingType.pointFreeStartColor:
                     this.PointFreeColor.DefaultColor = CreatColorCustomerModel(color, PointFreeColor.DefaultColor);
 
                     break;
-                case UISettingType.PointFreeColor1:
+                case UISettingType.pointFreeMidColor:
                     this.PointFreeColor.Color1 = CreatColorCustomerModel(color, PointFreeColor.Color1);
 
                     break;
-                case UISettingType.PointFreeColor2:
+                case UISettingType.pointFreeEndColor:
                     this.PointFreeColor.Color2 = CreatColorCustomerModel(color, PointFreeColor.Color2);
 
                     break;
-                case UISettingType.PointLockDefault:
+                case UISettingType.pointLockStartColor:
                     this.PointLockColor.DefaultColor = CreatColorCustomerModel(color, PointLockColor.DefaultColor);
 
                     break;
-                case UISettingType.PointLockColor1:
+                case UISettingType.pointLockMidColor:
                     this.PointLockColor.Color1 = CreatColorCustomerModel(color, PointLockColor.Color1);
 
                     break;
-                case UISettingType.PointLockColor2:
+                case UISettingType.pointLockEndColor:
                     this.PointLockColor.Color2 = CreatColorCustomerModel(color, PointLockColor.Color2);
 
                     break;
-                case UISettingType.PointOverDefault:
+                case UISettingType.pointOverStartColor:
                     this.PointOverColor.DefaultColor = CreatColorCustomerModel(color, PointOverColor.DefaultColor);
 
                     break;
-                case UISettingType.PointOverColor1:
+                case UISettingType.pointOverMidColor:
                     this.PointOverColor.Color1 = CreatColorCustomerModel(color, PointOverColor.Color1);
 
                     break;
-                case UISettingType.PointOverColor2:
+                case UISettingType.pointOverEndColor:
                     this.PointOverColor.Color2 = CreatColorCustomerModel(color, PointOverColor.Color2);
 
                     break;
-                case UISettingType.PointDragDefault:
+                case UISettingType.pointDragStartColor:
                     this.PointDragColor.DefaultColor = CreatColorCustomerModel(color, PointDragColor.DefaultColor);
 
                     break;
-                case UISettingType.PointDragColor1:
+                case UISettingType.pointDragMidColor:
                     this.PointDragColor.Color1 = CreatColorCustomerModel(color, PointDragColor.Color1);
 
                     break;
-                case UISettingType.PointDragColor2:
+                case UISettingType.pointDragEndColor:
                     this.PointDragColor.Color2 = CreatColorCustomerModel(color, PointDragColor.Color2);
 
                     break;
-                case UISettingType.PointDrawingDefault:
+                case UISettingType.pointDrawingStartColor:
                     this.PointDrawingColor.DefaultColor = CreatColorCustomerModel(color, PointDrawingColor.DefaultColor);
 
                     break;
-                case UISettingType.PointDrawingColor1:
+                case UISettingType.pointDrawingMidColor:
                     this.PointDrawingColor.Color1 = CreatColorCustomerModel(color, PointDrawingColor.Color1);
 
                     break;
-                case UISettingType.PointDrawingColor2:
+                case UISettingType.pointDrawingEndColor:
                     this.PointDrawingColor.Color2 = CreatColorCustomerModel(color, PointDrawingColor.Color2);
 
                     break;
-                case UISettingType.CanvasFillColorDefault:
+                case UISettingType.canvasFillColor:
                     this.CanvasFillColor.DefaultColor = CreatColorCustomerModel(color, CanvasFillColor.DefaultColor);
 
                     break;
-                case UISettingType.AreaRuler:
+                case UISettingType.areaRulerColor:
                     this.AreaRulerColor.DefaultColor = CreatColorCustomerModel(color, areaRulerColor.DefaultColor);
 
                     break;
-                case UISettingType.DeviceInfoColorDefault:
+                case UISettingType.DeviceInfoColor:
                     this.DeviceInfoColor.DefaultColor = CreatColorCustomerModel(color, DeviceInfoColor.DefaultColor);
 
                     break;
-                case UISettingType.DeviceWindColorDefault:
+                case UISettingType.DeviceWindColor:
                     // The old value passed in comes from DeviceInfoColor, not DeviceWindColor.
                     this.DeviceWindColor.DefaultColor = CreatColorCustomerModel(color, DeviceInfoColor.DefaultColor);
 

@@ -3,7 +3,6 @@ using System.Windows;
 using VRFModel.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFSelectionLogic.OutdoorSelection.OutdoorDesignContext;
 using VRFCommon.Units;
 using VRFModel.OutdoorUnit;
 using System.Threading;

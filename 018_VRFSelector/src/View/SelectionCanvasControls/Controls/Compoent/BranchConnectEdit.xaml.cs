@@ -53,9 +53,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Compoent
                 PointModel point = btn.DataContext as PointModel;
                 // Only Normal becomes MouseEnter, so hovering never overwrites states such as
                 // ConnectionFail.
-                if (point.PointStatus == PointStatus.Normal)
+                if (point.PointStatus == PointStatus.IsFree)
                 {
-                    point.PointStatus = PointStatus.MouseEnter;
+                    point.PointStatus = PointStatus.IsOver;
                 }
             }
         }
@@ -69,9 +69,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Compoent
                 PointModel point = btn.DataContext as PointModel;
                 // Only MouseEnter returns to Normal, so a state set while hovering survives the
                 // mouse leaving.
-                if (point.PointStatus == PointStatus.MouseEnter)
+                if (point.PointStatus == PointStatus.IsOver)
                 {
-                    point.PointStatus = PointStatus.Normal;
+                    point.PointStatus = PointStatus.IsFree;
                 }
             }
         }

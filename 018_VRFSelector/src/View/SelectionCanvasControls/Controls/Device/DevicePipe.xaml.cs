@@ -18,7 +18,6 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
     using VRFSelectionCanvas.Model;
     using VRFSelector.Common;
     using VRFSelector.Model;
-    using VRFSelector.View.SelectionCanvasControls.Controls.Room;
     using VRFSelector.View.SelectionCanvasControls.ViewModel;
 
     /// <summary>
@@ -798,7 +797,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if ((this.vm.DraggedMiddlePoint != null) && (this.vm.PreviewDraggedMiddlePoint != null))
             {
                 // Record the new point position and confirm the move
-                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.FreeStatus);
+                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree);
 
                 if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
                 {
@@ -861,8 +860,8 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                         break;
 
                     // Move coordinates
-                    case (PointStatus.FreeStatus):
-                    case (PointStatus.Hover):
+                    case (PointStatus.IsFree):
+                    case (PointStatus.IsOver):
                     case (PointStatus.WrongFormat):
                         // vm
                         this.vm.UpdatePreviewControls(false);
@@ -907,7 +906,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if ((this.vm.PreviewDraggedMiddlePoint != null) && this.vm.PreviewDraggedMiddlePoint.IsMouseCaptured)
             {
                 // Mouse position
-                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.FreeStatus);
+                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree);
                 
                 Point testPoint = e.GetPosition(this.canvas);
                 // A full hit test runs only when something is under the mouse.
@@ -1023,7 +1022,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 (this.vm.PreviewDraggedMiddleLine != null))
             {
                 // Set the new position and finish the move, then release the mouse
-                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.FreeStatus);
+                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree);
 
                 // Actual point
                 this.UpdateMoveLine(this.vm.DraggedMiddleLine, changePoint);
@@ -1053,8 +1052,8 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // Select drag status
                 switch (this.vm.DraggedMiddleLine.PointModel.PointStatus)
                 {
-                    case (PointStatus.FreeStatus):
-                    case (PointStatus.Hover):
+                    case (PointStatus.IsFree):
+                    case (PointStatus.IsOver):
                         // vm
                         this.vm.UpdatePreviewControls(false);
 
@@ -1099,7 +1098,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if ((this.vm.PreviewDraggedMiddleLine != null) && this.vm.PreviewDraggedMiddleLine.IsMouseCaptured)
             {
                 // Mouse position
-                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.FreeStatus);
+                PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree);
 
                 // Update the shift line and control on the canvas
                 this.UpdateMovePreviewLine(this.vm.PreviewDraggedMiddleLine, changePoint);
@@ -1200,11 +1199,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // Update Line Display
                 switch (statusPoint.PointStatus)
                 {
-                    case (PointStatus.FreeStatus):
-                        statusPoint.PointStatus = PointStatus.Hover;
+                    case (PointStatus.IsFree):
+                        statusPoint.PointStatus = PointStatus.IsOver;
                         break;
-                    case (PointStatus.Hover):
-                    case (PointStatus.Moving):
+                    case (PointStatus.IsOver):
+                    case (PointStatus.IsDrag):
                     case (PointStatus.WrongFormat):
                     case (PointStatus.WaitingForPreviewDrawingPosition):
                         break;
@@ -1301,12 +1300,12 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // 修改線顯示 - Update Line Display
                 switch (statusPoint.PointStatus)
                 {
-                    case (PointStatus.FreeStatus):
+                    case (PointStatus.IsFree):
                         break;
-                    case (PointStatus.Hover):
-                        statusPoint.PointStatus = PointStatus.FreeStatus;
+                    case (PointStatus.IsOver):
+                        statusPoint.PointStatus = PointStatus.IsFree;
                         break;
-                    case (PointStatus.Moving):
+                    case (PointStatus.IsDrag):
                         break;
                     case (PointStatus.WrongFormat):
                         break;
@@ -1334,7 +1333,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // 如果是產生新點狀態中 - If generating new status
                 if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
                 {
-                    this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus = PointStatus.Hover;
+                    this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsOver;
                     this.ClearControls();
                 }
             }
@@ -1476,7 +1475,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
         private void polyline_ElbowMainPipe_Click(object sender, RoutedEventArgs e)
         {
             // Same as above, with the horizontal and vertical elbow style.
-            this.vm.m_DeviceVmPipe.UpdateLineAdjustType(LineAdjustType.水平垂直折);
+            this.vm.m_DeviceVmPipe.UpdateLineAdjustType(LineAdjustType.Elbow_HorizontalVertical);
         }
 
         /// <summary>
@@ -1514,7 +1513,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             // Reset the status of the dragged point
             if (newPointModel != null)
             {
-                newPointModel.PointStatus = PointStatus.Hover;
+                newPointModel.PointStatus = PointStatus.IsOver;
                 this.vm.IsShowTick = false;
             }
 
@@ -1576,7 +1575,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             {
                 // The click is projected onto the nearest segment. The zero offset returns a copy,
                 // so the inserted model is separate from the result of the search.
-                PointModel currentDesiredPoint = GeometricCalculationHelper.FindIntersectionsWithPerpendicularLine(this.vm.m_DeviceVmPipe.Points, new PointModel(this.vm.ClickPathPoint.Value, PointStatus.FreeStatus)).GetOffsetPointModel(0, 0);
+                PointModel currentDesiredPoint = GeometricCalculationHelper.FindIntersectionsWithPerpendicularLine(this.vm.m_DeviceVmPipe.Points, new PointModel(this.vm.ClickPathPoint.Value, PointStatus.IsFree)).GetOffsetPointModel(0, 0);
                 // The index comes from a 0.01 tolerance, so only a point lying on the line is
                 // accepted. An index of 0 or less means no segment was found, and nothing is
                 // inserted.
@@ -1599,7 +1598,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 {
                     if (currentIndex > 0)
                     {
-                        currentDesiredPoint.PointStatus = PointStatus.FreeStatus;
+                        currentDesiredPoint.PointStatus = PointStatus.IsFree;
                         // Insert raises CollectionChanged. UpdateCircles then rebuilds all point
                         // and line controls, because their indexes have shifted.
                         this.vm.m_DeviceVmPipe.Points.Insert(currentIndex, currentDesiredPoint);
@@ -1647,13 +1646,13 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // WrongFormat (locked), and any other status becomes free again.
                 switch (lockPoint.PointStatus)
                 {
-                    case (PointStatus.FreeStatus):
-                    case (PointStatus.Hover):
-                    case (PointStatus.Moving):
+                    case (PointStatus.IsFree):
+                    case (PointStatus.IsOver):
+                    case (PointStatus.IsDrag):
                         lockPoint.PointStatus = PointStatus.WrongFormat;
                         break;
                     default:
-                        lockPoint.PointStatus = PointStatus.FreeStatus;
+                        lockPoint.PointStatus = PointStatus.IsFree;
                         break;
                 }
             }
@@ -1787,7 +1786,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                         else
                         {
                             PointModel newDragMovePoint = GeometricCalculationHelper.GetParallelDirectionEndPoint(this.vm.EditedLockMiddleLine.PointModel1, this.vm.EditedLockMiddleLine.PointModel2, this.vm.EditedLockMiddleLine.PointModel1, newLength);
-                            this.vm.EditedLockMiddleLine.PointModel2.SetPoint(newDragMovePoint, PointStatus.FreeStatus);
+                            this.vm.EditedLockMiddleLine.PointModel2.SetPoint(newDragMovePoint, PointStatus.IsFree);
 
                             this.InitControls();
                         }
@@ -1815,7 +1814,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             // Snapping happens only when middle-point snap is on and there is a target.
             if (VmSelectionCanvas.IsMiddlePointSnap && (pm != null))
             {
-                double distanceBetweenPoints = GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(this.canvas), PointStatus.FreeStatus), pm);
+                double distanceBetweenPoints = GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree), pm);
                 if (distanceBetweenPoints < limit)
                 {
                     // The point is converted to screen coordinates for the Windows Forms cursor.
@@ -1945,7 +1944,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                         // neighbours (0,0) and (100,80) and the mouse at (95,3), Y
                                         // is first set to 0, and since (100,0) is 5 away, X
                                         // becomes 100.
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex + 1].X, drawPointList[changePointIndex - 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex + 1].X, drawPointList[changePointIndex - 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.X = drawPointList[changePointIndex + 1].X;
                                         }
@@ -1954,7 +1953,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.X = drawPointList[changePointIndex - 1].X;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex - 1].X, drawPointList[changePointIndex + 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex - 1].X, drawPointList[changePointIndex + 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.Y = drawPointList[changePointIndex + 1].Y;
                                         }
@@ -1966,7 +1965,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.Y = drawPointList[changePointIndex + 1].Y;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex - 1].X, drawPointList[changePointIndex + 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex - 1].X, drawPointList[changePointIndex + 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.X = drawPointList[changePointIndex - 1].X;
                                         }
@@ -1975,7 +1974,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.X = drawPointList[changePointIndex + 1].X;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex + 1].X, drawPointList[changePointIndex - 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(drawPointList[changePointIndex + 1].X, drawPointList[changePointIndex - 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.Y = drawPointList[changePointIndex - 1].Y;
                                         }
@@ -1998,7 +1997,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                     }
 
                     // Set the points of drag
-                    drag.PointModel.SetPoint(mousePos, PointStatus.FreeStatus);
+                    drag.PointModel.SetPoint(mousePos, PointStatus.IsFree);
 
                     // Display point information in the ruler
                     this.vm.UpdateRuler(this.vm.m_DeviceVmPipe.Points, drag.PointModel);
@@ -2090,7 +2089,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.Y = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.X = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X;
                                         }
@@ -2099,7 +2098,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.X = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.Y = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y;
                                         }
@@ -2111,7 +2110,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.Y = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.X = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].X;
                                         }
@@ -2120,7 +2119,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                                     {
                                         mousePos.X = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X;
 
-                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y, PointStatus.FreeStatus)) < 30)
+                                        if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint + 1].X, this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y, PointStatus.IsFree)) < 30)
                                         {
                                             mousePos.Y = this.vm.m_DeviceVmPipe.PreviewPoints[IndexOfPoint - 1].Y;
                                         }

@@ -12,7 +12,6 @@ using VRFSelectionCanvas.Enum;
 using System.Windows.Input;
 using VRFSelector.Common;
 using VRFSelectionCanvas.Model;
-using VRFSelectionCanvas.Resx;
 
 namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
 {
@@ -205,7 +204,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 // The last marker becomes the active drawing point and captures the mouse, so
                 // MouseMove keeps arriving even when the cursor is off the small ellipse.
                 vm.DraggedMiddlePoint = vm.PointList[vm.PointList.Count - 1];
-                vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Drawing;
+                vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrawing;
                 vm.DraggedMiddlePoint.CaptureMouse();
             }
             else
@@ -300,9 +299,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             if (vm.DraggedMiddlePoint != null)
             {
                 //需要先确定位置
-                PointModel mousepoint = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
+                PointModel mousepoint = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
 
-                if (vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing)
+                if (vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     // While drawing, each click fixes the current preview point and starts a new
                     // one copied from it.
@@ -328,11 +327,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 vm.DraggedMiddlePoint = sender as PipeMiddlePoint;
                 switch (vm.DraggedMiddlePoint.PointModel.PointStatus)
                 {
-                    case PointStatus.Drawing:
+                    case PointStatus.IsDrawing:
                         UpdateDrawingCircles(true);
                         break;
-                    case PointStatus.Normal:
-                    case PointStatus.MouseOver:
+                    case PointStatus.IsFree:
+                    case PointStatus.IsOver:
                         vm.DraggedMiddlePoint.CaptureMouse();
                         break;
                     default:
@@ -356,7 +355,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             //拖动长度线的一个点中
             if (vm.DraggedMiddlePoint != null && vm.DraggedMiddlePoint.IsMouseCaptured)
             {
-                PointModel mousepoint = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
+                PointModel mousepoint = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
                 UpdateMovePoint(vm.DraggedMiddlePoint, mousepoint, true);
             }
             else
@@ -377,7 +376,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             #region 获取鼠标位置
             if (vm.DraggedMiddlePoint == sender)
             {
-                if (vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing)
+                if (vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     #region 将要
                     vm.DraggedMiddlePoint.CaptureMouse();
@@ -408,12 +407,12 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
 
                 switch (mousepoint.PointStatus)
                 {
-                    case PointStatus.Normal:
-                        mousepoint.PointStatus = PointStatus.MouseOver;
+                    case PointStatus.IsFree:
+                        mousepoint.PointStatus = PointStatus.IsOver;
                         break;
 
-                    case PointStatus.Drawing:
-                    case PointStatus.MouseOver:
+                    case PointStatus.IsDrawing:
+                    case PointStatus.IsOver:
                     default:
                         break;
                 }
@@ -432,9 +431,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             {
                 // A point that loses capture mid-draw drops out of Drawing. It becomes MouseOver
                 // because the cursor is still over it.
-                if (middlepoint.PointModel.PointStatus == PointStatus.Drawing)
+                if (middlepoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
-                    middlepoint.PointModel.PointStatus = PointStatus.MouseOver;
+                    middlepoint.PointModel.PointStatus = PointStatus.IsOver;
                 }
             }
 
@@ -466,12 +465,12 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 switch (mousepoint.PointStatus)
                 {
                     // Only the hover state is undone on leave. Drawing points keep their status.
-                    case PointStatus.MouseOver:
-                        mousepoint.PointStatus = PointStatus.Normal;
+                    case PointStatus.IsOver:
+                        mousepoint.PointStatus = PointStatus.IsFree;
                         break;
 
-                    case PointStatus.Normal:
-                    case PointStatus.Drawing:
+                    case PointStatus.IsFree:
+                    case PointStatus.IsDrawing:
                     default:
                         break;
                 }
@@ -503,7 +502,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             if (pointmodel != null)
             {
                 //靠近时 屏幕点吸附一下
-                if (GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(canvas), PointStatus.Normal), pointmodel) < 8.5) //8.5
+                if (GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(canvas), PointStatus.IsFree), pointmodel) < 8.5) //8.5
                 {
                     #region 屏幕吸附
                     Point screenPos = canvas.PointToScreen(pointmodel.GetPoint());
@@ -555,7 +554,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[index - 1], mousePos))
                                 {
                                     mousePos.Y = vm.Points[index - 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[0].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[0].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[0].X;
                                     }
@@ -563,7 +562,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[index - 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[0].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[0].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[0].Y;
                                     }
@@ -574,7 +573,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[0], mousePos))
                                 {
                                     mousePos.Y = vm.Points[0].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[0].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[0].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[index - 1].X;
                                     }
@@ -582,7 +581,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[0].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[0].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[0].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[index - 1].Y;
                                     }
@@ -599,7 +598,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[index - 1], mousePos))
                                 {
                                     mousePos.Y = vm.Points[index - 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[index + 1].X;
                                     }
@@ -607,7 +606,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[index - 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[index + 1].Y;
                                     }
@@ -618,7 +617,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[index + 1], mousePos))
                                 {
                                     mousePos.Y = vm.Points[index + 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[index - 1].X;
                                     }
@@ -626,7 +625,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[index + 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[index - 1].Y;
                                     }

@@ -121,7 +121,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             {
                 //後出現的會在最上層
                 vm.DraggedMiddlePoint = vm.PointList[vm.PointList.Count - 1];
-                vm.DraggedMiddlePoint.PointModel.PointStatus = Enum.PointStatus.Drawing;
+                vm.DraggedMiddlePoint.PointModel.PointStatus = Enum.PointStatus.IsDrawing;
                 vm.UpdatePreviewPoints(true, -1, -1);
                 // The preview handle is added after the committed handles, so it is drawn above
                 // them and receives the clicks.
@@ -150,7 +150,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 // The status is set to Normal before the capture is released below.
                 // Ellipse_LostMouseCapture fires on that release and only commits a point whose
                 // status is Drawing, so the point is not committed twice.
-                middleModel.PointStatus = Enum.PointStatus.Normal;
+                middleModel.PointStatus = Enum.PointStatus.IsFree;
                 vm.Points.Add(middleModel);
 
                 DrawPathLine();
@@ -375,7 +375,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 PointModel mousePos = new PointModel(e.GetPosition(this.canvas), Enum.PointStatus.Undefined);
                 // A preview in Drawing status means this click places the second end point.
                 // Otherwise the click ends a move.
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.Drawing)
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.IsDrawing)
                 {
                     UpdateDrawingCircles(false);
                 }
@@ -394,11 +394,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 vm.DraggedMiddlePoint = sender as PipeMiddlePoint;
                 switch (vm.DraggedMiddlePoint.PointModel.PointStatus)
                 {
-                    case Enum.PointStatus.Drawing:
+                    case Enum.PointStatus.IsDrawing:
                         UpdateDrawingCircles(true);
                         break;
                     case Enum.PointStatus.Undefined:
-                    case Enum.PointStatus.Normal:
+                    case Enum.PointStatus.IsFree:
                         vm.UpdatePreviewControls(false);
                         UpdatePreviewCircles();
                         // PreviewIndex, set by the view model, chooses which preview handle takes
@@ -432,7 +432,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 vm.PreviewDraggedMiddlePoint.IsMouseCaptured == true)
             {
                 PointModel mousePos = new PointModel(e.GetPosition(this.canvas), Enum.PointStatus.Undefined);
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.Drawing)
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.IsDrawing)
                 {
                     UpdateMoveDrawingPoint(vm.DraggedMiddlePoint, vm.PreviewDraggedMiddlePoint, mousePos);
                 }
@@ -474,7 +474,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 switch (pointStatus)
                 {
                     case Enum.PointStatus.Undefined:
-                    case Enum.PointStatus.Normal:
+                    case Enum.PointStatus.IsFree:
                         vm.UpdatePreviewControls(false);
                         UpdatePreviewCircles();
                         // Same as for points, but indexes PreviewLineList. A preview with a single
@@ -524,7 +524,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             bool onDrag = false;
             if (vm.PreviewDraggedMiddlePoint == sender)
             {
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.Drawing)
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.IsDrawing)
                 {
                     // In drawing mode, the mouse is re-captured when the cursor comes back over
                     // the preview handle, so following the cursor resumes.
@@ -571,7 +571,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                     case Enum.PointStatus.Undefined:
                         // Hover marks an Undefined model as Normal. Point_Line_MouseLeave reverses
                         // this only for Normal, so Drawing and other statuses survive hover.
-                        pointModel.PointStatus = Enum.PointStatus.Normal;
+                        pointModel.PointStatus = Enum.PointStatus.IsFree;
                         break;
                     default:
                         break;
@@ -588,7 +588,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
         {
             if (vm.PreviewDraggedMiddlePoint == sender)
             {
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.Drawing)
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == Enum.PointStatus.IsDrawing)
                 {
                     UpdateDrawingCircles(false);
                 }
@@ -647,7 +647,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             {
                 switch (pointModel.PointStatus)
                 {
-                    case Enum.PointStatus.Normal:
+                    case Enum.PointStatus.IsFree:
                         // Undoes the hover mark set in Point_Line_MouseEnter.
                         pointModel.PointStatus = Enum.PointStatus.Undefined;
                         break;

@@ -123,7 +123,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 // The last circle in PointList is the anchor; this needs PointList to hold at
                 // least one circle.
                 vm.DraggedMiddlePoint = vm.PointList[vm.PointList.Count - 1];
-                vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Drawing;
+                vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrawing;
                 // The -1 arguments are passed as given; PreviewPoints[0] is expected to exist
                 // after this call.
                 vm.UpdatePreviewPoints(true, -1, -1);
@@ -363,9 +363,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
         {
             if (vm.DraggedMiddlePoint != null && vm.PreviewDraggedMiddlePoint != null)
             {
-                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
+                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
                 // A Drawing preview commits the second point instead of moving the first.
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing)
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     UpdateDrawingCircles(false);
                 }
@@ -387,7 +387,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 // selection so the next click starts afresh.
                 switch (vm.DraggedMiddlePoint.PointModel.PointStatus)
                 {
-                    case PointStatus.Normal:
+                    case PointStatus.IsFree:
                     case PointStatus.SelectedLine:
                         vm.UpdatePreviewControls(false);
                         UpdatePreviewCircles();
@@ -396,7 +396,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                         vm.PreviewDraggedMiddlePoint = vm.PreviewPointList[vm.PreviewIndex];
                         vm.PreviewDraggedMiddlePoint.CaptureMouse();
                         break;
-                    case PointStatus.Drawing:
+                    case PointStatus.IsDrawing:
                         UpdateDrawingCircles(true);
                         break;
                     case PointStatus.MoveLine:
@@ -419,8 +419,8 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             // Only the captured preview moves; without capture the move only snaps the cursor.
             if (vm.PreviewDraggedMiddlePoint != null && vm.PreviewDraggedMiddlePoint.IsMouseCaptured)
             {
-                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing)
+                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     UpdateMoveDrawingPoint(vm.DraggedMiddlePoint, vm.PreviewDraggedMiddlePoint, mousePos);
                 }
@@ -447,7 +447,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
         {
             if (vm.DraggedMiddleLine != null && vm.PreviewDraggedMiddleLine != null)
             {
-                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
+                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
                 UpdateMoveLine(vm.DraggedMiddleLine, mousePos);
                 vm.PreviewDraggedMiddleLine.ReleaseMouseCapture();
                 InitControls();
@@ -458,7 +458,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 vm.DraggedMiddleLine = sender as PipeMiddleLine;
                 switch (vm.DraggedMiddleLine.PointModel.PointStatus)
                 {
-                    case PointStatus.Normal:
+                    case PointStatus.IsFree:
                     case PointStatus.SelectedLine:
                         vm.UpdatePreviewControls(false);
                         UpdatePreviewCircles();
@@ -484,7 +484,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
         {
             if (vm.PreviewDraggedMiddleLine != null && vm.PreviewDraggedMiddleLine.IsMouseCaptured)
             {
-                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.Normal);
+                PointModel mousePos = new PointModel(e.GetPosition(canvas), PointStatus.IsFree);
                 UpdateMovePreviewLine(vm.PreviewDraggedMiddleLine, mousePos);
                 vm.UpdateDisplacementPoints();
                 DrawPreviewPathLine();
@@ -507,7 +507,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             if (vm.PreviewDraggedMiddlePoint == sender)
             {
                 // A Drawing preview takes capture back when the pointer returns to it.
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing) vm.PreviewDraggedMiddlePoint.CaptureMouse();
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing) vm.PreviewDraggedMiddlePoint.CaptureMouse();
                 else if (captured = vm.PreviewDraggedMiddlePoint.IsMouseCaptured) pm = vm.PreviewDraggedMiddlePoint.PointModel;
             }
             else if (vm.PreviewDraggedMiddleLine == sender)
@@ -534,11 +534,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 System.Windows.Forms.Cursor.Position = new System.Drawing.Point((int)pt.X, (int)pt.Y);
                 switch (pm.PointStatus)
                 {
-                    case PointStatus.Normal:
+                    case PointStatus.IsFree:
                         pm.PointStatus = PointStatus.SelectedLine;
                         break;
                     case PointStatus.SelectedLine:
-                    case PointStatus.Drawing:
+                    case PointStatus.IsDrawing:
                     case PointStatus.MoveLine:
                     case PointStatus.OffsetLine:
                         break;
@@ -551,7 +551,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
         {
             if (vm.PreviewDraggedMiddlePoint == sender)
             {
-                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.Drawing) UpdateDrawingCircles(false);
+                if (vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing) UpdateDrawingCircles(false);
             }
         }
 
@@ -587,9 +587,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             {
                 switch (pm.PointStatus)
                 {
-                    case PointStatus.Drawing: break;
-                    case PointStatus.Normal: break;
-                    case PointStatus.SelectedLine: pm.PointStatus = PointStatus.Normal; break;
+                    case PointStatus.IsDrawing: break;
+                    case PointStatus.IsFree: break;
+                    case PointStatus.SelectedLine: pm.PointStatus = PointStatus.IsFree; break;
                     case PointStatus.MoveLine: break;
                     case PointStatus.OffsetLine: break;
                 }
@@ -654,7 +654,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             }
             if (pm != null)
             {
-                if (GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(canvas), PointStatus.Normal), pm) < 8.5)
+                if (GeometricCalculationHelper.GetDistanceBetweenPoints(new PointModel(e.GetPosition(canvas), PointStatus.IsFree), pm) < 8.5)
                 {
                     Point pt = canvas.PointToScreen(pm.GetPoint());
                     System.Windows.Forms.Cursor.Position = new System.Drawing.Point((int)pt.X, (int)pt.Y);
@@ -712,7 +712,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[index - 1], mousePos))
                                 {
                                     mousePos.Y = vm.Points[index - 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[index + 1].X;
                                     }
@@ -720,7 +720,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[index - 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[index + 1].Y;
                                     }
@@ -731,7 +731,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.Points[index + 1], mousePos))
                                 {
                                     mousePos.Y = vm.Points[index + 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index - 1].X, vm.Points[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.Points[index - 1].X;
                                     }
@@ -739,7 +739,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.Points[index + 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.Points[index + 1].X, vm.Points[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.Points[index - 1].Y;
                                     }
@@ -830,7 +830,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.PreviewPoints[index - 1], mousePos))
                                 {
                                     mousePos.Y = vm.PreviewPoints[index - 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index + 1].X, vm.PreviewPoints[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index + 1].X, vm.PreviewPoints[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.PreviewPoints[index + 1].X;
                                     }
@@ -838,7 +838,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.PreviewPoints[index - 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index - 1].X, vm.PreviewPoints[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index - 1].X, vm.PreviewPoints[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.PreviewPoints[index + 1].Y;
                                     }
@@ -849,7 +849,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 if (GeometricCalculationHelper.IsXOverY(vm.PreviewPoints[index + 1], mousePos))
                                 {
                                     mousePos.Y = vm.PreviewPoints[index + 1].Y;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index - 1].X, vm.PreviewPoints[index + 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index - 1].X, vm.PreviewPoints[index + 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.X = vm.PreviewPoints[index - 1].X;
                                     }
@@ -857,7 +857,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                                 else
                                 {
                                     mousePos.X = vm.PreviewPoints[index + 1].X;
-                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index + 1].X, vm.PreviewPoints[index - 1].Y, PointStatus.Normal)) < 30)
+                                    if (GeometricCalculationHelper.GetDistanceBetweenPoints(mousePos, new PointModel(vm.PreviewPoints[index + 1].X, vm.PreviewPoints[index - 1].Y, PointStatus.IsFree)) < 30)
                                     {
                                         mousePos.Y = vm.PreviewPoints[index - 1].Y;
                                     }

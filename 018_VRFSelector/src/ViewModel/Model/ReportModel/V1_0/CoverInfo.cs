@@ -1,4 +1,3 @@
-using VRFModel.Unit;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {

@@ -5,18 +5,10 @@ using VRFDataBase;
 using VRFModel;
 using VRFModel.Enum;
 using VRFSelector.Common;
-using VRFSelector.Report.V1_0;
-using VRFSelector.ViewModel.DBManager;
-using VRFSelector.ViewModel.Generic;
 using VRFSelector.ViewModel.Logic;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
-using VRFSelector.ViewModel.ResourceManager;
-using VRFSelectionLogic.ModelDeep.Controller;
-using VRFSelectionLogic.WaterResultDeep;
 using System;
 using System.Collections.Generic;
-using VRFSelectionLogic.ModelDeep;
-using VRFSelector.UI.Pages.Report.V1_1.PDF_2_0;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {

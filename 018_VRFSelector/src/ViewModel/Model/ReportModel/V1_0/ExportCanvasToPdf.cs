@@ -23,7 +23,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
 
             // Create a font
-            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 20, PdfSharp.Drawing.XFontStyle.BoldItalic);
+            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 20, PdfSharp.Drawing.XFontStyleEx.BoldItalic);
 
             // Draw the text
             gfx.DrawString("Hello, World!", font, PdfSharp.Drawing.XBrushes.Black, new PdfSharp.Drawing.XRect(0, 0, page.Width, page.Height), PdfSharp.Drawing.XStringFormats.TopLeft);

@@ -5,7 +5,6 @@ using System.Windows;
 using Xceed.Words.NET;
 using Word = Microsoft.Office.Interop.Word;
 using VRFSelector.Common;
-using VRFCommon.VRFHelper;
 using VRFCommon;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
@@ -80,7 +79,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     throw new Exception("W12136");
                 }
-                Logger.Log(LogType.Error, ex.ToString());
+                VRFHelper.Logger.Log(LogType.Error, ex.ToString());
             }
         }
         #endregion

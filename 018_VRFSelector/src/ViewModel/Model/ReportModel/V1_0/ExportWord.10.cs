@@ -215,7 +215,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     TableMergeCells(table, _iFontSizeTxt, 1, 2);
 
                     //单位
-                    var energyunit = VRFCommon.Units.Enum.EnergyUnit.KW;
+                    var energyunit = VRFCommon.Units.Enum.EnergyUnit.kW;
 
                     SetCellStyle(table, 0, 0, LanguageHelper.GetControlLanguage("W30020"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, true, _colorTable);
                     SetCellStyle(table, 0, 1, LanguageHelper.GetControlLanguage("W60001"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, true, _colorTable);

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Media;
 using Xceed.Words.NET;
 using System.Linq;
-using VRF.Model;
 using System.Windows.Controls;
-using VRFSelector.ViewModel.Model.Report;
 using VRFCommon;
-using VRFSelector.ViewModels;
 using VRFSelector.ViewModel;
 using VRFSelector.Common;
-using VRFSelector.ImageHelper;
-using VRFCAD;
-using VRFCommon.ProjectTotalData;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {

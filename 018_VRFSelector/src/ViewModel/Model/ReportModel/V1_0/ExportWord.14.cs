@@ -1,17 +1,8 @@
-using PresLib = Lierda.WPFHelper.CommonHelper.PresentationHelper;
 using Xceed.Words.NET;
 using Drawing = System.Drawing;
 using VALVAFENServer;
-using VRFLib;
-using Lierda.WPFHelper.CommonHelper;
 using VRFCommon;
 using VRFCommon.Units;
-using VRFModel.HistoryOrder.WritingClass;
-using VRFModel.Report.WritingClass;
-using ImageApply;
-using VRFModel.HistoryOrder.MemClass;
-using DeviceEx;
-using VRFSelector.ViewModel.ControlModel;
 using System.Windows;
 using VRFSelector.Common;
 

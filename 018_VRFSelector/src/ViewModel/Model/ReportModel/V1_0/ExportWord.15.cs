@@ -1,6 +1,5 @@
 using VRFSelector.Common;
 using VRFSelector.Model;
-using VRFSelector.Resources.Language;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,18 +1,15 @@
-using Lierda.WPFHelper;
 using Microsoft.Win32;
 using System;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Linq;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Logic;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
-using WordUtility;
 using Xceed.Words.NET;
 using VRFModel.OutdoorUnit;
-using VRFCommon.Resource;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -82,24 +79,24 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // The same value variable is reused for both reads, so the heating read must come
                 // after the cooling value has been stored in PI_C.
                 parametersLogic.GetDataRowValue(Metric, "PI_C").ToDoubleForDB(out value);
-                PI_C.SetValue(value, EnergyUnit.KilowattHour);
+                PI_C.SetValue(value, EnergyUnit.kW);
                 parametersLogic.GetDataRowValue(Metric, "PI_H").ToDoubleForDB(out value);
-                PI_H.SetValue(value, EnergyUnit.KilowattHour);
+                PI_H.SetValue(value, EnergyUnit.kW);
                 // The stored value is read as kilowatt-hours and printed in watt-hours, so 1.2
                 // prints as 1200. NaNToText shows "-" in place of a NaN value.
-                SetCellStyle(table, StartRow, startCol, NaNToText(PI_C.GetValue(EnergyUnit.Watthour).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
-                SetCellStyle(table, StartRow + 1, startCol, NaNToText(PI_H.GetValue(EnergyUnit.Watthour).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                SetCellStyle(table, StartRow, startCol, NaNToText(PI_C.GetValue(EnergyUnit.W).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                SetCellStyle(table, StartRow + 1, startCol, NaNToText(PI_H.GetValue(EnergyUnit.W).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
             }
             else
             {
                 // The imperial rows are read and converted in exactly the same way as the metric
                 // ones. Only the source rows differ, and this section still writes two rows.
                 parametersLogic.GetDataRowValue(Imperial, "PI_C").ToDoubleForDB(out value);
-                PI_C.SetValue(value, EnergyUnit.KilowattHour);
+                PI_C.SetValue(value, EnergyUnit.kW);
                 parametersLogic.GetDataRowValue(Imperial, "PI_H").ToDoubleForDB(out value);
-                PI_H.SetValue(value, EnergyUnit.KilowattHour);
-                SetCellStyle(table, StartRow, startCol, NaNToText(PI_C.GetValue(EnergyUnit.Watthour).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
-                SetCellStyle(table, StartRow + 1, startCol, NaNToText(PI_H.GetValue(EnergyUnit.Watthour).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                PI_H.SetValue(value, EnergyUnit.kW);
+                SetCellStyle(table, StartRow, startCol, NaNToText(PI_C.GetValue(EnergyUnit.W).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                SetCellStyle(table, StartRow + 1, startCol, NaNToText(PI_H.GetValue(EnergyUnit.W).ToString(), "-"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
             }
             StartRow = StartRow + 2;
         }

@@ -5,31 +5,16 @@ using System.Drawing;
 using System.Linq;
 using Xceed.Words.NET;
 using System.Collections.ObjectModel;
-using VRFModel.TRoomInfo;
 using VRFSelector.ViewModel.Logic;
 using VRFSelector.Common;
-using PricingTable = VRFSelector.ViewModel.SystemIDU.PricingTable;
 using System.Collections.Generic;
-using ReachSystem = TalsaNor.Reach.System;
 using System.Data;
 using VRFModel.Piping;
 using VRFModel.Piping.PipeDevice;
-using VRFModel.Piping.PipingModel.V1_0;
-using VRFModel.Piping.Sections;
-using TalsaNor.Reach;
 using TalsaNor;
-using VRFWCFService.Json;
-using PipingModel = VRFModel.Piping.PipingModel.V1_0.PipingModel;
-using VRFSelector.ViewModel.SystemIDU;
-using VRFSelector.ViewModel.Model.ReportModel.V1_0.PipingInfo;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
-using VRFCommon.Units.Enum.Convert;
-using VRFSelector.UserControls.Report.V1_0.Consolidated.AHU;
-using VRFSelector.ViewModel.SystemIDU.AHU.VRF_AHU;
-using VRFSelector.ViewModel.SystemIDU.AHU;
-using VRFCommon.Text;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -78,16 +63,16 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             PipeDimension mGas_LowEsp = new PipeDimension() { Value = pipeInfo.m_Gas_LowEsp };
             if (IsMetric)
             {
-                SetCellStyle(table, StartRow, startCol, mLiquid.GetValue(PipeDimensionUnit.mm), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
-                SetCellStyle(table, StartRow + 1, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.mm), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow, startCol, mLiquid.GetValue(PipeDimensionUnit.Decimal), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow + 1, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.Decimal), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
                 StartRow = StartRow + 2;
             }
             else
             {
-                SetCellStyle(table, StartRow, startCol, mLiquid.GetValue(PipeDimensionUnit.inch), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
-                SetCellStyle(table, StartRow + 1, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.inch), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
-                SetCellStyle(table, StartRow + 2, startCol, mLiquid.GetValue(PipeDimensionUnit.mm), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
-                SetCellStyle(table, StartRow + 3, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.mm), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow, startCol, mLiquid.GetValue(PipeDimensionUnit.Fraction), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow + 1, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.Fraction), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow + 2, startCol, mLiquid.GetValue(PipeDimensionUnit.Decimal), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
+                SetCellStyle(table, StartRow + 3, startCol, mGas_LowEsp.GetValue(PipeDimensionUnit.Decimal), _strFontFamily, 9, Alignment.center, VerticalAlignment.center, false, _colorFont);
                 StartRow = StartRow + 4;
             }
 
@@ -266,7 +251,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             double sou = 0;
             source.ToDoubleForDB(out sou);
             pressure.SetValue(sou, PressureUnit.Pa);
-            Pressure_I = Pressure_I + NaNToText(pressure.GetValue(PressureUnit.iwg).ToString(), "-");
+            Pressure_I = Pressure_I + NaNToText(pressure.GetValue(PressureUnit.inWG).ToString(), "-");
             Pressure_I = Pressure_I + linkChart;
         }
         /// <summary>

@@ -3,9 +3,7 @@ using System.Linq;
 using VRFCommon;
 using System.Drawing;
 using System.Drawing.Imaging;
-using VRFSelector.Utils;
 using VRFSelector.Common;
-using VRFModel.UserModel;
 using System.Windows.Forms;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Xceed.Words.NET;
 using VRFSelector.Common;
-using VRFSelector.Constant;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {

@@ -340,7 +340,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         SetCellStyle(wordTable213, i, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // The diameter text follows the current pipe-dimension setting: the metric
                         // column when the unit is Metric, otherwise the imperial column.
-                        SetCellStyle(wordTable213, i, 1, VRFCommon.Units.UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Metric ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable213, i, 1, VRFCommon.Units.UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Decimal ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable213, i, 2, pipe.m_PipingType, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // The quantity for a pipe is its length plus the user's length unit, not a
                         // count.

@@ -1,20 +1,8 @@
 using System;
 using System.Linq;
 using VRFSelector.ViewModel.Model.DrawingModel;
-using VRFSelector.ViewModel.Model.DrawingModel.Equipment;
-using VRFSelector.ViewModel.Model.DrawingModel.LinkModel;
 using VRFSelector.Common;
-using VRFSelector.DataModel;
-using VRFModel.Conditioner;
-using VRFModel.Controller;
-using VRFModel.IDU;
 using VRFModel.OutdoorUnit;
-using VRFSelector.ViewModel.Model.CommonModel;
-using VRFSelector.ViewModel.Model.DrawingModel.ClassificationStyle;
-using VRFSelector.ViewModel.Model.DrawingModel.PipeSizeCaculator;
-using VRFSelector.ViewModel.Model.FloorModel;
-using VRFSelector.ViewModel.Model.ReportModel.Common;
-using VRFSelector.ViewModel.Model.ReportModel.V1_0.ReportXml;
 using Xceed.Words.NET;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using VRFSelector.Common;
 using VRFCommon.Units.Enum;
 using VRFCommon.Units;
-using VRFCommon.Model.V1_0;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -374,7 +373,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         SetCellStyle(t7, count, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // The size is shown in metric or imperial form, following the pipe
                         // dimension unit setting.
-                        SetCellStyle(t7, count, 1, (UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.METRIC ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t7, count, 1, (UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t7, count, 2, pipe.m_PipingType, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // Pipe quantities are lengths in the report's length unit, not counts.
                         SetCellStyle(t7, count, 3, pipe.m_Length.ToString() + " " + unit.LengthUnitStr, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);

@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using VRFSelector.ChangeModel;
 using VRFSelector.Common;
-using VRFSelector.Model.RefrigerantModel;
-using VRFSelector.ViewModel.Model.RefrigerantModel;
 using Xceed.Words.NET;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

@@ -2,16 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VRFProject;
-using VRFProject.ECO;
-using VRFProject.Matrix;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Project;
 using VRFProject.Report;
 using VRFSelector.Common;
-using VRFSelector.ViewModel.ModuleViewModel;
-using VRFSelector.ViewModel.ModuleViewModel.Canvas;
-using VRFSelector.ViewModel.UnitTreeViewModel;
-using VRFSelector.Views.I18N;
 using Xceed.Words.NET;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

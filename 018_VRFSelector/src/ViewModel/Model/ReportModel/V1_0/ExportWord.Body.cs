@@ -4,14 +4,6 @@ using Xceed.Words.NET;
 using VRFSelector.Common;
 using VRFProject;
 using System.Data.SqlTypes;
-using VRFModel.ZheJiangCivilEdition_2020;
-using static FileUtility.HistoryUtilitiy;
-using VRFSelector.Common.DataSource_SH_WCF;
-using VRFSelector.Common.NewConfig;
-using VRFSelector.Common.NewConfig.Model;
-using VRFSelector.ViewModel.CodeAutoNumbering;
-using VRFClassLibrary;
-using VRFSelector.ViewModel.ProductModel;
 using VRFModel.Enum;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
@@ -122,7 +114,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 SetCellStyle(tableWiring, iRow, 3, odrDetail.m_PowerSupply, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);     //电源
                 iRow++;
             }
-            foreach (Wring.WringDevice.W_ODU wODU in wirings.m_ODUs)
+            foreach (VRFProject.Wring.WringDevice.W_ODU wODU in wirings.m_ODUs)
             {
                 VRFModel.OutdoorUnit.BasicUnit baseUnit = wODU.m_ODU;
                 // With an environment server the system name is already on that server's row, so
@@ -152,7 +144,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 iRow++;
             }
 
-            foreach (Wring.WringDevice.W_IDU wIDU in wirings.m_IDUs)
+            foreach (VRFProject.Wring.WringDevice.W_IDU wIDU in wirings.m_IDUs)
             {
                 VRFProject.IndoorUnit.SystemIDU idu = wIDU.m_IDU;
                 SetCellStyle(tableWiring, iRow, 0, idu.m_IDUName, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);      //系统名称
@@ -224,7 +216,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             if (wirings.m_ModeCvert != null)
             {
 
-                foreach (Wring.WringDevice.W_ModeCvert wModecvert in wirings.m_ModeCvert)
+                foreach (VRFProject.Wring.WringDevice.W_ModeCvert wModecvert in wirings.m_ModeCvert)
                 {
                     VRFProject.Piping.PipingComponent.BaseModeCvert item = wModecvert.m_ModeCvert;
                     // Mode-converter and heat-source rows leave column 0 blank; they have no
@@ -264,7 +256,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             if (wirings.m_Generator != null)
             {
-                foreach (Wring.WringDevice.W_Generator wGenerator in wirings.m_Generator)
+                foreach (VRFProject.Wring.WringDevice.W_Generator wGenerator in wirings.m_Generator)
                 {
                     // Heat-source units supply only model, category and power supply; every
                     // electrical column is "/".

@@ -6,10 +6,6 @@ using VRFCommon;
 using VRFCommon.Helper;
 using System.IO;
 using System.Diagnostics;
-using VRFModel.DBHelper;
-using VRFSelector.ViewModel.VM;
-using VRFSelector.Common.VmModel;
-using VRFSelector.Resource.VMHelper;
 using Xceed.Words.NET;
 using Paragraph = Xceed.Words.NET.Paragraph;
 using VRFSelector.Common;
@@ -19,8 +15,7 @@ using Table = Xceed.Words.NET.Table;
 using Image = System.Drawing.Image;
 using Color = System.Drawing.Color;
 using VRFCommon.OEMConfigManager;
-using PreferenceUnits = VRFModel.VMHelper.PreferenceUnits;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -450,7 +445,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                         string _outPath = AppDataPathHelper.GetDocumentCacheFolder();
 
-                        VmParameters parameters = new VmParameters(null);
+                        VmParameters parameters = new VmParameters(null, true, false, null, null, false);
                         // The unit views are generated into a temporary document in the cache
                         // folder and merged in; the returned path replaces the folder path.
                         _outPath = parameters.CreateParameter(ReportInfo.m_OutdoorUnits, ReportInfo.m_IndoorUnits, "temp", _outPath, false);

@@ -5,16 +5,14 @@ using NPOI.SS.Util;
 using System;
 using System.Data;
 using System.Linq;
-using System.ServiceModel.Configuration;
 using System.Windows;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
 using VRFModel.Piping.PipeDevice;
-using VRFModel.Systems;
 using VRFProject.IndoorUnit;
 using VRFSelector.Common;
-using VRFSelector.Common.PageConst;
+using static VRFSelector.Common.PageConst;
 using VRFSelector.ViewModel.Logic;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
@@ -497,18 +495,18 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             if (IsMetric)
             {
-                SetCellValue(sheet, StartRow, startCol, pdLiquid.GetValue(PipeDimensionUnit.MM), cellStyle);
-                SetCellValue(sheet, StartRow + 1, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.MM), cellStyle);
+                SetCellValue(sheet, StartRow, startCol, pdLiquid.GetValue(PipeDimensionUnit.Decimal), cellStyle);
+                SetCellValue(sheet, StartRow + 1, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.Decimal), cellStyle);
                 StartRow = StartRow + 2;
             }
             else
             {
-                SetCellValue(sheet, StartRow, startCol, pdLiquid.GetValue(PipeDimensionUnit.Inch), cellStyle);
-                SetCellValue(sheet, StartRow + 1, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.Inch), cellStyle);
+                SetCellValue(sheet, StartRow, startCol, pdLiquid.GetValue(PipeDimensionUnit.Fraction), cellStyle);
+                SetCellValue(sheet, StartRow + 1, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.Fraction), cellStyle);
                 // Rows 2 and 3 show the same pipes in mm, matching the metric labels set in column
                 // 4 above.
-                SetCellValue(sheet, StartRow + 2, startCol, pdLiquid.GetValue(PipeDimensionUnit.MM), cellStyle);
-                SetCellValue(sheet, StartRow + 3, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.MM), cellStyle);
+                SetCellValue(sheet, StartRow + 2, startCol, pdLiquid.GetValue(PipeDimensionUnit.Decimal), cellStyle);
+                SetCellValue(sheet, StartRow + 3, startCol, pdGasLowEsp.GetValue(PipeDimensionUnit.Decimal), cellStyle);
                 StartRow = StartRow + 4;
             }
 

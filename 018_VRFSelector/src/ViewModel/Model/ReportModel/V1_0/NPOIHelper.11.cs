@@ -9,18 +9,15 @@ using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using VRFSelector.Common;
-using VRFSelector.UI.UserContro.Report.V1_0;
-using VRFSelector.UI.Pages.Report.V1_0;
 using VRFCommon;
-using VRFSelector.UI.Pages.Report.V1_1;
 using VRFCommon.OEMConfigManager;
-using VRFSelector.ViewModel.ResourceManager;
 using System.Windows.Forms;
 using System.Windows;
 using VRFSelector.ViewModel.Logic;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
 using VRFModel;
 using VRFModel.Enum;
+using ICell = NPOI.SS.UserModel.ICell;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -328,8 +325,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // Text that does not parse leaves the value at 0, so it converts to 0 instead of "-".
             // Only a NaN result, or an empty string, becomes "-".
             source.ToDoubleForDB(out dKWAirflow);
-            Pressure.SetValue(dKWAirflow, VRFCommon.Units.Enum.PressureUnit.Pascal);
-            Pressure_I = Pressure_I + NaNToText(Convert.ToString(Pressure.GetValue(VRFCommon.Units.Enum.PressureUnit.in_H2O)), "-");
+            Pressure.SetValue(dKWAirflow, VRFCommon.Units.Enum.PressureUnit.Pa);
+            Pressure_I = Pressure_I + NaNToText(Convert.ToString(Pressure.GetValue(VRFCommon.Units.Enum.PressureUnit.inWG)), "-");
             Pressure_I = Pressure_I + linkChart;
         }
         #endregion

@@ -11,12 +11,6 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
     public partial class NPOIHelper
     {
         /// <summary>
-        /// Shared by every export step here; it must be loaded before SetSheetClone or
-        /// ReSetCoverContent run, since both read it without a null check.
-        /// </summary>
-        private static VRFCommon.OEMConfigManager.ConfigInfo configInfo;
-
-        /// <summary>
         /// 导出配管信息表
         /// </summary>
         private static void ExportPipingLimita(Pipings piping, ISheet Piping, int addRowNum, PreferenceUnits unit, bool IsIncludeRE)
@@ -495,7 +489,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             SetCellValue(sheet, 14, 11, VRFSelector.Common.LanguageHelper.GetControlLanguage("R0105"), null);
             // Energy is always labeled in KWh, not taken from unit. Enum.GetName turns it into the
             // literal text "KWh".
-            VRFCommon.Units.Enum.EnergyUnit type = VRFCommon.Units.Enum.EnergyUnit.KWh;
+            VRFCommon.Units.Enum.EnergyUnit type = VRFCommon.Units.Enum.EnergyUnit.kW;
             SetCellValue(sheet, 18, 1, VRFSelector.Common.LanguageHelper.GetControlLanguage("R0003"), null);
             SetCellValue(sheet, 18, 3, VRFSelector.Common.LanguageHelper.GetControlLanguage("R0106") + "(" + unit.PowerUnitStr + ")", null);
             SetCellValue(sheet, 18, 5, VRFSelector.Common.LanguageHelper.GetControlLanguage("R0107") + "(" + unit.PowerUnitStr + ")", null);

@@ -3,14 +3,6 @@ using System.Data.SqlClient;
 using System.Windows;
 using VRFProject;
 using VRFSelector.Common;
-using VRFSelector.Model.Dao;
-using VRFSelector.Model.VRFEntity;
-using VRFSelector.Model.VRFEntity.Control;
-using VRFSelector.Model.VRFEntity.Pipe;
-using VRFSelector.View.Report;
-using VRFSelector.ViewModel.Control.Helper;
-using VRFSelectionLogic.endModel.Control;
-using VRFSelector.Model.VRFEntity.Model;
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
     public partial class NPOIHelper

@@ -4,7 +4,6 @@ using NPOI.XSSF.UserModel;
 using System;
 using System.Collections.Generic;
 using VRFSelector.Common;
-using VRFSelector.ViewModel.Model.Project;
 using VRFCommon.Units.Enum;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

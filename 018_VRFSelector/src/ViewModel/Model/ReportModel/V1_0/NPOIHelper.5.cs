@@ -6,14 +6,10 @@ using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using VRFCommon;
-using VRFCommon.Load;
-using VRFCommon.Logs;
 using VRFCommon.OEMConfigManager;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
 using VRFSelector.Common;
-using VRFSelector.ViewModel.Model.AHUSelectModel;
-using VRFSelector.ViewModel.Model.ReportModel.Word;
 using Xceed.Words.NET;
 
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
@@ -358,7 +354,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                 // The diameter column follows the project's pipe dimension unit: the metric text
                 // for millimetres, otherwise the imperial text.
-                if (UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Millimeter)
+                if (UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal)
                 {
                     SetCellValue(sheet, nPipes, 3, item.m_PipediaCol);
                 }

@@ -1,6 +1,5 @@
 using System;
 using VRFSelector.Common;
-using VRFSelector.DataBase;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
 using NPOI.HPSF;

@@ -8,31 +8,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using VRFCommon;
-using VRFCommon.ImperialMetric;
 using VRFCommon.Units.Enum;
 using VRFModel;
 using VRFModel.Enum;
-using VRFModel.ModelClass;
-using VRFModel.SelectTables;
 using VRFSelector.Common;
-using VRFSelector.ViewModel.Business;
 using VRFSelector.ViewModel.Logic;
-using VRFSelector.ViewModel.VRFException;
-using VRFSelector.View.VRFFile;
-using VRFSelector.View.HardwareSelection;
-using VRFSelector.Lang_Resources;
-using VRFSelector.ViewModel.LoginModel;
 using System.Diagnostics;
-using System.ServiceModel;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
-using VRFSelector.ViewModel.PublicInformation;
-using VRFSelector.ViewModel.IDataAccess;
-using VRFSelector.ViewModel.IBusiness;
 using FileUtility;
 
 using VRFDataBase;
-using Lierda.WPFHelper;
-using VRFSelector.ViewModel.Helper;
 using NPOI.HSSF.Util;
 using NPOI.SS.UserModel;
 
@@ -595,71 +580,71 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     switch (parameterInterfaceType)
                     {
-                        case ParameterInterfaceType.PT0_System:
+                        case ParameterInterfaceType.PT0:
                             ExportIDU_PT0(parametersLogic, metricDataReader, wk, sheet, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT1_FieldPipingLength:
+                        case ParameterInterfaceType.PT1:
                             ExportIDU_PT1(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT2_ElectricalData:
+                        case ParameterInterfaceType.PT2:
                             ExportIDU_PT2(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT3_FieldPipingDiameter:
+                        case ParameterInterfaceType.PT3:
                             ExportIDU_PT3(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT4_FieldPipingLength:
+                        case ParameterInterfaceType.PT4:
                             ExportIDU_PT4(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT5_IndoorUnit:
+                        case ParameterInterfaceType.PT5:
                             ExportIDU_PT5(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT6_IndoorReference:
+                        case ParameterInterfaceType.PT6:
                             ExportIDU_PT6(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT7_Control:
+                        case ParameterInterfaceType.PT7:
                             ExportIDU_PT7(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT8_Function:
+                        case ParameterInterfaceType.PT8:
                             ExportIDU_PT8(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT9_Air:
+                        case ParameterInterfaceType.PT9:
                             // Air parameters are written only for metric units.
                             if (item.m_IsMetric == true)
                             {
                                 ExportIDU_PT9(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             }
                             break;
-                        case ParameterInterfaceType.PT10_Motor:
+                        case ParameterInterfaceType.PT10:
                             ExportIDU_PT10(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT11_Dimension:
+                        case ParameterInterfaceType.PT11:
                             ExportIDU_PT11(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT12_Weight:
+                        case ParameterInterfaceType.Pt12:
                             ExportIDU_PT12(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT13_Diameter:
+                        case ParameterInterfaceType.PT13:
                             ExportIDU_PT13(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT14_Insulation:
+                        case ParameterInterfaceType.PT14:
                             ExportIDU_PT14(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT15_Port:
+                        case ParameterInterfaceType.PT15:
                             ExportIDU_PT15(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT16_Connect:
+                        case ParameterInterfaceType.PT16:
                             ExportIDU_PT16(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT17_Systems:
+                        case ParameterInterfaceType.PT17:
                             ExportIDU_PT17(parametersLogic, metricDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT18_Option:
+                        case ParameterInterfaceType.PT18:
                             ExportIDU_PT18(parametersLogic, item, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT19_Optional:
+                        case ParameterInterfaceType.PT19:
                             ExportIDU_PT19(parametersLogic, item, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
-                        case ParameterInterfaceType.PT20_Other:
+                        case ParameterInterfaceType.PT20:
                             ExportIDU_PT20(parametersLogic, metricDataReader, imperialDataReader, wk, sheet, cellStyle, cellStyleGrey25P, item.m_IsMetric, ref startRow, ref startCol);
                             break;
                         default:

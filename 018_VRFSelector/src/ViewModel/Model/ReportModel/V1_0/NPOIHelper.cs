@@ -7,11 +7,6 @@ using System;
 using System.IO;
 using System.Windows;
 using VRFSelector.Common;
-using VRFSelector.Common.ModelConverter.V1_0;
-using VRFSelector.Common.PipeConnectors.V1_0;
-using VRFSelector.Common.PipeConnectors.V2_1;
-using VRFSelector.Model.VrfSysModel.V1_0;
-using VRFSelector.Model.VrfSysModel.V2_1;
 using VRFSelector.ViewModel;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0

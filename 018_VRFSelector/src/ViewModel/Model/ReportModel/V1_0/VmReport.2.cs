@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using VRFModel;
 using VRFModel.Enum;
-using VRFModel.Model;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
@@ -13,15 +12,12 @@ using VRFProject.Project;
 using VRFProject.Piping.PipingComponent;
 using VRFDataBase;
 using VRFProject.Piping.PipingSys;
-using VRFProject.Common;
 using VRFProject.Piping.Helper;
 using VRFProject.Piping.Enum;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping;
 using VRFSelector.Common;
 using VRFSelector.ViewModel.PipingModel;
-using VRFSelector.ViewModel.ProjectModel;
-using static VRFCommon.SystemCalculationParameter;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -75,9 +71,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // The lookup key is the metric diameter string, so rows stay merged across all
                 // three pipe roles. A diameter first seen as high gas and later as liquid reuses
                 // the same row, and only the role-specific length field for that call grows.
-                if (pipes.Exists(t => t.m_PipediaCol == item.m_douGaseHigh.GetValue(PipeDimensionUnit.Metric)))
+                if (pipes.Exists(t => t.m_PipediaCol == item.m_douGaseHigh.GetValue(PipeDimensionUnit.Decimal)))
                 {
-                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douGaseHigh.GetValue(PipeDimensionUnit.Metric));
+                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douGaseHigh.GetValue(PipeDimensionUnit.Decimal));
                     // Elbows are stored as text and re-parsed with Convert.ToInt16 on each merge,
                     // so the running total must stay within Int16 range.
                     pattr.m_Elbows = (Convert.ToInt16(pattr.m_Elbows) + item.m_iElbows).ToString();
@@ -90,17 +86,17 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 else if (item.m_douGaseHigh.Value != null && item.m_douGaseHigh.Value != "0")
                 {
                     Pipes p = new Pipes();
-                    p.m_PipeOrder = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Metric);
-                    p.m_PipediaCol = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Metric);
-                    p.m_PipediaCol_Imperial = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Imperial);
+                    p.m_PipeOrder = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Decimal);
+                    p.m_PipediaCol = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Decimal);
+                    p.m_PipediaCol_Imperial = item.m_douGaseHigh.GetValue(PipeDimensionUnit.Fraction);
                     p.m_Elbows = item.m_iElbows.ToString();
                     // Thickness and piping type are looked up once, when the row is created, using
                     // the metric diameter. Later merges into the row don't look them up again.
-                    PipingThickness pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseHigh.GetValue(PipeDimensionUnit.Metric)));
+                    PipingThickness pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseHigh.GetValue(PipeDimensionUnit.Decimal)));
                     // The thickness column follows the user's preferred pipe dimension unit, so
                     // the same project can show different thickness values under another
                     // preference.
-                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Metric)
+                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Decimal)
                     {
                         p.m_Thickness = pipingThickness.Thickness_metric;
                     }
@@ -117,9 +113,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     p.m_Length_GasH = p.m_Length;
                     pipes.Add(p);
                 }
-                if (pipes.Exists(t => t.m_PipediaCol == item.m_douGaseLow.GetValue(PipeDimensionUnit.Metric)))
+                if (pipes.Exists(t => t.m_PipediaCol == item.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal)))
                 {
-                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douGaseLow.GetValue(PipeDimensionUnit.Metric));
+                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal));
                     pattr.m_Elbows = (Convert.ToInt16(pattr.m_Elbows) + item.m_iElbows).ToString();
                     pattr.m_Length = Convert.ToDouble(pattr.m_Length) + item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
                     pattr.m_Length_Gas = Convert.ToDouble(pattr.m_Length_Gas) + item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
@@ -127,12 +123,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 else if (item.m_douGaseLow.Value != null && item.m_douGaseLow.Value != "0")
                 {
                     Pipes p = new Pipes();
-                    p.m_PipeOrder = item.m_douGaseLow.GetValue(PipeDimensionUnit.Metric);
-                    p.m_PipediaCol_Imperial = item.m_douGaseLow.GetValue(PipeDimensionUnit.Imperial);
-                    p.m_PipediaCol = item.m_douGaseLow.GetValue(PipeDimensionUnit.Metric);
+                    p.m_PipeOrder = item.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal);
+                    p.m_PipediaCol_Imperial = item.m_douGaseLow.GetValue(PipeDimensionUnit.Fraction);
+                    p.m_PipediaCol = item.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal);
                     p.m_Elbows = item.m_iElbows.ToString();
-                    PipingThickness pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseLow.GetValue(PipeDimensionUnit.Metric)));
-                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Metric)
+                    PipingThickness pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal)));
+                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Decimal)
                     {
                         p.m_Thickness = pipingThickness.Thickness_metric;
                     }
@@ -148,9 +144,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     p.m_PipingType = pipingThickness.PipingType;
                     pipes.Add(p);
                 }
-                if (pipes.Exists(t => t.m_PipediaCol == item.m_douLiquid.GetValue(PipeDimensionUnit.Metric)))
+                if (pipes.Exists(t => t.m_PipediaCol == item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)))
                 {
-                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douLiquid.GetValue(PipeDimensionUnit.Metric));
+                    Pipes pattr = pipes.FirstOrDefault(t => t.m_PipediaCol == item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal));
                     pattr.m_Elbows = (Convert.ToInt16(pattr.m_Elbows) + item.m_iElbows).ToString();
                     pattr.m_Length = Convert.ToDouble(pattr.m_Length) + item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
                     pattr.m_Length_Liquid = Convert.ToDouble(pattr.m_Length_Liquid) + item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
@@ -158,12 +154,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 else if (item.m_douLiquid.Value != null && item.m_douLiquid.Value != "0")
                 {
                     Pipes p = new Pipes();
-                    p.m_PipediaCol = item.m_douLiquid.GetValue(PipeDimensionUnit.Metric);
-                    p.m_PipeOrder = item.m_douLiquid.GetValue(PipeDimensionUnit.Metric);
-                    p.m_PipediaCol_Imperial = item.m_douLiquid.GetValue(PipeDimensionUnit.Imperial);
+                    p.m_PipediaCol = item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal);
+                    p.m_PipeOrder = item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal);
+                    p.m_PipediaCol_Imperial = item.m_douLiquid.GetValue(PipeDimensionUnit.Fraction);
                     p.m_Elbows = item.m_iElbows.ToString();
-                    PipingThickness pipingThickness=pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douLiquid.GetValue(PipeDimensionUnit.Metric)));
-                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Metric)
+                    PipingThickness pipingThickness=pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)));
+                    if (PageConst.PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit == PipeDimensionUnit.Decimal)
                     {
                         p.m_Thickness = pipingThickness.Thickness_metric;
                     }
@@ -172,7 +168,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         // Only the liquid branch repeats the thickness lookup in imperial mode,
                         // using the dimension converted to imperial. This means its piping type
                         // also comes from that second lookup.
-                        pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(PipeDimensionCvrt.Cvert(item.m_douLiquid.Value, PipeDimensionUnit.Imperial)));
+                        pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(PipeDimensionCvrt.Cvert(item.m_douLiquid.Value, PipeDimensionUnit.Fraction)));
                         p.m_Thickness = pipingThickness.Thicknesss_im;
                     }
                     p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.BetweenPipe, p.m_PipediaCol);
@@ -260,7 +256,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // recomputed from each branch's reference point.
                 foreach (BaseBranch idrbranch in HRSys.m_IndoorPipingSys.m_obBranch)
                 {
-                    if (idrbranch.m_DevType == DevType.Indoor)
+                    if (idrbranch.m_DevType == DevType.IDU)
                     {
                         PipingHelper.SetPosition_Idr(idrbranch, idrbranch.m_ReferPoisiton, false);
                     }
@@ -306,7 +302,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 HWHeatRecoveryPipingSys HRSys = PipingSys as HWHeatRecoveryPipingSys;
                 foreach (BaseBranch idrbranch in HRSys.m_IndoorPipingSys.m_obBranch)
                 {
-                    if (idrbranch.m_DevType == DevType.Indoor)
+                    if (idrbranch.m_DevType == DevType.IDU)
                     {
                         PipingHelper.SetPosition_Idr(idrbranch, idrbranch.m_ReferPoisiton, false);
                     }

@@ -1,21 +1,10 @@
 using System;
 using System.Collections.Generic;
-using VRFProject.Proj;
 using VRFProject.Piping;
-using VRFProject.BaseVrfProject;
 using VRFProject.Piping.PipingSys;
-using VRFCommon.UnitConvert;
 using VRFCommon;
-using VRFDataBase.Pipes;
-using VRFModel.Model;
 using VRFModel.Enum;
-using VRFProject.Piping.PipingSys.Refregerant;
-using VRFProject.VRF;
 using System.Windows.Documents;
-using VRFModel.Model.Device;
-using VRFSelector.ViewModel.Server;
-using VRFProject.VRF.IndoorDevice;
-using VRFProject.VRF.OutdoorDevice;
 using VRFProject.Piping.PipingComponent;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
@@ -60,15 +49,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         switch (limit.m_CheckType)
                         {
-                            case PipingCheckItemType.IDU_ODURealLength:
+                            case PipingCheckItemType.TotalActualLength:
                                 pipingInfo.m_TotalPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Actual:
                                 pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUEquivalentLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Equival:
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -76,24 +65,24 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                            case PipingCheckItemType.FirstBranch_FarestIDU:
                                 pipingInfo.m_FirstBranchIdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthH = limit.m_Actual.UIValue.ToString();
                                 break;
 
-                            case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Above_Fall:
                                 pipingInfo.m_OdusIdusUpper = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Below_Fall:
                                 pipingInfo.m_OdusIdusLower = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUFallHeight:
+                            case PipingCheckItemType.IDUs_Fall:
                                 pipingInfo.m_IdusGap = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchRealLength:
+                            case PipingCheckItemType.MainPipe:
                                 // The "(<)" suffix goes only on the limit text, so a limit shown
                                 // as 90 becomes "90(<)" while the measured first-branch length
                                 // stays a bare number. Every other case in this switch writes
@@ -141,15 +130,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         switch (limit.m_CheckType)
                         {
-                            case PipingCheckItemType.IDU_ODURealLength:
+                            case PipingCheckItemType.TotalActualLength:
                                 pipingInfo.m_TotalPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Actual:
                                 pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUEquivalentLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Equival:
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -157,24 +146,24 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                            case PipingCheckItemType.FirstBranch_FarestIDU:
                                 pipingInfo.m_FirstBranchIdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthH = limit.m_Actual.UIValue.ToString();
                                 break;
 
-                            case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Above_Fall:
                                 pipingInfo.m_OdusIdusUpper = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Below_Fall:
                                 pipingInfo.m_OdusIdusLower = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUFallHeight:
+                            case PipingCheckItemType.IDUs_Fall:
                                 pipingInfo.m_IdusGap = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchRealLength:
+                            case PipingCheckItemType.MainPipe:
                                 pipingInfo.m_MainPipeLength = limit.m_Limit.UIValue.ToString() + "(<)";
                                 pipingInfo.m_FirstBranchLength = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -190,11 +179,11 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_G_ModeCvertPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ModeCvert = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_WaterTankPipeLength:
+                            case PipingCheckItemType.GeneratorTOWaterTankLength:
                                 pipingInfo.m_G_WaterTankPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_WaterTank = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_WaterTankMaxFall:
+                            case PipingCheckItemType.GeneratorTOWaterTankFall:
                                 pipingInfo.m_G_WaterTankMaxFall = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_WaterTankFall = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -202,7 +191,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_ModeCvertCombineToIDUPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_ModeCvertCombineToIDU = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_HWT_ODU_MAX_Fall:
+                            case PipingCheckItemType.GeneratorFallOutdoor:
                                 pipingInfo.m_G_ODUMaxFall = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ODUFall = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -210,7 +199,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_G_ODUPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ODU = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_HWT_FirstBrch_LEN:
+                            case PipingCheckItemType.GeneratorToFirstBranch:
                                 pipingInfo.m_G_FirstBranchPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_FirstBranch = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -255,15 +244,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         switch (limit.m_CheckType)
                         {
-                            case PipingCheckItemType.IDU_ODURealLength:
+                            case PipingCheckItemType.TotalActualLength:
                                 pipingInfo.m_TotalPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Actual:
                                 pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUToIDUEquivalentLength:
+                            case PipingCheckItemType.ODU_FarestIDU_Equival:
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -271,24 +260,24 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                            case PipingCheckItemType.FirstBranch_FarestIDU:
                                 pipingInfo.m_FirstBranchIdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthH = limit.m_Actual.UIValue.ToString();
                                 break;
 
-                            case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Above_Fall:
                                 pipingInfo.m_OdusIdusUpper = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                            case PipingCheckItemType.ODU_IDU_Below_Fall:
                                 pipingInfo.m_OdusIdusLower = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUFallHeight:
+                            case PipingCheckItemType.IDUs_Fall:
                                 pipingInfo.m_IdusGap = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.ODUFirstBranchRealLength:
+                            case PipingCheckItemType.MainPipe:
                                 pipingInfo.m_MainPipeLength = limit.m_Limit.UIValue.ToString() + "(<)";
                                 pipingInfo.m_FirstBranchLength = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -366,15 +355,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     // In the translator row the total-length limit goes to m_ITlengthStr, not
                     // m_TotalPipeLength.
-                    case PipingCheckItemType.IDU_ODURealLength:
+                    case PipingCheckItemType.TotalActualLength:
                         pipingInfo.m_ITlengthStr = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Actual:
                         pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUEquivalentLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Equival:
                         pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                         break;
@@ -382,36 +371,36 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // Outdoor-to-translator length and height fill the same actual fields
                     // (m_DFirstLength, m_FallHOdusToTranOrGen) that other rows use for different
                     // measures. The field meaning depends on which Piping class holds it.
-                    case PipingCheckItemType.ODUToTranslatorLength:
+                    case PipingCheckItemType.Translator_ODU:
                         pipingInfo.m_LenOdusTranslator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_DFirstLength = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToTranslatorHeight:
+                    case PipingCheckItemType.Translator_ODU_Fall:
                         pipingInfo.m_FallHeiOdusTranslator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_FallHOdusToTranOrGen = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.TranslatorToWaterTankPipeLength:
+                    case PipingCheckItemType.Translator_WaterTank:
                         pipingInfo.m_LenTranslatorWaterTank = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_WaterTankLength = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.TranslatorToWaterTankHeight:
+                    case PipingCheckItemType.Translator_WaterTank_Fall:
                         pipingInfo.m_FallHeiTranslatorWaterTank = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_FallHTranOrGenToWtank = limit.m_Actual.UIValue.ToString();
                         break;
 
-                    case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                    case PipingCheckItemType.FirstBranch_FarestIDU:
                         pipingInfo.m_FirtBrachLastIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_LenFmFirstBrchToIdus = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Above_Fall:
                         pipingInfo.m_FallHeiUpIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Below_Fall:
                         pipingInfo.m_FallHeiDownIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.IDUFallHeight:
+                    case PipingCheckItemType.IDUs_Fall:
                         pipingInfo.m_FallHeiUpIdusIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                         break;
@@ -448,31 +437,31 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             {
                 switch (limit.m_CheckType)
                 {
-                    case PipingCheckItemType.IDU_ODURealLength:
+                    case PipingCheckItemType.TotalActualLength:
                         pipingInfo.m_ITlengthStr = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Actual:
                         pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUEquivalentLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Equival:
                         pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                    case PipingCheckItemType.FirstBranch_FarestIDU:
                         pipingInfo.m_FirtBrachLastIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_LenFmFirstBrchToIdus = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Above_Fall:
                         pipingInfo.m_FallHeiUpIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Below_Fall:
                         pipingInfo.m_FallHeiDownIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.IDUFallHeight:
+                    case PipingCheckItemType.IDUs_Fall:
                         pipingInfo.m_FallHeiUpIdusIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                         break;
@@ -481,23 +470,23 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                     // Generator height and length checks fill the same "TranOrGen" actual fields
                     // that the translator row fills, so one field name serves both device kinds.
-                    case PipingCheckItemType.ODUToGeneratorActualHeight:
+                    case PipingCheckItemType.Generator_ODU_Fall:
                         pipingInfo.m_FallHeiOdusGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_FallHOdusToTranOrGen = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.GeneratorToWaterTankActualHeight:
+                    case PipingCheckItemType.Generator_WaterTank_Fall:
                         pipingInfo.m_FallHeiGeneratorWaterTank = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_FallHTranOrGenToWtank = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToGeneratorActualLength:
+                    case PipingCheckItemType.Generator_ODU:
                         pipingInfo.m_LenOdusGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_LenFmOdusToGenor = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.GeneratorToWaterTankActualLength:
+                    case PipingCheckItemType.Generator_WaterTank:
                         pipingInfo.m_LenGeneratorWaterTank = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_WaterTankLength = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.GeneratorFirstBranchActualLength:
+                    case PipingCheckItemType.Generator_FirstBranch:
                         pipingInfo.m_LenFistBrchGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_LenFrmGatorToFstBrnch = limit.m_Actual.UIValue.ToString();
                         break;
@@ -534,15 +523,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             {
                 switch (limit.m_CheckType)
                 {
-                    case PipingCheckItemType.IDU_ODURealLength:
+                    case PipingCheckItemType.TotalActualLength:
                         pipingInfo.m_ITlengthStr = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_TotalLenth = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUFirstBranchActualLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Actual:
                         pipingInfo.m_OudsIdusActualLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusT = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToIDUEquivalentLength:
+                    case PipingCheckItemType.ODU_FarestIDU_Equival:
                         pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                         break;
@@ -553,28 +542,28 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         pipingInfo.m_IdusLengthGap = limit.m_Actual.UIValue.ToString();
                         break;
 
-                    case PipingCheckItemType.ODUFirstBranchToIDURealLength:
+                    case PipingCheckItemType.FirstBranch_FarestIDU:
                         pipingInfo.m_LenFirtBrachLastIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_LenFmFirstBrchToIdus = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsUpperIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Above_Fall:
                         pipingInfo.m_FallHeiUpIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightUp = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUIsLowerIDUFallHeight:
+                    case PipingCheckItemType.ODU_IDU_Below_Fall:
                         pipingInfo.m_FallHeiDownIdusOdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxFallHeightDown = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.ODUToGeneratorActualHeight:
+                    case PipingCheckItemType.Generator_ODU_Fall:
                         pipingInfo.m_FallHeiOdusGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_FallHOdusToTranOrGen = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.IDUFallHeight:
+                    case PipingCheckItemType.IDUs_Fall:
                         pipingInfo.m_FallHeiUpIdusIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_IdusFallHeight = limit.m_Actual.UIValue.ToString();
                         break;
 
-                    case PipingCheckItemType.ODUFirstBranchRealLength:
+                    case PipingCheckItemType.MainPipe:
                         // As in GetPipingInfo, "(<)" is appended to the limit only. For example,
                         // 90 becomes "90(<)" while the measured m_DFirstLength stays plain.
                         pipingInfo.m_LenFirst = limit.m_Limit.UIValue.ToString() + "(<)";
@@ -588,7 +577,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // The outdoor-to-generator length is written to the refrigerant columns here,
                     // whereas GetPiping3Info writes the same check to m_LenOdusGenerator and
                     // m_LenFmOdusToGenor.
-                    case PipingCheckItemType.ODUToGeneratorActualLength:
+                    case PipingCheckItemType.Generator_ODU:
                         pipingInfo.m_LenRefrigtOdusGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxRefrigtOdusToGenHWat = limit.m_Actual.UIValue.ToString();
                         break;
@@ -596,15 +585,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         pipingInfo.m_AllGeneratorPipeLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_AllGeneratorLen = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.GeneratorToWaterTankActualLength:
+                    case PipingCheckItemType.Generator_WaterTank:
                         pipingInfo.m_LenGeneratorWaterTank = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_WaterTankLength = limit.m_Actual.UIValue.ToString();
                         break;
                     // These two check types are matched but write nothing in this layout, so they
                     // appear only in the Piping3 row.
-                    case PipingCheckItemType.GeneratorToWaterTankActualHeight:
+                    case PipingCheckItemType.Generator_WaterTank_Fall:
                         break;
-                    case PipingCheckItemType.GeneratorFirstBranchActualLength:
+                    case PipingCheckItemType.Generator_FirstBranch:
                         break;
 
                 }

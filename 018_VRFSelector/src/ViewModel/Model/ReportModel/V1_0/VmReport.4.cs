@@ -2,54 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VRFCAD.Common.Options;
-using VRFCAD.Common.Utils;
-using VRFCAD.Common.Utils.Attribute;
-using VRFCAD.Common.Utils.Model;
-using VRFCAD.Model;
-using VRFCAD.Model.Refrigerant;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
 using VRFDataBase;
-using VRFDataBase.Helper;
 using VRFModel;
 using VRFModel.Common;
 using VRFModel.Enum;
-using VRFModel.ExcelPrice;
-using VRFModel.IDUPrice;
 using VRFModel.IndoorUnit;
 using VRFModel.OutdoorUnit;
-using VRFModel.Project;
-using VRFPrice.Model;
-using VRFProject.BasePManager;
-using VRFProject.Excel.Common;
-using VRFProject.Excel.Helper;
-using VRFProject.Excel.IDUSelection.ExcelModelForCS;
-using VRFProject.Excel.LoadSetting;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping;
 using VRFProject.Piping.Helper;
-using VRFProject.ProjectSelectionObjects.ODUAPC;
-using VRFSelector.AHUSelectionLogicLib.Entity;
 using VRFSelector.Common;
-using VRFSelector.Model.Project;
-using VRFSelector.ParameterSetting;
-using VRFSelector.Service;
-using VRFSelector.Service.ExcelPrice;
-using VRFSelector.Service.IDUPrice;
-using VRFSelector.ViewModel.Model.Project;
 using VRFSelector.ViewModel.Model.ReportModel;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
-using VRFSelector.ViewModel.ResizingUI;
-using VRFSelector.ViewModel.Transfers;
-using VRFSelector.ViewModel.Translator;
-using VRFSelector.ViewModel.UIEvents.WPF;
-using VRFSelector.Views.Project;
-using VRFWCFService.V1_0;
-using VRFWCFService.V1_0.Entities;
 using static VRFProject.OutdoorUnit.ProjectSystem;
-using VRFSelector.Common.Model.Language;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -553,7 +521,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 details.m_ActlPIH = "/";
             }
             //噪音
-            bool isSI = VRFCommon.Units.UnitsSetting.CalcType == VRFCommon.Units.Enum.CalcType.SI;
+            bool isSI = VRFCommon.Units.UnitsSetting.CalcType == VRFCommon.Units.Enum.CalcType.Metric;
             details.m_Noise = dbIDUSeriesHelper.GetRoofTopNoise(
                 system.m_SysIDU[0].m_IDUInfo.m_iSeriesID,
                 system.m_SysIDU[0].m_IDUInfo.m_strModel,

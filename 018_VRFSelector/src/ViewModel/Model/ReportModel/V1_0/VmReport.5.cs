@@ -19,6 +19,8 @@ using VRFCommon;
 using VRFSelector.Common;
 using VRFDataBase;
 using VRFCommon.OEMConfigManager;
+using VRFProject.OutdoorUnit;
+using VRFProject.IndoorUnit;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -53,7 +55,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 var idrElectricCollocate = new IdrElectricCollocate();
                 idrElectricCollocate.m_Model = idu.m_IDUInfo.m_strModelCustomer;
 
-                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
 
                 idrElectricCollocate.m_size = dbIDUSeriesHelper.GetIDUSize_String(metric_bool, idu.m_IDUInfo.m_strModel, system.m_SelectorType);
                 // "-×-×-" is the placeholder the size string returns when it has no text for this
@@ -159,7 +161,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     idrElectricCollocate.id = idu.m_GuidSelf;
                     idrElectricCollocate.m_Model = idu.m_IDUInfo.m_strModelCustomer;
 
-                    bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+                    bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
 
                     idrElectricCollocate.m_size = dbIDUSeriesHelper.GetIDUSize_String(metric_bool, idu.m_IDUInfo.m_strModel, system.m_SelectorType);
                     if (idrElectricCollocate.m_size == "-×-×-")
@@ -227,7 +229,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 var idrElectricCollocate = new IdrElectricCollocate();
                 idrElectricCollocate.id = systemIDU.m_GuidSelf;
                 idrElectricCollocate.m_Model = systemIDU.m_IDUInfo.m_strModelCustomer;
-                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
                 idrElectricCollocate.m_size = dbIDUSeriesHelper.GetIDUSize_String(metric_bool, systemIDU.m_IDUInfo.m_strModel, system.m_SelectorType);
                 if (idrElectricCollocate.m_size == "-×-×-")
                 {
@@ -326,7 +328,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             idrElectricCollocate.id = idu.m_GuidSelf;
             idrElectricCollocate.m_Model = ModelCustomer;
 
-            bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+            bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
 
             idrElectricCollocate.m_size = dbIDUSeriesHelper.GetIDUSize(metric_bool, Model, idu.m_SelectorType).ToString();
 
@@ -532,7 +534,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             condition.m_OutWBTH = system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_WB.UIValue.ToString();     //室外湿球温度
             condition.m_OutRelativeHumidityH = (system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_Humidity * 100d).ConvertToString();      //室外相对湿度
 
-            condition.m_OutWaterFlow = system.m_ODUInfo.m_ODUType.m_SeriesType == ODUSeriesType.WaterOUnit ? system.m_ODUDgnContext.m_dgnCondition_W.WaterFlow.UIValue.ToString() : "-";  //进水水流量
+            condition.m_OutWaterFlow = system.m_ODUInfo.m_ODUType.m_SeriesType == ODUSeriesType.Water ? system.m_ODUDgnContext.m_dgnCondition_W.WaterFlow.UIValue.ToString() : "-";  //进水水流量
 
             condition.m_Altitude = system.m_ODUDgnContext.m_douAltitude.UIValue.ToString();                 //安装高度
 
@@ -555,7 +557,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 odrElectricCollocate.m_Model = m_Item.m_strModelCustomer;
                 odrElectricCollocate.m_ModelStand = m_Item.m_strModel;
 
-                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
 
                 if (system.m_SelectorType == SelectorType.Cooling)
                 {
@@ -637,7 +639,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             foreach (var m_Item in system.m_ODUInfo.m_obBasicUnits)
             {
                 var odrETAS = new OdrETAS();
-                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Metric ? true : false;
+                bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
                 odrETAS = dbODUSeriesHelper.GetODUETAS(metric_bool, m_Item.m_strModel);
                 odrETAS.m_Model = m_Item.m_strModelCustomer;
 

@@ -117,9 +117,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                     else
                     {
-                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.ODHB, generatorbasis.m_UnitModel);
+                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
                         sysProposal.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price,
-                            DevicePriceType.ODHB));
+                            DevicePriceType.HBG));
                     }
                 }
                 foreach (WaterTank waterTankbasis in system.m_HRHotWaterSystem.m_obWaterTanks)
@@ -135,14 +135,14 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.WH, waterTankbasis.m_UnitModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWT, waterTankbasis.m_UnitModel);
                             sysProposal.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price,
-                                DevicePriceType.WH));
+                                DevicePriceType.HBWT));
                         }
                     }
                 }
             }//热水器制热/单冷
-            else if (system.m_ODUInfo.m_ODUType.m_FuncType == FuncType.HeatPump)
+            else if (system.m_ODUInfo.m_ODUType.m_FuncType == FuncType.Heatpump)
             {
                 foreach (Generator generatorbasis in system.m_HotWaterSystem.m_obGenerator)
                 {
@@ -160,15 +160,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         // generator that share a customer model end up in one row.
                         if (generatorbasis.m_GeneratorType==GeneratorType.Generator)
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.ODHB, generatorbasis.m_UnitModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
                             sysProposal.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price,
-                            DevicePriceType.ODHB));
+                            DevicePriceType.HBG));
                         }
                         else
                         {
-                            double price=dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.ODHB, generatorbasis.m_UnitModel);
+                            double price=dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
                             sysProposal.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Adapter", ProposalType.HB, price,
-                            DevicePriceType.ODHB));
+                            DevicePriceType.HBG));
                         }
                     }
                 }
@@ -185,9 +185,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.WH, waterTankbasis.m_UnitModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWT, waterTankbasis.m_UnitModel);
                             sysProposal.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price,
-                                DevicePriceType.WH));
+                                DevicePriceType.HBWT));
                         }
                     }
                 }
@@ -220,10 +220,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             // The description is the translation of the branch's description key.
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     foreach (BaseBranch branch in pipingSys.m_IndoorPipingSys.m_obBranch)
@@ -234,9 +234,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     #endregion
@@ -251,9 +251,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.RE, vPipe.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
                             sysProposal.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe),
-                                                        ProposalType.RE_Pipe, price, DevicePriceType.RE));
+                                                        ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                         }
                     }
                     #endregion
@@ -271,9 +271,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     foreach (BaseBranch branch in pipingSys.m_IndoorPipingSys.m_obBranch)
@@ -284,9 +284,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     #endregion
@@ -299,9 +299,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.RE, vPipe.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
                             sysProposal.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe),
-                                                        ProposalType.RE_Pipe, price, DevicePriceType.RE));
+                                                        ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                         }
                     }
                     #endregion
@@ -319,9 +319,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     foreach (BaseBranch branch in pipingSys.m_IndoorPipingSys.m_obBranch)
@@ -332,9 +332,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     #endregion
@@ -344,8 +344,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         // Length builds up over this loop and the three-way loop below. The price
                         // and type are set again on every pass, always to the same DN25 value. If
                         // there are no generators and no three-ways, both stay at their defaults.
-                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HWP, "DN25");
-                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HWP;
+                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                         // Each generator water pipe counts twice in the total length, e.g. a 3.5 m
                         // pipe adds 7 m. Lengths are read in the current display length unit, so
                         // the total uses that unit.
@@ -353,8 +353,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                     foreach (SanTong generator in pipingSys.m_IndoorPipingSys.m_SanTong)
                     {
-                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HWP, "DN25");
-                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HWP;
+                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                         // A three-way has two water pipes, and both count twice, e.g. 2 m and 1.5
                         // m add (2 + 1.5) * 2 = 7 m.
                         sysProposal.m_DictPipeWater.m_Length = sysProposal.m_DictPipeWater.m_Length + (generator.m_WaterPipe1.m_douLength.GetValue(UnitsSetting.LengthUnit, 2)
@@ -370,9 +370,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.RE, vPipe.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
                             sysProposal.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe),
-                                                        ProposalType.RE_Pipe, price, DevicePriceType.RE));
+                                                        ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                         }
                     }
                     #endregion
@@ -390,9 +390,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     foreach (BaseBranch branch in pipingSys.m_IndoorPipingSys.m_obBranch)
@@ -403,9 +403,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     BranchGenerator branchGenerator = pipingSys.m_OutdoorPipingSys.m_GeneratorBranch;
@@ -414,28 +414,28 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // so it is added only once per call.
                     if (!string.IsNullOrEmpty(branchGenerator.m_strModelCustomer))
                     {
-                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branchGenerator.m_strModel);
+                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branchGenerator.m_strModel);
                         // This sets the water pipe entry's type even when no generator water pipes
                         // follow.
-                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HWP;
+                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                         sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branchGenerator.m_strModelCustomer, LanguageHelper.GetControlLanguage("30004"),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                     }
                     
                     #endregion
                     #region 热水母机对接箱
                     foreach (P_Generator generator in pipingSys.m_OutdoorPipingSys.m_obGenerator)
                     {
-                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HWP, "DN25");
-                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HWP;
+                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                         // Same doubling rule as the heat recovery hot water system: a 3.5 m pipe
                         // adds 7 m. The length adds to anything already in the water pipe entry.
                         sysProposal.m_DictPipeWater.m_Length = sysProposal.m_DictPipeWater.m_Length + generator.m_WaterPipe.m_douLength.GetValue(UnitsSetting.LengthUnit, 2) * 2;
                     }
                     foreach (SanTong generator in pipingSys.m_OutdoorPipingSys.m_SanTong)
                     {
-                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HWP, "DN25");
-                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HWP;
+                        sysProposal.m_DictPipeWater.m_Price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                        sysProposal.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                         // Both three-way pipes count twice, e.g. 2 m and 1.5 m add 7 m.
                         sysProposal.m_DictPipeWater.m_Length = sysProposal.m_DictPipeWater.m_Length + (generator.m_WaterPipe1.m_douLength.GetValue(UnitsSetting.LengthUnit, 2)
                             + generator.m_WaterPipe2.m_douLength.GetValue(UnitsSetting.LengthUnit, 2)) * 2;
@@ -450,9 +450,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.RE, vPipe.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
                             sysProposal.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe),
-                                                        ProposalType.RE_Pipe, price, DevicePriceType.RE));
+                                                        ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                         }
                     }
                     #endregion
@@ -470,9 +470,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     foreach (BaseBranch branch in pipingSys.m_IndoorPipingSys.m_obBranch)
@@ -483,9 +483,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.PIPE, branch.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Pipe, branch.m_strModel);
                             sysProposal.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe),
-                                                        ProposalType.Branch, price, DevicePriceType.PIPE));
+                                                        ProposalType.Branch, price, DevicePriceType.Pipe));
                         }
                     }
                     #endregion
@@ -498,9 +498,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                         else
                         {
-                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.RE, vPipe.m_strModel);
+                            double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
                             sysProposal.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe),
-                                                        ProposalType.RE_Pipe, price, DevicePriceType.RE));
+                                                        ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                         }
                     }
                     #endregion
@@ -768,10 +768,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         // Controller types not listed here get an empty description.
                         switch (control.m_ControllerType)
                         {
-                            case ControllerType.WiredController:
+                            case ControllerType.XK:
                                 controlType = LanguageHelper.GetControlLanguage("UD002");
                                 break;
-                            case ControllerType.CentralControl:
+                            case ControllerType.GC:
                                 controlType = LanguageHelper.GetControlLanguage("UD007");
                                 break;
                             case ControllerType.Scheduler:
@@ -787,12 +787,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 controlType = LanguageHelper.GetControlLanguage("UD013");
                                 break;
                         }
-                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CONTROL, control.m_Model);
+                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Controller, control.m_Model);
                         // Stores Guid_New so that the shared-controller check above can find this
                         // row later.
                         sysProposal.m_Controller.Add(new ProposalBasicInfo(control.Guid_New,
                                                             control.m_ModelCustomer, controlType,
-                                                            ProposalType.Controller, price, DevicePriceType.CONTROL));
+                                                            ProposalType.Controller, price, DevicePriceType.Controller));
                     }
                 }
 
@@ -836,14 +836,14 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                     else
                     {
-                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CONTROL, generatoController.m_Model);
+                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Controller, generatoController.m_Model);
                         sysProposal.m_Controller.Add(new ProposalBasicInfo(generatoController.Guid_New,
                                                         generatoController.m_ModelCustomer, "Wired Controller",
-                                                        ProposalType.Controller, price, DevicePriceType.CONTROL));
+                                                        ProposalType.Controller, price, DevicePriceType.Controller));
                     }
                 }
             }
-            else if(system.m_ODUInfo.m_ODUType.m_FuncType==FuncType.HeatPump)
+            else if(system.m_ODUInfo.m_ODUType.m_FuncType==FuncType.Heatpump)
             {
                 foreach (Generator generator in system.m_HotWaterSystem.m_obGenerator)
                 {
@@ -860,10 +860,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                     else
                     {
-                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CONTROL, generatoController.m_Model);
+                        double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Controller, generatoController.m_Model);
                         sysProposal.m_Controller.Add(new ProposalBasicInfo(generatoController.Guid_New,
                                                         generatoController.m_ModelCustomer, "Wired Controller",
-                                                        ProposalType.Controller, price, DevicePriceType.CONTROL));
+                                                        ProposalType.Controller, price, DevicePriceType.Controller));
                     }
                 }
             }
@@ -883,12 +883,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                    double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CNTR_GATE, 
+                    double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CentralController, 
                         system.m_WringSys.m_LocalCentralController.m_strModel);
                     // Description and remark both take the translated text, and the match above
                     // depends on this.
                     sysProposal.m_Controller.Add(new ProposalBasicInfo(system.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe,
-                                                                        ProposalType.Controller, price, DevicePriceType.CNTR_GATE));
+                                                                        ProposalType.Controller, price, DevicePriceType.CentralController));
                 }
             }
             if (system.m_WringSys.m_LocalGateway != null)
@@ -906,10 +906,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                    double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CNTR_GATE, 
+                    double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CentralController, 
                         system.m_WringSys.m_LocalGateway.m_strModel);
                     sysProposal.m_Controller.Add(new ProposalBasicInfo(system.m_WringSys.m_LocalGateway.m_strModelCustomer, describe, describe,
-                                                                        ProposalType.Controller, price, DevicePriceType.CNTR_GATE));
+                                                                        ProposalType.Controller, price, DevicePriceType.CentralController));
                 }
             }
 
@@ -984,23 +984,23 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 // The wire price uses the key "CommunicationWire" together with the length price
                 // type.
-                double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.LENGTH, "CommunicationWire");
+                double price = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.CommunicationWire, "CommunicationWire");
                 sysProposal.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"),
                                                               unit.LengthUnitStr,
                                                               LanguageHelper.GetControlLanguage("UD003"),
-                                                              CWLength, price, DevicePriceType.LENGTH));
+                                                              CWLength, price, DevicePriceType.CommunicationWire));
             }
             // The refrigerant name is both the price key and the accessory's model text.
             string RefriFill = dbODUSeriesHelper.GetODUSeries(system.m_ODUInfo.m_strSeriesFlag,
                                     system.m_ODUInfo.m_iSeriesID).m_Refrigerant;
-            double extraFill = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.REFRIGERANT, RefriFill);
+            double extraFill = dbDevicePriceHelper.GetPriceOfDevice(system.m_SelectorType, DevicePriceType.Refrigerant, RefriFill);
             // Refrigerant is always added, even when the extra charge is zero.
             sysProposal.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("R0013"),
                                                           unit.WeightUnitStr, RefriFill,
-                                                          system.m_PipingSys.ExtraRefrigerant.UIValue, extraFill, DevicePriceType.REFRIGERANT));
+                                                          system.m_PipingSys.ExtraRefrigerant.UIValue, extraFill, DevicePriceType.Refrigerant));
             // Only the outdoor and indoor list is sorted, and only after every unit, generator and
             // tank has been added.
-            sysProposal.m_DictODAC = this.SortUnits(sysProposal.m_DictODAC);
+            sysProposal.m_DictODAC = SortUnits(sysProposal.m_DictODAC);
             return sysProposal;
         }
     }

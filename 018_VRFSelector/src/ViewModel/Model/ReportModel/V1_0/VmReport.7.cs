@@ -7,14 +7,11 @@ using VRFCommon.Helper;
 using VRFSelector.ViewModel;
 using VRFSelectionCanvas;
 using VRFProject.BMS;
-using VRFCommon.VRFHelper;
 using VRFProject.Project;
-using VRFSelector.ViewModel.Model.SelectResult;
 using VRFModel.OutdoorUnit;
 using VRFSelector.ViewModel.Model.PipingModel;
 using VRFSelector.Common;
 using VRFModel.IndoorUnit;
-using VRFDrawing.Tool;
 using VRFProject.OutdoorUnit;
 using VRFProject.IndoorUnit;
 
@@ -72,7 +69,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // On any failure the caller gets an empty string rather than a path to a partly
                 // written file, and the error is only logged.
                 strGuidPath = string.Empty;
-                Logger.Log(LogType.ERROR, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
 
             GC.Collect();
@@ -137,7 +134,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             catch (Exception ex)
             {
                 guidPath = string.Empty;
-                Logger.Log(LogType.ERROR, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return guidPath;
         }
@@ -184,7 +181,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     catch (Exception ex)
                     {
                         picPath = string.Empty;
-                        Logger.Log(LogType.ERROR, ex);
+                        VRFHelper.Logger.Log(LogType.Error, ex);
                     }
                     // An entry is added even when rendering failed; in that case the path is
                     // empty.

@@ -89,8 +89,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               foreach (BaseBranch branch in sys.m_IndoorPipingSys.m_obBranch)
@@ -101,8 +101,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
             }
@@ -145,19 +145,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // the description empty, and the row is still added.
                 switch (control.m_ControllerType)
                 {
-                  case ControllerType.WiredController:
+                  case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
                   case ControllerType.WirelessReceiver:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
-                  case ControllerType.WirelessController:
+                  case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
                   case ControllerType.BM_Gateway:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
-                  case ControllerType.CentralControl:
+                  case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
                   case ControllerType.ElectricBoxController:
@@ -183,8 +183,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralControl, proSys.m_WringSys.m_LocalCentralController.m_strModel);
-                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralController, proSys.m_WringSys.m_LocalCentralController.m_strModel);
+                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralController));
               }
             }
 
@@ -200,8 +200,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralControl, proSys.m_WringSys.m_LocalGateway.m_strModel);
-                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalGateway.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralController, proSys.m_WringSys.m_LocalGateway.m_strModel);
+                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalGateway.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralController));
               }
             }
 
@@ -230,9 +230,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CANWire, "CommunicationWire");
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CommunicationWire, "CommunicationWire");
 
-                projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CANWire));
+                projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CommunicationWire));
               }
             }
 
@@ -282,8 +282,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 double price = 0;
                 // A combined model such as "A+B" is priced as the sum of its parts. For example,
                 // parts priced 100 and 50 give a row price of 150.
-                string[] tempList = idubasic.m_IDUInfo.m_strModel.Split('+');
-                foreach (string temp in tempList)
+                string[] tempModels = idubasic.m_IDUInfo.m_strModel.Split('+');
+                foreach (string temp in tempModels)
                 {
                   price += this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.IDU, temp);
                 }
@@ -347,8 +347,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBUnit, generatorbasis.m_UnitModel);
-                  projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price, DevicePriceType.HBUnit));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
+                  projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price, DevicePriceType.HBG));
                 }
               }
               foreach (VRFModel.HotWater.WaterTank waterTankbasis in proSys.m_HRHotWaterSystem.m_obWaterTanks)
@@ -364,15 +364,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                   }
                   else
                   {
-                    double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.WaterTank, waterTankbasis.m_UnitModel);
-                    projectInfo.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price, DevicePriceType.WaterTank));
+                    double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWT, waterTankbasis.m_UnitModel);
+                    projectInfo.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price, DevicePriceType.HBWT));
                   }
                 }
               }
             }
             else
             {
-              if (proSys.m_ODUInfo.m_ODUType.m_FuncType == FuncType.HotWater)
+              if (proSys.m_ODUInfo.m_ODUType.m_FuncType == FuncType.HeatWater)
               {
                 foreach (VRFModel.HotWater.Generator generatorbasis in proSys.m_HotWaterSystem.m_obGenerator)
                 {
@@ -386,13 +386,13 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // row label.
                     if (generatorbasis.m_GeneratorType == GeneratorType.Generator)
                     {
-                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBUnit, generatorbasis.m_UnitModel);
-                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price, DevicePriceType.HBUnit));
+                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
+                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Generator", ProposalType.HB, price, DevicePriceType.HBG));
                     }
                     else
                     {
-                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBUnit, generatorbasis.m_UnitModel);
-                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Adapter", ProposalType.HB, price, DevicePriceType.HBUnit));
+                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBG, generatorbasis.m_UnitModel);
+                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(generatorbasis.m_UnitModelCustomer, "Adapter", ProposalType.HB, price, DevicePriceType.HBG));
                     }
 
                   }
@@ -408,8 +408,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                     else
                     {
-                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.WaterTank, waterTankbasis.m_UnitModel);
-                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price, DevicePriceType.WaterTank));
+                      double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWT, waterTankbasis.m_UnitModel);
+                      projectInfo.m_DictODAC.Add(new ProposalBasicInfo(waterTankbasis.m_UnitModelCustomer, "Water Tank", ProposalType.HB, price, DevicePriceType.HBWT));
                     }
                   }
                 }
@@ -478,8 +478,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               foreach (BaseBranch branch in sys.m_IndoorPipingSys.m_obBranch)
@@ -490,8 +490,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
             }
@@ -508,8 +508,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               foreach (BaseBranch branch in sys.m_IndoorPipingSys.m_obBranch)
@@ -520,8 +520,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
 
@@ -539,8 +539,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
 
@@ -552,8 +552,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               // The generator branch is listed only when it has a customer model. It is added as
@@ -561,16 +561,16 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               BranchGenerator generatorBranch = sys.m_OutdoorPipingSys.m_GeneratorBranch;
               if (!string.IsNullOrEmpty(generatorBranch.m_strModelCustomer))
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, generatorBranch.m_strModel);
-                projectInfo.m_DictBranch.Add(new ProposalBasicInfo(generatorBranch.m_strModelCustomer, LanguageHelper.GetControlLanguage("30004"), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, generatorBranch.m_strModel);
+                projectInfo.m_DictBranch.Add(new ProposalBasicInfo(generatorBranch.m_strModelCustomer, LanguageHelper.GetControlLanguage("30004"), ProposalType.Branch, price, DevicePriceType.Branch));
               }
 
               foreach (P_Generator generatordevice in sys.m_OutdoorPipingSys.m_obGenerator)
               {
                 // The water pipe is priced per metre of the DN25 size. The price is set again on
                 // every pass, so the last lookup wins.
-                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.PipeWater, "DN25");
-                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.PipeWater;
+                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                 WaterPipes pipeWater = projectInfo.m_DictPipeWater;
                 // Each generator water pipe length is counted twice, converted to the current
                 // length unit and rounded to 2 decimals. For example, 3.5 adds 7.0.
@@ -578,8 +578,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               foreach (SanTong generatordevice in sys.m_OutdoorPipingSys.m_SanTong)
               {
-                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.PipeWater, "DN25");
-                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.PipeWater;
+                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                 WaterPipes pipeWater = projectInfo.m_DictPipeWater;
                 // A tee adds both of its pipes, doubled. For example, 2 and 3 add 10.
                 pipeWater.m_Length += (generatordevice.m_WaterPipe1.m_douLength.GetValue(UnitsSetting.LengthUnit, 2) + generatordevice.m_WaterPipe2.m_douLength.GetValue(UnitsSetting.LengthUnit, 2)) * 2;
@@ -598,8 +598,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               foreach (BaseBranch branch in sys.m_IndoorPipingSys.m_obBranch)
@@ -610,8 +610,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
 
                 }
               }
@@ -629,8 +629,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
               foreach (BaseBranch branch in sys.m_IndoorPipingSys.m_obBranch)
@@ -641,8 +641,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.BranchGenerator, branch.m_strModel);
-                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.BranchGenerator));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.Branch, branch.m_strModel);
+                  projectInfo.m_DictBranch.Add(new ProposalBasicInfo(branch.m_strModelCustomer, LanguageHelper.GetControlLanguage(branch.m_Describe), ProposalType.Branch, price, DevicePriceType.Branch));
                 }
               }
 
@@ -651,15 +651,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               // outdoor piping.
               foreach (P_HRGenerator generatordevice in sys.m_IndoorPipingSys.m_obGenerator)
               {
-                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.PipeWater, "DN25");
-                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.PipeWater;
+                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                 WaterPipes pipeWater = projectInfo.m_DictPipeWater;
                 pipeWater.m_Length += generatordevice.m_WaterPipe.m_douLength.GetValue(UnitsSetting.LengthUnit, 2) * 2;
               }
               foreach (SanTong generatordevice in sys.m_IndoorPipingSys.m_SanTong)
               {
-                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.PipeWater, "DN25");
-                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.PipeWater;
+                projectInfo.m_DictPipeWater.m_Price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.HBWP, "DN25");
+                projectInfo.m_DictPipeWater.m_deviceType = DevicePriceType.HBWP;
                 WaterPipes pipeWater = projectInfo.m_DictPipeWater;
                 pipeWater.m_Length += (generatordevice.m_WaterPipe1.m_douLength.GetValue(UnitsSetting.LengthUnit, 2) + generatordevice.m_WaterPipe2.m_douLength.GetValue(UnitsSetting.LengthUnit, 2)) * 2;
               }
@@ -678,8 +678,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.RE_Pipe, vPipe.m_strModel);
-                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.RE_Pipe));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
+                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                 }
               }
             }
@@ -694,8 +694,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.RE_Pipe, vPipe.m_strModel);
-                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.RE_Pipe));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
+                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                 }
               }
             }
@@ -710,8 +710,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.RE_Pipe, vPipe.m_strModel);
-                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.RE_Pipe));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
+                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                 }
               }
             }
@@ -726,8 +726,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.RE_Pipe, vPipe.m_strModel);
-                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.RE_Pipe));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
+                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                 }
               }
             }
@@ -742,8 +742,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.RE_Pipe, vPipe.m_strModel);
-                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.RE_Pipe));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.REPipe, vPipe.m_strModel);
+                  projectInfo.m_Dict_RE_Pipe.Add(new ProposalBasicInfo(vPipe.m_strModelCustomer, LanguageHelper.GetControlLanguage(vPipe.m_Describe), ProposalType.RE_Pipe, price, DevicePriceType.REPipe));
                 }
               }
             }
@@ -926,19 +926,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 string describe = string.Empty;
                 switch (control.m_ControllerType)
                 {
-                  case ControllerType.WiredController:
+                  case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
                   case ControllerType.WirelessReceiver:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
-                  case ControllerType.WirelessController:
+                  case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
                   case ControllerType.BM_Gateway:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
-                  case ControllerType.CentralControl:
+                  case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
                   case ControllerType.ElectricBoxController:
@@ -964,8 +964,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                   //报告中的安防配件
                   string describe = LanguageHelper.GetControlLanguage("UD009");
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.SafetyAlarms, safatyAlarms.m_Model);
-                  projectInfo.m_SafetyAlarms.Add(new ProposalBasicInfo(safatyAlarms.m_GuidSelf, safatyAlarms.m_ModelCustomer, describe, ProposalType.SA, price, DevicePriceType.SafetyAlarms));
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.SA, safatyAlarms.m_Model);
+                  projectInfo.m_SafetyAlarms.Add(new ProposalBasicInfo(safatyAlarms.m_GuidSelf, safatyAlarms.m_ModelCustomer, describe, ProposalType.SA, price, DevicePriceType.SA));
                 }
               }
             }
@@ -992,7 +992,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
             else
             {
-              if (proSys.m_ODUInfo.m_ODUType.m_FuncType == FuncType.HotWater)
+              if (proSys.m_ODUInfo.m_ODUType.m_FuncType == FuncType.HeatWater)
               {
                 foreach (VRFModel.HotWater.Generator generatorbasis in proSys.m_HotWaterSystem.m_obGenerator)
                 {
@@ -1025,8 +1025,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralControl, proSys.m_WringSys.m_LocalCentralController.m_strModel);
-                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralController, proSys.m_WringSys.m_LocalCentralController.m_strModel);
+                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralController));
               }
             }
 
@@ -1046,9 +1046,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CANWire, "CommunicationWire");
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CommunicationWire, "CommunicationWire");
 
-                  projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CANWire));
+                  projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CommunicationWire));
                 }
               }
               else
@@ -1061,9 +1061,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CANWire, "CommunicationWire");
+                  double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CommunicationWire, "CommunicationWire");
 
-                  projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CANWire));
+                  projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CommunicationWire));
                 }
 
               }
@@ -1133,19 +1133,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 string describe = string.Empty;
                 switch (control.m_ControllerType)
                 {
-                  case ControllerType.WiredController:
+                  case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
                   case ControllerType.WirelessReceiver:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
-                  case ControllerType.WirelessController:
+                  case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
                   case ControllerType.BM_Gateway:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
-                  case ControllerType.CentralControl:
+                  case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
                   case ControllerType.ElectricBoxController:
@@ -1168,8 +1168,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralControl, proSys.m_WringSys.m_LocalCentralController.m_strModel);
-                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralController, proSys.m_WringSys.m_LocalCentralController.m_strModel);
+                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalCentralController.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralController));
               }
             }
 
@@ -1183,8 +1183,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralControl, proSys.m_WringSys.m_LocalGateway.m_strModel);
-                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalGateway.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CentralController, proSys.m_WringSys.m_LocalGateway.m_strModel);
+                projectInfo.m_Controller.Add(new ProposalBasicInfo(proSys.m_WringSys.m_LocalGateway.m_strModelCustomer, describe, describe, ProposalType.Controller, price, DevicePriceType.CentralController));
               }
             }
 
@@ -1200,9 +1200,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               }
               else
               {
-                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CANWire, "CommunicationWire");
+                double price = this.dbDevicePriceHelper.GetPriceOfDevice(proSys.m_SelectorType, DevicePriceType.CommunicationWire, "CommunicationWire");
 
-                projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CANWire));
+                projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("W12125"), unit.LengthUnitStr, LanguageHelper.GetControlLanguage("UD003"), wringLen, price, DevicePriceType.CommunicationWire));
               }
             }
 
@@ -1253,9 +1253,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
           {
             // Group controller prices are always looked up under the GMVRF selector, whatever the
             // selected systems are.
-            double price = this.dbDevicePriceHelper.GetPriceOfDevice(SelectorType.GMVRF, DevicePriceType.CentralControl, group.m_GlobalController.m_strModel);
+            double price = this.dbDevicePriceHelper.GetPriceOfDevice(SelectorType.GMVRF, DevicePriceType.CentralController, group.m_GlobalController.m_strModel);
 
-            projectInfo.m_Controller.Add(new ProposalBasicInfo(group.m_GlobalController.m_strModelCustomer, LanguageHelper.GetControlLanguage("UD004"), describe, ProposalType.Controller, price, DevicePriceType.CentralControl));
+            projectInfo.m_Controller.Add(new ProposalBasicInfo(group.m_GlobalController.m_strModelCustomer, LanguageHelper.GetControlLanguage("UD004"), describe, ProposalType.Controller, price, DevicePriceType.CentralController));
           }
         }
         // The final unit order comes from SortUnits and replaces the earlier per-system sort.
