@@ -1,4 +1,3 @@
-using VALVAFENServer.DataExchange.Reader;
 using ICSharpCode.SharpZipLib.Zip;
 using System;
 using System.Collections.Generic;
