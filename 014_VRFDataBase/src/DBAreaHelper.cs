@@ -1,10 +1,8 @@
 using System;
 using System.Windows;
-using System.Data.SQLite;
 using System.Collections.Generic;
 using VRFModel;
 using VRFCommon;
-using VRFColor;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFDataBase.Interface;
@@ -173,13 +171,13 @@ namespace VRFDataBase
                     case (int)Area.Asia:
                         redStrs.Add("Asia");
                         break;
-                    case (int)Area.Latin:
+                    case (int)Area.Latin_American:
                         redStrs.Add("Latin American");
                         break;
-                    case (int)Area.MiddleEast:
+                    case (int)Area.Middle_East:
                         redStrs.Add("Middle East");
                         break;
-                    case (int)Area.NorthAmerica:
+                    case (int)Area.North_American:
                         redStrs.Add("North American");
                         break;
                     case (int)Area.Taiwan:

@@ -6,7 +6,6 @@ using System.Windows;
 using VRFModel;
 using VRFCommon;
 using VRFCommon.Enum;
-using VRFColor;
 using VRFModel.Report;
 using VRFModel.Common;
 using VRFModel.Enum;

@@ -1,12 +1,10 @@
 using System;
 using System.Windows;
 using System.Linq;
-using System.Data.SQLite;
 using System.Collections.Generic;
 using VRFModel;
 using VRFCommon;
 using VRFCommon.Units;
-using VRFColor;
 using VRFCommon.Units.Enum;
 using VRFModel.Common;
 using VRFModel.Enum;
@@ -93,10 +91,10 @@ namespace VRFDataBase
                 switch (type)
                 {
                     case "0":
-                        cic.Type = CentralizedControllerType.Wire;
+                        cic.Type = CentralizedControllerType.CC;
                         break;
                     case "1":
-                        cic.Type = CentralizedControllerType.Wireless;
+                        cic.Type = CentralizedControllerType.NET;
                         break;
                 }
                 cic.Port_1 = reader["Port_1"].ToString();
@@ -110,23 +108,23 @@ namespace VRFDataBase
                 reader["LCDSize"].ToString().ToDoubleForDB(out lengthValue);
                 // LCDSize is stored in inches. Thickness, width and height are stored in
                 // millimetres.
-                length.SetValue(lengthValue, LengthUnit.Inch);
+                length.SetValue(lengthValue, LengthUnit.inch);
                 cic.m_LCDSize = length;
 
                 lengthValue = 0;
                 reader["Thinckness"].ToString().ToDoubleForDB(out lengthValue);
-                length.SetValue(lengthValue, LengthUnit.MM);
+                length.SetValue(lengthValue, LengthUnit.mm);
                 cic.m_douThinckness = length;
 
 
                 lengthValue = 0;
                 reader["Size_Width"].ToString().ToDoubleForDB(out lengthValue);
-                length.SetValue(lengthValue, LengthUnit.MM);
+                length.SetValue(lengthValue, LengthUnit.mm);
                 cic.m_Width = length;
 
                 lengthValue = 0;
                 reader["Size_Height"].ToString().ToDoubleForDB(out lengthValue);
-                length.SetValue(lengthValue, LengthUnit.MM);
+                length.SetValue(lengthValue, LengthUnit.mm);
                 cic.m_Hight = length;
 
                 return cic;

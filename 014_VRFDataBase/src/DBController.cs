@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Data.SQLite;
 using VRFModel.IndoorUnit;
-using VRFModel.GeneratorUnit;
 using VRFModel.Enum;
 using VRFModel;
 using VRFModel.BMS;
+using ControllerType = VRFModel.Enum.ControllerType;
 using VRFCommon;
 using Microsoft.Extensions.DependencyInjection;
 using VRFDataBase.Interface;
@@ -157,12 +156,12 @@ namespace VRFDataBase
                                     // dropped by having no case.
                                     switch (control.m_ControllerType)
                                     {
-                                        case ControllerType.Standard:
-                                        case ControllerType.ThreeLineController:
-                                        case ControllerType.ColourController:
+                                        case ControllerType.XK:
+                                        case ControllerType.DB:
+                                        case ControllerType.LC:
                                             temp.Add(control);
                                             break;
-                                        case ControllerType.TemporeryController:
+                                        case ControllerType.GC:
                                             break;
                                     }
                                 }
@@ -216,22 +215,22 @@ namespace VRFDataBase
                     switch (reader["Type"].ToString())
                     {
                         case "0":
-                            cm.Type = ControllerType.Standard;
+                            cm.Type = ControllerType.XK;
                             break;
                         case "1":
-                            cm.Type = ControllerType.MachineController;
+                            cm.Type = ControllerType.YK;
                             break;
                         case "2":
-                            cm.Type = ControllerType.ThreeLineController;
+                            cm.Type = ControllerType.DB;
                             break;
                         case "3":
-                            cm.Type = ControllerType.ThreeLineSensitiveController;
+                            cm.Type = ControllerType.VA;
                             break;
                         case "4":
-                            cm.Type = ControllerType.ColourController;
+                            cm.Type = ControllerType.LC;
                             break;
                         case "5":
-                            cm.Type = ControllerType.TemporeryController;
+                            cm.Type = ControllerType.GC;
                             break;
                     }
 
@@ -259,22 +258,22 @@ namespace VRFDataBase
                     switch (reader["Type"].ToString())
                     {
                         case "0":
-                            cm.Type = ControllerType.Standard;
+                            cm.Type = ControllerType.XK;
                             break;
                         case "1":
-                            cm.Type = ControllerType.MachineController;
+                            cm.Type = ControllerType.YK;
                             break;
                         case "2":
-                            cm.Type = ControllerType.ThreeLineController;
+                            cm.Type = ControllerType.DB;
                             break;
                         case "3":
-                            cm.Type = ControllerType.ThreeLineSensitiveController;
+                            cm.Type = ControllerType.VA;
                             break;
                         case "4":
-                            cm.Type = ControllerType.ColourController;
+                            cm.Type = ControllerType.LC;
                             break;
                         case "5":
-                            cm.Type = ControllerType.TemporeryController;
+                            cm.Type = ControllerType.GC;
                             break;
                     }
 
@@ -302,22 +301,22 @@ namespace VRFDataBase
                     switch (reader["Type"].ToString())
                     {
                         case "0":
-                            cm.Type = ControllerType.Standard;
+                            cm.Type = ControllerType.XK;
                             break;
                         case "1":
-                            cm.Type = ControllerType.MachineController;
+                            cm.Type = ControllerType.YK;
                             break;
                         case "2":
-                            cm.Type = ControllerType.ThreeLineController;
+                            cm.Type = ControllerType.DB;
                             break;
                         case "3":
-                            cm.Type = ControllerType.ThreeLineSensitiveController;
+                            cm.Type = ControllerType.VA;
                             break;
                         case "4":
-                            cm.Type = ControllerType.ColourController;
+                            cm.Type = ControllerType.LC;
                             break;
                         case "5":
-                            cm.Type = ControllerType.TemporeryController;
+                            cm.Type = ControllerType.GC;
                             break;
                     }
 
@@ -481,7 +480,7 @@ namespace VRFDataBase
                             control.m_Model = controllerMulti[i];
                             control.m_ModelCustomer = controllerMultiCustomer[i];
 
-                            control.m_ControllerType = ControllerType.Standard;
+                            control.m_ControllerType = ControllerType.XK;
                             controller.m_Controllers.Add(control);
                         }
                     }

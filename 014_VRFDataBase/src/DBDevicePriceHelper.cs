@@ -93,50 +93,50 @@ namespace VRFDataBase
             {
                 case DevicePriceType.ODU:
                     // RootTop has no outdoor-unit price table, so the price stays 0.
-                    if (stype != SelectorType.RootTop)
+                    if (stype != SelectorType.RoofTop)
                         price = GetPriceOfDevice_ODU(stype, Model);
                     break;
                 case DevicePriceType.IDU:
                     price = GetPriceOfDevice_IDU(stype, Model);
                     break;
-                case DevicePriceType.PipingModeConverter:
+                case DevicePriceType.MEU:
                     price = GetPriceOfDevice_PipingModeConverter(Model);
                     break;
-                case DevicePriceType.HW_Generator:
+                case DevicePriceType.HBG:
                     price = GetPriceOfDevice_HW_Generator(Model);
                     break;
-                case DevicePriceType.HW_WaterTank:
+                case DevicePriceType.HBWT:
                     price = GetPriceOfDevice_HW_WaterTank(Model);
                     break;
-                case DevicePriceType.ControllerModel:
+                case DevicePriceType.Controller:
                     price = GetPriceOfDevice_ControllerModel(Model);
                     break;
-                case DevicePriceType.CentralControlNew:
+                case DevicePriceType.CentralController:
                     price = GetPriceOfDevice_CentralControlNew(Model);
                     break;
-                case DevicePriceType.PipingBranch:
+                case DevicePriceType.Branch:
                     price = GetPriceOfDevice_PipingBranch(Model);
                     break;
-                case DevicePriceType.PipingVariable:
+                case DevicePriceType.REPipe:
                     price = GetPriceOfDevice_PipingVariable(Model);
                     break;
-                case DevicePriceType.PipingThickness:
+                case DevicePriceType.Pipe:
                     price = GetPriceOfDevice_PipingThickness(Model);
                     break;
                 case DevicePriceType.EXV:
                     price = GetPriceOfDevice_EXV(Model);
                     break;
-                case DevicePriceType.BlockValveModel:
+                case DevicePriceType.SSV:
                     price = GetPriceOfDevice_SSV(Model);
                     break;
-                case DevicePriceType.SafetyAlarmsModel:
+                case DevicePriceType.SA:
                     price = GetPriceOfDevice_SA(Model);
                     break;
-                case DevicePriceType.WaterflowLoad:
-                case DevicePriceType.WaterflowUnit:
-                case DevicePriceType.WaterflowWeight:
-                case DevicePriceType.WaterflowAIO:
-                case DevicePriceType.HeatRecovery:
+                case DevicePriceType.HBST:
+                case DevicePriceType.HBWP:
+                case DevicePriceType.Refrigerant:
+                case DevicePriceType.PowerCord:
+                case DevicePriceType.CommunicationWire:
                     // These types share the DevicePrice table, where the device type's integer
                     // value is part of the key.
                     price = GetPriceOfDevice_DevicePrice(dtype, Model);
@@ -186,7 +186,7 @@ namespace VRFDataBase
                 case SelectorType.Umatch:
                     sqlstring = string.Format("select * from IDUSpecification_UmatchMetric where UnitModel = '{0}'", EscapeSql(Model));
                     break;
-                case SelectorType.RootTop:
+                case SelectorType.RoofTop:
                     sqlstring = string.Format("select * from RoofTopSpecificationMetric where UnitModel = '{0}'", EscapeSql(Model));
                     break;
             }
@@ -427,7 +427,7 @@ namespace VRFDataBase
             {
                 case DevicePriceType.ODU:
                     // RootTop has no outdoor-unit list, so an empty collection is returned.
-                    if (stype != SelectorType.RootTop)
+                    if (stype != SelectorType.RoofTop)
                     {
                         ret = GetAllList_PriceOfDevice_ODUList(isMetric, stype, area, freq);
                     }
@@ -435,44 +435,44 @@ namespace VRFDataBase
                 case DevicePriceType.IDU:
                     ret = GetAllList_PriceOfDevice_IDUList(isMetric, stype, area, freq);
                     break;
-                case DevicePriceType.PipingModeConverter:
+                case DevicePriceType.MEU:
                     ret = GetAllList_PriceOfDevice_PipingModeConverter();
                     break;
-                case DevicePriceType.HW_Generator:
+                case DevicePriceType.HBG:
                     ret = GetAllList_PriceOfDevice_HW_Generator();
                     break;
-                case DevicePriceType.HW_WaterTank:
+                case DevicePriceType.HBWT:
                     ret = GetAllList_PriceOfDevice_HW_WaterTank();
                     break;
-                case DevicePriceType.ControllerModel:
+                case DevicePriceType.Controller:
                     ret = GetAllList_PriceOfDevice_ControllerModel();
                     break;
-                case DevicePriceType.CentralControlNew:
+                case DevicePriceType.CentralController:
                     ret = GetAllList_PriceOfDevice_CentralControlNew();
                     break;
-                case DevicePriceType.PipingBranch:
+                case DevicePriceType.Branch:
                     ret = GetAllList_PriceOfDevice_PipingBranch();
                     break;
-                case DevicePriceType.PipingVariable:
+                case DevicePriceType.REPipe:
                     ret = GetAllList_PriceOfDevice_PipingVariable();
                     break;
-                case DevicePriceType.PipingThickness:
+                case DevicePriceType.Pipe:
                     ret = GetAllList_PriceOfDevice_PipingThickness(isMetric);
                     break;
                 case DevicePriceType.EXV:
                     ret = GetAllList_PriceOfDevice_EXV();
                     break;
-                case DevicePriceType.WaterflowLoad:
-                case DevicePriceType.WaterflowUnit:
-                case DevicePriceType.WaterflowWeight:
-                case DevicePriceType.WaterflowAIO:
-                case DevicePriceType.HeatRecovery:
+                case DevicePriceType.HBST:
+                case DevicePriceType.HBWP:
+                case DevicePriceType.Refrigerant:
+                case DevicePriceType.PowerCord:
+                case DevicePriceType.CommunicationWire:
                     ret = GetAllList_PriceOfDevice_DevicePrice(dtype);
                     break;
-                case DevicePriceType.BlockValveModel:
+                case DevicePriceType.SSV:
                     ret = GetAllList_PriceOfDevice_SSV();
                     break;
-                case DevicePriceType.SafetyAlarmsModel:
+                case DevicePriceType.SA:
                     ret = GetAllList_PriceOfDevice_SA();
                     break;
             }
@@ -572,7 +572,7 @@ namespace VRFDataBase
                     case SelectorType.Umatch:
                         sqlstring = string.Format("select * from IDUSpecification_UmatchMetric");
                         break;
-                    case SelectorType.RootTop:
+                    case SelectorType.RoofTop:
                         sqlstring = string.Format("select * from RoofTopSpecificationMetric where IsDisplay<>0");
                         break;
                 }
@@ -587,7 +587,7 @@ namespace VRFDataBase
                     case SelectorType.Umatch:
                         sqlstring = string.Format("select * from IDUSpecification_UmatchImperial");
                         break;
-                    case SelectorType.RootTop:
+                    case SelectorType.RoofTop:
                         sqlstring = string.Format("select * from RoofTopSpecificationImperial where IsDisplay<>0");
                         break;
                 }
@@ -691,7 +691,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.BlockValveModel,
+                m_DevicePriceType = DevicePriceType.SSV,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["Model"].ToString(),
                 m_ModelCustomer = (reader)["CustomerModel"].ToString(),
@@ -719,7 +719,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.SafetyAlarmsModel,
+                m_DevicePriceType = DevicePriceType.SA,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["Model"].ToString(),
                 m_ModelCustomer = (reader)["CustomerModel"].ToString(),
@@ -747,7 +747,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.CentralControlNew,
+                m_DevicePriceType = DevicePriceType.CentralController,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["ControlModel"].ToString(),
                 m_ModelCustomer = (reader)["ControlModelCustomer"].ToString(),
@@ -774,7 +774,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.ControllerModel,
+                m_DevicePriceType = DevicePriceType.Controller,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["OptionalController"].ToString(),
                 m_ModelCustomer = (reader)["CustomerController"].ToString(),
@@ -802,7 +802,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.HW_Generator,
+                m_DevicePriceType = DevicePriceType.HBG,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["UnitModel"].ToString(),
                 m_ModelCustomer = (reader)["UnitModelCustomer"].ToString(),
@@ -830,7 +830,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.HW_WaterTank,
+                m_DevicePriceType = DevicePriceType.HBWT,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["UnitModel"].ToString(),
                 m_ModelCustomer = (reader)["UnitModelCustomer"].ToString(),
@@ -858,7 +858,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.PipingBranch,
+                m_DevicePriceType = DevicePriceType.Branch,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["BranchModel"].ToString(),
                 m_ModelCustomer = (reader)["BranchModelCustomer"].ToString(),
@@ -886,7 +886,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.PipingModeConverter,
+                m_DevicePriceType = DevicePriceType.MEU,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["ModeCvertModel"].ToString(),
                 m_ModelCustomer = (reader)["ModeCvertModelCustomer"].ToString(),
@@ -916,7 +916,7 @@ namespace VRFDataBase
                 var device = new DevicePrice
                 {
                     m_SelectorType = SelectorType.VRF,
-                    m_DevicePriceType = DevicePriceType.PipingThickness,
+                    m_DevicePriceType = DevicePriceType.Pipe,
                     m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                     m_Model = (reader)["PipingDim"].ToString()
                 };
@@ -931,7 +931,7 @@ namespace VRFDataBase
                 {
                     // This is converted for every row in imperial mode, so a dimension the
                     // converter cannot handle affects the whole list.
-                    device.m_ModelCustomer = PipeDimensionCvrt.Cvert(device.m_Model, PipeDimensionUnit.mm);
+                    device.m_ModelCustomer = PipeDimensionCvrt.Cvert(device.m_Model, PipeDimensionUnit.Decimal);
                 }
                 device.m_Price = (reader)["Price"].ToString();
                 return device;
@@ -958,7 +958,7 @@ namespace VRFDataBase
             List<DevicePrice> devicePrices = _dbExecutor.Query(sqlstring, reader => new DevicePrice
             {
                 m_SelectorType = SelectorType.VRF,
-                m_DevicePriceType = DevicePriceType.PipingVariable,
+                m_DevicePriceType = DevicePriceType.REPipe,
                 m_ID = Convert.ToInt32((reader)["ID"].ToString()),
                 m_Model = (reader)["VarPipeModel"].ToString(),
                 m_ModelCustomer = (reader)["VarPipeModelCustomer"].ToString(),
@@ -1004,44 +1004,44 @@ namespace VRFDataBase
                     case DevicePriceType.IDU:
                         Import_PriceOfDevice_IDUList(devicePrices);
                         break;
-                    case DevicePriceType.PipingModeConverter:
+                    case DevicePriceType.MEU:
                         Import_PriceOfDevice_PipingModeConverter(devicePrices);
                         break;
-                    case DevicePriceType.HW_Generator:
+                    case DevicePriceType.HBG:
                         Import_PriceOfDevice_HW_Generator(devicePrices);
                         break;
-                    case DevicePriceType.HW_WaterTank:
+                    case DevicePriceType.HBWT:
                         Import_PriceOfDevice_HW_WaterTank(devicePrices);
                         break;
-                    case DevicePriceType.ControllerModel:
+                    case DevicePriceType.Controller:
                         Import_PriceOfDevice_ControllerModel(devicePrices);
                         break;
-                    case DevicePriceType.CentralControlNew:
+                    case DevicePriceType.CentralController:
                         Import_PriceOfDevice_CentralControlNew(devicePrices);
                         break;
-                    case DevicePriceType.PipingBranch:
+                    case DevicePriceType.Branch:
                         Import_PriceOfDevice_PipingBranch(devicePrices);
                         break;
-                    case DevicePriceType.PipingVariable:
+                    case DevicePriceType.REPipe:
                         Import_PriceOfDevice_PipingVariable(devicePrices);
                         break;
-                    case DevicePriceType.PipingThickness:
+                    case DevicePriceType.Pipe:
                         Import_PriceOfDevice_PipingThickness(devicePrices);
                         break;
                     case DevicePriceType.EXV:
                         Import_PriceOfDevice_EXV(devicePrices);
                         break;
-                    case DevicePriceType.WaterflowLoad:
-                    case DevicePriceType.WaterflowUnit:
-                    case DevicePriceType.WaterflowWeight:
-                    case DevicePriceType.WaterflowAIO:
-                    case DevicePriceType.HeatRecovery:
+                    case DevicePriceType.HBST:
+                    case DevicePriceType.HBWP:
+                    case DevicePriceType.Refrigerant:
+                    case DevicePriceType.PowerCord:
+                    case DevicePriceType.CommunicationWire:
                         Import_PriceOfDevice_DevicePrice(devicePrices);
                         break;
-                    case DevicePriceType.BlockValveModel:
+                    case DevicePriceType.SSV:
                         Import_PriceOfDevice_SSV(devicePrices);
                         break;
-                    case DevicePriceType.SafetyAlarmsModel:
+                    case DevicePriceType.SA:
                         Import_PriceOfDevice_SA(devicePrices);
                         break;
                 }
@@ -1265,7 +1265,7 @@ namespace VRFDataBase
                 case SelectorType.Umatch:
                     sqlstring = "update IDUSpecification_UmatchMetric set Price = {0} where UnitModel = '{1}'";
                     break;
-                case SelectorType.RootTop:
+                case SelectorType.RoofTop:
                     sqlstring = "update RoofTopSpecificationMetric set Price = {0} where UnitModel = '{1}'";
                     break;
             }
@@ -1287,7 +1287,7 @@ namespace VRFDataBase
                 case SelectorType.Umatch:
                     sqlstring = "update IDUSpecification_UmatchImperial set Price = {0} where UnitModel = '{1}'";
                     break;
-                case SelectorType.RootTop:
+                case SelectorType.RoofTop:
                     sqlstring = "update RoofTopSpecificationImperial set Price = {0} where UnitModel = '{1}'";
                     break;
             }
@@ -1320,22 +1320,22 @@ namespace VRFDataBase
                     UpDataDevicePrice(dataTable, CreateSQL(dtype, selectorType, true));
                     UpDataDevicePrice(dataTable1, CreateSQL(dtype, selectorType, false));
                     break;
-                case DevicePriceType.HW_Generator:
-                case DevicePriceType.HW_WaterTank:
-                case DevicePriceType.PipingModeConverter:
-                case DevicePriceType.ControllerModel:
-                case DevicePriceType.CentralControlNew:
-                case DevicePriceType.PipingBranch:
-                case DevicePriceType.PipingVariable:
-                case DevicePriceType.PipingThickness:
+                case DevicePriceType.HBG:
+                case DevicePriceType.HBWT:
+                case DevicePriceType.MEU:
+                case DevicePriceType.Controller:
+                case DevicePriceType.CentralController:
+                case DevicePriceType.Branch:
+                case DevicePriceType.REPipe:
+                case DevicePriceType.Pipe:
                 case DevicePriceType.EXV:
-                case DevicePriceType.BlockValveModel:
-                case DevicePriceType.SafetyAlarmsModel:
-                case DevicePriceType.WaterflowLoad:
-                case DevicePriceType.WaterflowUnit:
-                case DevicePriceType.WaterflowWeight:
-                case DevicePriceType.WaterflowAIO:
-                case DevicePriceType.HeatRecovery:
+                case DevicePriceType.SSV:
+                case DevicePriceType.SA:
+                case DevicePriceType.HBST:
+                case DevicePriceType.HBWP:
+                case DevicePriceType.Refrigerant:
+                case DevicePriceType.PowerCord:
+                case DevicePriceType.CommunicationWire:
                 default:
                     // Every other type has a single table, and CreateSQL ignores the metric flag
                     // for it, so passing false still resolves to the right table.
@@ -1437,33 +1437,33 @@ namespace VRFDataBase
                         return string.Format("select * from RoofTopSpecificationImperial where IsDisplay<>0");
 
                     }
-                case DevicePriceType.HW_Generator:
+                case DevicePriceType.HBG:
                     return string.Format("select * from HW_Generator");
-                case DevicePriceType.HW_WaterTank:
+                case DevicePriceType.HBWT:
                     return string.Format("select * from HW_WaterTank");
-                case DevicePriceType.PipingModeConverter:
+                case DevicePriceType.MEU:
                     return string.Format("select * from PipingModeConverter");
-                case DevicePriceType.ControllerModel:
+                case DevicePriceType.Controller:
                     return string.Format("select * from ControllerModel where IsDisplay<>0");
-                case DevicePriceType.CentralControlNew:
+                case DevicePriceType.CentralController:
                     return string.Format("select * from CentralControlNew where IsDisplay<>0");
-                case DevicePriceType.PipingBranch:
+                case DevicePriceType.Branch:
                     return string.Format("select * from PipingBranch");
-                case DevicePriceType.PipingVariable:
+                case DevicePriceType.REPipe:
                     return string.Format("select * from PipingVariable");
-                case DevicePriceType.PipingThickness:
+                case DevicePriceType.Pipe:
                     return string.Format("select * from PipingThickness");
                 case DevicePriceType.EXV:
                     return string.Format("select * from EXV_Model");
-                case DevicePriceType.BlockValveModel:
+                case DevicePriceType.SSV:
                     return string.Format("select * from BlockValveModel where IsDisplay<>0");
-                case DevicePriceType.SafetyAlarmsModel:
+                case DevicePriceType.SA:
                     return string.Format("select * from SafetyAlarmsModel where IsDisplay<>0");
-                case DevicePriceType.WaterflowLoad:
-                case DevicePriceType.WaterflowUnit:
-                case DevicePriceType.WaterflowWeight:
-                case DevicePriceType.WaterflowAIO:
-                case DevicePriceType.HeatRecovery:
+                case DevicePriceType.HBST:
+                case DevicePriceType.HBWP:
+                case DevicePriceType.Refrigerant:
+                case DevicePriceType.PowerCord:
+                case DevicePriceType.CommunicationWire:
                     return string.Format("select * from DevicePrice where DeviceType = {0}", (int)dtype);
 
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Data.SQLite;
 using VRFDataBase.Interface;
 using VRFModel;
 using VRFModel.Common;
@@ -96,7 +95,7 @@ namespace VRFDataBase
 
             List<WaterTank> lt = new List<WaterTank>();
 
-            if (OutWindOrentation == OutWindOrentation.HORIZONTAL)
+            if (OutWindOrentation == OutWindOrentation.Side)
             {
                 if (bHeating)
                 {
@@ -170,7 +169,7 @@ namespace VRFDataBase
 
             List<WaterTank> lt = new List<WaterTank>();
 
-            if (OutWindOrentation == OutWindOrentation.HORIZONTAL)
+            if (OutWindOrentation == OutWindOrentation.Side)
             {
                 if (bHeating)
                 {
@@ -541,7 +540,7 @@ namespace VRFDataBase
                 reader["NetWeight"].ToString().ToDoubleForDB(out NetWeight);
                 Weight weight = new Weight();
                 // The stored net weight is taken as kilograms.
-                weight.SetValue(NetWeight, VRFCommon.Units.Enum.WeightUnit.KG);
+                weight.SetValue(NetWeight, VRFCommon.Units.Enum.WeightUnit.kg);
                 item.m_NetWeight = weight;
 
                 return item;
@@ -591,7 +590,7 @@ namespace VRFDataBase
                 var NetWeight = 0d;
                 reader["NetWeight"].ToString().ToDoubleForDB(out NetWeight);
                 Weight weight = new Weight();
-                weight.SetValue(NetWeight, VRFCommon.Units.Enum.WeightUnit.KG);
+                weight.SetValue(NetWeight, VRFCommon.Units.Enum.WeightUnit.kg);
                 item.m_NetWeight = weight;
 
                 return item;
@@ -621,19 +620,19 @@ namespace VRFDataBase
                 HeatLoad hl = new HeatLoad();
                 // Stored heat-load values are taken as W per square metre; the same holds for the
                 // max and min values below.
-                hl.SetValue(DefaultHeatLoad, VRFCommon.Units.Enum.HeatLoadUnit.W_SQUARE_METER);
+                hl.SetValue(DefaultHeatLoad, VRFCommon.Units.Enum.HeatLoadUnit.w_m2);
                 item.m_HeatLoadIndex = hl;
 
                 var HeatLoadMax = 0d;
                 reader["HeatLoadMax"].ToString().ToDoubleForDB(out HeatLoadMax);
                 HeatLoad hlMax = new HeatLoad();
-                hlMax.SetValue(HeatLoadMax, VRFCommon.Units.Enum.HeatLoadUnit.W_SQUARE_METER);
+                hlMax.SetValue(HeatLoadMax, VRFCommon.Units.Enum.HeatLoadUnit.w_m2);
                 item.m_HeatLoadIndexUp = hlMax;
 
                 var HeatLoadMin = 0d;
                 reader["HeatLoadMin"].ToString().ToDoubleForDB(out HeatLoadMin);
                 HeatLoad hlMin = new HeatLoad();
-                hlMin.SetValue(HeatLoadMin, VRFCommon.Units.Enum.HeatLoadUnit.W_SQUARE_METER);
+                hlMin.SetValue(HeatLoadMin, VRFCommon.Units.Enum.HeatLoadUnit.w_m2);
                 item.m_HeatLoadIndexLow = hlMin; 
 
                 return item;

@@ -119,6 +119,8 @@ namespace VRFDataBase
                     // InvalidOperationException.
                     _DBIDUSeriesHelper = new DBIDUSeriesHelper(AreaID, Freq);
                 }
+                _DBIDUSeriesHelper.m_AreaID = AreaID;
+                _DBIDUSeriesHelper.m_Freq = Freq;
             }
             else
             {
@@ -177,7 +179,7 @@ namespace VRFDataBase
                 return m_dicIDUSeries[SeriesFlag];
             else
             {
-                VRFHelper.Logger.Log(LogType.Serious, "GetIDUSeries(): 获取不到对应系列标识的内机系列集合");
+                VRFHelper.Logger.Log(LogType.Fatal, "GetIDUSeries(): 获取不到对应系列标识的内机系列集合");
                 return null;
             }
         }
@@ -230,7 +232,7 @@ namespace VRFDataBase
                 if (temp != null && temp.m_SelectorType == selectorType)
                     return temp.m_ParameterType;
             }
-            return ParameterType.FreqAndConstSpeed;
+            return ParameterType.P0;
         }
 
         /// <summary>
@@ -252,7 +254,7 @@ namespace VRFDataBase
                 return m_dicIDUSeries[ltIDUSeries[0].m_strSeriesFlag];
             else
             {
-                VRFHelper.Logger.Log(LogType.Serious, "GetIDUSeries(): 获取不到对应系列标识的内机系列集合");
+                VRFHelper.Logger.Log(LogType.Fatal, "GetIDUSeries(): 获取不到对应系列标识的内机系列集合");
                 return null;
             }
         }
@@ -271,7 +273,7 @@ namespace VRFDataBase
             // listed number also matches.
             string sql = string.Format("select Frequence1,Frequence2 from IndoorSeries where AreaID like '%{0}%'", areaId);
             List<int> freqs = new List<int>();
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 int freq1, freq2;
                 if (int.TryParse(reader["Frequence1"].ToString(), out freq1))
@@ -347,7 +349,7 @@ namespace VRFDataBase
                             case 0:
                                 Series.m_iSeriesID = Convert.ToInt32(reader["SeriesID"].ToString());
                                 Series.m_strSeriesName = reader["SeriesName"].ToString();
-                                Series.m_SelectorType = SelectorType.Indoor;
+                                Series.m_SelectorType = SelectorType.VRF;
                                 Series.m_strSeriesFlag = reader["SeriesFlag"].ToString();
                                 Series.m_iDisplayOrder = Convert.ToInt32(reader["DisplayOrder"].ToString());
                                 Series.m_strImgName = reader["Image"].ToString();
@@ -411,13 +413,10 @@ namespace VRFDataBase
                                 {
                                     switch (Series.m_IDUType)
                                     {
-                                        case IDUType.Round_Cassette_Duct:
-                                        case IDUType.Small_Concealed:
-                                        case IDUType.Hidden_Duct:
-                                        case IDUType.Floor_Ceilling:
+                                        case IDUType.NormalIDU:
                                             Series.m_ltIDU = InitIDUInfo<BaseIDUInfo>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             break;
-                                        case IDUType.Thin_Duct_Liner:
+                                        case IDUType.FreshAir_D:
                                             List<FreshAir_D> ltIDU = InitIDUInfo<FreshAir_D>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             foreach (FreshAir_D iduInfo in ltIDU)
                                             {
@@ -425,7 +424,7 @@ namespace VRFDataBase
                                             }
                                             Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                             break;
-                                        case IDUType.Fresh_Air:
+                                        case IDUType.FreshAir_X:
                                             List<FreshAir_X> ltFreshAir_X = InitIDUInfo<FreshAir_X>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             foreach (FreshAir_X iduInfo in ltFreshAir_X)
                                             {
@@ -446,7 +445,7 @@ namespace VRFDataBase
                                             // instead of cooling capacity.
                                             Series.m_ltIDU = ltDuct.Cast<BaseIDUInfo>().OrderBy(item => item.m_douUnitCapa.CalcValue).ToList();
                                             break;
-                                        case IDUType.BoxDuct:
+                                        case IDUType.Umatch_Duct:
                                             ltDuct = InitIDUInfo<Duct>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             foreach (Duct iduInfo in ltDuct)
                                             {
@@ -469,13 +468,13 @@ namespace VRFDataBase
                                 }
                                 catch (Exception err)
                                 {
-                                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                                    VRFHelper.Logger.Log(LogType.Fatal, err);
                                 }
 
                                 break;
                             case 1:
                                 Series.m_iSeriesID = Convert.ToInt32(reader["SeriesID"].ToString());
-                                Series.m_SelectorType = SelectorType.UMatch;
+                                Series.m_SelectorType = SelectorType.Umatch;
                                 Series.m_strSeriesName = reader["SeriesName"].ToString();
                                 Series.m_strSeriesFlag = reader["SeriesFlag"].ToString();
                                 Series.m_iDisplayOrder = Convert.ToInt32(reader["DisplayOrder"].ToString());
@@ -504,12 +503,12 @@ namespace VRFDataBase
                                     Series.m_IDUType = (IDUType)(Convert.ToInt32(reader["IDUType"].ToString()));
                                     switch (Series.m_IDUType)
                                     {
-                                        case IDUType.BoxTwin:
-                                        case IDUType.IndoorBox:
+                                        case IDUType.Umatch:
+                                        case IDUType.Umatch_FC:
                                             List<UmatchIDU> ltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                             break;
-                                        case IDUType.BoxDuct:
+                                        case IDUType.Umatch_Duct:
                                             ltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                             break;
@@ -552,7 +551,7 @@ namespace VRFDataBase
                                 }
                                 catch (Exception err)
                                 {
-                                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                                    VRFHelper.Logger.Log(LogType.Fatal, err);
                                 }
 
                                 break;
@@ -592,7 +591,7 @@ namespace VRFDataBase
                                     Series.m_IDUType = (IDUType)(Convert.ToInt32(reader["IDUType"].ToString()));
                                     switch (Series.m_IDUType)
                                     {
-                                        case IDUType.RoofTop:
+                                        case IDUType.AHU:
                                             List<RoofTop> ltIDU = InitIDUInfo<RoofTop>(Series.m_IDUSeriesType.m_IsMetric, Series, type);
                                             foreach (RoofTop iduInfo in ltIDU)
                                             {
@@ -614,7 +613,7 @@ namespace VRFDataBase
                                 }
                                 catch (Exception err)
                                 {
-                                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                                    VRFHelper.Logger.Log(LogType.Fatal, err);
                                 }
                                 break;
                         }
@@ -631,7 +630,7 @@ namespace VRFDataBase
                             {
                                 ltIDU.Add(Series);
                             }
-                            if (Series.m_IDUType == IDUType.Fresh_Air || Series.m_IDUType == IDUType.Thin_Duct_Liner)
+                            if (Series.m_IDUType == IDUType.FreshAir_X || Series.m_IDUType == IDUType.FreshAir_D)
                             {
                                 // Fresh air and thin duct series under one flag are reordered by
                                 // the high airflow of their first unit. This requires every such
@@ -648,7 +647,7 @@ namespace VRFDataBase
             }
             catch (Exception err)
             {
-                VRFHelper.Logger.Log(LogType.Fetal, err);
+                VRFHelper.Logger.Log(LogType.Fatal, err);
             }
 
         }
@@ -673,8 +672,6 @@ namespace VRFDataBase
                             return "V26";
                         }
 
-                    case RefrigerantType.R22:
-                    case RefrigerantType.R407C:
                     default:
                         if (isDuct)
                         {
@@ -686,7 +683,7 @@ namespace VRFDataBase
                         }
                 }
             }
-            else if (AreaID == (int)Area.GuangZhou)
+            else if (AreaID == (int)Area.Asia)
             {
                 if (isDuct)
                 {
@@ -697,7 +694,7 @@ namespace VRFDataBase
                     return "V18";
                 }
             }
-            else if (AreaID == (int)Area.Desai)
+            else if (AreaID == (int)Area.Middle_East)
             {
                 switch (refrigerant)
                 {
@@ -711,8 +708,6 @@ namespace VRFDataBase
                             return "V20";
                         }
 
-                    case RefrigerantType.R22:
-                    case RefrigerantType.R407C:
                     default:
                         if (isDuct)
                         {
@@ -789,10 +784,10 @@ namespace VRFDataBase
 
             switch (umatchIdu.m_IDUType)
             {
-                case IDUType.BoxTwin:
-                case IDUType.IndoorBox:
+                case IDUType.Umatch:
+                case IDUType.Umatch_FC:
                     break;
-                case IDUType.BoxDuct:
+                case IDUType.Umatch_Duct:
                     GetUmatchDuctPressuer(umatch);
                     break;
             }
@@ -802,7 +797,7 @@ namespace VRFDataBase
         public void GetUmatchDuctPressuer(UmatchIDU iduDuctInfo)
         {
             string sql = string.Format("select * from IDUPressure_Umatch where UnitModel = '{0}'", EscapeSql(iduDuctInfo.m_strModel));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 iduDuctInfo.m_strOptionalPressure = reader["OptionalPressure"].ToString();
                 Pressure pre = new Pressure();
@@ -813,11 +808,11 @@ namespace VRFDataBase
                 // series. Each matching row overwrites the values, so the last row wins.
                 if (iduDuctInfo.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 iduDuctInfo.m_douDefualtPressure = pre;
 
@@ -862,7 +857,7 @@ namespace VRFDataBase
         {
             string sql = string.Format("select * from IDUPressure_RoofTop where UnitModel = '{0}'",
                EscapeSql(iduInfo.m_strModel));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 iduInfo.m_strOptionalPressure = reader["OptionalPressure"].ToString();
                 Pressure pre = new Pressure();
@@ -874,11 +869,11 @@ namespace VRFDataBase
                 // series.
                 if (iduInfo.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 iduInfo.m_douDefualtPressure = pre;
 
@@ -923,7 +918,7 @@ namespace VRFDataBase
                     if (returnIDUSeries == null)
                     {
                         returnIDUSeries = new IDUSeries();
-                        VRFHelper.Logger.Log(LogType.Serious, string.Format("GetIDUSeries(): 获取不到对应屋顶机系列标识{0}的外机系列", SeriesID));
+                        VRFHelper.Logger.Log(LogType.Fatal, string.Format("GetIDUSeries(): 获取不到对应屋顶机系列标识{0}的外机系列", SeriesID));
                     }
                 }
             }
@@ -954,7 +949,7 @@ namespace VRFDataBase
             {
                 sql = string.Format("select Noise_H,Noise_M,Noise_L from RoofTopSpecificationImperial where SeriesID = {0} and UnitModel = '{1}'", SeriesID, EscapeSql(Model));
             }
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 Noise_H = reader["Noise_H"].ToString();
                 Noise_M = reader["Noise_M"].ToString();
@@ -993,7 +988,7 @@ namespace VRFDataBase
         public Duct GetIDUPressureFromDB(string UnitModel, Duct IDU)
         {
             string sql = string.Format(string.Format("select * from IDUPressure where UnitModel='{0}'", EscapeSql(UnitModel)));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 bool IsMetric = IDU.m_IDUSeriesType.m_IsMetric;
                 Pressure pre = new Pressure();
@@ -1002,11 +997,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["DefualtPressure"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douDefualtPressure = pre;
                 pre = new Pressure();
@@ -1028,7 +1023,7 @@ namespace VRFDataBase
         private BaseIDUInfo GetIDUPressureFromDB(string UnitModel, FreshAir_X IDU)
         {
             string sql = string.Format(string.Format("select * from IDUPressure where UnitModel='{0}'", EscapeSql(UnitModel)));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 bool IsMetric = IDU.m_IDUSeriesType.m_IsMetric;
                 Pressure pre = new Pressure();
@@ -1037,11 +1032,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["DefualtPressure"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douDefualtPressure = pre;
                 pre = new Pressure();
@@ -1068,7 +1063,7 @@ namespace VRFDataBase
         private FreshAir_D GetIDUPressureFresh_DFromDB(string UnitModel, FreshAir_D IDU)
         {
             string sql = string.Format(string.Format("select * from IDUPressureFreshAir_D where UnitModel='{0}'", EscapeSql(UnitModel)));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 double value = 0.0;
                 bool IsMetric = IDU.m_IDUSeriesType.m_IsMetric;
@@ -1077,11 +1072,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["AirHigh"].ToString(), out value);
                 if (IsMetric)
                 {
-                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                    wind.SetValue(value, WindVolUnit.m3h);
                 }
                 else
                 {
-                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                    wind.SetValue(value, WindVolUnit.CFM);
                 }
                 IDU.m_douWindHigh = wind;
                 wind = new WindVol();
@@ -1090,11 +1085,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["AirLow"].ToString(), out value);
                 if (IsMetric)
                 {
-                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                    wind.SetValue(value, WindVolUnit.m3h);
                 }
                 else
                 {
-                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                    wind.SetValue(value, WindVolUnit.CFM);
                 }
                 IDU.m_douWindLow = wind;
 
@@ -1104,11 +1099,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureLow_AH"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureLow_WH = pre;
                 pre = new Pressure();
@@ -1117,11 +1112,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureHigh_AH"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
 
                 }
                 IDU.m_douPressureHigh_WH = pre;
@@ -1132,11 +1127,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureLow_AL"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureLow_WL = pre;
                 pre = new Pressure();
@@ -1145,11 +1140,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureHigh_AL"].ToString(), out value);
                 if (IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureHigh_WL = pre;
                 IDU.m_strMatchODU = reader["MatchODU"].ToString();
@@ -1171,15 +1166,15 @@ namespace VRFDataBase
                 // Fan coil pressure rows are keyed by capacity and unit system, so the capacity is
                 // read in kW for metric and Btu/h for imperial. It must equal the stored Capa
                 // exactly.
-                douCapa = IDU.m_douUnitCapa.GetValue(EnergyUnit.Kw);
+                douCapa = IDU.m_douUnitCapa.GetValue(EnergyUnit.kW);
             }
             else
             {
-                douCapa = IDU.m_douUnitCapa.GetValue(EnergyUnit.Btuh);
+                douCapa = IDU.m_douUnitCapa.GetValue(EnergyUnit.kBtu);
             }
             // The bool is formatted as "True" or "False" inside the SQL text.
             string sql = string.Format(string.Format("select * from IDUPressureFreshAir_D_New where Capa={0} and IsMertric={1}", douCapa, IDU.m_IDUSeriesType.m_IsMetric));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 double value = 0.0;
                 WindVol wind = new WindVol();
@@ -1187,11 +1182,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["AirHigh"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                    wind.SetValue(value, WindVolUnit.m3h);
                 }
                 else
                 {
-                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                    wind.SetValue(value, WindVolUnit.CFM);
                 }
                 IDU.m_douWindHigh = wind;
                 wind = new WindVol();
@@ -1200,11 +1195,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["AirLow"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                    wind.SetValue(value, WindVolUnit.m3h);
                 }
                 else
                 {
-                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                    wind.SetValue(value, WindVolUnit.CFM);
                 }
                 IDU.m_douWindLow = wind;
                 Pressure pre = new Pressure();
@@ -1213,11 +1208,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureLow_AH"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureLow_WH = pre;
                 pre = new Pressure();
@@ -1226,11 +1221,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureHigh_AH"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
 
                 }
                 IDU.m_douPressureHigh_WH = pre;
@@ -1241,11 +1236,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureLow_AL"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureLow_WL = pre;
                 pre = new Pressure();
@@ -1254,11 +1249,11 @@ namespace VRFDataBase
                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["PressureHigh_AL"].ToString(), out value);
                 if (IDU.m_IDUSeriesType.m_IsMetric)
                 {
-                    pre.SetValue(value, PressureUnit.Kpa);
+                    pre.SetValue(value, PressureUnit.Pa);
                 }
                 else
                 {
-                    pre.SetValue(value, PressureUnit.InWg);
+                    pre.SetValue(value, PressureUnit.inWG);
                 }
                 IDU.m_douPressureHigh_WL = pre;
                 return null;
@@ -1287,7 +1282,7 @@ namespace VRFDataBase
                 sql = string.Format(string.Format("select SeriesID,CapSwitch, MCA,MOP,UnitModel,UnitModelCustomer,CoolCap,HeatCap,Freq,Volt,Phases,Length,Height,Width,NetWeight,PLineCount,PLineDia,Breaker,Price,ReleasableCharge,ReleasableChargeHeating,ReleasableChargeCooling,ReleasableChargeShutdown from IDUSpecificationImperial where SeriesID={0}  and Freq='{1}'", Series.m_iSeriesID, (int)m_Freq));
             }
 
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 try
                 {
@@ -1305,24 +1300,24 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                        energy.SetValue(value, EnergyUnit.Kw);
+                        energy.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                        energy.SetValue(value, EnergyUnit.Btuh);
+                        energy.SetValue(value, EnergyUnit.kBtu);
                     }
                     unitInfo.m_douCapa_C = energy;
                     Energy energy1 = new Energy();
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                        energy1.SetValue(value, EnergyUnit.Kw);
+                        energy1.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                        energy1.SetValue(value, EnergyUnit.Btuh);
+                        energy1.SetValue(value, EnergyUnit.kBtu);
                     }
                     unitInfo.m_douCapa_H = energy1;
                     unitInfo.m_ElectricSource = new ElectricSource()
@@ -1331,7 +1326,7 @@ namespace VRFDataBase
                         Frequence = Convert.ToInt32(reader["Freq"].ToString()),
                         Phase = Convert.ToInt32(reader["Phases"].ToString())
                     };
-                    unitInfo.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.Indoor, reader["Breaker"].ToString(), reader["MCA"].ToString(), reader["MOP"].ToString());
+                    unitInfo.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.VRF, reader["Breaker"].ToString(), reader["MCA"].ToString(), reader["MOP"].ToString());
                     unitInfo.m_Size = new VRFModel.Common.Size()
                     {
                         Length = reader["Length"].ToString(),
@@ -1342,20 +1337,20 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                        weight.SetValue(value, WeightUnit.Kg);
+                        weight.SetValue(value, WeightUnit.kg);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                        weight.SetValue(value, WeightUnit.Pound);
+                        weight.SetValue(value, WeightUnit.Lbs);
                     }
                     unitInfo.m_NetWeight = weight;
                     Energy energy2 = new Energy();
                     string capSwitch = unitInfo.m_strCapaSwitch;
                     if (!Series.m_IDUSeriesType.m_IsMetric)
                     {
-                        value = unitInfo.m_douCapa_C.GetValue(EnergyUnit.Btuh);
-                        energy2.SetValue(value, EnergyUnit.Btuh);
+                        value = unitInfo.m_douCapa_C.GetValue(EnergyUnit.kBtu);
+                        energy2.SetValue(value, EnergyUnit.kBtu);
                     }
                     else
                     {
@@ -1364,33 +1359,33 @@ namespace VRFDataBase
                         // not from CoolCap. For example, a switch code of 280 gives 28.0 kW.
                         // Imperial series instead copy the cooling capacity already read in Btu/h.
                         value = value / 10.0;
-                        energy2.SetValue(value, EnergyUnit.Kw);
+                        energy2.SetValue(value, EnergyUnit.kW);
                     }
                     unitInfo.m_douUnitCapa = energy2;
                     Weight refreleaseWeight1 = new Weight();
                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableCharge"].ToString(), out value);
                     // Each releasable charge column goes to a fixed pair of system type and
                     // operating mode. NaN becomes 0.
-                    refreleaseWeight1.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Single_System, OperatingModeType.Single_Cooling_Only, refreleaseWeight1);
+                    refreleaseWeight1.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Europe, OperatingModeType.Cooling, refreleaseWeight1);
                     Weight refreleaseWeight2 = new Weight();
                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeHeating"].ToString(), out value);
-                    refreleaseWeight2.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.Single_Cooling_Only, refreleaseWeight2);
+                    refreleaseWeight2.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Cooling, refreleaseWeight2);
                     Weight refreleaseWeight3 = new Weight();
                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeCooling"].ToString(), out value);
-                    refreleaseWeight3.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.Single_Heating_With_Defrost, refreleaseWeight3);
+                    refreleaseWeight3.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Heating, refreleaseWeight3);
                     Weight refreleaseWeight4 = new Weight();
                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeShutdown"].ToString(), out value);
-                    refreleaseWeight4.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.None_Standby, refreleaseWeight4);
+                    refreleaseWeight4.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                    unitInfo.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Shutdown, refreleaseWeight4);
                     ltKITInfo.Add(unitInfo);
 
                 }
                 catch (Exception err)
                 {
-                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                    VRFHelper.Logger.Log(LogType.Fatal, err);
                 }
 
                 return null;
@@ -1404,7 +1399,7 @@ namespace VRFDataBase
         private void GetBaseIDUInfoSize(BaseIDUInfo baseIDUInfo)
         {
             string sql = string.Format(string.Format("select Length,Height,Width from IDUSpecificationMetric where SeriesID={0} and UnitModel='{1}' and Freq='{2}'", baseIDUInfo.m_iSeriesID, EscapeSql(baseIDUInfo.m_strModel), (int)m_Freq));
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 // Stored dimensions are divided by ten. For example, 1200 gives 120. Sizes are
                 // always read from the metric table, even for imperial series.
@@ -1451,12 +1446,12 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["Capacity"].ToString(), out value);
-                        energy.SetValue(value, EnergyUnit.Kw);
+                        energy.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["Capacity"].ToString(), out value);
-                        energy.SetValue(value, EnergyUnit.Btuh);
+                        energy.SetValue(value, EnergyUnit.kBtu);
                     }
                     IDU.m_douUnitCapa = energy;
 
@@ -1464,24 +1459,24 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                        energy1.SetValue(value, EnergyUnit.Kw);
+                        energy1.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                        energy1.SetValue(value, EnergyUnit.Btuh);
+                        energy1.SetValue(value, EnergyUnit.kBtu);
                     }
                     IDU.m_douCapa_C = energy1;
                     Energy energy2 = new Energy();
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                        energy2.SetValue(value, EnergyUnit.Kw);
+                        energy2.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                        energy2.SetValue(value, EnergyUnit.Btuh);
+                        energy2.SetValue(value, EnergyUnit.kBtu);
                     }
 
                     IDU.m_douCapa_H = energy2;
@@ -1491,23 +1486,23 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap_Min"].ToString(), out value);
-                        energy4.SetValue(value, EnergyUnit.Kw);
+                        energy4.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap_Min"].ToString(), out value);
-                        energy4.SetValue(value, EnergyUnit.Btuh);
+                        energy4.SetValue(value, EnergyUnit.kBtu);
                     }
 
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap_Max"].ToString(), out value);
-                        energy3.SetValue(value, EnergyUnit.Kw);
+                        energy3.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap_Max"].ToString(), out value);
-                        energy3.SetValue(value, EnergyUnit.Btuh);
+                        energy3.SetValue(value, EnergyUnit.kBtu);
                     }
 
                     IDU.m_CoolCap_Min = energy4;
@@ -1518,23 +1513,23 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap_Min"].ToString(), out value);
-                        energy4.SetValue(value, EnergyUnit.Kw);
+                        energy4.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap_Min"].ToString(), out value);
-                        energy4.SetValue(value, EnergyUnit.Btuh);
+                        energy4.SetValue(value, EnergyUnit.kBtu);
                     }
 
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap_Max"].ToString(), out value);
-                        energy3.SetValue(value, EnergyUnit.Kw);
+                        energy3.SetValue(value, EnergyUnit.kW);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap_Max"].ToString(), out value);
-                        energy3.SetValue(value, EnergyUnit.Btuh);
+                        energy3.SetValue(value, EnergyUnit.kBtu);
                     }
 
                     IDU.m_HeatCap_Min = energy4;
@@ -1545,23 +1540,23 @@ namespace VRFDataBase
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_Min"].ToString(), out value);
-                        WindVol_Min.SetValue(value, WindVolUnit.MeterCubePerHour);
+                        WindVol_Min.SetValue(value, WindVolUnit.m3h);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_Min"].ToString(), out value);
-                        WindVol_Min.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                        WindVol_Min.SetValue(value, WindVolUnit.CFM);
                     }
 
                     if (IsMetric)
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_Max"].ToString(), out value);
-                        WindVol_Max.SetValue(value, WindVolUnit.MeterCubePerHour);
+                        WindVol_Max.SetValue(value, WindVolUnit.m3h);
                     }
                     else
                     {
                         VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_Max"].ToString(), out value);
-                        WindVol_Max.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                        WindVol_Max.SetValue(value, WindVolUnit.CFM);
                     }
 
                     IDU.m_WindVol_Min = WindVol_Min;
@@ -1595,7 +1590,7 @@ namespace VRFDataBase
                             AHUKIT SecondUnit = ltKITInfo.FirstOrDefault(item => item.m_strModel == Models[1] && item.m_strCapaSwitch == CapSwitchs[1]);
                             if (FristUnit == null || SecondUnit == null)
                             {
-                                VRFHelper.Logger.Log(LogType.Fetal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
+                                VRFHelper.Logger.Log(LogType.Fatal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
                             }
                             else
                             {
@@ -1617,7 +1612,7 @@ namespace VRFDataBase
                             AHUKIT ThirdUnit = ltKITInfo.FirstOrDefault(item => item.m_strModel == Models[2] && item.m_strCapaSwitch == CapSwitchs[2]);
                             if (FristUnit == null || SecondUnit == null || ThirdUnit == null)
                             {
-                                VRFHelper.Logger.Log(LogType.Fetal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
+                                VRFHelper.Logger.Log(LogType.Fatal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
                             }
                             else
                             {
@@ -1631,17 +1626,17 @@ namespace VRFDataBase
                         }
                         else
                         {
-                            VRFHelper.Logger.Log(LogType.Fetal, "AHUKIT机组型号或拨码不正确：" + IDU.m_strModel);
+                            VRFHelper.Logger.Log(LogType.Fatal, "AHUKIT机组型号或拨码不正确：" + IDU.m_strModel);
                         }
                         if (IDU.m_IDUSeriesType.m_IsMetric)
                         {
                             //算机型
-                            IDU.m_strComponentModelCustomer = GetPatternModel(IDU.m_strModelCustomer.Split(new char[] { '+' })[0]).Replace("**", (IDU.m_douUnitCapa.GetValue(EnergyUnit.Kw) * 10).ToStringForDB());
+                            IDU.m_strComponentModelCustomer = GetPatternModel(IDU.m_strModelCustomer.Split(new char[] { '+' })[0]).Replace("**", (IDU.m_douUnitCapa.GetValue(EnergyUnit.kW) * 10).ToStringForDB());
                         }
                         else
                         {
                             //算机型
-                            IDU.m_strComponentModelCustomer = GetPatternModel(IDU.m_strModelCustomer.Split(new char[] { '+' })[0]).Replace("**", (IDU.m_douUnitCapa.GetValue(EnergyUnit.Btuh)).ToStringForDB());
+                            IDU.m_strComponentModelCustomer = GetPatternModel(IDU.m_strModelCustomer.Split(new char[] { '+' })[0]).Replace("**", (IDU.m_douUnitCapa.GetValue(EnergyUnit.kBtu)).ToStringForDB());
                         }
                     }
                     else
@@ -1651,7 +1646,7 @@ namespace VRFDataBase
                         AHUKIT kitUnit = ltKITInfo.FirstOrDefault(item => item.m_strModel == IDU.m_strModel && item.m_strCapaSwitch == IDU.m_strCapaSwitch);
                         if (kitUnit == null)
                         {
-                            VRFHelper.Logger.Log(LogType.Fetal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
+                            VRFHelper.Logger.Log(LogType.Fatal, "AHUKIT机组缺失：参数表找不到" + IDU.m_strModel);
                         }
                         else
                         {
@@ -1668,7 +1663,7 @@ namespace VRFDataBase
                 }
                 catch (Exception err)
                 {
-                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                    VRFHelper.Logger.Log(LogType.Fatal, err);
                     return null;
                 }
                 return returnUnitInfo;
@@ -1730,12 +1725,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Kw);
+                                    energy.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Btuh);
+                                    energy.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_C = energy;
 
@@ -1743,12 +1738,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Kw);
+                                    energy1.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Btuh);
+                                    energy1.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_H = energy1;
                                 int freq = 0;
@@ -1763,7 +1758,7 @@ namespace VRFDataBase
                                     Frequence = freq,
                                     Phase = phase
                                 };
-                                IDU.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.Indoor, reader["Breaker"].ToString(), reader["MCA"].ToString(), reader["MOP"].ToString());
+                                IDU.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.VRF, reader["Breaker"].ToString(), reader["MCA"].ToString(), reader["MOP"].ToString());
                                 IDU.m_Size = new VRFModel.Common.Size()
                                 {
                                     Length = reader["Length"].ToString(),
@@ -1774,36 +1769,36 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_H"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_H"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
 
                                 IDU.m_WindVol_H = wind;
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_M"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_M"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
 
                                 IDU.m_WindVol_M = wind;
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_L"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["WindVol_L"].ToString(), out value);
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
                                 IDU.m_WindVol_L = wind;
 
@@ -1818,12 +1813,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                                    weight.SetValue(value, WeightUnit.Kg);
+                                    weight.SetValue(value, WeightUnit.kg);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                                    weight.SetValue(value, WeightUnit.Pound);
+                                    weight.SetValue(value, WeightUnit.Lbs);
                                 }
                                 IDU.m_NetWeight = weight;
 
@@ -1854,7 +1849,7 @@ namespace VRFDataBase
                                 if (!IDU.m_IDUSeriesType.m_IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(modelTemp, out value);
-                                    energy2.SetValue(value, EnergyUnit.Btuh);
+                                    energy2.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 else
                                 {
@@ -1866,7 +1861,7 @@ namespace VRFDataBase
                                     // If no number can be read, the value stays at whatever the
                                     // last parse left.
                                     value = value / 10.0;
-                                    energy2.SetValue(value, EnergyUnit.Kw);
+                                    energy2.SetValue(value, EnergyUnit.kW);
                                 }
                                 IDU.m_douUnitCapa = energy2;
 
@@ -1878,23 +1873,23 @@ namespace VRFDataBase
 
                                 Weight refreleaseWeight1 = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableCharge"].ToString(), out value);
-                                refreleaseWeight1.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Single_System, OperatingModeType.Single_Cooling_Only, refreleaseWeight1);
+                                refreleaseWeight1.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Europe, OperatingModeType.Cooling, refreleaseWeight1);
 
                                 Weight refreleaseWeight2 = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeHeating"].ToString(), out value);
-                                refreleaseWeight2.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.Single_Cooling_Only, refreleaseWeight2);
+                                refreleaseWeight2.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Cooling, refreleaseWeight2);
 
                                 Weight refreleaseWeight3 = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeCooling"].ToString(), out value);
-                                refreleaseWeight3.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.Single_Heating_With_Defrost, refreleaseWeight3);
+                                refreleaseWeight3.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Heating, refreleaseWeight3);
 
                                 Weight refreleaseWeight4 = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["ReleasableChargeShutdown"].ToString(), out value);
-                                refreleaseWeight4.SetValue(IsDoubleNaN(value), WeightUnit.Kg);
-                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.Double_System, OperatingModeType.None_Standby, refreleaseWeight4);
+                                refreleaseWeight4.SetValue(IsDoubleNaN(value), WeightUnit.kg);
+                                IDU.m_RefReleaseWeight.AddRefreleaseWeight(ReleasableRefrigerantType.North_American, OperatingModeType.Shutdown, refreleaseWeight4);
 
                                 ltIDU.Add(IDU);
 
@@ -1902,7 +1897,7 @@ namespace VRFDataBase
                             }
                             catch (Exception err)
                             {
-                                VRFHelper.Logger.Log(LogType.Fetal, err);
+                                VRFHelper.Logger.Log(LogType.Fatal, err);
                                 return null;
                             }
                         });
@@ -1935,12 +1930,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Kw);
+                                    energy.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Btuh);
+                                    energy.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_C = energy;
                                 // The block name is looked up before m_douUnitCapa is set on this
@@ -1950,12 +1945,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Kw);
+                                    energy1.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Btuh);
+                                    energy1.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_H = energy1;
                                 int freq = 0;
@@ -1968,7 +1963,7 @@ namespace VRFDataBase
                                     Frequence = freq,
                                     Phase = phase
                                 };
-                                IDU.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.UMatch);
+                                IDU.m_DevElectric = DBValueHelper.GetDevElectric(IsMetric, reader["PLineDia"].ToString(), reader["PLineCount"].ToString(), SelectorType.Umatch);
                                 IDU.m_Size = new VRFModel.Common.Size()
                                 {
                                     Length = reader["Length"].ToString(),
@@ -1984,11 +1979,11 @@ namespace VRFDataBase
                                     VRFCommon.ValueExtensions.ToDoubleForDB(strArray[0], out value);
                                     if (IsMetric)
                                     {
-                                        wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                        wind.SetValue(value, WindVolUnit.m3h);
                                     }
                                     else
                                     {
-                                        wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                        wind.SetValue(value, WindVolUnit.CFM);
                                     }
 
                                     //将最小风量作为通用数据用来放在风量范围属性中
@@ -1997,33 +1992,33 @@ namespace VRFDataBase
                                     VRFCommon.ValueExtensions.ToDoubleForDB(strArray[1], out value);
                                     if (IsMetric)
                                     {
-                                        wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                        wind.SetValue(value, WindVolUnit.m3h);
                                     }
                                     else
                                     {
-                                        wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                        wind.SetValue(value, WindVolUnit.CFM);
                                     }
                                     IDU.m_WindVol_H = wind;
 
                                     VRFCommon.ValueExtensions.ToDoubleForDB(strArray[2], out value);
                                     if (IsMetric)
                                     {
-                                        wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                        wind.SetValue(value, WindVolUnit.m3h);
                                     }
                                     else
                                     {
-                                        wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                        wind.SetValue(value, WindVolUnit.CFM);
                                     }
                                     IDU.m_WindVol_M = wind;
 
                                     VRFCommon.ValueExtensions.ToDoubleForDB(strArray[3], out value);
                                     if (IsMetric)
                                     {
-                                        wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                        wind.SetValue(value, WindVolUnit.m3h);
                                     }
                                     else
                                     {
-                                        wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                        wind.SetValue(value, WindVolUnit.CFM);
                                     }
                                     IDU.m_WindVol_L = wind;
                                 }
@@ -2031,11 +2026,11 @@ namespace VRFDataBase
                                 {
                                     if (IsMetric)
                                     {
-                                        wind.SetValue(0, WindVolUnit.MeterCubePerHour);
+                                        wind.SetValue(0, WindVolUnit.m3h);
                                     }
                                     else
                                     {
-                                        wind.SetValue(0, WindVolUnit.CubeFeetPerMinutes);
+                                        wind.SetValue(0, WindVolUnit.CFM);
                                     }
                                     //将最小风量作为通用数据用来放在风量范围属性中
                                     IDU.m_WindVol_SS = wind;
@@ -2054,7 +2049,7 @@ namespace VRFDataBase
                                 IDU.m_Noise_SS = value;
                                 Weight weight = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                                weight.SetValue(value, WeightUnit.Kg);
+                                weight.SetValue(value, WeightUnit.kg);
                                 IDU.m_NetWeight = weight;
 
                                 ltIDU.Add(IDU as T);
@@ -2062,7 +2057,7 @@ namespace VRFDataBase
                             }
                             catch (Exception err)
                             {
-                                VRFHelper.Logger.Log(LogType.Fetal, err);
+                                VRFHelper.Logger.Log(LogType.Fatal, err);
                                 return null;
                             }
 
@@ -2096,12 +2091,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Kw);
+                                    energy.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out value);
-                                    energy.SetValue(value, EnergyUnit.Btuh);
+                                    energy.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_C = energy;
                                 // Rooftop unit capacity is the rated cooling capacity.
@@ -2112,12 +2107,12 @@ namespace VRFDataBase
                                 {
                                     // Rated power is always in kW, even for imperial tables.
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["RatedCoPower"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Kw);
+                                    energy1.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["RatedCoPower"].ToString(), out value);
-                                    energy1.SetValue(value, EnergyUnit.Kw);
+                                    energy1.SetValue(value, EnergyUnit.kW);
                                 }
                                 IDU.m_douPI = energy1;
                                 IDU.m_douPI_C = energy1;
@@ -2126,12 +2121,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["RatedHtPower"].ToString(), out value);
-                                    energy2.SetValue(value, EnergyUnit.Kw);
+                                    energy2.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["RatedHtPower"].ToString(), out value);
-                                    energy2.SetValue(value, EnergyUnit.Kw);
+                                    energy2.SetValue(value, EnergyUnit.kW);
                                 }
                                 IDU.m_douPI_H = energy2;
 
@@ -2139,12 +2134,12 @@ namespace VRFDataBase
                                 if (IsMetric)
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy3.SetValue(value, EnergyUnit.Kw);
+                                    energy3.SetValue(value, EnergyUnit.kW);
                                 }
                                 else
                                 {
                                     VRFCommon.ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out value);
-                                    energy3.SetValue(value, EnergyUnit.Btuh);
+                                    energy3.SetValue(value, EnergyUnit.kBtu);
                                 }
                                 IDU.m_douCapa_H = energy3;
                                 int freq = 0;
@@ -2178,33 +2173,33 @@ namespace VRFDataBase
                                 VRFCommon.ValueExtensions.ToDoubleForDB(logStrH, out value);
                                 if (IsMetric)
                                 {
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
                                 IDU.m_WindVol_H = wind;
                                 logStrM = reader["WindVol_M"].ToString();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(logStrM, out value);
                                 if (IsMetric)
                                 {
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
                                 IDU.m_WindVol_M = wind;
                                 logStrL = reader["WindVol_L"].ToString();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(logStrL, out value);
                                 if (IsMetric)
                                 {
-                                    wind.SetValue(value, WindVolUnit.MeterCubePerHour);
+                                    wind.SetValue(value, WindVolUnit.m3h);
                                 }
                                 else
                                 {
-                                    wind.SetValue(value, WindVolUnit.CubeFeetPerMinutes);
+                                    wind.SetValue(value, WindVolUnit.CFM);
                                 }
                                 IDU.m_WindVol_L = wind;
 
@@ -2217,7 +2212,7 @@ namespace VRFDataBase
 
                                 Weight weight = new Weight();
                                 VRFCommon.ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out value);
-                                weight.SetValue(value, WeightUnit.Kg);
+                                weight.SetValue(value, WeightUnit.kg);
                                 IDU.m_NetWeight = weight;
                                 ltIDU.Add(IDU as T);
 
@@ -2225,7 +2220,7 @@ namespace VRFDataBase
                             }
                             catch (Exception err)
                             {
-                                VRFHelper.Logger.Log(LogType.Fetal, err);
+                                VRFHelper.Logger.Log(LogType.Fatal, err);
                                 return null;
                             }
                         });
@@ -2234,7 +2229,7 @@ namespace VRFDataBase
             }
             catch (Exception err)
             {
-                VRFHelper.Logger.Log(LogType.Fetal, err);
+                VRFHelper.Logger.Log(LogType.Fatal, err);
             }
             // Units are returned sorted by UI cooling capacity, whatever the table order. A failed
             // row is only logged and left out.
@@ -2273,11 +2268,11 @@ namespace VRFDataBase
             string sql = string.Empty;
             if (IsMetric)
             {
-                if (SelectorType == SelectorType.UMatch)
+                if (SelectorType == SelectorType.Umatch)
                 {
                     sql = string.Format(string.Format("select Length,Height,Width from IDUSpecification_UmatchMetric where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq));
                 }
-                else if (SelectorType == SelectorType.Indoor)
+                else if (SelectorType == SelectorType.VRF)
                 {
                     sql = string.Format(string.Format("select Length,Height,Width from IDUSpecificationMetric where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq));
                 }
@@ -2288,11 +2283,11 @@ namespace VRFDataBase
             }
             else
             {
-                if (SelectorType == SelectorType.UMatch)
+                if (SelectorType == SelectorType.Umatch)
                 {
                     sql = string.Format(string.Format("select Length,Height,Width from IDUSpecification_UmatchImperial where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq));
                 }
-                else if (SelectorType == SelectorType.Indoor)
+                else if (SelectorType == SelectorType.VRF)
                 {
                     sql = string.Format(string.Format("select Length,Height,Width from IDUSpecificationImperial where UnitModel='{0}' and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq));
                 }
@@ -2303,7 +2298,7 @@ namespace VRFDataBase
             }
             // With several rows, the last one read gives the size. An unknown selector type leaves
             // the SQL empty.
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 try
                 {
@@ -2313,7 +2308,7 @@ namespace VRFDataBase
                 }
                 catch (Exception err)
                 {
-                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                    VRFHelper.Logger.Log(LogType.Fatal, err);
                 }
                 return null;
             });
@@ -2329,11 +2324,11 @@ namespace VRFDataBase
             string sql = string.Empty;
             if (IsMetric)
             {
-                if (Type == SelectorType.UMatch)
+                if (Type == SelectorType.Umatch)
                 {
                     sql = string.Format("select Length,Height,Width from IDUSpecification_UmatchMetric where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq);
                 }
-                else if (Type == SelectorType.Indoor)
+                else if (Type == SelectorType.VRF)
                 {
                     sql = string.Format("select Length,Height,Width from IDUSpecificationMetric where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq);
                 }
@@ -2344,11 +2339,11 @@ namespace VRFDataBase
             }
             else
             {
-                if (Type == SelectorType.UMatch)
+                if (Type == SelectorType.Umatch)
                 {
                     sql = string.Format("select Length,Height,Width from IDUSpecification_UmatchImperial where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq);
                 }
-                else if (Type == SelectorType.Indoor)
+                else if (Type == SelectorType.VRF)
                 {
                     sql = string.Format("select Length,Height,Width from IDUSpecificationImperial where UnitModel='{0}' and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq);
                 }
@@ -2357,7 +2352,7 @@ namespace VRFDataBase
                     sql = string.Format("select Length,Height,Width from RoofTopSpecificationImperial where UnitModel='{0}'  and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq);
                 }
             }
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 try
                 {
@@ -2367,7 +2362,7 @@ namespace VRFDataBase
                 }
                 catch (Exception err)
                 {
-                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                    VRFHelper.Logger.Log(LogType.Fatal, err);
                 }
                 return null;
             });
@@ -2414,18 +2409,18 @@ namespace VRFDataBase
             // Loads one series by ID regardless of region, frequency or display flag, so a series
             // that is no longer offered can still be resolved for existing data. The result joins
             // the shared cache.
-            if (SelectorType == SelectorType.Indoor)
+            if (SelectorType == SelectorType.VRF)
             {
                 //室内机
                 sql = string.Format(
                                     "select * from IndoorSeries where IsObSolete=0 and SeriesID = {0} Order By DisplayOrder",
                                      SeriesID);
             }
-            else if (SelectorType == SelectorType.UMatch)
+            else if (SelectorType == SelectorType.Umatch)
             {
                 //Umatch室内机
                 sql = string.Format(
-                     "select * from IndoorSeriesUMatch where IsObSolete=0 and SeriesID = {0} Order By DisplayOrder",
+                     "select * from IndoorSeries_UMatch where IsObSolete=0 and SeriesID = {0} Order By DisplayOrder",
                      SeriesID);
             }
             else if (SelectorType == SelectorType.RoofTop)
@@ -2442,7 +2437,7 @@ namespace VRFDataBase
                 // Series loaded by ID may be hidden ones. This flag marks those that are not
                 // displayed.
                 Series.m_isAddByObsoleted = !reader["IsDisplay"].ToString().ToBooleanForDB();
-                if (SelectorType == SelectorType.Indoor)
+                if (SelectorType == SelectorType.VRF)
                 {
                     Series.m_iSeriesID = Convert.ToInt32(reader["SeriesID"].ToString());
                     Series.m_strSeriesName = reader["SeriesName"].ToString();
@@ -2500,13 +2495,10 @@ namespace VRFDataBase
                     {
                         switch (Series.m_IDUType)
                         {
-                            case IDUType.Round_Cassette_Duct:
-                            case IDUType.Small_Concealed:
-                            case IDUType.Hidden_Duct:
-                            case IDUType.Floor_Ceilling:
+                            case IDUType.NormalIDU:
                                 Series.m_ltIDU = InitIDUInfo<BaseIDUInfo>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 break;
-                            case IDUType.Thin_Duct_Liner:
+                            case IDUType.FreshAir_D:
                                 List<FreshAir_D> ltIDU = InitIDUInfo<FreshAir_D>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 foreach (FreshAir_D iduInfo in ltIDU)
                                 {
@@ -2514,7 +2506,7 @@ namespace VRFDataBase
                                 }
                                 Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                 break;
-                            case IDUType.Fresh_Air:
+                            case IDUType.FreshAir_X:
                                 List<FreshAir_X> ltFreshAir_X = InitIDUInfo<FreshAir_X>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 foreach (FreshAir_X iduInfo in ltFreshAir_X)
                                 {
@@ -2533,7 +2525,7 @@ namespace VRFDataBase
                                 }
                                 Series.m_ltIDU = ltDuct.Cast<BaseIDUInfo>().OrderBy(item => item.m_douUnitCapa.CalcValue).ToList();
                                 break;
-                            case IDUType.BoxDuct:
+                            case IDUType.Umatch_Duct:
                                 // Here BoxDuct units are loaded as UMatch units from the indoor
                                 // tables and get UMatch duct pressure.
                                 List<UmatchIDU> ltUmatchDuct = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series);
@@ -2551,14 +2543,14 @@ namespace VRFDataBase
                     }
                     catch (Exception err)
                     {
-                        VRFHelper.Logger.Log(LogType.Fetal, err);
+                        VRFHelper.Logger.Log(LogType.Fatal, err);
                     }
 
                 }
-                else if (SelectorType == SelectorType.UMatch)
+                else if (SelectorType == SelectorType.Umatch)
                 {
                     Series.m_iSeriesID = Convert.ToInt32(reader["SeriesID"].ToString());
-                    Series.m_SelectorType = SelectorType.UMatch;
+                    Series.m_SelectorType = SelectorType.Umatch;
                     Series.m_strSeriesName = reader["SeriesName"].ToString();
                     Series.m_strSeriesFlag = reader["SeriesFlag"].ToString();
                     Series.m_iDisplayOrder = Convert.ToInt32(reader["DisplayOrder"].ToString());
@@ -2587,12 +2579,12 @@ namespace VRFDataBase
                         Series.m_IDUType = (IDUType)(Convert.ToInt32(reader["IDUType"].ToString()));
                         switch (Series.m_IDUType)
                         {
-                            case IDUType.BoxTwin:
-                            case IDUType.IndoorBox:
+                            case IDUType.Umatch:
+                            case IDUType.Umatch_FC:
                                 List<UmatchIDU> ltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                 break;
-                            case IDUType.BoxDuct:
+                            case IDUType.Umatch_Duct:
                                 List<UmatchIDU> ItUItltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 Series.m_ltIDU = ItUItltIDU.Cast<BaseIDUInfo>().ToList();
                                 break;
@@ -2607,7 +2599,7 @@ namespace VRFDataBase
                     }
                     catch (Exception err)
                     {
-                        VRFHelper.Logger.Log(LogType.Fetal, err);
+                        VRFHelper.Logger.Log(LogType.Fatal, err);
                     }
                 }
                 else if (SelectorType == SelectorType.RoofTop)
@@ -2647,7 +2639,7 @@ namespace VRFDataBase
                         Series.m_IDUType = (IDUType)(Convert.ToInt32(reader["IDUType"].ToString()));
                         switch (Series.m_IDUType)
                         {
-                            case IDUType.RoofTop:
+                            case IDUType.AHU:
                                 List<RoofTop> ltIDU = InitIDUInfo<RoofTop>(Series.m_IDUSeriesType.m_IsMetric, Series);
                                 foreach (RoofTop iduInfo in ltIDU)
                                 {
@@ -2669,7 +2661,7 @@ namespace VRFDataBase
                     }
                     catch (Exception err)
                     {
-                        VRFHelper.Logger.Log(LogType.Fetal, err);
+                        VRFHelper.Logger.Log(LogType.Fatal, err);
                     }
                 }
 
@@ -2684,7 +2676,7 @@ namespace VRFDataBase
                     {
                         ltIDU.Add(Series);
                     }
-                    if (Series.m_IDUType == IDUType.Fresh_Air || Series.m_IDUType == IDUType.Thin_Duct_Liner)
+                    if (Series.m_IDUType == IDUType.FreshAir_X || Series.m_IDUType == IDUType.FreshAir_D)
                     {
                         ltIDU = ltIDU.Cast<IDUSeries>().OrderBy(item => item.m_ltIDU[0].m_WindVol_H.CalcValue).ToList();
                     }
@@ -2709,11 +2701,11 @@ namespace VRFDataBase
             string sql = "";
             // The selector type falls back to Indoor when no cached series has a first unit whose
             // model pattern matches.
-            if (ConfirmType(Model, iduInfo.m_iSeriesID) == SelectorType.Indoor)
+            if (ConfirmType(Model, iduInfo.m_iSeriesID) == SelectorType.VRF)
             {
                 sql = string.Format("select Image from IndoorSeries where  SeriesID = {0}", iduInfo.m_iSeriesID);
             }
-            else if(ConfirmType(Model, iduInfo.m_iSeriesID) == SelectorType.UMatch)
+            else if(ConfirmType(Model, iduInfo.m_iSeriesID) == SelectorType.Umatch)
             {
                 sql = string.Format("select Image from IndoorSeries_Umatch where  SeriesID = {0}", iduInfo.m_iSeriesID);
             }
@@ -2721,7 +2713,7 @@ namespace VRFDataBase
             {
                 sql = string.Format("select Image from RoofTopSeries where  SeriesID = {0}", iduInfo.m_iSeriesID);
             }
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 strImgName = reader["Image"].ToString();
                 return null;
@@ -2766,7 +2758,7 @@ namespace VRFDataBase
 
         private SelectorType ConfirmType(string Model, int SeriesID)
         {
-            SelectorType typeValue = SelectorType.Indoor;
+            SelectorType typeValue = SelectorType.VRF;
             foreach (KeyValuePair<string, List<IDUSeries>> kvp in m_dicIDUSeries)
             {
                 List<IDUSeries> lt = kvp.Value.FindAll(its => its.m_iSeriesID == SeriesID);
@@ -2789,23 +2781,23 @@ namespace VRFDataBase
         /// <param name="SeriesId">内机系列</param>
         /// <param name="Type">选型类型</param>
         /// <returns></returns>
-        public string UpDataControllerGroup(int SeriesId, SelectorType Type = SelectorType.Indoor)
+        public string UpDataControllerGroup(int SeriesId, SelectorType Type = SelectorType.VRF)
         {
             string controllerGroup = null;
             string sql = "";
             switch (Type)
             {
-                case SelectorType.Indoor:
+                case SelectorType.VRF:
                     sql = string.Format("select ControllerGroup from IndoorSeries where  SeriesID = {0}", SeriesId);
                     break;
-                case SelectorType.UMatch:
+                case SelectorType.Umatch:
                     sql = string.Format("select ControllerGroup from IndoorSeries_Umatch where  SeriesID = {0}", SeriesId);
                     break;
                 case SelectorType.RoofTop:
                     sql = string.Format("select ControllerGroup from RoofTopSeries where  SeriesID = {0}", SeriesId);
                     break;
             }
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 controllerGroup = reader["ControllerGroup"].ToString();
                 return null;
@@ -2838,7 +2830,7 @@ namespace VRFDataBase
             {
                 sql = string.Format(string.Format("select PowerConsumption,PI_C,PI_H,Max_PI from IDUSpecificationImperial where UnitModel='{0}' and Freq='{1}' order by id", EscapeSql(UnitModel), (int)m_Freq));
             }
-            _dbExecutor.Query(sql, reader =>
+            _dbExecutor.Query<object>(sql, reader =>
             {
                 try
                 {
@@ -2849,7 +2841,7 @@ namespace VRFDataBase
                 }
                 catch (Exception err)
                 {
-                    VRFHelper.Logger.Log(LogType.Fetal, err);
+                    VRFHelper.Logger.Log(LogType.Fatal, err);
                 }
                 return null;
             });

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
-using System.Data.SQLite;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.Extensions.DependencyInjection;
 using VRFCommon;
 using VRFCommon.OEMConfigManager;
-using VRFCommon.Resource;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
 using VRFDataBase.Interface;
@@ -255,7 +253,7 @@ namespace VRFDataBase
                                     m_IsSSVBulitIn = reader["IsStandardBlockValve"].ToString().ToBooleanForDB(),
                                     m_StandardSSV = (int)(String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString())),
                                     m_SSVGroup = reader["SSVGroup"].ToString(),
-                                    m_SelectorType = SelectorType.Normal,
+                                    m_SelectorType = SelectorType.VRF,
                                     m_MaxIDUConutType = (OduMaxIDUConutType)Convert.ToInt32(reader["OduMaxIDUConutType"].ToString()),
                                     m_IsMetric = !reader["IsImperial"].ToString().ToBooleanForDB(),
                                     m_IsSupportCanvas = reader["IsSupportCanvas"].ToString().ToBooleanForDB(),
@@ -343,7 +341,7 @@ namespace VRFDataBase
             List<ODUSeries> ltODUSeries = new List<ODUSeries>();
             string strAreaQuery = "";
 
-            if (SelectorType == SelectorType.Normal)
+            if (SelectorType == SelectorType.VRF)
             {
                 // This query has no area or frequency filter, unlike InitSeriesForArea.
                 strAreaQuery = string.Format(
@@ -359,7 +357,7 @@ namespace VRFDataBase
                 reader =>
                 {
                     #region 设置VRF外机的相关数据
-                    if (SelectorType == SelectorType.Normal)
+                    if (SelectorType == SelectorType.VRF)
                     {
                         try
                         {
@@ -417,7 +415,7 @@ namespace VRFDataBase
                                 m_IsSSVBulitIn = reader["IsStandardBlockValve"].ToString().ToBooleanForDB(),
                                 m_StandardSSV = (int)(String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString())),
                                 m_SSVGroup = reader["SSVGroup"].ToString(),
-                                m_SelectorType = SelectorType.Normal,
+                                m_SelectorType = SelectorType.VRF,
                                 //判断室外侧机组可连接室内机的数量
                                 m_MaxIDUConutType = (OduMaxIDUConutType)Convert.ToInt32(reader["OduMaxIDUConutType"].ToString()),
                                 m_IsMetric = !reader["IsImperial"].ToString().ToBooleanForDB(),
@@ -537,7 +535,7 @@ namespace VRFDataBase
                 }
                 else
                 {
-                    VRFHelper.Logger.Log(LogType.Warning, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
+                    VRFHelper.Logger.Log(LogType.Warn, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
                 }
             }
             catch (Exception ex)
@@ -598,7 +596,7 @@ namespace VRFDataBase
             }
             else
             {
-                VRFHelper.Logger.Log(LogType.Warning, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
+                VRFHelper.Logger.Log(LogType.Warn, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
                 return null;
             }
         }
@@ -652,7 +650,7 @@ namespace VRFDataBase
                 }
                 else
                 {
-                    VRFHelper.Logger.Log(LogType.Warning, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
+                    VRFHelper.Logger.Log(LogType.Warn, "GetODUSeries(): 获取不到对应外机系列标识的外机系列集合");
                 }
             }
             catch (Exception ex)
@@ -691,7 +689,7 @@ namespace VRFDataBase
                     {
                         Series = new ODUSeries();
                         string str = string.Format("GetODUSeries(): 获取不到对应外机系列标识{0}的外机系列", SeriesID);
-                        VRFHelper.Logger.Log(LogType.Warning, str);
+                        VRFHelper.Logger.Log(LogType.Warn, str);
                     }
                 }
             }
@@ -755,7 +753,7 @@ namespace VRFDataBase
         {
             ODUSeries odu = GetODUSeries(SeriesFlag, SeriesID);
             var type = odu.m_PipingSysType;
-            if (type == PipingSysType.D1_D3) return GetODU_C1_C2_PipingSysType(ODU);
+            if (type == PipingSysType.HP_C) return GetODU_C1_C2_PipingSysType(ODU);
             else return type;
         }
 
@@ -772,43 +770,43 @@ namespace VRFDataBase
                     // Contains is a substring test, so "-80WL" also matches any model name that
                     // includes "-80WL" inside it.
                     if (ODU.m_strModel.Contains("-80WL") || ODU.m_strModel.Contains("-100WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 8:
                     if (ODU.m_strModel.Contains("-24WL") || ODU.m_strModel.Contains("-28WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 21:
                 case 74:
                     if (ODU.m_strModel.Contains("-80WL") || ODU.m_strModel.Contains("-100WL") || ODU.m_strModel.Contains("-121WL") || ODU.m_strModel.Contains("-141WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 34:
                     if (ODU.m_strModel.Contains("-80WL") || ODU.m_strModel.Contains("-100WL") || ODU.m_strModel.Contains("-121WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 10:
                     if (ODU.m_strModel.Contains("-80WL") || ODU.m_strModel.Contains("-100WL") || ODU.m_strModel.Contains("-120WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 53:
                     if (ODU.m_strModel.Contains("-80WL") || ODU.m_strModel.Contains("-100WL") || ODU.m_strModel.Contains("-120WL") || ODU.m_strModel.Contains("-140WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 70:
                     if (ODU.m_strModel.Contains("-120WL") || ODU.m_strModel.Contains("-140WL") || ODU.m_strModel.Contains("-160WL"))
-                        return PipingSysType.C1_C2;
+                        return PipingSysType.HP_C_1;
                     break;
                 case 84:
                     if (ODU.m_strModel.Contains("-280WL") || ODU.m_strModel.Contains("-335WL"))
-                        return PipingSysType.D1_C2;
+                        return PipingSysType.HP_C_2;
                     break;
                 case 85:
                     if (ODU.m_strModel.Contains("-160WL"))
-                        return PipingSysType.D3_C1;
+                        return PipingSysType.HP_C_3;
                     break;
             }
-            return PipingSysType.D1_D3;
+            return PipingSysType.HP_C;
         }
 
         /// <summary>
@@ -816,7 +814,7 @@ namespace VRFDataBase
         /// with "-" models and the "FailedUnit" image, keeping only the series flag and ID.
         /// </summary>
         public BaseODUInfo GetBaseODUInfoByBasicUnits(string SeriesFlag, int SeriesID,
-            List<BasicUnit> ltBasicUnit, bool isCanvas, SelectorType SelectorType = SelectorType.Normal, string iduModel = "")
+            List<BasicUnit> ltBasicUnit, bool isCanvas, SelectorType SelectorType = SelectorType.VRF, string iduModel = "")
         {
             #region Umatch外机的拼接
             // Umatch units take their data from the series' Umatch model that belongs to iduModel.
@@ -974,7 +972,7 @@ namespace VRFDataBase
                     {
                         // Imperial capacity is rounded to whole Btu/h, away from zero, before the
                         // count lookup; for example 95999.5 becomes "96000".
-                        string strDouble = Math.Round(ODUInfo.m_douUnitCapa.GetValue(EnergyUnit.Btu_h), MidpointRounding.AwayFromZero).ToString();
+                        string strDouble = Math.Round(ODUInfo.m_douUnitCapa.GetValue(EnergyUnit.kBtu), MidpointRounding.AwayFromZero).ToString();
                         ODUInfo.m_iMaxIDUCount = GetODUMaxIDUCount(strDouble, ODUInfo.m_ODUType.m_MaxIDUConutType, false);
                     }
                     else
@@ -1396,11 +1394,11 @@ namespace VRFDataBase
             {
                 if (IsMetric)
                 {
-                    queryType = OduMaxIDUConutType.UnifiedMetric;
+                    queryType = OduMaxIDUConutType.Default;
                 }
                 else
                 {
-                    queryType = OduMaxIDUConutType.UnifiedImperial;
+                    queryType = OduMaxIDUConutType.Default;
                 }
             }
 
@@ -1505,7 +1503,7 @@ namespace VRFDataBase
 
             string strAreaQuery = string.Empty;
 
-            if (Series.m_ODUType.m_SelectorType == SelectorType.Normal)
+            if (Series.m_ODUType.m_SelectorType == SelectorType.VRF)
             {
                 if (IsMetric)
                     strAreaQuery = string.Format("select SeriesID, MCA,MOP,UnitModel,UnitModelCustomer,CoolCap,HeatCap,RatedCoPower,RatedHtPower,Freq,Volt,Phases,PLineCount,PLineDia,Breaker,RefVol,Price from ODUSpecificationMetric where SeriesID={0} and UnitModel='{1}' and Freq='{2}'",
@@ -1531,7 +1529,7 @@ namespace VRFDataBase
                          else
                          {
                              ValueExtensions.ToDoubleForDB(reader["RefVol"].ToString(), out douValue);
-                             weight.SetValue(douValue, WeightUnit.lb);
+                             weight.SetValue(douValue, WeightUnit.Lbs);
                          }
                          ODU.m_RefCharge = weight;//制冷剂量
 
@@ -1544,7 +1542,7 @@ namespace VRFDataBase
                          else
                          {
                              ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out douValue);
-                             energy.SetValue(douValue, EnergyUnit.Btu_h);
+                             energy.SetValue(douValue, EnergyUnit.kBtu);
                          }
                          ODU.m_douCapa_C = energy;//制冷量
 
@@ -1557,7 +1555,7 @@ namespace VRFDataBase
                          else
                          {
                              ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out douValue);
-                             energy2.SetValue(douValue, EnergyUnit.Btu_h);
+                             energy2.SetValue(douValue, EnergyUnit.kBtu);
                          }
                          ODU.m_douCapa_H = energy2;//制热量
 
@@ -1594,7 +1592,7 @@ namespace VRFDataBase
                          if (!IsMetric)
                          {
                              ValueExtensions.ToDoubleForDB(strValue, out douValue);
-                             energy1.SetValue(douValue, EnergyUnit.Btu_h);
+                             energy1.SetValue(douValue, EnergyUnit.kBtu);
                          }
                          else
                          {
@@ -1676,7 +1674,7 @@ namespace VRFDataBase
                             else
                             {
                                 ValueExtensions.ToDoubleForDB(reader["RefrigerantCharge"].ToString(), out douValue);
-                                weight.SetValue(douValue, WeightUnit.lb);
+                                weight.SetValue(douValue, WeightUnit.Lbs);
                             }
                             ODU.m_RefCharge = weight;//制冷剂量
 
@@ -1689,7 +1687,7 @@ namespace VRFDataBase
                             else
                             {
                                 ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out douValue);
-                                energy1.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy1.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             ODU.m_douCapa_C = energy1;//制冷量
                             Energy energy = new Energy();
@@ -1701,7 +1699,7 @@ namespace VRFDataBase
                             else
                             {
                                 ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out douValue);
-                                energy.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             ODU.m_douCapa_H = energy;//制热量
 
@@ -1736,7 +1734,7 @@ namespace VRFDataBase
                             if (!ODU.IsMetric)
                             {
                                 ValueExtensions.ToDoubleForDB(strValue, out douValue);
-                                energy4.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy4.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             else
                             {
@@ -1818,7 +1816,7 @@ namespace VRFDataBase
             string strAreaQuery = string.Empty;//sql查询语句
             WeightUnit refUnit = WeightUnit.kg;
             Weight RefVol = new Weight();
-            if (Unit.m_ODUType.m_SelectorType == SelectorType.Normal)
+            if (Unit.m_ODUType.m_SelectorType == SelectorType.VRF)
             {
                 if (IsMetric)
                 {
@@ -1829,7 +1827,7 @@ namespace VRFDataBase
                 {
                     strAreaQuery = string.Format("select RefVol,Price from ODUSpecificationImperial where UnitModel='{0}' and Freq='{1}'",
                                     EscapeSql(Unit.m_strModel), (int)m_Freq);
-                    refUnit = WeightUnit.lb;
+                    refUnit = WeightUnit.Lbs;
                 }
                 double? value = _dbExecutor.QuerySingle<double?>(strAreaQuery,
                     reader =>
@@ -1850,7 +1848,7 @@ namespace VRFDataBase
                 {
                     strAreaQuery = string.Format("select RefrigerantCharge from ODUSpecification_UmatchImperial where UnitModel='{0}' and Freq='{1}'",
                                     EscapeSql(Unit.m_strModel), (int)m_Freq);
-                    refUnit = WeightUnit.lb;
+                    refUnit = WeightUnit.Lbs;
                 }
                 double? value = _dbExecutor.QuerySingle<double?>(strAreaQuery,
                     reader =>
@@ -1917,7 +1915,7 @@ namespace VRFDataBase
 
 
             #region VRF外机单元
-            if (Series.m_ODUType.m_SelectorType == SelectorType.Normal)
+            if (Series.m_ODUType.m_SelectorType == SelectorType.VRF)
             {
                 if (IsMetric)
                 {
@@ -1954,7 +1952,7 @@ namespace VRFDataBase
                              else
                              {
                                  ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out douValue);
-                                 energy.SetValue(douValue, EnergyUnit.Btu_h);
+                                 energy.SetValue(douValue, EnergyUnit.kBtu);
                              }
                              ODUInfo.m_douCapa_C = energy;//制冷量
 
@@ -1967,7 +1965,7 @@ namespace VRFDataBase
                              else
                              {
                                  ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out douValue);
-                                 energy1.SetValue(douValue, EnergyUnit.Btu_h);
+                                 energy1.SetValue(douValue, EnergyUnit.kBtu);
                              }
                              ODUInfo.m_douCapa_H = energy1;//制热量
 
@@ -2026,7 +2024,7 @@ namespace VRFDataBase
                              else
                              {
                                  ValueExtensions.ToDoubleForDB(reader["NetWeight"].ToString(), out douValue);
-                                 weight.SetValue(douValue, WeightUnit.lb);
+                                 weight.SetValue(douValue, WeightUnit.Lbs);
                              }
                              ODUInfo.m_NetWeight = weight;
 
@@ -2036,7 +2034,7 @@ namespace VRFDataBase
                              if (!IsMetric)
                              {
                                  ValueExtensions.ToDoubleForDB(strValue, out douValue);
-                                 energy4.SetValue(douValue, EnergyUnit.Btu_h);
+                                 energy4.SetValue(douValue, EnergyUnit.kBtu);
                              }
                              else
                              {
@@ -2179,7 +2177,7 @@ namespace VRFDataBase
                             else
                             {
                                 ValueExtensions.ToDoubleForDB(reader["CoolCap"].ToString(), out douValue);
-                                energy1.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy1.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             ODUInfo.m_douCapa_C = energy1;//制冷量
 
@@ -2192,7 +2190,7 @@ namespace VRFDataBase
                             else
                             {
                                 ValueExtensions.ToDoubleForDB(reader["HeatCap"].ToString(), out douValue);
-                                energy.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             ODUInfo.m_douCapa_H = energy;//制热量
 
@@ -2254,7 +2252,7 @@ namespace VRFDataBase
                             ODUInfo.m_CapSwitch = (int)douValue;
                             if (!ODUInfo.IsMetric)
                             {
-                                energy4.SetValue(douValue, EnergyUnit.Btu_h);
+                                energy4.SetValue(douValue, EnergyUnit.kBtu);
                             }
                             else
                             {
@@ -2522,7 +2520,7 @@ namespace VRFDataBase
             size = new Size();
             string strAreaQuery = string.Empty;//sql查询语句
 
-            if (SelectorType == SelectorType.Normal)
+            if (SelectorType == SelectorType.VRF)
             {
                 if (IsMetric)
                 {

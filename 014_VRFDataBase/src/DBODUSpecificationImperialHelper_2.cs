@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using Microsoft.Extensions.DependencyInjection;
 using VRFCommon;
 

@@ -1,4 +1,3 @@
-using System.Data.SQLite;
 using VRFCommon;
 
 namespace VRFDataBase

@@ -98,9 +98,9 @@ namespace VRFDataBase
                     {
                         reader["CapaMin"].ToString().ToDoubleForDB(out value);
                         if (IsU)
-                            Capa.SetValue(value, EnergyUnit.Metric);
+                            Capa.SetValue(value, EnergyUnit.kW);
                         else
-                            Capa.SetValue(value, EnergyUnit.Imperial);
+                            Capa.SetValue(value, EnergyUnit.kBtu);
                         refBranch.m_CapaMin = Capa;
                     }
                     string strCapaMax = reader["CapaMax"].ToString();
@@ -114,9 +114,9 @@ namespace VRFDataBase
                     {
                         reader["CapaMax"].ToString().ToDoubleForDB(out value);
                         if (IsU)
-                            Capa.SetValue(value, EnergyUnit.Metric);
+                            Capa.SetValue(value, EnergyUnit.kW);
                         else
-                            Capa.SetValue(value, EnergyUnit.Imperial);
+                            Capa.SetValue(value, EnergyUnit.kBtu);
                         refBranch.m_CapaMax = Capa;
                     }
 

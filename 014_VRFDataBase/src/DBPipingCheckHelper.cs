@@ -107,85 +107,83 @@ namespace VRFDataBase
         public double GetPipingLimitValue(PipingSysType SysType, PipingCheckItemType ItemType, bool IsConnTranslator = false)
         {
             PipingCheckType CheckType = 0;
-            if (SysType == PipingSysType.Liquid)
+            if (SysType == PipingSysType.HP_A)
             {
-                CheckType = PipingCheckType.O_DU_Liquid;
+                CheckType = PipingCheckType.HP_A;
             }
-            else if (SysType == PipingSysType.Suction)
+            else if (SysType == PipingSysType.HP_B)
             {
-                CheckType = PipingCheckType.O_DU_Suction;
+                CheckType = PipingCheckType.HP_B;
             }
-            else if (SysType == PipingSysType.HGVtoIDU)
+            else if (SysType == PipingSysType.HP_C)
             {
-                CheckType = PipingCheckType.O_DU_Gas;
+                CheckType = PipingCheckType.HP_C;
             }
-            else if (SysType == PipingSysType.Drain)
+            else if (SysType == PipingSysType.HP_C_1)
             {
-                CheckType = PipingCheckType.O_DU_Drain;
+                CheckType = PipingCheckType.HP_C_1;
             }
-            else if (SysType == PipingSysType.Suction_One_OD)
+            else if (SysType == PipingSysType.HP_A6)
             {
-                // Suction_One_OD maps to the liquid single-OD check and Liquid_One_OD to the
-                // suction one; the lookup follows this mapping as written.
-                CheckType = PipingCheckType.O_DU_Liquid_SingleOD;
+                CheckType = PipingCheckType.HP_A6;
             }
-            else if (SysType == PipingSysType.Liquid_One_OD)
+            else if (SysType == PipingSysType.HP_F)
             {
-                CheckType = PipingCheckType.O_DU_Suction_SingleOD;
+                CheckType = PipingCheckType.HP_F;
             }
-            else if (SysType == PipingSysType.u_DG_HGV)
+            else if (SysType == PipingSysType.HP_G)
             {
-                CheckType = PipingCheckType.U_DG_HGV;
+                CheckType = PipingCheckType.HP_G;
             }
-            else if (SysType == PipingSysType.u_DL_HLV)
+            else if (SysType == PipingSysType.HP_H)
             {
-                CheckType = PipingCheckType.U_DL_HLV;
+                CheckType = PipingCheckType.HP_H;
             }
-            else if (SysType == PipingSysType.u_EGp_LGV)
+            else if (SysType == PipingSysType.HP_I)
             {
-                CheckType = PipingCheckType.U_EGP_LGV;
+                CheckType = PipingCheckType.HP_I;
             }
-            else if (SysType == PipingSysType.u_EGp_LGVHalf)
+            else if (SysType == PipingSysType.HR_Q)
             {
-                CheckType = PipingCheckType.U_EGP_LGVHalf;
+                CheckType = PipingCheckType.HR_Q;
             }
-            else if (SysType == PipingSysType.u_EG_LGV)
+            else if (SysType == PipingSysType.HR_VQ)
             {
-                CheckType = PipingCheckType.U_EG_LGV;
+                CheckType = PipingCheckType.HR_VQ;
             }
-            else if (SysType == PipingSysType.u_EG_LLV)
+            else if (SysType == PipingSysType.HP_C_2)
             {
-                CheckType = PipingCheckType.U_EG_LLV;
+                CheckType = PipingCheckType.HP_C_2;
             }
-            else if (SysType == PipingSysType.u_EG_LLV2)
+            else if (SysType == PipingSysType.HP_C_3)
             {
-                CheckType = PipingCheckType.U_EG_LLV2;
+                CheckType = PipingCheckType.HP_C_3;
             }
-            else if (SysType == PipingSysType.u_EL_Sporadic_Total)
+            else if (SysType == PipingSysType.HP_J)
             {
-                CheckType = PipingCheckType.U_EL_Sporadic_Total;
+                CheckType = PipingCheckType.HP_J;
             }
-            else if (SysType == PipingSysType.AC_Hydro)
+            else if (SysType == PipingSysType.HW_S1)
             {
-                // A connected translator uses the AC_Hydro limits; otherwise the direct-connection
+                // A connected translator uses the HW_S1_Translator limits; otherwise the generator
                 // limits apply.
                 if (IsConnTranslator)
                 {
-                    CheckType = PipingCheckType.AC_Hydro;
+                    CheckType = PipingCheckType.HW_S1_Translator;
                 }
                 else
                 {
-                    CheckType = PipingCheckType.AC_Hydro_DIRECT;
+                    CheckType = PipingCheckType.HW_S1_Generator;
                 }
             }
-            else if (SysType == PipingSysType.AC_Leave_HE)
+            else if (SysType == PipingSysType.HW_S2)
             {
-                CheckType = PipingCheckType.AC_Leave_HE;
+                CheckType = PipingCheckType.HW_S2_Generator;
             }
             else
             {
-                // Any type not listed above falls back to the Pump_Hydro limits.
-                CheckType = PipingCheckType.Pump_Hydro;
+                // Any type not listed above uses the check type of the same name and value.
+                CheckType = (PipingCheckType)SysType;
             }
 
             PipingCheckItem item = ltPipingCheckItem.FirstOrDefault((PipingCheckItem item) =>

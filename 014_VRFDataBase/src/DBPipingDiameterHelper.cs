@@ -223,7 +223,7 @@ namespace VRFDataBase
                                                        (item.m_MinCapa.CalcValue < Capa.CalcValue && Capa.CalcValue <= item.m_MaxCapa.CalcValue));
             else
                 find = ltPipes.FirstOrDefault(item => item.m_RefrigerantType == refType &&
-                                                      item.m_PipeType == PipeType.IndoorNormal && //通用型室内机连接管(7mm)
+                                                      item.m_PipeType == PipeType.Pipe_M && //通用型室内机连接管(7mm)
                                                       (item.m_MinCapa.CalcValue < Capa.CalcValue && Capa.CalcValue <= item.m_MaxCapa.CalcValue));
 
             // Never returns null. A miss gives an empty PipeInfo whose diameter strings are unset,
@@ -263,7 +263,7 @@ namespace VRFDataBase
         {
             // Same (min, max] rule as GetPipeInfo, restricted to the Indoor_HW_MainPipe rows.
             var find = ltPipes.FirstOrDefault(item => item.m_RefrigerantType == refType &&
-                                                        item.m_PipeType == PipeType.Indoor_HW_MainPipe &&
+                                                        item.m_PipeType == PipeType.Indoor_HW &&
                                                         (item.m_MinCapa.CalcValue < Capa.CalcValue && Capa.CalcValue <= item.m_MaxCapa.CalcValue));
             if (find == null)
                 find = new PipeInfo();
@@ -280,7 +280,7 @@ namespace VRFDataBase
         {
             // Same (min, max] rule, restricted to the Indoor_HW_Branch_To_Branch rows.
             var find = ltPipes.FirstOrDefault(item => item.m_RefrigerantType == refType &&
-                                                        item.m_PipeType == PipeType.Indoor_HW_Branch_To_Branch &&
+                                                        item.m_PipeType == PipeType.Branch_Branch_HW &&
                                                         (item.m_MinCapa.CalcValue < Capa.CalcValue && Capa.CalcValue <= item.m_MaxCapa.CalcValue));
             if (find == null)
                 find = new PipeInfo();

@@ -96,7 +96,7 @@ namespace VRFDataBase
                 // kW for all others.
                 if (isU)
                 {
-                    eg.SetValue(result, EnergyUnit.kBtu_h);
+                    eg.SetValue(result, EnergyUnit.kBtu);
                 }
                 else
                 {
@@ -124,7 +124,7 @@ namespace VRFDataBase
                 if (isU)
                 {
 
-                    eg.SetValue(result, EnergyUnit.kBtu_h);
+                    eg.SetValue(result, EnergyUnit.kBtu);
                 }
                 else
                 {
@@ -147,7 +147,7 @@ namespace VRFDataBase
                 };
 
                 pipingModeConverter.m_DeviceElectric = DBValueHelper.GetDevElectric(true, reader["PLineDia"].ToString(),
-                    reader["PLineCount"].ToString(), SelectorType.折管, reader["Breaker"].ToString(), reader["MCA"].ToString(),
+                    reader["PLineCount"].ToString(), SelectorType.VRF, reader["Breaker"].ToString(), reader["MCA"].ToString(),
                     reader["MOP"].ToString());
 
                 return pipingModeConverter;

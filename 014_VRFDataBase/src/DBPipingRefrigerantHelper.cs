@@ -72,12 +72,12 @@ namespace VRFDataBase
             ltPipes.Clear();
             // The metric or imperial column is chosen once at load time; changing UnitsSetting
             // later keeps the old values until Init_Pipe runs again.
-            bool IsMetric = UnitsSetting.CalcType == CalcType.METRIC;
+            bool IsMetric = UnitsSetting.CalcType == CalcType.Metric;
             ltPipes = _dbExecutor.Query("Select * From RefrigerantPipe", reader =>
             {
                 RefrigerantPipe item = new RefrigerantPipe();
                 PipeDimension dim = new PipeDimension();
-                dim.SetValue(reader["PipeDimension"].ToString());
+                dim.SetValue(reader["PipeDimension"].ToString(), PipeDimensionUnit.Decimal);
                 item.m_PipeDimension = dim;
                 item.m_RefrigerantType = (RefrigerantType)Convert.ToInt32(reader["RefrigerantType"].ToString());
                 item.m_AddRefrigerantType = (AddRefrigerantType)Convert.ToInt32(reader["AddRefrigerantType"].ToString());
@@ -192,7 +192,7 @@ namespace VRFDataBase
                 {
                     RefrigerantMassUnit massUnit = new RefrigerantMassUnit();
                     PipeDimension pipeDimension = new PipeDimension();
-                    pipeDimension.SetValue(item.PipingDim.ToString());
+                    pipeDimension.SetValue(item.PipingDim.ToString(), PipeDimensionUnit.Decimal);
 
                     massUnit.m_PipeDimension = pipeDimension;
                     massUnit.m_PipieType = density.m_PipieType;
@@ -204,7 +204,7 @@ namespace VRFDataBase
                     Weight w = new Weight();
                     // Mass per metre is density times the per-metre volume from the thickness
                     // table, e.g. 1000 times 0.0001 gives 0.1.
-                    w.SetValue(density.Density.GetValue(WeightUnit.kg) * item.m_Volume.GetValue(AreaUnit.km2));
+                    w.SetValue(density.Density.GetValue(WeightUnit.kg) * item.m_Volume.GetValue(AreaUnit.m2), WeightUnit.kg);
 
                     massUnit.MassUnit = w;
                     refrigerantMassUnits.Add(massUnit);
@@ -223,7 +223,7 @@ namespace VRFDataBase
                 refrigerantDensity.OperatingMode = (OperatingModeType)Convert.ToInt16(reader["OperatingMode"].ToString());
                 refrigerantDensity.RefStatus = reader["RefStatus"].ToString();
                 Weight w = new Weight();
-                w.SetValue(Convert.ToDouble(reader["Density"].ToString()));
+                w.SetValue(Convert.ToDouble(reader["Density"].ToString()), WeightUnit.kg);
                 refrigerantDensity.Density = w;
 
                 return refrigerantDensity;

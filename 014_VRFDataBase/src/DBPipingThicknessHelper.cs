@@ -134,7 +134,7 @@ namespace VRFDataBase
                     item.PipingType = reader["PipingType"].ToString();
                     item.IsUnAvailable = reader["IsUnAvailable"].ToString().ToBooleanForDB();
                     VRFCommon.Units.Enum.Area2 area = new VRFCommon.Units.Enum.Area2();
-                    area.SetValue(Convert.ToDouble(reader["VolumePerMeter"].ToString()));
+                    area.SetValue(Convert.ToDouble(reader["VolumePerMeter"].ToString()), VRFCommon.Units.Enum.AreaUnit.m2);
                     item.m_Volume = area;
                     return item;
                 });

@@ -80,9 +80,9 @@ namespace VRFDataBase
                 {
                     case 0:
                         strSql = "select SeriesID,DisplayOrder,SeriesFlag from OutdoorSeries Order by DisplayOrder";
-                        listSeries.AddRange(ExecuteSql(strSql, 1, SelectorType.hvrf));
+                        listSeries.AddRange(ExecuteSql(strSql, 1, SelectorType.VRF));
                         strSql = "select SeriesID,DisplayOrder,SeriesFlag from IndoorSeries Order by DisplayOrder";
-                        listSeries.AddRange(ExecuteSql(strSql, 2, SelectorType.hvrf));
+                        listSeries.AddRange(ExecuteSql(strSql, 2, SelectorType.VRF));
                         break;
                     case 1:
                         strSql = "select SeriesID,DisplayOrder,SeriesFlag from OutdoorSeries_Umatch Order by DisplayOrder";
@@ -121,7 +121,7 @@ namespace VRFDataBase
                 }
                 catch (Exception ex)
                 {
-                    VRFHelper.Logger.Log(LogType.dbAccess, ex);
+                    VRFHelper.Logger.Log(LogType.Error, ex);
                 }
                 return oduSeries;
             });

@@ -1,5 +1,4 @@
 using VRFCommon;
-using System.Data.SQLite;
 using VRFModel;
 
 namespace VRFDataBase

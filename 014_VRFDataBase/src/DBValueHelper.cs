@@ -28,7 +28,7 @@ namespace VRFDataBase
             int.TryParse(PLineCount, out plinecount);
             // In the DC branch MCA and MOP are never read, so the result always carries 0 for
             // both.
-            if (SelectorType == SelectorType.DC)
+            if (SelectorType == SelectorType.RoofTop)
             {
                 if (string.IsNullOrEmpty(Breaker) == false)
                 {
@@ -57,30 +57,30 @@ namespace VRFDataBase
                             // slot.
                             if (temp[0].ToDoubleForDB(out v))
                             {
-                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                             if (temp[1].ToDoubleForDB(out v))
                             {
-                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                             if (temp[2].ToDoubleForDB(out v))
                             {
-                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                         }
                         else
                         {
                             if (temp[0].ToDoubleForDB(out v))
                             {
-                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                             if (temp[1].ToDoubleForDB(out v))
                             {
-                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                             if (temp[2].ToDoubleForDB(out v))
                             {
-                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                         }
                     }
@@ -93,11 +93,11 @@ namespace VRFDataBase
                     {
                         if (IsMetric)
                         {
-                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                         }
                         else
                         {
-                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.in2);
                         }
                         // With three or more lines, one listed diameter applies to all of them.
                         // For example "4" with count 3 gives 4, 4 and 4.
@@ -169,30 +169,30 @@ namespace VRFDataBase
                         {
                             if (temp[0].ToDoubleForDB(out v))
                             {
-                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                             if (temp[1].ToDoubleForDB(out v))
                             {
-                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                             if (temp[2].ToDoubleForDB(out v))
                             {
-                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                             }
                         }
                         else
                         {
                             if (temp[0].ToDoubleForDB(out v))
                             {
-                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                             if (temp[1].ToDoubleForDB(out v))
                             {
-                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_2.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                             if (temp[2].ToDoubleForDB(out v))
                             {
-                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                                plinedia_3.SetValue(v, Units.Enum.WringDiaUnit.in2);
                             }
                         }
                     }
@@ -204,11 +204,11 @@ namespace VRFDataBase
                     {
                         if (IsMetric)
                         {
-                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Metric);
+                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.mm2);
                         }
                         else
                         {
-                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.Inch);
+                            plinedia_1.SetValue(v, Units.Enum.WringDiaUnit.in2);
                         }
                         // One listed diameter is copied to all lines when there are three or more,
                         // as in the DC branch.

@@ -122,7 +122,7 @@ namespace VRFDataBase
                     while (reader.Read()) result.Add(map(reader));
             }
             catch (Exception ex)
-            { VRFHelper.Logger.Log(LogType.Exception, ex); }
+            { VRFHelper.Logger.Log(LogType.Error, ex); }
             finally
             { _factory.ReturnConnection(conn); }
             return result;
@@ -140,13 +140,13 @@ namespace VRFDataBase
                 using (var cmd = new SQLiteCommand(sql, (SQLiteConnection)conn))
                 {
                     foreach (var p in parameters)
-                        cmd.Parameters.AddWithValue("?", p);
+                        cmd.Parameters.AddWithValue(null, p);
                     using (var reader = cmd.ExecuteReader())
                         while (reader.Read()) result.Add(map(reader));
                 }
             }
             catch (Exception ex)
-            { VRFHelper.Logger.Log(LogType.Exception, ex); }
+            { VRFHelper.Logger.Log(LogType.Error, ex); }
             finally
             { _factory.ReturnConnection(conn); }
             return result;
@@ -166,7 +166,7 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return defaultValue;
             }
             finally
@@ -188,14 +188,14 @@ namespace VRFDataBase
                 using (var cmd = new SQLiteCommand(sql, (SQLiteConnection)conn))
                 {
                     foreach (var p in parameters)
-                        cmd.Parameters.AddWithValue("?", p);
+                        cmd.Parameters.AddWithValue(null, p);
                     using (var reader = cmd.ExecuteReader())
                         return reader.Read() ? map(reader) : default(T);
                 }
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return default(T);
             }
             finally
@@ -216,7 +216,7 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return -1;
             }
             finally
@@ -231,13 +231,13 @@ namespace VRFDataBase
                 using (var cmd = new SQLiteCommand(sql, (SQLiteConnection)conn))
                 {
                     foreach (var p in parameters)
-                        cmd.Parameters.AddWithValue("?", p);
+                        cmd.Parameters.AddWithValue(null, p);
                     return cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return -1;
             }
             finally
@@ -258,7 +258,7 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return null;
             }
             finally
@@ -274,13 +274,13 @@ namespace VRFDataBase
                 using (var cmd = new SQLiteCommand(sql, (SQLiteConnection)conn))
                 {
                     foreach (var p in parameters)
-                        cmd.Parameters.AddWithValue("?", p);
+                        cmd.Parameters.AddWithValue(null, p);
                     return cmd.ExecuteScalar();
                 }
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return null;
             }
             finally
@@ -307,7 +307,7 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return new DataTable();
             }
             finally
@@ -325,7 +325,7 @@ namespace VRFDataBase
                 using (var cmd = new SQLiteCommand(sql, (SQLiteConnection)conn))
                 {
                     foreach (var p in parameters)
-                        cmd.Parameters.AddWithValue("?", p);
+                        cmd.Parameters.AddWithValue(null, p);
                     using (var adapter = new SQLiteDataAdapter(cmd))
                     {
                         var dt = new DataTable();
@@ -336,7 +336,7 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 return new DataTable();
             }
             finally
@@ -361,14 +361,14 @@ namespace VRFDataBase
                         // next, because positional binding would otherwise pick up stale values.
                         cmd.Parameters.Clear();
                         foreach (var p in ps)
-                            cmd.Parameters.AddWithValue("?", p);
+                            cmd.Parameters.AddWithValue(null, p);
                         total += cmd.ExecuteNonQuery();
                     }
                 }
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             finally
             { _factory.ReturnConnection(conn); }
@@ -406,7 +406,7 @@ namespace VRFDataBase
                 // After a rollback, the total still counts rows from statements that ran before
                 // the failure, even though those rows were undone.
                 tx?.Rollback();
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             finally
             {

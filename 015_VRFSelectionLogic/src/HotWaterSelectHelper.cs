@@ -5,15 +5,8 @@ using VRFModel.HotWater;
 using VRFModel.OutdoorUnit;
 using VRFCommon;
 using VRFModel.Common;
-using VRFModel.Constants;
-using VRFModel.Constants.Const_Pipe;
 using VRFModel.Enum;
-using VRFModel.OutdoorUnit.Enum;
-using VRFModel.Pipe;
-using VRFModel.Pipe.Enum;
-using VRFModel.Pipe.PipeSize;
 using VRFCommon.Units;
-using VRFCommon.Trace;
 using VRFDataBase.Interface;
 using VRFDataBase;
 //热水机组地暖、热水系统选型核心类
@@ -82,12 +75,12 @@ namespace VRFSelectionLogic
                 // and Error041 is reported, and either one ends the selection with an empty list.
                 if (HWSys.m_douTotalHotWaterReq.CalcValue > volumeLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     return WaterTanks;
                 }
                 else if (HWSys.m_WaterTankCount > countLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error041");
+                    mes.Add(MesType.Error, "Error041");
                     return WaterTanks;
                 }
                 // Tanks with an inside coil are kept on their own when at least one exists. If
@@ -182,7 +175,7 @@ namespace VRFSelectionLogic
                 // which group of combination sizes is searched.
                 if (HWSys.m_douTotalHotWaterReq.CalcValue > volumeLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     return WaterTanks;
                 }
                 // Unlike SelectWaterTank, this step always narrows to inside-coil tanks. If there
@@ -514,7 +507,7 @@ namespace VRFSelectionLogic
                 // an empty result.
                 if (HWSys.m_douTotalHeatingReq.CalcValue > maxLoad)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     return HeatingRooms;
                 }
                 double maxVolume = gs.Max(item => item.m_capacity.CalcValue);
@@ -833,7 +826,7 @@ namespace VRFSelectionLogic
                 }
                 else
                 {
-                    VRFHelper.Logger.Log(LogType.ERROR, "地暖负荷超出28kW，选型异常");
+                    VRFHelper.Logger.Log(LogType.Error, "地暖负荷超出28kW，选型异常");
                 }
                 // One generator is needed per tank or per heating circuit, whichever is larger.
                 // For example, 1 tank and a demand of 25 give 2.
@@ -857,7 +850,7 @@ namespace VRFSelectionLogic
                 //如果无热水设置
                 if (watersCount == 0)
                 {
-                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Host);
+                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Generator);
                     if (aGenerator != null)
                     {
                         for (int gg = 0; gg < count; gg++)
@@ -875,7 +868,7 @@ namespace VRFSelectionLogic
                     int selected = 0;
                     foreach (Generator aGenerator in ltGenerator)
                     {
-                        if (aGenerator.m_GeneratorType == GeneratorType.Drive && aGenerator.IsAvailable(SeriesID))
+                        if (aGenerator.m_GeneratorType == GeneratorType.Translator && aGenerator.IsAvailable(SeriesID))
                         {
                             selectGenerator.Add(aGenerator);
                             selected++;
@@ -889,14 +882,14 @@ namespace VRFSelectionLogic
                     }
                     if (selected == 0)
                     {
-                        VRFHelper.Logger.Log(LogType.ERROR, "找不到热转接器，对象为Null");
+                        VRFHelper.Logger.Log(LogType.Error, "找不到热转接器，对象为Null");
                     }
 
 
                 }
                 else if (outSideCoil == 0 && inSideCoil > 0)
                 {
-                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Host);
+                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Generator);
                     if (aGenerator != null)
                     {
                         for (int gg = 0; gg < count; gg++)
@@ -906,18 +899,18 @@ namespace VRFSelectionLogic
                     }
                     else
                     {
-                        VRFHelper.Logger.Log(LogType.ERROR, "找不到热水发生器，对象为Null");
+                        VRFHelper.Logger.Log(LogType.Error, "找不到热水发生器，对象为Null");
                     }
                 }
                 else
                 {
-                    VRFHelper.Logger.Log(LogType.ERROR, "出现既有外盘水箱又有内盘水箱的情况");
+                    VRFHelper.Logger.Log(LogType.Error, "出现既有外盘水箱又有内盘水箱的情况");
                 }
 
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.ERROR, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
 
             return selectGenerator;
@@ -939,7 +932,7 @@ namespace VRFSelectionLogic
                 //超出外机最大地暖负荷
                 if (heatLimit < HWSys.m_douTotalHeatingReq.CalcValue)
                 {
-                    VRFHelper.Logger.Log(LogType.ERROR, "地暖负荷超出外机最大负荷，选型异常");
+                    VRFHelper.Logger.Log(LogType.Error, "地暖负荷超出外机最大负荷，选型异常");
                 }
                 else
                 {
@@ -1254,7 +1247,7 @@ namespace VRFSelectionLogic
                 //如果无热水设置
                 if (watersCount == 0)
                 {
-                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Host);
+                    Generator aGenerator = ltGenerator.FirstOrDefault(item => item.m_GeneratorType == GeneratorType.Generator);
                     if (aGenerator != null)
                     {
                         for (int gg = 0; gg < count; gg++)
@@ -1268,7 +1261,7 @@ namespace VRFSelectionLogic
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.ERROR, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
 
             return selectGenerator;
@@ -1361,7 +1354,7 @@ namespace VRFSelectionLogic
                     // though the load is larger.
                     if (maxLoad != (-1))
                     {
-                        mes.Add(MesType.ERROR, "Error020");
+                        mes.Add(MesType.Error, "Error020");
                         selectionOk = false;
                     }
 
@@ -1376,7 +1369,7 @@ namespace VRFSelectionLogic
             // are passed to Error021 in display units.
             if (HtRoom.m_HeatLoadIndexLow.CalcValue > HtRoom.m_HeatLoadIndex.CalcValue || HtRoom.m_HeatLoadIndex.CalcValue > HtRoom.m_HeatLoadIndexUp.CalcValue)
             {
-                mes.Add(MesType.ERROR, "Error021", HtRoom.m_HeatLoadIndexLow.UIValue, HtRoom.m_HeatLoadIndexUp.UIValue, UnitsSymbol.HeatLoadSymbol);
+                mes.Add(MesType.Error, "Error021", HtRoom.m_HeatLoadIndexLow.UIValue, HtRoom.m_HeatLoadIndexUp.UIValue, UnitsSymbol.HeatLoadSymbol);
                 selectionOk = false;
             }
             return selectionOk;
@@ -1394,17 +1387,17 @@ namespace VRFSelectionLogic
                 // then consumption against the tank volume. Only the first failure is reported.
                 if (TotalWaterTankVolune > volumeLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     selectionOk = false;
                 }
                 else if (WaterTankNum > countLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error041");
+                    mes.Add(MesType.Error, "Error041");
                     selectionOk = false;
                 }
                 else if (TotalWaterConsum > TotalWaterTankVolune)
                 {
-                    mes.Add(MesType.ERROR, "Error019");
+                    mes.Add(MesType.Error, "Error019");
                     selectionOk = false;
                 }
 
@@ -1424,12 +1417,12 @@ namespace VRFSelectionLogic
                 // limit. The tank count is not checked.
                 if (TotalWaterConsum > volumeLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     selectionOk = false;
                 }
                 else if (TotalWaterConsum > TotalWaterTankVolune)
                 {
-                    mes.Add(MesType.ERROR, "Error019");
+                    mes.Add(MesType.Error, "Error019");
                     selectionOk = false;
                 }
 
@@ -1449,7 +1442,7 @@ namespace VRFSelectionLogic
                 // volume passes here.
                 if (TotalWaterConsum > volumeLimit)
                 {
-                    mes.Add(MesType.ERROR, "Error018");
+                    mes.Add(MesType.Error, "Error018");
                     selectionOk = false;
                 }
 
@@ -1469,7 +1462,7 @@ namespace VRFSelectionLogic
             //获取数量
             if (generatorLt.Count() < waterTankLt.Count())
             {
-                mes.Add(MesType.ERROR, "Error030");
+                mes.Add(MesType.Error, "Error030");
                 bCheck = false;
             }
             else
@@ -1481,7 +1474,7 @@ namespace VRFSelectionLogic
                     // display unit.
                     if (aTank.m_WaterTankVol.UIValue > generatorLt[number].m_MaxWater.UIValue)
                     {
-                        mes.Add(MesType.ERROR, "Error031");
+                        mes.Add(MesType.Error, "Error031");
                         bCheck = false;
                         break;
                     }
@@ -1503,7 +1496,7 @@ namespace VRFSelectionLogic
 
             if (AddCapa > MaxCapa)
             {
-                mes.Add(MesType.ERROR, "Error032");
+                mes.Add(MesType.Error, "Error032");
                 result = false;
             }
             return result;
@@ -1529,7 +1522,7 @@ namespace VRFSelectionLogic
             }
             if (AddCapa > MaxCapa)
             {
-                mes.Add(MesType.ERROR, "Error032");
+                mes.Add(MesType.Error, "Error032");
                 result = false;
             }
             return result;

@@ -4,14 +4,12 @@ using System.Linq;
 using VRFModel;
 using VRFModel.Common;
 using VRFModel.IndoorUnit;
-using VRFModel.LoadCalc;
 using VRFModel.OutdoorUnit;
 using VRFSelectionLogic.Common;
 using VRFSelectionLogic.IndoorDesignContext;
 using VRFDataBase;
 using VRFCommon;
 using VRFModel.Enum;
-using VRFSelectionLogic.DesignContext;
 using VRFSelectionLogic.Enum;
 
 namespace VRFSelectionLogic
@@ -111,7 +109,7 @@ namespace VRFSelectionLogic
                         // X-type fresh-air units need only the unit itself. D-type units also need
                         // the design wind load and additionally return a corrected air-flow
                         // string.
-                        if (IDU.m_IDUType == IDUType.FreshAirPart_X)
+                        if (IDU.m_IDUType == IDUType.FreshAir_X)
                         {
                             FreshAir_X _FreshAirX = IDU as FreshAir_X;
                             if (_FreshAirX != null)
@@ -192,21 +190,21 @@ namespace VRFSelectionLogic
             IDUSelectionType _Type = IDUSelectionType.Normal;
             switch (Series.m_IDUType)
             {
-                case IDUType.Normal:
+                case IDUType.NormalIDU:
                     _Type = IDUSelectionType.Normal;
                     break;
                 case IDUType.Duct:
                     _Type = IDUSelectionType.Duct;
                     break;
-                case IDUType.AHUKit:
+                case IDUType.AHUKIT:
                     _Type = IDUSelectionType.AHUKIT;
                     break;
-                case IDUType.FreshAirPart_X:
+                case IDUType.FreshAir_X:
                 case IDUType.FreshAir_D:
                     _Type = IDUSelectionType.FreshAir;
                     break;
-                case IDUType.Umatch_Wall:
-                case IDUType.Umatch_Ceiling:
+                case IDUType.Umatch:
+                case IDUType.Umatch_FC:
                     _Type = IDUSelectionType.Umatch;
                     break;
                 case IDUType.Umatch_Duct:
@@ -309,7 +307,7 @@ namespace VRFSelectionLogic
                 // The checker decides failure from the number of units that met the load. A failed
                 // result keeps the returned model but swaps its image to "FailedUnit" so the UI
                 // shows the failure.
-                if (CheckerHelper.CheckIDUSelection(IDUType.Normal, ltIndoorUnitsMinLoad.Count, 0, _Mes) == false)
+                if (CheckerHelper.CheckIDUSelection(IDUType.NormalIDU, ltIndoorUnitsMinLoad.Count, 0, _Mes) == false)
                 {
                     _SelectedUnit.m_strImgName = "FailedUnit";
                 }
@@ -476,7 +474,7 @@ namespace VRFSelectionLogic
                         //4.筛选选出最佳型号
                         _SelectedUnit = FilteHelper.FilterUnit_MinUnit(ltIndoorUnitsDfirst);
                         //选型检查
-                        if (CheckerHelper.CheckIDUSelection(IDUType.FreshAirPart_X, ltIndoorUnitsMinWindVol.Count, ltIndoorUnitsMinPressure.Count, _Mes) == false)
+                        if (CheckerHelper.CheckIDUSelection(IDUType.FreshAir_X, ltIndoorUnitsMinWindVol.Count, ltIndoorUnitsMinPressure.Count, _Mes) == false)
                         {
                             _SelectedUnit.m_strImgName = "FailedUnit";
                         }
@@ -486,7 +484,7 @@ namespace VRFSelectionLogic
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return _SelectedUnit;
         }
@@ -595,7 +593,7 @@ namespace VRFSelectionLogic
                             All = ltIndoorUnitSensible.Count;
                         }
                     }
-                    if (CheckerHelper.CheckIDUSelection(IDUType.AHUKit, All, 0, _Mes) == false)
+                    if (CheckerHelper.CheckIDUSelection(IDUType.AHUKIT, All, 0, _Mes) == false)
                     {
                         _SelectedUnit.m_strImgName = "FailedUnit";
                     }
@@ -604,7 +602,7 @@ namespace VRFSelectionLogic
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             // This runs outside the try block, so a failed or aborted selection that is not an
             // AHUKIT instance gets no AHU attached.
@@ -639,7 +637,7 @@ namespace VRFSelectionLogic
                     }
                     catch (Exception ex)
                     {
-                        VRFHelper.Logger.Log(LogType.Exception,ex);
+                        VRFHelper.Logger.Log(LogType.Error,ex);
                     }
                 }
             }
@@ -660,7 +658,7 @@ namespace VRFSelectionLogic
                     {
                         // Any unit that is not X-type is tried as a D unit. Units that are neither
                         // are skipped by the null checks.
-                        if (ltIDU[i].m_IDUType == IDUType.FreshAirPart_X)
+                        if (ltIDU[i].m_IDUType == IDUType.FreshAir_X)
                         {
                             FreshAir_X _FreshAirX = ltIDU[i] as FreshAir_X;
                             if (_FreshAirX != null)
@@ -681,7 +679,7 @@ namespace VRFSelectionLogic
                 }
                 catch (Exception ex)
                 {
-                    VRFHelper.Logger.Log(LogType.Exception,ex);
+                    VRFHelper.Logger.Log(LogType.Error,ex);
                 }
             }
             return ltIDU;

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VRFCommon;
+using Units = VRFCommon.Units;
 using VRFDataBase;
 using VRFModel.Enum;
 using VRFModel.Common;
@@ -102,7 +103,7 @@ namespace VRFSelectionLogic
                         ODU = UmatchUnitSelect(Setting, ltSeries, ltIDU, ODUDgnContext, _Mes);
                         break;
                     default:
-                        VRFHelper.Logger.Log(LogType.ERROR, "SelectUnit(): 缺少相应的选型规则处理" + SelectionType.ToString());
+                        VRFHelper.Logger.Log(LogType.Error, "SelectUnit(): 缺少相应的选型规则处理" + SelectionType.ToString());
                         break;
                 }
                 //选型计算后判断
@@ -159,7 +160,7 @@ namespace VRFSelectionLogic
                 range.high = 1;
                 range.low = 1;
             }
-            else if (Series.m_ODUType.m_FuncType == FuncType.HEAT_PUMP)
+            else if (Series.m_ODUType.m_FuncType == FuncType.Heatpump)
             {
                 range.high = 1.1;
                 range.low = 0.8;
@@ -455,7 +456,7 @@ namespace VRFSelectionLogic
             List<BaseODUInfo> ltUnitForPriority = FilterHepler.FilterUnit_PriorityUnit(ltSeries, ltAllODU);
 
             //2.室外机室内机桥接的匹配系数筛选
-            if (ltIDU[0].m_IDUType == IDUType.FreshAir || ltIDU[0].m_iSeriesID == 10)
+            if (ltIDU[0].m_IDUType == IDUType.FreshAir_D || ltIDU[0].m_iSeriesID == 10)
             {
                 ltAllODU = FilterHepler.FilterUnit_FreshAirForOneSetFreshAir(ltIDU[0], ltUnitForPriority, ODUDgnContext);
             }
@@ -613,7 +614,7 @@ namespace VRFSelectionLogic
             List<BaseODUInfo> ltUnitForPriority = FilterHepler.FilterUnit_PriorityUnit(ltSeries, ltAllODU);
 
             //2.室外机室内机桥接的匹配系数筛选
-            if (ltIDU[0].m_IDUType == IDUType.FreshAir || ltIDU[0].m_iSeriesID == 10)
+            if (ltIDU[0].m_IDUType == IDUType.FreshAir_D || ltIDU[0].m_iSeriesID == 10)
             {
                 ltAllODU = FilterHepler.FilterUnit_FreshAirForOneSetFreshAir(ltIDU[0], ltUnitForPriority, ODUDgnContext);
             }
@@ -696,7 +697,7 @@ namespace VRFSelectionLogic
             // process before any ltIDU[0] access further on.
             if (ltIDU.Count == 0)
             {
-                _Mes.Add(MesType.Information, "Info002");
+                _Mes.Add(MesType.Warn, "Info002");
                 return false;
             }
             //(1)如果选择的室内机的型式和室外机系列型式匹配:
@@ -705,19 +706,19 @@ namespace VRFSelectionLogic
             //例如:室内机系列为“制冷型”（DF071W/ASL(Nor), DF091W/ASL(Nor), DF112W/BSL1(Nor), DF140W/BSL1(Nor), DF160W/BSL1(Nor), DF180W/BSL1(Nor), DF200W/BSL1(Nor), DF225W/BSL1(Nor), DF250W/BSL1(Nor)）的所有室内机机型 “E”；
             if (!CheckHelper.CheckTransRefrigerant_IduOduMatchConfirm(ltSeries, ltIDU, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error048");
+                _Mes.Add(MesType.Warn, "Error048");
                 return false;
             }
             //(2)室内机系列中新风机不能和AHUKIT同时存在
             if (!CheckHelper.CheckSysCanContainFreshAirUnit(ltSeries, ltIDU))
             {
-                _Mes.Add(MesType.Information, "Error025");
+                _Mes.Add(MesType.Warn, "Error025");
                 return false;
             }
             //(3)室内机系列中不能存在ERV新风机和新风机两种同时存在
             if (!CheckHelper.CheckSysCanContainERVFreshAirUnit(ltSeries, ltIDU))
             {
-                _Mes.Add(MesType.Information, "Error037");
+                _Mes.Add(MesType.Warn, "Error037");
                 return false;
             }
             //(4)如果室内机系列中存在NX450P新风机
@@ -727,44 +728,44 @@ namespace VRFSelectionLogic
                 // The airflow limit is given in calculation units and converted for display, so
                 // the message shows it in the user's chosen unit.
                 Units.WindVol dW = new Units.WindVol() { CalcValue = 2500.0 };
-                _Mes.Add(MesType.Information, "Error036", dW.UIValue, Units.UnitsSymbol.WindVolSymbol);
+                _Mes.Add(MesType.Warn, "Error036", dW.UIValue, Units.UnitsSymbol.WindVolSymbol);
                 return false;
             }
             //（5）如果室内机系列中存在AHUKIT选项，而室外机系列中不存在AHUKIT机型，则按照“单台室内机系列中某室内机型的AHUKIT选项.txt”的内容添加。
             if (!CheckHelper.CheckIDU_ExistAHUKITForHotWaterSys(ODUDgnContext, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error017");
+                _Mes.Add(MesType.Warn, "Error017");
                 return false;
             }
             //（6）如果所有机组连接内机只有一台机组，而且是一拖一AHUKIT机型，那么选型方式设为1;
             if (!CheckHelper.CheckIDU_OnlyOneByOneAHUKIT(ltIDU, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error002");
+                _Mes.Add(MesType.Warn, "Error002");
                 return false;
             }
             //（7）如果所有机组连接室内侧机组只有一台而且是一拖多AHUKIT机型，那么选型方式设为2;
             if (!CheckHelper.CheckIDU_OnlyOneByMoreAHUKIT(ltIDU, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error003");
+                _Mes.Add(MesType.Warn, "Error003");
                 return false;
             }
             //（8）如果所有连接内机中含有一台一拖多AHUKIT机型，那么选型方式设为3;
             if (!CheckHelper.CheckIDU_OneByMoreAHUKIT(ltIDU, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error028");
+                _Mes.Add(MesType.Warn, "Error028");
                 return false;
             }
             //（9）如果所有连接内机中含有一台一拖多机型，那么选型方式设为4;
             if (!CheckHelper.CheckIDU_HaveAHUKIT(ltIDU, SelectionType))
             {
-                _Mes.Add(MesType.Information, "Error029");
+                _Mes.Add(MesType.Warn, "Error029");
                 return false;
             }
             //（10）如果所有内机连接内新风机且为一对一的机型，由于原一对一新风机注册water AHU kit的选项，现再次设计出来，为此添加判断条件
             if (!CheckHelper.CheckIDU_FreshAirOnlyOneByOne(ltIDU, SelectionType))
             {
                 Units.WindVol dW = new Units.WindVol() { CalcValue = 2500.0 };
-                _Mes.Add(MesType.Information, "Error004", dW.UIValue, Units.UnitsSymbol.WindVolSymbol);
+                _Mes.Add(MesType.Warn, "Error004", dW.UIValue, Units.UnitsSymbol.WindVolSymbol);
                 return false;
             }
             //（11）热回收系列最大只支持28kW面板机，现对选型室内机进行容量判断 《机组选型逻辑判断》
@@ -773,13 +774,13 @@ namespace VRFSelectionLogic
                 // Like the airflow above, the capacity limit is converted to display units before
                 // it is added to the message.
                 Units.Energy ES = new Units.Energy() { CalcValue = 28.14 };
-                _Mes.Add(MesType.Information, "Error026", ES.UIValue_Capa, Units.UnitsSymbol.CapacitySymbol);
+                _Mes.Add(MesType.Warn, "Error026", ES.UIValue_Capa, Units.UnitsSymbol.CapacitySymbol);
                 return false;
             }
             //（12）判断当前室内机系列是否允许和XRZ通讯模块相连
             if (!CheckHelper.CheckSystemIsAllowConnectToXRZ(ODUDgnContext, ltIDU))
             {
-                _Mes.Add(MesType.Information, "Error100");
+                _Mes.Add(MesType.Warn, "Error100");
                 return false;
             }
             return true;
@@ -804,7 +805,7 @@ namespace VRFSelectionLogic
             if (string.IsNullOrEmpty(ODU.m_strModel))
             {
                 if(!IsSysEmpty)
-                    _Mes.Add(MesType.Information, "Error022");
+                    _Mes.Add(MesType.Warn, "Error022");
                 return false;
             }
 
@@ -817,13 +818,13 @@ namespace VRFSelectionLogic
                 // This extra check applies only when the single indoor unit is typed FreshAir or
                 // is in series 10. The chosen model must be one of the units that the one-to-one
                 // fresh-air filter allows within its own series.
-                if (ltIDU[0].m_IDUType == IDUType.FreshAir || ltIDU[0].m_iSeriesID == 10)
+                if (ltIDU[0].m_IDUType == IDUType.FreshAir_D || ltIDU[0].m_iSeriesID == 10)
                 {
                     ODUFilteHelper FilterHepler = ODUFilteHelper.GetInstance();
                     List<BaseODUInfo> ltUnitForPriority = FilterHepler.FilterUnit_FreshAirForOneSetFreshAir(ltIDU[0], TargetSeries.m_ltODU, ODUDgnContext);
                     if (!ltUnitForPriority.Exists(item => item.m_strModel == ODU.m_strModel))
                     {
-                        _Mes.Add(MesType.Information, "ErrorMessage012");
+                        _Mes.Add(MesType.Warn, "ErrorMessage012");
                         return false;
                     }
                 }
@@ -861,7 +862,7 @@ namespace VRFSelectionLogic
             // empty-system flag.
             if (string.IsNullOrEmpty(ODU.m_strModel))
             {
-                _Mes.Add(MesType.Information, "Error022");
+                _Mes.Add(MesType.Warn, "Error022");
                 return false;
             }
 
@@ -886,7 +887,7 @@ namespace VRFSelectionLogic
             // indoor series by the rooftop unit's series ID.
             if (string.IsNullOrEmpty(roofTop.m_strModel))
             {
-                _Mes.Add(MesType.Information, "Error022");
+                _Mes.Add(MesType.Warn, "Error022");
                 return false;
             }
 

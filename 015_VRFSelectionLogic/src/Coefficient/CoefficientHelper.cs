@@ -345,7 +345,7 @@ namespace VRFSelectionLogic.Coefficient
                 // logged and is still used as given.
                 if (RelativeHumidity > 1)
                 {
-                    VRFHelper.Logger.Log(LogType.Trace, "相对湿度大于1" + RelativeHumidity.ToString());
+                    VRFHelper.Logger.Log(LogType.Debug, "相对湿度大于1" + RelativeHumidity.ToString());
                 }
 
                 double key = Odoor_DBT;//湿度暂时不考虑，系数电表固定湿度是85%
@@ -389,7 +389,7 @@ namespace VRFSelectionLogic.Coefficient
                 double RelativeHumidity = Condition_C.Indoor_Humidity;
                 if (RelativeHumidity > 1)
                 {
-                    VRFHelper.Logger.Log(LogType.Trace, "相对湿度大于1" + RelativeHumidity.ToString());
+                    VRFHelper.Logger.Log(LogType.Debug, "相对湿度大于1" + RelativeHumidity.ToString());
                 }
                 Coeff_m key = new Coeff_m()
                 {
@@ -428,7 +428,7 @@ namespace VRFSelectionLogic.Coefficient
                 double RelativeHumidity = Condition_H.Outdoor_Humidity;
                 if (RelativeHumidity > 1)
                 {
-                    VRFHelper.Logger.Log(LogType.Trace, "相对湿度大于1" + RelativeHumidity.ToString());
+                    VRFHelper.Logger.Log(LogType.Debug, "相对湿度大于1" + RelativeHumidity.ToString());
                 }
                 Coeff_m key = new Coeff_m()
                 {
@@ -469,7 +469,7 @@ namespace VRFSelectionLogic.Coefficient
                 double RelativeHumidity = Condition_C.Indoor_Humidity;
                 if (RelativeHumidity > 1)
                 {
-                    VRFHelper.Logger.Log(LogType.Trace, "相对湿度大于1" + RelativeHumidity.ToString());
+                    VRFHelper.Logger.Log(LogType.Debug, "相对湿度大于1" + RelativeHumidity.ToString());
                 }
 
                 Coeff_n key = new Coeff_n()
@@ -2292,15 +2292,14 @@ namespace VRFSelectionLogic.Coefficient
             int mODUCalcType = 0;
             switch (seriesType)
             {
-                case ODUSeriesType.PURMY:
+                case ODUSeriesType.Normal:
                     mODUCalcType = 0;
                     break;
-                case ODUSeriesType.GVHX:
-                case ODUSeriesType.GVES:
+                case ODUSeriesType.Mini:
+                case ODUSeriesType.Ultra_Mini_6:
                     mODUCalcType = 1;
                     break;
-                case ODUSeriesType.GVHN:
-                case ODUSeriesType.GVKT:
+                case ODUSeriesType.Slim:
                     mODUCalcType = 2;
                     break;
             }

@@ -205,7 +205,7 @@ namespace VRFSelectionLogic.Common
                 // Pressure data is loaded from the database only for UnitSelection units that have
                 // not been filled yet. Other selector types must arrive with m_strOptionalPressure
                 // already set.
-                if (IDU.m_strOptionalPressure == null && Unit.m_SelectorType == SelectorType.UnitSelection)
+                if (IDU.m_strOptionalPressure == null && Unit.m_SelectorType == SelectorType.VRF)
                 {
                     DBIDUSeriesHelper dbHelper = new DBIDUSeriesHelper();
                     dbHelper.GetIDUPressureFromDB(IDU.m_strModel, IDU);
@@ -263,7 +263,7 @@ namespace VRFSelectionLogic.Common
                     }
                 }
             }
-            else if (Unit.m_SelectorType == SelectorType.TheoricalSelection)
+            else if (Unit.m_SelectorType == SelectorType.RoofTop)
             {
                 RoofTop IDU = Unit as RoofTop;
                 string model = IDU.m_strModel;
@@ -363,7 +363,7 @@ namespace VRFSelectionLogic.Common
         {
             switch (Unit.m_IDUType)
             {
-                case IDUType.DuctIDU:
+                case IDUType.Duct:
                     this.SatifyPressure_ForDuctUnit(Unit, IDUDgnContext as NormalIDUDgnContext);
                     break;
 
@@ -375,7 +375,7 @@ namespace VRFSelectionLogic.Common
                     this.SatifyPressure_ForFreshAir_XUnit(Unit as FreshAir_X, IDUDgnContext as FreshAirDgnContex);
                     break;
 
-                case IDUType.UmatchDuctUnit:
+                case IDUType.Umatch_Duct:
                     this.SatifyPressure_ForUmatchDuctUnit(Unit, IDUDgnContext as NormalIDUDgnContext);
                     break;
 
@@ -398,7 +398,7 @@ namespace VRFSelectionLogic.Common
 
                 // For this method, the database lookup happens only for PipeConnection_IDU units
                 // whose pressure string is still null.
-                if (IDU.m_strOptionalPressure == null&& Unit.m_SelectorType == SelectorType.PipeConnection_IDU)
+                if (IDU.m_strOptionalPressure == null&& Unit.m_SelectorType == SelectorType.Umatch)
                 {
                     DBIDUSeriesHelper dbHelper = new DBIDUSeriesHelper();
                     dbHelper.GetUmatchDuctPressuer(IDU);
@@ -620,7 +620,7 @@ namespace VRFSelectionLogic.Common
         {
             try
             {
-                if (IDU.m_SelectorType == SelectorType.UnitSelection)
+                if (IDU.m_SelectorType == SelectorType.VRF)
                 {
                     if (Setting.m_IdrModifyFactorOption.m_Environment_C)
                     {
@@ -691,7 +691,7 @@ namespace VRFSelectionLogic.Common
                     // The altitude correction is never applied to WaterEX outdoor series, even
                     // when the option is on.
                     if (Setting.m_IdrModifyFactorOption.m_e&&
-                        IDUDgnContext.m_ODUType.m_SeriesType != ODUSeriesType.WaterEX)
+                        IDUDgnContext.m_ODUType.m_SeriesType != ODUSeriesType.Water)
                     {
                         IDU.m_douCoeff_e = CoefficientHelper.GetIDUCoeff_e(IDUDgnContext.m_douAltitude.CalcValue);
                     }
@@ -704,7 +704,7 @@ namespace VRFSelectionLogic.Common
                     // combines them into the corrected capacity.
                     IDU.CalcActualCapa();
                 }
-                else if (IDU.m_SelectorType == SelectorType.PipeConnection_IDU)
+                else if (IDU.m_SelectorType == SelectorType.Umatch)
                 {
 
                     UmatchIDU tempUmatchIDU = IDU as UmatchIDU;
@@ -768,7 +768,7 @@ namespace VRFSelectionLogic.Common
                     tempUmatchIDU.CalcActualCapa();
                     return tempUmatchIDU;
                 }
-                else if (IDU.m_SelectorType == SelectorType.TheoricalSelection)
+                else if (IDU.m_SelectorType == SelectorType.RoofTop)
                 {
                     RoofTop tmpRoof = IDU as RoofTop;
 

@@ -57,7 +57,7 @@ namespace VRFSelectionLogic.Common
                 {
                     for (int i = 0; i < ltIDU.Count; i++)
                     {
-                        if (ltIDU[i].m_IDUType == IDUType.新风X)
+                        if (ltIDU[i].m_IDUType == IDUType.FreshAir_X)
                         {
                             FreshAir_X FreshAir_X = ltIDU[i] as FreshAir_X;
                             if (FreshAir_X != null)
@@ -108,10 +108,10 @@ namespace VRFSelectionLogic.Common
                 {
                     // These types have no pressure check. Failing only the pressure count still
                     // returns true with the messages cleared.
-                    case IDUType.嵌入式:
-                    case IDUType.新风KIT:
-                    case IDUType.风神面板:
-                    case IDUType.超静音换气扇:
+                    case IDUType.NormalIDU:
+                    case IDUType.AHUKIT:
+                    case IDUType.Umatch:
+                    case IDUType.Umatch_FC:
                         if (CapaCount == 0)
                         {
                             bReturn = false;
@@ -123,12 +123,12 @@ namespace VRFSelectionLogic.Common
                             _Mes.Clear();
                         }
                         break;
-                    case IDUType.新风X:
-                    case IDUType.新风D:
+                    case IDUType.FreshAir_X:
+                    case IDUType.FreshAir_D:
                     // Capacity is checked before pressure, so when both counts are zero only
                     // Error013 is reported.
-                    case IDUType.风管:
-                    case IDUType.新风_带加湿功能:
+                    case IDUType.Duct:
+                    case IDUType.Umatch_Duct:
                         if (CapaCount == 0)
                         {
                             bReturn = false;

@@ -5,6 +5,7 @@ using VRFModel.IndoorUnit;
 using VRFModel.Enum;
 using VRFModel.Common;
 using VRFCommon;
+using VRFSelectionLogic.Enum;
 using VRFSelectionLogic.IndoorDesignContext;
 
 namespace VRFSelectionLogic.Common
@@ -63,7 +64,7 @@ namespace VRFSelectionLogic.Common
             if (ltIDU.Count > 0)
             {
                 IDUCalcHelper Helper_Calc = IDUCalcHelper.GetInstance();
-                if (ltIDU[0].m_IDUType == IDUType.风管)
+                if (ltIDU[0].m_IDUType == IDUType.Duct)
                 {
                     ltIDU = ltIDU.FindAll(item => Helper_Calc.SatifyPressure_ForDuctUnit(item, IDUDgnContext) == true);
                 }
@@ -89,7 +90,7 @@ namespace VRFSelectionLogic.Common
             List<BaseIDUInfo> ltIDU_FreshAir_D = new List<BaseIDUInfo>();
             foreach (BaseIDUInfo item in ltIDU)
             {
-                if (item.m_IDUType == IDUType.新风D)
+                if (item.m_IDUType == IDUType.FreshAir_D)
                 {
                     ltIDU_FreshAir_D.Add(item);
                 }
@@ -146,7 +147,7 @@ namespace VRFSelectionLogic.Common
             List<BaseIDUInfo> ltIDU_SatifyWindVol = new List<BaseIDUInfo>();
             for (int i = 0; i < ltIDU.Count; i++)
             {
-                if (ltIDU[i].m_IDUType == IDUType.新风X)
+                if (ltIDU[i].m_IDUType == IDUType.FreshAir_X)
                 {
                     FreshAir_X FreshAir_X = ltIDU[i] as FreshAir_X;
                     if (FreshAir_X != null)
@@ -193,7 +194,7 @@ namespace VRFSelectionLogic.Common
                 // loop continues with the next unit.
                 try
                 {
-                    if (ltIDU[i].m_IDUType == IDUType.新风X)
+                    if (ltIDU[i].m_IDUType == IDUType.FreshAir_X)
                     {
                         FreshAir_X FreshAir_X = ltIDU[i] as FreshAir_X;
                         if (FreshAir_X != null)

@@ -6,9 +6,9 @@ using VRFModel;
 using VRFModel.IndoorUnit;
 using VRFModel.OutdoorUnit;
 using VRFModel.Common;
-using VRFModel.Basic;
 using VRFModel.Enum;
 using VRFCommon;
+using VRFSelectionLogic.Enum;
 
 namespace VRFSelectionLogic.Common
 {
@@ -48,7 +48,7 @@ namespace VRFSelectionLogic.Common
         /// </summary>
         public BaseODUInfo ModifyOutdoorUnitCapacity(CalcSetting Setting, BaseODUInfo ODU, BaseODUDgnContext ODUDgnContext, List<BaseIDUInfo> ltIDU)
         {
-            if (ODU.m_ODUType.m_SelectorType == SelectorType.新风空调)
+            if (ODU.m_ODUType.m_SelectorType == SelectorType.RoofTop)
             {
                 // For this selector type the ratio is forced to 1 and no coefficient is
                 // recomputed, so the ODU keeps whatever coefficients it already had.
@@ -98,7 +98,7 @@ namespace VRFSelectionLogic.Common
                         // Water-cooled units use only the water-temperature factors d. Every
                         // air-side factor is reset to 1 so that stale values cannot affect
                         // CalcActualCapa.
-                        if (Unit.m_ODUType.m_FuncType == FuncType.水冷冷凝 || Unit.m_ODUType.m_FuncType == FuncType.水冷冷凝热回收)
+                        if (Unit.m_ODUType.m_FuncType == FuncType.WaterHeatpump || Unit.m_ODUType.m_FuncType == FuncType.WaterHeatRecovery)
                         {
                             //d值(水温综合修正系数)
                             if (Setting.m_OdrModifyFactorOption.m_Water_C == true)
@@ -201,7 +201,7 @@ namespace VRFSelectionLogic.Common
 
                     ODU.CalcActualCapa(); //实际制冷、制热量、COP计算
                 }
-                else if (ODU.m_ODUType.m_SelectorType == SelectorType.全新风)   // 多功能热泵系统
+                else if (ODU.m_ODUType.m_SelectorType == SelectorType.Umatch)   // 多功能热泵系统
                 {
                     // Assumes every full-fresh-air ODU is a UmatchODU. Any other subclass makes
                     // this null and the next statement throws.
@@ -324,7 +324,7 @@ namespace VRFSelectionLogic.Common
         public double CalcAllFreshAirCapacity(List<BaseIDUInfo> ltIDU)
         {
             double m_douCapacity = 0;
-            List<BaseIDUInfo> ltIDU_FreshAirUnit = ltIDU.FindAll(item => item.m_IDUType == IDUType.新风D || item.m_IDUType == IDUType.新风X || item.m_AhuType == 1 || item.m_AhuType == 2);//筛选整机型
+            List<BaseIDUInfo> ltIDU_FreshAirUnit = ltIDU.FindAll(item => item.m_IDUType == IDUType.FreshAir_D || item.m_IDUType == IDUType.FreshAir_X || item.m_AhuType == 1 || item.m_AhuType == 2);//筛选整机型
 
             foreach (BaseIDUInfo item in ltIDU_FreshAirUnit)
             {
@@ -340,7 +340,7 @@ namespace VRFSelectionLogic.Common
         public double CalcAllAHUKITCapacity(List<BaseIDUInfo> ltIDU)
         {
             double m_douCapacity = 0;
-            List<BaseIDUInfo> ltIDU_AHUUnit = ltIDU.FindAll(item => item.m_IDUType == IDUType.新风KIT);//筛选整机型
+            List<BaseIDUInfo> ltIDU_AHUUnit = ltIDU.FindAll(item => item.m_IDUType == IDUType.AHUKIT);//筛选整机型
 
             foreach (BaseIDUInfo item in ltIDU_AHUUnit)
             {

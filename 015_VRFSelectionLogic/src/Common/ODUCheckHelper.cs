@@ -124,7 +124,7 @@ namespace VRFSelectionLogic.Common
                 }
 
                 //非纯制冷系列、制热工况
-                if (!(Series.m_ODUType.m_FuncType == FuncType.CoolOnly))
+                if (!(Series.m_ODUType.m_FuncType == FuncType.CoolingOnly))
                 {
                     if (m_WorkingCondtion.m_OutOperationTemp_H.Low.CalcValue > ODUDgnContext.m_dgnCondition_H.Outdoor_DB.CalcValue
                         || ODUDgnContext.m_dgnCondition_H.Outdoor_DB.CalcValue > m_WorkingCondtion.m_OutOperationTemp_H.Up.CalcValue)
@@ -247,7 +247,7 @@ namespace VRFSelectionLogic.Common
 
             // Only hot-water systems are restricted; any selection type that includes an AHUKIT
             // fails there, and all other function types pass.
-            if (ODUDgnContext.m_FuncType == FuncType.Water)
+            if (ODUDgnContext.m_FuncType == FuncType.HeatWater)
             {
                 switch (SelectionType)
                 {
@@ -296,11 +296,11 @@ namespace VRFSelectionLogic.Common
                                     case RefrigerantType.R410A:
                                         isPass = series.m_ODUType.m_RefrigerantType == idu.m_RefrigerantSelected;
                                         break;
-                                    case RefrigerantType.R407C:
+                                    case RefrigerantType.R401AorR32:
                                         // An R407C indoor unit is accepted on either an R410A or a
                                         // METABLE_R410A outdoor series, while the other two
                                         // refrigerants need an exact match.
-                                        if (series.m_ODUType.m_RefrigerantType == RefrigerantType.R410A || series.m_ODUType.m_RefrigerantType == RefrigerantType.METABLE_R410A)
+                                        if (series.m_ODUType.m_RefrigerantType == RefrigerantType.R410A || series.m_ODUType.m_RefrigerantType == RefrigerantType.R32)
                                         {
                                             isPass = true;
                                         }
@@ -309,7 +309,7 @@ namespace VRFSelectionLogic.Common
                                             isPass = false;
                                         }
                                         break;
-                                    case RefrigerantType.METABLE_R410A:
+                                    case RefrigerantType.R32:
                                         isPass = series.m_ODUType.m_RefrigerantType == idu.m_RefrigerantSelected;
                                         break;
                                     default:
@@ -567,7 +567,7 @@ namespace VRFSelectionLogic.Common
             var IsPass = true;
             
             //选择了皮带机或者控制柜
-            if (ltIDU.FirstOrDefault(item => item.m_IDUType == IDUType.FreshAir_D || item.m_IDUType == IDUType.FreshAir_X || item.m_IDUType == IDUType.PC_ARFC) != null)
+            if (ltIDU.FirstOrDefault(item => item.m_IDUType == IDUType.FreshAir_D || item.m_IDUType == IDUType.FreshAir_X || item.m_IDUType == IDUType.AHUKIT) != null)
             {
                 if (ODUDgnContext.m_Is_Access_XRZ)
                 {
@@ -585,7 +585,7 @@ namespace VRFSelectionLogic.Common
         {
             var IsPass = true;
 
-            if (ODUDgnContext.m_FuncType == FuncType.HR)
+            if (ODUDgnContext.m_FuncType == FuncType.HeatRecovery)
             {               
                 // Only heat-recovery systems carry this limit; any single unit above 28.14 fails,
                 // and exactly 28.14 passes.

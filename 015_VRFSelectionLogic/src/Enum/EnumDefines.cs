@@ -48,4 +48,14 @@ namespace VRFSelectionLogic.Enum
         /// </summary>
         Series1 = 0, Series2 = 1, Series3 = 2, Series4 = 3
     }
+
+    /// <summary>
+    /// Series ids (IndoorSeries/OutdoorSeries.SeriesID of the product database) that the selection rules single out.
+    /// </summary>
+    public enum SeriesName_INT
+    {
+        New_AirFlowVariableType = 4,
+        _V6_R_多功能一拖多 = 31,
+        _V6_Y_多功能一拖多 = 32
+    }
 }

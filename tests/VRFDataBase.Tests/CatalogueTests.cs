@@ -1,0 +1,86 @@
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using Microsoft.Extensions.DependencyInjection;
+using VRFCommon;
+using VRFDataBase.Interface;
+using VRFModel.Enum;
+using Xunit;
+
+namespace VRFDataBase.Tests
+{
+    /// <summary>
+    /// One test per data-layer job, through the DB*Helper singletons as the program reaches them.
+    /// </summary>
+    [Collection("DataLayer")]
+    public class CatalogueTests
+    {
+        private readonly IDbExecutor _db = AppServices.Provider.GetRequiredService<IDbExecutor>();
+
+        [Fact]
+        public void AreasOfDisplayedSeriesByName()
+        {
+            var names = DBAreaHelper.Init().RdflishArea();
+
+            Assert.Equal(new[] { "Europe", "North American", "Latin American", "Africa", "Asia", "Middle East", "Australia", "Taiwan" }, names);
+        }
+
+        [Fact]
+        public void SeriesAndUnitsForTheCurrentArea()
+        {
+            Area area = (Area)DBAreaHelper.Init().GetFirstArea();
+
+            var iduSeries = DBIDUSeriesHelper.GetInstance(area, FrequenceType._50Hz).GetAllIDUSeriesForCurrArea().Values.SelectMany(l => l).ToList();
+            Assert.NotEmpty(iduSeries);
+            Assert.All(iduSeries, s => Assert.NotEmpty(s.m_ltIDU));
+            Assert.Contains(iduSeries, s => s.m_ltIDU.Any(u => u.m_douUnitCapa.CalcValue > 0));
+
+            var oduSeries = DBODUSeriesHelper.GetInstance(area, FrequenceType._50Hz).GetAllODUSeriesForCurrArea().Values.SelectMany(l => l).ToList();
+            Assert.NotEmpty(oduSeries);
+            Assert.All(oduSeries, s => Assert.NotEmpty(s.m_ltODU));
+        }
+
+        [Fact]
+        public void CoefficientLookupBindsEveryParameter()
+        {
+            DataRow row = _db.QueryDataTable("select * from CoefficientFallLengthCooling where Coefficien <> 1").Rows[0];
+            var helper = DBCofficientHelper.GetInstance();
+
+            double coeff = helper.GetCoeff_b_C(System.Convert.ToInt32(row["Type"]), row["FallHeight"].ToString(), row["PipeLength"].ToString(), row["Capacity"].ToString());
+
+            Assert.Equal(System.Convert.ToDouble(row["Coefficien"]), coeff);
+            // No matching row: the factor is 1.
+            Assert.Equal(1, helper.GetCoeff_b_C(System.Convert.ToInt32(row["Type"]), "-999", row["PipeLength"].ToString(), row["Capacity"].ToString()));
+        }
+
+        [Fact]
+        public void PriceUpdateIsReadBack()
+        {
+            var helper = DBDevicePriceHelper.GetInstance();
+            DataTable table = helper.GetSpecification(DevicePriceType.Controller, SelectorType.VRF, true);
+            DataRow row = table.Rows[0];
+            string model = row["OptionalController"].ToString();
+            double price = helper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Controller, model) + 12.5;
+
+            row["Price"] = price;
+            helper.UpdateDevicePrice(table, DevicePriceType.Controller, SelectorType.VRF, null);
+
+            Assert.Equal(price, helper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Controller, model));
+            Assert.Contains(helper.GetListOfDevicePrice(true, DevicePriceType.Controller, SelectorType.VRF, Area.Europe, FrequenceType._50Hz),
+                p => p.m_Model == model && System.Convert.ToDouble(p.m_Price) == price);
+        }
+
+        [Fact]
+        public void ControllersListedOnce()
+        {
+            var helper = DBControllerHelper.GetInstance();
+            var groups = new ObservableCollection<string>(_db.Query("select AreaID from Controller_new where IsDisplay <> 0", r => r["AreaID"].ToString()));
+
+            var plan = helper.GetControllerPlan(groups, true);
+
+            Assert.NotEmpty(plan);
+            Assert.Equal(plan.Select(c => c.m_ID).Distinct().Count(), plan.Count);
+            Assert.Equal(plan.Count, helper.GetControllerIDFromPlan(groups[0]).Count);
+        }
+    }
+}

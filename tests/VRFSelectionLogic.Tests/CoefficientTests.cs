@@ -1,0 +1,35 @@
+using VRFDataBase;
+using VRFModel.Enum;
+using VRFSelectionLogic.Coefficient;
+using Xunit;
+
+namespace VRFSelectionLogic.Tests
+{
+    /// <summary>
+    /// The length/height factor b: the inputs are placed on the coefficient.xml grid (Drop0 for
+    /// normal series) and the database rows at the cell's corners are interpolated.
+    /// </summary>
+    [Collection("Selection")]
+    public class CoefficientTests
+    {
+        private static ODUType HeatPump()
+        {
+            return DBODUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz).GetODUSeries("VRF_HP")[0].m_ODUType;
+        }
+
+        [Fact]
+        public void AFactorBetweenGridPointsIsInterpolatedFromTheCornerRows()
+        {
+            // 55 m, 25 m and 61.45 kW lie halfway along every axis (10..100 m, 0..50 m,
+            // 22.4..100.5 kW), so the result is the mean of the eight corner rows.
+            Assert.Equal(0.9312, CoefficientHelper.GetIDUCoeff_b_C(HeatPump(), 55, 25, 61.45), 4);
+            Assert.Equal(0.9695, CoefficientHelper.GetIDUCoeff_b_H(HeatPump(), 55, 25, 61.45), 4);
+        }
+
+        [Fact]
+        public void AFactorOutsideTheGridKeepsTheEdgeValue()
+        {
+            Assert.Equal(0.928, CoefficientHelper.GetIDUCoeff_b_C(HeatPump(), 150, 0, 22.4), 4);
+        }
+    }
+}
