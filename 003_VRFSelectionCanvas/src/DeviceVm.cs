@@ -25,6 +25,8 @@ namespace VRFSelectionCanvas
         private PointPosition _AutoPriorityPointPosition;
         private PointModel _WindowReturnHitTestPoint;
         private PointModel _WindowReturnPointConnectModel;
+        private double _FixedAngel;
+        private double _IncreAngel;
 
         public DeviceVm(Point point)
         {
@@ -140,6 +142,33 @@ namespace VRFSelectionCanvas
         {
             get { return _WindowReturnPointConnectModel; }
             set { UpdateProperty(ref _WindowReturnPointConnectModel, value); }
+        }
+
+        /// <summary>
+        /// 右键菜单中输入的固定旋转角度
+        /// </summary>
+        public double m_FixedAngel
+        {
+            get { return _FixedAngel; }
+            set { UpdateProperty(ref _FixedAngel, value); }
+        }
+
+        /// <summary>
+        /// 右键菜单中输入的增量旋转角度
+        /// </summary>
+        public double m_IncreAngel
+        {
+            get { return _IncreAngel; }
+            set { UpdateProperty(ref _IncreAngel, value); }
+        }
+
+        /// <summary>
+        /// 移入图层
+        /// </summary>
+        public void EditLayerGuid(Guid layerGuid)
+        {
+            if (m_DeviceData != null)
+                m_DeviceData.m_LayerGuid = layerGuid;
         }
 
         /// <summary>

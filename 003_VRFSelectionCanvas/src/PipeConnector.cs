@@ -30,6 +30,12 @@ namespace VRFSelectionCanvas
         #endregion ClassMemberHandle
 
         #region CreatFucntion
+        static PipeConnector()
+        {
+            // The template is in Themes/Generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(PipeConnector), new FrameworkPropertyMetadata(typeof(PipeConnector)));
+        }
+
         /// <summary>
         /// 构造函数
         /// </summary>

@@ -16,6 +16,12 @@ namespace VRFSelectionCanvas
     public class PipeMiddleLine : Control
     {
         #region CreateInstance
+        static PipeMiddleLine()
+        {
+            // The template is in Themes/Generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(PipeMiddleLine), new FrameworkPropertyMetadata(typeof(PipeMiddleLine)));
+        }
+
         public PipeMiddleLine(PointModel p1, PointModel p2, double size, PointType pointType)
         {
             Height = size * 2;

@@ -64,6 +64,12 @@ namespace VRFSelectionCanvas
         #endregion ClassMemberHandle
 
         #region CreateInstance
+        static PipeMiddlePoint()
+        {
+            // The template is in Themes/Generic.xaml.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(PipeMiddlePoint), new FrameworkPropertyMetadata(typeof(PipeMiddlePoint)));
+        }
+
         /// <summary>
         /// 构造函数
         /// </summary>
