@@ -49,6 +49,11 @@ namespace VRFModel .Enum
         /// <summary>
         /// 台湾
         /// </summary>
-        Taiwan = 8
+        Taiwan = 8,
+
+        /// <summary>
+        /// 未匹配任何区域 (default(Area))
+        /// </summary>
+        DEFAULT = 0
     }
 }

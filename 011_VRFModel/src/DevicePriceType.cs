@@ -47,7 +47,9 @@ namespace VRFModel .Enum
         [Description("DevicePriceType_SSV")]
         SSV = 16,
         [Description("DevicePriceType_SA")]
-        SA = 17
+        SA = 17,
+        [Description("DevicePriceType_Accessories")]
+        Accessories = 18
 
     }
 }

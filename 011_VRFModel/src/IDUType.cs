@@ -56,6 +56,36 @@ namespace VRFModel .Enum
         /// <summary>
         /// Umatch风柜机
         /// </summary>
-        Umatch_FC=13
+        Umatch_FC=13,
+
+        // Members below have no rows in the database; they are appended with values that do not clash.
+        /// <summary>
+        /// 新风机(新)
+        /// </summary>
+        NewFreshAir=14,
+        /// <summary>
+        /// 模式转换器
+        /// </summary>
+        ODUConverter=15,
+        /// <summary>
+        /// 缓冲罐
+        /// </summary>
+        BufferTankF=16,
+        /// <summary>
+        /// 控制器
+        /// </summary>
+        Controller=17,
+        /// <summary>
+        /// 模块
+        /// </summary>
+        MODULE=18,
+        /// <summary>
+        /// 水箱机
+        /// </summary>
+        HSM=19,
+        /// <summary>
+        /// 热水机
+        /// </summary>
+        HTG=20
     }
 }

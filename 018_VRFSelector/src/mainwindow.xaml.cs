@@ -616,6 +616,16 @@ namespace VRFSelector
 
         private void WinMain_Loaded(object sender, RoutedEventArgs e)
         {
+            // 登录后主窗体成为程序主窗体，关闭即退出；显示欢迎页，延迟初始化，再打开启动参数中的工程
+            Application.Current.MainWindow = this;
+            PageCommon.ShowPage("pageWelcome");
+            MainWindow_load();
+            string startFile = App.StartFile;
+            App.StartFile = null;
+            if (!string.IsNullOrEmpty(startFile))
+            {
+                OtherAppOpenProject(startFile);
+            }
         }
 
         /// <summary>
@@ -1519,7 +1529,7 @@ namespace VRFSelector
             switch (type)
             {
                 case SelectorType.VRF:
-                case SelectorType.VRV:
+                case SelectorType.Umatch:
                     BtnIndoorUnits.Visibility = Visibility.Visible;
                     BtnOutdoorUnits.Visibility = Visibility.Visible;
                     BtnPiping.Visibility = Visibility.Visible;
@@ -1530,7 +1540,7 @@ namespace VRFSelector
                     BtnIndoorUnits.Content = LanguageHelper.GetControlLanguage("W60001");
                     break;
 
-                case SelectorType.Water:
+                case SelectorType.RoofTop:
                     BtnIndoorUnits.Visibility = Visibility.Visible;
                     BtnOutdoorUnits.Visibility = Visibility.Hidden;
                     BtnPiping.Visibility = Visibility.Hidden;

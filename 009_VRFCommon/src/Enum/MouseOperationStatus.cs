@@ -123,6 +123,18 @@ namespace VRFCommon.Enum
         /// 快速配置已选择主管
         /// </summary>
         [Description("C00019")]
-        QuickConnectSelectedMainPipe = 102
+        QuickConnectSelectedMainPipe = 102,
+        /// <summary>
+        /// 粘贴已复制的设备
+        /// </summary>
+        PasteFromItemsCopy = 103,
+        /// <summary>
+        /// 键盘拖拽复制已选择的设备
+        /// </summary>
+        DragToCopySelectedDeviceByKeyBoard = 104,
+        /// <summary>
+        /// 从剪贴板粘贴
+        /// </summary>
+        PasteFromClipboard = 105
     }
 }

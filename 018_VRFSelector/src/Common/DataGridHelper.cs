@@ -40,7 +40,7 @@ namespace VRFSelector.Common
             Binding bindingVisibility = new Binding();
             bindingVisibility.Source = columnModel;
             bindingVisibility.Path = new PropertyPath("IsShow");
-            bindingVisibility.Converter = new GridColumnVisiblityConverter();
+            bindingVisibility.Converter = new VRFSelectionCanvas.BoolToVisibilityConverter();
             BindingOperations.SetBinding(dataColumn, DataGridColumn.VisibilityProperty, bindingVisibility);
             return dataColumn;
         }
@@ -118,7 +118,7 @@ namespace VRFSelector.Common
             IsErrorBinding.Path = new PropertyPath(isError);
             IsErrorBinding.Mode = BindingMode.TwoWay;
             IsErrorBinding.UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged;
-            IsErrorBinding.Converter =new GridColumnVisiblityConverter();
+            IsErrorBinding.Converter =new VRFSelectionCanvas.BoolToVisibilityConverter();
             factory.SetBinding(UIElement.VisibilityProperty, IsErrorBinding);
             // A 26-unit column leaves room around the 16-unit image.
             templateColumn.Width = new DataGridLength(26);

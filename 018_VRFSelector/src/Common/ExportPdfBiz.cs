@@ -1165,7 +1165,7 @@ namespace VRFSelector.Common
             string TextColumn = LanguageHelper.GetControlLanguage("W12090");
             // For systems that are not cooling-only, five extra note lines are appended to the
             // footer cell. Cooling-only systems show only W12090.
-            if (Piping.PipeSysType != PipingSysType.CoolingOnly)
+            if (Piping.PipeSysType != PipingSysType.HP_C_2)
             {
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12201");
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12202");
@@ -1270,7 +1270,7 @@ namespace VRFSelector.Common
             NumberTable.AddCell(NewPdfPCell(Piping.idusFallHeight, fontText, Element.ALIGN_CENTER));
 
             string TextColumn = LanguageHelper.GetControlLanguage("W12090");
-            if (Piping.PipeSysType != PipingSysType.CoolingOnly)
+            if (Piping.PipeSysType != PipingSysType.HP_C_2)
             {
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12201");
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12202");
@@ -1381,7 +1381,7 @@ namespace VRFSelector.Common
             NumberTable.AddCell(NewPdfPCell(Piping.LenFrmGatorToFstBrnch, fontText, Element.ALIGN_CENTER));
 
             string TextColumn = LanguageHelper.GetControlLanguage("W12090");
-            if (Piping.PipeSysType != PipingSysType.CoolingOnly)
+            if (Piping.PipeSysType != PipingSysType.HP_C_2)
             {
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12201");
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12202");
@@ -1504,7 +1504,7 @@ namespace VRFSelector.Common
             NumberTable.AddCell(NewPdfPCell(Piping.WaterTankLength, fontText, Element.ALIGN_CENTER));
 
             string TextColumn = LanguageHelper.GetControlLanguage("W12090");
-            if (Piping.PipeSysType != PipingSysType.CoolingOnly)
+            if (Piping.PipeSysType != PipingSysType.HP_C_2)
             {
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12201");
                 TextColumn += "\n" + LanguageHelper.GetControlLanguage("W12202");

@@ -379,7 +379,7 @@ namespace VRFSelector.Common
             // Extra note lines are added for every system type except DX_HP. SetTableCellText
             // writes the whole string into one cell with "\n" separators.
             string str = LanguageHelper.GetControlLanguage("W12090");
-            if(piping.PipeSysType != PipingSysType.DX_HP)
+            if(piping.PipeSysType != PipingSysType.HP_C_2)
             {
                 str = str + "\n" + LanguageHelper.GetControlLanguage("W12201");
                 str = str + "\n" + LanguageHelper.GetControlLanguage("W12202");

@@ -267,7 +267,7 @@ namespace VRFSelector.Common
                                 // AHU systems get only a wiring drawing. The piping document is
                                 // neither opened nor counted, so a failure closes just the one
                                 // wiring document.
-                                if (currentSys.m_SelectorType != VRFCommon.SelectorType.AHU)
+                                if (currentSys.m_SelectorType != VRFCommon.SelectorType.RoofTop)
                                 {
                                     cad.AddDocument();
                                     count++;

@@ -442,7 +442,7 @@ namespace VRFSelector.Common
                         // a non-blank model. All other cases use the plain IDU block.
                         if (iduItem.m_IDU.m_obController.Count > 0
                             && !string.IsNullOrWhiteSpace(iduItem.m_IDU.m_obController[0].m_Model)
-                            && iduItem.m_IDU.m_obController[0].m_ControllerType == ControllerType.Type_1)
+                            && iduItem.m_IDU.m_obController[0].m_ControllerType == ControllerType.LC)
                         {
                             blkId = cad.InsertBlock(Layer.设备层, insertPoint.X, insertPoint.Y, "IDU1", dicPropValue, 100, 100, 1, 0);
                         }
@@ -592,7 +592,7 @@ namespace VRFSelector.Common
                             }
 
                             // Type_1 controllers use the WR2 block, and all others use WR.
-                            if (controller.m_ControllerType == ControllerType.Type_1)
+                            if (controller.m_ControllerType == ControllerType.LC)
                             {
                                 blkId = cad.InsertBlock(Layer.设备层, insertPoint.X, insertPoint.Y, "WR2", dicPropValue, 100, 100, 1, 0);
                             }
@@ -609,7 +609,7 @@ namespace VRFSelector.Common
                                 dicPropValue.Add("NAME", string.IsNullOrWhiteSpace(controller.m_ModelCustomer) ? "" : controller.m_ModelCustomer);
                             }
 
-                            if (controller.m_ControllerType == ControllerType.Type_1)
+                            if (controller.m_ControllerType == ControllerType.LC)
                             {
                                 blkId = cad.InsertBlock(Layer.设备层, insertPoint.X, insertPoint.Y, "WR2", dicPropValue, 100, 100, 1, 0);
                             }

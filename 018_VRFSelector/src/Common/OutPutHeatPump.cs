@@ -572,7 +572,7 @@ namespace VRFSelector.Common
                         NormalIDUDgnContext iduDgn = iduDgnContext as NormalIDUDgnContext;
                         // TFC units get only NAME, FAILTOODU and MODEL. ZL, ZR and XR are never
                         // built for them, and the MODEL block takes PARALIST's place at X+100.
-                        if (!(p_IDU.m_IDU.m_IDUInfo.m_IDUType == IDUType.TFC))//新风机没有制冷制热 只要型号和位置
+                        if (!(p_IDU.m_IDU.m_IDUInfo.m_IDUType == IDUType.FreshAir_D))//新风机没有制冷制热 只要型号和位置
                         {
                             if (!attributeDic.ContainsKey("ZL"))
                             {
@@ -1076,13 +1076,13 @@ namespace VRFSelector.Common
                 DrawGlobalControlGroup(currentSys, wringSys, pt);//全局控制组KIT+WR+竖线延长线+所选全局组
                 switch (currentSys.m_SelectorType)
                 {
-                    case SelectorType.NormalSys:
+                    case SelectorType.VRF:
                         DrawWringODU(wringSys, pt);
                         break;
-                    case SelectorType.SimgleCoolOrHotSys:
+                    case SelectorType.Umatch:
                         DrawWringODU(wringSys, pt);
                         break;
-                    case SelectorType.MixedSys:
+                    case SelectorType.RoofTop:
                         //接线点
                         Point connPoint = new Point();
                         connPoint.X = pt.X + 33;
@@ -1178,7 +1178,7 @@ namespace VRFSelector.Common
                         #endregion
 
                         #region 混合系统网关控制块
-                        if (currentSys.m_SelectorType == SelectorType.MixedSys)
+                        if (currentSys.m_SelectorType == SelectorType.RoofTop)
                         {
                             Dictionary<string, string> gatewayDic = new Dictionary<string, string>();
                             if (!gatewayDic.ContainsKey("NAME"))
@@ -1199,7 +1199,7 @@ namespace VRFSelector.Common
                 }
                 else
                 {
-                    if (currentSys.m_SelectorType == SelectorType.MixedSys)
+                    if (currentSys.m_SelectorType == SelectorType.RoofTop)
                     {
 
                         // Assumes m_SysIDU has at least one entry; an empty list throws
@@ -1208,7 +1208,7 @@ namespace VRFSelector.Common
                         if (firstIdu.m_obController.Count > 0)
                         {
                             var firstController = firstIdu.m_obController[0];
-                            if (firstController.m_ControllerType == ControllerType.AirDelivery)
+                            if (firstController.m_ControllerType == ControllerType.GC)
                             {
                                 object oEntityId1 = null;
                                 Dictionary<string, string> localCCDic = new Dictionary<string, string>();
@@ -1498,7 +1498,7 @@ namespace VRFSelector.Common
                     {
                         iduDic.Add("MODEL", string.IsNullOrWhiteSpace(iduItem.m_IDUInfo.m_strModelCustomer) ? "" : iduItem.m_IDUInfo.m_strModelCustomer);
                     }
-                    if (currentSys.m_SelectorType == SelectorType.NormalSys)
+                    if (currentSys.m_SelectorType == SelectorType.VRF)
                     {
                         if (!iduDic.ContainsKey("D1D2"))
                         {
@@ -1530,7 +1530,7 @@ namespace VRFSelector.Common
 
                         // IDU1 is used only when the first controller is AdaptiveControl and has a
                         // model. Every other case uses IDU.
-                        if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && iduItem.m_obController[0].m_ControllerType == ControllerType.AdaptiveControl)
+                        if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && iduItem.m_obController[0].m_ControllerType == ControllerType.LC)
                         {
                             oEntityId1 = cad.InsertBlock(Layer.Piping, iduPoint.X, iduPoint.Y, "IDU1", iduDic);
                         }
@@ -1542,7 +1542,7 @@ namespace VRFSelector.Common
 
                         WringDrawController(iduItem, iduPoint);
                     }
-                    else if (currentSys.m_SelectorType == SelectorType.SimgleCoolOrHotSys)
+                    else if (currentSys.m_SelectorType == SelectorType.Umatch)
                     {
                         if (!iduDic.ContainsKey("D1D2"))
                         {
@@ -1576,7 +1576,7 @@ namespace VRFSelector.Common
 
                         // UMIDU2 is used for an AdaptiveControl or DryControl first controller
                         // that has a model.
-                        if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && (iduItem.m_obController[0].m_ControllerType == ControllerType.AdaptiveControl || iduItem.m_obController[0].m_ControllerType == ControllerType.DryControl))
+                        if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && (iduItem.m_obController[0].m_ControllerType == ControllerType.LC || iduItem.m_obController[0].m_ControllerType == ControllerType.DB))
                         {
                             oEntityId1 = cad.InsertBlock(Layer.Piping, iduPoint.X, iduPoint.Y, "UMIDU2", iduDic);
                         }
@@ -1587,7 +1587,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(oEntityId1, 0);
                         WringDrawController(iduItem, iduPoint);
                     }
-                    else if (currentSys.m_SelectorType == SelectorType.MixedSys)
+                    else if (currentSys.m_SelectorType == SelectorType.RoofTop)
                     {
                         if (!iduDic.ContainsKey("D1D2"))
                         {
@@ -1621,8 +1621,8 @@ namespace VRFSelector.Common
                         // MixedSys also counts AirDelivery here. It draws controller blocks only
                         // in the UMIDU1 case.
                         if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) &&
-                            (iduItem.m_obController[0].m_ControllerType == ControllerType.AdaptiveControl || iduItem.m_obController[0].m_ControllerType == ControllerType.DryControl ||
-                            iduItem.m_obController[0].m_ControllerType == ControllerType.AirDelivery))
+                            (iduItem.m_obController[0].m_ControllerType == ControllerType.LC || iduItem.m_obController[0].m_ControllerType == ControllerType.DB ||
+                            iduItem.m_obController[0].m_ControllerType == ControllerType.GC))
                         {
                             oEntityId1 = cad.InsertBlock(Layer.Piping, iduPoint.X, iduPoint.Y, "UMIDU2", iduDic);
                             cad.SetEntityColor(oEntityId1, 0);
@@ -1635,7 +1635,7 @@ namespace VRFSelector.Common
                             WringDrawController(iduItem, iduPoint);
                         }
                     }
-                    if (currentSys.m_SelectorType == SelectorType.NormalSys)//a-MR b-局控
+                    if (currentSys.m_SelectorType == SelectorType.VRF)//a-MR b-局控
                     {
                         // Called only for NormalSys here; the XRZ loop above calls it for every
                         // system type.
@@ -1742,7 +1742,7 @@ namespace VRFSelector.Common
                         {
                             conDic.Add("NAME", string.IsNullOrWhiteSpace(controller.m_ModelCustomer) ? "" : controller.m_ModelCustomer);
                         }
-                        if (controller.m_ControllerType == ControllerType.AdaptiveControl)
+                        if (controller.m_ControllerType == ControllerType.LC)
                         {
                             oEntityId1 = cad.InsertBlock(Layer.Piping, controlDrawPoint.X, controlDrawPoint.Y, "WR2", conDic);
 
@@ -1758,7 +1758,7 @@ namespace VRFSelector.Common
                         {
                             conDic.Add("NAME", string.IsNullOrWhiteSpace(controller.m_ModelCustomer) ? "" : controller.m_ModelCustomer);
                         }
-                        if (controller.m_ControllerType == ControllerType.AdaptiveControl)
+                        if (controller.m_ControllerType == ControllerType.LC)
                         {
                             oEntityId1 = cad.InsertBlock(Layer.Piping, controlDrawPoint.X, controlDrawPoint.Y, "WR2", conDic);
                         }
@@ -1787,7 +1787,7 @@ namespace VRFSelector.Common
                 // Acts only when the index passed in is the last one of m_SysIDU and the wiring
                 // system is SingleWringSys. The fixed keys CCIduLine, MRCCLine and LastIduToNext
                 // make Add throw if this part runs twice in one drawing.
-                if (iduCount == currentSys.m_SysIDU.Count - 1 && currentSys.m_WringSys.m_WringSysType == WringSysType.SingleWringSys)
+                if (iduCount == currentSys.m_SysIDU.Count - 1 && currentSys.m_WringSys.m_WringSysType == WringSysType.HeatPump)
                 {
                     #region  单主控系统 容量计算+输出MR
                     //容量计算 最后一条线 和最后一个户内机绘制结束

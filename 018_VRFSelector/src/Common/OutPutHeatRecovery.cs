@@ -3616,7 +3616,7 @@ namespace VRFSelector.Common
                             }
                             // IDU1 is used when the first controller has a non-blank model and is
                             // of type NEW; otherwise the block is IDU.
-                            if (tempW_IDU.m_IDU.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(tempW_IDU.m_IDU.m_obController[0].m_Model) && tempW_IDU.m_IDU.m_obController[0].m_ControllerType == ControllerType.NEW)
+                            if (tempW_IDU.m_IDU.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(tempW_IDU.m_IDU.m_obController[0].m_Model) && tempW_IDU.m_IDU.m_obController[0].m_ControllerType == ControllerType.LC)
                             {
                                 tempObj = cad.InsertBlock(Layer.Layer0, tempPoint.X, tempPoint.Y, "IDU1", tempDic);
                             }
@@ -3674,7 +3674,7 @@ namespace VRFSelector.Common
                                                 "" :
                                                 tempController.m_ModelCustomer);
                             }
-                            if (tempController.m_ControllerType == ControllerType.NEW)
+                            if (tempController.m_ControllerType == ControllerType.LC)
                             {
                                 tempObj = cad.InsertBlock(Layer.Layer0, controlTempPoint.X, controlTempPoint.Y, "WR2", tempDic);
                             }
@@ -3693,7 +3693,7 @@ namespace VRFSelector.Common
                                         "" :
                                         tempController.m_ModelCustomer);
                             }
-                            if (tempController.m_ControllerType == ControllerType.NEW)
+                            if (tempController.m_ControllerType == ControllerType.LC)
                             {
                                 tempObj = cad.InsertBlock(Layer.Layer0, controlTempPoint.X, controlTempPoint.Y, "WR2", tempDic);
                             }

@@ -438,7 +438,7 @@ namespace VRFSelector.Common
 
                     // The IDU1 block is used only when the first controller has a model and is a
                     // group controller.
-                    if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && iduItem.m_obController[0].m_ControllerType == ControllerType.Group)
+                    if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model) && iduItem.m_obController[0].m_ControllerType == ControllerType.LC)
                     {
                         lockEn = cad.InsertBlock(Layer.Data, iduDrawPoint.X, iduDrawPoint.Y, "IDU1", wringheatwateriduattrs, 100, 100, 1, 0);
                     }
@@ -557,7 +557,7 @@ namespace VRFSelector.Common
                             newblockidu1ControllerAttrs.Add("NAME", string.IsNullOrWhiteSpace(ctrller.m_ModelCustomer) ? "" : ctrller.m_ModelCustomer);
                         }
 
-                        if (ctrller.m_ControllerType == ControllerType.Group)
+                        if (ctrller.m_ControllerType == ControllerType.LC)
                         {
                             lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
@@ -574,7 +574,7 @@ namespace VRFSelector.Common
                             newblockidu1ControllerAttrs.Add("NAME", string.IsNullOrWhiteSpace(ctrller.m_ModelCustomer) ? "" : ctrller.m_ModelCustomer);
                         }
 
-                        if (ctrller.m_ControllerType == ControllerType.Group)
+                        if (ctrller.m_ControllerType == ControllerType.LC)
                         {
                             lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
@@ -605,7 +605,7 @@ namespace VRFSelector.Common
                 newPoint = new Point();
 
                 //只有最后一个才绘制
-                if (iduCount == (currentSys.m_SysIDU.Count - 1) && currentSys.m_WringSys.m_WringSysType == WringSysType.NotJiZhuOnly)
+                if (iduCount == (currentSys.m_SysIDU.Count - 1) && currentSys.m_WringSys.m_WringSysType == WringSysType.HeatWater)
                 {
                     // Worked heights: 2 outdoor units give 2*150 + 1*50 = 350, and 3 indoor units
                     // give 3*100 + 2*50 = 400. The difference is 50, so the resistor and

@@ -468,7 +468,7 @@ namespace VRFSelector.Common
                     // IDU1 is used only when the first controller has a non-blank model and is
                     // AC_AC. Every other case, including no controllers, uses IDU.
                     if (iduItem.m_obController.Count > 0 && !string.IsNullOrWhiteSpace(iduItem.m_obController[0].m_Model)
-                        && iduItem.m_obController[0].m_ControllerType == ControllerType.AC_AC)
+                        && iduItem.m_obController[0].m_ControllerType == ControllerType.LC)
                     {
                         commonGCHandle = cad.InsertBlock(Layer.Default, iduDrawPoint.X, iduDrawPoint.Y, "IDU1", protDic, 100, 100, 1, 0);
                     }
@@ -590,7 +590,7 @@ namespace VRFSelector.Common
                             protDic.Add("NAME", string.IsNullOrWhiteSpace(controller.m_ModelCustomer) ? "" : controller.m_ModelCustomer);
                         }
 
-                        if (controller.m_ControllerType == ControllerType.AC_AC)
+                        if (controller.m_ControllerType == ControllerType.LC)
                         {
                             commonGCHandle = cad.InsertBlock(Layer.Default, outputPoint.X, outputPoint.Y, "WR2", protDic, 100, 100, 1, 0);
                         }
@@ -608,7 +608,7 @@ namespace VRFSelector.Common
                             protDic.Add("NAME", string.IsNullOrWhiteSpace(controller.m_ModelCustomer) ? "" : controller.m_ModelCustomer);
                         }
 
-                        if (controller.m_ControllerType == ControllerType.AC_AC)
+                        if (controller.m_ControllerType == ControllerType.LC)
                         {
                             commonGCHandle = cad.InsertBlock(Layer.Default, outputPoint.X, outputPoint.Y, "WR2", protDic, 100, 100, 1, 0);
                         }
@@ -649,7 +649,7 @@ namespace VRFSelector.Common
                 // This acts once per diagram: for the last IDU, and only with MixedIndependence
                 // wiring. That is why the fixed keys CCIduLine, MRCCLine and LastIduToNext can be
                 // added with Add without colliding.
-                if (iduCount == currentSys.m_SysIDU.Count - 1 && currentSys.m_WringSys.m_WringSysType == WringSysType.MixedIndependence)
+                if (iduCount == currentSys.m_SysIDU.Count - 1 && currentSys.m_WringSys.m_WringSysType == WringSysType.HeatWater)
                 {
                     Point mrPoint = new Point();
                     // When the IDU estimate is at least 50 taller than the ODU estimate (for

@@ -65,13 +65,13 @@ namespace VRFSelector.Common
             switch (name)
             {
                 case "BtnBuilding":
-                    pagepath = "PageBuilding.xaml";
+                    pagepath = "View/PageBuilding.xaml";
                     break;
                 case "BtnIndoorUnits":
-                    pagepath = "PageIndoor.xaml";
+                    pagepath = "View/PageIndoor.xaml";
                     break;
                 case "BtnOutdoorUnits":
-                    pagepath = "PageOutdoor.xaml";
+                    pagepath = "View/PageOutdoor.xaml";
                     break;
                 case "BtnPiping":
                     // Piping and Drawing navigate to page instances from their factories instead
@@ -81,16 +81,16 @@ namespace VRFSelector.Common
                     PageConst.MainPage.winFrame.Navigate(page);
                     break;
                 case "BtnWring":
-                    pagepath = "PageWring.xaml";
+                    pagepath = "View/PageWring.xaml";
                     break;
                 case "BtnCentralizedController":
-                    pagepath = "PageCentralizedController.xaml";
+                    pagepath = "View/PageCentralizedController.xaml";
                     break;
                 case "BtnPreview":
-                    pagepath = "PagePreview.xaml";
+                    pagepath = "View/PagePreview.xaml";
                     break;
                 case "BtnReport":
-                    pagepath = "PageReport.xaml";
+                    pagepath = "View/PageReport.xaml";
                     break;
                 case "BtnDrawing":
                     PageDrawing pageDrawing = PageDrawing.CreateInstance(false);
@@ -99,7 +99,7 @@ namespace VRFSelector.Common
                 // Any unrecognized name, including null checks aside, falls back to the welcome
                 // page and hides the project name.
                 default:
-                    pagepath = "PageWelcome_New.xaml";
+                    pagepath = "View/PageWelcome_New.xaml";
                     PageConst.MainPage.HeadMenu.Height = new GridLength(0);
                     PageConst.MainPage.ProjectName.Text = LanguageHelper.GetControlLanguage("W60007");
                     PageConst.MainPage.ProjectName.Visibility = Visibility.Collapsed;

@@ -127,12 +127,12 @@ namespace VRFSelector.Common
             PreferenceUnitsModel.PreferenceInfo.Units.TemperatureUnit = TemperatureUnit.F;
             PreferenceUnitsModel.PreferenceInfo.Units.PowerUnit = EnergyUnit.kBtu;
             PreferenceUnitsModel.PreferenceInfo.Units.PipeDimensionUnit = PipeDimensionUnit.Fraction;
-            PreferenceUnitsModel.PreferenceInfo.Units.VolumeUnit = VolumeUnit.FT;
+            PreferenceUnitsModel.PreferenceInfo.Units.VolumeUnit = VolumeUnit.gal;
             PreferenceUnitsModel.PreferenceInfo.Units.WindVolUnit = WindVolUnit.CFM;
             PreferenceUnitsModel.PreferenceInfo.Units.WaterFlowUnit = WaterFlowUnit.GPM;
             PreferenceUnitsModel.PreferenceInfo.Units.WeightUnit = WeightUnit.kg;
             PreferenceUnitsModel.PreferenceInfo.Units.LengthUnit = LengthUnit.ft;
-            PreferenceUnitsModel.PreferenceInfo.Units.PressureUnit = PressureUnit.Psi;
+            PreferenceUnitsModel.PreferenceInfo.Units.PressureUnit = PressureUnit.inWG;
             PreferenceUnitsModel.PreferenceInfo.Units.HeatLoadUnit = HeatLoadUnit.Btu_ft2_h;
             PreferenceUnitsModel.PreferenceInfo.Units.AreaUnit = AreaUnit.ft2;
             PreferenceUnitsModel.PreferenceInfo.Units.WringDiaUnit = WringDiaUnit.AWG;

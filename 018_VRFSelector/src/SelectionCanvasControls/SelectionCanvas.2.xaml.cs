@@ -74,7 +74,7 @@ namespace VRFSelector.SelectionCanvasControls
                         break;
 
 
-                    case MouseOperationStatus.AddPipeWithFloorStatus:
+                    case MouseOperationStatus.VerticalPipe:
 
                         Point tmpPoint = e.GetPosition(myDesignerCanvas);
 
@@ -502,7 +502,7 @@ namespace VRFSelector.SelectionCanvasControls
             //快速连管功能
             switch (vmCanvas.m_MouseOperationStatus)
             {
-                case MouseOperationStatus.Selected:
+                case MouseOperationStatus.QuickConnectSelectedDevice:
                     if (vmCanvas.SelectedItems.Count > 0)
                     {
                         Guid selectedSysGuid = new Guid();

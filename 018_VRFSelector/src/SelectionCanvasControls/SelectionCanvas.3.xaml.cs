@@ -80,10 +80,10 @@ namespace VRFSelector.SelectionCanvasControls
             SwitchLineModelInOtherMode();
             switch (vmCanvas.m_MouseOperationStatus)
             {
-                case MouseOperationStatus.PipeSelect:
+                case MouseOperationStatus.QuickConnectSelectedMainPipe:
                     break;
                 default:
-                    vmCanvas.m_MouseOperationStatus = MouseOperationStatus.None;
+                    vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
                     break;
             }
         }

@@ -327,13 +327,13 @@ namespace VRFSelector.SelectionCanvasControls
         //选择
         private void SelectMenu_Click(object sender, RoutedEventArgs e)
         {
-            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.None;
+            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
         }
 
         //平移
         private void PanDragMenu_Click(object sender, RoutedEventArgs e)
         {
-            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.PanDragObstacle;
+            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.PanDrag;
         }
 
         //重做
@@ -424,7 +424,7 @@ namespace VRFSelector.SelectionCanvasControls
         private void EscapeMenu_Click(object sender, RoutedEventArgs e)
         {
             myDesignerCanvas.EditDeviceVm = null;
-            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.None;
+            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace VRFSelector.SelectionCanvasControls
             if (vmCanvas != null)
             {
                 //平移背景
-                if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.PanDragObstacle)
+                if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.PanDrag)
                 {
                     // ptStart is null until a pan drag has begun, so moves without a pressed pan
                     // do nothing here.
@@ -585,7 +585,7 @@ namespace VRFSelector.SelectionCanvasControls
             {
                 DeviceVmPipe deviceVmPipe = devicePipe.DataContext as DeviceVmPipe;
                 //是否要连接 单设备管道
-                if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.ToolDeviceVmPipeStart && deviceVmPipe.Points.Count > 1 && deviceVmPipe.Points.Last().PointStatus != PointStatus.Middle)
+                if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.Line && deviceVmPipe.Points.Count > 1 && deviceVmPipe.Points.Last().PointStatus != PointStatus.Middle)
                 {
                     PointModel endPoint = new PointModel(Mouse.GetPosition(myDesignerCanvas));
                     //判断点击的管道和拖拽出去的管道是否在拖拽点上有交集点 如果有交集点 将会记录下这条线作为连接线
@@ -695,7 +695,7 @@ namespace VRFSelector.SelectionCanvasControls
                                         hitTestFilterBehavior = HitTestFilterBehavior.Stop;
                                     }
                                 }
-                                else if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.ToolDeviceVmPipeStart)
+                                else if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.Line)
                                 {
                                     if (deviceVmPipe.Points.Count > 1 && deviceVmPipe.Points.Last().PointStatus != PointStatus.Middle)
                                     {
@@ -852,7 +852,7 @@ namespace VRFSelector.SelectionCanvasControls
                                     }
                                 }
                             }
-                            else if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.ToolDeviceVmPipeStart)
+                            else if (vmCanvas.m_MouseOperationStatus == MouseOperationStatus.Line)
                             {
                                 //绘制线管，绘制到一半的时候，光标移动到线上，选中那条线
                                 PointModel endPoint = new PointModel(Mouse.GetPosition(myDesignerCanvas));

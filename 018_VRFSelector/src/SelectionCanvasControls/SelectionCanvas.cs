@@ -151,7 +151,7 @@ namespace VRFSelector.SelectionCanvasControls
                         {
                             case MouseOperationStatus.DragToCopySelectedDeviceByKeyBoard:
                             case MouseOperationStatus.PasteFromItemsCopy:
-                            case MouseOperationStatus.DragToCopySelectedDevice:
+                            case MouseOperationStatus.CopyDevice:
                             case MouseOperationStatus.PasteFromClipboard:
                                 vmCanvas.ClearItemsCopy();
                                 vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
@@ -172,7 +172,7 @@ namespace VRFSelector.SelectionCanvasControls
                         {
                             case MouseOperationStatus.DragToCopySelectedDeviceByKeyBoard:
                             case MouseOperationStatus.PasteFromItemsCopy:
-                            case MouseOperationStatus.DragToCopySelectedDevice:
+                            case MouseOperationStatus.CopyDevice:
                             case MouseOperationStatus.PasteFromClipboard:
                                 var pipeMiddlePoint = Mouse.Captured as PipeMiddlePoint;
                                 if (pipeMiddlePoint != null)

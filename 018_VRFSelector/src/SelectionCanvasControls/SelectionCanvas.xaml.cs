@@ -178,7 +178,7 @@ namespace VRFSelector.SelectionCanvasControls
                         ObservableCollection<SelectableDesignerItemViewModelBase> outDoorToDelete = new ObservableCollection<SelectableDesignerItemViewModelBase>();
                         // Dragging an outdoor group moves every outdoor item of that system; any
                         // other node moves just its own item.
-                        if (deviceNode.TreeNodeType == VRFModel.Enum.TreeNodeType.OutDoorGroup)
+                        if (deviceNode.TreeNodeType == VRFModel.Enum.TreeNodeType.DeviceOdu)
                         {
                             ObservableCollection<SelectableDesignerItemViewModelBase> outdoorCollection = roomManagement.GetAllOutdoorDeviceToDelete(deviceNode.SystemGuid);
                             if (outdoorCollection != null)

@@ -763,7 +763,7 @@ namespace VRFSelector.View
                         if (item.m_IsChecked)
                         {
                             item.m_RoomInfo.m_InstallHeight = dg.InstellHeight;
-                            if (item.m_IDU.m_IDUInfo.m_IDUType == IDUType.ChannelIndoor)
+                            if (item.m_IDU.m_IDUInfo.m_IDUType == IDUType.Duct)
                             {
                                 item.m_RoomInfo.m_DuctOutletHeight = dg.ductOutletHeight;
                             }

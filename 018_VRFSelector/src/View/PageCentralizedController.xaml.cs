@@ -147,7 +147,7 @@ namespace VRFSelector.View
                                 if (!currentcentral.IsUnClick)
                                 {
                                     currentcentral.Ctrl_Guid = new Guid();
-                                    if (currentcentral.m_SelectorType == SelectorType.Rooms && Vm_CenterController.IsUmatchIncludeGateway(currentcentral.Sys_Guid))
+                                    if (currentcentral.m_SelectorType == SelectorType.Umatch && Vm_CenterController.IsUmatchIncludeGateway(currentcentral.Sys_Guid))
                                     {
                                         currentcentral.CtrlImage = "XK";
                                         currentcentral.CtrlName = LanguageHelper.GetControlLanguage("W40012");
@@ -412,13 +412,13 @@ namespace VRFSelector.View
                 // type ignores the drop.
                 switch (currentIndoor.m_SelectorType)
                 {
-                    case VRFCommon.SelectorType.IDUs:
-                    case VRFCommon.SelectorType.Rooms:
+                    case VRFCommon.SelectorType.RoofTop:
+                    case VRFCommon.SelectorType.Umatch:
                         foreach (CentralizedCtrlModel currentCtrl in iCentralCollection)
                         {                       
                             // A controller of type Whole belongs on the group header, not on a
                             // system row. Dropping one here ends the whole drop without a message.
-                            if (currentCtrl.Type == VRFModel.Enum.CentralizedControllerType.Whole)
+                            if (currentCtrl.Type == VRFModel.Enum.CentralizedControllerType.NET)
                             {
                                 return;
                             }
@@ -910,7 +910,7 @@ namespace VRFSelector.View
                         item1.Sys_Guid == outTemp.Sys_Guid && item1.Ctrl_GroupGuid == outTemp.Ctrl_GroupGuid
                         ) != null).m_GuidSelf;
                     outTemp.Ctrl_Guid = new Guid();
-                    if (outTemp.m_SelectorType == SelectorType.Rooms && Vm_CenterController.IsUmatchIncludeGateway(outTemp.Sys_Guid))
+                    if (outTemp.m_SelectorType == SelectorType.Umatch && Vm_CenterController.IsUmatchIncludeGateway(outTemp.Sys_Guid))
                     {
                         outTemp.CtrlImage = "XK";
                         outTemp.CtrlName = LanguageHelper.GetControlLanguage("W40012");
@@ -924,7 +924,7 @@ namespace VRFSelector.View
                     // After a single controller is removed from an IDUs or Rooms row, the group's
                     // whole controller is dropped as soon as any row in the group has no
                     // controller name.
-                    if (outTemp.m_SelectorType == SelectorType.Rooms || outTemp.m_SelectorType == SelectorType.IDUs)
+                    if (outTemp.m_SelectorType == SelectorType.Umatch || outTemp.m_SelectorType == SelectorType.RoofTop)
                     {
                         CenterCtrlGroup ccg = CCGC.FirstOrDefault(item => item.m_GuidSelf == cgGuid);
                         //存在中央控制器数据
@@ -1115,8 +1115,8 @@ namespace VRFSelector.View
                         {
                             switch (systemItem.m_SelectorType)
                             {
-                                case SelectorType.Rooms:
-                                case SelectorType.IDUs:
+                                case SelectorType.Umatch:
+                                case SelectorType.RoofTop:
                                     // Locked rows and systems that already include a gateway keep
                                     // their current controller. All other IDUs and Rooms rows get
                                     // the gateway.

@@ -430,7 +430,7 @@ namespace VRFSelector.View
                             // The pipe's indoor/outdoor type is set from its kind only when the
                             // system's own floor node is connected. Otherwise it falls back to
                             // Default.
-                            if ((fn.TreeNodeType != TreeNodeType.UndeployedDevices) && (fn.TreeNodeType != TreeNodeType.DeviceNode))
+                            if ((fn.TreeNodeType != TreeNodeType.UndeployedDevices) && (fn.TreeNodeType != TreeNodeType.FloorUndeployedDevices))
                             {
                                 if (vpipe.m_OutdoorFloorVerticalPipeType == OutdoorFloorVerticalPipeType.VReturn)
                                 {
@@ -820,10 +820,22 @@ namespace VRFSelector.View
 
         private void BtnBuildingEdit_Click(object sender, RoutedEventArgs routedEventArgs)
         {
+            WinBuildingEdit win = new WinBuildingEdit(vm.m_VmRoomDevManagement);
+            win.Owner = Window.GetWindow(this);
+            PageCommon.ShowDialog(win);
         }
 
         private void BtnInfoEdit_Click(object sender, RoutedEventArgs e)
         {
+            // 保存信息面板中修改的楼栋/楼层名称
+            if (TvBuildDrawing.SelectedItem is BuildNode buildNode)
+            {
+                ProjectHelper.GetCurrProject().m_BuildTree.EditBuild(buildNode.Getdata());
+            }
+            else if (TvBuildDrawing.SelectedItem is BuildFloorNode floorNode)
+            {
+                ProjectHelper.GetCurrProject().m_BuildTree.EditFloor(floorNode.Getdata());
+            }
         }
 
         #endregion 楼栋管理
@@ -1239,10 +1251,10 @@ namespace VRFSelector.View
                 // This branch handles a source that is the device list or the unconnected list. It
                 // distinguishes units already drawn on some floor canvas from units that exist
                 // only in the tree.
-                if (source.TreeNodeType == TreeNodeType.DeviceNode
+                if (source.TreeNodeType == TreeNodeType.FloorUndeployedDevices
                     || source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
-                    if (target.TreeNodeType == TreeNodeType.DeviceNode
+                    if (target.TreeNodeType == TreeNodeType.FloorUndeployedDevices
                         || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                         vm.DragMoveDevice(source, target, deviceData.m_DeviceGuid);
                     else
@@ -1271,7 +1283,7 @@ namespace VRFSelector.View
                                 target.SystemGuid, target.FloorGuid, deviceDatas);
                             vm.MoveDeviceInToCanvas(tarCanvas, srcItems,
                                 target.SystemGuid, target.FloorGuid);
-                            if (source.TreeNodeType == TreeNodeType.DeviceNode)
+                            if (source.TreeNodeType == TreeNodeType.FloorUndeployedDevices)
                             {
                                 vm.DragMoveDevice(source, target, deviceData.m_DeviceGuid);
                             }
@@ -1291,7 +1303,7 @@ namespace VRFSelector.View
                     if (device != null)
                     {
                         srcItems.Add(srcCanvas.GetItems(device.m_DeviceData.m_DeviceGuid));
-                        if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.UndeployedDevices)
+                        if (target.TreeNodeType == TreeNodeType.FloorUndeployedDevices || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                         {
                             vm.MoveDeviceOutOfCanvas(srcCanvas, srcItems, target.SystemGuid, target.FloorGuid);
                             vm.DragMoveDevice(vm.m_SystemTree.GetDeviceFloor(device.m_DeviceData), target, deviceData.m_DeviceGuid);
@@ -1313,7 +1325,7 @@ namespace VRFSelector.View
                      || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                     return;
 
-                if (source.TreeNodeType == TreeNodeType.DeviceNode
+                if (source.TreeNodeType == TreeNodeType.FloorUndeployedDevices
                     || source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     ProjectSystem proSys = vm.m_VmOutdoor.GetProjectSystem(deviceData.m_SysGuid);
@@ -1323,7 +1335,7 @@ namespace VRFSelector.View
                         target.SystemGuid, target.FloorGuid);
                     vm.DragMoveDevice(source, target, deviceData.m_DeviceGuid);
                 }
-                else if (target.TreeNodeType == TreeNodeType.DeviceNode
+                else if (target.TreeNodeType == TreeNodeType.FloorUndeployedDevices
                     || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     // When an outdoor unit leaves a canvas, every outdoor item of that system is
@@ -1350,9 +1362,9 @@ namespace VRFSelector.View
             ObservableCollection<SelectableDesignerItemViewModelBase> srcItems = new ObservableCollection<SelectableDesignerItemViewModelBase>();
             ObservableCollection<Guid> guids = new ObservableCollection<Guid>();
             VmSelectionCanvas tarCanvas = vm.m_VmRoomDevManagement.GetFloorVmCanvas(target.FloorGuid);
-            if (source.TreeNodeType == TreeNodeType.DeviceNode || source.TreeNodeType == TreeNodeType.UndeployedDevices)
+            if (source.TreeNodeType == TreeNodeType.FloorUndeployedDevices || source.TreeNodeType == TreeNodeType.UndeployedDevices)
             {
-                if (target.TreeNodeType != TreeNodeType.DeviceNode && target.TreeNodeType != TreeNodeType.UndeployedDevices)
+                if (target.TreeNodeType != TreeNodeType.FloorUndeployedDevices && target.TreeNodeType != TreeNodeType.UndeployedDevices)
                 {
                     // Each unit of the dragged floor node is collected. A unit already on a canvas
                     // leaves its old canvas only if it is on another floor. A unit not yet drawn
@@ -1454,7 +1466,7 @@ namespace VRFSelector.View
                     vm.MoveDeviceSystemToSystem(srcItems,
                     target.SystemGuid, target.FloorGuid);
                 }
-                if (target.TreeNodeType == TreeNodeType.DeviceNode || target.TreeNodeType == TreeNodeType.UndeployedDevices)
+                if (target.TreeNodeType == TreeNodeType.FloorUndeployedDevices || target.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     vm.MoveDeviceOutOfCanvas(srcCanvas, srcItems,
                         target.SystemGuid, target.FloorGuid);

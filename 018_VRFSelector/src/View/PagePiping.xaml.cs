@@ -1899,7 +1899,7 @@ namespace VRFSelector.View
             foreach (var item in sysList)
             {
                 // Systems whose selector type is Ahu are left out of the returned list.
-                if (item.m_ProjectSystem.m_SelectorType != VRFCommon.SelectorType.Ahu)
+                if (item.m_ProjectSystem.m_SelectorType != VRFCommon.SelectorType.RoofTop)
                 {
                     result.Add(item);
                 }

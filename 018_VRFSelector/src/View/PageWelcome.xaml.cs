@@ -49,7 +49,7 @@ namespace VRFSelector.View
 
         private void BtnNewProject_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            WinProjectSetting win = new WinProjectSetting(SelectionDesignMode.BasicMode,false);
+            WinProjectSetting win = new WinProjectSetting(SelectionDesignMode.Process,false);
             win.Owner = Window.GetWindow(this);
             PageCommon.ShowDialog(win);
             e.Handled = true;
@@ -57,7 +57,7 @@ namespace VRFSelector.View
 
         private void BtnNewProject2_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            WinProjectSetting win = new WinProjectSetting(SelectionDesignMode.AdvancedMode,false);
+            WinProjectSetting win = new WinProjectSetting(SelectionDesignMode.Canvas,false);
             win.Owner = Window.GetWindow(this);
             PageCommon.ShowDialog(win);
             e.Handled = true;
@@ -117,7 +117,7 @@ namespace VRFSelector.View
                     PageConst.CurrentSelectionDesignMode = projHelper.GetCurrProject().m_SelectionDesignMode;
                     switch (PageConst.CurrentSelectionDesignMode)
                     {
-                        case SelectionDesignMode.BasicMode:
+                        case SelectionDesignMode.Process:
                             // Both branches show the indoor units page; a refresh is needed only
                             // when the main frame is already showing another page, because then
                             // the frame would keep its old content.
@@ -130,12 +130,12 @@ namespace VRFSelector.View
                                 PageCommon.ShowPage("BtnIndoorUnits");
                                 PageConst.MainPage.winFrame.Refresh();
                             }
-                            PageConst.ProjectDesignMode = SelectionDesignMode.BasicMode;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                             break;
-                        case SelectionDesignMode.AdvancedMode:
+                        case SelectionDesignMode.Canvas:
                             PageCommon.ShowPage("BtnDrawing");
                             PageConst.CurrentFlowSetColor = "BtnDrawing";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.AdvancedMode;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                             break;
                         default:
                             ThreadManager.IsClose();
@@ -223,15 +223,15 @@ namespace VRFSelector.View
                 PageConst.CurrentSelectionDesignMode = projHelper.GetCurrProject().m_SelectionDesignMode;
                 switch (PageConst.CurrentSelectionDesignMode)
                 {
-                    case SelectionDesignMode.BasicMode:
+                    case SelectionDesignMode.Process:
                         PageCommon.ShowPage("BtnIndoorUnits");
                         PageConst.CurrentFlow = "BtnIndoorUnits";
-                        PageConst.ProjectDesignMode = SelectionDesignMode.BasicMode;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                         break;
-                    case SelectionDesignMode.AdvancedMode:
+                    case SelectionDesignMode.Canvas:
                         PageCommon.ShowPage("BtnDrawing");
                         PageConst.CurrentFlow = "BtnDrawing";
-                        PageConst.ProjectDesignMode = SelectionDesignMode.AdvancedMode;
+                        PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                         break;
                     default:
                         ThreadManager.IsClose();
@@ -311,15 +311,15 @@ namespace VRFSelector.View
                     PageConst.CurrentSelectionDesignMode = projHelper.GetCurrProject().m_SelectionDesignMode;
                     switch (PageConst.CurrentSelectionDesignMode)
                     {
-                        case SelectionDesignMode.BasicMode:
+                        case SelectionDesignMode.Process:
                             PageCommon.ShowPage("BtnIndoorUnits");
                             PageConst.CurrentFlow = "BtnIndoorUnits";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.BasicMode;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Process;
                             break;
-                        case SelectionDesignMode.AdvancedMode:
+                        case SelectionDesignMode.Canvas:
                             PageCommon.ShowPage("BtnDrawing");
                             PageConst.CurrentFlow = "BtnDrawing";
-                            PageConst.ProjectDesignMode = SelectionDesignMode.AdvancedMode;
+                            PageConst.ProjectDesignMode = SelectionDesignMode.Canvas;
                             break;
                         default:
                             ThreadManager.IsClose();

@@ -98,7 +98,7 @@ namespace VRFSelector.View
                     if (selectCtrl != null)
                     {
                         //判断被添加的是否是ODU模式转换
-                        if ((vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.VRFMixHR || vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.VRF_Mixed_Y1) && (selectCtrl.m_IsMultiControl == false))
+                        if ((vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.HeatRecovery || vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.WaterHeatRecovery) && (selectCtrl.m_IsMultiControl == false))
                         {
                             foreach (ModeConverter odu in vmWring.CurrentOutdoorShow.ModeConvertersCollection)
                             {
@@ -161,7 +161,7 @@ namespace VRFSelector.View
                     {
                         SafetyAlarmsWring selecSA = ctrl.DataContext as SafetyAlarmsWring;
                         //判断被添加的是否是ODU模式转换
-                        if (vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.VRFMixHR || vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.VRF_Mixed_Y1)
+                        if (vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.HeatRecovery || vmWring.CurrentOutdoorShow.SystemType == VRFModel.Enum.FuncType.WaterHeatRecovery)
                         {
                             foreach (ModeConverter odu in vmWring.CurrentOutdoorShow.ModeConvertersCollection)
                             {
@@ -238,7 +238,7 @@ namespace VRFSelector.View
             var outdoorWring = e.NewValue as OutdoorWringSys;
             // Two-pipe and three-pipe systems have no unit turn or batch controller editing, so
             // those menu items are hidden.
-            if (outdoorWring.m_ProjectSystem.m_SelectorType == SelectorType.TwoPipe || outdoorWring.m_ProjectSystem.m_SelectorType == SelectorType.ThreePipe)
+            if (outdoorWring.m_ProjectSystem.m_SelectorType == SelectorType.Umatch || outdoorWring.m_ProjectSystem.m_SelectorType == SelectorType.RoofTop)
             {
                 MenuItemIdu.Visibility = Visibility.Collapsed;
                 MenuItemBatchEdit.Visibility = Visibility.Collapsed;

@@ -183,7 +183,7 @@ namespace VRFSelector.View
             OldHeight = Height;
 
             //2020.9.22解决R32新风型熔断片没有显示的BUG,该BUG原因是DataContext错位了
-            if (Height == OldHeight && vm.CurrentSelectIndoor != null && vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.新风)
+            if (Height == OldHeight && vm.CurrentSelectIndoor != null && vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.AHUKIT)
             {
                 this.Height = this.Height + 10;
             }

@@ -37,7 +37,7 @@ namespace VRFSelector.View
         {
             switch (type)
             {
-                case IDUType.新风:  //新风机
+                case IDUType.AHUKIT:  //新风机
                     AHUType.Visibility = Visibility.Visible;
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
@@ -54,8 +54,8 @@ namespace VRFSelector.View
                     panfreshAir.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.超高静压风管型:
-                case IDUType.空气源热泵机组:
+                case IDUType.AHU:
+                case IDUType.NormalIDU:
 
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
@@ -73,8 +73,8 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.风机盘管型:
-                case IDUType.新风换气机组:
+                case IDUType.FreshAir_D:
+                case IDUType.XRZ:
                     panCooling.Visibility = Visibility.Collapsed;
                     panSensible.Visibility = Visibility.Collapsed;
                     panHeating.Visibility = Visibility.Collapsed;
@@ -86,7 +86,7 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.高静压风管型:
+                case IDUType.Duct:
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
                         panCooling.Visibility = Visibility.Collapsed;
@@ -103,7 +103,7 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.超高静压空气源:
+                case IDUType.FreshAir_X:
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
                         panCooling.Visibility = Visibility.Collapsed;
@@ -317,7 +317,7 @@ namespace VRFSelector.View
 
                 // Applies the same one-time 10-unit growth for 新风 as the constructor does;
                 // unchecking restores the base height.
-                if (Height == OldHeight && vm.CurrentSelectIndoor != null && vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.新风)
+                if (Height == OldHeight && vm.CurrentSelectIndoor != null && vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.AHUKIT)
                 {
                     this.Height = this.Height + 10;
                 }
@@ -503,7 +503,7 @@ namespace VRFSelector.View
             var calcSetting = ProjectHelepr.GetCalcSetting();
             switch (type)
             {
-                case IDUType.新风:
+                case IDUType.AHUKIT:
                     AHUType.Visibility = Visibility.Visible;
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
@@ -521,8 +521,8 @@ namespace VRFSelector.View
                     panfreshAir.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.超高静压风管型:
-                case IDUType.空气源热泵机组:
+                case IDUType.AHU:
+                case IDUType.NormalIDU:
 
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
@@ -540,8 +540,8 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.风机盘管型:
-                case IDUType.新风换气机组:
+                case IDUType.FreshAir_D:
+                case IDUType.XRZ:
                     panCooling.Visibility = Visibility.Collapsed;
                     panSensible.Visibility = Visibility.Collapsed;
                     panHeating.Visibility = Visibility.Collapsed;
@@ -551,7 +551,7 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.高静压风管型:
+                case IDUType.Duct:
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
                         panSensible.Visibility = Visibility.Visible;
@@ -568,7 +568,7 @@ namespace VRFSelector.View
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
 
-                case IDUType.超高静压空气源:
+                case IDUType.FreshAir_X:
                     if (vm.CurrentSelectIndoor.SensibleIsVisible)
                     {
                         panCooling.Visibility = Visibility.Collapsed;
@@ -585,7 +585,7 @@ namespace VRFSelector.View
                     break;
             }
 
-            if (type == IDUType.新风 && OldHeight == Height)
+            if (type == IDUType.AHUKIT && OldHeight == Height)
             {
                 Height += 10;
             }
@@ -667,7 +667,7 @@ namespace VRFSelector.View
             vm.CurrentSelectIndoor.FreshAir = new WindVol { CalcValue = temp }.UIValue;
             vm.CurrentSelectIndoor.SensibleIsVisible = Convert.ToBoolean(xml.SelectData("SensibleIsVisible"));
 
-            if (vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.新风)
+            if (vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.AHUKIT)
             {
                 ValueExtensions.ToDoubleForDB(xml.SelectData("AhuType"), out temp);
                 vm.CurrentSelectIndoor.AhuType = Convert.ToInt16(temp);
@@ -712,7 +712,7 @@ namespace VRFSelector.View
                 new WindVol() { UIValue = vm.CurrentSelectIndoor.FreshAir }
                     .GetValue(VRFCommon.Units.Enum.WindVolUnit.m3h));
             xml.WriteData("SensibleIsVisible", vm.CurrentSelectIndoor.SensibleIsVisible);
-            if (vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.新风)
+            if (vm.CurrentSelectIndoor.IduSeries.IduType == IDUType.AHUKIT)
             {
                 xml.WriteData("AhuType", vm.CurrentSelectIndoor.AhuType);
             }
@@ -845,11 +845,11 @@ namespace VRFSelector.View
 
             switch (type)
             {
-                case IDUType.新风:
-                case IDUType.超高静压风管型:
-                case IDUType.空气源热泵机组:
-                case IDUType.高静压风管型:
-                case IDUType.超高静压空气源:
+                case IDUType.AHUKIT:
+                case IDUType.AHU:
+                case IDUType.NormalIDU:
+                case IDUType.Duct:
+                case IDUType.FreshAir_X:
                     if (SenCheck.IsChecked == true)
                     {
                         panSensible.Visibility = Visibility.Visible;

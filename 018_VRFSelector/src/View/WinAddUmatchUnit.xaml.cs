@@ -120,7 +120,7 @@ namespace VRFSelector.View
 
         private void GetDropODU()
         {
-            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.Below)
+            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.IduAbove)
             {
                 Zero.IsChecked = true;
                 TxtDropODU.Visibility = System.Windows.Visibility.Collapsed;
@@ -541,7 +541,7 @@ namespace VRFSelector.View
             // the constructor, so that would stop the dialog from opening.
             vm.CurrentSelectIndoor.IsAboveOdu = (DropFromIdu)Enum.Parse(typeof(DropFromIdu), xml.SelectData("IsAboveOdu"));
             DropFromIdu index = vm.CurrentSelectIndoor.IsAboveOdu;
-            if (index == DropFromIdu.Below)
+            if (index == DropFromIdu.IduAbove)
             {
                 TxtDropODU.Visibility = System.Windows.Visibility.Collapsed;
                 ZeroValue.Visibility = System.Windows.Visibility.Visible;
@@ -809,11 +809,11 @@ namespace VRFSelector.View
         {
             switch (iduType)
             {
-                case IDUType.LCC:
+                case IDUType.Umatch_Duct:
                     panStaticPressure.Visibility = System.Windows.Visibility.Visible;
                     break;
-                case IDUType.DHF:
-                case IDUType.LCS:
+                case IDUType.Umatch:
+                case IDUType.Umatch_FC:
                 default:
                     panStaticPressure.Visibility = System.Windows.Visibility.Collapsed;
                     break;

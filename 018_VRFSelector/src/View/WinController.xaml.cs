@@ -316,13 +316,13 @@ namespace VRFSelector.View
             var curTab = TabControllerType.SelectedItem as System.Windows.Controls.TabItem;
             if (curTab != null)
             {
-                var controllerType = ControllerType.Other;
+                var controllerType = ControllerType.GC;
                 // Any tab name not listed here falls back to ControllerType.Other, which is the
                 // same value as CtrGC.
                 switch (curTab.Name)
                 {
                     case "CtrGC":
-                        controllerType = ControllerType.Other;
+                        controllerType = ControllerType.GC;
                         break;
                     case "CtrXK":
                         controllerType = ControllerType.XK;

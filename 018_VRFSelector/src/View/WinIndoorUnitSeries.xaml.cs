@@ -72,7 +72,7 @@ namespace VRFSelector.View
         {
             // Wiring mode lists every series from the view model. Other modes list only the series
             // of the indoor unit currently being selected.
-            if (vmIndoor.m_SelectorType == VRFCommon.SelectorType.Wring)
+            if (vmIndoor.m_SelectorType == VRFCommon.SelectorType.VRF)
             {
                 listBoxIndoorSeries.ItemsSource = vmIndoor.IndoorUnitSeriesCollection;
             }
@@ -161,7 +161,7 @@ namespace VRFSelector.View
         {
             if (currentIndoorSeries.IndoorSeriesType == IndoorSeriesTypeEnum.NormalIndoorUnit)
             {
-                if (currentIndoorSeries.IduType == IDUType.CPU || currentIndoorSeries.IduType == IDUType.RDU)
+                if (currentIndoorSeries.IduType == IDUType.Duct || currentIndoorSeries.IduType == IDUType.Umatch_Duct)
                 {
                     InitNormalIndoorList();
                     // CPU and RDU units get the normal columns plus a pressure range column.

@@ -164,7 +164,7 @@ namespace VRFSelector.View
                 case "VRF":
                     return type == SelectorType.VRF;
                 case "Umatch":
-                    return type == SelectorType.AHU;
+                    return type == SelectorType.Umatch;
                 case "RoofTop":
                     return type == SelectorType.RoofTop;
             }
@@ -194,8 +194,8 @@ namespace VRFSelector.View
                     DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.VRF);
                     break;
                 case "Umatch":
-                    DgOutUnits.ItemsSource = Filter(vmParameters.OutdoorUnits, SelectorType.AHU);
-                    DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.AHU);
+                    DgOutUnits.ItemsSource = Filter(vmParameters.OutdoorUnits, SelectorType.Umatch);
+                    DgIndoorUnits.ItemsSource = Filter(vmParameters.IndoorUnits, SelectorType.Umatch);
                     break;
                 case "RoofTop":
                     DgOutUnits.ItemsSource = Filter(vmParameters.OutdoorUnits, SelectorType.RoofTop);

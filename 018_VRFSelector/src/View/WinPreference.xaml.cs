@@ -72,7 +72,7 @@ namespace VRFSelector.View
             LanguageHelper.GetElement(this);
             vmPreference = new VmPreference();
             TxtSubmittalPath.Text = vmPreference.PreferenceInfo.Views.SubmittalPath;
-            if (PageConst.ProjectHelper.GetCurrArea() == VRFModel.Enum.Area.Onshore)
+            if (PageConst.ProjectHelper.GetCurrArea() == VRFModel.Enum.Area.North_American)
             {
                 if (configInfo.getShowSubmittal())
                 {

@@ -215,7 +215,7 @@ namespace VRFSelector.View
                         PageCommon.ShowPage("BtnBuilding");
                         PageConst.CurrentFlow = "BtnIndoorUnits";
                         break;
-                    case SelectionDesignMode.SelectionByIndoorUnit:
+                    case SelectionDesignMode.Canvas:
                         PageCommon.ShowPage("BtnBuilding");
                         PageConst.CurrentFlow = "BtnIndoorUnits";
                         break;

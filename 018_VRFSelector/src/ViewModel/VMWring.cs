@@ -162,7 +162,7 @@ namespace VRFSelector.ViewModel
                 {
                     case FuncType.Heatpump:
                     case FuncType.CoolingOnly:
-                    case FuncType.Multi:
+                    case FuncType.WaterHeatpump:
                         var wringPump = system.m_WringSys as HeatPumpWringSys;
                         systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)wringPump).m_ODU);
                         foreach (var item in wringPump.m_WIDU)
@@ -171,8 +171,8 @@ namespace VRFSelector.ViewModel
                             systemWring.IduCollection.Add(idu);
                         }
                         break;
-                    case FuncType.HeatPumpHeatReclaim:
-                    case FuncType.MultiHeatReclaim:
+                    case FuncType.HeatRecovery:
+                    case FuncType.WaterHeatRecovery:
                         if (system.m_WringSys is HWHeatRecoveryWringSys)
                         {
                             system.ResetWringSys();
@@ -235,7 +235,7 @@ namespace VRFSelector.ViewModel
                 odu.D1d2 = item.m_D1D2;
                 switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
                 {
-                    case Area.China:
+                    case Area.Asia:
                         odu.Breaker_WringDia =
                             string.Format("MCA:{0}{1}  MOP:{2}{3}", item.m_ODU.m_DevElectric.GetBreaker_MCA_MOP(MCA_MOP.MCA), "A",
                                 item.m_ODU.m_DevElectric.GetBreaker_MCA_MOP(MCA_MOP.MOP), "A");
@@ -273,7 +273,7 @@ namespace VRFSelector.ViewModel
             indoor.D1d2 = idu.m_D1D2;
             switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
             {
-                case Area.China:
+                case Area.Asia:
                     indoor.Electric = string.Format("MCA:{0}A  MOP:{1}A",
                         idu.m_IDU.m_IDUInfo.m_DevElectric.GetBreaker_MCA_MOP(MCA_MOP.MCA),
                         idu.m_IDU.m_IDUInfo.m_DevElectric.GetBreaker_MCA_MOP(MCA_MOP.MOP));
@@ -326,7 +326,7 @@ namespace VRFSelector.ViewModel
                 genUnit.Name = generator.m_generator.m_strGName;
             else
             {
-                if(generator.m_generator.m_GeneratorType == GeneratorType.Adapt)
+                if(generator.m_generator.m_GeneratorType == GeneratorType.Translator)
                     genUnit.Name = "Adpt";
                 else
                 {
@@ -503,7 +503,7 @@ namespace VRFSelector.ViewModel
                 ModeInfo.SplitCount = item.m_ModeCvert.m_ModeConverter.m_SplitCount;
                 switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
                 {
-                    case Area.China:
+                    case Area.Asia:
                         ModeInfo.BreakWringDio = string.Format("MCA:{0}A  MOP:{1}A",
                             item.m_ModeCvert.m_ModeConverter.m_DeviceElectric.GetBreaker_MCA_MOP(MCA_MOP.MCA), item.m_ModeCvert.m_ModeConverter.m_DeviceElectric.GetBreaker_MCA_MOP(MCA_MOP.MOP));
                         break;
@@ -554,7 +554,7 @@ namespace VRFSelector.ViewModel
                 ModeInfo.SplitCount = item.m_ModeCvert.m_ModeConverter.m_SplitCount;
                 switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
                 {
-                    case Area.China:
+                    case Area.Asia:
                         ModeInfo.BreakWringDio = string.Format("MCA:{0}A  MOP:{1}A",
                             item.m_ModeCvert.m_ModeConverter.m_DeviceElectric.GetBreaker_MCA_MOP(MCA_MOP.MCA), item.m_ModeCvert.m_ModeConverter.m_DeviceElectric.GetBreaker_MCA_MOP(MCA_MOP.MOP));
                         break;
@@ -704,10 +704,10 @@ namespace VRFSelector.ViewModel
             string IDUControllerType = "";
             switch (IDU.IDUType)
             {
-                case IDUType.DuctlessIndoor:
-                case IDUType.HumidifierIndoor:
+                case IDUType.NormalIDU:
+                case IDUType.Umatch:
                     IDUControllerType = "Normal"; break;
-                case IDUType.HRVBranchControllerIndoor:
+                case IDUType.XRZ:
                     IDUControllerType = "XRZ"; break;
                 default:
                     if (IDU.Model.Contains("VALVAFEN-VDR"))
@@ -754,7 +754,7 @@ namespace VRFSelector.ViewModel
                 // topHeight is the number of outdoor rows above the last one. For example, three
                 // outdoor units give topHeight 2, which puts the global controller at Y 150 +
                 // 2*150 = 450. Lite and Mini use 0.5333..., which gives 150 + 80 = 230.
-                if (_ProjSys.m_SelectorType == SelectorType.Lite || _ProjSys.m_SelectorType == SelectorType.Mini)
+                if (_ProjSys.m_SelectorType == SelectorType.Umatch || _ProjSys.m_SelectorType == SelectorType.RoofTop)
                 {
                     topHeight = 0.5333333333333333;
                 }
@@ -799,11 +799,11 @@ namespace VRFSelector.ViewModel
             {
                 case FuncType.Heatpump:
                 case FuncType.CoolingOnly:
-                case FuncType.Multi:
+                case FuncType.WaterHeatpump:
                     InitLoad(DgnCanvas, CurrentOutdoorShow);
                     break;
-                case FuncType.MultiHeatReclaim:
-                case FuncType.HeatPumpHeatReclaim:
+                case FuncType.WaterHeatRecovery:
+                case FuncType.HeatRecovery:
                     // A heat-recovery system with generators uses the layout that draws generator
                     // branches.
                     if (CurrentOutdoorShow.GeneratorUnistCollection.Count != 0)
@@ -832,24 +832,24 @@ namespace VRFSelector.ViewModel
             if (OduSystem.OduCollection.Count == 0)
                 return;
             // Lite and Mini move the outdoor column and the indoor rows down and right by 50.
-            if (_ProjSys.m_SelectorType == SelectorType.Lite)
+            if (_ProjSys.m_SelectorType == SelectorType.Umatch)
             {
                 Odu_X1 = Odu_X1 + 50;
                 Idu_Y = Idu_Y + 50;
             }
-            else if (_ProjSys.m_SelectorType == SelectorType.Mini)
+            else if (_ProjSys.m_SelectorType == SelectorType.RoofTop)
             {
                 Odu_X1 = Odu_X1 + 50;
                 Idu_Y = Idu_Y + 50;
             }
             ItWringLineMessage(DgnCanvas);//线路信息
             ItWringTotallLength(DgnCanvas, OduSystem);//初始化接线长度
-            if (_ProjSys.m_SelectorType == SelectorType.Lite)
+            if (_ProjSys.m_SelectorType == SelectorType.Umatch)
             {
                 Idu_X1 = 420;
                 Odu_X1 = ItBaseOduUnits(DgnCanvas, Odu_X1, OduSystem.OduCollection);//室外机组
             }
-            else if (_ProjSys.m_SelectorType == SelectorType.Mini)
+            else if (_ProjSys.m_SelectorType == SelectorType.RoofTop)
             {
                 // For Mini the outdoor units are not drawn, so Odu_X1 keeps its start value and
                 // the resistor uses that value.
@@ -871,7 +871,7 @@ namespace VRFSelector.ViewModel
             // wiring group for this system (in group order), then all the rest. The collection is
             // replaced with a new instance, so anything holding the old collection no longer sees
             // the new order.
-            tempList.AddRange(OduSystem.IduCollection.Where(p => p.IDUType == IDUType.HRVBranchControllerIndoor));
+            tempList.AddRange(OduSystem.IduCollection.Where(p => p.IDUType == IDUType.XRZ));
             tempList.ForEach(item => { OduSystem.IduCollection.Remove(item); });
 
             wG_IDUs.ForEach(item =>
@@ -895,7 +895,7 @@ namespace VRFSelector.ViewModel
             }
 
             // Only the Advanced selector draws the communication line for this layout.
-            if (_ProjSys.m_SelectorType == SelectorType.Advanced)
+            if (_ProjSys.m_SelectorType == SelectorType.VRF)
             {
                 var GentralizedPoint = GetConnectionPoing_Wring(DgnCanvas, OduSystem.OduCollection.Count, IduPoint, OduSystem.LocalCentralController);
                 var GentralizedConnectptr = GetConnector(GentralizedPoint, Brushes.Blue, new Point(0, 0), null, new DoubleCollection() { 5, 0 });
@@ -1263,7 +1263,7 @@ namespace VRFSelector.ViewModel
         private void ItControllerWring(Canvas DgnCanvas, double X, double Y, ObservableCollection<ControllerWring> controllers, ObservableCollection<SafetyAlarmsWring> SafetyAlarms, bool IsHideGroupController = true)
         {
             double x = 0;
-            if (_ProjSys.m_SelectorType == SelectorType.Lite || _ProjSys.m_SelectorType == SelectorType.Mini)
+            if (_ProjSys.m_SelectorType == SelectorType.Umatch || _ProjSys.m_SelectorType == SelectorType.RoofTop)
             {
                 X = X + 160;
             }
@@ -1616,7 +1616,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         private void ItMatchingResistance(Canvas DgnCanvas, double Y1, double Y2)
         {
-            if (_ProjSys.m_SelectorType == SelectorType.Advanced)
+            if (_ProjSys.m_SelectorType == SelectorType.VRF)
             {
                 UCMatchingResistance ucMatchingResistance = new UCMatchingResistance();
                 ucMatchingResistance.SetValue(Canvas.LeftProperty, (double)90 + 150);

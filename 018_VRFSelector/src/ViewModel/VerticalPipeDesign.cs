@@ -227,7 +227,7 @@ namespace VRFSelector.ViewModel
             switch (type)
             {
 
-                case VerticalPipeType.ChangeWay://变向
+                case VerticalPipeType.UpAndDown://变向
                     //如果是与ODU相连接的单管用户来设置的水平主管方向
                     if (m_IsConnectToODU == OutdoorFloorVerticalPipeType.ODU)
                     {
@@ -259,7 +259,7 @@ namespace VRFSelector.ViewModel
             //1层和2层都不为空
             if (m_FloorDown != null && m_FloorUp != null)
             {
-                m_ConnectorStatus = VerticalPipeType.ChangeWay;
+                m_ConnectorStatus = VerticalPipeType.UpAndDown;
                 return m_ConnectorStatus;
             }
             else if (m_FloorDown != null || m_FloorUp != null)

@@ -1062,12 +1062,12 @@ namespace VRFSelector.ViewModel
                 switch (compare.m_RefrigerantSelected)
                 {
                     case VRFModel.Enum.RefrigerantType.R410A:
-                    case VRFModel.Enum.RefrigerantType._407C:
+                    case VRFModel.Enum.RefrigerantType.R32:
                         return systemData.m_ODUInfo.m_ODUType.m_RefrigerantType == compare.m_RefrigerantSelected;
-                    case VRFModel.Enum.RefrigerantType.WETYPE:
+                    case VRFModel.Enum.RefrigerantType.R401AorR32:
                         switch (systemData.m_ODUInfo.m_ODUType.m_RefrigerantType)
                         {
-                            case VRFModel.Enum.RefrigerantType._407C:
+                            case VRFModel.Enum.RefrigerantType.R32:
                             case VRFModel.Enum.RefrigerantType.R410A:
                                 return true;
                             default:

@@ -58,7 +58,7 @@ namespace VRFSelector.ViewModel
             projectSystem = ProjectInfo.m_ProjectSystem.FirstOrDefault<ProjectSystem>(item => item.m_GuidSelf == currentSystem.Id);
             CurrentSystem = currentSystem;
             // Only LS systems get a group tree; for other types treeData stays null.
-            if (currentSystem.SystemType == FuncType.LS)
+            if (currentSystem.SystemType == FuncType.HeatRecovery)
                 treeData = getTreeData(0, CurrentSystem.lstGroup);
         }
 

@@ -301,7 +301,7 @@ namespace VRFSelector.ViewModel
             // POP systems take their series details from the outdoor info itself, and the unit
             // type shows the series flag. Other selector types look the series up from the design
             // context.
-            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.POP)
+            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.RoofTop)
             {
                 od.OutdoorSeries.SeriesFlag = system.m_ODUInfo.m_strSeriesFlag;
                 od.ImageName = system.m_ODUInfo.m_strImgName;
@@ -444,7 +444,7 @@ namespace VRFSelector.ViewModel
             // This dereferences m_ODUInfo even though the block above allows it to be null. POP
             // systems take the pressure range from the first connected indoor unit as a RoofTop,
             // so they need at least one indoor unit and that unit must be a RoofTop.
-            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.POP)
+            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.RoofTop)
             {
                 //商服RooTop单独取
                 VRFModel.IndoorUnit.RoofTop temp = system.m_SysIDU[0].m_IDUInfo as VRFModel.IndoorUnit.RoofTop;

@@ -222,7 +222,7 @@ namespace VRFSelector.ViewModel
             ProjectSystem copy_sys = system.Copy(count);
 
             //如果是按系统连接方式的话连接管要重新选择一下
-            if (PageConst.ProjectDesignMode == SelectionDesignMode.BySystemConnectionMode)
+            if (PageConst.ProjectDesignMode == SelectionDesignMode.Process)
             {
                 copy_sys.ResetPipingSys();
             }
@@ -265,9 +265,9 @@ namespace VRFSelector.ViewModel
 
 
             #region 热水系统
-            if (outdoorSelection.OutdoorSeries.m_ODUType.m_SelectorType == SelectorType.Air)
+            if (outdoorSelection.OutdoorSeries.m_ODUType.m_SelectorType == SelectorType.VRF)
             {
-                if (context.m_FuncType == FuncType.WaterCooled)
+                if (context.m_FuncType == FuncType.HeatWater)
                 {
                     HotWaterSystem hotWater = this.SetWaterSystem(this.CurrentOutdoorDesign.WaterSystemDesignModel);
                     system.m_HotWaterSystem = hotWater;
@@ -309,7 +309,7 @@ namespace VRFSelector.ViewModel
             if (outdoorSelection.IsManualSelected == true || outdoorSelection.m_BasicUnits[0].m_strSeriesName.Contains("u"))
             {
                 BaseODUInfo info = new BaseODUInfo();
-                if (outdoorSelection.OutdoorSeries.m_ODUType.m_SelectorType == SelectorType.MultiUnit)
+                if (outdoorSelection.OutdoorSeries.m_ODUType.m_SelectorType == SelectorType.RoofTop)
                 {
                     // For MultiUnit systems the outdoor info comes from the first connected indoor
                     // unit, which must be a RoofTop. If m_SysIDU is empty the indexer throws, and

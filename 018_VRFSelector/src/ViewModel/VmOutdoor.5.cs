@@ -294,8 +294,8 @@ namespace VRFSelector.ViewModel
             bool result = true;
             // Both generator drop checks share this check type and differ only in the item they
             // read. The doubled semicolon is an empty statement and has no effect.
-            PipingCheckType type = PipingCheckType.热回收生成器OUDDROP;;
-            PipingCheckItem item = pipingCheckHelper.getPipingCheckItem(type, PipingCheckItemType.LIERDA10741127);
+            PipingCheckType type = PipingCheckType.HW_S2_Generator;;
+            PipingCheckItem item = pipingCheckHelper.getPipingCheckItem(type, PipingCheckItemType.GeneratorTOWaterTankFall);
             if (CurrentOutdoorDesign.HRWaterSystemDesignModel.IsSelectedHotWater)
             {
                 List<double> list = new List<double>();
@@ -329,8 +329,8 @@ namespace VRFSelector.ViewModel
         {
             if (mes == null) mes = new Mes();
             bool result = true;
-            PipingCheckType type =PipingCheckType.热回收生成器OUDDROP;
-            PipingCheckItem item = pipingCheckHelper.getPipingCheckItem(type, PipingCheckItemType.LIERDA10741129);
+            PipingCheckType type =PipingCheckType.HW_S2_Generator;
+            PipingCheckItem item = pipingCheckHelper.getPipingCheckItem(type, PipingCheckItemType.GeneratorFallOutdoor);
             if (CurrentOutdoorDesign.HRWaterSystemDesignModel.IsSelectedHotWater)
             {
                 List<double> list = new List<double>();

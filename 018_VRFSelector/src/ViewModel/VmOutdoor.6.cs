@@ -94,7 +94,7 @@ namespace VRFSelector.ViewModel
                 outdoorBaseInfo.m_OutWindOrentation = oduInfo.m_ODUType.m_OutWindOrentation;
                 outdoorBaseInfo.m_BasicUnits = oduInfo.m_obBasicUnits.ToList<BasicUnit>();
                 outdoorBaseInfo.JalsatoOutdoorName = oduInfo.m_strModel;
-                if (oduInfo.m_ODUType.m_SelectorType == SelectorType.NormalType)
+                if (oduInfo.m_ODUType.m_SelectorType == SelectorType.VRF)
                 {
                     if (outdoorBaseInfo.OutdoorName == "VALVAFEN-12WP/A-T(U)")
                     {
@@ -224,7 +224,7 @@ namespace VRFSelector.ViewModel
             Energy energy = new Energy();
             if (!oduInfo.IsMetric)
             {
-                energy.SetValue(maxCapa, EnergyUnit.Btu_h);
+                energy.SetValue(maxCapa, EnergyUnit.kBtu);
             }
             else
             {

@@ -56,7 +56,7 @@ namespace VRFSelector.ViewModel
             // is auto-selected.
             if (check == false)//选型不对的话置为空
             {
-                mes.Add(MesType.Suggest, "Error018");
+                mes.Add(MesType.Warn, "Error018");
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank1Model = null;
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank2Model = null;
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.WaterTank3Model = null;
@@ -186,7 +186,7 @@ namespace VRFSelector.ViewModel
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL4Value = 0;
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL5Value = 0;
                 CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL6Value = 0;
-                msg.Add(MesType.Suggest, "Error020");
+                msg.Add(MesType.Warn, "Error020");
                 PageCommon.ShowEditOutdoorMsg(msg);
                 return;
             }

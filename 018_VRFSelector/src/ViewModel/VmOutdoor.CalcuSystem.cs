@@ -58,7 +58,7 @@ namespace VRFSelector.ViewModel
 
             // Water system data is only rebuilt for this function type; other types keep whatever
             // m_HotWaterSystem already holds.
-            if (ocontext.m_FuncType == FuncType.除湿)
+            if (ocontext.m_FuncType == FuncType.HeatWater)
             {
                 var waterSystem = SetWaterSystem(CurrentOutdoorDesign.WaterSystemDesignModel, system.m_HotWaterSystem);
                 system.m_HotWaterSystem = waterSystem;
@@ -123,7 +123,7 @@ namespace VRFSelector.ViewModel
 
             if (curBaseInfo.IsManualSelected)
             {
-                if (system.m_SelectorType == SelectorType.ByHand)
+                if (system.m_SelectorType == SelectorType.RoofTop)
                 {
                     // For hand selection the outdoor info comes from the first indoor unit, which
                     // must exist and be a RoofTop; an empty system throws, and a non-RoofTop unit

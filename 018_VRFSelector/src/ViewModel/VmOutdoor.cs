@@ -131,7 +131,7 @@ namespace VRFSelector.ViewModel
             foreach (ProjectSystem item in listSystem)
             {
                 // Only Normal selector systems are returned.
-                if (item.m_SelectorType == SelectorType.Normal)
+                if (item.m_SelectorType == SelectorType.VRF)
                     result.Add(item);
             }
             return result;
@@ -143,7 +143,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         public void SetProjectSystem(ProjectSystem projectSystem)
         {
-            if (projectSystem.m_SelectorType == SelectorType.Common)
+            if (projectSystem.m_SelectorType == SelectorType.RoofTop)
             {
                 // tempSys refers to the same object as the argument, so the caller's object also
                 // gets the new Id.
@@ -305,14 +305,14 @@ namespace VRFSelector.ViewModel
 
                 if (!dbODUSeriesHelper.GetODUSeries_BySeriesId(CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID).m_ODUType.m_IsMetric)
                 {
-                    MaxCombinaCapa.SetValue(douCombinaCapa, EnergyUnit.BritishThermalUnitHour);
+                    MaxCombinaCapa.SetValue(douCombinaCapa, EnergyUnit.kBtu);
                 }
                 else
                 {
                     // Metric series keep the combination capacity scaled by ten, so it is divided
                     // by ten before being read as kcal/h; a stored 5000 becomes 500 kcal/h.
                     douCombinaCapa = douCombinaCapa / 10;
-                    MaxCombinaCapa.SetValue(douCombinaCapa, EnergyUnit.Kcal_h);
+                    MaxCombinaCapa.SetValue(douCombinaCapa, EnergyUnit.kW);
                 }
                 double userCapa = CurrentOutdoorDesign.OutdoorBaseInfoModel.m_BasicUnits.Sum(item => item.m_douCapa_C.CalcValue);  //当前设置的最大容量
 
@@ -320,21 +320,21 @@ namespace VRFSelector.ViewModel
                 // messages is shown for each confirm.
                 if (Convert.ToDouble(Precent) < LowerBound)
                 {
-                    mes.Add(MesType.MesBox, "ErrorMessage010");
+                    mes.Add(MesType.Error, "ErrorMessage010");
                     PageCommon.ShowEditOutdoorMsg(mes);
                     result = false;
                 }
                 //需求变更：最大値=设定的最大値
                 else if (Convert.ToDouble(Precent) > Upperbound)
                 {
-                    mes.Add(MesType.MesBox, "ErrorMessage013", Upperbound);
+                    mes.Add(MesType.Error, "ErrorMessage013", Upperbound);
                     PageCommon.ShowEditOutdoorMsg(mes);
                     result = false;
                 }
                 //判断输入的上限，是否小于之前能找到的最大组合能力（MaxCombinaCapa）
                 else if (MaxCombinaCapa.CalcValue != 0 && MaxCombinaCapa.CalcValue < userCapa)
                 {
-                    mes.Add(MesType.MesBox, "ErrorMessage015", MaxCombinaCapa.UIValue_Capa, VRFCommon.Units.UnitsSymbol.CapacitySymbol);
+                    mes.Add(MesType.Error, "ErrorMessage015", MaxCombinaCapa.UIValue_Capa, VRFCommon.Units.UnitsSymbol.CapacitySymbol);
                     PageCommon.ShowEditOutdoorMsg(mes);
                     result = false;
                 }
@@ -368,12 +368,12 @@ namespace VRFSelector.ViewModel
                 result = false;
             }
             //加热方案中检查热水机
-            if (dgnContext.m_FuncType == FuncType.HeatingAndHotWater)
+            if (dgnContext.m_FuncType == FuncType.HeatWater)
             {
                 if (!CurrentOutdoorDesign.WaterSystemDesignModel.IsSelectedHotWater &&
                     !CurrentOutdoorDesign.WaterSystemDesignModel.IsSelectedFloorHeating)
                 {
-                    mes.Add(MesType.MesBox, "Error042");
+                    mes.Add(MesType.Error, "Error042");
                     result = false;
                 }
                 if (!CheckHotWaterSatifyDesign(mes))
@@ -442,7 +442,7 @@ namespace VRFSelector.ViewModel
             // percentage, and this runs in both manual and automatic mode.
             if (CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound == null || CurrentOutdoorDesign.ManualSelectionBasicUnit.UpperBound == null)
             {
-                mes.Add(MesType.MesBox, "ErrorMessage010");
+                mes.Add(MesType.Error, "ErrorMessage010");
                 PageCommon.ShowEditOutdoorMsg(mes);
                 result = false;
             }
@@ -465,7 +465,7 @@ namespace VRFSelector.ViewModel
                     // capacity units, a total of 41 fails and 40 passes.
                     if (totalIduCapa.CalcValue > maxUnit.m_douUnitCapa.CalcValue * 4)
                     {
-                        mes.Add(MesType.MesBox, "ErrorMessage014", maxUnit.m_douUnitCapa.UIValue_Capa*4, VRFCommon.Units.UnitsSymbol.CapacitySymbol);
+                        mes.Add(MesType.Error, "ErrorMessage014", maxUnit.m_douUnitCapa.UIValue_Capa*4, VRFCommon.Units.UnitsSymbol.CapacitySymbol);
                         PageCommon.ShowEditOutdoorMsg(mes);
                         result = false;
                     }
@@ -647,7 +647,7 @@ namespace VRFSelector.ViewModel
             {
                 // System design mode keeps only series that support the canvas; other modes take
                 // every non-empty series list.
-                case SelectionDesignMode.System:
+                case SelectionDesignMode.Canvas:
                     foreach (string curKey in dicODUSeries.Keys)
                     {
                         if (dicODUSeries[curKey].Count > 0)
@@ -663,7 +663,7 @@ namespace VRFSelector.ViewModel
                         }
                     }
                     break;
-                case SelectionDesignMode.Normal:
+                case SelectionDesignMode.Process:
                 default:
                     foreach (string curKey in dicODUSeries.Keys)
                     {

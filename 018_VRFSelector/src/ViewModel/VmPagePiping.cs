@@ -131,7 +131,7 @@ namespace VRFSelector.ViewModel
             foreach (ProjectSystem item in currProject.m_ProjectSystem)
             {
                 //组合空调忽略掉
-                if (item.m_SelectorType == SelectorType.ModuleSelect)
+                if (item.m_SelectorType == SelectorType.RoofTop)
                     continue;
                 //将数据项封装起来
                 OutdoorPipingSys sys = GetSystem(item);
@@ -155,7 +155,7 @@ namespace VRFSelector.ViewModel
                                 ProjectSystem prj = item as ProjectSystem;
 
                                 //组合空调忽略掉
-                                if (prj.m_SelectorType == SelectorType.ModuleSelect)
+                                if (prj.m_SelectorType == SelectorType.RoofTop)
                                     continue;
 
                                 OutdoorPipingSys s = GetSystem(prj);

@@ -192,7 +192,7 @@ namespace VRFSelector.ViewModel
                                 SystemName = system.m_ODUName,
                                 Num = OutdoorUnits.Count + 1,
                                 SeriesID = odu.m_iSeriesID,
-                                IsVALVAFENWater = odu.m_ODUType.m_SeriesType == ODUSeriesType.VALVAFEN5M_W ? true : false
+                                IsVALVAFENWater = odu.m_ODUType.m_SeriesType == ODUSeriesType.Water ? true : false
                             });
                         }
                     }
@@ -200,12 +200,12 @@ namespace VRFSelector.ViewModel
                     foreach (SystemIDU idu in system.m_SysIDU)
                     {
                         //新风机
-                        if (idu.m_IDUInfo.m_IDUType == IDUType.PAU)
+                        if (idu.m_IDUInfo.m_IDUType == IDUType.FreshAir_D)
                         {
                             continue;
                         }
                         //一拖二
-                        else if (idu.m_IDUInfo.m_IDUType == IDUType.DoubleDucked && idu.m_IDUInfo.m_strModel.Contains("+"))
+                        else if (idu.m_IDUInfo.m_IDUType == IDUType.AHU && idu.m_IDUInfo.m_strModel.Contains("+"))
                         {
                             string[] arr = idu.m_IDUInfo.m_strModel.Split('+');
                             // The customer model is split the same way and indexed in parallel, so
@@ -348,7 +348,7 @@ namespace VRFSelector.ViewModel
 
                     #endregion
                 }
-                else if (system.m_SelectorType == SelectorType.AHU)
+                else if (system.m_SelectorType == SelectorType.Umatch)
                 {
                     #region 型机空调
                     foreach (SystemIDU item in system.m_SysIDU)
@@ -493,8 +493,8 @@ namespace VRFSelector.ViewModel
             UnitsList.RemoveAll(item => item.m_SelectorType == SelectorType.RoofTop);
             if (Type == 0)
             {
-                ListOrder.AddRange(UnitsList.FindAll(item => item.m_SelectorType == SelectorType.AHU));//AHU部分排序
-                UnitsList.RemoveAll(item => item.m_SelectorType == SelectorType.AHU);
+                ListOrder.AddRange(UnitsList.FindAll(item => item.m_SelectorType == SelectorType.Umatch));//AHU部分排序
+                UnitsList.RemoveAll(item => item.m_SelectorType == SelectorType.Umatch);
             }
             return ListOrder;
         }

@@ -189,7 +189,7 @@ namespace VRFSelector.ViewModel
             {
                 // When the option checked by getShow_Umatch is off, AHU is left out of the
                 // selection types, so it can be neither shown nor exported.
-                if (item == SelectorType.AHU && !configInfo.getShow_Umatch())
+                if (item == SelectorType.Umatch && !configInfo.getShow_Umatch())
                 {
                     // AHU 选型关闭的时候，不加载AHU的设备单价
                     continue;
@@ -225,7 +225,7 @@ namespace VRFSelector.ViewModel
                         // The series filter applies only to Unit and ComboUnit rows. Key "0" is
                         // the "all series" entry, so it lets every row through.
                         if (this.m_CurrentSeriesType != null
-                            && (specification[i].m_DevicePriceType == DevicePriceType.Unit || specification[i].m_DevicePriceType == DevicePriceType.ComboUnit)
+                            && (specification[i].m_DevicePriceType == DevicePriceType.ODU || specification[i].m_DevicePriceType == DevicePriceType.IDU)
                             && this.m_CurrentSeriesType.Key != "0"
                             && this.m_CurrentSeriesType.Key != specification[i].m_SeriesName)
                         {
@@ -237,11 +237,11 @@ namespace VRFSelector.ViewModel
                         switch (specification[i].m_DevicePriceType)
                         {
                             case DevicePriceType.Pipe:
-                            case DevicePriceType.AuxiliaryMaterial:
-                            case DevicePriceType.BendJoint:
-                            case DevicePriceType.PipingDim:
-                            case DevicePriceType.InstallMent:
-                            case DevicePriceType.HighBuildingConnectional:
+                            case DevicePriceType.CommunicationWire:
+                            case DevicePriceType.PowerCord:
+                            case DevicePriceType.HBWP:
+                            case DevicePriceType.HBST:
+                            case DevicePriceType.SSV:
                                 if (this.m_IsMetric)
                                 {
                                     specification[i].m_UnitStr = "/m";
@@ -310,8 +310,8 @@ namespace VRFSelector.ViewModel
         {
             switch ((DevicePriceType)this.m_CurrentDeviceType.EnumNum)
             {
-                case DevicePriceType.Unit:
-                case DevicePriceType.ComboUnit:
+                case DevicePriceType.ODU:
+                case DevicePriceType.IDU:
                     this.m_IsSeriesComboxEnable = true;
                     break;
                 default:
@@ -339,11 +339,11 @@ namespace VRFSelector.ViewModel
                     switch ((DevicePriceType)deviceType.EnumNum)
                     {
                         case DevicePriceType.Pipe:
-                        case DevicePriceType.AuxiliaryMaterial:
-                        case DevicePriceType.BendJoint:
-                        case DevicePriceType.PipingDim:
-                        case DevicePriceType.InstallMent:
-                        case DevicePriceType.HighBuildingConnectional:
+                        case DevicePriceType.CommunicationWire:
+                        case DevicePriceType.PowerCord:
+                        case DevicePriceType.HBWP:
+                        case DevicePriceType.HBST:
+                        case DevicePriceType.SSV:
                             if (this.m_IsMetric)
                             {
                                 text += "/m";
@@ -547,8 +547,8 @@ namespace VRFSelector.ViewModel
                 DataTable specification2 = new DataTable();
                 switch ((DevicePriceType)this.m_CurrentDeviceType.EnumNum)
                 {
-                    case DevicePriceType.Unit:
-                    case DevicePriceType.ComboUnit:
+                    case DevicePriceType.ODU:
+                    case DevicePriceType.IDU:
                         specification = DPHelper.GetSpecification((DevicePriceType)this.m_CurrentDeviceType.EnumNum, (SelectorType)this.m_CurrentSelectionType.EnumNum, this.m_IsMetric);
                         specification2 = DPHelper.GetSpecification((DevicePriceType)this.m_CurrentDeviceType.EnumNum, (SelectorType)this.m_CurrentSelectionType.EnumNum, !this.m_IsMetric);
                         break;
@@ -593,39 +593,39 @@ namespace VRFSelector.ViewModel
             string value = EscapeFilterValue(model);
             switch (devicePriceType)
             {
-                case DevicePriceType.Unit:
-                case DevicePriceType.ComboUnit:
-                case DevicePriceType.AHU:
-                case DevicePriceType.ModifyModel:
+                case DevicePriceType.ODU:
+                case DevicePriceType.IDU:
+                case DevicePriceType.HBG:
+                case DevicePriceType.HBWT:
                     result = $"UnitModel = '{value}'";
                     break;
-                case DevicePriceType.Mode:
+                case DevicePriceType.MEU:
                     result = $"ModeCvertModel = '{value}'";
                     break;
-                case DevicePriceType.OptionalController:
+                case DevicePriceType.CentralController:
                     result = $"OptionalController = '{value}'";
                     break;
                 case DevicePriceType.Controller:
                     result = $"ControlModel = '{value}'";
                     break;
-                case DevicePriceType.RefnetJoint:
+                case DevicePriceType.Branch:
                     result = $"BranchModel = '{value}'";
                     break;
-                case DevicePriceType.VarPipe:
+                case DevicePriceType.REPipe:
                     result = $"VarPipeModel = '{value}'";
                     break;
-                case DevicePriceType.PipingDim:
+                case DevicePriceType.HBWP:
                     result = $"PipingDim = '{value}'";
                     break;
                 case DevicePriceType.Pipe:
-                case DevicePriceType.BendJoint:
-                case DevicePriceType.ControllerCable:
-                case DevicePriceType.InstallMent:
-                case DevicePriceType.OptionalControllerAPPInterface:
-                case DevicePriceType.HighBuildingConnectional:
+                case DevicePriceType.PowerCord:
+                case DevicePriceType.CommunicationWire:
+                case DevicePriceType.HBST:
+                case DevicePriceType.SA:
+                case DevicePriceType.SSV:
                 case DevicePriceType.Refrigerant:
                 case DevicePriceType.Accessories:
-                case DevicePriceType.News:
+                case DevicePriceType.EXV:
                     result = $"Model = '{value}'";
                     break;
             }

@@ -846,7 +846,7 @@ namespace VRFSelector.ViewModel
                     // Normal, ceiling and wall-mounted units go to IDUSystem, fresh-air units
                     // (FUSA and HRV) go to NewWindSystem, and AHU kits go to AHUKITSystem. Other
                     // types are left out of this section.
-                    if (idu.m_IDUInfo.m_IDUType == IDUType.NormalIDU || idu.m_IDUInfo.m_IDUType == IDUType.Ceiling || idu.m_IDUInfo.m_IDUType == IDUType.IndoorWallMounted)
+                    if (idu.m_IDUInfo.m_IDUType == IDUType.NormalIDU || idu.m_IDUInfo.m_IDUType == IDUType.Duct || idu.m_IDUInfo.m_IDUType == IDUType.Umatch)
                     {
                         IDUSystem idusystem = new IDUSystem();
                         idusystem.strIdusModel = idu.m_IDUInfo.m_strModelCustomer;
@@ -863,7 +863,7 @@ namespace VRFSelector.ViewModel
                         idusystem.strSystemDIYName = idu.m_IDUName;
                         modelSystem.IDUSystem.Add(idusystem);
                     }
-                    else if (idu.m_IDUInfo.m_IDUType == IDUType.FUSA || idu.m_IDUInfo.m_IDUType == IDUType.HRV)
+                    else if (idu.m_IDUInfo.m_IDUType == IDUType.FreshAir_X || idu.m_IDUInfo.m_IDUType == IDUType.FreshAir_D)
                     {
                         NewWindSystem windSystem = new NewWindSystem();
                         windSystem.strIdusModel = idu.m_IDUInfo.m_strModelCustomer;
@@ -1008,7 +1008,7 @@ namespace VRFSelector.ViewModel
                     HeatWater_GeneratorPipingSys hwGenSys = PipingSys as HeatWater_GeneratorPipingSys;
                     // A generator system whose outdoor side is a water-source translator uses the
                     // Piping4 layout. Other generator systems use Piping3.
-                    if (hwGenSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.WaterSource_TranslatorSys)
+                    if (hwGenSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HW_S2)
                     {
                         pipe = GetPiping4Info(hwGenSys);
                     }
@@ -1261,7 +1261,7 @@ namespace VRFSelector.ViewModel
                                 piping.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxInnPipeLen:
+                            case CheckType.FarestIDU_NearestIDU_From_FirstBranch:
                                 piping.Idus_PipeLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxLenth_M = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1338,7 +1338,7 @@ namespace VRFSelector.ViewModel
                                 piping.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                                 break;
-                            case CheckType.MaxInnPipeLen:
+                            case CheckType.FarestIDU_NearestIDU_From_FirstBranch:
                                 piping.Idus_PipeLength = item.m_Limit.UIValue.ToString();
                                 piping.MaxLenth_M = item.m_Actual.UIValue.ToString();
                                 break;
@@ -1577,7 +1577,7 @@ namespace VRFSelector.ViewModel
                         piping4.Ouds_Idus_EquivalentLength = item.m_Limit.UIValue.ToString();
                         piping4.MaxOdusToidus_F = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxInnPipeLen:
+                    case CheckType.FarestIDU_NearestIDU_From_FirstBranch:
                         piping4.len_farIdus_CloseIdus = item.m_Limit.UIValue.ToString();
                         piping4.IdusLengthGap = item.m_Actual.UIValue.ToString();
                         break;
@@ -1611,7 +1611,7 @@ namespace VRFSelector.ViewModel
                         piping4.len_idus_closeBranch = item.m_Limit.UIValue.ToString();
                         piping4.dMaxLengthBetweenIdacAndBranch = item.m_Actual.UIValue.ToString();
                         break;
-                    case CheckType.MaxPipeLenReal_Gen_Ex_Indoor:
+                    case CheckType.ConnGeneratorTotalLength:
                         piping4.AllGeneratorPipeLength = item.m_Limit.UIValue.ToString();
                         piping4.AllGeneratorLen = item.m_Actual.UIValue.ToString();
                         break;

@@ -186,7 +186,7 @@ namespace VRFSelector.ViewModel
         private void GetAllIUDsControlPlan()
         {
             AllIUDsControlPlan.Clear();
-            AreaCode areaCode = ProjectHelper.GetCurrArea();
+            var areaCode = ProjectHelper.GetCurrArea();
             foreach (ProjectSystem sys in project.m_ProjectSystem)
             {
                 foreach (var IDU in sys.m_SysIDU)
@@ -246,7 +246,7 @@ namespace VRFSelector.ViewModel
         public void ReloadIDUController()
         {
             AllIUDsControlPlan.Clear();
-            AreaCode areaCode = ProjectHelper.GetCurrArea();
+            var areaCode = ProjectHelper.GetCurrArea();
             foreach (ProjectSystem sys in project.m_ProjectSystem)
             {
                 foreach (var IDU in sys.m_SysIDU)
@@ -334,7 +334,7 @@ namespace VRFSelector.ViewModel
             {
                 //获取所有系统室内机线控器方案
                 AllIUDsControlPlan.Clear();
-                AreaCode areaCode = ProjectHelper.GetCurrArea();
+                var areaCode = ProjectHelper.GetCurrArea();
 
                 // The non-"all" path lists only units of the current outdoor system that also
                 // appear in its wiring view, and it rebuilds AllIUDsControlPlan from just those
@@ -895,9 +895,9 @@ namespace VRFSelector.ViewModel
                 // Wireless and unlisted types do not count toward the wired limit.
                 switch (controller.m_ControllerType)
                 {
-                    case ControllerType.Basic:
-                    case ControllerType.Public:
-                    case ControllerType.Group:
+                    case ControllerType.XK:
+                    case ControllerType.DB:
+                    case ControllerType.LC:
                         result = result + 1;
                         break;
                     case ControllerType.YK:
@@ -1066,9 +1066,9 @@ namespace VRFSelector.ViewModel
                     // Only wired types are passed on, so only they decide group membership below.
                     switch (controller.m_ControllerType)
                     {
-                        case ControllerType.Basic:
-                        case ControllerType.Public:
-                        case ControllerType.Group:
+                        case ControllerType.XK:
+                        case ControllerType.DB:
+                        case ControllerType.LC:
                             lstControllers.Add(controller.Guid_New);
                             break;
                         case ControllerType.YK:

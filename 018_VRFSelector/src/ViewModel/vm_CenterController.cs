@@ -172,7 +172,7 @@ namespace VRFSelector.ViewModel
                             // Indexes the first IDU, so a wired system with no IDUs throws here. A
                             // system whose first IDU has a RoofTop controller is shown as locked
                             // to that controller.
-                            if((system.m_SysIDU[0].m_obController.Count>0) && (system.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.RoofTop))
+                            if((system.m_SysIDU[0].m_obController.Count>0) && (system.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.GC))
                             {
                                 outdoorCenCtrl.IsUnClick = true;
                                 outdoorCenCtrl.Sys_Guid = system.m_GuidSelf;
@@ -185,7 +185,7 @@ namespace VRFSelector.ViewModel
                             outdoorCenCtrl.TotalOfIduCounts = system.m_SysIDU.Count;
                             switch (system.m_SelectorType)
                             {
-                                case SelectorType.IDU:
+                                case SelectorType.VRF:
                                     if (system.m_WringSys.m_LocalGateway != null)
                                     {
                                         outdoorCenCtrl.CtrlImage = system.m_WringSys.m_LocalGateway.m_PicName;
@@ -232,7 +232,7 @@ namespace VRFSelector.ViewModel
             MCtrlGroupScadaID.Ctrl_Guid = system.m_GuidSelf;
             switch (system.m_SelectorType)
             {
-                case SelectorType.IDU:
+                case SelectorType.VRF:
                     MCtrlGroupScadaID.CtrlImage = "indoor";
                     MCtrlGroupScadaID.CtrlName = null;
                     break;
@@ -288,7 +288,7 @@ namespace VRFSelector.ViewModel
                                 controlGroup.DelController();
                             }
                             break;
-                        case SelectorType.IDU:
+                        case SelectorType.VRF:
                             break;
                         case SelectorType.RoofTop:
                             break;
@@ -516,7 +516,7 @@ namespace VRFSelector.ViewModel
 
                     switch (ODUInfo.m_SelectorType)
                     {
-                        case SelectorType.IDU:
+                        case SelectorType.VRF:
                             // IDU-type systems show their local controller if one is stored, and
                             // otherwise a generic "IDU:" label.
                             if (odU.m_LoaclController != null)
@@ -625,7 +625,7 @@ namespace VRFSelector.ViewModel
 
             // A RoofTop system whose first IDU carries a RoofTop controller is bound 1:1 to that
             // controller. It is marked unclickable so no other controller can be chosen for it.
-            if (outdoor.m_SelectorType == SelectorType.RoofTop && system.m_SysIDU[0].m_obController.Count(item => item.m_ControllerType == ControllerType.RoofTop) > 0)
+            if (outdoor.m_SelectorType == SelectorType.RoofTop && system.m_SysIDU[0].m_obController.Count(item => item.m_ControllerType == ControllerType.GC) > 0)
             {
                 VRFModel.BMS.Controller roofTopController = system.m_SysIDU[0].m_obController[0];
 
@@ -636,7 +636,7 @@ namespace VRFSelector.ViewModel
                 outdoor.CtrlName = roofTopController.m_ModelCustomer;
             }
             
-            if(system.m_SelectorType==SelectorType.IDU)
+            if(system.m_SelectorType==SelectorType.VRF)
             {
                 outdoor.CtrlImage = "indoor";
                 outdoor.CtrlName = "";
@@ -683,7 +683,7 @@ namespace VRFSelector.ViewModel
                 Vm_AddOutdoorCenCtrl(group.m_GuidSelf, outdoor);
                 switch (outdoor.m_SelectorType)
                 {
-                    case SelectorType.IDU:
+                    case SelectorType.VRF:
                         outdoor.CtrlName = "IDU:" + outdoor.IduCounts;
                         break;
                     case SelectorType.Umatch:
@@ -814,7 +814,7 @@ namespace VRFSelector.ViewModel
                 {
                     switch (bMS_ODU.m_ODUSys.m_SelectorType)
                     {
-                        case SelectorType.IDU:
+                        case SelectorType.VRF:
                             if (controller.IsVRF == false)
                             {
                                 PageCommon.ShowMsg(string.Format(LanguageHelper.GetControlLanguage("M40017"),
@@ -853,7 +853,7 @@ namespace VRFSelector.ViewModel
                             // counts. A RoofTop system with no IDU or no controller throws here. A
                             // system already bound to a RoofTop controller cannot also take a
                             // group controller.
-                            if (bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.RoofTop)
+                            if (bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.GC)
                             {
                                 PageCommon.ShowMsg(string.Format(LanguageHelper.GetControlLanguage("W17011"),
                                     bMS_ODU.m_ODUSys.m_ODUName + ":" + bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ModelCustomer));
@@ -1051,7 +1051,7 @@ namespace VRFSelector.ViewModel
                 {
                     switch (oDU.m_ODUSys.m_SelectorType)
                     {
-                        case SelectorType.IDU:
+                        case SelectorType.VRF:
                             break;
                         case SelectorType.Umatch:
                         case SelectorType.RoofTop:
@@ -1381,8 +1381,8 @@ namespace VRFSelector.ViewModel
                 // A group counts as having a central controller only when its model string is set.
                 // An empty CentralizedCtrlModel is how "no controller" is represented throughout.
                 bool includeController = ctrlGroupScadaID.CentralizedCtrlModel.Model == null ? false : true;
-                List<OutdoorCenCtrl> list = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType == SelectorType.IDU).ToList();
-                List<OutdoorCenCtrl> list2 = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType != SelectorType.IDU).ToList();
+                List<OutdoorCenCtrl> list = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType == SelectorType.VRF).ToList();
+                List<OutdoorCenCtrl> list2 = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType != SelectorType.VRF).ToList();
                 //初始化组名
                 Y3 = InitGroupName(Y2, Y3, ctrlGroupScadaID.Ctrl_GroupName);
 
@@ -1886,7 +1886,7 @@ namespace VRFSelector.ViewModel
 
             switch (outdoorCenCtrl.m_SelectorType)
             {
-                case SelectorType.IDU:
+                case SelectorType.VRF:
                     system.IsVRF = true;
                     break;
                 case SelectorType.Umatch:

@@ -606,7 +606,7 @@ namespace VRFSelector.View.Dialog
 
                 vmOdr.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Clear();
 
-                var outdoorSeri = vmOdr.GetOutdoorSeries(vm.CurrentSelectIndoor.OutdoorType.Name, vm.CurrentSelectIndoor.Power, VRFCommon.SelectorType.RoofTop, VRFModel.Enum.RefrigerantType.HFC);
+                var outdoorSeri = vmOdr.GetOutdoorSeries(vm.CurrentSelectIndoor.OutdoorType.Name, vm.CurrentSelectIndoor.Power, VRFCommon.SelectorType.RoofTop, VRFModel.Enum.RefrigerantType.R410A);
                 foreach (var item in outdoorSeri)
                 {
                     vmOdr.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeriesCollection.Add(item);
@@ -651,7 +651,7 @@ namespace VRFSelector.View.Dialog
             switch (iduType)
             {
                 // Only rooftop units show the static pressure field.
-                case VRFModel.Enum.IDUType.ROOFTOP:
+                case VRFModel.Enum.IDUType.AHU:
                     panStaticPressure.Visibility = Visibility.Visible;
                     break;
                 default:

@@ -48,7 +48,7 @@ namespace VRFSelector.View.Dialog
             }
             else
             {
-                WinCopyIndoor.Title = LanguageHelper.GetResourcesValue("W12010");        
+                WinCopyIndoor.Title = LanguageHelper.GetControlLanguage("W12010");        
                 TxtSysName.Text = sysName;
                 AddSysCount.Text = "1";
 

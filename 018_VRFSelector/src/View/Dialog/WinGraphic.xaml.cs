@@ -65,7 +65,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Config, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
 
@@ -109,7 +109,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Config, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
         }
     }

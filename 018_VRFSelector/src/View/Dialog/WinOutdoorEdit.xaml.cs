@@ -86,7 +86,7 @@ namespace VRFSelector.View.Dialog
 
             // The Submittal button appears only in the Change area, and only when the
             // configuration enables it.
-            if (PageConst.ProjectHelper.GetCurrArea() == VRFModel.Enum.Area.Change)
+            if (PageConst.ProjectHelper.GetCurrArea() == VRFModel.Enum.Area.North_American)
             {
                 if (configInfo.getShowSubmittal())
                     SubmittalPanel.Visibility = System.Windows.Visibility.Visible;
@@ -202,7 +202,7 @@ namespace VRFSelector.View.Dialog
         {
             if (!string.IsNullOrEmpty(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.JalsatoOutdoorName))
             {
-                if (PageConst.ProjectDesignMode == SelectionDesignMode.None)
+                if (PageConst.ProjectDesignMode == SelectionDesignMode.Process)
                 {
                     UcOutDoorDesign.BtnXRZModelDesign.Visibility = System.Windows.Visibility.Visible;
                 }
@@ -907,7 +907,7 @@ namespace VRFSelector.View.Dialog
                 {
                     if (!string.IsNullOrEmpty(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.JalsatoOutdoorName))
                     {
-                        if (PageConst.ProjectDesignMode == SelectionDesignMode.None)
+                        if (PageConst.ProjectDesignMode == SelectionDesignMode.Process)
                         {
                             UcOutDoorDesign.BtnXRZModelDesign.Visibility = System.Windows.Visibility.Visible;
                         }
@@ -1099,7 +1099,7 @@ namespace VRFSelector.View.Dialog
                     {
                         if (!string.IsNullOrEmpty(vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.JalsatoOutdoorName))
                         {
-                            if (PageConst.ProjectDesignMode == SelectionDesignMode.None)
+                            if (PageConst.ProjectDesignMode == SelectionDesignMode.Process)
                             {
                                 UcOutDoorDesign.BtnXRZModelDesign.Visibility = System.Windows.Visibility.Visible;
                             }
@@ -1181,7 +1181,7 @@ namespace VRFSelector.View.Dialog
 
                         if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries != null && vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.IsXRZ)
                         {
-                            if (PageConst.ProjectDesignMode == SelectionDesignMode.None)
+                            if (PageConst.ProjectDesignMode == SelectionDesignMode.Process)
                             {
                                 UcOutDoorDesign.BtnXRZModelDesign.Visibility = System.Windows.Visibility.Visible;
                             }

@@ -72,16 +72,15 @@ namespace VRFSelector.View.Dialog
                     var project = PageConst.ProjectHelper.GetCurrProject();
 
                     var name = string.Format("Autosave-[{0}]-[{1}].vrfx",
-                    project.m_ProjectContext.m_ProjectInfo.m_ProjectName,
+                    project?.m_ProjectContext.m_ProjectInfo.m_ProjectName,
                     DateTime.Now.ToString("yyyyMMddHHmmss"));
 
                     //缓存文件保存的默认路径
                     PageConst.SavingPath = System.IO.Path.Combine(PageConst.PreferenceUnitsModel.PreferenceInfo.Views.SavePath, name);
+                    MainWindow mainWindow = new MainWindow();
                     PageConst.MainPage.InitSavingTimer();
 
                     UpdateSoft();
-
-                    MainWindow mainWindow = new MainWindow();
 
                     PageCommon.Show(mainWindow);
 
@@ -214,7 +213,7 @@ namespace VRFSelector.View.Dialog
                     }
                     catch (Exception ex)
                     {
-                        VRFHelper.Logger.Log(LogType.System, LanguageHelper.GetControlLanguage("G10004") + ex.ToString() + ex.StackTrace);
+                        VRFHelper.Logger.Log(LogType.Error, LanguageHelper.GetControlLanguage("G10004") + ex.ToString() + ex.StackTrace);
                         return;
                     }
 

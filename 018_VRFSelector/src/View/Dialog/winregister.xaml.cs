@@ -94,7 +94,7 @@ namespace VRFSelector.View.Dialog
             }
             catch (System.Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.System, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 throw;
             }
         }

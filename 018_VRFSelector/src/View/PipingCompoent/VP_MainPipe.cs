@@ -146,7 +146,7 @@ namespace VRFSelector.View.PipingCompoent
             string strDiameter = string.Empty;
 
             //管路尺寸标识单位
-            if (UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.ND)
+            if (UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Fraction)
             {
                 // A size of "0" means that line is absent and its part is left out, e.g. only
                 // liquid, or low gas and liquid.

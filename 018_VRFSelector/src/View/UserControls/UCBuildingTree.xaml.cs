@@ -639,7 +639,7 @@ namespace VRFSelector.View.UserControls
                             item.m_RoomInfo.m_InstallHeight = dialog.InstellHeight;
                             // The duct outlet height is written only for HX units; other types
                             // keep their current value.
-                            if (item.m_IDU.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.HX)
+                            if (item.m_IDU.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.Duct)
                             {
                                 item.m_RoomInfo.m_DuctOutletHeight = dialog.ductOutletHeight;
                             }

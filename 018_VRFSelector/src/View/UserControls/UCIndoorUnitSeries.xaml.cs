@@ -87,7 +87,7 @@ namespace VRFSelector.View.UserControls
             Units = PageConst.PreferenceUnitsModel.PreferenceInfo.Units;
             // The data sheet panel shows only in the debug area and only when configuration allows
             // it; every other area always hides it.
-            if(ProjectHelper.GetCurrArea()==VRFModel.Enum.Area.DebugArea)
+            if(ProjectHelper.GetCurrArea()==VRFModel.Enum.Area.North_American)
             {
                 if(configInfo.getShowSubmittal())
                 {
@@ -206,7 +206,7 @@ namespace VRFSelector.View.UserControls
             {
                 //绝大部分IDU为5列
                 //特殊的为6列
-                if (currentIndoorSeries.IduType == VRFModel.Enum.IDUType.ConcealedUnit || currentIndoorSeries.IduType == VRFModel.Enum.IDUType.MiniAhu)
+                if (currentIndoorSeries.IduType == VRFModel.Enum.IDUType.Duct || currentIndoorSeries.IduType == VRFModel.Enum.IDUType.Umatch_Duct)
                 {
                     this.InitNormalIndoorList();
                     // Concealed units and mini AHUs get a sixth column for external static

@@ -424,11 +424,11 @@ namespace VRFSelector.View.UserControls
             {
                 if (ex.Message == "W14058")
                 {
-                    mes.Add(VRFModel.Enum.MesType.UI, "W14058");
+                    mes.Add(VRFModel.Enum.MesType.Error, "W14058");
                 }
                 else
                 {
-                    mes.Add(VRFModel.Enum.MesType.UI, "W14048");
+                    mes.Add(VRFModel.Enum.MesType.Error, "W14048");
                 }
                 VRFSelector.Common.PageCommon.ShowEditOutdoorMsg(mes);
                 // Disabling the button blocks both the apply click and Confirm until the text

@@ -44,15 +44,15 @@ namespace VRFSelector.View.UserControls
             PreferenceUnits Unit = PageConst.PreferenceUnitsModel.PreferenceInfo.Units;
             // For other selector types the label stays empty, since this constructor does not set
             // it.
-            if (odusys.m_SelectorType == SelectorType.LinkageCool || odusys.m_SelectorType == SelectorType.HeatRecovery)
+            if (odusys.m_SelectorType == SelectorType.Umatch || odusys.m_SelectorType == SelectorType.VRF)
             {
                 TbWringLength.Text = VRFSelector.Common.LanguageHelper.GetControlLanguage("W17003");  //Wring Total Length
             }
-            else if (odusys.m_SelectorType == SelectorType.DXFresh)
+            else if (odusys.m_SelectorType == SelectorType.RoofTop)
             {
                 TbWringLength.Text = VRFSelector.Common.LanguageHelper.GetControlLanguage("W17007");  //Heater Total Length
             }
-            if (odusys.m_SelectorType == SelectorType.HeatRecovery)
+            if (odusys.m_SelectorType == SelectorType.VRF)
             {
                 // 30 is in calculation units; UIValue converts it to the preferred unit shown
                 // beside it.

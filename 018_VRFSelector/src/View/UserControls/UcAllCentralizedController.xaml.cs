@@ -40,11 +40,11 @@ namespace VRFSelector.View.UserControls
                 case VRFCommon.SelectorType.VRF:  //VRF
                     VRF_Port.Visibility = Visibility.Visible;
                     break;
-                case VRFCommon.SelectorType.ComMultiAhu:
+                case VRFCommon.SelectorType.Umatch:
                     VRF_Port.Visibility = Visibility.Collapsed;
                     COM2.Visibility = Visibility.Visible;
                     break;
-                case VRFCommon.SelectorType.ComMultiFresh:
+                case VRFCommon.SelectorType.RoofTop:
                     VRF_Port.Visibility = Visibility.Collapsed;
                     COM2.Visibility = Visibility.Collapsed;
                     break;

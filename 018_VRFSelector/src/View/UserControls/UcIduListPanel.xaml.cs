@@ -20,13 +20,13 @@ namespace VRFSelector.View.UserControls
                     IDU_Port.Visibility = Visibility.Visible;
                     COM_Port.Visibility = Visibility.Collapsed;
                     break;
-                case VRFCommon.SelectorType.ComMultiAhu:
+                case VRFCommon.SelectorType.Umatch:
                     IDU_Port.Visibility = Visibility.Collapsed;
                     COM_Port.Visibility = Visibility.Visible;
                     // Multi-AHU units use two COM ports; fresh-air units use only the first.
                     COM2.Visibility = Visibility.Visible;
                     break;
-                case VRFCommon.SelectorType.ComMultiFresh:
+                case VRFCommon.SelectorType.RoofTop:
                     IDU_Port.Visibility = Visibility.Collapsed;
                     COM_Port.Visibility = Visibility.Visible;
                     COM2.Visibility = Visibility.Collapsed;

@@ -171,7 +171,7 @@ namespace VRFSelector.ViewModel.Logic
             {
                 // Only AHU_unmatch units take a pressure range. Other UmatchIDU types keep the
                 // default, not "/".
-                if (baseIdu.m_IDUType == IDUType.AHU_unmatch)
+                if (baseIdu.m_IDUType == IDUType.Umatch_Duct)
                 {
                     UmatchIDU idu = baseIdu as UmatchIDU;
                     indoor.PressureRange = idu.m_strAllowPressureRange;
@@ -235,7 +235,7 @@ namespace VRFSelector.ViewModel.Logic
 
             // Only VALVAFEN5M and Multi carry outdoor and indoor types, power, and full design
             // conditions. Other selectors get empty objects, so bindings never see null.
-            if (systemIdu.m_SelectorType == SelectorType.VALVAFEN5M || systemIdu.m_SelectorType == SelectorType.Multi)
+            if (systemIdu.m_SelectorType == SelectorType.RoofTop || systemIdu.m_SelectorType == SelectorType.Umatch)
             {
                 idu.OutdoorType = new OduType();
                 idu.OutdoorType.Name = systemIdu.OutdoorType;
@@ -347,7 +347,7 @@ namespace VRFSelector.ViewModel.Logic
                 }
             }
             else
-                if (baseIdu.m_IDUType == VRFModel.Enum.IDUType.UnitMix)
+                if (baseIdu.m_IDUType == VRFModel.Enum.IDUType.AHU)
                 {
                     return;
                 }
@@ -394,15 +394,15 @@ namespace VRFSelector.ViewModel.Logic
                 VRFModel.Enum.RefrigerantType t = dicIDUSeries[key][0].m_IDUSeriesType.m_RefrigerantType;
                 switch (t)
                 {
-                    case RefrigerantType.R22:
+                    case RefrigerantType.R32:
                     case RefrigerantType.R410A:
                         if (dicIDUSeries[key][0].m_IDUSeriesType.m_RefrigerantType == refType && dicIDUSeries[key][0].m_SelectorType == selectType)
                             return true;
                         break;
-                    case RefrigerantType.HC:
+                    case RefrigerantType.R401AorR32:
                         {
                             if (dicIDUSeries[key][0].m_SelectorType == selectType)
-                                if (refType == RefrigerantType.R22 || refType == RefrigerantType.R410A)
+                                if (refType == RefrigerantType.R32 || refType == RefrigerantType.R410A)
                                     return true;
                         } break;
                 }
@@ -433,14 +433,14 @@ namespace VRFSelector.ViewModel.Logic
                     VRFModel.Enum.RefrigerantType t = tmp.m_IDUSeriesType.m_RefrigerantType;
                     switch (t)
                     {
-                        case RefrigerantType.R22:
+                        case RefrigerantType.R32:
                         case RefrigerantType.R410A:
                             
                                 if (tmp.m_IDUSeriesType.m_RefrigerantType == refType)
                                     list = tmpList;
                                 break;
-                        case RefrigerantType.HC:
-                                if (refType == RefrigerantType.R22 || refType == RefrigerantType.R410A)
+                        case RefrigerantType.R401AorR32:
+                                if (refType == RefrigerantType.R32 || refType == RefrigerantType.R410A)
                                     list = tmpList;
                                 break;
                     }
@@ -467,9 +467,9 @@ namespace VRFSelector.ViewModel.Logic
                     case VRFModel.Enum.IDUType.NormalIDU:
                         idu = this.GetNormalSeriesByKey(key);
                         break;
-                    case VRFModel.Enum.IDUType.AHU_unmatch:
-                    case VRFModel.Enum.IDUType.SUB:
-                    case VRFModel.Enum.IDUType.RoofTop:
+                    case VRFModel.Enum.IDUType.Umatch_Duct:
+                    case VRFModel.Enum.IDUType.Umatch:
+                    case VRFModel.Enum.IDUType.Umatch_FC:
                         idu = this.GetUmatchSeriesByKey(key);
                         break;
                 }
@@ -498,11 +498,11 @@ namespace VRFSelector.ViewModel.Logic
                         break;
                     case VRFModel.Enum.IDUType.NewFreshAir:
                     case VRFModel.Enum.IDUType.NormalIDU:
-                    case VRFModel.Enum.IDUType.ERV:
-                    case VRFModel.Enum.IDUType.UnitMix:
-                    case VRFModel.Enum.IDUType.AHU_unmatch:
-                    case VRFModel.Enum.IDUType.SUB:
-                    case VRFModel.Enum.IDUType.RoofTop:
+                    case VRFModel.Enum.IDUType.XRZ:
+                    case VRFModel.Enum.IDUType.AHU:
+                    case VRFModel.Enum.IDUType.Umatch_Duct:
+                    case VRFModel.Enum.IDUType.Umatch:
+                    case VRFModel.Enum.IDUType.Umatch_FC:
                     default:
                         idu = this.GetNormalSeriesByKey(key);
                         break;
@@ -582,7 +582,7 @@ namespace VRFSelector.ViewModel.Logic
 
 
             // 当机型在各系列是通用时、后台管理输入也会重复，根据容调公式，由小到大排序
-            if (seriesItem.m_SelectorType == SelectorType.Multi)
+            if (seriesItem.m_SelectorType == SelectorType.Umatch)
             {
                 GroupbyCapSwitch(indoorList);
             }
@@ -631,9 +631,9 @@ namespace VRFSelector.ViewModel.Logic
             {
                 case VRFModel.Enum.IDUType.NormalIDU:
                 case VRFModel.Enum.IDUType.Duct:
-                case VRFModel.Enum.IDUType.AHU_unmatch:
-                case VRFModel.Enum.IDUType.SUB:
-                case VRFModel.Enum.IDUType.RoofTop:
+                case VRFModel.Enum.IDUType.Umatch_Duct:
+                case VRFModel.Enum.IDUType.Umatch:
+                case VRFModel.Enum.IDUType.Umatch_FC:
                     return IndoorSeriesTypeEnum.NormalIndoorUnit;
                 case VRFModel.Enum.IDUType.FreshAir_D:
                 case VRFModel.Enum.IDUType.FreshAir_X:
@@ -674,13 +674,13 @@ namespace VRFSelector.ViewModel.Logic
             {
                 // VALVAFEN5 and VALVAFEN5M use the high-speed airflow, and Multi uses m_WindVol_SS. Any
                 // other selector gives "N/A" even when the list has models.
-                if (type == SelectorType.VALVAFEN5 || type == SelectorType.VALVAFEN5M)
+                if (type == SelectorType.VRF || type == SelectorType.RoofTop)
                 {
                     double min = _indoorList.Min(p => p.m_WindVol_H.UIValue);
                     double max = _indoorList.Max(p => p.m_WindVol_H.UIValue);
                     return min.ToString() + " ~ " + max.ToString();
                 }
-                else if (type == SelectorType.Multi)
+                else if (type == SelectorType.Umatch)
                 {
                     double min = _indoorList.Min(p => p.m_WindVol_SS.UIValue);
                     double max = _indoorList.Max(p => p.m_WindVol_SS.UIValue);
@@ -771,12 +771,12 @@ namespace VRFSelector.ViewModel.Logic
                                 break;
                             }
                         case IDUType.Duct:
-                        case IDUType.AHU_unmatch:
+                        case IDUType.Umatch_Duct:
                             {
                                 // For VALVAFEN5M the unit is read as RoofTop, and for any other
                                 // selector as Duct. The "as" cast yields null for a different
                                 // type, so the member access would throw NullReferenceException.
-                                string optionalPressure = type == SelectorType.VALVAFEN5M ? (indoorSeries as RoofTop).m_strOptionalPressure : (indoorSeries as Duct).m_strOptionalPressure;
+                                string optionalPressure = type == SelectorType.RoofTop ? (indoorSeries as RoofTop).m_strOptionalPressure : (indoorSeries as Duct).m_strOptionalPressure;
                                 if (optionalPressure == null || !optionalPressure.Contains('~'))
                                     break;
                                 // The string must split into at least two parts around '~'. Only
@@ -972,7 +972,7 @@ namespace VRFSelector.ViewModel.Logic
                         }
                         // An UmatchIDU gets a pressure range only when it is AHU_unmatch.
                         // Otherwise the field keeps its default.
-                        if (tmpIndoorSeries.m_IDUType == IDUType.AHU_unmatch)
+                        if (tmpIndoorSeries.m_IDUType == IDUType.Umatch_Duct)
                         {
                             _indoor.PressureRange = tmpIndoorSeries.m_strAllowPressureRange;
                         }

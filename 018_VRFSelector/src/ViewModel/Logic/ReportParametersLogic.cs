@@ -253,7 +253,7 @@ namespace VRFSelector.ViewModel.Logic
                         {
                             // The current area is fetched again on every row, so a region change
                             // after construction still applies here.
-                            if (!(VRFProject.ProjectContainerHelpr.GetInstance().GetCurrArea() == Area.Japan))
+                            if (!(VRFProject.ProjectContainerHelpr.GetInstance().GetCurrArea() == Area.Asia))
                             {
                                 if (ReflashDataTble(item)) { continue; }
                             }

@@ -88,15 +88,15 @@ namespace VRFSelector.ViewModel.Manager
                         // refrigerant value on the unit is never listed.
                         switch (item.IndoorModel.m_RefrigerantSelected)
                         {
-                            case RefrigerantType.DirectExpansion:
-                            case RefrigerantType.FloodedEvaporator:
+                            case RefrigerantType.R410A:
+                            case RefrigerantType.R32:
                                 if (item.IndoorModel.m_RefrigerantSelected == RefType)
                                 {
                                     indoorCollection.Add(item);
                                 }
                                 break;
-                            case RefrigerantType.Both:
-                                if (RefType == RefrigerantType.FloodedEvaporator || RefType == RefrigerantType.DirectExpansion)
+                            case RefrigerantType.R401AorR32:
+                                if (RefType == RefrigerantType.R32 || RefType == RefrigerantType.R410A)
                                 {
                                     indoorCollection.Add(item);
                                 }

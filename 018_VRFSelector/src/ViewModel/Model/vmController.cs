@@ -254,9 +254,9 @@ namespace VRFSelector.ViewModel.Model
                         // and any other types are left out.
                         n = CurrentIDU.m_obController.Count(p => p.m_ControllerType == VRFModel.Enum.ControllerType.XK
                         || p.m_ControllerType == VRFModel.Enum.ControllerType.LC
-                        || p.m_ControllerType == VRFModel.Enum.ControllerType.Malfunction
-                        || p.m_ControllerType == VRFModel.Enum.ControllerType.COMMON
-                        || p.m_ControllerType == VRFModel.Enum.ControllerType.Gateway
+                        || p.m_ControllerType == VRFModel.Enum.ControllerType.VA
+                        || p.m_ControllerType == VRFModel.Enum.ControllerType.DB
+                        || p.m_ControllerType == VRFModel.Enum.ControllerType.GC
                         );
                     }
                 }
@@ -301,7 +301,7 @@ namespace VRFSelector.ViewModel.Model
                         // The replacement is inserted after the controllers whose type is not
                         // Entire (counted after the old copy is removed). With three non-Entire
                         // items and one Entire item, it lands at index 3.
-                        currentIDU.ControllerCollection.Insert(currentIDU.ControllerCollection.Count(item => item.m_ControllerType != ControllerType.Entire), wring.CloneObject());
+                        currentIDU.ControllerCollection.Insert(currentIDU.ControllerCollection.Count(item => item.m_ControllerType != ControllerType.YK), wring.CloneObject());
                     }
                     
                 }
@@ -404,43 +404,43 @@ namespace VRFSelector.ViewModel.Model
             // The message is reset, so an empty string comes back when the check passes.
             mes = "";
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
+            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
             int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
+            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
             int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
             // The checks run against the selection as it stands before the new controller of the
             // given type is added. Only the first rule that fails reports a message.
             VRFCommon.SelectorType currentType = currentSystem.m_SelectorType;
             switch(currentType)
             {
-                case VRFCommon.SelectorType.Dry:
+                case VRFCommon.SelectorType.Umatch:
                     // In a Dry system a Gateway must be the only controller. It cannot be added
                     // when anything is already selected, and nothing else can be added once a
                     // Gateway is present.
-                    if ((m_ControllerType == ControllerType.Gateway && n > 0) || 
-                        (m_ControllerType != ControllerType.Gateway && globaln > 0))
+                    if ((m_ControllerType == ControllerType.GC && n > 0) || 
+                        (m_ControllerType != ControllerType.GC && globaln > 0))
                     {
                         // The message names the customer model of the first Gateway offered in the
                         // option list.
-                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.Gateway);
+                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.GC);
                         mes = string.Format(LanguageHelper.GetControlLanguage("W17011"), wring.m_ModelCustomer);
                         result = false;
                         break;
                     }
                     // A Dry system that already has a local gateway or a global controller also
                     // rejects a per-unit Gateway.
-                    if(m_ControllerType == ControllerType.Gateway && (currentSystem.LocalGateway != null || !string.IsNullOrEmpty(currentSystem.GlobalController)))
+                    if(m_ControllerType == ControllerType.GC && (currentSystem.LocalGateway != null || !string.IsNullOrEmpty(currentSystem.GlobalController)))
                     {
-                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.Gateway);
+                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.GC);
                         mes = string.Format(LanguageHelper.GetControlLanguage("W17011"), wring.m_ModelCustomer);
                         result = false;
                         break;
                     }
                     // In a Dry system, Entire and LinKongYiQi both require at least one COMMON
                     // controller already selected.
-                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LC) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (jzqn == 0))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17010");
                         result = false;
@@ -449,22 +449,22 @@ namespace VRFSelector.ViewModel.Model
                     // Entire items do not count toward the limit. Once two other controllers are
                     // selected, only Entire can still be added. For example, with n = 3 and
                     // mjwxspann = 1, the difference is 2, so the addition is rejected.
-                    if (m_ControllerType != ControllerType.Entire && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17012");
                         result = false;
                         break;
                     }
                     break;
-                case VRFCommon.SelectorType.AC:
+                case VRFCommon.SelectorType.RoofTop:
                     // In an AC system a Gateway excludes COMMON, WallController and Malfunction,
                     // and vice versa. At most two of those three types are allowed in total, and
                     // at most one Gateway.
                     switch(m_ControllerType)
                     {
-                        case ControllerType.COMMON:
+                        case ControllerType.DB:
                         case ControllerType.XK:
-                        case ControllerType.Malfunction:
+                        case ControllerType.VA:
                             if(globaln > 0)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17014");
@@ -478,7 +478,7 @@ namespace VRFSelector.ViewModel.Model
                                 break;
                             }
                             break;
-                        case ControllerType.Gateway:
+                        case ControllerType.GC:
                             if (globaln > 0)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17016");
@@ -497,11 +497,11 @@ namespace VRFSelector.ViewModel.Model
                             break;
                     }
                     break;
-                case VRFCommon.SelectorType.Assistant:
+                case VRFCommon.SelectorType.VRF:
                 default:
                     // Assistant and any unlisted system type share the rule that at most two
                     // non-Entire controllers may be selected.
-                    if (m_ControllerType != ControllerType.Entire && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17012");
                         result = false;
@@ -523,51 +523,51 @@ namespace VRFSelector.ViewModel.Model
         {
             bool result = true;
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
+            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
             int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
+            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
             int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
               
             VRFCommon.SelectorType currentType = this.currentSystem.m_SelectorType;
             switch (currentType)
             {
-                case VRFCommon.SelectorType.Dry:
-                    if ((m_ControllerType == ControllerType.Gateway && n > 0) ||
-                        (m_ControllerType != ControllerType.Gateway && globaln > 0))
+                case VRFCommon.SelectorType.Umatch:
+                    if ((m_ControllerType == ControllerType.GC && n > 0) ||
+                        (m_ControllerType != ControllerType.GC && globaln > 0))
                     {
-                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.Gateway);
+                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.GC);
                         mes.Add(MesType.Error, "W17011", wring.m_ModelCustomer);
                         result = false;
                         break;
                     }
-                    if (m_ControllerType == ControllerType.Gateway && (this.currentSystem.LocalGateway != null || !string.IsNullOrEmpty(this.currentSystem.GlobalController)))
+                    if (m_ControllerType == ControllerType.GC && (this.currentSystem.LocalGateway != null || !string.IsNullOrEmpty(this.currentSystem.GlobalController)))
                     {
-                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.Gateway);
+                        ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.GC);
                         mes.Add(MesType.Error, "W17011", wring.m_ModelCustomer);
                         result = false;
                         break;
                     }
-                    if ((m_ControllerType == ControllerType.Entire || m_ControllerType == ControllerType.LC) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (jzqn == 0))
                     {
                         mes.Add(MesType.Error, "W17010");
                         result = false;
                         break;
                     }
-                    if (m_ControllerType != ControllerType.Entire && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
                     {
                         mes.Add(MesType.Error, "W17012");
                         result = false;
                         break;
                     }
                     break;
-                case VRFCommon.SelectorType.AC:
+                case VRFCommon.SelectorType.RoofTop:
                     switch (m_ControllerType)
                     {
-                        case ControllerType.COMMON:
+                        case ControllerType.DB:
                         case ControllerType.XK:
-                        case ControllerType.Malfunction:
+                        case ControllerType.VA:
                             if (globaln > 0)
                             {
                                 mes.Add(MesType.Error, "W17014");
@@ -581,7 +581,7 @@ namespace VRFSelector.ViewModel.Model
                                 break;
                             }
                             break;
-                        case ControllerType.Gateway:
+                        case ControllerType.GC:
                             if (globaln > 0)
                             {
                                 mes.Add(MesType.Error, "W17016");
@@ -599,9 +599,9 @@ namespace VRFSelector.ViewModel.Model
                             break;
                     }
                     break;
-                case VRFCommon.SelectorType.Assistant:
+                case VRFCommon.SelectorType.VRF:
                 default:
-                    if (m_ControllerType != ControllerType.Entire && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
                     {
                         mes.Add(MesType.Error, "W17012");
                         result = false;
@@ -636,16 +636,16 @@ namespace VRFSelector.ViewModel.Model
         public void CheckControllerRemoveResult()
         {
            int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-           int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
-           int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
+           int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+           int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-           int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
-           int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
+           int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+           int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {
-                case VRFCommon.SelectorType.Dry:
+                case VRFCommon.SelectorType.Umatch:
                     // In a Dry system, removing the last COMMON controller clears the whole
                     // selection, because the other types depend on a COMMON being present. An
                     // empty selection is left alone.
@@ -654,9 +654,9 @@ namespace VRFSelector.ViewModel.Model
                         SelectControllerCollection.Clear();
                     }
                     break;
-                case VRFCommon.SelectorType.AC:
+                case VRFCommon.SelectorType.RoofTop:
                     break;
-                case VRFCommon.SelectorType.Assistant:
+                case VRFCommon.SelectorType.VRF:
                     break;
           }
         }
@@ -667,16 +667,16 @@ namespace VRFSelector.ViewModel.Model
         public void CheckControllerRemoveResult(ObservableCollection<ControllerWring> SelectControllerCollection)
         {
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.COMMON);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Entire);
+            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
             int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Gateway);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.Malfunction);
+            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
             int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {
-                case VRFCommon.SelectorType.Dry:
+                case VRFCommon.SelectorType.Umatch:
                     // This applies the same Dry-system rule as the field-based overload, but to
                     // the collection passed in.
                     if(n > 0 && jzqn == 0)
@@ -684,9 +684,9 @@ namespace VRFSelector.ViewModel.Model
                         SelectControllerCollection.Clear();
                     }
                     break;
-                case VRFCommon.SelectorType.AC:
+                case VRFCommon.SelectorType.RoofTop:
                     break;
-                case VRFCommon.SelectorType.Assistant:
+                case VRFCommon.SelectorType.VRF:
                     break;
           }
         }

@@ -28,7 +28,7 @@ namespace VRFSelector.ViewModel.PipingModel
             Init();
             // Sets a value on a shared static helper, so the last constructed view model decides
             // it for every system: 15 for heat-recovery systems and 10 for all other types.
-            if (_HPPipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.TYPE_HeatRecovery)
+            if (_HPPipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HR_Q)
             {
                 VRFProject.Piping.Helper.PipingHelper.Branch_to_IDU_Length = 15;
             }

@@ -489,61 +489,61 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             switch (uISettingType)
             {
                 case UISettingType.pipeColor:
-                    uISettingModel.PipeColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBLine, canvasUISetting.PipeColor);
+                    uISettingModel.PipeColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor, canvasUISetting.PipeColor);
                     break;
 
                 case UISettingType.deviceColor:
-                    uISettingModel.DeviceColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBLine, canvasUISetting.DeviceColor);
+                    uISettingModel.DeviceColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor, canvasUISetting.DeviceColor);
                     break;
 
                 case UISettingType.pointFreeStartColor:
                 case UISettingType.pointFreeMidColor:
                 case UISettingType.pointFreeEndColor:
-                    uISettingModel.PointFreeColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointFreeColor);
+                    uISettingModel.PointFreeColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor_2, canvasUISetting.PointFreeColor);
                     break;
 
                 case UISettingType.pointLockStartColor:
                 case UISettingType.pointLockMidColor:
                 case UISettingType.pointLockEndColor:
-                    uISettingModel.PointLockColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointLockColor);
+                    uISettingModel.PointLockColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor_2, canvasUISetting.PointLockColor);
                     break;
 
                 case UISettingType.pointOverStartColor:
                 case UISettingType.pointOverMidColor:
                 case UISettingType.pointOverEndColor:
-                    uISettingModel.PointOverColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointOverColor);
+                    uISettingModel.PointOverColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor_2, canvasUISetting.PointOverColor);
                     break;
 
                 case UISettingType.pointDragStartColor:
                 case UISettingType.pointDragMidColor:
                 case UISettingType.pointDragEndColor:
-                    uISettingModel.PointDragColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointDragColor);
+                    uISettingModel.PointDragColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor_2, canvasUISetting.PointDragColor);
                     break;
 
                 case UISettingType.pointDrawingStartColor:
                 case UISettingType.pointDrawingMidColor:
                 case UISettingType.pointDrawingEndColor:
-                    uISettingModel.PointDrawingColor = canvasUISetting.CreateColorCustomer(ColorType.ARGB, canvasUISetting.PointDrawingColor);
+                    uISettingModel.PointDrawingColor = canvasUISetting.CreateColorCustomer(ColorType.MixColor_2, canvasUISetting.PointDrawingColor);
                     break;
 
                 case UISettingType.canvasFillColor:
-                    uISettingModel.CanvasFillColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.CanvasFillColor);
+                    uISettingModel.CanvasFillColor = canvasUISetting.CreateColorCustomer(ColorType.Single, canvasUISetting.CanvasFillColor);
                     break;
 
                 case UISettingType.areaRulerColor:
-                    uISettingModel.AreaRulerColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.AreaRulerColor);
+                    uISettingModel.AreaRulerColor = canvasUISetting.CreateColorCustomer(ColorType.Single, canvasUISetting.AreaRulerColor);
                     break;
 
                 case UISettingType.backgroudColor:
-                    uISettingModel.BackgroudColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.BackgroudColor);
+                    uISettingModel.BackgroudColor = canvasUISetting.CreateColorCustomer(ColorType.Single, canvasUISetting.BackgroudColor);
                     break;
 
                 case UISettingType.DeviceInfoColor:
-                    uISettingModel.DeviceInfoColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.DeviceInfoColor);
+                    uISettingModel.DeviceInfoColor = canvasUISetting.CreateColorCustomer(ColorType.Single, canvasUISetting.DeviceInfoColor);
                     break;
 
                 case UISettingType.DeviceWindColor:
-                    uISettingModel.DeviceWindColor = canvasUISetting.CreateColorCustomer(ColorType.ARGBFont, canvasUISetting.DeviceWindColor);
+                    uISettingModel.DeviceWindColor = canvasUISetting.CreateColorCustomer(ColorType.Single, canvasUISetting.DeviceWindColor);
                     break;
 
                 default:
@@ -643,12 +643,12 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
 
 
                         //2025.02.26 不同颜色类型退出机制
-                        if (colorMannagement.ColorType == ColorType.ARGBFont)
+                        if (colorMannagement.ColorType == ColorType.Single)
                         {
                             break;
                         }
                         //2025.02.26 双色类型只更新前两个元素
-                        if (colorMannagement.ColorType == ColorType.ARGBLine && i == 1)
+                        if (colorMannagement.ColorType == ColorType.MixColor && i == 1)
                         {
                             break;
                         }
@@ -1111,12 +1111,12 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                         }
 
                         //2025.02.26 不同颜色类型退出机制
-                        if (colorMannagement.ColorType == ColorType.ARGBFont)
+                        if (colorMannagement.ColorType == ColorType.Single)
                         {
                             break;
                         }
                         //2025.02.26 双色类型只更新前两个元素
-                        if (colorMannagement.ColorType == ColorType.ARGBLine && i == 1)
+                        if (colorMannagement.ColorType == ColorType.MixColor && i == 1)
                         {
                             break;
                         }

@@ -243,12 +243,12 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
             if (IsScale)
             {
                 //设置画布捕捉鼠标操作状态（比例尺状态）
-                VMCanvas.m_MouseOperationStatus = VRFCommon.Enum.MouseOperationStatus.Ruler;
+                VMCanvas.m_MouseOperationStatus = VRFCommon.Enum.MouseOperationStatus.ScaleRuler;
             }
             else
             {
                 //恢复画布捕捉鼠标操作状态（无状态）
-                VMCanvas.m_MouseOperationStatus = VRFCommon.Enum.MouseOperationStatus.None;
+                VMCanvas.m_MouseOperationStatus = VRFCommon.Enum.MouseOperationStatus.Free;
             }
         }
 

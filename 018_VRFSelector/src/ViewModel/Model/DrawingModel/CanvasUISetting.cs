@@ -362,7 +362,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
 
                 return new ColorMannagement(colorMannagement.ColorType, default_, colorMannagement.Thickness, colorMannagement.Size, colorMannagement.Opcity);
             }
-            else if (colorMannagement.ColorType == ColorType.LinearGradient)
+            else if (colorMannagement.ColorType == ColorType.MixColor)
             {
                 var default_ = new ColorCustomer(colorMannagement.DefaultColor.A, colorMannagement.DefaultColor.R, colorMannagement.DefaultColor.G, colorMannagement.DefaultColor.B);
                 var color1 = new ColorCustomer(colorMannagement.Color1.A, colorMannagement.Color1.R, colorMannagement.Color1.G, colorMannagement.Color1.B);
@@ -396,7 +396,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
                                                               colorCustomer.DefaultColor.B);
                         return new ColorMannagementModel(colorType, default_, colorCustomer.Thickness, colorCustomer.Size, colorCustomer.Opcity);
                     }
-                case ColorType.RadialGradient:
+                case ColorType.MixColor_2:
                     {
                         var default_ = new ColorCustomerModel(colorCustomer.DefaultColor.A,
                                                               colorCustomer.DefaultColor.R,
@@ -414,7 +414,7 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
                                                             colorCustomer.Color2.B);
                         return new ColorMannagementModel(colorType, default_, colorCustomer.Thickness, colorCustomer.Size, colorCustomer.Opcity, color1, color2);
                     }
-                case ColorType.LinearGradient:
+                case ColorType.MixColor:
                     {
                         var default_ = new ColorCustomerModel(colorCustomer.DefaultColor.A,
                                                               colorCustomer.DefaultColor.R,

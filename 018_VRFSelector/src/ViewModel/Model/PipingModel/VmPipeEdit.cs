@@ -209,7 +209,7 @@ namespace VRFSelector.ViewModel.Model.PipingModel
                 foreach (PipingBlockValve item in BlockVlvHelper.GetBlockValvePlan(this.currSysODUType.m_SSVGroup))
                 {
                     //根据Group加阀
-                    if (m_BlockValves.FirstOrDefault(ssv => ssv.m_BlockValve.m_ID == item.m_ID) == null && item.m_BlockValveType == BlockValveType.允许冷媒双向流动)
+                    if (m_BlockValves.FirstOrDefault(ssv => ssv.m_BlockValve.m_ID == item.m_ID) == null && item.m_BlockValveType == BlockValveType.Outdoor)
                     {
                         BlockValve1 C = new BlockValve1(false);
                         C.m_BlockValve = item;

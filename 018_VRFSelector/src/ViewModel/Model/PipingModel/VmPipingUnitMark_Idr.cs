@@ -40,7 +40,7 @@ namespace VRFSelector.ViewModel.Model.PipingModel
             P_IDU IDU = Dev as P_IDU;
             // Units of the forced-ventilation three-pipe energy-saving type get no label; it is
             // collapsed but still kept up to date.
-            if (IDU.m_IDU.m_IDUInfo != null && IDU.m_IDU.m_IDUInfo.m_IDUType == IDUType.三管制节能室内机_强制换气)
+            if (IDU.m_IDU.m_IDUInfo != null && IDU.m_IDU.m_IDUInfo.m_IDUType == IDUType.FreshAir_D)
             {
                 IsVisible = Visibility.Collapsed;
             }
@@ -326,7 +326,7 @@ namespace VRFSelector.ViewModel.Model.PipingModel
                 BaseIDUInfo InBaseInfo = IDU.m_IDU.m_IDUInfo;
 
                 // The two-way duct type shows its component model instead of the unit model.
-                if (InBaseInfo.m_IDUType == IDUType.双向风管机)
+                if (InBaseInfo.m_IDUType == IDUType.Duct)
                 {
                     m_UnitModelCustomer = InBaseInfo.m_strComponentModelCustomer;
                 }
@@ -337,10 +337,10 @@ namespace VRFSelector.ViewModel.Model.PipingModel
 
                 switch (InBaseInfo.m_IDUType)
                 {
-                    case IDUType.小型机:
-                    case IDUType.双向风管机:
-                    case IDUType.吊顶机:
-                    case IDUType.廉价机:
+                    case IDUType.NormalIDU:
+                    case IDUType.Duct:
+                    case IDUType.Umatch:
+                    case IDUType.Umatch_FC:
                         #region 标准
                         {
                             // These types assume a normal design context; any other context makes
@@ -363,8 +363,8 @@ namespace VRFSelector.ViewModel.Model.PipingModel
                         }
                         #endregion
                         break;
-                    case IDUType.高静压风管型:
-                    case IDUType.四面出风天井型:
+                    case IDUType.AHUKIT:
+                    case IDUType.FreshAir_X:
                         #region 高静压风管型:四面出风天井型
                         {
                             //设置制冷
@@ -383,9 +383,9 @@ namespace VRFSelector.ViewModel.Model.PipingModel
                         }
                         #endregion
                         break;
-                    case IDUType.四面出风小风量机型:
-                    case IDUType.两面出风方形机:
-                    case IDUType.管机用可选件:
+                    case IDUType.AHU:
+                    case IDUType.XRZ:
+                    case IDUType.Umatch_Duct:
                         #region 四面出风小风量机型:两面出风方形机:管机用可选件
                         {
                             var DgnCtx = IDU.m_IDU.m_IDUDgnContext as NormalIDUDgnContext;

@@ -833,7 +833,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 {
                     // In dynamic pipe-drawing mode, DrawingDeviceVmPipe decides whether drawing
                     // may go on. On false the selection is dropped and nothing else happens.
-                    if (currentVmSelectionCanvas.m_MouseOperationStatus == MouseOperationStatus.建立設備管線_動態)
+                    if (currentVmSelectionCanvas.m_MouseOperationStatus == MouseOperationStatus.Line)
                     {
                         if (this.vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.WrongFormat)
                         {
@@ -1702,7 +1702,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if ((currentDesignerCanvas != null) && ((currentVmSelectionCanvas = currentDesignerCanvas.DataContext as VmSelectionCanvas) != null))
             {
                 // Exit returns the canvas to single-selection mode, which ends pipe drawing.
-                currentVmSelectionCanvas.m_MouseOperationStatus = MouseOperationStatus.單一選取;
+                currentVmSelectionCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
             }
         }
 

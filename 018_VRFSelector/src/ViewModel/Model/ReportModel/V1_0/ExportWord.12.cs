@@ -235,7 +235,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 foreach (var item in controlGroup.m_GroupSysInfo)
                 {
                     GroupSysInfo value = item.Value;
-                    if (value.m_sysType != VRFCommon.SelectorType.Heat_Recovery)
+                    if (value.m_sysType != VRFCommon.SelectorType.RoofTop)
                     {
                         Paragraph p1 = document.InsertParagraph();
                         // Rows = two header rows plus one per indoor unit, so unit n (1-based)

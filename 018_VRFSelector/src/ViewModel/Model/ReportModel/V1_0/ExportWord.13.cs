@@ -150,10 +150,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 switch (piping.m_PipeSysType)
                 {
                     //多冷或多热
-                    case VRFModel.Enum.PipingSysType.MModeM:
+                    case VRFModel.Enum.PipingSysType.HR_Q:
                     // Both cases fall through to the same block, so each adds exactly the same
                     // rows.
-                    case VRFModel.Enum.PipingSysType.MModeHM:
+                    case VRFModel.Enum.PipingSysType.HR_VQ:
                         {
                             //第十二行(行序号 11)
                             table.InsertRow(11);

@@ -415,10 +415,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             string calcStr = " " + price.PriceStr;
             switch (devicePriceType)
             {
-                case Enums.DevicePriceType.Indoor_Total_Capacity_Price:
-                case Enums.DevicePriceType.Indoor_Total_Power_Price:
-                case Enums.DevicePriceType.Indoor_Total_PipeLength_Price:
-                case Enums.DevicePriceType.Indoor_Common_Pipe_Price:
+                case Enums.DevicePriceType.Pipe:
+                case Enums.DevicePriceType.HBST:
+                case Enums.DevicePriceType.HBWP:
+                case Enums.DevicePriceType.PowerCord:
                     if (IsMetric == VRFCommon.Units.Enum.CalcType.Metric)
                     {
                         calcStr += "/m";
@@ -428,7 +428,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         calcStr += "/ft";
                     }
                     break;
-                case Enums.DevicePriceType.Total_Weight_Price:
+                case Enums.DevicePriceType.Refrigerant:
                     if (IsMetric == VRFCommon.Units.Enum.CalcType.Metric)
                     {
                         calcStr += "/kg";

@@ -44,11 +44,11 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 bInsertNewtable = false;
                 // Fresh-air units of both kinds are skipped before any counter changes, so they
                 // take no column and do not count toward the four units per table.
-                if (item.m_SelectorType == SelectorType.ST_FreshFan) 
+                if (item.m_SelectorType == SelectorType.Umatch) 
                     continue;
-                if (item.m_SelectorType == SelectorType.ST_HYPER_FreshFan)
+                if (item.m_SelectorType == SelectorType.RoofTop)
                     continue;
-                if (item.m_SelectorType != SelectorType.ST_FreshFan)
+                if (item.m_SelectorType != SelectorType.Umatch)
                 {
                     // Both the metric and the imperial rows are fetched for every unit. Groups
                     // that use no unit conversion read only the metric rows.
@@ -71,103 +71,103 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         switch (interfaceType)
                         {
-                            case ParameterInterfaceType.name:
+                            case ParameterInterfaceType.PT0:
                                 {
                                     ExportIDU_PT0(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.IDUHeatingCapacity_Nominal:
+                            case ParameterInterfaceType.PT1:
                                 {
                                     ExportIDU_PT1(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.rtdHeatingCOP:
+                            case ParameterInterfaceType.PT2:
                                 {
                                     ExportIDU_PT2(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.Heating_ST_Performance_SoundPressure:
+                            case ParameterInterfaceType.PT3:
                                 {
                                     ExportIDU_PT3(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.RatedCoolingCapacity:
+                            case ParameterInterfaceType.PT4:
                                 {
                                     ExportIDU_PT4(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric,
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.EER:
+                            case ParameterInterfaceType.PT5:
                                 {
                                     ExportIDU_PT5(iduTable, parametersLogic, iduMetricInfoRows_Row, IsMetric,
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.CoolingSoundPressure:
+                            case ParameterInterfaceType.PT6:
                                 {
                                     ExportIDU_PT6(iduTable, parametersLogic, iduMetricInfoRows_Row,
                                                     ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.ApplicableCondensingTemperature:
+                            case ParameterInterfaceType.PT7:
                                 {
                                     ExportIDU_PT7(iduTable, parametersLogic, iduMetricInfoRows_Row,
                                                     ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.IDUPower:
+                            case ParameterInterfaceType.PT8:
                                 {
                                     ExportIDU_PT8(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.ApplicableRatedVoltage:
+                            case ParameterInterfaceType.PT9:
                                 {
                                     ExportIDU_PT9(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.Dimension:
+                            case ParameterInterfaceType.PT10:
                                 {
                                     ExportIDU_PT10(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.Weight:
+                            case ParameterInterfaceType.PT11:
                                 {
                                     ExportIDU_PT11(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.RefrigeratingAirVolume:
+                            case ParameterInterfaceType.Pt12:
                                 {
                                     ExportIDU_PT12(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.FanAirVolume_Nominal:
+                            case ParameterInterfaceType.PT13:
                                 {
                                     ExportIDU_PT13(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.HDI:
+                            case ParameterInterfaceType.PT14:
                                 {
                                     ExportIDU_PT14(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.ExternalStaticPressure:
+                            case ParameterInterfaceType.PT15:
                                 {
                                     ExportIDU_PT15(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.LineConnectionMethod:
+                            case ParameterInterfaceType.PT16:
                                 {
                                     ExportIDU_PT16(iduTable, parametersLogic, iduMetricInfoRows_Row, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.PipingDiameter_LiquidAndGas:
+                            case ParameterInterfaceType.PT17:
                                 {
                                     ExportIDU_PT17(iduTable, parametersLogic, iduMetricInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.PipingDiameter_AfterSoldering:
+                            case ParameterInterfaceType.PT18:
                                 {
                                     // The piping groups take the unit itself rather than its
                                     // parameter rows.
@@ -175,13 +175,13 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.RefrigerantPipingMath:
+                            case ParameterInterfaceType.PT19:
                                 {
                                     ExportIDU_PT19(iduTable, parametersLogic, item, IsMetric,
                                                      ref iRowIndex, ref iRowCount);
                                     break;
                                 }
-                            case ParameterInterfaceType.SystemDrainagePipe:
+                            case ParameterInterfaceType.PT20:
                                 {
                                     ExportIDU_PT20(iduTable, parametersLogic, iduMetricInfoRows_Row, iduImperialInfoRows_Row, IsMetric, ref iRowIndex, ref iRowCount);
                                     break;
@@ -247,109 +247,109 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             {
                 switch (interfaceType)
                 {
-                    case ParameterInterfaceType.name:
+                    case ParameterInterfaceType.PT0:
                         {
                             rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.IDUHeatingCapacity_Nominal:
+                    case ParameterInterfaceType.PT1:
                         {
                             rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.rtdHeatingCOP:
+                    case ParameterInterfaceType.PT2:
                         {
                             rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.Heating_ST_Performance_SoundPressure:
+                    case ParameterInterfaceType.PT3:
                         {
                             rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.RatedCoolingCapacity:
+                    case ParameterInterfaceType.PT4:
                         {
                             if (IsMetric) rowCount++; else rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.EER:
+                    case ParameterInterfaceType.PT5:
                         {
                             if (IsMetric) rowCount++; else rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.CoolingSoundPressure:
+                    case ParameterInterfaceType.PT6:
                         {
                             rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.ApplicableCondensingTemperature:
+                    case ParameterInterfaceType.PT7:
                         {
                            rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.IDUPower:
+                    case ParameterInterfaceType.PT8:
                         {
                             rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.ApplicableRatedVoltage:
+                    case ParameterInterfaceType.PT9:
                         {
                             // In imperial mode the rated-voltage group gets no row at all.
                             if(IsMetric)rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.Dimension:
+                    case ParameterInterfaceType.PT10:
                         {
                             if (IsMetric) rowCount = rowCount + 3; else rowCount = rowCount + 5;
                             break;
                         }
-                    case ParameterInterfaceType.Weight:
+                    case ParameterInterfaceType.PT11:
                         {
                             if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
                             break;
                         }
-                    case ParameterInterfaceType.RefrigeratingAirVolume:
+                    case ParameterInterfaceType.Pt12:
                         {
                             if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
                             break;
                         }
-                    case ParameterInterfaceType.FanAirVolume_Nominal:
+                    case ParameterInterfaceType.PT13:
                         {
                             if (IsMetric) rowCount = rowCount + 3; else rowCount = rowCount + 5;
                             break;
                         }
-                    case ParameterInterfaceType.HDI:
+                    case ParameterInterfaceType.PT14:
                         {
                             // HDI takes 4 rows in metric and 6 in imperial.
                             if (IsMetric) rowCount = rowCount + 4; else rowCount = rowCount + 6;
                             break;
                         }
-                    case ParameterInterfaceType.ExternalStaticPressure:
+                    case ParameterInterfaceType.PT15:
                         {
                             if (IsMetric) rowCount = rowCount + 1; else rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.LineConnectionMethod:
+                    case ParameterInterfaceType.PT16:
                         {
                             rowCount++;
                             break;
                         }
-                    case ParameterInterfaceType.PipingDiameter_LiquidAndGas:
+                    case ParameterInterfaceType.PT17:
                         {
                             rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.PipingDiameter_AfterSoldering:
+                    case ParameterInterfaceType.PT18:
                         {
                             rowCount = rowCount + 2;
                             break;
                         }
-                    case ParameterInterfaceType.RefrigerantPipingMath:
+                    case ParameterInterfaceType.PT19:
                         {
                             if (IsMetric) rowCount = rowCount + 2; else rowCount = rowCount + 4;
                             break;
                         }
-                    case ParameterInterfaceType.SystemDrainagePipe:
+                    case ParameterInterfaceType.PT20:
                         {
                             // The drainage pipe group has the largest difference between the two
                             // modes: 3 rows in metric against 6 in imperial.

@@ -41,7 +41,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
             {
                 switch (enumInMethord)
                 {
-                    case ParameterInterfaceType.Unknown:
+                    case ParameterInterfaceType.PT0:
                         {
                             // All four header cells of the row become one, so only column 0 is
                             // left to write.
@@ -50,7 +50,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index++;
                             break;
                         }
-                    case ParameterInterfaceType.Phase://相序变化、电压变化 合并两列
+                    case ParameterInterfaceType.PT1://相序变化、电压变化 合并两列
                         {
                             // The end row of a column merge is inclusive: rows index and index+1
                             // make one cell in column 0, which matches the index += 2 below.
@@ -80,7 +80,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index += 2;
                             break;
                         }
-                    case ParameterInterfaceType.PerVoltage://电压变化
+                    case ParameterInterfaceType.PT2://电压变化
                         {
                             // Columns 0–2 collapse into one cell, so column 1 is the unit cell.
                             TableMergeCells(table, index, 0, 2);
@@ -89,7 +89,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index++;
                             break;
                         }
-                    case ParameterInterfaceType.Frequency://频率变化 合并两列
+                    case ParameterInterfaceType.PT3://频率变化 合并两列
                         {
                             table.MergeCellsInColumn(0, index, index + 1);
                             TableMergeCells(table, index, 0, 1);//1.2列合并
@@ -104,7 +104,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index += 2;
                             break;
                         }
-                    case ParameterInterfaceType.AmbientHeat://湿球温度T1
+                    case ParameterInterfaceType.PT4://湿球温度T1
                         // Metric takes one row. Imperial takes two, with the title spanning both.
                         if (IsMetric)
                         {
@@ -129,7 +129,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         break;
                     // Same layout as AmbientHeat, with S10164 as the extra imperial unit above
                     // S10155.
-                    case ParameterInterfaceType.AmbientCold://干球温度T2
+                    case ParameterInterfaceType.PT5://干球温度T2
                         if (IsMetric)
                         {
                             TableMergeCells(table, index, 0, 2);
@@ -151,7 +151,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                         break;
                     // Always one row: title across columns 0–2, unit in column 1.
-                    case ParameterInterfaceType.HeatHeight://使用侧高度差T3
+                    case ParameterInterfaceType.PT6://使用侧高度差T3
                         {
                             TableMergeCells(table, index, 0, 2);
                             SetCellStyle(table, index, 0, LanguageHelper.GetControlLanguage("S10136"), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, true, _colorTable);
@@ -161,7 +161,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                     // PerTemp, PerTempOut and metric PerHeat share this one-row layout and the
                     // unit key S10157; only the title key differs.
-                    case ParameterInterfaceType.PerTemp://室内侧温度
+                    case ParameterInterfaceType.PT7://室内侧温度
                         {
                             TableMergeCells(table, index, 0, 2);
 
@@ -172,7 +172,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index++;
                             break;
                         }
-                    case ParameterInterfaceType.PerTempOut:
+                    case ParameterInterfaceType.PT8:
                         {
                             TableMergeCells(table, index, 0, 2);
 
@@ -183,7 +183,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index++;
                             break;
                         }
-                    case ParameterInterfaceType.PerHeat:
+                    case ParameterInterfaceType.PT9:
                         {
                             // Imperial writes nothing for PerHeat and does not move index, so an
                             // imperial table must not reserve a row for it.
@@ -199,7 +199,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             }
                             break;
                         }
-                    case ParameterInterfaceType.OnlyWeatherT1:
+                    case ParameterInterfaceType.PT10:
                         {
                             // Metric takes three rows under one title in column 0. The unit is
                             // S10158 for the first two rows and S10159 for the third.
@@ -249,7 +249,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                     // The existing comment on this case names the wrong type: OnlyWeatherT2 fills
                     // its own rows with item keys S10168 and S10169.
-                    case ParameterInterfaceType.OnlyWeatherT2://湿球温度
+                    case ParameterInterfaceType.PT11://湿球温度
                         {
                             if (IsMetric)
                             {
@@ -287,7 +287,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             }
                             break;
                         }
-                    case ParameterInterfaceType.OnlyWeatherT3://干球温度
+                    case ParameterInterfaceType.Pt12://干球温度
                         {
                             if (IsMetric)
                             {
@@ -325,7 +325,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             }
                             break;
                         }
-                    case ParameterInterfaceType.OnlyWeatherT4:
+                    case ParameterInterfaceType.PT13:
                         {
                             if (IsMetric)
                             {
@@ -377,7 +377,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                     // Four metric rows or six imperial rows. The top row and the bottom row each
                     // merge columns 1–2, and column 1 spans the rows between them.
-                    case ParameterInterfaceType.OnlyWeatherT5:
+                    case ParameterInterfaceType.PT14:
                         {
                             if (IsMetric)
                             {
@@ -436,7 +436,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             }
                             break;
                         }
-                    case ParameterInterfaceType.OnlyWeatherT6: //使用侧高度差
+                    case ParameterInterfaceType.PT15: //使用侧高度差
                         {
                             // Metric takes one row with unit S10160. Imperial takes two, adding
                             // S10166 above S10160.
@@ -461,7 +461,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             }
                             break;
                         }
-                    case ParameterInterfaceType.OnlyWeatherT7: //不利天气
+                    case ParameterInterfaceType.PT16: //不利天气
                         {
                             // One row in both unit systems. Its unit key S10159 is the same key as
                             // the last row of OnlyWeatherT1.
@@ -473,7 +473,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                     // Two rows in both unit systems; only the unit key changes, S10161 for metric
                     // and S10167 for imperial.
-                    case ParameterInterfaceType.OnlyValueT:
+                    case ParameterInterfaceType.PT17:
                         {
                             // Column 0 spans both rows, which stays in step with index += 2 below.
                             table.MergeCellsInColumn(0, index, index + 1);
@@ -496,7 +496,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             break;
                         }
                     // Same layout and unit keys as Phase; only the title key, S10173, differs.
-                    case ParameterInterfaceType.OnlyOneT1://电压比，变化率T4，特殊要求1
+                    case ParameterInterfaceType.PT18://电压比，变化率T4，特殊要求1
                         {
                             // Column 0 spans both rows, and each row merges columns 0–1, so the
                             // item label goes to column 1 and the unit to column 2.
@@ -520,7 +520,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                             index += 2;
                             break;
                         }
-                    case ParameterInterfaceType.OnlyOneT2:
+                    case ParameterInterfaceType.PT19:
                         {
                             // Metric takes two rows with item keys S10138 and S10139, the same
                             // pair as the first two rows of OnlyWeatherT1, both with unit S10158.
@@ -560,7 +560,7 @@ using VerticalAlignment = Xceed.Words.NET.VerticalAlignment;
                         }
                     // No row in this case has a horizontal merge, so every row addresses columns
                     // 0–3 directly.
-                    case ParameterInterfaceType.OnlyOneT4:
+                    case ParameterInterfaceType.PT20:
                         {
                             if (IsMetric)
                             {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Xceed.Words.NET;
 using VRFSelector.Common;
+using VRFModel.Enum;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -82,7 +83,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in outdoorLists)
                     {
-                        SetCellStyle(wordTable211, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable211, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -105,7 +106,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_Mode)
                     {
-                        SetCellStyle(wordTable211, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable211, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable211, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -178,7 +179,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_Controller)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -196,7 +197,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_DictBranch)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -214,7 +215,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_Dict_RE_Pipe)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -232,7 +233,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_EXV)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -250,7 +251,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_SafetyAlarms)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -268,7 +269,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo info in output.m_BlockValve)
                     {
-                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable212, i, 0, LanguageHelper.GetControlLanguage(info.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 1, info.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 2, info.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(wordTable212, i, 3, Convert.ToString(info.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -337,7 +338,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (Pipes pipe in output.m_DictPipe)
                     {
-                        SetCellStyle(wordTable213, i, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(wordTable213, i, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // The diameter text follows the current pipe-dimension setting: the metric
                         // column when the unit is Metric, otherwise the imperial column.
                         SetCellStyle(wordTable213, i, 1, VRFCommon.Units.UnitsSetting.PipeDimensionUnit == VRFCommon.Units.Enum.PipeDimensionUnit.Decimal ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using VRFSelector.Common;
 using VRFCommon.Units.Enum;
 using VRFCommon.Units;
+using VRFModel.Enum;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -96,7 +97,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo b in lODACInfo)
                     {
-                        SetCellStyle(t9, count121, 0, LanguageHelper.GetControlLanguage(b.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t9, count121, 0, LanguageHelper.GetControlLanguage(b.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 1, b.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 2, b.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 3, Convert.ToString(b.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -117,7 +118,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo mode in p.m_Mode)
                     {
-                        SetCellStyle(t9, count121, 0, LanguageHelper.GetControlLanguage(mode.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t9, count121, 0, LanguageHelper.GetControlLanguage(mode.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 1, mode.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 2, mode.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t9, count121, 3, Convert.ToString(mode.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -196,7 +197,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo controlme in p.m_Controller)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(controlme.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(controlme.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, controlme.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, controlme.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(controlme.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -215,7 +216,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo Branch in p.m_DictBranch)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(Branch.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(Branch.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, Branch.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, Branch.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(Branch.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -234,7 +235,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo reItem in p.m_Dict_RE_Pipe)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(reItem.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(reItem.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, reItem.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, reItem.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(reItem.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -253,7 +254,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo eXV in p.m_EXV)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(eXV.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(eXV.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, eXV.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, eXV.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(eXV.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -272,7 +273,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo safety in p.m_SafetyAlarms)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(safety.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(safety.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, safety.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, safety.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(safety.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -290,7 +291,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (ProposalBasicInfo block in p.m_BlockValve)
                     {
-                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(block.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t13, count121, 0, LanguageHelper.GetControlLanguage(block.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 1, block.m_Model, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 2, block.m_Describe, _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         SetCellStyle(t13, count121, 3, Convert.ToString(block.m_CountInt), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
@@ -370,7 +371,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     foreach (Pipes pipe in p.m_DictPipe)
                     {
-                        SetCellStyle(t7, count, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.EnumDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
+                        SetCellStyle(t7, count, 0, LanguageHelper.GetControlLanguage(pipe.m_Type.ToDescription()), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);
                         // The size is shown in metric or imperial form, following the pipe
                         // dimension unit setting.
                         SetCellStyle(t7, count, 1, (UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? pipe.m_PipediaCol : pipe.m_PipediaCol_Imperial), _strFontFamily, 9, Alignment.center, VerticalAlignment.Center, false, _colorFont);

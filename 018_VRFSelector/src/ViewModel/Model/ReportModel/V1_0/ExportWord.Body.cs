@@ -167,12 +167,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         iduType = LanguageHelper.GetControlLanguage("R0152");
                         break;
                     //热水
-                    case IDUType.HT:
+                    case IDUType.HSM:
                     case IDUType.HTG:
                         iduType = LanguageHelper.GetControlLanguage("R0150");
                         break;
-                    case IDUType.IDU:
-                    case IDUType.FreshAir:
+                    case IDUType.NormalIDU:
+                    case IDUType.FreshAir_X:
                         iduType = LanguageHelper.GetControlLanguage("W12074");  //編碼：W12074，室內機
                         break;
                 }

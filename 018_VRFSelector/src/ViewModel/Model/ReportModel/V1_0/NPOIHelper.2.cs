@@ -25,8 +25,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         // Both heat-pump kinds use the HR writer, just as SetSheetClone clones
                         // "Piping HR" for them. A new kind added here must also be added there.
-                        case VRFModel.Enum.PipingSysType.HeatPump:
-                        case VRFModel.Enum.PipingSysType.HeatPump_AS_CM:
+                        case VRFModel.Enum.PipingSysType.HR_Q:
+                        case VRFModel.Enum.PipingSysType.HR_VQ:
                             OutputPipingHRToexcel(pip, Piping, addRowNum, unit, IsIncludeRE);
                             break;
                         default:
@@ -141,8 +141,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             case Pipetype.Piping:   //添加Piping或Piping HR的sheet
                                 switch (ReportInfo.m_ReportSys[i].m_Pipings.m_PipeSysType)
                                 {
-                                    case VRFModel.Enum.PipingSysType.HeatPump:
-                                    case VRFModel.Enum.PipingSysType.HeatPump_AS_CM:
+                                    case VRFModel.Enum.PipingSysType.HR_Q:
+                                    case VRFModel.Enum.PipingSysType.HR_VQ:
                                         ISheet PipingSheetHR = wk.CloneSheet(wk.GetSheetIndex("Piping HR"));
                                         break;
                                     default:

@@ -14,6 +14,7 @@ using Xceed.Words.NET;
 
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
 using RegisterDll;
+using VRFModel.Enum;
 
 namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 {
@@ -66,7 +67,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, nODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, nODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, nODAC, 3, item.m_Model);
 
@@ -109,7 +110,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, nODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, nODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, nODAC, 3, item.m_Model);
 
@@ -149,7 +150,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -183,7 +184,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -218,7 +219,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -250,7 +251,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -282,7 +283,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -314,7 +315,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, n1ODAC, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 SetCellValue(sheet, n1ODAC, 3, item.m_Model);
 
@@ -350,7 +351,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     nInsertCount++;
                 }
 
-                SetCellValue(sheet, nPipes, 1, LanguageHelper.GetControlLanguage(item.m_Type.EnumDescription()));
+                SetCellValue(sheet, nPipes, 1, LanguageHelper.GetControlLanguage(item.m_Type.ToDescription()));
 
                 // The diameter column follows the project's pipe dimension unit: the metric text
                 // for millimetres, otherwise the imperial text.
@@ -571,7 +572,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     GroupSysInfo groupSysInfo = sys.Value;
 
                     //HR需要创建列表 且项目内当前系统IDU非0 如果是HR Pool Slave不创建列表，只显示数量
-                    if (groupSysInfo.m_sysType != SelectorType.HeatReclaimSlave && groupSysInfo.m_SysIDU.Count > 0)
+                    if (groupSysInfo.m_sysType != SelectorType.RoofTop && groupSysInfo.m_SysIDU.Count > 0)
                     {
                         int nIDUCount = 1;
                         // The shared anchor check means only the first indoor unit across all

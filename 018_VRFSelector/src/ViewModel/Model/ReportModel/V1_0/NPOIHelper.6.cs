@@ -93,7 +93,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // needs the same change in the other.
                     sheetIndex++; //最后sheet序号自加
                 }
-                else if (rSys.m_SelectorType == SelectorType.AHU) //AHU
+                else if (rSys.m_SelectorType == SelectorType.Umatch) //AHU
                 {
                     //系统图/**************************************************************
                     ISheet sheetSys = wk.GetSheetAt(sheetIndex);
@@ -134,7 +134,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     SetPicSize(rSys.m_Wirings.m_WringDiagramFilePath, pictWring);
                     sheetIndex++; //最后sheet序号自加
                 }
-                else if (rSys.m_SelectorType == SelectorType.FreeCooling) //Free Cooling 的配线图
+                else if (rSys.m_SelectorType == SelectorType.RoofTop) //Free Cooling 的配线图
                 {
 
                     //配线图/*************************************************************

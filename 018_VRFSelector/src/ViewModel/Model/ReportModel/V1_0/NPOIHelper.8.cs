@@ -416,10 +416,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             string unitStr = " " + price.PriceStr;
             switch (devicePriceType)
             {
-                case DevicePriceType.CopperPipe:
-                case DevicePriceType.Insulation:
-                case DevicePriceType.DrainPipe:
-                case DevicePriceType.Wire:
+                case DevicePriceType.Pipe:
+                case DevicePriceType.HBST:
+                case DevicePriceType.HBWP:
+                case DevicePriceType.PowerCord:
                     if (IsMetric == CalcType.Metric)
                     {
                         unitStr += "/(m)";
@@ -508,7 +508,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // which goes up only once per parameter type.
             foreach (ParameterType parameter in Enum.GetValues(typeof(ParameterType)))
             {
-                List<ModelUnits> modelUnits = IndoorUnitsList.FindAll(item => item.m_ParameterType == parameter && item.m_SelectorType == SelectorType.Single);
+                List<ModelUnits> modelUnits = IndoorUnitsList.FindAll(item => item.m_ParameterType == parameter && item.m_SelectorType == SelectorType.VRF);
                 if (modelUnits != null && modelUnits.Count > 0)
                 {
                     List<ModelUnits> idus = new List<ModelUnits>();
@@ -568,7 +568,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             {
                 // Units of these selector types leave no column. Since every unit passed in here
                 // is Single, in practice none are skipped.
-                if (item.m_SelectorType == SelectorType.DualPipe || item.m_SelectorType == SelectorType.HeatRecovery)
+                if (item.m_SelectorType == SelectorType.RoofTop || item.m_SelectorType == SelectorType.Umatch)
                 {
                     continue;
                 }

@@ -107,8 +107,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     p.m_PipingType = pipingThickness.PipingType;
                     // Price is looked up by the metric diameter string as a between-pipe device,
                     // independent of the display unit.
-                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.BetweenPipe, p.m_PipediaCol);
-                    p.m_deviceType = DevicePriceType.BetweenPipe;
+                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Pipe, p.m_PipediaCol);
+                    p.m_deviceType = DevicePriceType.Pipe;
                     p.m_Length = item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
                     p.m_Length_GasH = p.m_Length;
                     pipes.Add(p);
@@ -136,8 +136,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     {
                         p.m_Thickness = pipingThickness.Thicknesss_im;
                     }
-                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.BetweenPipe, p.m_PipediaCol);
-                    p.m_deviceType = DevicePriceType.BetweenPipe;
+                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Pipe, p.m_PipediaCol);
+                    p.m_deviceType = DevicePriceType.Pipe;
                     p.m_Length = item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
 
                     p.m_Length_Gas = p.m_Length;
@@ -171,8 +171,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         pipingThickness = pipeThicknessHelper.GetPipingThicknessByPipingDim(Convert.ToDouble(PipeDimensionCvrt.Cvert(item.m_douLiquid.Value, PipeDimensionUnit.Fraction)));
                         p.m_Thickness = pipingThickness.Thicknesss_im;
                     }
-                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.BetweenPipe, p.m_PipediaCol);
-                    p.m_deviceType = DevicePriceType.BetweenPipe;
+                    p.m_Price = dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Pipe, p.m_PipediaCol);
+                    p.m_deviceType = DevicePriceType.Pipe;
                     p.m_Length = item.m_douLength.GetValue(UnitsSetting.LengthUnit, 2);
                     p.m_Length_Liquid = p.m_Length;
                     p.m_PipingType = pipingThickness.PipingType;
@@ -209,7 +209,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         rsys.m_IdrDetails = GetIdrDetailsInfo(item);
                         
                     }
-                    else if (item.m_SelectorType == SelectorType.AHU)
+                    else if (item.m_SelectorType == SelectorType.Umatch)
                     {
                         rsys.m_Pipings = GetUmatchPipingInfoType(item.m_PipingSys, item);
                         rsys.m_OdrDetails = GetUmatchOdrDetailsInfo(item);
@@ -283,7 +283,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 HeatWater_GeneratorPipingSys HPSys = PipingSys as HeatWater_GeneratorPipingSys;
                 // Double generator systems use a separate collector from single ones, while the
                 // diagram and check steps are the same for both.
-                if (HPSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HeatWater_Generator_Double)
+                if (HPSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HW_S2)
                 {
                     pipings = GetPiping4Info(HPSys);
                 }

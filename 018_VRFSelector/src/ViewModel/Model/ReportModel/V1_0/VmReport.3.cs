@@ -42,7 +42,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
 
-                    List<PipingCheckItem> limitations = InitHPPipesLimitations(hpPipingSys);
+                    var limitations = InitHPPipesLimitations(hpPipingSys);
                     // Fields are assigned rather than appended. If the limitation list holds the
                     // same check type twice, the last entry wins.
                     foreach (var limit in limitations)
@@ -61,7 +61,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IduLiquidRealLength:
+                            case PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch:
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -90,7 +90,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_MainPipeLength = limit.m_Limit.UIValue.ToString() + "(<)";
                                 pipingInfo.m_FirstBranchLength = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUInlineBranchNum:
+                            case PipingCheckItemType.IDU_NearestBranch:
                                 pipingInfo.m_IdusBranchPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_DMaxLengthBetweenIdacAndBranch = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -125,7 +125,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
 
-                    List<PipingCheckItem> limitations = InitHWHRPipesLimitations(hwHRPipingSys);
+                    var limitations = InitHWHRPipesLimitations(hwHRPipingSys);
                     foreach (var limit in limitations)
                     {
                         switch (limit.m_CheckType)
@@ -142,7 +142,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IduLiquidRealLength:
+                            case PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch:
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -167,7 +167,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_MainPipeLength = limit.m_Limit.UIValue.ToString() + "(<)";
                                 pipingInfo.m_FirstBranchLength = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUInlineBranchNum:
+                            case PipingCheckItemType.IDU_NearestBranch:
                                 pipingInfo.m_IdusBranchPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_DMaxLengthBetweenIdacAndBranch = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -175,7 +175,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             // The G_ checks are handled only for hot-water heat recovery. They
                             // fill the mode-converter, water-tank and hot-water-ODU columns that
                             // the other branches leave at their defaults.
-                            case PipingCheckItemType.G_ModeCvertPipeLength:
+                            case PipingCheckItemType.ModecvertTOGeneratorLength:
                                 pipingInfo.m_G_ModeCvertPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ModeCvert = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -187,7 +187,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_G_WaterTankMaxFall = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_WaterTankFall = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_ModeCvertCombineToIDUPipeLength:
+                            case PipingCheckItemType.InUnitTOModeCvertLength:
                                 pipingInfo.m_ModeCvertCombineToIDUPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_ModeCvertCombineToIDU = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -195,7 +195,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_G_ODUMaxFall = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ODUFall = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.G_HWT_ODU_LEN:
+                            case PipingCheckItemType.ODU_FarestHRGenerator_Actual:
                                 pipingInfo.m_G_ODUPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_G_ODU = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -205,7 +205,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 break;
                             // This check type is matched on purpose but writes nothing, so it
                             // shows no column in the report.
-                            case PipingCheckItemType.G_HWT_FirstBrchIdu_LEN:
+                            case PipingCheckItemType.FirstBranch_FarestHRGenerator:
                                 break;
                         }
                     }
@@ -239,7 +239,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
 
-                    List<PipingCheckItem> limitations = InitHRPipesLimitations(hrPipingSys);
+                    var limitations = InitHRPipesLimitations(hrPipingSys);
                     foreach (var limit in limitations)
                     {
                         switch (limit.m_CheckType)
@@ -256,7 +256,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_OudsIdusEquivalentLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxOdusToidusF = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IduLiquidRealLength:
+                            case PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch:
                                 pipingInfo.m_IdusPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_MaxLenthM = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -281,7 +281,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 pipingInfo.m_MainPipeLength = limit.m_Limit.UIValue.ToString() + "(<)";
                                 pipingInfo.m_FirstBranchLength = limit.m_Actual.UIValue.ToString();
                                 break;
-                            case PipingCheckItemType.IDUInlineBranchNum:
+                            case PipingCheckItemType.IDU_NearestBranch:
                                 pipingInfo.m_IdusBranchPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_DMaxLengthBetweenIdacAndBranch = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -289,7 +289,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             // Heat recovery handles just one G_ check, the mode-converter-to-IDU
                             // length. Its limit is later replaced by "-" when the system type is
                             // PIPING_GROUP.
-                            case PipingCheckItemType.G_ModeCvertCombineToIDUPipeLength:
+                            case PipingCheckItemType.InUnitTOModeCvertLength:
                                 pipingInfo.m_ModeCvertCombineToIDUPipeLength = limit.m_Limit.UIValue.ToString();
                                 pipingInfo.m_ModeCvertCombineToIDU = limit.m_Actual.UIValue.ToString();
                                 break;
@@ -312,9 +312,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // limit. Every other system type blanks the IDU, main-pipe and IDU-branch limits.
             switch (pipingInfo.m_PipeSysType)
             {
-                case PipingSysType.SITE_PIPING:
+                case PipingSysType.HW_S1:
                     break;
-                case PipingSysType.PIPING_GROUP:
+                case PipingSysType.HR_VQ:
                     pipingInfo.m_ModeCvertCombineToIDUPipeLength = "-";
                     break;
                 default:
@@ -348,7 +348,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // builders.
             pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
 
-            List<PipingCheckItem> limitations = InitHWTPipesLimitations(hwtPipingSys);
+            var limitations = InitHWTPipesLimitations(hwtPipingSys);
             foreach (var limit in limitations)
             {
                 switch (limit.m_CheckType)
@@ -432,7 +432,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             totalPipes.AddRange(hwtPipingSys.m_OutdoorPipingSys.GetAllPipes());
 
             pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
-            List<PipingCheckItem> limitations = InitHWTPipesLimitations(hwtPipingSys);
+            var limitations = InitHWTPipesLimitations(hwtPipingSys);
             foreach (var limit in limitations)
             {
                 switch (limit.m_CheckType)
@@ -518,7 +518,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             totalPipes.AddRange(hwtPipingSys.m_OutdoorPipingSys.GetAllPipes());
 
             pipingInfo.m_SysPiping = GetCupipeInfo(totalPipes);
-            List<PipingCheckItem> limitations = InitHWTPipesLimitations(hwtPipingSys);
+            var limitations = InitHWTPipesLimitations(hwtPipingSys);
             foreach (var limit in limitations)
             {
                 switch (limit.m_CheckType)
@@ -537,7 +537,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         break;
                     // Here the IDU liquid length check is shown as a gap between the farthest and
                     // closest IDU, in m_LenFarIdusCloseIdus and m_IdusLengthGap.
-                    case PipingCheckItemType.IduLiquidRealLength:
+                    case PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch:
                         pipingInfo.m_LenFarIdusCloseIdus = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_IdusLengthGap = limit.m_Actual.UIValue.ToString();
                         break;
@@ -569,7 +569,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         pipingInfo.m_LenFirst = limit.m_Limit.UIValue.ToString() + "(<)";
                         pipingInfo.m_DFirstLength = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.IDUInlineBranchNum:
+                    case PipingCheckItemType.IDU_NearestBranch:
                         pipingInfo.m_LenIdusCloseBranch = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_DMaxLengthBetweenIdacAndBranch = limit.m_Actual.UIValue.ToString();
                         break;
@@ -581,7 +581,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         pipingInfo.m_LenRefrigtOdusGenerator = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_MaxRefrigtOdusToGenHWat = limit.m_Actual.UIValue.ToString();
                         break;
-                    case PipingCheckItemType.G_GeneratorWaterToIDURealLength:
+                    case PipingCheckItemType.ConnGeneratorTotalLength:
                         pipingInfo.m_AllGeneratorPipeLength = limit.m_Limit.UIValue.ToString();
                         pipingInfo.m_AllGeneratorLen = limit.m_Actual.UIValue.ToString();
                         break;

@@ -41,7 +41,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             HP_PipingCheckHelper checkHelper = HP_PipingCheckHelper.GetInstance();
             // Systems whose selector type is IDU get the full set of length and height checks;
             // every other selector type only gets the two single-match checks below.
-            if (PipingSys.GetSystemSelectorType() == SelectorType.IDU)
+            if (PipingSys.GetSystemSelectorType() == SelectorType.VRF)
             {
                 checkItems.Add(checkHelper.CheckTotalLength(PipingSys, 1));
                 checkItems.Add(checkHelper.CheckODU_FarestIDU_Actual(PipingSys));

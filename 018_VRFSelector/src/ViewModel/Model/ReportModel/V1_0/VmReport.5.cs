@@ -72,7 +72,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                 // Breaker and wire data are only filled for cooling systems in this path; other
                 // types leave those fields at their defaults.
-                if (system.m_SelectorType == SelectorType.Cooling)
+                if (system.m_SelectorType == SelectorType.RoofTop)
                 {
                     idrElectricCollocate.m_Breaker = idu.m_IDUInfo.m_DevElectric.GetBreaker(idu.m_IDUInfo.m_strModel);
                     idrElectricCollocate.m_Wiresectioncores = string.Format("{0}*{1}", idu.m_IDUInfo.m_DevElectric.GetWringDia(), idu.m_IDUInfo.m_DevElectric.GetPLineCount());
@@ -427,13 +427,13 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             // Both branches write the same drop value, so whether the indoor unit is above or
             // below the outdoor unit does not change the text.
-            if (dgnContext.m_IsAboveOdu == DropFromIdu.Up)
+            if (dgnContext.m_IsAboveOdu == DropFromIdu.OduAbove)
             {
-                idrDgnContext.m_DiffH = dgnContext.m_douFailToODU.UIValue.ConvertToString();
+                idrDgnContext.m_DiffH = PageCommon.ConvertToString(dgnContext.m_douFailToODU.UIValue);
             }
             else
             {
-                idrDgnContext.m_DiffH = dgnContext.m_douFailToODU.UIValue.ConvertToString();
+                idrDgnContext.m_DiffH = PageCommon.ConvertToString(dgnContext.m_douFailToODU.UIValue);
             }
 
             //新风室内机的设计工况
@@ -523,7 +523,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             condition.m_InDBTC = system.m_ODUDgnContext.m_dgnCondition_C.Indoor_DB.UIValue.ToString();     //室内干球温度
             condition.m_InWBTC = system.m_ODUDgnContext.m_dgnCondition_C.Indoor_WB.UIValue.ToString();     //室内湿球温度
-            condition.m_InRelativeHumidityC = (system.m_ODUDgnContext.m_dgnCondition_C.Indoor_Humidity * 100d).ConvertToString();       //室内相对湿度
+            condition.m_InRelativeHumidityC = PageCommon.ConvertToString(system.m_ODUDgnContext.m_dgnCondition_C.Indoor_Humidity * 100d);       //室内相对湿度
             condition.m_OutDBTC = system.m_ODUDgnContext.m_dgnCondition_C.Outdoor_DB.UIValue.ToString();     //室外干球温度
             condition.m_OutWBTC = "-";      //室外湿球温度
             condition.m_OutRelativeHumidityC = "-";     //室外相对湿度
@@ -532,7 +532,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             condition.m_InRelativeHumidityH = "-";      //室内相对湿度
             condition.m_OutDBTH = system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_DB.UIValue.ToString();     //室外干球温度
             condition.m_OutWBTH = system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_WB.UIValue.ToString();     //室外湿球温度
-            condition.m_OutRelativeHumidityH = (system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_Humidity * 100d).ConvertToString();      //室外相对湿度
+            condition.m_OutRelativeHumidityH = PageCommon.ConvertToString(system.m_ODUDgnContext.m_dgnCondition_H.Outdoor_Humidity * 100d);      //室外相对湿度
 
             condition.m_OutWaterFlow = system.m_ODUInfo.m_ODUType.m_SeriesType == ODUSeriesType.Water ? system.m_ODUDgnContext.m_dgnCondition_W.WaterFlow.UIValue.ToString() : "-";  //进水水流量
 
@@ -559,7 +559,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                 bool metric_bool = UnitsSetting.PipeDimensionUnit == PipeDimensionUnit.Decimal ? true : false;
 
-                if (system.m_SelectorType == SelectorType.Cooling)
+                if (system.m_SelectorType == SelectorType.RoofTop)
                 {
                     // For cooling systems the outdoor size is looked up by the first indoor unit's
                     // model, so the system must hold at least one indoor unit; if that gives the
@@ -576,7 +576,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     odrElectricCollocate.m_Size = dbODUSeriesHelper.GetODUSize(metric_bool, m_Item.m_strModel, system.m_SelectorType);
                 }
 
-                if (system.m_SelectorType == SelectorType.Cooling || system.m_SelectorType == SelectorType.CoolingAHU)
+                if (system.m_SelectorType == SelectorType.RoofTop || system.m_SelectorType == SelectorType.Umatch)
                 {
                     // This writes the system's series id into the basic unit itself, changing
                     // project data while the report is built; getBaseODUInfo later depends on this
@@ -584,7 +584,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     m_Item.m_iSeriesID = system.m_ODUInfo.m_iSeriesID;
                 }
 
-                if (system.m_SelectorType == SelectorType.Cooling)
+                if (system.m_SelectorType == SelectorType.RoofTop)
                 {
                     // For cooling systems the first indoor unit must be a RoofTop; with any other
                     // type the cast yields null and reading its outdoor info throws.

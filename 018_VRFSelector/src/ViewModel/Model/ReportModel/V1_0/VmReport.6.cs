@@ -194,7 +194,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
 
             // VMF systems get no pipe list.
-            if (system.m_SelectorType != SelectorType.VMF)
+            if (system.m_SelectorType != SelectorType.RoofTop)
             {
                 sysProposal.m_DictPipe = reportSys.m_Pipings.m_Pipes;
             }
@@ -774,16 +774,16 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             case ControllerType.GC:
                                 controlType = LanguageHelper.GetControlLanguage("UD007");
                                 break;
-                            case ControllerType.Scheduler:
+                            case ControllerType.YK:
                                 controlType = LanguageHelper.GetControlLanguage("UD008");
                                 break;
-                            case ControllerType.ESP300B:
+                            case ControllerType.DB:
                                 controlType = LanguageHelper.GetControlLanguage("UD012");
                                 break;
-                            case ControllerType.WRIS24:
+                            case ControllerType.VA:
                                 controlType = LanguageHelper.GetControlLanguage("UD011");
                                 break;
-                            case ControllerType.ConfluxController:
+                            case ControllerType.LC:
                                 controlType = LanguageHelper.GetControlLanguage("UD013");
                                 break;
                         }

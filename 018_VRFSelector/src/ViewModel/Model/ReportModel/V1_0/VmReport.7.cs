@@ -307,7 +307,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                     SystemName = system.m_ODUName,
                                     Num = ODUs.Count + 1,
                                     SeriesID=odu.m_iSeriesID,
-                                    IsVALVAFENWater=odu.m_ODUType.m_SeriesType==VRFModel.Enum.ODUSeriesType.GMVW
+                                    IsVALVAFENWater=odu.m_ODUType.m_SeriesType==VRFModel.Enum.ODUSeriesType.Water
                                 };
                                 ODUs.Add(units);
                             }
@@ -315,7 +315,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         foreach (SystemIDU idu in system.m_SysIDU)
                         {
                             // HFM indoor units are left out of the unit list entirely.
-                            if (idu.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.HFM)
+                            if (idu.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.FreshAir_D)
                                 continue;
                             #region 组合模块机
                             // A combined AHU model such as "X+Y" is counted as its separate parts.
@@ -391,7 +391,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             }
                         }
                     }
-                    else if (system.m_SelectorType == SelectorType.MVUF)
+                    else if (system.m_SelectorType == SelectorType.Umatch)
                     {
                         // An MVUF system has a single outdoor unit. It counts once per system and
                         // is keyed by system name as well.
@@ -455,7 +455,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             }
                         }
                     }
-                    else if (system.m_SelectorType == SelectorType.AHUKIT)
+                    else if (system.m_SelectorType == SelectorType.RoofTop)
                     {
                         // AHUKIT systems add only indoor rows, keyed by model, system name and
                         // series. No outdoor row is produced for them.
@@ -504,7 +504,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             List<ProposalBasicInfo> ReturnUnits = new List<ProposalBasicInfo>();
             foreach (SelectorType selectType in Enum.GetValues(typeof(SelectorType)))
             {
-                if (selectType != SelectorType.AHUKIT)
+                if (selectType != SelectorType.RoofTop)
                 {
                     if (Units.Exists(item => item.m_models == "ODU"))
                     {
@@ -607,10 +607,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             List<ReportSys> Returnsys = new List<ReportSys>();
             Returnsys.AddRange(sys.FindAll(item => item.m_SelectorType == SelectorType.VRF));
             sys.RemoveAll(item => item.m_SelectorType == SelectorType.VRF);
-            Returnsys.AddRange(sys.FindAll(item => item.m_SelectorType == SelectorType.MVUF));
-            sys.RemoveAll(item => item.m_SelectorType == SelectorType.MVUF);
-            Returnsys.AddRange(sys.FindAll(item => item.m_SelectorType == SelectorType.AHUKIT));
-            sys.RemoveAll(item => item.m_SelectorType == SelectorType.AHUKIT);
+            Returnsys.AddRange(sys.FindAll(item => item.m_SelectorType == SelectorType.Umatch));
+            sys.RemoveAll(item => item.m_SelectorType == SelectorType.Umatch);
+            Returnsys.AddRange(sys.FindAll(item => item.m_SelectorType == SelectorType.RoofTop));
+            sys.RemoveAll(item => item.m_SelectorType == SelectorType.RoofTop);
             return Returnsys;
         }
         #endregion
@@ -625,8 +625,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         {
             switch (idu.m_IDUInfo.m_IDUType)
             {
-                case VRFModel.Enum.IDUType.FAH:
-                case VRFModel.Enum.IDUType.FAS:
+                case VRFModel.Enum.IDUType.FreshAir_X:
+                case VRFModel.Enum.IDUType.FreshAir_D:
                     if (idu.m_IDUInfo.m_strSeriesFlag.Contains("ERV"))
                     {
                         return ProposalType.ERV;

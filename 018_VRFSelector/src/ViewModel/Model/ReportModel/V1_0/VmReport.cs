@@ -46,7 +46,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
           {
             continue;
           }
-          if (proSys.m_SelectorType == SelectorType.HVRF)
+          if (proSys.m_SelectorType == SelectorType.Umatch)
           {
             //报告中的主机信息
             if (projectInfo.m_DictODAC.Find(p => p.m_Model == proSys.m_ODUInfo.m_strModel) != null)
@@ -148,19 +148,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                   case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
-                  case ControllerType.WirelessReceiver:
+                  case ControllerType.VA:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
                   case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
-                  case ControllerType.BM_Gateway:
+                  case ControllerType.DB:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
                   case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
-                  case ControllerType.ElectricBoxController:
+                  case ControllerType.LC:
                     describe = LanguageHelper.GetControlLanguage("UD013");
                     break;
                 }
@@ -253,7 +253,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("R0013"), unit.WeightUnitStr, Refrigerant, refrigerantWeight, price, DevicePriceType.Refrigerant));
             }
           }
-          else if (proSys.m_SelectorType == SelectorType.GMVRF)
+          else if (proSys.m_SelectorType == SelectorType.VRF)
           {
             //报告中的主机信息
             foreach (VRFModel.OutdoorUnit.BasicUnit odubasic in proSys.m_ODUInfo.m_obBasicUnits)
@@ -426,7 +426,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
 
             // Mode converters are counted only for electric wiring systems.
-            if (proSys.m_WringSys.m_WringSysType == WringSysType.Elec)
+            if (proSys.m_WringSys.m_WringSysType == WringSysType.HeatRecovery)
             {
               // The hot-water heat-recovery wiring type is tested first, then the heat-recovery
               // wiring type is used otherwise. Both sum mode converters by customer model.
@@ -929,19 +929,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                   case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
-                  case ControllerType.WirelessReceiver:
+                  case ControllerType.VA:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
                   case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
-                  case ControllerType.BM_Gateway:
+                  case ControllerType.DB:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
                   case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
-                  case ControllerType.ElectricBoxController:
+                  case ControllerType.LC:
                     describe = LanguageHelper.GetControlLanguage("UD013");
                     break;
                 }
@@ -1083,7 +1083,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
               projectInfo.m_Accessories.Add(new Accessories(LanguageHelper.GetControlLanguage("R0013"), unit.WeightUnitStr, Refrigerant, refrigerantWeight, price, DevicePriceType.Refrigerant));
             }
           }
-          else if (proSys.m_SelectorType == SelectorType.HW)
+          else if (proSys.m_SelectorType == SelectorType.RoofTop)
           {
             //报告中的主机信息
             foreach (SystemIDU idubasic in proSys.m_SysIDU)
@@ -1136,19 +1136,19 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                   case ControllerType.XK:
                     describe = LanguageHelper.GetControlLanguage("UD002");
                     break;
-                  case ControllerType.WirelessReceiver:
+                  case ControllerType.VA:
                     describe = LanguageHelper.GetControlLanguage("UD007");
                     break;
                   case ControllerType.YK:
                     describe = LanguageHelper.GetControlLanguage("UD008");
                     break;
-                  case ControllerType.BM_Gateway:
+                  case ControllerType.DB:
                     describe = LanguageHelper.GetControlLanguage("UD012");
                     break;
                   case ControllerType.GC:
                     describe = LanguageHelper.GetControlLanguage("UD011");
                     break;
-                  case ControllerType.ElectricBoxController:
+                  case ControllerType.LC:
                     describe = LanguageHelper.GetControlLanguage("UD013");
                     break;
                 }
@@ -1253,7 +1253,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
           {
             // Group controller prices are always looked up under the GMVRF selector, whatever the
             // selected systems are.
-            double price = this.dbDevicePriceHelper.GetPriceOfDevice(SelectorType.GMVRF, DevicePriceType.CentralController, group.m_GlobalController.m_strModel);
+            double price = this.dbDevicePriceHelper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.CentralController, group.m_GlobalController.m_strModel);
 
             projectInfo.m_Controller.Add(new ProposalBasicInfo(group.m_GlobalController.m_strModelCustomer, LanguageHelper.GetControlLanguage("UD004"), describe, ProposalType.Controller, price, DevicePriceType.CentralController));
           }
