@@ -13,7 +13,6 @@ using VRFModel.Enum;
 using VRFModel.IndoorUnit;
 using VRFModel.OutdoorUnit;
 using VRFModel.Piping;
-using VRFModel.Vertify;
 using VRFProject.BMS;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
@@ -100,7 +99,7 @@ namespace VRFProject
             }
 
             //设置工程的机型类型，防止保存前修改了机型类型，打开工程时用工程保存的机型类型与当前全局机型不符
-            if (m_Project.m_SelectorType != SelectorType.Designer)
+            if (m_Project.m_SelectorType != SelectorType.Umatch)
             {
                 foreach (OutdoorUnit.ProjectSystem system in m_Project.m_ProjectSystem)
                 {
@@ -180,9 +179,14 @@ namespace VRFProject
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Err, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 throw;
             }
+        }
+
+        public void SaveAsProject()
+        {
+            SaveProject(m_ProjectFileName);
         }
 
         public Area GetCurrArea()
@@ -472,9 +476,9 @@ namespace VRFProject
             {
                 PipingDiaState state = new PipingDiaState();
                 state.m_PipingDiaM = VRFCommon.Units.PipeDimensionCvrt.GetPipingDia(thick.PipingDim, 
-                    VRFCommon.Units.Enum.CalcType.Mechanicle);
+                    VRFCommon.Units.Enum.CalcType.Metric);
                 state.m_PipingDiaI = VRFCommon.Units.PipeDimensionCvrt.GetPipingDia(thick.PipingDim,
-                   VRFCommon.Units.Enum.CalcType.ElecMeter);
+                   VRFCommon.Units.Enum.CalcType.Imperial);
                 state.m_PipingDim = thick.PipingDim;
                 state.m_IsAvailable = true;
                 if (thicknesses.LastOrDefault<PipingThickness>() == thick)
@@ -522,7 +526,7 @@ namespace VRFProject
                 DBODUSeriesHelper helper = DBODUSeriesHelper.GetInstance(proj.m_ProjectContext.m_Area, proj.m_ProjectContext.m_Freq);
                 foreach (ProjectSystem system in proj.m_ProjectSystem)
                 {
-                    if (system.m_SelectorType == SelectorType.Installation)
+                    if (system.m_SelectorType == SelectorType.Umatch)
                     {
                     }
                     else
@@ -546,7 +550,7 @@ namespace VRFProject
                             if (oduSeriy == null)
                             {
                                 //处理机型购买信息错误时的异常，在外面处理异常时提示信息帮助大家理解异常
-                                if (system.m_ODUInfo.m_ODUType.m_SeriesType == ODUSeriesType.WaterSource)
+                                if (system.m_ODUInfo.m_ODUType.m_SeriesType == ODUSeriesType.Water)
                                 {
                                     throw new Exception("W20026");
                                 }
@@ -582,12 +586,12 @@ namespace VRFProject
                         if (pipingSys == null)
                         {
                             HeatRecoveryPipingSys heatRecovery = system.m_PipingSys as HeatRecoveryPipingSys;
-                            heatRecovery.m_OutdoorPipingSys.m_PipingSysType = PipingSysType.HotWater;
+                            heatRecovery.m_OutdoorPipingSys.m_PipingSysType = PipingSysType.HW_S1;
                             system.m_PipingSys = heatRecovery;
                         }
                         else
                         {
-                            pipingSys.m_OutdoorPipingSys.m_PipingSysType = PipingSysType.HotWater;
+                            pipingSys.m_OutdoorPipingSys.m_PipingSysType = PipingSysType.HW_S1;
                             system.m_PipingSys = pipingSys;
                         }
                     }

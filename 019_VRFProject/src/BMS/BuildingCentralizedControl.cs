@@ -6,8 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using VRFProject.OutdoorUnit;
 using VRFCommon;
-using VRFCommon.Window;
-using VRFCommon.DataSource;
 namespace VRFProject.BMS
 {
     /// <summary>

@@ -6,8 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using VRFProject.OutdoorUnit;
 using VRFCommon;
-using VRFCommon.DataSource;
-using VRFCommon.Window;
 using VRFProject.IndoorUnit;
 
 namespace VRFProject.BMS

@@ -216,14 +216,14 @@ namespace VRFProject.BMS
             // updated together, so they stay consistent.
             switch (m_ODUSys.m_SelectorType)
             {
-                case VRFCommon.SelectorType.V5Select:
+                case VRFCommon.SelectorType.VRF:
                     {
                         m_LoaclController = controller;
                         m_ODUSys.SetLocalCentralControl(m_LoaclController);
                         break;
                     }
-                case VRFCommon.SelectorType.DC4Sleect:
-                case VRFCommon.SelectorType.V6Select:
+                case VRFCommon.SelectorType.RoofTop:
+                case VRFCommon.SelectorType.Umatch:
                     {
                         m_LocalGateway = controller;
                         m_ODUSys.SetLocalGateway(m_LocalGateway);
@@ -240,14 +240,14 @@ namespace VRFProject.BMS
             // changed since AddController, the other slot keeps its value.
             switch (m_ODUSys.m_SelectorType)
             {
-                case VRFCommon.SelectorType.V5Select:
+                case VRFCommon.SelectorType.VRF:
                     {
                         m_LoaclController = null;
                         m_ODUSys.RemoveLocalCentralControl();
                         break;
                     }
-                case VRFCommon.SelectorType.DC4Sleect:
-                case VRFCommon.SelectorType.V6Select:
+                case VRFCommon.SelectorType.RoofTop:
+                case VRFCommon.SelectorType.Umatch:
                     {
                         m_LocalGateway = null;
                         m_ODUSys.RemoveLocalGateway();

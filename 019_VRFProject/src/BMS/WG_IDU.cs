@@ -7,9 +7,6 @@ using System.Windows;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using System.Collections.Generic;
-using VRFCommon.DataSource;
-using VRFCommon.Controls;
-using VRFCommon.Window;
 using VRFModel.BMS;
 
 namespace VRFProject.BMS

@@ -58,7 +58,7 @@ namespace VRFProject.Canvas
         {
             BuildFloor buildFloor = new BuildFloor(Guid.Empty, NotConnectDevcie, "", "");
             buildFloor.FloorGuid = Guid.Empty;
-            UndeployedDevices.Add(new SystemFloor(Guid.Empty, buildFloor.FloorGuid, buildFloor, TreeNodeType.System));
+            UndeployedDevices.Add(new SystemFloor(Guid.Empty, buildFloor.FloorGuid, buildFloor, TreeNodeType.UndeployedDevices));
         }
         #endregion
 
@@ -217,7 +217,7 @@ namespace VRFProject.Canvas
                 // reached only if the device was not removed.
                 ClearTheSameDevice(device.m_DeviceGuid); //外机换管子引起的机型图片变化前后不一致
                 // Editing an outdoor unit renames its whole system.
-                if (device.m_BlockType == BlockType.ODU)
+                if (device.m_BlockType == BlockType.Outdoor)
                 {
                     system.Name = device.m_Name; //改变外机名称
                 }

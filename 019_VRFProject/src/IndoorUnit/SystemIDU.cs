@@ -79,7 +79,7 @@ namespace VRFProject.IndoorUnit
             // before they are copied below, so this call must stay ahead of those assignments.
             GetWindModeAndPipeConnectModel();
             
-            this.m_DeviceData.m_BlockType = BlockType.IDU;
+            this.m_DeviceData.m_BlockType = BlockType.Indoor;
 
             // A copied unit is not yet placed, so its system, floor and layer links are cleared
             // and must be set by whoever places it.
@@ -517,7 +517,7 @@ namespace VRFProject.IndoorUnit
         {
             ProjectContainerHelpr proj = ProjectContainerHelpr.GetInstance();
 
-            if (m_SelectorType == VRFCommon.SelectorType.UmatchIndoor)
+            if (m_SelectorType == VRFCommon.SelectorType.Umatch)
             {
                 DBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(AreaID, Freq);
 
@@ -537,7 +537,7 @@ namespace VRFProject.IndoorUnit
                     umatchidu.m_UmatchODUInfo = umatchidu.m_UmatchODUList.FirstOrDefault(p => p.m_ElectricSource.ToString() == Power.ToString().Replace("~", "-").Replace("V", ""));
                 }
             }
-            else if (m_SelectorType == VRFCommon.SelectorType.Roof_Top)
+            else if (m_SelectorType == VRFCommon.SelectorType.RoofTop)
             {
                 DBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(AreaID, Freq);
 
@@ -568,7 +568,7 @@ namespace VRFProject.IndoorUnit
             FrequenceType currFreq = iprojMgr.GetCurrFreq();
             IDBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(currArea, currFreq);
             CalcSetting Setting = iprojMgr.GetCalcSetting();
-            List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(84, SelectorType.Indoor);
+            List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(84, SelectorType.VRF);
             // Always takes the first unit of the first series from series 84.
             m_IDUInfo = allSeries[0].m_ltIDU[0];
         }
@@ -581,7 +581,7 @@ namespace VRFProject.IndoorUnit
 
         public void InitXRZContext()
         {            
-            this.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.DropFromOneSide;
+            this.m_IDUDgnContext.m_IsAboveOdu = DropFromIdu.Zero;
             this.m_IDUDgnContext.m_strSeriesFlag = "XRZModel(Hidden)";
             this.m_IDUDgnContext.m_IsManualSelected = true;
         }
@@ -607,7 +607,7 @@ namespace VRFProject.IndoorUnit
             }
 
             this.m_IDUDgnContext = iduContext;
-            this.m_SelectorType = VRFCommon.SelectorType.Indoor;
+            this.m_SelectorType = VRFCommon.SelectorType.VRF;
 
             this.m_IDUInfo.m_AHU = ahu;
             this.m_IDUInfo.m_strComponentModelCustomer = ahu.UnitModel;
@@ -622,13 +622,13 @@ namespace VRFProject.IndoorUnit
             VRFCommon.Units.Energy unitCapa = new VRFCommon.Units.Energy();
             // The stored unit capacity is the AHU capacity divided by 10; for example 280 becomes
             // 28.
-            unitCapa.SetValue(ahu.UnitCapaCity / 10d);
+            unitCapa.SetValue(ahu.UnitCapaCity / 10d, VRFCommon.Units.Enum.EnergyUnit.kW);
             this.m_IDUInfo.m_douUnitCapa = unitCapa;
             VRFCommon.Units.Energy capaCooling = new VRFCommon.Units.Energy();
-            capaCooling.SetValue(ahu.SelectCapacity_Cooling);
+            capaCooling.SetValue(ahu.SelectCapacity_Cooling, VRFCommon.Units.Enum.EnergyUnit.kW);
             this.m_IDUInfo.m_douCapa_C = capaCooling;
             VRFCommon.Units.Energy capaHeating = new VRFCommon.Units.Energy();
-            capaHeating.SetValue(ahu.SelectCapacity_Heating);
+            capaHeating.SetValue(ahu.SelectCapacity_Heating, VRFCommon.Units.Enum.EnergyUnit.kW);
             this.m_IDUInfo.m_douCapa_H = capaHeating;
             this.m_IDUInfo.m_douPI = new VRFCommon.Units.Energy() { };
         }
@@ -645,7 +645,7 @@ namespace VRFProject.IndoorUnit
             FrequenceType currFreq = iprojMgr.GetCurrFreq();
             IDBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(currArea, currFreq);
             CalcSetting Setting = iprojMgr.GetCalcSetting();
-            List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(116, SelectorType.Indoor);
+            List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(116, SelectorType.VRF);
             // Takes a copy of the first unit from series 116, so later edits do not change the
             // shared series data.
             m_IDUInfo = allSeries[0].m_ltIDU[0].Copy();
@@ -698,10 +698,10 @@ namespace VRFProject.IndoorUnit
                 Controller ctr = null;
                 // Standard indoor units take a copy of the controller from their series; other
                 // selector types ask the controller table by area and unit.
-                if (m_SelectorType == VRFCommon.SelectorType.Indoor)
+                if (m_SelectorType == VRFCommon.SelectorType.VRF)
                 {
                     DBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(iprojMgr.GetCurrArea(), iprojMgr.GetCurrFreq());
-                    List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(m_IDUInfo.m_iSeriesID, VRFCommon.SelectorType.Indoor);
+                    List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(m_IDUInfo.m_iSeriesID, VRFCommon.SelectorType.VRF);
                     if (allSeries != null && allSeries[0].m_IDUSeriesType.m_Controller != null)
                     {
                         ctr = allSeries[0].m_IDUSeriesType.m_Controller.Copy();

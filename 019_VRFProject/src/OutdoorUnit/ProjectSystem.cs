@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using VRFCommon;
 using VRFCommon.Units;
-using VRFCommon.VRFHelper;
 using VRFDataBase;
 using VRFDataBase.Interface;
 using VRFModel;
@@ -26,7 +25,6 @@ using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingSys;
 using VRFProject.Project;
 using VRFProject.Wring;
-using VRFProject.Wring.Factory;
 using VRFSelectionCanvas.Model;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionLogic;
@@ -258,7 +256,7 @@ namespace VRFProject.OutdoorUnit
             m_SystemDeviceData.m_Name = m_ODUName;
             m_SystemDeviceData.m_Model = m_ODUInfo.m_strModel;
             m_SystemDeviceData.m_CustomerModel = m_ODUInfo.m_strModelCustomer;
-            m_SystemDeviceData.m_BlockType = BlockType.BackGround;
+            m_SystemDeviceData.m_BlockType = BlockType.Background;
             m_SystemDeviceData.m_DeviceMesType = DeviceMesType.None;
 
             // Every outdoor piping node is initialised. The system floor is taken from the first
@@ -483,7 +481,7 @@ namespace VRFProject.OutdoorUnit
                         {
                             switch (d.m_ConnectorStatus)
                             {
-                                case VerticalPipeType.F:
+                                case VerticalPipeType.UpAndDown:
                                     {
                                         d.InitBranchY(true);
                                         break;
@@ -881,7 +879,7 @@ namespace VRFProject.OutdoorUnit
                 {
 
 
-                    if (m_SelectorType == SelectorType.DDC)
+                    if (m_SelectorType == SelectorType.RoofTop)
                     {
                         BaseODUInfo TempODUInfo = this.m_ODUInfo;
 
@@ -980,7 +978,7 @@ namespace VRFProject.OutdoorUnit
                 }
                 else//自动选择，外机有容量段标记，可能会需要调整容量
                 {
-                    if (m_SelectorType == SelectorType.DDC)
+                    if (m_SelectorType == SelectorType.RoofTop)
                     {
                         BaseODUInfo TempODUInfo = this.m_ODUInfo;
 
@@ -1068,7 +1066,7 @@ namespace VRFProject.OutdoorUnit
                             // In integral selection mode an empty selection result has no usable
                             // data, so the second amendment is worked out against the current
                             // candidate instead.
-                            BaseODUInfo tmpODUAmen = (m_SelectionDesignMode == SelectionDesignMode.Mode_IntegralSelection && string.IsNullOrEmpty(tmpODU.m_strModel)) ? TempODUInfo : tmpODU;
+                            BaseODUInfo tmpODUAmen = (m_SelectionDesignMode == SelectionDesignMode.Canvas && string.IsNullOrEmpty(tmpODU.m_strModel)) ? TempODUInfo : tmpODU;
                             SecondAmendmentHelper tmpHelper = new SecondAmendmentHelper(TotalIDUInfo, tmpODUAmen, setting);
 
                             foreach (BaseIDUInfo item in TotalIDUInfo)
@@ -1095,7 +1093,7 @@ namespace VRFProject.OutdoorUnit
                             // clears the messages from that pass.
                             if (!TempOduNo.Any(p => p.m_strModel == tmpODU.m_strModel))
                             {
-                                if (m_SelectionDesignMode == SelectionDesignMode.Mode_IntegralSelection && string.IsNullOrEmpty(tmpODU.m_strModel))
+                                if (m_SelectionDesignMode == SelectionDesignMode.Canvas && string.IsNullOrEmpty(tmpODU.m_strModel))
                                 {
                                     m_Mes.Clear();
                                 }
@@ -1173,7 +1171,7 @@ namespace VRFProject.OutdoorUnit
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
                 if (ex.InnerException != null)
                 {
                     // When there is an inner exception, it is thrown in place of the wrapper, so
@@ -1282,7 +1280,7 @@ namespace VRFProject.OutdoorUnit
             }
             catch (Exception ex)
             {
-                Logger.Log(LogType.Error, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
 
             }
         }
@@ -1385,7 +1383,7 @@ namespace VRFProject.OutdoorUnit
             }
             else
             {
-                Logger.Log(LogType.Error, "EditIDU(): 找不到对应的内机");
+                VRFHelper.Logger.Log(LogType.Error, "EditIDU(): 找不到对应的内机");
             }
         }
 
@@ -1512,7 +1510,7 @@ namespace VRFProject.OutdoorUnit
 
             if (m_PipingSys != null && m_PipingSys.m_CheckItems != null)
             {
-                PipingCheckItem PipingCheckItemWringTotallLength = m_PipingSys.GetCheckItemByType(PipingCheckItemType.WringTotalLength);
+                Piping.PipingCheckItem PipingCheckItemWringTotallLength = m_PipingSys.GetCheckItemByType(PipingCheckItemType.ODU_FarestIDU_Actual);
                 if (PipingCheckItemWringTotallLength != null)
                 {
                     // The total wiring length is the checked run length plus the extras from
@@ -1527,7 +1525,7 @@ namespace VRFProject.OutdoorUnit
         /// </summary>
         /// <param name="WringTotallLength">校验项：走线线长</param>
         /// <returns></returns>
-        double CalWringLength(PipingCheckItem WringTotallLength, BasePipingSys PipingSys)
+        double CalWringLength(Piping.PipingCheckItem WringTotallLength, BasePipingSys PipingSys)
         {
             double extraLegth = 0;
 
@@ -1561,7 +1559,7 @@ namespace VRFProject.OutdoorUnit
                     controller += 3;
                 }
             }
-            else if (_ODUInfo.m_ODUType.m_FuncType == FuncType.HeatOnly)
+            else if (_ODUInfo.m_ODUType.m_FuncType == FuncType.HeatWater)
             {
                 foreach (var item1 in _HotWaterSystem.m_obGenerator)
                 {
@@ -1669,7 +1667,7 @@ namespace VRFProject.OutdoorUnit
             {
                 // The adjust type decides between full reselection of each indoor unit and
                 // recalculating its capacity with the current setting.
-                if (Setting.m_UnitAdjustType == AdjustType.CapacityPriority)
+                if (Setting.m_UnitAdjustType == AdjustType.OnlyIdrUnit)
                 {
                     // The indoor units are calculated in parallel, so SetSystemInfoForIDU and the
                     // per-unit selection must touch only that unit's state and shared read-only
@@ -1726,7 +1724,7 @@ namespace VRFProject.OutdoorUnit
             }
             else
             {
-                Logger.Log(LogType.Error, "SetSystemInfoForIDU()方法中外机m_ODUInfo为Null");
+                VRFHelper.Logger.Log(LogType.Error, "SetSystemInfoForIDU()方法中外机m_ODUInfo为Null");
             }
         }
 

@@ -301,22 +301,22 @@ namespace VRFProject.OutdoorUnit
             // A riser linked both ways falls into the first branch.
             if (m_FloorDown != null && m_FloorUp != null)
             {
-                m_ConnectorStatus = VerticalPipeType.HaveDownAndUp;
+                m_ConnectorStatus = VerticalPipeType.UpAndDown;
             }
             else if (m_FloorDown != null || m_FloorUp != null)
             {
                 if (m_FloorDown != null)
                 {
-                    m_ConnectorStatus = VerticalPipeType.HaveDown;
+                    m_ConnectorStatus = VerticalPipeType.Down;
                 }
                 if (m_FloorUp != null)
                 {
-                    m_ConnectorStatus = VerticalPipeType.HaveUp;
+                    m_ConnectorStatus = VerticalPipeType.Up;
                 }
             }
             else
             {
-                m_ConnectorStatus = VerticalPipeType.Default;
+                m_ConnectorStatus = VerticalPipeType.NoConnect;
             }
 
         }
@@ -387,7 +387,7 @@ namespace VRFProject.OutdoorUnit
             {
                 if (m_BranchY != null)
                 {
-                    m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Unkwon, null);
+                    m_BranchY.ReplaceCanvasBranchPipe(PointPosition.None, null);
                     m_BranchY = null;
                 }
             }
@@ -431,13 +431,13 @@ namespace VRFProject.OutdoorUnit
                 case OutdoorDirection.ToThis:
                     switch (m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveUp:
+                        case VerticalPipeType.Up:
                             m_BranchYUpstreamPipe = m_PipeUp;
                             break;
-                        case VerticalPipeType.HaveDown:
+                        case VerticalPipeType.Down:
                             m_BranchYUpstreamPipe = m_PipeDown;
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                         default:
                             m_BranchYUpstreamPipe = m_PipeCurrent;
                             break;
@@ -474,11 +474,11 @@ namespace VRFProject.OutdoorUnit
                                 {
                                     if (m_PipeDown != null)
                                     {
-                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Pos1, m_PipeDown);
+                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Branch1, m_PipeDown);
                                     }
                                     if (m_PipeUp != null)
                                     {
-                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Pos2, m_PipeUp);
+                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Branch2, m_PipeUp);
                                     }
                                 }
                                 break;
@@ -493,17 +493,17 @@ namespace VRFProject.OutdoorUnit
                                 {
                                     if (m_PipeUp != null)
                                     {
-                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Pos1, m_PipeUp);
+                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Branch1, m_PipeUp);
                                     }
                                     if (m_PipeDown != null)
                                     {
-                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Pos2, m_PipeDown);
+                                        m_BranchY.ReplaceBranchPipeData(PointPosition.Branch2, m_PipeDown);
                                     }
                                 }
                                 break;
                             case VerticalPipeBranchDirection.Default:
                             default:
-                                m_BranchY.ReplaceBranchPipeData(PointPosition.Unkwon, null);
+                                m_BranchY.ReplaceBranchPipeData(PointPosition.None, null);
                                 break;
                         }
                         break;
@@ -514,27 +514,27 @@ namespace VRFProject.OutdoorUnit
                         if (m_BranchY.m_Pipe1 == m_PipeUp)
                         {
                             //不能修改Kw，因为当前垂直管不能确定
-                            m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Pos1, m_PipeDown);
+                            m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, m_PipeDown);
                         }
                         else
                         {
-                            m_BranchY.ReplaceBranchPipeData(PointPosition.Pos1, m_PipeDown);
+                            m_BranchY.ReplaceBranchPipeData(PointPosition.Branch1, m_PipeDown);
                         }
-                        m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Pos2, m_PipeCurrent);
+                        m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, m_PipeCurrent);
                         break;
                     case OutdoorDirection.ToDown:
                         if (m_BranchY.m_Pipe1 == m_PipeUp)
                         {
-                            m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Pos1, m_PipeUp);
+                            m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, m_PipeUp);
                         }
                         else
                         {
-                            m_BranchY.ReplaceBranchPipeData(PointPosition.Pos1, m_PipeUp);
+                            m_BranchY.ReplaceBranchPipeData(PointPosition.Branch1, m_PipeUp);
                         }
-                        m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Pos2, m_PipeCurrent);
+                        m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, m_PipeCurrent);
                         break;
                     default:
-                        m_BranchY.ReplaceBranchPipeData(PointPosition.Unkwon, null);
+                        m_BranchY.ReplaceBranchPipeData(PointPosition.None, null);
                         break;
                 }
             }
@@ -779,19 +779,19 @@ namespace VRFProject.OutdoorUnit
             // longer linked is not kept.
             switch (m_ConnectorStatus)
             {
-                case VerticalPipeType.HaveUp:
+                case VerticalPipeType.Up:
                     InitPipeUp();
                     m_PipeDown = null;
                     break;
-                case VerticalPipeType.HaveDown:
+                case VerticalPipeType.Down:
                     m_PipeUp = null;
                     InitPipeDown();
                     break;
-                case VerticalPipeType.HaveDownAndUp:
+                case VerticalPipeType.UpAndDown:
                     InitPipeUp();
                     InitPipeDown();
                     break;
-                case VerticalPipeType.Default:
+                case VerticalPipeType.NoConnect:
                 default:
                     m_PipeUp = null;
                     m_PipeDown = null;
@@ -810,17 +810,17 @@ namespace VRFProject.OutdoorUnit
                 case OutdoorDirection.ToThis:
                     switch (m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveUp:
+                        case VerticalPipeType.Up:
                             InitPipeUp();
                             break;
-                        case VerticalPipeType.HaveDown:
+                        case VerticalPipeType.Down:
                             InitPipeDown();
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                             InitPipeUp();
                             InitPipeDown();
                             break;
-                        case VerticalPipeType.Default:
+                        case VerticalPipeType.NoConnect:
                         default:
                             break; ;
                     }
@@ -828,14 +828,14 @@ namespace VRFProject.OutdoorUnit
                 case OutdoorDirection.ToUp:
                     switch (m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveUp:
+                        case VerticalPipeType.Up:
                             InitPipeUp();
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                             InitPipeUp();
                             InitPipeDown();
                             break;
-                        case VerticalPipeType.Default:
+                        case VerticalPipeType.NoConnect:
                         default:
                             break;
                     }
@@ -843,14 +843,14 @@ namespace VRFProject.OutdoorUnit
                 case OutdoorDirection.ToDown:
                     switch (m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveDown:
+                        case VerticalPipeType.Down:
                             InitPipeDown();
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                             InitPipeUp();
                             InitPipeDown();
                             break;
-                        case VerticalPipeType.Default:
+                        case VerticalPipeType.NoConnect:
                         default:
                             break;
                     }
@@ -926,36 +926,36 @@ namespace VRFProject.OutdoorUnit
 
             switch (m_ConnectorStatus)
             {
-                case VerticalPipeType.HaveUp:
+                case VerticalPipeType.Up:
                     // A single-sided riser merges with its neighbour only when that neighbour is
                     // also single-sided. The neighbour then points to the same merged pipe. A
                     // neighbour with both sides gets no horizontal pipe in the merge, because it
                     // holds a Y-branch.
                     switch (m_FloorUp.m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveDown:
+                        case VerticalPipeType.Down:
                             UpdateConnectNextPipe(m_PipeCurrent, m_PipeUp, m_FloorUp.m_PipeCurrent);
                             m_FloorUp.m_ConnectPipe = this.m_ConnectPipe;
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                             UpdateConnectNextPipe(m_PipeCurrent, m_PipeUp, null);
                             break;
                     }
                     break;
-                case VerticalPipeType.HaveDown:
+                case VerticalPipeType.Down:
                     switch (m_FloorDown.m_ConnectorStatus)
                     {
-                        case VerticalPipeType.HaveUp:
+                        case VerticalPipeType.Up:
                             UpdateConnectNextPipe(m_PipeCurrent, m_PipeDown, m_FloorDown.m_PipeCurrent);
                             m_FloorDown.m_ConnectPipe = this.m_ConnectPipe;
                             break;
-                        case VerticalPipeType.HaveDownAndUp:
+                        case VerticalPipeType.UpAndDown:
                             UpdateConnectNextPipe(m_PipeCurrent, m_PipeDown, null);
                             break;
                     }
                     break;
-                case VerticalPipeType.HaveDownAndUp:
-                case VerticalPipeType.Default:
+                case VerticalPipeType.UpAndDown:
+                case VerticalPipeType.NoConnect:
                 default:
                     if (m_PipeCurrent != null)
                     {
@@ -1109,16 +1109,16 @@ namespace VRFProject.OutdoorUnit
                 //如果是向上级联
                 switch (m_ConnectorStatus)
                 {
-                    case VerticalPipeType.HaveUp:
+                    case VerticalPipeType.Up:
                         dev = m_FloorUp.GetConnectNextDev(false);
                         break;
-                    case VerticalPipeType.HaveDown:
+                    case VerticalPipeType.Down:
                         dev = m_FloorDown.GetConnectNextDev(false);
                         break;
-                    case VerticalPipeType.HaveDownAndUp:
+                    case VerticalPipeType.UpAndDown:
                         dev = this.m_BranchY;
                         break;
-                    case VerticalPipeType.Default:
+                    case VerticalPipeType.NoConnect:
                     default:
                         if (m_PipeCurrent != null)
                         {
@@ -1131,7 +1131,7 @@ namespace VRFProject.OutdoorUnit
             {
                 switch (m_ConnectorStatus)
                 {
-                    case VerticalPipeType.HaveDownAndUp:
+                    case VerticalPipeType.UpAndDown:
                         dev = this.m_BranchY;
                         break;
                     default:
@@ -1158,16 +1158,16 @@ namespace VRFProject.OutdoorUnit
                 //如果是向上级联
                 switch (m_ConnectorStatus)
                 {
-                    case VerticalPipeType.HaveUp:
+                    case VerticalPipeType.Up:
                         dev = m_FloorUp.GetConnectUpstreamDev(false);
                         break;
-                    case VerticalPipeType.HaveDown:
+                    case VerticalPipeType.Down:
                         dev = m_FloorDown.GetConnectUpstreamDev(false);
                         break;
-                    case VerticalPipeType.HaveDownAndUp:
+                    case VerticalPipeType.UpAndDown:
                         dev = this.m_BranchY;
                         break;
-                    case VerticalPipeType.Default:
+                    case VerticalPipeType.NoConnect:
                     default:
                         if (m_PipeCurrent != null)
                         {
@@ -1182,7 +1182,7 @@ namespace VRFProject.OutdoorUnit
             {
                 switch (m_ConnectorStatus)
                 {
-                    case VerticalPipeType.HaveDownAndUp:
+                    case VerticalPipeType.UpAndDown:
                         dev = this.m_BranchY;
                         break;
                     default:
@@ -1244,7 +1244,7 @@ namespace VRFProject.OutdoorUnit
             // removes it.
             switch (m_ConnectorStatus)
             {
-                case VerticalPipeType.HaveDownAndUp:
+                case VerticalPipeType.UpAndDown:
                     this.InitBranchY(true);
                     break;
                 default:

@@ -474,7 +474,7 @@ namespace VRFProject.Piping
             }
             if (!result)
             {
-                this.m_Mes.Add(MesType.Info, "P20001");
+                this.m_Mes.Add(MesType.Warn, "P20001");
             }
 
             return result;
@@ -817,7 +817,7 @@ namespace VRFProject.Piping
                                             }
                                             else
                                             {
-                                                this.m_Mes.Add(MesType.Info, "Info003", this.ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
+                                                this.m_Mes.Add(MesType.Warn, "Info003", this.ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
                                             }
                                         }
                                     }

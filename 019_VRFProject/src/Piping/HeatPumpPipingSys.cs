@@ -79,7 +79,7 @@ namespace VRFProject.Piping
 
             this._OutdoorPipingSys = new BaseOutdoorPipingSys(this._PrjSys.m_ODUInfo);
 
-            this._IndoorPipingSys = new HP_IndoorPipingSys(this._PrjSys.m_SysIDU, this._PrjSys.m_SysXRZ);
+            this._IndoorPipingSys = new HP_IndoorPipingSys(this._PrjSys.m_SysIDU, this._PrjSys.m_SysXRZ, false);
 
             // The pipe system follows the project system's outdoor unit through this handler until
             // a ReleaseListening notification removes it.
@@ -124,7 +124,7 @@ namespace VRFProject.Piping
             // Loading a system that contains a CombineKIT unit always adds an info message.
             if (this.m_IndoorPipingSys.m_obIDU.Any(p => p.m_DevType == DevType.CombineKIT))
             {
-                this._PrjSys.m_Mes.Add(MesType.Info, "P30002");
+                this._PrjSys.m_Mes.Add(MesType.Warn, "P30002");
             }
 
             //如果在这里不重置就会引起 首页上删除所有之后再添加一个新的PrjSys 可能会触发这里
@@ -166,10 +166,10 @@ namespace VRFProject.Piping
                     // main pipe.
                     switch (localProject.m_SelectionDesignMode)
                     {
-                        case SelectionDesignMode.UnitDesign:
+                        case SelectionDesignMode.Canvas:
                             this.m_OutdoorPipingSys.ChangeOutdoorUnit(this._PrjSys.m_ODUInfo);
                             break;
-                        case SelectionDesignMode.SystemDesign:
+                        case SelectionDesignMode.Process:
                         default:
                             HeatPumpPipingSys heatPump = this;
                             this.m_OutdoorPipingSys = heatPump.ChangeOdrPipingSys(this._PrjSys.m_ODUInfo);
@@ -182,7 +182,7 @@ namespace VRFProject.Piping
                     {
                         //ODU型号是空的，那么显示消息
                         this._PrjSys.m_PipingSys.m_Mes.Clear();
-                        this._PrjSys.m_PipingSys.m_Mes.Add(MesType.Warning, "P20013");
+                        this._PrjSys.m_PipingSys.m_Mes.Add(MesType.Warn, "P20013");
                     }
                     else
                     {
@@ -331,11 +331,11 @@ namespace VRFProject.Piping
 
             switch (this._PrjSys.m_SelectionDesignMode)
             {
-                case SelectionDesignMode.SystemDesign:
+                case SelectionDesignMode.Process:
                     //初始化室内机管路对象
                     lastDev = this.m_IndoorPipingSys.InitConnection();
                     break;
-                case SelectionDesignMode.UnitDesign:
+                case SelectionDesignMode.Canvas:
                     break;
             }
 
@@ -427,7 +427,7 @@ namespace VRFProject.Piping
             if (HP_PipingCheckHelper.CheckPipingConnectionComplated(this) == false)
             {
                 result = false;
-                this.m_Mes.Add(MesType.Warning, "P20000");
+                this.m_Mes.Add(MesType.Warn, "P20000");
             }
 
             return result;
@@ -455,7 +455,7 @@ namespace VRFProject.Piping
 
             if (result == false)
             {
-                this.m_Mes.Add(MesType.Info, "P20001");
+                this.m_Mes.Add(MesType.Warn, "P20001");
             }
 
             return result;
@@ -514,11 +514,11 @@ namespace VRFProject.Piping
                                         if (string.IsNullOrEmpty(_PrjSys.m_ODUInfo.m_strModel))
                                         {
                                             //ODU型号是空的，那么显示消息
-                                            this.m_Mes.Add(MesType.Warning, "P20013");
+                                            this.m_Mes.Add(MesType.Warn, "P20013");
                                         }
                                         else
                                         {
-                                            this.m_Mes.Add(MesType.Info, "Info003", this.ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
+                                            this.m_Mes.Add(MesType.Warn, "Info003", this.ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
                                         }
                                     }
                                 });
@@ -537,7 +537,7 @@ namespace VRFProject.Piping
                         // Any exception raised while reporting, charging or checking refrigerant
                         // safety is turned into one warning message instead of ending the worker
                         // task.
-                        this.m_Mes.Add(MesType.Warning, "Dgn0012");
+                        this.m_Mes.Add(MesType.Warn, "Dgn0012");
                     }
                 }
                 else
@@ -638,7 +638,7 @@ namespace VRFProject.Piping
                 Helper.HP_PipingCheckHelper helper = VRFProject.Piping.Helper.HP_PipingCheckHelper.GetInstance();
 
                 // UMatch systems have their own length rule set.
-                if (this._PrjSys.m_SelectorType == SelectorType.UMatch)
+                if (this._PrjSys.m_SelectorType == SelectorType.Umatch)
                 {
                     result = helper.UmatchPipeSysCheck(this);
                 }
@@ -695,7 +695,7 @@ namespace VRFProject.Piping
         {
             Helper.AddRefrigerantHelper helper = VRFProject.Piping.Helper.AddRefrigerantHelper.GetInstance();
 
-            if (this._PrjSys.m_SelectorType == SelectorType.UMatch)
+            if (this._PrjSys.m_SelectorType == SelectorType.Umatch)
             {
                 // UMatch systems use a separate charge formula; both include outdoor pipes in the
                 // pipe list.
@@ -1142,7 +1142,7 @@ namespace VRFProject.Piping
         private void CheckIndoorFirstBranchToFarthestIndoorOver40m()
         {
             //当室外机为Y独立时
-            if (m_OutdoorPipingSys.m_PipingSysType == PipingSysType.YIndiSys)
+            if (m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_F)
             {
                 // The low-pressure gas size of the main pipe is the upper bound: indoor pipes
                 // smaller than it are raised one step, pipes already equal or larger are left
@@ -1179,7 +1179,7 @@ namespace VRFProject.Piping
         private void OutdoorSelect()
         {
             HP_PipingSelectHelper helper = VRFProject.Piping.Helper.HP_PipingSelectHelper.GetInstance();
-            if (this._PrjSys.m_SelectorType == SelectorType.UMatch)
+            if (this._PrjSys.m_SelectorType == SelectorType.Umatch)
             {
                 helper.UMatchMainPipeSelect(this);
             }
@@ -1318,7 +1318,7 @@ namespace VRFProject.Piping
                                     {
                                         switch (pipe.m_OutdoorDev.m_BlockType)
                                         {
-                                            case BlockType.OutdoorUnit:
+                                            case BlockType.Outdoor:
                                                 P_ODU branchYToConnect = this.m_OutdoorPipingSys.m_obODU.FirstOrDefault(item => item.m_GuidSelf == pipe.m_OutdoorDev.m_DeviceData.m_DeviceGuid);
                                                 if (branchYToConnect != null)
                                                 {
@@ -1401,21 +1401,21 @@ namespace VRFProject.Piping
                                             {
                                                 if (tempbranchY.m_Pipe1.m_PipeData != null && vertpipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, vertpipe);
+                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, vertpipe);
                                                 }
                                                 else if (tempbranchY.m_Pipe2.m_PipeData != null && vertpipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, vertpipe);
+                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, vertpipe);
                                                 }
                                                 else
                                                 {
                                                     if (tempbranchY.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, vertpipe);
+                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, vertpipe);
                                                     }
                                                     else if (tempbranchY.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, vertpipe);
+                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, vertpipe);
                                                     }
                                                     else
                                                     {
@@ -1426,11 +1426,11 @@ namespace VRFProject.Piping
                                                             {
                                                                 if (tempbranchY.m_Pipe1.m_PipeData != null && updv.m_PipeCurrent.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, vertpipe);
+                                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, vertpipe);
                                                                 }
                                                                 else if (tempbranchY.m_Pipe2.m_PipeData != null && updv.m_PipeCurrent.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, vertpipe);
+                                                                    tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, vertpipe);
                                                                 }
                                                             }
                                                         }
@@ -1455,11 +1455,11 @@ namespace VRFProject.Piping
                                                         {
                                                             if (tempbbb.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbbb.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                             {
-                                                                tempbbb.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, dvPipe);
+                                                                tempbbb.ReplaceCanvasBranchPipe(PointPosition.Branch1, dvPipe);
                                                             }
                                                             else if (tempbbb.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbbb.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                             {
-                                                                tempbbb.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, dvPipe);
+                                                                tempbbb.ReplaceCanvasBranchPipe(PointPosition.Branch2, dvPipe);
                                                             }
                                                         }
                                                         else
@@ -1470,11 +1470,11 @@ namespace VRFProject.Piping
                                                             {
                                                                 if (b.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == b.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    b.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, dvPipe);
+                                                                    b.ReplaceCanvasBranchPipe(PointPosition.Branch1, dvPipe);
                                                                 }
                                                                 else if (b.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == b.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    b.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, dvPipe);
+                                                                    b.ReplaceCanvasBranchPipe(PointPosition.Branch2, dvPipe);
                                                                 }
                                                             }
 
@@ -1486,11 +1486,11 @@ namespace VRFProject.Piping
                                                 {
                                                     if (tempbranchY.m_Pipe1.m_PipeData != null && vertpipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, vertpipe);
+                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, vertpipe);
                                                     }
                                                     else if (tempbranchY.m_Pipe2.m_PipeData != null && vertpipe.m_PipeData.m_DeviceGuid == tempbranchY.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, vertpipe);
+                                                        tempbranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, vertpipe);
                                                     }
                                                     result = this.m_IndoorPipingSys.CanvasConnect(vertpipe, nextDev);
                                                 }
@@ -1510,11 +1510,11 @@ namespace VRFProject.Piping
                                             {
                                                 if (branch.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == branch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    branch.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, dvPipe);
+                                                    branch.ReplaceCanvasBranchPipe(PointPosition.Branch1, dvPipe);
                                                 }
                                                 else if (branch.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == branch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    branch.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, dvPipe);
+                                                    branch.ReplaceCanvasBranchPipe(PointPosition.Branch2, dvPipe);
                                                 }
                                             }
                                             else
@@ -1531,11 +1531,11 @@ namespace VRFProject.Piping
                                                             {
                                                                 if (tempbranchY1.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchY1.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    tempbranchY1.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, dvPipe);
+                                                                    tempbranchY1.ReplaceCanvasBranchPipe(PointPosition.Branch1, dvPipe);
                                                                 }
                                                                 else if (tempbranchY1.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchY1.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                                 {
-                                                                    tempbranchY1.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, dvPipe);
+                                                                    tempbranchY1.ReplaceCanvasBranchPipe(PointPosition.Branch2, dvPipe);
                                                                 }
                                                             }
                                                             else
@@ -1545,11 +1545,11 @@ namespace VRFProject.Piping
                                                                 {
                                                                     if (tempbranchYYY1.m_Pipe1.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchYYY1.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                                     {
-                                                                        tempbranchYYY1.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomLeft, dvPipe);
+                                                                        tempbranchYYY1.ReplaceCanvasBranchPipe(PointPosition.Branch1, dvPipe);
                                                                     }
                                                                     else if (tempbranchYYY1.m_Pipe2.m_PipeData != null && dvPipe.m_PipeData.m_DeviceGuid == tempbranchYYY1.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                                     {
-                                                                        tempbranchYYY1.ReplaceCanvasBranchPipe(PointPosition.BranchY_BottomRight, dvPipe);
+                                                                        tempbranchYYY1.ReplaceCanvasBranchPipe(PointPosition.Branch2, dvPipe);
                                                                     }
                                                                 }
                                                             }
@@ -1610,14 +1610,14 @@ namespace VRFProject.Piping
                             {
                                 switch (pipe.m_NextDev.m_BlockType)
                                 {
-                                    case BlockType.IndoorUnit:
+                                    case BlockType.Indoor:
                                         P_IDU iduToConnect = this.m_IndoorPipingSys.m_obIDU.FirstOrDefault(item => item.m_IDU.m_GuidSelf == pipe.m_NextDev.m_DeviceData.m_DeviceGuid);
                                         if (iduToConnect != null)
                                         {
                                             dev = iduToConnect;
                                         }
                                         break;
-                                    case BlockType.OutdoorUnit:
+                                    case BlockType.Outdoor:
                                         P_ODU oduToConnec = this.m_OutdoorPipingSys.m_obODU.FirstOrDefault(item => item.m_GuidSelf == pipe.m_NextDev.m_DeviceData.m_DeviceGuid);
                                         if (oduToConnec != null)
                                         {
@@ -1672,14 +1672,14 @@ namespace VRFProject.Piping
                     {
                         switch (device.m_BlockType)
                         {
-                            case BlockType.IndoorUnit:
+                            case BlockType.Indoor:
                                 P_IDU iduToConnect = this.m_IndoorPipingSys.m_obIDU.FirstOrDefault(item => item.m_IDU.m_GuidSelf == device.m_DeviceData.m_DeviceGuid);
                                 if (iduToConnect != null)
                                 {
                                     dev = iduToConnect;
                                 }
                                 break;
-                            case BlockType.OutdoorUnit:
+                            case BlockType.Outdoor:
                                 P_ODU oduToConnec = this.m_OutdoorPipingSys.m_obODU.FirstOrDefault(item => item.m_GuidSelf == device.m_DeviceData.m_DeviceGuid);
                                 if (oduToConnec != null)
                                 {
@@ -1694,7 +1694,7 @@ namespace VRFProject.Piping
                                 {
                                     switch (position)
                                     {
-                                        case PointPosition.Head://从头来
+                                        case PointPosition.Total://从头来
                                             dev = branch;
                                             break;
                                         default:
@@ -1715,7 +1715,7 @@ namespace VRFProject.Piping
                                 {
                                     switch (position)
                                     {
-                                        case PointPosition.Head://从头来
+                                        case PointPosition.Total://从头来
                                             dev = convert;
                                             break;
                                         default:
@@ -1771,7 +1771,7 @@ namespace VRFProject.Piping
                             #region 根据室外机这一端是室外机/分支管建立联系
                             switch (pipe.m_OutdoorDev.m_BlockType)
                             {
-                                case BlockType.OutdoorUnit:
+                                case BlockType.Outdoor:
                                     P_ODU branchYToConnect = this.m_OutdoorPipingSys.m_obODU.FirstOrDefault(item => item.m_GuidSelf == pipe.m_OutdoorDev.m_DeviceData.m_DeviceGuid);
                                     if (branchYToConnect != null)
                                     {
@@ -1802,7 +1802,7 @@ namespace VRFProject.Piping
                             #region 根据室内机这一端是室内机/分支管建立联系
                             switch (pipe.m_IndoorDev.m_BlockType)
                             {
-                                case BlockType.IndoorUnit:
+                                case BlockType.Indoor:
                                     P_IDU iduToConnect = this.m_IndoorPipingSys.m_obIDU.FirstOrDefault(item => item.m_IDU.m_GuidSelf == pipe.m_IndoorDev.m_DeviceData.m_DeviceGuid);
                                     if (iduToConnect != null)
                                     {
@@ -1845,7 +1845,7 @@ namespace VRFProject.Piping
                                 #region 其他
                                 // Devices that are neither indoor nor outdoor are linked directly,
                                 // with no system check, so result stays true.
-                                case IndoorOutdoorType.None:
+                                case IndoorOutdoorType.Default:
                                     connectPipe.m_NextDev = dev;
                                     break;
                                 #endregion
@@ -1912,7 +1912,7 @@ namespace VRFProject.Piping
                         {
                             if (device != pipe.m_NextDev)
                             {
-                                CanvasConnect(pipe.m_NextDev, pipe, PointPosition.Head, true);
+                                CanvasConnect(pipe.m_NextDev, pipe, PointPosition.Total, true);
                             }
                             CanvasConnectRecursion(pipe.m_NextDev, connectPipe, pipe);
                         }
@@ -1971,74 +1971,74 @@ namespace VRFProject.Piping
                 case DeviceVmBranchY dvBranchY:
                     if (dvBranchY.m_PipeBranch1 != null && dvBranchY.m_PipeBranch1.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchY, dvBranchY.m_PipeBranch1, PointPosition.BranchY_BottomLeft, true);
+                        CanvasConnect(dvBranchY, dvBranchY.m_PipeBranch1, PointPosition.Branch1, true);
                     }
 
                     if (dvBranchY.m_PipeBranch2 != null && dvBranchY.m_PipeBranch2.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchY, dvBranchY.m_PipeBranch2, PointPosition.BranchY_BottomRight, true);
+                        CanvasConnect(dvBranchY, dvBranchY.m_PipeBranch2, PointPosition.Branch2, true);
                     }
                     break;
                 case DeviceVmBranchT4 dvBranchT4:
                     if (dvBranchT4.m_PipeBranch1 != null && dvBranchT4.m_PipeBranch1.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch1, PointPosition.BranchY_BottomLeft, true);
+                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch1, PointPosition.Branch1, true);
                     }
 
                     if (dvBranchT4.m_PipeBranch2 != null && dvBranchT4.m_PipeBranch2.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch2, PointPosition.BranchY_BottomRight, true);
+                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch2, PointPosition.Branch2, true);
                     }
 
                     if (dvBranchT4.m_PipeBranch3 != null && dvBranchT4.m_PipeBranch3.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch3, PointPosition.BranchY_Right, true);
+                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch3, PointPosition.Branch3, true);
                     }
 
                     if (dvBranchT4.m_PipeBranch4 != null && dvBranchT4.m_PipeBranch4.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch4, PointPosition.BranchY_RightDown, true);
+                        CanvasConnect(dvBranchT4, dvBranchT4.m_PipeBranch4, PointPosition.Branch4, true);
                     }
                     break;
                 case DeviceVmBranchT8 dvBranchT8:
                     if (dvBranchT8.m_PipeBranch1 != null && dvBranchT8.m_PipeBranch1.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch1, PointPosition.BranchY_BottomLeft, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch1, PointPosition.Branch1, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch2 != null && dvBranchT8.m_PipeBranch2.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch2, PointPosition.BranchY_BottomRight, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch2, PointPosition.Branch2, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch3 != null && dvBranchT8.m_PipeBranch3.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch3, PointPosition.BranchY_Right, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch3, PointPosition.Branch3, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch4 != null && dvBranchT8.m_PipeBranch4.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch4, PointPosition.BranchY_RightDown, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch4, PointPosition.Branch4, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch5 != null && dvBranchT8.m_PipeBranch5.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch5, PointPosition.Branch1, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch5, PointPosition.Branch5, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch6 != null && dvBranchT8.m_PipeBranch6.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch6, PointPosition.Branch2, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch6, PointPosition.Branch6, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch7 != null && dvBranchT8.m_PipeBranch7.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch7, PointPosition.Branch3, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch7, PointPosition.Branch7, true);
                     }
 
                     if (dvBranchT8.m_PipeBranch8 != null && dvBranchT8.m_PipeBranch8.m_NextDev != null)
                     {
-                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch8, PointPosition.Branch4, true);
+                        CanvasConnect(dvBranchT8, dvBranchT8.m_PipeBranch8, PointPosition.Branch8, true);
                     }
                     break;
                 case DeviceVmVerticalPipe dvVertical:
@@ -2050,18 +2050,18 @@ namespace VRFProject.Piping
                             {
                                 if (dvp != dvVertical.m_HorizontalPipe && dvVertical.m_VerticalBranchY != null)
                                 {
-                                    CanvasConnect(dvVertical, dvVertical.m_HorizontalPipe, PointPosition.Head, true);
+                                    CanvasConnect(dvVertical, dvVertical.m_HorizontalPipe, PointPosition.Total, true);
                                 }
                             }
 
                             if (dvVertical.m_VerticalPipe1 != null && dvVertical.m_VerticalPipe1.m_NextDev != null)
                             {
-                                CanvasConnect(dvVertical.m_VerticalPipe1.m_NextDev, dvVertical.m_VerticalPipe1, PointPosition.BranchY_BottomLeft, true);
+                                CanvasConnect(dvVertical.m_VerticalPipe1.m_NextDev, dvVertical.m_VerticalPipe1, PointPosition.Branch1, true);
                             }
 
                             if (dvVertical.m_VerticalPipe2 != null && dvVertical.m_VerticalPipe2.m_NextDev != null)
                             {
-                                CanvasConnect(dvVertical.m_VerticalPipe2.m_NextDev, dvVertical.m_VerticalPipe2, PointPosition.BranchY_BottomRight, true);
+                                CanvasConnect(dvVertical.m_VerticalPipe2.m_NextDev, dvVertical.m_VerticalPipe2, PointPosition.Branch2, true);
                             }
                             break;
                         case IndoorOutdoorType.Outdoor:
@@ -2069,7 +2069,7 @@ namespace VRFProject.Piping
                             {
                                 if (dvp != dvVertical.m_HorizontalPipe && dvVertical.m_VerticalBranchY != null)
                                 {
-                                    CanvasConnect(dvVertical.m_HorizontalPipe.m_NextDev, dvVertical.m_HorizontalPipe, PointPosition.Head, true);
+                                    CanvasConnect(dvVertical.m_HorizontalPipe.m_NextDev, dvVertical.m_HorizontalPipe, PointPosition.Total, true);
                                 }
                                 else
                                 {
@@ -2080,7 +2080,7 @@ namespace VRFProject.Piping
 
                             if (dvVertical.m_VerticalPipe1 != null && dvVertical.m_VerticalPipe1.m_NextDev != null)
                             {
-                                CanvasConnect(dvVertical.m_VerticalPipe1.m_NextDev, dvVertical.m_VerticalPipe1, PointPosition.Head, true);
+                                CanvasConnect(dvVertical.m_VerticalPipe1.m_NextDev, dvVertical.m_VerticalPipe1, PointPosition.Total, true);
                             }
                             break;
                     }
@@ -2140,7 +2140,7 @@ namespace VRFProject.Piping
                     if (fromVerticalPipe != null)
                     {
                         #region 处理分支管
-                        PointPosition branchPosition = PointPosition.Head;
+                        PointPosition branchPosition = PointPosition.Total;
 
                         //处理室内机或室外机方向事情
                         if (IsRecursion == false)
@@ -2150,11 +2150,11 @@ namespace VRFProject.Piping
                             {
                                 if (fromVerticalPipe.m_ConnectPipe != null && branch.m_Pipe1.m_PipeData != null && fromVerticalPipe.m_ConnectPipe.m_PipeData.m_DeviceGuid == branch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                 {
-                                    branchPosition = PointPosition.BranchY_BottomLeft;
+                                    branchPosition = PointPosition.Branch1;
                                 }
                                 else if (fromVerticalPipe.m_ConnectPipe != null && branch.m_Pipe2.m_PipeData != null && fromVerticalPipe.m_ConnectPipe.m_PipeData.m_DeviceGuid == branch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                 {
-                                    branchPosition = PointPosition.BranchY_BottomRight;
+                                    branchPosition = PointPosition.Branch2;
                                 }
                                 else
                                 {
@@ -2162,12 +2162,12 @@ namespace VRFProject.Piping
                                     {
                                         if (branch.m_Pipe1.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == branch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                         {
-                                            branchPosition = PointPosition.BranchY_BottomLeft;
+                                            branchPosition = PointPosition.Branch1;
                                         }
 
                                         if (branch.m_Pipe2.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == branch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                         {
-                                            branchPosition = PointPosition.BranchY_BottomRight;
+                                            branchPosition = PointPosition.Branch2;
                                         }
                                     }
                                 }
@@ -2211,8 +2211,8 @@ namespace VRFProject.Piping
                                     PointPosition position1 = branchPosition;
                                     switch (position1)
                                     {
-                                        case PointPosition.BranchY_BottomLeft:
-                                        case PointPosition.BranchY_BottomRight:
+                                        case PointPosition.Branch1:
+                                        case PointPosition.Branch2:
                                             branch.ReplaceBranchPipeData(branchPosition, fromVerticalPipe.m_BranchYUpstreamPipe);
                                             break;
                                     }
@@ -2239,11 +2239,11 @@ namespace VRFProject.Piping
                                     upBranch = connectBranch;
                                     if (fromVerticalPipe.m_ConnectPipe != null && connectBranch.m_Pipe1.m_PipeData != null && fromVerticalPipe.m_ConnectPipe.m_PipeData.m_DeviceGuid == connectBranch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                     {
-                                        branchPosition = PointPosition.BranchY_BottomLeft;
+                                        branchPosition = PointPosition.Branch1;
                                     }
                                     else if (fromVerticalPipe.m_ConnectPipe != null && connectBranch.m_Pipe2.m_PipeData != null && fromVerticalPipe.m_ConnectPipe.m_PipeData.m_DeviceGuid == connectBranch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                     {
-                                        branchPosition = PointPosition.BranchY_BottomRight;
+                                        branchPosition = PointPosition.Branch2;
                                     }
                                     else
                                     {
@@ -2251,12 +2251,12 @@ namespace VRFProject.Piping
                                         {
                                             if (connectBranch.m_Pipe1.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == connectBranch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                             {
-                                                branchPosition = PointPosition.BranchY_BottomLeft;
+                                                branchPosition = PointPosition.Branch1;
                                             }
 
                                             if (connectBranch.m_Pipe2.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == connectBranch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                             {
-                                                branchPosition = PointPosition.BranchY_BottomRight;
+                                                branchPosition = PointPosition.Branch2;
                                             }
                                         }
                                     }
@@ -2265,8 +2265,8 @@ namespace VRFProject.Piping
                                     // outlet; with no match the branch is left as is.
                                     switch (branchPosition)
                                     {
-                                        case PointPosition.BranchY_BottomLeft:
-                                        case PointPosition.BranchY_BottomRight:
+                                        case PointPosition.Branch1:
+                                        case PointPosition.Branch2:
                                             this.DisConnectBranchOrModeCvert(upBranch, branchPosition, IndoorOutdoorType.Indoor);
                                             upBranch.ReplaceCanvasBranchPipe(branchPosition, fromVerticalPipe.m_BranchYUpstreamPipe);
                                             break;
@@ -2289,11 +2289,11 @@ namespace VRFProject.Piping
                                                 upBranch = upVerticalPipe.m_BranchY;
                                                 if (upBranch.m_Pipe1.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == upBranch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    branchPosition = PointPosition.BranchY_BottomLeft;
+                                                    branchPosition = PointPosition.Branch1;
                                                 }
                                                 else if (upBranch.m_Pipe2.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == upBranch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                 {
-                                                    branchPosition = PointPosition.BranchY_BottomRight;
+                                                    branchPosition = PointPosition.Branch2;
                                                 }
                                             }
                                             else
@@ -2305,19 +2305,19 @@ namespace VRFProject.Piping
                                                     upBranch = upStreamBranch;
                                                     if (upStreamBranch.m_Pipe1.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == upStreamBranch.m_Pipe1.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        branchPosition = PointPosition.BranchY_BottomLeft;
+                                                        branchPosition = PointPosition.Branch1;
                                                     }
                                                     else if (upStreamBranch.m_Pipe2.m_PipeData != null && pipe.m_PipeData.m_DeviceGuid == upStreamBranch.m_Pipe2.m_PipeData.m_DeviceGuid)
                                                     {
-                                                        branchPosition = PointPosition.BranchY_BottomRight;
+                                                        branchPosition = PointPosition.Branch2;
                                                     }
                                                 }
                                             }
 
                                             switch (branchPosition)
                                             {
-                                                case PointPosition.BranchY_BottomLeft:
-                                                case PointPosition.BranchY_BottomRight:
+                                                case PointPosition.Branch1:
+                                                case PointPosition.Branch2:
                                                     this.DisConnectBranchOrModeCvert(upBranch, branchPosition, IndoorOutdoorType.Indoor);
                                                     upBranch.ReplaceCanvasBranchPipe(branchPosition, upVerticalPipe.m_BranchYUpstreamPipe);
                                                     break;
@@ -2345,14 +2345,14 @@ namespace VRFProject.Piping
                 {
                     switch (device.m_BlockType)
                     {
-                        case BlockType.IndoorUnit:
+                        case BlockType.Indoor:
                             P_IDU iduToConnect = this.m_IndoorPipingSys.m_obIDU.FirstOrDefault(item => item.m_IDU.m_GuidSelf == device.m_DeviceData.m_DeviceGuid);
                             if (iduToConnect != null)
                             {
                                 dev = iduToConnect;
                             }
                             break;
-                        case BlockType.OutdoorUnit:
+                        case BlockType.Outdoor:
                             P_ODU oduToConnec = this.m_OutdoorPipingSys.m_obODU.FirstOrDefault(item => item.m_GuidSelf == device.m_DeviceData.m_DeviceGuid);
                             if (oduToConnec != null)
                             {
@@ -2371,7 +2371,7 @@ namespace VRFProject.Piping
                                     // device to detach; at any outlet point only that outlet is
                                     // cleared.
                                     case PointPosition.Left:
-                                    case PointPosition.Head://从头来
+                                    case PointPosition.Total://从头来
                                         dev = branch;
                                         break;
                                     default:
@@ -2390,7 +2390,7 @@ namespace VRFProject.Piping
                                 switch (position)
                                 {
                                     case PointPosition.Left:
-                                    case PointPosition.Head://从头来
+                                    case PointPosition.Total://从头来
                                         dev = convert;
                                         break;
                                     default:
@@ -2409,7 +2409,7 @@ namespace VRFProject.Piping
                         case IndoorOutdoorType.Outdoor:
                             this.m_OutdoorPipingSys.CanvasDisConnect(pipe, dev);
                             break;
-                        case IndoorOutdoorType.None:
+                        case IndoorOutdoorType.Default:
                             break;
                     }
                 }
@@ -2542,7 +2542,7 @@ namespace VRFProject.Piping
 
                 switch (m_IndoorOutdoorType)
                 {
-                    case IndoorOutdoorType.None:
+                    case IndoorOutdoorType.Default:
                         break;
                     case IndoorOutdoorType.Net:
                         break;

@@ -10,7 +10,6 @@ using VRFCommon.Units;
 using PDevice = VRFProject.Piping.PipingComponent.Device;
 using VRFModel.Enum;
 using VRFModel.OutdoorUnit;
-using VRFModel.OutDoorDev;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping.Enum;
@@ -22,7 +21,6 @@ using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFCommon;
 using VRFModel.Common;
-using VRFProject.Piping.PipingSys.Helpr;
 
 namespace VRFProject.Piping
 {
@@ -107,10 +105,10 @@ namespace VRFProject.Piping
                         // In PC selection the existing outdoor network is changed in place. Every
                         // other mode builds a new outdoor network and moves the main pipe across
                         // to it (see ChangeOdrPipingSys).
-                        case SelectionDesignMode.PCSelection:
+                        case SelectionDesignMode.Canvas:
                             m_OutdoorPipingSys.ChangeOutdoorUnit(_PrjSys.m_ODUInfo);
                             break;
-                        case SelectionDesignMode.AutoSelection:
+                        case SelectionDesignMode.Process:
                         default:
                             m_OutdoorPipingSys = ChangeOdrPipingSys(_PrjSys.m_ODUInfo);
                             break;
@@ -202,7 +200,7 @@ namespace VRFProject.Piping
             for(int i =0;i<_IndoorPipingSys.m_obIDU.Count;)
             {
                 VRFProject.Piping.PipingComponent.Device.P_IDU dev = _IndoorPipingSys.m_obIDU[i];
-                if (dev.m_IDU.m_IDUInfo.m_IDUType == IDUType.AirHandUnit && !(dev is VRFProject.Piping.PipingComponent.Device.P_CombineKIT) && dev!=null && !(dev is VRFProject.Piping.PipingComponent.Device.P_AHUKIT))
+                if (dev.m_IDU.m_IDUInfo.m_IDUType == IDUType.AHU && !(dev is VRFProject.Piping.PipingComponent.Device.P_CombineKIT) && dev!=null && !(dev is VRFProject.Piping.PipingComponent.Device.P_AHUKIT))
                 {
                     AHU_KITS.Add(_IndoorPipingSys.m_obIDU[i]);
                     _IndoorPipingSys.m_obIDU.RemoveAt(i);
@@ -340,7 +338,7 @@ namespace VRFProject.Piping
 
             // If any indoor unit is an air-handling unit, every pipe, outdoor pipes included, is
             // marked as three-pipe.
-            bool HasThreePipe = _PrjSys.m_SysIDU.Count(item => item.m_IDUInfo.m_IDUType == IDUType.AirHandUnit) > 0;
+            bool HasThreePipe = _PrjSys.m_SysIDU.Count(item => item.m_IDUInfo.m_IDUType == IDUType.AHU) > 0;
             foreach (var item in Pipes)
             {
                 item.m_IsThreePipe = HasThreePipe;
@@ -475,7 +473,7 @@ namespace VRFProject.Piping
             bool isOk = true;
             // The refrigerant safety check runs only for R410a. For any other refrigerant the
             // result is always true.
-            if (_PrjSys.m_ODUInfo.m_ODUType.m_RefrigerantType == RefrigerantType.R410a)
+            if (_PrjSys.m_ODUInfo.m_ODUType.m_RefrigerantType == RefrigerantType.R410A)
             {
                 HR_PipingCheckHelper helper = HR_PipingCheckHelper.GetInstance();
                 isOk = helper.CheckSafetyOfRefrigerant(this);
@@ -512,7 +510,7 @@ namespace VRFProject.Piping
 
             if (!isOk)
             {
-                m_Mes.Add(MesType.Tips, "P20001");
+                m_Mes.Add(MesType.Warn, "P20001");
             }
 
             return isOk;
@@ -889,7 +887,7 @@ namespace VRFProject.Piping
                                             }
                                             else
                                             {
-                                                m_Mes.Add(MesType.Tips, "Info003", ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
+                                                m_Mes.Add(MesType.Warn, "Info003", ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
                                             }
                                         }
                                     }

@@ -4,15 +4,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using VRFCommon;
-using VRFCommon.Language;
 using VRFCommon.Units;
 using VRFDataBase;
 using VRFModel;
 using VRFModel.Common;
 using VRFModel.HotWater;
 using VRFModel.OutdoorUnit;
-using VRFProject.Common;
-using VRFProject.CoolingLoad.ThermalLoad;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.Helper;
@@ -102,13 +99,13 @@ namespace VRFProject.Piping
                     var prj = ProjectContainerHelpr.GetInstance().GetCurrProject();
                     switch (prj.m_SelectionDesignMode)
                     {
-                        case SelectionDesignMode.RefrigerantDegreeOfSuperheatingMode:
+                        case SelectionDesignMode.Canvas:
                             // RefrigerantDegreeOfSuperheatingMode updates the existing outdoor
                             // piping in place; every other mode rebuilds it through
                             // ChangeOdrPipingSys, which carries the old pipe data across.
                             m_OutdoorPipingSys.ChangeOutdoorUnit(_PrjSys.m_ODUInfo);
                             break;
-                        case SelectionDesignMode.WaterAndAmbientTemperatureMode:
+                        case SelectionDesignMode.Process:
                         default:
                             m_OutdoorPipingSys = ChangeOdrPipingSys(_PrjSys.m_ODUInfo, _PrjSys.m_HotWaterSystem);
                             break;
@@ -118,7 +115,7 @@ namespace VRFProject.Piping
                     if (string.IsNullOrEmpty(_PrjSys.m_ODUInfo.m_strModel))
                     {
                         _PrjSys.m_PipingSys.m_Mes.Clear();
-                        _PrjSys.m_PipingSys.m_Mes.Add(MesType.Warning, "P20013");
+                        _PrjSys.m_PipingSys.m_Mes.Add(MesType.Warn, "P20013");
                     }
                     else
                     {
@@ -468,7 +465,7 @@ namespace VRFProject.Piping
             if (!HW_GeneratorCheckHelper.CheckPipingConnectionComplated(this))
             {
                 ret = false;
-                m_Mes.Add(MesType.Warning, "P20000");
+                m_Mes.Add(MesType.Warn, "P20000");
             }
             return ret;
         }
@@ -486,7 +483,7 @@ namespace VRFProject.Piping
             }
             if (!ret)
             {
-                m_Mes.Add(MesType.Info, "P20001");
+                m_Mes.Add(MesType.Warn, "P20001");
             }
             return ret;
         }
@@ -755,11 +752,11 @@ namespace VRFProject.Piping
                                         VariablePipingNamed();
                                         if (!string.IsNullOrEmpty(_PrjSys.m_ODUInfo.m_strModel))
                                         {
-                                            m_Mes.Add(MesType.Info, "Info003", new object[] { ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol });
+                                            m_Mes.Add(MesType.Warn, "Info003", new object[] { ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol });
                                         }
                                         else
                                         {
-                                            this.m_Mes.Add(MesType.Warning, "P20013");
+                                            this.m_Mes.Add(MesType.Warn, "P20013");
                                         }
 
                                     }
@@ -777,7 +774,7 @@ namespace VRFProject.Piping
                     }
                     catch (Exception)
                     {
-                        m_Mes.Add(MesType.Warning, "Dgn0012");
+                        m_Mes.Add(MesType.Warn, "Dgn0012");
 
                     }
 

@@ -16,9 +16,7 @@ using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingSys;
 using VRFSelectionCanvas.Enum;
-using VRFSelectionLogic.Parameter;
-using VRFSelectionLogic.Result;
-using static VRFModel.Enum;
+using VRFModel.Enum;
 using static VRFProject.Piping.PipingSys.HW_TranslatorOutdoorPipingSys;
 
 namespace VRFProject.Piping
@@ -125,10 +123,10 @@ namespace VRFProject.Piping
                     // user's pipe settings are copied over.
                     switch (prj.m_SelectionDesignMode)
                     {
-                        case SelectionDesignMode.Manual:
+                        case SelectionDesignMode.Canvas:
                             m_OutdoorPipingSys.ChangeOutdoorUnit(_PrjSys.m_ODUInfo);
                             break;
-                        case SelectionDesignMode.Auto:
+                        case SelectionDesignMode.Process:
                         default:
                             m_OutdoorPipingSys = ChangeOdrPipingSys(_PrjSys.m_ODUInfo, _PrjSys.m_HotWaterSystem);
                             break;
@@ -236,7 +234,7 @@ namespace VRFProject.Piping
                                             // Example: an extra charge of 1.2 kg is reported as a
                                             // warning that carries its UI value and the weight
                                             // unit symbol.
-                                            m_Mes.Add(MesType.Warring, "Info003", ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
+                                            m_Mes.Add(MesType.Warn, "Info003", ExtraRefrigerant.UIValue, UnitsSymbol.WeightSymbol);
                                         }
                                     }
                                 });
@@ -587,17 +585,17 @@ namespace VRFProject.Piping
         {
             bool result = true;
             //1、判断下出风是否合规
-            if (_PrjSys.m_ODUInfo.m_ODUType.m_OutWindOrentation == OutWindOrentation.None)
+            if (_PrjSys.m_ODUInfo.m_ODUType.m_OutWindOrentation == OutWindOrentation.SideModule)
             {
                 result = false;
-                m_Mes.Add(MesType.Warring, "P20021");
+                m_Mes.Add(MesType.Warn, "P20021");
             }
 
             //2、判断机组数量是否合规
             if (_PrjSys.m_HotWaterSystem.m_obGenerator.Count > 1)
             {
                 result = false;
-                m_Mes.Add(MesType.Warring, "P20022");
+                m_Mes.Add(MesType.Warn, "P20022");
             }
 
             if (result)
@@ -701,7 +699,7 @@ namespace VRFProject.Piping
             // missing.
             if (!result)
             {
-                m_Mes.Add(MesType.Warring, "P20001");
+                m_Mes.Add(MesType.Warn, "P20001");
             }
             return result;
         }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using VRFCommon.Res;
 using VRFCommon.Units;
 using VRFModel.Common;
 using VRFModel.Enum;
-using VRFModel.Props;
 
 namespace VRFProject.Piping
 {

@@ -20,25 +20,25 @@ namespace VRFProject.Piping
             // listed here leaves the result null, so callers must handle null.
             switch (PrjSys.m_ODUInfo.m_ODUType.m_FuncType)
             {
-                case FuncType.Cool:
-                case FuncType.Heat:
-                case FuncType.CH_WT:
+                case FuncType.CoolingOnly:
+                case FuncType.Heatpump:
+                case FuncType.WaterHeatpump:
                     PipingSys = new HeatPumpPipingSys(PrjSys);
                     break;
                 // Heat recovery gets the hot-water variant only when a hot-water system exists and
                 // has heating or hot water switched on; otherwise it gets the plain heat recovery
                 // layout.
-                case FuncType.Hr:
-                case FuncType.CH_WT_HR:
+                case FuncType.HeatRecovery:
+                case FuncType.WaterHeatRecovery:
                     if (PrjSys.m_HRHotWaterSystem != null && (PrjSys.m_HRHotWaterSystem.m_bHeating || PrjSys.m_HRHotWaterSystem.m_bHotWater))
                         PipingSys = new HWHeatRecoveryPipingSys(PrjSys);
                     else
                         PipingSys = new HeatRecoveryPipingSys(PrjSys);
                     break;
-                case FuncType.Hot_Water:
+                case FuncType.HeatWater:
                     // Only the first generator's type is checked; a heat-pump generator selects
                     // the translator layout, any other type selects the generator layout.
-                    if (PrjSys.m_HotWaterSystem.m_obGenerator[0].m_GeneratorType == VRFModel.Enum.GeneratorType.HeatPump)
+                    if (PrjSys.m_HotWaterSystem.m_obGenerator[0].m_GeneratorType == VRFModel.Enum.GeneratorType.Translator)
                         PipingSys = new HeatWater_TranslatorPipingSys(PrjSys);
                     else
                         PipingSys = new HeatWater_GeneratorPipingSys(PrjSys);

@@ -9,14 +9,7 @@ using VRFProject.IndoorUnit;
 using VRFProject.Piping.Enum;
 
 using VRFCommon;
-using Lib3DModel;
-using VRFDataBase.Common;
-using BASE;
-using VRFCalculator;
-using VRFCalculatorModel;
-using VRFRes;
 using FileUtility;
-using VRFProject.User;
 using VRFProject.BMS;
 
 namespace VRFProject.Project

@@ -65,7 +65,7 @@ namespace VRFProject.Project
                 // instance.
                 switch (m_Area)
                 {
-                    case Area.Area1:
+                    case Area.Europe:
                         // Changing the option this way raises no m_CalcSetting change notice from
                         // this class.
                         m_CalcSetting.m_OdrModifyFactorOption.m_ODUCalcType = ODUSwitchOption.NoCrPipeAdjustment;
@@ -79,23 +79,23 @@ namespace VRFProject.Project
                 // place.
                 switch (m_Area)
                 {
-                    case Area.Area1:
-                        this.m_ReleasableRefrigerantType = ReleasableRefrigerantType.R410A;
+                    case Area.Europe:
+                        this.m_ReleasableRefrigerantType = ReleasableRefrigerantType.Europe;
                         break;
-                    case Area.Area2:
-                        this.m_ReleasableRefrigerantType = ReleasableRefrigerantType.R407C;
+                    case Area.North_American:
+                        this.m_ReleasableRefrigerantType = ReleasableRefrigerantType.North_American;
                         break;
-                    case Area.Area3:
+                    case Area.Latin_American:
                         break;
-                    case Area.Area4:
+                    case Area.Africa:
                         break;
-                    case Area.Area5:
+                    case Area.Asia:
                         break;
-                    case Area.Area6:
+                    case Area.Middle_East:
                         break;
-                    case Area.Area7:
+                    case Area.Australia:
                         break;
-                    case Area.Area8:
+                    case Area.Taiwan:
                         break;
                 }
             }

@@ -3,7 +3,6 @@ using VRFProject.IndoorUnit;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFCommon;
-using VRFModel.WeightStrategy;
 
 namespace VRFProject.Report
 {

@@ -3,11 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using VRFModel.Common;
-using VRFProject.Material;
 using VRFProject.Wring.WringDevice;
 using VRFModel.OutdoorUnit;
-using VRFModel.OutdoorUnit.Enum;
-using VRFProject.Network;
 using System.Collections.ObjectModel;
 
 using System.Xml.Serialization;

@@ -28,7 +28,7 @@ namespace VRFProject.Wring
         public HWHeatRecoveryWringSys(BaseODUInfo ODU, ObservableCollection<W_ModeCvert> Cverts, List<W_Generator> generatorList)
             : base(ODU)
         {
-            m_WringSysType = WringSysType.HotWater;
+            m_WringSysType = WringSysType.HeatWater;
             m_ModeCvert = Cverts;
             _generator = generatorList;
         }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.Material;
 using VRFProject.Piping.PipingComponent;
 using VRFModel.BMS;
 using VRFProject.Piping.Enum;
@@ -32,7 +31,7 @@ namespace VRFProject.Wring
         public HeatPumpWringSys(BaseODUInfo ODU, HP_IndoorPipingSys m_IndoorPipingSys)
             : base(ODU)
         {
-            m_WringSysType = WringSysType.ColdHotWater;
+            m_WringSysType = WringSysType.HeatPump;
             _IndoorPipingSys = m_IndoorPipingSys;
             Init();
         }

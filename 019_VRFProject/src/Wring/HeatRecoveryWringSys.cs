@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
-using VRFProject.Material;
 using VRFModel.Common;
 using System.Xml.Serialization;
 using VRFProject.Wring.WringDevice;
@@ -30,7 +29,7 @@ namespace VRFProject.Wring
         public HeatRecoveryWringSys(BaseODUInfo ODU, ObservableCollection<W_ModeCvert> Cverts)
             : base(ODU)
         {
-            m_WringSysType = WringSysType.HotWater;
+            m_WringSysType = WringSysType.HeatRecovery;
             m_ModeCvert = Cverts;
         }
         public ObservableCollection<W_ModeCvert> m_ModeCvert

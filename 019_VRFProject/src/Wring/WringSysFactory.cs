@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using VRFModel.Electric;
 using VRFModel.HotWater;
 using VRFModel.OutdoorUnit;
 using VRFProject.Piping.Enum;
@@ -12,7 +11,6 @@ using VRFProject.Piping.PipingSys;
 using VRFProject.Wring.WringDevice;
 using VRFProject.IndoorUnit;
 using FileUtility;
-using VRFProject.ODU;
 
 namespace VRFProject.Wring
 {

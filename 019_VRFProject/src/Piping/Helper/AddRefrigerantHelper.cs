@@ -91,7 +91,7 @@ namespace VRFProject.Piping.Helper
             Weight tempWeight; 
             switch (SysODU.m_ODUType.m_SeriesType)
             {
-                case ODUSeriesType.VALVAFEN:
+                case ODUSeriesType.Normal:
                     tempWeight = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                     Weight CalcRe_B_1 = CalcRefrigerant_B(RefrigerantType.R410A, SysODU, ltIDU);
                     // This one model replaces part B with a flat 0.2 per indoor unit. For example,
@@ -111,10 +111,10 @@ namespace VRFProject.Piping.Helper
                     }
                     break;
 
-                case ODUSeriesType.VALVAFEN5:
+                case ODUSeriesType.Slim:
                     switch (SysODU.m_ODUType.m_ValvafenGenerationNum)
                     {
-                        case ValvafenGenerationNum.III:
+                        case ValvafenGenerationNum.VALVAFEN9:
                             tempWeight = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                             double tmpAdd = tempWeight.CalcValue;
                             tempWeight = CalcRefrigerant_C(RefrigerantType.R410A, ltIDU);
@@ -124,7 +124,7 @@ namespace VRFProject.Piping.Helper
                             // For non-III VALVAFEN5 systems, if any basic unit appears in the Num100
                             // special list, only the special-unit pipe formula applies and parts C
                             // and D are skipped.
-                            List<RefrigerantSpecialUnit> SpecialUnit = DBHelper.GetSpecialUnit(RefrigerantType.R410A, AddRefrigerantType.Num100);
+                            List<RefrigerantSpecialUnit> SpecialUnit = DBHelper.GetSpecialUnit(RefrigerantType.R410A, AddRefrigerantType.SpecialUnit_Mini_ODU);
                             // Matches each basic unit's model string exactly against the special
                             // list. One match is enough.
                             bool IsSpecialModel = SysODU.m_obBasicUnits.Any(item => SpecialUnit.Any(p => p.m_UnitModel == item.m_strModel));
@@ -148,7 +148,7 @@ namespace VRFProject.Piping.Helper
                     }
                     break;
 
-                case ODUSeriesType.LIMITMASTER:
+                case ODUSeriesType.UMatch:
                     tempWeight = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                     Sum_AreaFresh = tempWeight.CalcValue;
                     // Only series 84 and 103 get the count surcharge: 0.2 for up to 2 indoor
@@ -170,7 +170,7 @@ namespace VRFProject.Piping.Helper
                     }
                     break;
 
-                case ODUSeriesType.HITAIR:
+                case ODUSeriesType.Ultra_Mini_6:
                     Weight CalcRefrigerant_A1 = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                     Weight CalcRefrigerant_E1 = CalcRefrigerant_E(RefrigerantType.R410A, ltPipes);
                     // Part E is a stepped amount by total pipe length and is added to the per-pipe
@@ -178,12 +178,12 @@ namespace VRFProject.Piping.Helper
                     Sum_AreaFresh = CalcRefrigerant_A1.CalcValue + CalcRefrigerant_E1.CalcValue;
                     break;
 
-                case ODUSeriesType.MINI_PART:
+                case ODUSeriesType.Mini:
                     Weight CalcRefrigerant_A2 = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                     Weight CalcRefrigerant_B_1 = CalcRefrigerant_B(RefrigerantType.R410A, SysODU, ltIDU);
                     Sum_AreaFresh = CalcRefrigerant_A2.CalcValue + CalcRefrigerant_B_1.CalcValue;
                     break;
-                case ODUSeriesType.VALVAFEN_Universal:
+                case ODUSeriesType.Flex:
                     //20180117 新特殊机型适用逻辑
                     tempWeight = CalcRefrigerant_A_SpecialUnit(RefrigerantType.R410A, ltPipes);
                     double tmpNum = tempWeight.CalcValue;
@@ -212,7 +212,7 @@ namespace VRFProject.Piping.Helper
                     }
                     break;
 
-                case ODUSeriesType.DRY:
+                case ODUSeriesType.Ultra_HR_6:
                     tempWeight = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                     Weight tempB = CalcRefrigerant_B(RefrigerantType.R410A, SysODU, ltIDU);
                     Sum_AreaFresh = tempWeight.CalcValue + tempB.CalcValue;
@@ -232,10 +232,10 @@ namespace VRFProject.Piping.Helper
             Weight CalcRefrigerant_A1;
             switch (SysODU.m_ODUType.m_SeriesType)
             {
-                case ODUSeriesType.VALVAFEN:
+                case ODUSeriesType.Normal:
                     break;
 
-                case ODUSeriesType.VALVAFEN5:
+                case ODUSeriesType.Slim:
                     CalcRefrigerant_A1 = CalcRefrigerant_A(RefrigerantType.R32,ltPipes);
                     double tmpAdd = CalcRefrigerant_A1.CalcValue;
                     CalcRefrigerant_A1 = CalcRefrigerant_C(RefrigerantType.R32,ltIDU);
@@ -243,15 +243,15 @@ namespace VRFProject.Piping.Helper
                     break;
 
                 // These cases fall through to M3, so all four return 0.
-                case ODUSeriesType.LIMITMASTER:
+                case ODUSeriesType.UMatch:
                   
-                case ODUSeriesType.HITAIR:
+                case ODUSeriesType.Ultra_Mini_6:
                   
-                case ODUSeriesType.MINI_PART:
+                case ODUSeriesType.Mini:
                   
-                case ODUSeriesType.M3:
+                case ODUSeriesType.Water:
                     break;
-                case ODUSeriesType.VALVAFEN_Universal:
+                case ODUSeriesType.Flex:
 
                     #region 新特殊机型逻辑
 
@@ -284,7 +284,7 @@ namespace VRFProject.Piping.Helper
                     }
                     #endregion
                     break;
-                case ODUSeriesType.DRY:
+                case ODUSeriesType.Ultra_HR_6:
                     break;
             }
 
@@ -343,7 +343,7 @@ namespace VRFProject.Piping.Helper
             switch (SysODU.m_ODUType.m_RefrigerantType)
             {
                 case RefrigerantType.R410A:
-                    List<RefrigerantSpecialUnit> SpecialUnit = DBHelper.GetSpecialUnit(SysODU.m_ODUType.m_RefrigerantType, AddRefrigerantType.Num102);
+                    List<RefrigerantSpecialUnit> SpecialUnit = DBHelper.GetSpecialUnit(SysODU.m_ODUType.m_RefrigerantType, AddRefrigerantType.SpecialUnit_HW_ODU);
                     // If any basic unit is in the Num102 special list, the diameter-based special
                     // pipe formula replaces the per-pipe table lookup for part A.
                     bool IsSpecialModel = SysODU.m_obBasicUnits.Any(item => SpecialUnit.Any(p => p.m_UnitModel == item.m_strModel));
@@ -370,7 +370,7 @@ namespace VRFProject.Piping.Helper
                     // For R32 only generation III is charged. Other generations return 0.
                     switch (SysODU.m_ODUType.m_ValvafenGenerationNum)
                     {
-                        case ValvafenGenerationNum.III:
+                        case ValvafenGenerationNum.VALVAFEN9:
                             Weight tempWeight_A = CalcRefrigerant_A(SysODU.m_ODUType.m_RefrigerantType, ltPipes);
                             double tmpAdd = tempWeight_A.CalcValue;
                             Weight tempWeight_B = CalcRefrigerant_B_SpecialUnit(RefrigerantType.R32, SysODU, ltIDU);
@@ -408,19 +408,19 @@ namespace VRFProject.Piping.Helper
                 // table lookup is made for them.
                 if (PipeInfo.m_douLiquid.Value != "0" && PipeInfo.m_douLiquid.Value != "NaN")
                 {
-                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Num1, PipeInfo.m_douLiquid);
+                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Pipe_HP_HR, PipeInfo.m_douLiquid);
                     if (isMetric)
                     {
                         // When metric but the display unit is not metres, the length is converted
                         // to metres so it matches the per-metre rate.
-                        Sum_A += UnitsSetting.LengthUnit == VRFCommon.Units.Enum.LengthUnit.Meter
+                        Sum_A += UnitsSetting.LengthUnit == VRFCommon.Units.Enum.LengthUnit.m
                                     ? refrigerantPipe.m_CalcValue.CalcValue * PipeInfo.m_douLength.UIValue
-                                    : refrigerantPipe.m_CalcValue.CalcValue * PipeInfo.m_douLength.GetValue(VRFCommon.Units.Enum.LengthUnit.Meter);
+                                    : refrigerantPipe.m_CalcValue.CalcValue * PipeInfo.m_douLength.GetValue(VRFCommon.Units.Enum.LengthUnit.m);
                     }
                     else
                     {
                         Sum_A += refrigerantPipe.m_CalcValue.CalcValue
-                                    * PipeInfo.m_douLength.GetValue(VRFCommon.Units.Enum.LengthUnit.FeetNorm);
+                                    * PipeInfo.m_douLength.GetValue(VRFCommon.Units.Enum.LengthUnit.ft);
                     }
                 }
             }
@@ -551,7 +551,7 @@ namespace VRFProject.Piping.Helper
 
             switch (OutdoorsUnits.m_ODUType.m_SeriesType)
             {
-                case ODUSeriesType.VALVAFEN:
+                case ODUSeriesType.Normal:
                     RefrigerantUnit tempRefUnit;
                     double odu_Capa;
                     Weight tempWeight;
@@ -563,11 +563,11 @@ namespace VRFProject.Piping.Helper
                         // database table differs for imperial and metric.
                         if (!singlebsUnit.IsMetric)
                         {
-                            odu_Capa = singlebsUnit.m_douUnitCapa.GetValue(EnergyUnit.FeetNorm);
+                            odu_Capa = singlebsUnit.m_douUnitCapa.GetValue(EnergyUnit.kBtu);
                         }
                         else
                         {
-                            odu_Capa = singlebsUnit.m_douUnitCapa.GetValue(EnergyUnit.Com_KW);
+                            odu_Capa = singlebsUnit.m_douUnitCapa.GetValue(EnergyUnit.kW);
                         }
                         //11-	2014/11/15_机型类型判定优化
                         if (!singlebsUnit.IsMetric)
@@ -575,7 +575,7 @@ namespace VRFProject.Piping.Helper
                             //2014/11/15_机型优化合并GMV_6逻辑
                             if (singlebsUnit.m_strSeriesFlag.Contains("VALVAFEN6"))
                             {
-                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num10, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HR_6_U, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                                 if (tempRefUnit != null)
                                 {
                                     Sum_B += tempRefUnit.m_CalcValue.CalcValue;
@@ -583,17 +583,17 @@ namespace VRFProject.Piping.Helper
                             }
                             else
                             {
-                                if (singlebsUnit.m_ODUType.m_FuncType == FuncType.Cool)//制冷型
+                                if (singlebsUnit.m_ODUType.m_FuncType == FuncType.CoolingOnly)//制冷型
                                 {
-                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num5, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HP_U, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                                     if (tempRefUnit != null)
                                     {
                                         Sum_B += tempRefUnit.m_CalcValue.CalcValue;
                                     }
                                 }
-                                else if (singlebsUnit.m_ODUType.m_FuncType == FuncType.HeatPump)
+                                else if (singlebsUnit.m_ODUType.m_FuncType == FuncType.Heatpump)
                                 {
-                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num6, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HR_U, odu_Capa, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                                     if (tempRefUnit != null)
                                     {
                                         Sum_B += tempRefUnit.m_CalcValue.CalcValue;
@@ -608,17 +608,17 @@ namespace VRFProject.Piping.Helper
                             {
                                 // Metric lookups pass CalcValue directly instead of the converted
                                 // Com_KW value used above.
-                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num07, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HP_HR_6, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                             }
                             else if (singlebsUnit.m_strSeriesFlag.Contains("GMVX"))
                             {
-                                if (singlebsUnit.m_ODUType.m_FuncType == FuncType.Cool)   //制冷型
+                                if (singlebsUnit.m_ODUType.m_FuncType == FuncType.CoolingOnly)   //制冷型
                                 {
-                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num08, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HP_X, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                                 }
                                 else if (singlebsUnit.m_ODUType.m_FuncType == FuncType.HeatRecovery)  //热回收型
                                 {
-                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num09, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                    tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_C_X, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                                 }
                                 else
                                 {
@@ -629,7 +629,7 @@ namespace VRFProject.Piping.Helper
                             }
                             else
                             {
-                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num04, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                                tempRefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Unit_HP_HR, singlebsUnit.m_douUnitCapa.CalcValue, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                             }
 
                             if (tempRefUnit != null)
@@ -639,20 +639,20 @@ namespace VRFProject.Piping.Helper
                         }
                     }
                     break;
-                case ODUSeriesType.MINI_PART:
+                case ODUSeriesType.Mini:
                     double SingleUnitCapa5;
                     foreach (BasicUnit VALVAFEN55_Item in OutdoorsUnits.m_obBasicUnits)
                     {
                         SingleUnitCapa5 = 0;
                         if (!VALVAFEN55_Item.IsMetric)
                         {
-                            SingleUnitCapa5 = VALVAFEN55_Item.m_douUnitCapa.GetValue(EnergyUnit.FeetNorm);
+                            SingleUnitCapa5 = VALVAFEN55_Item.m_douUnitCapa.GetValue(EnergyUnit.kBtu);
                         }
                         else
                         {
-                            SingleUnitCapa5 = VALVAFEN55_Item.m_douUnitCapa.GetValue(EnergyUnit.Com_KW);
+                            SingleUnitCapa5 = VALVAFEN55_Item.m_douUnitCapa.GetValue(EnergyUnit.kW);
                         }
-                        RefrigerantUnit VALVAFEN55_RefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num20, SingleUnitCapa5,
+                        RefrigerantUnit VALVAFEN55_RefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Ultra_HR_6, SingleUnitCapa5,
                                     OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                         if (VALVAFEN55_RefUnit != null)
                         {
@@ -660,19 +660,19 @@ namespace VRFProject.Piping.Helper
                         }
                     }
                     break;
-                case ODUSeriesType.DRY:
+                case ODUSeriesType.Ultra_HR_6:
                     foreach (BasicUnit u_item in OutdoorsUnits.m_obBasicUnits)
                     {
                         double SingleUnitCapa8 = 0;
                         if (!u_item.IsMetric)
                         {
-                            SingleUnitCapa8 = u_item.m_douUnitCapa.GetValue(EnergyUnit.FeetNorm);
+                            SingleUnitCapa8 = u_item.m_douUnitCapa.GetValue(EnergyUnit.kBtu);
                         }
                         else
                         {
-                            SingleUnitCapa8 = u_item.m_douUnitCapa.GetValue(EnergyUnit.Com_KW);
+                            SingleUnitCapa8 = u_item.m_douUnitCapa.GetValue(EnergyUnit.kW);
                         }
-                        RefrigerantUnit uni_RefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.Num12, SingleUnitCapa8, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
+                        RefrigerantUnit uni_RefUnit = DBHelper.GetUnitCalcValue(refType, AddRefrigerantType.VALVAFEN_Flex, SingleUnitCapa8, OutdoorsUnits.m_douActualCapaRatio, InDoorUnitQty);
                         if (uni_RefUnit != null)
                         {
                             Sum_B += uni_RefUnit.m_CalcValue.CalcValue;
@@ -680,11 +680,11 @@ namespace VRFProject.Piping.Helper
                     }
                     break;
                 // LIMITMASTER, HITAIR and M3 have no part B. Unlisted series also return 0.
-                case ODUSeriesType.LIMITMASTER:
+                case ODUSeriesType.UMatch:
                     break;
-                case ODUSeriesType.HITAIR:
+                case ODUSeriesType.Ultra_Mini_6:
                     break;
-                case ODUSeriesType.M3:
+                case ODUSeriesType.Water:
                     break;
             }
             return new Weight { CalcValue = Sum_B };
@@ -757,10 +757,10 @@ namespace VRFProject.Piping.Helper
                 case RefrigerantType.R32:
                     switch (OutdoorsUnits.m_ODUType.m_FuncType)
                     {
-                        case FuncType.Heat:
+                        case FuncType.Heatpump:
                             switch (OutdoorsUnits.m_ODUType.m_ValvafenGenerationNum)
                             {
-                                case ValvafenGenerationNum.III:
+                                case ValvafenGenerationNum.VALVAFEN9:
                                     // Heat-type generation III is charged once by indoor count,
                                     // not per basic unit: 0.25 for 0–3 units, 0.5 for 4, 0.7 for
                                     // 5, 0.9 for 6 and 1.2 for 7 or more.
@@ -862,8 +862,8 @@ namespace VRFProject.Piping.Helper
             foreach (SystemIDU item in ltIDU)
             {
                 //新风式室内机
-                if (!(item.m_IDUInfo.m_IDUType == IDUType.IDU_HRV ||
-                    item.m_IDUInfo.m_IDUType == IDUType.IDU_DOAS) ||
+                if (!(item.m_IDUInfo.m_IDUType == IDUType.FreshAir_X ||
+                    item.m_IDUInfo.m_IDUType == IDUType.FreshAir_D) ||
                     item.m_IDUInfo.m_iSeriesID == 73) // 2012-12-07 BUG#2942 GUW-07WP/A(DOAS100W型)数据库中查到是ODU,那么保存工程时查的时候查不到相应行，这种情况需要兼容一下。
                 {
                     IsAllFreshAir = false;
@@ -901,9 +901,9 @@ namespace VRFProject.Piping.Helper
         /// <returns></returns>
         private Weight CalcRefrigerant_D(RefrigerantType refType, List<SystemIDU> ltIDU)
         {
-            List<RefrigerantSpecialUnit> ltSpecialUnit5 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.Num101);
-            List<RefrigerantSpecialUnit> ltSpecialUnit2 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.Num103);
-            List<RefrigerantSpecialUnit> ltSpecialUnit3 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.Num104);
+            List<RefrigerantSpecialUnit> ltSpecialUnit5 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.SpecialUnit_Mini_IDU5);
+            List<RefrigerantSpecialUnit> ltSpecialUnit2 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.SpecialUnit_Mini_IDU2);
+            List<RefrigerantSpecialUnit> ltSpecialUnit3 = DBHelper.GetSpecialUnit(refType, AddRefrigerantType.SpecialUnit_Mini_IDU3);
             int fac = ltIDU.Count(item => ltSpecialUnit5.Any(p => item.m_IDUInfo.m_strModel == p.m_UnitModel));
             int fac2 = ltIDU.Count(item => ltSpecialUnit2.Any(p => item.m_IDUInfo.m_strModel == p.m_UnitModel));
             int fac3 = ltIDU.Count(item => ltSpecialUnit3.Any(p => item.m_IDUInfo.m_strModel == p.m_UnitModel));
@@ -928,7 +928,7 @@ namespace VRFProject.Piping.Helper
                 {
                     // Uses the Num2 table and CalcValue length with no metric/imperial branch,
                     // unlike CalcRefrigerant_A.
-                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Num2, PipeInfo.m_douLiquid);
+                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Pipe_HW, PipeInfo.m_douLiquid);
                     Sum_HW_A += refrigerantPipe.m_CalcValue.CalcValue * PipeInfo.m_douLength.CalcValue;
                 }
             }
@@ -993,7 +993,7 @@ namespace VRFProject.Piping.Helper
             {
                 if (PipeInfo.m_douGaseHigh.Value != "0")
                 {
-                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Num3, PipeInfo.m_douGaseHigh);
+                    var refrigerantPipe = DBHelper.GetPipeCalcValue(refType, AddRefrigerantType.Pipe_HW_HESP, PipeInfo.m_douGaseHigh);
                     Sum_HW_E += refrigerantPipe.m_CalcValue.CalcValue * PipeInfo.m_douLength.CalcValue;
                 }
             }

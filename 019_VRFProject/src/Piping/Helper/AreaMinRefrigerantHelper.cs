@@ -58,7 +58,7 @@ namespace VRFProject.Piping.Helper
             // m_IsSuccess is only ever set to false here, so the overall result depends on
             // PipingCheckItem's own default when no list has entries.
             PipingCheckItem pipingCheckItem = new PipingCheckItem();//泄漏管路检验
-            pipingCheckItem.m_CheckType = PipingCheckItemType.ReleaseRefrigerant;
+            pipingCheckItem.m_CheckType = PipingCheckItemType.ReleasedRefrigerant;
 
             Weight MC = PipingSys.CalcAllRefrigerant();
 
@@ -175,7 +175,7 @@ namespace VRFProject.Piping.Helper
             switch (projHelper.GetCurrProject().m_ProjectContext.m_ReleasableRefrigerantType)
             {
                 //国标B1
-                case ReleasableRefrigerantType.GB:
+                case ReleasableRefrigerantType.Europe:
                     {
                         // This fixed system-charge ceiling applies only to valve-connected units
                         // in rooms that are not the lowest; CalcValue is assigned directly, so it
@@ -353,7 +353,7 @@ namespace VRFProject.Piping.Helper
                         break;
                     }
                 //UL
-                case ReleasableRefrigerantType.UL:
+                case ReleasableRefrigerantType.North_American:
                     {
                         Humidifying.CalcValue = effectiveArea.CalcValue * 0.153 * effectiveHeight.CalcValue;        //（加湿工况）
                         if (Mrel.GetValue(WeightUnit.kg) > Humidifying.GetValue(WeightUnit.kg))
@@ -381,14 +381,14 @@ namespace VRFProject.Piping.Helper
             switch (projHelper.GetCurrProject().m_ProjectContext.m_ReleasableRefrigerantType)
             {
                 //国标B1
-                case ReleasableRefrigerantType.GB:
+                case ReleasableRefrigerantType.Europe:
                     {
                         Cooling_UF_Or_UV.CalcValue = weight.CalcValue / (0.1535 * Room.m_Room.m_Height.CalcValue);        //（制冷工况）
                         Cooling_HF_Or_Y.CalcValue = weight.CalcValue / (0.23025 * Room.m_Room.m_Height.CalcValue);        //（制冷工况）
                         break;
                     }
                 //UL
-                case ReleasableRefrigerantType.UL:
+                case ReleasableRefrigerantType.North_American:
                     {
                         Humidifying.CalcValue = weight.CalcValue / (0.153 * Room.m_Room.m_Height.CalcValue);              //（加湿工况）
                         break;
@@ -453,9 +453,9 @@ namespace VRFProject.Piping.Helper
                     switch (projHelper.GetCurrProject().m_ProjectContext.m_ReleasableRefrigerantType)
                     {
                         //国标B1
-                        case ReleasableRefrigerantType.GB:
+                        case ReleasableRefrigerantType.Europe:
                             {
-                                ReleaseRef_Cooling_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.GB, OperatingModeType.Cooling) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.GB, OperatingModeType.Cooling);
+                                ReleaseRef_Cooling_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.Europe, OperatingModeType.Cooling) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.Europe, OperatingModeType.Cooling);
                                 // Under GB only the cooling term is computed, and the two heating
                                 // terms stay 0, so the Max reduces to the cooling mass. For
                                 // example, with a cooling mass of 3 kg, Mc of 15 kg and m_TCL of
@@ -464,11 +464,11 @@ namespace VRFProject.Piping.Helper
                                 break;
                             }
                         //UL
-                        case ReleasableRefrigerantType.UL:
+                        case ReleasableRefrigerantType.North_American:
                             {
-                                ReleaseRef_Cooling_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.Cooling) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.Cooling);
-                                ReleaseRef_Heating_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.Heating) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.Heating);
-                                ReleaseRef_Heating_MNA = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.HeatingGasMax) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.UL, OperatingModeType.HeatingGasMax);
+                                ReleaseRef_Cooling_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Cooling) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Cooling);
+                                ReleaseRef_Heating_Mv1 = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Heating) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Heating);
+                                ReleaseRef_Heating_MNA = this.GetReleaseRefOfPipes(ltCalcPipes, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Heating) + this.GetReleaseRefOfIndoors(ltCalcIndoors, RefrigerantType.R32, ReleasableRefrigerantType.North_American, OperatingModeType.Heating);
                                 // Under UL the worst of the three operating modes is taken, plus a
                                 // fixed 0.204 kg.
                                 DouHumidifyingMode = Math.Max(ReleaseRef_Cooling_Mv1, Math.Max(ReleaseRef_Heating_Mv1, ReleaseRef_Heating_MNA)) + 0.204;//加湿工况
@@ -759,7 +759,7 @@ namespace VRFProject.Piping.Helper
                             BaseBlockValve blockValve1 = valve as BaseBlockValve;
                             switch (blockValve1.m_BlockValve.m_BlockValveType)
                             {
-                                case BlockValveType.OFF:
+                                case BlockValveType.Outdoor:
                                     // An OFF-type valve counts its own pipe plus the whole system
                                     // from GetAllPipes(false); other valve types count only their
                                     // own pipe before descending.
@@ -865,9 +865,9 @@ namespace VRFProject.Piping.Helper
             double total = 0.0;
             foreach (CuPipe pipe in calcPipes)
             {
-                Weight weight1 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.SmallDia, pipe.m_douGaseLow);
-                Weight weight2 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.LargeDia, pipe.m_douGaseHigh);
-                Weight weight3 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.NoDiameter, pipe.m_douLiquid);
+                Weight weight1 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.GasLow, pipe.m_douGaseLow);
+                Weight weight2 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.GasHigh, pipe.m_douGaseHigh);
+                Weight weight3 = DBRefrigerantHelper.GetRefMassUnitOfPipe(refType, releaseType, operatingMode, DiaType.Liquid, pipe.m_douLiquid);
                 // Each pipe adds the per-length masses of its small-gas, large-gas and liquid
                 // lines multiplied by its length. For example, 0.05 + 0.08 + 0.2 kg per length
                 // unit over 10 gives 3.3 kg.

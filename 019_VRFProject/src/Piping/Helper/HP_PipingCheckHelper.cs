@@ -148,7 +148,7 @@ namespace VRFProject.Piping.Helper
                 PipingHelper.AddCheckItem(PipingSys, CheckItem8, false);
                 // The main-pipe length item is computed for every system type but recorded only
                 // for Line systems.
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                 {
                     PipingHelper.AddCheckItem(PipingSys, CheckItem9, false);
                 }
@@ -237,7 +237,7 @@ namespace VRFProject.Piping.Helper
                 ObjValue = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength;
                 dObjVal = ObjValue.CalcValue;
 
-                CheckItem.m_CheckType = PipingCheckItemType.PipeLength;
+                CheckItem.m_CheckType = PipingCheckItemType.TotalActualLength;
                 CheckItem.m_Limit = CheckHelper.GetUmatchPipingLimitValue(LocalUmatchODU.m_PipingLimitGroup, LocalUmatchODU.m_CapSwitch, LocalUmatchODU.IsMetric).m_PipingLength;
                 CheckItem.m_Actual = new Length() { CalcValue = dObjVal };
 
@@ -254,7 +254,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(cp);
                     }
-                    CheckItem.AddPipingTip(MesType.Critical, "P10000", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10000", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -282,7 +282,7 @@ namespace VRFProject.Piping.Helper
                 double dObjValAbove = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Above(LtDevices);
                 double dObjValBlwo = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Below(LtDevices);
 
-                CheckItem.m_CheckType = PipingCheckItemType.P_IDU_ODU_Above;
+                CheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Above_Fall;
                 CheckItem.m_Limit = CheckHelper.GetUmatchPipingLimitValue(LocalUmatchODU.m_PipingLimitGroup, LocalUmatchODU.m_CapSwitch, LocalUmatchODU.IsMetric).m_FallHeight;
                 CheckItem.m_Actual = new Length()
                 {
@@ -291,7 +291,7 @@ namespace VRFProject.Piping.Helper
                 if (CheckItem.m_Limit.UIValue < CheckItem.m_Actual.UIValue)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10043", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10043", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -323,12 +323,12 @@ namespace VRFProject.Piping.Helper
 
                 dObjValIn = PipingSys.m_IndoorPipingSys.CalcTotalLengthFromFirstBranch(facotr);
 
-                dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.PipeLength, false);
+                dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActualLength, false);
 
-                CheckItem.m_CheckType = PipingCheckItemType.PipeLength;
+                CheckItem.m_CheckType = PipingCheckItemType.TotalActualLength;
 
                 //是否为HC 轻集水盘
-                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管 || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管_E))
+                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC))
                 {
                     if (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("18"))
                     {
@@ -366,7 +366,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(cp);
                     }
-                    CheckItem.AddPipingTip(MesType.Critical, "P10000", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10000", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -409,7 +409,7 @@ namespace VRFProject.Piping.Helper
                 {
                     CheckItem.m_IsSuccess = false;
                     LtPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                    CheckItem.AddPipingTip(MesType.Critical, "P10001", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10001", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -453,7 +453,7 @@ namespace VRFProject.Piping.Helper
                 if (dLimitVal < dObjValOut + dObjValIn + dObjValOutE)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10002", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10002", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -481,21 +481,21 @@ namespace VRFProject.Piping.Helper
                 double dLimitVal = 0;
                 Length LimitValue;
 
-                dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDU_BranchToFarestIDU_Actual, false);
+                dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestIDU, false);
 
                 #region 外接会社向け先行発表-多様な配管の対応力
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Long || PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_C_1 || PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                 {
                     // CheckTotalLength is called here from a pool task already running
                     // concurrently with PipeSysCheck's own total check. It only reads the system
                     // and returns a new item.
                     if (CheckTotalLength(PipingSys, 2).m_IsSuccess && CheckIDU_Branch_lower_40(PipingSys) && CheckFarestIDU_NearestIDU_From_FirstBranch_lower_40(PipingSys))
                     {
-                        if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Long)
+                        if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_C_1)
                         {
                             dLimitVal = 120;
                         }
-                        else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                        else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                         {
                             dLimitVal = 90;
                         }
@@ -505,7 +505,7 @@ namespace VRFProject.Piping.Helper
                         }
                     }
                 }
-                else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line_HeadBranch)
+                else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_C)
                 {
                     if (CheckIDU_Branch_lower_40(PipingSys) && CheckFarestIDU_NearestIDU_From_FirstBranch_lower_40(PipingSys))
                     {
@@ -516,7 +516,7 @@ namespace VRFProject.Piping.Helper
 
                 dObjValIn = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref LtPipes);
 
-                CheckItem.m_CheckType = PipingCheckItemType.IDU_BranchToFarestIDU_Actual;
+                CheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestIDU;
                 CheckItem.m_Limit = new Length() { CalcValue = dLimitVal };
                 CheckItem.m_Actual = new Length() { CalcValue = dObjValIn };
 
@@ -524,7 +524,7 @@ namespace VRFProject.Piping.Helper
                 if (dLimitVal < dObjValIn)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10003", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10003", LtPipes, LimitValue.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -563,14 +563,14 @@ namespace VRFProject.Piping.Helper
                 CheckItem.m_Limit = new Length() { CalcValue = dLimitVal };
                 CheckItem.m_Actual = new Length() { CalcValue = C };
 
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                 {
                     if (dLimitVal < C)
                     {
                         CheckItem.m_IsSuccess = false;
                         LtPipes.AddRange(TempLtPipes1);
                         LtPipes.AddRange(TempLtPipes2);
-                        CheckItem.AddPipingTip(MesType.Critical, "P10004", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                        CheckItem.AddPipingTip(MesType.Error, "P10004", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                     }
                 }
             }
@@ -605,7 +605,7 @@ namespace VRFProject.Piping.Helper
                     {
                         CheckItem.m_IsSuccess = false;
                         TempLtPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                        CheckItem.AddPipingTip(MesType.Critical, "P10042", TempLtPipes, kvp.Key.m_IDU.m_IDUName, new Length() { CalcValue = dLength }.UIValue, Math.Abs(kvp.Key.m_IDU.m_IDUDgnContext.m_douFailToODU.UIValue), UnitsSetting.LengthUnit);
+                        CheckItem.AddPipingTip(MesType.Error, "P10042", TempLtPipes, kvp.Key.m_IDU.m_IDUName, new Length() { CalcValue = dLength }.UIValue, Math.Abs(kvp.Key.m_IDU.m_IDUDgnContext.m_douFailToODU.UIValue), UnitsSetting.LengthUnit);
                         break;
                     }
                 }
@@ -672,7 +672,7 @@ namespace VRFProject.Piping.Helper
                         if (LiquidLength > 2)
                         {
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P10047", LiquidPipes, BranchKIT.m_CombinedKIT.m_IDU.m_IDUName, new Length() { CalcValue = LiquidLength }.UIValue, new Length() { CalcValue = 2 }.UIValue, UnitsSetting.LengthUnit);
+                            CheckItem.AddPipingTip(MesType.Error, "P10047", LiquidPipes, BranchKIT.m_CombinedKIT.m_IDU.m_IDUName, new Length() { CalcValue = LiquidLength }.UIValue, new Length() { CalcValue = 2 }.UIValue, UnitsSetting.LengthUnit);
                             break;
                         }
                     }
@@ -692,7 +692,7 @@ namespace VRFProject.Piping.Helper
                             if (AHUKIT.m_PipeLiquidToAHU.m_douLength.CalcValue > 2)
                             {
                                 CheckItem.m_IsSuccess = false;
-                                CheckItem.AddPipingTip(MesType.Critical, "P10047", LiquidPipes, AHUKIT.m_IDU.m_IDUName, new Length() { CalcValue = AHUKIT.m_PipeLiquidToAHU.m_douLength.CalcValue }.UIValue, new Length() { CalcValue = 2 }.UIValue, UnitsSetting.LengthUnit);
+                                CheckItem.AddPipingTip(MesType.Error, "P10047", LiquidPipes, AHUKIT.m_IDU.m_IDUName, new Length() { CalcValue = AHUKIT.m_PipeLiquidToAHU.m_douLength.CalcValue }.UIValue, new Length() { CalcValue = 2 }.UIValue, UnitsSetting.LengthUnit);
                                 break;
                             }
                         }
@@ -746,7 +746,7 @@ namespace VRFProject.Piping.Helper
 
                         if (!CheckItem.m_IsSuccess)
                         {
-                            CheckItem.AddPipingTip(MesType.Critical, "P10048", LightPipes, AHUKIT.m_IDU.m_IDUName, new Length() { CalcValue = DiffLength }.UIValue, DiffLimitLength.UIValue, UnitsSetting.LengthUnit);
+                            CheckItem.AddPipingTip(MesType.Error, "P10048", LightPipes, AHUKIT.m_IDU.m_IDUName, new Length() { CalcValue = DiffLength }.UIValue, DiffLimitLength.UIValue, UnitsSetting.LengthUnit);
                         }
                     }
                     else
@@ -822,7 +822,7 @@ namespace VRFProject.Piping.Helper
 
                                 if (!CheckItem.m_IsSuccess)
                                 {
-                                    CheckItem.AddPipingTip(MesType.Critical, "P10048", LightPipes, BranchKit.m_CombinedKIT.m_IDU.m_IDUName, new Length() { CalcValue = DiffLength }.UIValue, DiffLimitLength.UIValue, UnitsSetting.LengthUnit);
+                                    CheckItem.AddPipingTip(MesType.Error, "P10048", LightPipes, BranchKit.m_CombinedKIT.m_IDU.m_IDUName, new Length() { CalcValue = DiffLength }.UIValue, DiffLimitLength.UIValue, UnitsSetting.LengthUnit);
                                 }
                             }
                         }
@@ -899,11 +899,11 @@ namespace VRFProject.Piping.Helper
             try
             {
 
-                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P_IDU_ODU_Above, false);
+                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Above_Fall, false);
                 double dObjVal = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Above(LtDevices);
 
-                CheckItem.m_CheckType = PipingCheckItemType.P_IDU_ODU_Above;
-                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管 || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管_E))
+                CheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Above_Fall;
+                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC))
                 {
                     if (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("18") || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("24") || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("36"))
                     {
@@ -923,7 +923,7 @@ namespace VRFProject.Piping.Helper
                 if (dLimitVal < dObjVal)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10005", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10005", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -943,13 +943,13 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> LtDevices = new List<BaseConnDev>();
             try
             {
-                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P_IDU_ODU_Below, false);
+                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Below_Fall, false);
                 double dObjVal = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Below(LtDevices);
 
                 dObjVal = Math.Abs(dObjVal);
 
-                CheckItem.m_CheckType = PipingCheckItemType.P_IDU_ODU_Below;
-                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管 || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.HC风机盘管_E))
+                CheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Below_Fall;
+                if (PipingSys.m_IndoorPipingSys.m_obIDU.Count > 0 && (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC))
                 {
                     if (PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("18") || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("24") || PipingSys.m_IndoorPipingSys.m_obIDU[0].m_IDU.m_IDUInfo.m_strModel.Contains("36"))
                     {
@@ -968,7 +968,7 @@ namespace VRFProject.Piping.Helper
                 if (dLimitVal < dObjVal)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10006", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10006", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -999,7 +999,7 @@ namespace VRFProject.Piping.Helper
                 if (dLimitVal < dObjVal)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Critical, "P10007", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                    CheckItem.AddPipingTip(MesType.Error, "P10007", LtDevices, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
             }
             catch (Exception e)
@@ -1029,7 +1029,7 @@ namespace VRFProject.Piping.Helper
             try
             {
 
-                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipeLength, false);
+                double dLimitVal = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipe, false);
                 double dObjVal;
                 Length ObjValue;
 
@@ -1038,16 +1038,16 @@ namespace VRFProject.Piping.Helper
 
                 LtPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
 
-                CheckItem.m_CheckType = PipingCheckItemType.MainPipeLength;
+                CheckItem.m_CheckType = PipingCheckItemType.MainPipe;
                 CheckItem.m_Limit = new Length() { CalcValue = dLimitVal };
                 CheckItem.m_Actual = new Length() { CalcValue = dObjVal };
 
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                 {
                     if (dLimitVal <= dObjVal)
                     {
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P10008", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                        CheckItem.AddPipingTip(MesType.Error, "P10008", LtPipes, CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit, CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                     }
                 }
             }
@@ -1081,12 +1081,12 @@ namespace VRFProject.Piping.Helper
                     Item.m_Limit = new Length() { CalcValue = dLimitVal };
                     Item.m_Actual = new Length() { CalcValue = cp.m_douLength.CalcValue };
 
-                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.Line)
+                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_B)
                     {
                         if (dLimitVal < cp.m_douLength.CalcValue)
                         {
                             Item.m_IsSuccess = false;
-                            Item.AddPipingTip(MesType.Critical, "P10009", LtPipes, Item.m_Limit.UIValue, UnitsSetting.LengthUnit, Item.m_Actual.UIValue, UnitsSetting.LengthUnit);
+                            Item.AddPipingTip(MesType.Error, "P10009", LtPipes, Item.m_Limit.UIValue, UnitsSetting.LengthUnit, Item.m_Actual.UIValue, UnitsSetting.LengthUnit);
                         }
                     }
                     CheckItem.Add(Item);
@@ -1338,12 +1338,12 @@ namespace VRFProject.Piping.Helper
             if (!PipingHelper.IsAllOutdoorUnitConnected(PipingSys.m_OutdoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20028");
+                PipingSys.m_Mes.Add(MesType.Error, "P20028");
             }
             if (!PipingHelper.IsAllBranchConnected(PipingSys.m_OutdoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20011");
+                PipingSys.m_Mes.Add(MesType.Error, "P20011");
             }
 
             return IsSuccess;
@@ -1360,37 +1360,37 @@ namespace VRFProject.Piping.Helper
             if (!PipingHelper.IsAllIndoorUnitConnected(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20002");
+                PipingSys.m_Mes.Add(MesType.Error, "P20002");
             }
             if (!PipingHelper.IsAllXRZUnitConnected(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20023");
+                PipingSys.m_Mes.Add(MesType.Error, "P20023");
             }
             if (!PipingHelper.IsAllBranchConnected(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20011");
+                PipingSys.m_Mes.Add(MesType.Error, "P20011");
             }
             if (!IsBranchhUsedSatify(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20003");
+                PipingSys.m_Mes.Add(MesType.Error, "P20003");
             }
             if (!IsBranchIDUConnInOrder(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20004");
+                PipingSys.m_Mes.Add(MesType.Error, "P20004");
             }
             if (!IsBranchTTotalCapaOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20005");
+                PipingSys.m_Mes.Add(MesType.Error, "P20005");
             }
             if (!IsBranchTEveryBranchCapaOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 IsSuccess = false;
-                PipingSys.m_Mes.Add(MesType.Critical, "P20006");
+                PipingSys.m_Mes.Add(MesType.Error, "P20006");
             }
 
             return IsSuccess;
@@ -1986,7 +1986,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BB.m_DevName, PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, BB.m_DevName, PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, BDia.BranchTotal.String_Gas_Low, BDia.BranchTotal.String_Gas_High, BDia.BranchTotal.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BB.m_DevName, PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, BB.m_DevName, PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, BDia.BranchTotal.String_Gas_Low, BDia.BranchTotal.String_Gas_High, BDia.BranchTotal.String_Liquid);
                     }
                     else
                     {
@@ -2033,7 +2033,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(Pipe);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BB.m_DevName, Pipe.m_DevName, BB.m_DevName, Pipe.m_DevName, BDia.BranchTotal.String_Gas_Low, BDia.BranchTotal.String_Gas_High, BDia.BranchTotal.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BB.m_DevName, Pipe.m_DevName, BB.m_DevName, Pipe.m_DevName, BDia.BranchTotal.String_Gas_Low, BDia.BranchTotal.String_Gas_High, BDia.BranchTotal.String_Liquid);
                     }
                     else
                     {
@@ -2051,7 +2051,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(Pipe);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BB2.m_DevName, Pipe.m_DevName, BB2.m_DevName, Pipe.m_DevName, BDia2.BranchTotal.String_Gas_Low, BDia2.BranchTotal.String_Gas_High, BDia2.BranchTotal.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BB2.m_DevName, Pipe.m_DevName, BB2.m_DevName, Pipe.m_DevName, BDia2.BranchTotal.String_Gas_Low, BDia2.BranchTotal.String_Gas_High, BDia2.BranchTotal.String_Liquid);
                     }
                     else
                     {
@@ -2085,7 +2085,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(BY.m_Pipe1);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BY.m_DevName, BY.m_Pipe1.m_DevName, BY.m_DevName, BY.m_Pipe1.m_DevName, BDia.Branch_W.String_Gas_Low, BDia.Branch_W.String_Gas_High, BDia.Branch_W.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BY.m_DevName, BY.m_Pipe1.m_DevName, BY.m_DevName, BY.m_Pipe1.m_DevName, BDia.Branch_W.String_Gas_Low, BDia.Branch_W.String_Gas_High, BDia.Branch_W.String_Liquid);
                     }
                     else
                     {
@@ -2098,7 +2098,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BY.m_Pipe2);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BY.m_DevName, BY.m_Pipe2.m_DevName, BY.m_DevName, BY.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BY.m_DevName, BY.m_Pipe2.m_DevName, BY.m_DevName, BY.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2114,7 +2114,7 @@ namespace VRFProject.Piping.Helper
                         CheckItem.m_IsSuccess = false;
                         // The message diameters for T4/T8 outlets come from Branch_Z of the
                         // diameter table, while the comparison uses that outlet's own m_BranchN.
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe1.m_DevName, BT4.m_DevName, BT4.m_Pipe1.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe1.m_DevName, BT4.m_DevName, BT4.m_Pipe1.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                     }
                     else
                     {
@@ -2126,7 +2126,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT4.m_Pipe2);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe2.m_DevName, BT4.m_DevName, BT4.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe2.m_DevName, BT4.m_DevName, BT4.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         } 
                         else
                         {
@@ -2142,7 +2142,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT4.m_Pipe3);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe3.m_DevName, BT4.m_DevName, BT4.m_Pipe3.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe3.m_DevName, BT4.m_DevName, BT4.m_Pipe3.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2155,7 +2155,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT4.m_Pipe4);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe4.m_DevName, BT4.m_DevName, BT4.m_Pipe4.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT4.m_DevName, BT4.m_Pipe4.m_DevName, BT4.m_DevName, BT4.m_Pipe4.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2169,7 +2169,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(BT8.m_Pipe1);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe1.m_DevName, BT8.m_DevName, BT8.m_Pipe1.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe1.m_DevName, BT8.m_DevName, BT8.m_Pipe1.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                     }
                     else
                     {
@@ -2181,7 +2181,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe2);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe2.m_DevName, BT8.m_DevName, BT8.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe2.m_DevName, BT8.m_DevName, BT8.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2194,7 +2194,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe3);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe3.m_DevName, BT8.m_DevName, BT8.m_Pipe3.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe3.m_DevName, BT8.m_DevName, BT8.m_Pipe3.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2207,7 +2207,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe4);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe4.m_DevName, BT8.m_DevName, BT8.m_Pipe4.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe4.m_DevName, BT8.m_DevName, BT8.m_Pipe4.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2220,7 +2220,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe5);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe5.m_DevName, BT8.m_DevName, BT8.m_Pipe5.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe5.m_DevName, BT8.m_DevName, BT8.m_Pipe5.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2233,7 +2233,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe6);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe6.m_DevName, BT8.m_DevName, BT8.m_Pipe6.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe6.m_DevName, BT8.m_DevName, BT8.m_Pipe6.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2246,7 +2246,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe7);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe7.m_DevName, BT8.m_DevName, BT8.m_Pipe7.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe7.m_DevName, BT8.m_DevName, BT8.m_Pipe7.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2259,7 +2259,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BT8.m_Pipe8);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe8.m_DevName, BT8.m_DevName, BT8.m_Pipe8.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BT8.m_DevName, BT8.m_Pipe8.m_DevName, BT8.m_DevName, BT8.m_Pipe8.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2273,7 +2273,7 @@ namespace VRFProject.Piping.Helper
                     {
                         LtPipes.Add(BKit.m_Pipe1);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BKit.m_DevName, BKit.m_Pipe1.m_DevName, BKit.m_DevName, BKit.m_Pipe1.m_DevName, BDia.Branch_W.String_Gas_Low, BDia.Branch_W.String_Gas_High, BDia.Branch_W.String_Liquid);
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BKit.m_DevName, BKit.m_Pipe1.m_DevName, BKit.m_DevName, BKit.m_Pipe1.m_DevName, BDia.Branch_W.String_Gas_Low, BDia.Branch_W.String_Gas_High, BDia.Branch_W.String_Liquid);
                     }
                     else
                     {
@@ -2286,7 +2286,7 @@ namespace VRFProject.Piping.Helper
                         {
                             LtPipes.Add(BKit.m_Pipe2);
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Critical, "P30001", LtPipes, BKit.m_DevName, BKit.m_Pipe2.m_DevName, BKit.m_DevName, BKit.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
+                            CheckItem.AddPipingTip(MesType.Error, "P30001", LtPipes, BKit.m_DevName, BKit.m_Pipe2.m_DevName, BKit.m_DevName, BKit.m_Pipe2.m_DevName, BDia.Branch_Z.String_Gas_Low, BDia.Branch_Z.String_Gas_High, BDia.Branch_Z.String_Liquid);
                         }
                         else
                         {
@@ -2305,12 +2305,12 @@ namespace VRFProject.Piping.Helper
         /// <summary>
         /// Returns true when every one of the three diameters (liquid, low-pressure gas,
         /// high-pressure gas) either equals the branch's own diameter or is bridged by the branch's
-        /// reducer. When the calculation setting's m_DiaSet is RE_Set.IsUsed, the whole comparison
+        /// reducer. When the calculation setting's m_DiaSet is RE_Set.NS_RE, the whole comparison
         /// is skipped and every pipe counts as matching.
         /// </summary>
         private bool CheckBranchDiaAndVariableIsMatch(BranchPipe Branch, CuPipe Pipe)
         {
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.IsUsed)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.NS_RE)
             {
                 return true;
             }

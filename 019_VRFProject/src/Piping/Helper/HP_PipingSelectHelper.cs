@@ -5,17 +5,12 @@ using System.Linq;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
-using VRFCommon.VRFHelper;
 using VRFDataBase;
 using VRFModel;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
-using VRFModel.New;
 using VRFModel.OutdoorUnit;
 using VRFModel.Piping.PipeDevice;
-using VRFModel.Project;
-using VRFProject.Enum;
-using VRFProject.GlobalsHelper;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
@@ -93,10 +88,10 @@ namespace VRFProject.Piping.Helper
             bool Inscrease1 = Inscrease; //气管判断管道加大
             // Only these four piping types use the height and length limits. Every other type ends
             // with both increase flags false, whatever the check helper said.
-            if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.G_Type||
-                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.U_Type||
-                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.PE_Type||
-                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.U_NEC)
+            if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HP_G||
+                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HP_H||
+                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HP_I||
+                PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HP_J)
             {
                 //满足下面任意一条即为一般项目，
                 //1、最远管长<=50m且最大高差<=40m且IDU间最大高差<=15m；
@@ -162,7 +157,7 @@ namespace VRFProject.Piping.Helper
                 kit.m_PipeLiquidToAHU = BranchToAHUKIT_LiquidPipeSelect(kit.m_PipeLiquidToAHU, IsU, capa, PipingSys.m_OutdoorPipingSys.m_obODU[0].m_ODU.m_ODUType.m_RefrigerantType);
                 // The gas pipe still takes the gas increase flag. Only the liquid side of the kit
                 // loses it.
-                kit.m_PipeGaseLowToAHU.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow, Inscrease1);
+                kit.m_PipeGaseLowToAHU.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow, Inscrease1);
             }
             else if (PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_NextDev is P_AHUKIT)
             {
@@ -170,13 +165,13 @@ namespace VRFProject.Piping.Helper
                 PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseHigh = new PipeDimension();
                 P_AHUKIT AHUKIT = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_NextDev as P_AHUKIT;
                 AHUKIT.m_PipeLiquidToAHU = BranchToAHUKIT_LiquidPipeSelect(AHUKIT.m_PipeLiquidToAHU, IsU, capa, PipingSys.m_OutdoorPipingSys.m_obODU[0].m_ODU.m_ODUType.m_RefrigerantType);
-                AHUKIT.m_PipeGaseLowToAHU.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow, Inscrease1);
+                AHUKIT.m_PipeGaseLowToAHU.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow, Inscrease1);
             }
             else
             {
                 // Normal case: the main pipe gets the gas size from the same capacity lookup, with
                 // the gas increase flag.
-                PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow, Inscrease1);
+                PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow, Inscrease1);
             }
         }
         /// <summary>
@@ -214,9 +209,9 @@ namespace VRFProject.Piping.Helper
                         PipeInfo pipeInfo1 = DBHelper.GetPipeInfo(capa_1, IsU, refType);
                         PipeInfo pipeInfo2 = DBHelper.GetPipeInfo(capa_2, IsU, refType);
                         branch.m_Pipe1.m_douLiquid = pipeInfo1.GetValue(DiaType.Liquid, Inscrease);
-                        branch.m_Pipe1.m_douGaseLow = pipeInfo1.GetValue(DiaType.GaseLow, Inscrease1);
+                        branch.m_Pipe1.m_douGaseLow = pipeInfo1.GetValue(DiaType.GasLow, Inscrease1);
                         branch.m_Pipe2.m_douLiquid = pipeInfo2.GetValue(DiaType.Liquid, Inscrease);
-                        branch.m_Pipe2.m_douGaseLow = pipeInfo2.GetValue(DiaType.GaseLow, Inscrease1);
+                        branch.m_Pipe2.m_douGaseLow = pipeInfo2.GetValue(DiaType.GasLow, Inscrease1);
                         // Capacity passed upward is the plain sum of both sides. Example: units of
                         // 60 and 70 give 130.
                         CapaReturn = new Energy() { CalcValue = capa_1.CalcValue + capa_2.CalcValue };
@@ -344,7 +339,7 @@ namespace VRFProject.Piping.Helper
             // Both fields must be set before the walk starts, because BranchToIDUPipeSelect reads
             // them deep in the recursion.
             m_PipingSysType = PipingSys.m_OutdoorPipingSys.m_PipingSysType;
-            if (m_PipingSysType == VRFModel.Enum.PipingSysType.P1_Type)
+            if (m_PipingSysType == VRFModel.Enum.PipingSysType.HP_K)
             {
                 // P1 type and the Europe area allow 15 m before an indoor pipe is upsized.
                 // Everything else allows 10 m.
@@ -399,7 +394,7 @@ namespace VRFProject.Piping.Helper
                     // DVM_S units are counted as 5 whatever their listed capacity. The value is
                     // written onto the object from m_IDUInfo, which this line reads as the unit's
                     // own capacity.
-                    if (idu.m_IDU.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.DVM_S) { CapaReturn.CalcValue = 5; }
+                    if (idu.m_IDU.m_IDUInfo.m_IDUType == VRFModel.Enum.IDUType.XRZ) { CapaReturn.CalcValue = 5; }
                     break;
                 case DevType.BranchY:
                 case DevType.BranchA:
@@ -777,7 +772,7 @@ namespace VRFProject.Piping.Helper
             DBPipingDiameterHelper DBHelper = DBPipingDiameterHelper.GetInstance();
             PipeInfo pipeInfo = DBHelper.GetPipeInfo(Capa, IsU, refType);
             Pipe.m_douLiquid = pipeInfo.GetValue(DiaType.Liquid);
-            Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow);
+            Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow);
             return Pipe;
         }
         /// <summary>
@@ -811,10 +806,10 @@ namespace VRFProject.Piping.Helper
                 DBPipingDiameterHelper DBHelper = DBPipingDiameterHelper.GetInstance();
                 PipeInfo pipeInfo = DBHelper.GetPipeInfo(Capa, IsU, refType);
                 Pipe.m_douLiquid = pipeInfo.GetValue(DiaType.Liquid);
-                Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow);
+                Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow);
                 // The size is compared as text in inches, so both decimal separators are accepted.
                 // Example: 6.35 and 6,35 match, 6.350 does not.
-                string LiquidPipe = Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Inch);
+                string LiquidPipe = Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal);
                 // Only pipes that really end at a P_IDU and are longer than the limit are upsized.
                 // With a 10 m limit, 10 m is not upsized and 10.5 m is.
                 if (Pipe.m_NextDev is P_IDU && Pipe.m_douLength.CalcValue > Branch_To_IDU)
@@ -826,8 +821,8 @@ namespace VRFProject.Piping.Helper
                         Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
                     }
                     // The gas size is stepped up only for P1 type, and only from 9.52.
-                    if (m_PipingSysType == VRFModel.Enum.PipingSysType.P1_Type
-                        && (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Inch) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Inch) == "9,52"))
+                    if (m_PipingSysType == VRFModel.Enum.PipingSysType.HP_K
+                        && (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52"))
                     {
                         Pipe.m_douGaseLow = Pipe.m_douGaseLow.IncreaseSize();
                     }
@@ -880,7 +875,7 @@ namespace VRFProject.Piping.Helper
                 // carries low-pressure gas only.
                 DBPipingDiameterHelper DBHelper = DBPipingDiameterHelper.GetInstance();
                 PipeInfo pipeInfo = DBHelper.GetPipeInfo(Capa, IsU, refType);
-                Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GaseLow);
+                Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow);
                 Pipe.m_douLiquid = new PipeDimension();
                 Pipe.m_douGaseHigh = new PipeDimension();
                 return Pipe;
@@ -931,7 +926,7 @@ namespace VRFProject.Piping.Helper
             }
             else
             {
-                Logger.Log(LogType.Error, "BranchSelect()" + "分歧管选型失败");
+                VRFHelper.Logger.Log(LogType.Error, "BranchSelect()" + "分歧管选型失败");
             }
         }
         /// <summary>
@@ -967,12 +962,12 @@ namespace VRFProject.Piping.Helper
                 }
                 else
                 {
-                    Logger.Log(LogType.Error, "BranchYCombinedKITSelect()" + "分歧管选型失败");
+                    VRFHelper.Logger.Log(LogType.Error, "BranchYCombinedKITSelect()" + "分歧管选型失败");
                 }
             }
             else
             {
-                Logger.Log(LogType.Error, "BranchYCombinedKITSelect()" + "中的CapSwitch不包含‘+’");
+                VRFHelper.Logger.Log(LogType.Error, "BranchYCombinedKITSelect()" + "中的CapSwitch不包含‘+’");
             }
         }
         /// <summary>
@@ -1139,7 +1134,7 @@ namespace VRFProject.Piping.Helper
             VariablePipe VarPipe = new VariablePipe();
             // With manual reducer setting, no port is matched at all. The port size is "0" and no
             // reducer is chosen.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.ManualRE)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.NS_RE)
             {
                 // An empty range or a pipe size of "0" means nothing to match.
                 if (DiaList != null && DiaList.Count > 0 && dia.Value != "0") //分歧管有管径列表，客户管径不为空
@@ -1148,7 +1143,7 @@ namespace VRFProject.Piping.Helper
                     // sizes is used directly, with no reducer.
                     if (DiaList.Contains(dia))
                     {
-                        PipeDia = dia.GetValue(PipeDimensionUnit.Inch);  //直接选择
+                        PipeDia = dia.GetValue(PipeDimensionUnit.Decimal);  //直接选择
                     }
                     else
                     {
@@ -1156,12 +1151,12 @@ namespace VRFProject.Piping.Helper
                         // In AUTO mode the port sizes are tried in list order, and the first one
                         // with a catalogued reducer wins. PipeDia follows the last size tried,
                         // even if none succeeds.
-                        if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.AUTO)
+                        if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.S_RE)
                         {
                             foreach (PipeDimension branchSide in DiaList)
                             {
                                 VarPipe = VariablePipeSelect(branchSide, dia, pipeName);
-                                PipeDia = branchSide.GetValue(PipeDimensionUnit.Inch);
+                                PipeDia = branchSide.GetValue(PipeDimensionUnit.Decimal);
                                 if (!string.IsNullOrEmpty(VarPipe.m_strModel))
                                 {
                                     VarPipe.m_REType = VariablePipeEnum.RE_Pipe;
@@ -1176,13 +1171,13 @@ namespace VRFProject.Piping.Helper
                             PipeDimension temp = new PipeDimension(); //管径列表中接近原口径的一个；原管口能力值小于等于即本次轮询值
                             // Parsed with the current culture, so sizes with a comma separator
                             // depend on the locale.
-                            double DiaRIncheOrCM = double.Parse(dia.GetValue(PipeDimensionUnit.Inch));
+                            double DiaRIncheOrCM = double.Parse(dia.GetValue(PipeDimensionUnit.Decimal));
 
                             for (int i = 0; i < (DiaList.Count); i++)
                             {
                                 // Takes the first port size in list order that is at least the
                                 // pipe size.
-                                if (DiaRIncheOrCM <= double.Parse(DiaList[i].GetValue(PipeDimensionUnit.Inch)))
+                                if (DiaRIncheOrCM <= double.Parse(DiaList[i].GetValue(PipeDimensionUnit.Decimal)))
                                 {
                                     temp = DiaList[i];
                                     break;
@@ -1194,7 +1189,7 @@ namespace VRFProject.Piping.Helper
                             {
                                 temp = DiaList[DiaList.Count - 1];
                             }
-                            PipeDia = temp.GetValue(PipeDimensionUnit.Inch);
+                            PipeDia = temp.GetValue(PipeDimensionUnit.Decimal);
 
                             // The model text joins the port size and the pipe size, in that order,
                             // in the form RE<port>_<pipe>.
@@ -1275,12 +1270,12 @@ namespace VRFProject.Piping.Helper
                     isNeedVar = true;
                     // Below the first entry, the first entry is used. Above the last entry, the
                     // last is used. These ends assume the list is in ascending order.
-                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Inch)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Inch)))
+                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         temp = DiaList[0];
                     }
-                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Inch)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Inch)))
+                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         temp = DiaList[DiaList.Count - 1];
@@ -1307,12 +1302,12 @@ namespace VRFProject.Piping.Helper
             {
                 // Last throws InvalidOperationException when no entry satisfies the test, for
                 // example when every port size is at least the pipe size.
-                temp = DiaList.Last(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Inch)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Inch)));
+                temp = DiaList.Last(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             else
             {
                 // First throws likewise when no entry is larger than the pipe size.
-                temp = DiaList.First(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Inch)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Inch)));
+                temp = DiaList.First(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             return temp;
         }

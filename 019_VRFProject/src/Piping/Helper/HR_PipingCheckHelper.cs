@@ -121,7 +121,7 @@ namespace VRFProject.Piping.Helper
                 PipingHelper.AddCheckItem(PipingSys, CheckItem8, false);
                 // The main-pipe length result is recorded only for VALVAFEN6 systems. The check itself
                 // also only fails on VALVAFEN6.
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN6)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HR_VQ)
                 {
                     PipingHelper.AddCheckItem(PipingSys, CheckItem9, false);
                 }
@@ -198,19 +198,19 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDU_BranyYbined_ModeCvert_Length, false);
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.InUnitTOModeCvertLength, false);
                 double douActual = IndoorPipingSys.GetLengthIDU_BranchCombined_ModeCvert(douLimplimitValue, ltPipes);
-                CheckItem.m_CheckType = PipingCheckItemType.IDU_BranyYbined_ModeCvert_Length;
+                CheckItem.m_CheckType = PipingCheckItemType.InUnitTOModeCvertLength;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douActual };
                 // The actual length is always recorded, but it is only marked failed on VALVAFEN7
                 // systems.
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN7)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A6)
                 {
                     if (douLimplimitValue < douActual)
                     {
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Err, "P10041", ltPipes,
+                        CheckItem.AddPipingTip(MesType.Error, "P10041", ltPipes,
                                                CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                                CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                     }
@@ -230,8 +230,8 @@ namespace VRFProject.Piping.Helper
             {
                 double douPipeLength = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.CalcValue;
                 double douODU_FarestIDULength = PipingSys.m_IndoorPipingSys.CalcTotalLengthFromFirstBranch(factor);
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalLength, false);
-                CheckItem.m_CheckType = PipingCheckItemType.TotalLength;
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActualLength, false);
+                CheckItem.m_CheckType = PipingCheckItemType.TotalActualLength;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 // Total length is the main pipe plus all pipe from the first branch. On failure,
                 // every outdoor and indoor pipe is highlighted.
@@ -248,7 +248,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(pipe);
                     }
-                    CheckItem.AddPipingTip(MesType.Err, "P10000", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10000", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -279,7 +279,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douPipeLength + douODU_FarestIDULength)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10001", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10001", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -310,7 +310,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douPipeLength + douODU_FarestIDULength + EquPipelength)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10002", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10002", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -338,14 +338,14 @@ namespace VRFProject.Piping.Helper
                     this.CheckIDU_NearestBranch_lower_40(PipingSys) &&
                     this.CheckFarestIDU_NearestIDU_From_FirstBranch_lower_40(PipingSys))
                 {
-                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN7)
+                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A6)
                     {
                         // These fixed limits replace the database limit for the extended case.
                         // Other system types keep the database value even when all three
                         // conditions hold.
                         douLimplimitValue = 120;
                     }
-                    else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN6)
+                    else if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HR_VQ)
                     {
                         douLimplimitValue = 90;
                     }
@@ -358,7 +358,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douODU_FarestIDULength)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10003", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10003", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -390,14 +390,14 @@ namespace VRFProject.Piping.Helper
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douODU_FarestIDULength };
                 // The spread is reported for every system type, but it can only fail on VALVAFEN6.
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN6)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HR_VQ)
                 {
                     if (douLimplimitValue < douODU_FarestIDULength)
                     {
                         CheckItem.m_IsSuccess = false;
                         ltPipes.AddRange(lender);
                         ltPipes.AddRange(cender);
-                        CheckItem.AddPipingTip(MesType.Err, "P10004", ltPipes,
+                        CheckItem.AddPipingTip(MesType.Error, "P10004", ltPipes,
                                                CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                                CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                     }
@@ -430,7 +430,7 @@ namespace VRFProject.Piping.Helper
                     {
                         CheckItem.m_IsSuccess = false;
                         ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                        CheckItem.AddPipingTip(MesType.Err, "P10042", ltPipes,
+                        CheckItem.AddPipingTip(MesType.Error, "P10042", ltPipes,
                                                obj.Key.m_IDU.m_IDUName, new Length { CalcValue = dlength }.UIValue, Math.Abs(obj.Key.m_IDU.m_IDUDgnContext.m_douFailToODU.UIValue), UnitsSetting.LengthUnit);
                         break;
                     }
@@ -461,7 +461,7 @@ namespace VRFProject.Piping.Helper
                         if (ahu.m_PipeLiquidToAHU.m_douLength.CalcValue > 2)
                         {
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Err, "P10047", ltPipes,
+                            CheckItem.AddPipingTip(MesType.Error, "P10047", ltPipes,
                                                    ahu.m_IDU.m_IDUName, new Length { CalcValue = ahu.m_PipeLiquidToAHU.m_douLength.CalcValue }.UIValue,
                                                    new Length { CalcValue = 2 }.UIValue, UnitsSetting.LengthUnit);
                             break;
@@ -517,7 +517,7 @@ namespace VRFProject.Piping.Helper
                         // is within the limit.
                         if (!CheckItem.m_IsSuccess)
                         {
-                            CheckItem.AddPipingTip(MesType.Err, "P10048", ltPipes,
+                            CheckItem.AddPipingTip(MesType.Error, "P10048", ltPipes,
                                                    ahu.m_IDU.m_IDUName, new Length { CalcValue = douMaxDiff }.UIValue, Limit.UIValue, UnitsSetting.LengthUnit);
                         }
                     }
@@ -596,7 +596,7 @@ namespace VRFProject.Piping.Helper
                                 }
                                 if (!CheckItem.m_IsSuccess)
                                 {
-                                    CheckItem.AddPipingTip(MesType.Err, "P10048", ltPipes,
+                                    CheckItem.AddPipingTip(MesType.Error, "P10048", ltPipes,
                                                            branchCombined.m_CombinedKIT.m_IDU.m_IDUName, new Length { CalcValue = douMaxDiff }.UIValue, Limit.UIValue, UnitsSetting.LengthUnit);
                                 }
                             }
@@ -617,15 +617,15 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeries_FarestIDU, false);
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesFarestIDU, false);
                 double douActual = PipingSys.m_IndoorPipingSys.FirstModeCvertSeriesFarestIDULength(0, ref ltPipes);
-                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeries_FarestIDU;
+                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesFarestIDU;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douActual };
                 if (douLimplimitValue < douActual)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10044", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10044", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -643,15 +643,15 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeries_MaxLength, false);
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesMaxLength, false);
                 double douActual = PipingSys.m_IndoorPipingSys.BetweenModeCvertSeriesMaxLength(ref ltPipes);
-                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeries_MaxLength;
+                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesMaxLength;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douActual };
                 if (douLimplimitValue < douActual)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10045", ltPipes,
+                    CheckItem.AddPipingTip(MesType.Error, "P10045", ltPipes,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -669,9 +669,9 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeries_MaxFall, false);
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesMaxFall, false);
                 double douActual = PipingSys.m_IndoorPipingSys.ModeCvertSeriesMaxFall(ltDevs);
-                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeries_MaxFall;
+                CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesMaxFall;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douActual };
                 if (douLimplimitValue < douActual)
@@ -680,7 +680,7 @@ namespace VRFProject.Piping.Helper
                     // search must add at least two devices whenever it reports a fall over the
                     // limit.
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10046", ltDevs,
+                    CheckItem.AddPipingTip(MesType.Error, "P10046", ltDevs,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit,
                                             ltDevs[0].m_DevName, ltDevs[1].m_DevName);
@@ -706,11 +706,11 @@ namespace VRFProject.Piping.Helper
                     // the loop. Limit and actual here are fixed markers, not measured lengths.
                     if (CheckOverModeCvertSeriesCapaLimit(cvert, cvert))
                     {
-                        CheckItem.m_CheckType = PipingCheckItemType.Cvert_ConnSeries_OverCapaLimit;
+                        CheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesCapaLimit;
                         CheckItem.m_Limit = new Length { CalcValue = 68 };
                         CheckItem.m_Actual = new Length { CalcValue = 1 };
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Err, "P20027", new List<BaseConnDev>());
+                        CheckItem.AddPipingTip(MesType.Error, "P20027", new List<BaseConnDev>());
                         break;
                     }
                 }
@@ -784,7 +784,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douActual)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10005", ltIDUs,
+                    CheckItem.AddPipingTip(MesType.Error, "P10005", ltIDUs,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -815,7 +815,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douActual)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10006", ltIDUs,
+                    CheckItem.AddPipingTip(MesType.Error, "P10006", ltIDUs,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -841,7 +841,7 @@ namespace VRFProject.Piping.Helper
                 if (douLimplimitValue < douActual)
                 {
                     CheckItem.m_IsSuccess = false;
-                    CheckItem.AddPipingTip(MesType.Err, "P10007", ltIDUs,
+                    CheckItem.AddPipingTip(MesType.Error, "P10007", ltIDUs,
                                            CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                            CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                 }
@@ -870,20 +870,20 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipeLength, false);
+                double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipe, false);
                 double douActual = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.CalcValue;
                 ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                CheckItem.m_CheckType = PipingCheckItemType.MainPipeLength;
+                CheckItem.m_CheckType = PipingCheckItemType.MainPipe;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douActual };
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN6)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HR_VQ)
                 {
                     // This check uses <=, so a main pipe exactly at the limit already fails. The
                     // other length checks use a strict <.
                     if (douLimplimitValue <= douActual)
                     {
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Err, "P10008", ltPipes,
+                        CheckItem.AddPipingTip(MesType.Error, "P10008", ltPipes,
                                                CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                                CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                     }
@@ -941,12 +941,12 @@ namespace VRFProject.Piping.Helper
                     CheckItem.m_Actual = new Length { CalcValue = cuPipe.m_douLength.CalcValue + followPipe.m_douLength.CalcValue };
                     // An item is produced for every unit on all system types, but it is only
                     // marked failed on VALVAFEN6.
-                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VALVAFEN6)
+                    if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HR_VQ)
                     {
                         if (douLimplimitValue < CheckItem.m_Actual.CalcValue)
                         {
                             CheckItem.m_IsSuccess = false;
-                            CheckItem.AddPipingTip(MesType.Err, "P10009", ltPipes,
+                            CheckItem.AddPipingTip(MesType.Error, "P10009", ltPipes,
                                                    CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                                    CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
                         }
@@ -1206,7 +1206,7 @@ namespace VRFProject.Piping.Helper
             if (!IsIDUConnModeCvert(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20010");
+                PipingSys.m_Mes.Add(MesType.Error, "P20010");
             }
 
             if (!CheckIdrPipingConnection(PipingSys))
@@ -1227,26 +1227,26 @@ namespace VRFProject.Piping.Helper
             if (!PipingHelper.IsAllIndoorUnitConnected(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20002");
+                PipingSys.m_Mes.Add(MesType.Error, "P20002");
             }
             if (!PipingHelper.IsAllBranchConnected(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20011");
+                PipingSys.m_Mes.Add(MesType.Error, "P20011");
             }
             if (!PipingHelper.IsAllModeCvertConnected(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20012");
+                PipingSys.m_Mes.Add(MesType.Error, "P20012");
             }
             // VALVAFEN6 systems are checked with restriction level 5 and all others with level 6. The
             // message argument is passed exactly as written.
-            if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.VALVAFEN6)
+            if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == VRFModel.Enum.PipingSysType.HR_VQ)
             {
                 if (!PipingHelper.IsModeCvertConnectedRestrictions(PipingSys.m_IndoorPipingSys, 5))
                 {
                     result = false;
-                    PipingSys.m_Mes.Add(MesType.Err, "P20018", "VALVAFEN5");
+                    PipingSys.m_Mes.Add(MesType.Error, "P20018", "VALVAFEN5");
                 }
             }
             else
@@ -1254,33 +1254,33 @@ namespace VRFProject.Piping.Helper
                 if (!PipingHelper.IsModeCvertConnectedRestrictions(PipingSys.m_IndoorPipingSys, 6))
                 {
                     result = false;
-                    PipingSys.m_Mes.Add(MesType.Err, "P20018", "VALVAFEN6");
+                    PipingSys.m_Mes.Add(MesType.Error, "P20018", "VALVAFEN6");
                 }
             }
             if (!IsBranchUsedSatify(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20003");
+                PipingSys.m_Mes.Add(MesType.Error, "P20003");
             }
             if (!IsModeCvertUsedSatify(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20007");
+                PipingSys.m_Mes.Add(MesType.Error, "P20007");
             }
             if (!CheckModeCvertTotalCapOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20008");
+                PipingSys.m_Mes.Add(MesType.Error, "P20008");
             }
             if (!CheckModeCvertBranchCapOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20009");
+                PipingSys.m_Mes.Add(MesType.Error, "P20009");
             }
             if (!checkModeCvertBrancIdrCountOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20014");
+                PipingSys.m_Mes.Add(MesType.Error, "P20014");
             }
             return result;
         }
@@ -1501,12 +1501,12 @@ namespace VRFProject.Piping.Helper
             if (!CheckModeCvertTotalCapOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20008");
+                PipingSys.m_Mes.Add(MesType.Error, "P20008");
             }
             if (!CheckModeCvertBranchCapOverLimit(PipingSys.m_IndoorPipingSys))
             {
                 result = false;
-                PipingSys.m_Mes.Add(MesType.Err, "P20009");
+                PipingSys.m_Mes.Add(MesType.Error, "P20009");
             }
             return result;
 
@@ -2083,7 +2083,7 @@ namespace VRFProject.Piping.Helper
 
         #region //vrfcalc.mdb::度规-校验-1
 
-        public bool CheckBranchAndVariable(Piping.PipingSys.HeatRecoveryPipingSys PipingSys)
+        public bool CheckBranchAndVariable(Piping.HeatRecoveryPipingSys PipingSys)
         {
             PipingCheckItem Item = CheckBranchAndVariableFinish(PipingSys);
             PipingHelper.AddCheckItem(PipingSys, Item, false);
@@ -2096,7 +2096,7 @@ namespace VRFProject.Piping.Helper
         /// </summary>
         /// <param name="PipingSys"></param>
         /// <returns></returns>
-        public PipingCheckItem CheckBranchAndVariableFinish(Piping.PipingSys.HeatRecoveryPipingSys PipingSys)
+        public PipingCheckItem CheckBranchAndVariableFinish(Piping.HeatRecoveryPipingSys PipingSys)
         {
             PipingCheckItem CheckItem = new PipingCheckItem();
             List<BasePipe> ltPipes = new List<BasePipe>();
@@ -2113,7 +2113,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
                         CheckItem.m_IsSuccess = false;
-                        CheckItem.AddPipingTip(MesType.Err, "P30001", ltPipes,
+                        CheckItem.AddPipingTip(MesType.Error, "P30001", ltPipes,
                                                pipingBranch.m_DevName, PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, pipingBranch.m_DevName,
                                                PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_DevName, Branch.BranchTotal.String_Gas_Low, Branch.BranchTotal.String_Gas_High,
                                                Branch.BranchTotal.String_Liquid);
@@ -2153,7 +2153,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(Pipe);
                         result.m_IsSuccess = false;
-                        result.AddPipingTip(MesType.Err, "P30001", ltPipes,
+                        result.AddPipingTip(MesType.Error, "P30001", ltPipes,
                                                Branch.m_DevName, Pipe.m_DevName, Branch.m_DevName, Pipe.m_DevName, pipingBranch.BranchTotal.String_Gas_Low,
                                                pipingBranch.BranchTotal.String_Gas_High, pipingBranch.BranchTotal.String_Liquid);
                     }
@@ -2263,7 +2263,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(branch.m_Pipe1);
                         result.m_IsSuccess = false;
-                        result.AddPipingTip(MesType.Err, "P30001", ltPipes,
+                        result.AddPipingTip(MesType.Error, "P30001", ltPipes,
                                                branch.m_DevName, branch.m_Pipe1.m_DevName, branch.m_DevName, branch.m_Pipe1.m_DevName, pipingBranch.Branch_W.String_Gas_Low,
                                                pipingBranch.Branch_W.String_Gas_High, pipingBranch.Branch_W.String_Liquid);
                     }
@@ -2280,7 +2280,7 @@ namespace VRFProject.Piping.Helper
                         {
                             ltPipes.Add(branch.m_Pipe2);
                             result.m_IsSuccess = false;
-                            result.AddPipingTip(MesType.Err, "P30001", ltPipes,
+                            result.AddPipingTip(MesType.Error, "P30001", ltPipes,
                                                    branch.m_DevName, branch.m_Pipe2.m_DevName, branch.m_DevName, branch.m_Pipe2.m_DevName, pipingBranch.Branch_Z.String_Gas_Low,
                                                    pipingBranch.Branch_Z.String_Gas_High, pipingBranch.Branch_Z.String_Liquid);
                         }
@@ -2297,7 +2297,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(branchyCombined.m_ToIDU);
                         result.m_IsSuccess = false;
-                        result.AddPipingTip(MesType.Err, "P30001", ltPipes,
+                        result.AddPipingTip(MesType.Error, "P30001", ltPipes,
                                                branchyCombined.m_DevName,branchyCombined.m_ToIDU.m_DevName,branchyCombined.m_DevName,
                                                branchyCombined.m_ToIDU.m_DevName, pipingBranch2.BranchTotal.String_Gas_Low, pipingBranch2.BranchTotal.String_Gas_High,
                                                pipingBranch2.BranchTotal.String_Liquid);
@@ -2321,7 +2321,7 @@ namespace VRFProject.Piping.Helper
         {
             // Under the DieRe setting every pair counts as matching, so no diameter error can be
             // raised at all.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.DieRe)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.NS_RE)
             {
                 return true;
             }

@@ -60,7 +60,7 @@ namespace VRFProject.Piping.Helper
            
            // Only the two hybrid system types apply the height-difference and length rules. Every
            // other type forces both flags off, whatever the check helper returned.
-           if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.MulMulHYBRD || PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.MulMulHYBRDtype2)
+           if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.UM_S1 || PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.UM_S2)
             {
                 // The same list is passed to all three height-difference queries.
                 List<BaseConnDev> MarkDevs=new List<BaseConnDev>();
@@ -95,8 +95,8 @@ namespace VRFProject.Piping.Helper
             DBPipingDiameterHelper DBPipingDiameterHelperS = DBPipingDiameterHelper.GetInstance();
             PipeInfo pipeInfo = DBPipingDiameterHelperS.GetPipeInfo(capa, IsU, PipingSys.m_OutdoorPipingSys.m_obODU[0].m_ODU.m_ODUType.m_RefrigerantType);
             PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLiquid = pipeInfo.GetValue(DiaType.Liquid, Inscrease);
-            PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.Gas_Low, Inscrease1);
-            PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseHigh = pipeInfo.GetValue(DiaType.Gas_High, Inscrease1);
+            PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseLow = pipeInfo.GetValue(DiaType.GasLow, Inscrease1);
+            PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douGaseHigh = pipeInfo.GetValue(DiaType.GasHigh, Inscrease1);
 
 
         }
@@ -127,11 +127,11 @@ namespace VRFProject.Piping.Helper
                         PipeInfo pipeInfo1 = DBPipingDiameterHelperS.GetPipeInfo(capa1, IsU, refType);
                         PipeInfo pipeInfo2 = DBPipingDiameterHelperS.GetPipeInfo(capa2, IsU, refType);
                         branchY.m_Pipe1.m_douLiquid = pipeInfo1.GetValue(DiaType.Liquid, Inscrease);
-                        branchY.m_Pipe1.m_douGaseLow = pipeInfo1.GetValue(DiaType.Gas_Low, Inscrease1);
-                        branchY.m_Pipe1.m_douGaseHigh = pipeInfo1.GetValue(DiaType.Gas_High, Inscrease1);
+                        branchY.m_Pipe1.m_douGaseLow = pipeInfo1.GetValue(DiaType.GasLow, Inscrease1);
+                        branchY.m_Pipe1.m_douGaseHigh = pipeInfo1.GetValue(DiaType.GasHigh, Inscrease1);
                         branchY.m_Pipe2.m_douLiquid = pipeInfo2.GetValue(DiaType.Liquid, Inscrease);
-                        branchY.m_Pipe2.m_douGaseLow = pipeInfo2.GetValue(DiaType.Gas_Low, Inscrease1);
-                        branchY.m_Pipe2.m_douGaseHigh = pipeInfo2.GetValue(DiaType.Gas_High, Inscrease1);
+                        branchY.m_Pipe2.m_douGaseLow = pipeInfo2.GetValue(DiaType.GasLow, Inscrease1);
+                        branchY.m_Pipe2.m_douGaseHigh = pipeInfo2.GetValue(DiaType.GasHigh, Inscrease1);
                         // The joint model is chosen from the combined capacity of both legs, after
                         // the legs themselves have been sized.
                         capa = new Energy() { CalcValue = capa1.CalcValue + capa2.CalcValue };
@@ -756,11 +756,11 @@ namespace VRFProject.Piping.Helper
             // The length limit between a branch and an indoor unit is 15 for MulMulHYBRDtype2 or
             // for projects in the CHINA area, and 10 otherwise. For example, an 12 m pipe is
             // enlarged under 10 but not under 15.
-            if(PipingSys.m_OutdoorPipingSys.m_PipingSysType==PipingSysType.MulMulHYBRDtype2)
+            if(PipingSys.m_OutdoorPipingSys.m_PipingSysType==PipingSysType.UM_S2)
             {
                 Branch_To_IDU = 15;
             }
-            else if (ProjectContainerHelpr.GetCurrProject().m_ProjectContext.m_Area == Area.CHINA)
+            else if (ProjectContainerHelpr.GetCurrProject().m_ProjectContext.m_Area == Area.Asia)
             {
                 Branch_To_IDU = 15;
             }
@@ -834,7 +834,7 @@ namespace VRFProject.Piping.Helper
                             // A 6.35 liquid line is raised one size when the device directly below
                             // is a mode converter with a 9.52 liquid outlet. This keeps the feed
                             // from being narrower than an outlet.
-                            if (_BranchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="6.35"||_BranchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="6,35")//用数值比较需要处理长度为0 的情况
+                            if (_BranchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="6.35"||_BranchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="6,35")//用数值比较需要处理长度为0 的情况
                             {
                                 if (BranchToCvert(_BranchY.m_Pipe1.m_NextDev))//下游是模式转换器
                                 {
@@ -842,7 +842,7 @@ namespace VRFProject.Piping.Helper
                                     _BranchY.m_Pipe1.m_douLiquid = _BranchY.m_Pipe1.m_douLiquid.IncreaseSize();
                                 }
                             }
-                            if (_BranchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="6.35"||_BranchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="6,35")
+                            if (_BranchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="6.35"||_BranchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="6,35")
                             {
                                 if (BranchToCvert(_BranchY.m_Pipe2.m_NextDev))//下游是模式转换器
                                 {
@@ -853,7 +853,7 @@ namespace VRFProject.Piping.Helper
                             // Same rule for gas: a 9.52 low-pressure line feeding a converter with
                             // a 12.7 outlet is raised. The high-pressure line is raised with it
                             // only above converters.
-                            if (_BranchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9.52" || _BranchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9,52")
+                            if (_BranchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || _BranchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                             {
                                 if (BranchToCvert_Gas(_BranchY.m_Pipe1.m_NextDev))//下游是模式转换器
                                 {
@@ -866,7 +866,7 @@ namespace VRFProject.Piping.Helper
                                     }
                                 }
                             }
-                            if (_BranchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9.52" || _BranchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9,52")
+                            if (_BranchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || _BranchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                             {
                                 if (BranchToCvert_Gas(_BranchY.m_Pipe2.m_NextDev))//下游是模式转换器
                                 {
@@ -1130,7 +1130,7 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert1:
                     {
                         ModeCvert1 Cvert = Dev as ModeCvert1;
-                        if(Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="9.52"||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM)=="9,52")
+                        if(Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="9.52"||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="9,52")
                         {
                             result = true;
                         }
@@ -1139,8 +1139,8 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert2:
                     {
                         ModeCvert2 Cvert = Dev as ModeCvert2;
-                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52")
+                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                         {
                             result = true;
                         }
@@ -1149,10 +1149,10 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert4:
                     {
                         ModeCvert4 Cvert = Dev as ModeCvert4;
-                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" 
-                             || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52")
+                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" 
+                             || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                         {
                             result = true;
                         }
@@ -1161,14 +1161,14 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert8:
                     {
                         ModeCvert8 Cvert = Dev as ModeCvert8;
-                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            || Cvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            || Cvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52" || Cvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9.52"
-                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52"
-                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52"
-                            || Cvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52"
-                            || Cvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52" || Cvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "9,52")
+                        if (Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            || Cvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            || Cvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Cvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52"
+                            ||Cvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52"
+                            || Cvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52"
+                            || Cvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52"
+                            || Cvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || Cvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                         {
                             result = true;
                         }
@@ -1189,7 +1189,7 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert1:
                     {
                         ModeCvert1 Cvert = Dev as ModeCvert1;
-                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7")
+                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
                         {
                             result = true;
                         }
@@ -1198,8 +1198,8 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert2:
                     {
                         ModeCvert2 Cvert = Dev as ModeCvert2;
-                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            || Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7")
+                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            || Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
                         {
                             result = true;
                         }
@@ -1208,10 +1208,10 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert4:
                     {
                         ModeCvert4 Cvert = Dev as ModeCvert4;
-                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            ||Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" 
-                             || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7")
+                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            ||Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" 
+                             || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
                         {
                             result = true;
                         }
@@ -1220,14 +1220,14 @@ namespace VRFProject.Piping.Helper
                 case DevType.ModeCvert8:
                     {
                         ModeCvert8 Cvert = Dev as ModeCvert8;
-                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            || Cvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            || Cvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7" || Cvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12.7"
-                            ||Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7"
-                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7"
-                            || Cvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7"
-                            || Cvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7" || Cvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "12,7")
+                        if (Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            || Cvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            || Cvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || Cvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7"
+                            ||Cvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7"
+                            || Cvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7"
+                            || Cvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7"
+                            || Cvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || Cvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
                         {
                             result = true;
                         }
@@ -1271,12 +1271,12 @@ namespace VRFProject.Piping.Helper
                 DBPipingDiameterHelper DBPipingDiameterHelperS = DBPipingDiameterHelper.GetInstance();
                 PipeInfo pipeinfo = DBPipingDiameterHelperS.GetPipeInfo(Capa, IsU, refType);
                 Pipe.m_douLiquid = pipeinfo.GetValue(DiaType.Liquid, false);
-                Pipe.m_douGaseLow = pipeinfo.GetValue(DiaType.Gas_Low, false);
+                Pipe.m_douGaseLow = pipeinfo.GetValue(DiaType.GasLow, false);
                 // The high-pressure gas size is written only upstream of a mode converter. Below a
                 // converter the existing value is left unchanged.
                 if(IsUpstreamOfModeCvert)
                 {
-                    Pipe.m_douGaseHigh = pipeinfo.GetValue(DiaType.Gas_High, false);
+                    Pipe.m_douGaseHigh = pipeinfo.GetValue(DiaType.GasHigh, false);
                 }
 
                 //如果接入分歧管路的管段末端是室内机，则根据DBPPipingSizeArray表中的规格判定是否需要变径
@@ -1286,7 +1286,7 @@ namespace VRFProject.Piping.Helper
                 // size.
                 if (Pipe.m_NextDev.m_DevType == DevType.IDU && IDUToRecentBranch > Branch_To_IDU)
                 {
-                    if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "6,35")
+                    if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
                     {
                         Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
                         System.Console.WriteLine(Pipe.m_douLiquid.Value + "增大管径");
@@ -1296,9 +1296,9 @@ namespace VRFProject.Piping.Helper
                         
                     }
                     // The 9.52 low-pressure gas line is enlarged only in MulMulHYBRDtype2 systems.
-                    if (m_PipingSysType == PipingSysType.MulMulHYBRDtype2)
+                    if (m_PipingSysType == PipingSysType.UM_S2)
                     {
-                        if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9,52")
+                        if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                         {
                             Pipe.m_douGaseLow = Pipe.m_douGaseLow.IncreaseSize();
                             System.Console.WriteLine(Pipe.m_douGaseLow.Value + "增大管径");
@@ -1332,7 +1332,7 @@ namespace VRFProject.Piping.Helper
             {
                 if (Pipe.m_NextDev.m_DevType == DevType.AHUKIT && IDUToRecentBranch > Branch_To_IDU)
                 {
-                    if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.MM) == "6,35")
+                    if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
                     {
                         Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
                         System.Console.WriteLine(Pipe.m_douLiquid.Value + "增大管径");
@@ -1351,7 +1351,7 @@ namespace VRFProject.Piping.Helper
 
             DBPipingDiameterHelper DBPipingDiameterHelperS = DBPipingDiameterHelper.GetInstance();
             PipeInfo pipeinfo = DBPipingDiameterHelperS.GetPipeInfo(Capa, IsU, refType);
-            Pipe.m_douGaseLow = pipeinfo.GetValue(DiaType.Gas_Low, false);
+            Pipe.m_douGaseLow = pipeinfo.GetValue(DiaType.GasLow, false);
             Pipe.m_douLiquid = new PipeDimension();
             Pipe.m_douGaseHigh = new PipeDimension();
             double IDUToRecentBranch = GetIDUToRecentBranch(ParentPipe, Pipe);
@@ -1359,9 +1359,9 @@ namespace VRFProject.Piping.Helper
             {
                 if (Pipe.m_NextDev.m_DevType == DevType.AHUKIT && IDUToRecentBranch > Branch_To_IDU)
                 {
-                    if (m_PipingSysType == PipingSysType.MulMulHYBRDtype2)
+                    if (m_PipingSysType == PipingSysType.UM_S2)
                     {
-                        if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.MM) == "9,52")
+                        if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
                         {
                             Pipe.m_douGaseLow = Pipe.m_douGaseLow.IncreaseSize();
                             System.Console.WriteLine(Pipe.m_douGaseLow.Value + "增大管径");
@@ -1642,14 +1642,14 @@ namespace VRFProject.Piping.Helper
             // connection.
             VariablePipe Variablem_obModeConverter = new VariablePipe();
             //如果为0，不配管
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.ZERO
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.NS_RE
                 && DiaList != null && DiaList.Count > 0&& dia.Value !="0")
             {
                 // An exact match with a catalogue diameter needs no reducer, so the pipe's own
                 // diameter is used.
                 if (DiaList.Contains(dia))
                 {
-                    PipeDia=dia.GetValue(PipeDimensionUnit.MM);
+                    PipeDia=dia.GetValue(PipeDimensionUnit.Decimal);
                 }
                 else
                 {
@@ -1658,12 +1658,12 @@ namespace VRFProject.Piping.Helper
                     // one with a reducer model in the database wins. PipeDia follows the item
                     // being tried, so if none matches it holds the last item until the fallback
                     // below replaces it.
-                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.REPlP)
+                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.S_RE)
                     {
                         foreach (var item in DiaList)
                         {
                             Variablem_obModeConverter = VariablePipeSelect(item, dia, pipeName);
-                            PipeDia = item.GetValue(PipeDimensionUnit.MM);
+                            PipeDia = item.GetValue(PipeDimensionUnit.Decimal);
                             if (!string.IsNullOrEmpty(Variablem_obModeConverter.m_strModel))
                             {
                                 Variablem_obModeConverter.m_REType = VariablePipeEnum.RE_Pipe;
@@ -1682,14 +1682,14 @@ namespace VRFProject.Piping.Helper
                         // string has to parse under the current culture. Elsewhere this file
                         // compares the strings directly and checks both "." and "," as the decimal
                         // separator.
-                        double  PipeDouble = double.Parse(dia.GetValue(PipeDimensionUnit.MM));
+                        double  PipeDouble = double.Parse(dia.GetValue(PipeDimensionUnit.Decimal));
 
                         // Picks the first catalogue diameter that is not smaller than the pipe,
                         // which assumes the list is in ascending order. With 9.52, 12.7 and 15.88
                         // and a pipe of 11, this gives 12.7.
                         foreach (var item in DiaList)
                         {
-                            if (PipeDouble <= double.Parse(item.GetValue(PipeDimensionUnit.MM)))
+                            if (PipeDouble <= double.Parse(item.GetValue(PipeDimensionUnit.Decimal)))
                             {
 
                                 UpInfoPipeDimension = item;
@@ -1707,7 +1707,7 @@ namespace VRFProject.Piping.Helper
                             UpInfoPipeDimension = DiaList[DiaList.Count - 1];
                         }
 
-                        PipeDia = UpInfoPipeDimension.GetValue(PipeDimensionUnit.MM);
+                        PipeDia = UpInfoPipeDimension.GetValue(PipeDimensionUnit.Decimal);
 
                         // The name has the form "RE<branch side>_<pipe side>", built from the raw
                         // Value strings of both dimensions.
@@ -1791,11 +1791,11 @@ namespace VRFProject.Piping.Helper
                     // Example with the list 9.52, 12.7, 15.88: a pipe of 6.35 gives 9.52 and a
                     // pipe of 19.05 gives 15.88, both with isMiddle false. A pipe of 14 gives 12.7
                     // with isMiddle true.
-                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.MM)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.MM)))
+                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false; Result = DiaList[0];
                     }
-                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.MM)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.MM)))
+                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false; Result = DiaList[DiaList.Count - 1];
                     }
@@ -1828,11 +1828,11 @@ namespace VRFProject.Piping.Helper
             // matches, so the caller must have ruled out values outside the range beforehand.
             if (pipeMoreThan)
             {
-                MiddliePipeDia = DiaList.Last(item => (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.MM)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.MM))));
+                MiddliePipeDia = DiaList.Last(item => (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal))));
             }
             else
             {
-                MiddliePipeDia = DiaList.First(item => (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.MM)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.MM))));
+                MiddliePipeDia = DiaList.First(item => (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal))));
             }
             return MiddliePipeDia;
         }

@@ -4,9 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using VRFCommon;
 using VRFDataBase;
-using VRFModel.Calculate;
 using VRFModel.Enum;
-using VRFModel.GlobalConst;
 using VRFProject.Piping.PipingComponent;
 using VRFModel.Piping;
 using VRFModel.Piping.PipeDevice;
@@ -228,13 +226,13 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FallGeneratorIndoorDesign);
+                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.GeneratorTOWaterTankFall);
                 // ltDevs is filled by the call with the devices on the measured path, which are
                 // then highlighted in the error tip.
                 double douActual = IndoorPipingSys.GetFallGenerator_WaterTank(ltDevs);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.FallGeneratorIndoorDesign;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.GeneratorTOWaterTankFall;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (douLimit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (douActual) };
 
@@ -259,7 +257,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -277,11 +275,11 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FallGeneratorOutdoorDesign);
+                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.GeneratorFallOutdoor);
                 double douActual = IndoorPipingSys.GetFallGenerator_ODU(ltDevs);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.FallGeneratorOutdoorDesign;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.GeneratorFallOutdoor;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (douLimit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (douActual) };
 
@@ -300,7 +298,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -313,11 +311,11 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.GeneratorWatertankLengthVilation);
+                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.GeneratorTOWaterTankLength);
                 double douActual = IndoorPipingSys.GetLengthGenerator_WaterTank(ltDevs);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.GeneratorWatertankLengthVilation;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.GeneratorTOWaterTankLength;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (douLimit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (douActual) };
 
@@ -336,7 +334,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -352,14 +350,14 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.GeneratorModeCvertLengthVilation);
+                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModecvertTOGeneratorLength);
                 // The limit is passed into the length calculation as well as used for the
                 // comparison below.
                 double douActual = IndoorPipingSys.GetLengthGenerator_ModeCvert(douLimit, ltDevs);
 
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.GeneratorModeCvertLengthVilation;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ModecvertTOGeneratorLength;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (douLimit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (douActual) };
 
@@ -380,7 +378,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -397,14 +395,14 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUBranchCombinedModeCvertLengthVilation);
+                double douLimit = CheckHelper.GetPipingLimitValue(m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.InUnitTOModeCvertLength);
                 // Unlike the generator checks, this does not zero the actual value when there are
                 // no generators. The value is reported as computed.
                 double douActual = IndoorPipingSys.GetLengthIDU_BranchCombined_ModeCvert(douLimit,ltDevs);
 
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.IDUBranchCombinedModeCvertLengthVilation;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.InUnitTOModeCvertLength;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (douLimit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (douActual) };
               
@@ -420,7 +418,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -441,10 +439,10 @@ namespace VRFProject.Piping.Helper
                 // The indoor total is measured from the first branch. The main pipe is added
                 // separately, so the main pipe is not counted twice.
                 double idusTotalActual = PipingSys.m_IndoorPipingSys.CalcTotalLengthFromFirstBranch(factor);
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActual);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActualLength);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.TotalActual;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.TotalActualLength;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (oduMainPipeActual + idusTotalActual) };
 
@@ -475,7 +473,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -498,10 +496,10 @@ namespace VRFProject.Piping.Helper
                 // pipe is then appended, so the highlighted path runs from the outdoor unit to
                 // that indoor unit.
                 double idusTotalActual = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref ltDevs);
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDUActual);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Actual);
 
                 ltDevs.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDUActual;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Actual;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (oduMainPipeActual + idusTotalActual) };
 
@@ -510,7 +508,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -530,10 +528,10 @@ namespace VRFProject.Piping.Helper
 
                 double oduMainPipeActual = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.CalcValue;
                 double idusTotalActual = PipingSys.m_IndoorPipingSys.FirstBranchToFarestHRGeneratorLength(0, ref ltDevs);
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_HRGenerator_FarestActual);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestHRGenerator_Actual);
 
                 ltDevs.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_HRGenerator_FarestActual;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_FarestHRGenerator_Actual;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (oduMainPipeActual + idusTotalActual) };
 
@@ -554,7 +552,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -577,10 +575,10 @@ namespace VRFProject.Piping.Helper
                 // pipe with 4 elbows counts as 30 + 2 = 32 before the indoor side is added.
                 double oduMainPipeEquival = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_iElbows*0.5; //主配管弯头等效长度=主配管肘头数量*0.5
                 double idusTotalActual = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(1, ref ltDevs);
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDUEqival);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Equival);
 
                 ltDevs.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDUEqival;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Equival;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 // The equivalent figure is the main pipe's actual length, plus its elbow
                 // allowance, plus the equivalent length from the first branch to the farthest
@@ -598,7 +596,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -615,7 +613,7 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestIDUActual);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestIDU);
 
 
                 // The first-branch limit is raised to 120 only when three conditions all hold: the
@@ -632,7 +630,7 @@ namespace VRFProject.Piping.Helper
 
                 double idusTotalActual = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestIDUActual;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestIDU;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (idusTotalActual) };
 
@@ -647,7 +645,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -664,10 +662,10 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestHRgenerator);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestHRGenerator);
                 double generatorTotalActual = PipingSys.m_IndoorPipingSys.FirstBranchToFarestHRGeneratorLength(0, ref ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestHRgenerator;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestHRGenerator;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (generatorTotalActual) };
 
@@ -688,7 +686,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -705,7 +703,7 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FarestIDU_NearestIDUForFirstBranch);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch);
 
                 Dictionary<P_IDU, List<object>> factor = new Dictionary<P_IDU, List<object>>();
                 // The dictionary is filled with each indoor unit mapped to the path objects that
@@ -720,7 +718,7 @@ namespace VRFProject.Piping.Helper
                 double minLength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(factor, ref minPipes, 0,0);
                 double actual = maxLength - minLength;
                
-                PipingCheckItem.m_CheckType = PipingCheckItemType.FarestIDU_NearestIDUForFirstBranch;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -728,7 +726,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -777,7 +775,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -819,7 +817,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -955,7 +953,7 @@ namespace VRFProject.Piping.Helper
 
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return pipingCheckItem;
         }
@@ -972,12 +970,12 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvert_Series_FarestIDU);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesFarestIDU);
                 // This measures from the first series converter to the farthest indoor unit along
                 // the actual length (argument 0).
                 double actual = PipingSys.m_IndoorPipingSys.FirstModeCvertSeriesFarestIDULength(0, ref ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvert_Series_FarestIDU;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesFarestIDU;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -991,7 +989,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1008,10 +1006,10 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvert_Series_MaxLength);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesMaxLength);
                 double actual = PipingSys.m_IndoorPipingSys.BetweenModeCvertSeriesMaxLength(ref ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvert_Series_MaxLength;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesMaxLength;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1025,7 +1023,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1043,10 +1041,10 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvert_Series_MaxFall);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ModeCvertSeriesMaxFall);
                 double actual = PipingSys.m_IndoorPipingSys.ModeCvertSeriesMaxFall(ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvert_Series_MaxFall;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesMaxFall;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1064,7 +1062,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1089,7 +1087,7 @@ namespace VRFProject.Piping.Helper
                     if (CheckOverModeCvertSeriesCapaLimit(item, item))
                     {
 
-                        PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvert_Series_CapaOver;
+                        PipingCheckItem.m_CheckType = PipingCheckItemType.ModeCvertSeriesCapaLimit;
                         PipingCheckItem.m_Limit = new Length { CalcValue = (68) };
                         // The limit of 68 and the actual value of 1 are kept in a Length only as
                         // carriers. The actual value of 1 simply marks that the check failed. The
@@ -1110,7 +1108,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1167,7 +1165,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
 
             // If an exception is thrown, the method logs it and returns true, which lets the 120
@@ -1187,10 +1185,10 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDUFall);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Above_Fall);
                 double actual = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Above(ltDevs);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_IDUFall;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Above_Fall;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1206,7 +1204,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1224,12 +1222,12 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDU_ODUFall);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Below_Fall);
                 double actual = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Below(ltDevs);
                 // The below-side fall is reported and compared as a positive magnitude.
                 actual = Math.Abs(actual);
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.IDU_ODUFall;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Below_Fall;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1245,7 +1243,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1263,11 +1261,11 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevs = new List<BaseConnDev>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUsFall);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUs_Fall);
                 double actual = PipingSys.m_IndoorPipingSys.MaxFall_IDUs(ltDevs);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.IDUsFall;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.IDUs_Fall;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1282,7 +1280,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1315,12 +1313,12 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltDevs = new List<BasePipe>();
             try
             {
-                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipeLength);
+                double limit = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipe);
                 double actual = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.CalcValue;
                 ltDevs.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
 
 
-                PipingCheckItem.m_CheckType = PipingCheckItemType.MainPipeLength;
+                PipingCheckItem.m_CheckType = PipingCheckItemType.MainPipe;
                 PipingCheckItem.m_Limit = new Length { CalcValue = (limit) };
                 PipingCheckItem.m_Actual = new Length { CalcValue = (actual) };
 
@@ -1339,7 +1337,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -1411,7 +1409,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return list;
         }
@@ -1477,7 +1475,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             // If an exception is thrown, this returns true, which lets the 120 relaxation apply.
             return true;
@@ -2789,7 +2787,7 @@ namespace VRFProject.Piping.Helper
             }
             catch (Exception ex)
             {
-                VRFHelper.Logger.Log(LogType.Exception, ex);
+                VRFHelper.Logger.Log(LogType.Error, ex);
             }
             return PipingCheckItem;
         }
@@ -2985,7 +2983,7 @@ namespace VRFProject.Piping.Helper
         {
             // When the calculation setting uses equivalent diameter, no diameter or adapter check
             // applies, and every pipe passes.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.EquivalDia)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.NS_RE)
             {
                 return true;
             }

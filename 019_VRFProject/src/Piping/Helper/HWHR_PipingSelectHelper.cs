@@ -1051,14 +1051,14 @@ namespace VRFProject.Piping.Helper
 						    // A 6.35 liquid pipe is enlarged by one size when the mode converter
 						    // below it has any 9.52 liquid leg. Both "." and "," are compared
 						    // because the millimetre text follows the current decimal separator.
-						    if (branchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6.35" || branchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6,35")
+						    if (branchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || branchY.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
 								isIncreaseMetric = BranchToCvert(branchY.m_Pipe1.m_NextDev);
 							if (isIncreaseMetric)
 							{
 								branchY.m_Pipe1.m_douLiquid = branchY.m_Pipe1.m_douLiquid.IncreaseSize();
 							}
 							var isIncreaseMetric1 = false;
-							if (branchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6.35" || branchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6,35")
+							if (branchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || branchY.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
 								isIncreaseMetric1 = BranchToCvert(branchY.m_Pipe2.m_NextDev);
 							if (isIncreaseMetric1)
 							{
@@ -1068,7 +1068,7 @@ namespace VRFProject.Piping.Helper
 							// A 9.52 low gas pipe is enlarged when a converter leg below is 12.7.
 							// The high gas pipe grows with it only upstream of a converter, where
 							// a high gas pipe exists.
-							if (branchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || branchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+							if (branchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || branchY.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 								isIncreaseMetric2 = BranchToCvert_Gas(branchY.m_Pipe1.m_NextDev);
 							if (isIncreaseMetric2)
 							{
@@ -1080,7 +1080,7 @@ namespace VRFProject.Piping.Helper
 								}
 							}
 							var isIncreaseMetric3 = false;
-							if (branchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || branchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+							if (branchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || branchY.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 								isIncreaseMetric3 = BranchToCvert_Gas(branchY.m_Pipe2.m_NextDev);
 							if (isIncreaseMetric3)
 							{
@@ -1400,7 +1400,7 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert1 modeCvert = (Dev as ModeCvert1);
 						
-						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1410,8 +1410,8 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert2 modeCvert = (Dev as ModeCvert2);
 
-						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1421,10 +1421,10 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert4 modeCvert = (Dev as ModeCvert4);
 
-						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" ||
-							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" ||
+							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1434,14 +1434,14 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert8 modeCvert = (Dev as ModeCvert8);
 
-						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || modeCvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9.52" ||
-							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" ||
-							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" ||
-							modeCvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" ||
-							modeCvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52" || modeCvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+						if (modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" || modeCvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9.52" ||
+							modeCvert.m_Pipe1.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe2.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" ||
+							modeCvert.m_Pipe3.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe4.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" ||
+							modeCvert.m_Pipe5.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe6.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" ||
+							modeCvert.m_Pipe7.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52" || modeCvert.m_Pipe8.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1461,7 +1461,7 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert1 modeCvert = (Dev as ModeCvert1);
 
-						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter)  == "12,7")
+						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal)  == "12,7")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1471,8 +1471,8 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert2 modeCvert = (Dev as ModeCvert2);
 
-						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7")
+						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1482,10 +1482,10 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert4 modeCvert = (Dev as ModeCvert4);
 
-						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" ||
-							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7")
+						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" ||
+							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
 						{
 							isIncreaseMetric = true;
 						}
@@ -1495,14 +1495,14 @@ namespace VRFProject.Piping.Helper
 					{
 						ModeCvert8 modeCvert = (Dev as ModeCvert8);
 
-						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" || modeCvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12.7" ||
-							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" ||
-							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" ||
-							modeCvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" ||
-							modeCvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7" || modeCvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "12,7")
+						if (modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" || modeCvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12.7" ||
+							modeCvert.m_Pipe1.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe2.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" ||
+							modeCvert.m_Pipe3.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe4.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" ||
+							modeCvert.m_Pipe5.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe6.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" ||
+							modeCvert.m_Pipe7.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7" || modeCvert.m_Pipe8.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "12,7")
 
 						{
 							isIncreaseMetric = true;
@@ -1564,7 +1564,7 @@ namespace VRFProject.Piping.Helper
 				// Branch_to_IDU_Length_HR6.
 				if (Pipe.m_NextDev.m_DevType == DevType.IDU && IDUToRecentBranch > PipingHelper.Branch_to_IDU_Length_HR6)
 				{
-					if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6,35")
+					if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
 					{
 						Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
 						Console.WriteLine(Pipe.m_douLiquid.Value + "增大管径");
@@ -1573,7 +1573,7 @@ namespace VRFProject.Piping.Helper
 					{
 
 					}
-					if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+					if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 					{
 						Pipe.m_douGaseLow = Pipe.m_douGaseLow.IncreaseSize();
 						Console.WriteLine(Pipe.m_douGaseLow.Value + "增大管径");
@@ -1612,7 +1612,7 @@ namespace VRFProject.Piping.Helper
 			{
 				if (Pipe.m_NextDev.m_DevType == DevType.AHUKIT && IDUToRecentBranch > PipingHelper.Branch_to_IDU_Length_HR6)
 				{
-					if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Millimeter) == "6,35")
+					if (Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6,35")
 					{
 						Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
 						Console.WriteLine(Pipe.m_douLiquid.Value + "增大管径");
@@ -1645,7 +1645,7 @@ namespace VRFProject.Piping.Helper
 			{
 				if (Pipe.m_NextDev.m_DevType == DevType.AHUKIT && IDUToRecentBranch > PipingHelper.Branch_to_IDU_Length_HR6)
 				{
-					if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Millimeter) == "9,52")
+					if (Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9.52" || Pipe.m_douGaseLow.GetValue(PipeDimensionUnit.Decimal) == "9,52")
 					{
 						Pipe.m_douGaseLow = Pipe.m_douGaseLow.IncreaseSize();
 						Console.WriteLine(Pipe.m_douGaseLow.Value + "增大管径");
@@ -1903,25 +1903,25 @@ namespace VRFProject.Piping.Helper
 			// Reducers are chosen only when the setting is not RE_Parts, the joint lists sizes,
 			// and the pipe has a diameter. Otherwise the port size is "0" and the reducer is
 			// empty.
-			if ((ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != VRFCommon.RE_Set.RE_Parts && DiaList!=null && DiaList.Count > 0) && (dia.Value != "0"))
+			if ((ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != VRFCommon.RE_Set.NS_RE && DiaList!=null && DiaList.Count > 0) && (dia.Value != "0"))
 			{
                 // When the pipe size is one of the joint's port sizes, no reducer is needed and
                 // the port takes the pipe size.
                 if (DiaList.Contains(dia))
 				{
-					PipeDia = dia.GetValue(PipeDimensionUnit.Millimeter);
+					PipeDia = dia.GetValue(PipeDimensionUnit.Decimal);
 				}
 				else
 				{
                     PipeDia = "0";
-                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == VRFCommon.RE_Set.RE_Model)
+                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == VRFCommon.RE_Set.S_RE)
                     {
                         // Under RE_Model, the first port size that has a reducer model in the
                         // catalogue wins, in list order.
                         foreach (PipeDimension item in DiaList)
                         {
                             variablePipe = VariablePipeSelect(item, dia, pipeName);
-                            PipeDia = item.GetValue(PipeDimensionUnit.Millimeter);
+                            PipeDia = item.GetValue(PipeDimensionUnit.Decimal);
                             if (!string.IsNullOrEmpty(variablePipe.m_strModel))
                             {
                                 variablePipe.m_REType = VariablePipeEnum.RE_Pipe;
@@ -1936,10 +1936,10 @@ namespace VRFProject.Piping.Helper
                         // large as the pipe is chosen. Example: pipe 15.88 with ports 12.7, 19.05
                         // gives 19.05. If every port is smaller, the last one is used. The list is
                         // assumed to be in ascending order.
-                        double doudia = double.Parse(dia.GetValue(PipeDimensionUnit.Millimeter));
+                        double doudia = double.Parse(dia.GetValue(PipeDimensionUnit.Decimal));
                         foreach (PipeDimension item in DiaList)
                         {
-                            if (doudia > double.Parse(item.GetValue(PipeDimensionUnit.Millimeter)))
+                            if (doudia > double.Parse(item.GetValue(PipeDimensionUnit.Decimal)))
                             {
                                 continue;
                             }
@@ -1953,7 +1953,7 @@ namespace VRFProject.Piping.Helper
                         {
                             inchDiameter = DiaList[DiaList.Count - 1];
                         }
-                        PipeDia = inchDiameter.GetValue(PipeDimensionUnit.Millimeter);
+                        PipeDia = inchDiameter.GetValue(PipeDimensionUnit.Decimal);
                         // The model text is made from the two raw diameter values and marked
                         // RE_Information, since it is not a catalogue part.
                         variablePipe.m_strModel = "RE" + inchDiameter.Value + "_" + dia.Value;
@@ -2011,12 +2011,12 @@ namespace VRFProject.Piping.Helper
                     // Diameters outside the list clamp to its first or last entry, and diameters
                     // inside it go to the nearest smaller entry. On an empty list, both flags are
                     // false and an empty dimension is returned.
-                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Millimeter)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Millimeter)))
+                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         PipeDia = DiaList[0];
                     }
-                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Millimeter)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Millimeter)))
+                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         PipeDia = DiaList[DiaList.Count - 1];
@@ -2041,11 +2041,11 @@ namespace VRFProject.Piping.Helper
             if (pipeMoreThan)
             {
                 // Last and First throw if no entry meets the condition.
-                PipeDia = DiaList.Last(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Millimeter)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Millimeter)));
+                PipeDia = DiaList.Last(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             else
             {
-                PipeDia = DiaList.First(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Millimeter)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Millimeter)));
+                PipeDia = DiaList.First(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             return PipeDia;
         }

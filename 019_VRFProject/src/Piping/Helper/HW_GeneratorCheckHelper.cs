@@ -175,10 +175,10 @@ namespace VRFProject.Piping.Helper
                 ODUOutdoorPipeLength = ODUOutdoorPipings.CalcValue;
 
                 SetLength = PipingSys.m_IndoorPipingSys.CalcTotalLengthFromFirstBranch(factor);
-                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10000);
+                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActualLength);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10000;
+                Check.m_CheckType = PipingCheckItemType.TotalActualLength;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 // The actual value is the indoor length from the first branch plus all outdoor
                 // pipes. For example, 120 + 30 = 150 is checked against the P10000 limit. On
@@ -199,7 +199,7 @@ namespace VRFProject.Piping.Helper
                         ltbp.Add(IDUPipe);
                     }
 
-                    Check.AddPipingTip(MesType.Warning, "P10000", ltbp, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10000", ltbp, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -224,24 +224,24 @@ namespace VRFProject.Piping.Helper
                 ODUMainPipeLength = ODUOutdoorPipeLength.CalcValue;
 
                 //室外机分歧到室内机的配管长度之和
-                Length BranchToIndoorTotalLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(0, out ltPipes);
+                Length BranchToIndoorTotalLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(0, ref ltPipes);
                 ODUBranchPipeLength = BranchToIndoorTotalLength.CalcValue;
 
                 //室内机的主管到最远室内机
-                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, out ltPipes);
+                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref ltPipes);
 
-                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10001);
+                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Actual);
 
                 ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10001;
+                Check.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Actual;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = ODUMainPipeLength + IDURulesLinePipeLength + ODUBranchPipeLength };
                 if (Check.m_Limit.CalcValue < Check.m_Actual.CalcValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10001", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10001", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -279,24 +279,24 @@ namespace VRFProject.Piping.Helper
                 ODUMainPipeElbows = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_iElbows * 0.5;
 
                 //室外机分歧到室内机的配管长度之和
-                Length BranchToIndoorTotalLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(1, out ltPipes);
+                Length BranchToIndoorTotalLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(1, ref ltPipes);
                 ODUBranchPipeLength = BranchToIndoorTotalLength.CalcValue;
 
                 //室内机的主管到最远室内机
-                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(1, out ltPipes);
+                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(1, ref ltPipes);
 
-                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10002);
+                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Equival);
 
                 ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10002;
+                Check.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Equival;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = ODUMainPipeLength + IDURulesLinePipeLength + ODUMainPipeElbows + ODUBranchPipeLength };
                 if (LimitValue < (ODUMainPipeLength + IDURulesLinePipeLength + ODUMainPipeElbows + ODUBranchPipeLength))
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10002", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10002", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -321,11 +321,11 @@ namespace VRFProject.Piping.Helper
             try
             {
                 double LimitValue, IDURulesLinePipeLength;
-                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10003);
+                LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestIDU);
                 // For VRF only, the limit is raised to 90 when the total length, each indoor
                 // connecting pipe, and the far/near difference all pass with 40 as their limit.
                 // Otherwise the database limit is kept.
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     //以分歧分支复核要求为依据
                     bool P10000 = CheckTotalLength(PipingSys, 2).m_IsSuccess;
@@ -339,16 +339,16 @@ namespace VRFProject.Piping.Helper
                 }
 
                 //室内机的主管到最远室内机
-                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, out ltPipes);
+                IDURulesLinePipeLength = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10003;
+                Check.m_CheckType = PipingCheckItemType.FirstBranch_FarestIDU;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = IDURulesLinePipeLength };
                 if (LimitValue < IDURulesLinePipeLength)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10003", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10003", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -370,7 +370,7 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     // P10004: 限制:40（V6.0:选型没有限制）
                     /*
@@ -379,7 +379,7 @@ namespace VRFProject.Piping.Helper
                     *在应用连接比率125％以上使用时，由于检测错误的发生，有可能无法正常复核。
                     *应用连接比率在125％以上，允许最近室内机长和最远室内机长的差为40m以上。（修改系统容量检测软件检测错误的问题）
                     */
-                    double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10008);
+                    double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch);
 
                     Dictionary<P_IDU, List<object>> DictNearFarPipeLength = new Dictionary<P_IDU, List<object>>();
 
@@ -391,13 +391,13 @@ namespace VRFProject.Piping.Helper
                     // The last argument selects farthest (1) or nearest (0). Both calls read the
                     // same dictionary, which holds each IDU's path from the first branch. Example:
                     // 70 - 25 = 45, checked against the limit.
-                    double FarestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, out FarestPipes, 0, 1);
-                    double NearestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, out NearestPipes, 0, 0);
+                    double FarestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, ref FarestPipes, 0, 1);
+                    double NearestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, ref NearestPipes, 0, 0);
 
                     double BalanceOfLength = FarestIDULength - NearestIDULength;
 
                     // Process Check
-                    Check.m_CheckType = PipingCheckItemType.P10008;
+                    Check.m_CheckType = PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = BalanceOfLength };
                     if (LimitValue < BalanceOfLength)
@@ -405,7 +405,7 @@ namespace VRFProject.Piping.Helper
                         Check.m_IsSuccess = false;
                         ltPipes.AddRange(FarestPipes);
                         ltPipes.AddRange(NearestPipes);
-                        Check.AddPipingTip(MesType.Warning, "P10004", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10004", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
                 }
             }
@@ -427,20 +427,20 @@ namespace VRFProject.Piping.Helper
             BaseOutdoorPipingSys OutdoorPipingSys = PipingSys.m_OutdoorPipingSys;
             try
             {
-                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     // P10008: 实配长度 ＞ 50m的情况下，要重新对室外机主分歧管长度选择进行评估（主管限制） V12.0新增
                     //P10008 限制:56（参考V5项目）
-                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10009);
+                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.MainPipe);
 
                     Length MainPipeLength = OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength;
                     // The actual value is the main pipe plus the outdoor branch-to-indoor length.
                     // Only the pipes on that path plus the main pipe are highlighted.
-                    double branchLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(0, out ltPipes).CalcValue;
+                    double branchLength = PipingSys.m_OutdoorPipingSys.GetLengthBetweenBranchAndIndoor(0, ref ltPipes).CalcValue;
                     ltPipes.Add(OutdoorPipingSys.m_MainPipe.m_Pipe);
 
                     // Process Check
-                    Check.m_CheckType = PipingCheckItemType.P10009;
+                    Check.m_CheckType = PipingCheckItemType.MainPipe;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = MainPipeLength.CalcValue + branchLength };
                     // This check fails when the length equals the limit (<=). The other checks
@@ -448,7 +448,7 @@ namespace VRFProject.Piping.Helper
                     if (LimitValue <= (MainPipeLength.CalcValue + branchLength))
                     {
                         Check.m_IsSuccess = false;
-                        Check.AddPipingTip(MesType.Warning, "P10008", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10008", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
                 }
             }
@@ -466,13 +466,13 @@ namespace VRFProject.Piping.Helper
             List<PipingCheckItem> listItem = new List<PipingCheckItem>();
             try
             {
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     // -1 means no override was given, so the limit comes from the database.
                     // CheckFirstBranch_FarestIDU passes 40 to test against a fixed value.
                     if (LimitValue == -1)
                     {
-                        LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10010);
+                        LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDU_NearestBranch);
                     }
                     List<CuPipe> ConnPipes = PipingSys.m_IndoorPipingSys.GetConnIDUPipe();
                     // Each connecting pipe gets its own item, failed or not, so callers can take
@@ -483,7 +483,7 @@ namespace VRFProject.Piping.Helper
                         List<BasePipe> ltPipe = new List<BasePipe>();
                         ltPipe.Add(pipe);
 
-                        Check.m_CheckType = PipingCheckItemType.P10010;
+                        Check.m_CheckType = PipingCheckItemType.IDU_NearestBranch;
                         Check.m_Limit = new Length() { CalcValue = LimitValue };
                         Check.m_Actual = new Length() { CalcValue = pipe.m_douLength.CalcValue };
 
@@ -491,7 +491,7 @@ namespace VRFProject.Piping.Helper
                         {
                             Check.m_IsSuccess = false;
                             // The check type is P10010, but the message key is P10009.
-                            Check.AddPipingTip(MesType.Warning, "P10009", ltPipe, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                            Check.AddPipingTip(MesType.Warn, "P10009", ltPipe, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                         }
                         listItem.Add(Check);
                     }
@@ -511,11 +511,11 @@ namespace VRFProject.Piping.Helper
 
             try
             {
-                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (PipingSys.m_OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     if (LimitValue == -1)
                     {
-                        LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10008);
+                        LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch);
                     }
                     Dictionary<P_IDU, List<object>> DictNearFarPipeLength = new Dictionary<P_IDU, List<object>>();
 
@@ -524,12 +524,12 @@ namespace VRFProject.Piping.Helper
                     List<BasePipe> FarestPipes = new List<BasePipe>();
                     List<BasePipe> NearestPipes = new List<BasePipe>();
 
-                    double FarestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, out FarestPipes, 0, 1);
-                    double NearestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, out NearestPipes, 0, 0);
+                    double FarestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, ref FarestPipes, 0, 1);
+                    double NearestIDULength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(DictNearFarPipeLength, ref NearestPipes, 0, 0);
 
                     double BalanceOfLength = FarestIDULength - NearestIDULength;
 
-                    Check.m_CheckType = PipingCheckItemType.P10008;
+                    Check.m_CheckType = PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = BalanceOfLength };
 
@@ -538,7 +538,7 @@ namespace VRFProject.Piping.Helper
                         Check.m_IsSuccess = false;
                         ltPipes.AddRange(FarestPipes);
                         ltPipes.AddRange(NearestPipes);
-                        Check.AddPipingTip(MesType.Warning, "P10004", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10004", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
                 }
             }
@@ -578,7 +578,7 @@ namespace VRFProject.Piping.Helper
                         Check.m_IsSuccess = false;
                         lpPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
                         lpPipes.Add(PipingSys.m_OutdoorPipingSys.m_obBranch[0].m_Pipe2);
-                        Check.AddPipingTip(MesType.Warning, "P10042", lpPipes, new object[] { PipingSys.m_IndoorPipingSys.m_SysIDU[0].m_IDUName, new Length() { CalcValue = Lh }.UIValue, Math.Abs(fl.UIValue), UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10042", lpPipes, new object[] { PipingSys.m_IndoorPipingSys.m_SysIDU[0].m_IDUName, new Length() { CalcValue = Lh }.UIValue, Math.Abs(fl.UIValue), UnitsSetting.LengthUnit });
                     }
                 }
                 else
@@ -594,7 +594,7 @@ namespace VRFProject.Piping.Helper
                             Check.m_IsSuccess = false;
                             lpPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
                             lpPipes.Add(PipingSys.m_OutdoorPipingSys.m_obBranch[0].m_Pipe2);
-                            Check.AddPipingTip(MesType.Warning, "P10042", lpPipes, new object[] { k.Key.m_IDU.m_IDUName, new Length() { CalcValue = IDULength }.UIValue, Math.Abs(k.Key.m_IDU.m_IDUDgnContext.m_douFailToODU.UIValue), UnitsSetting.LengthUnit });
+                            Check.AddPipingTip(MesType.Warn, "P10042", lpPipes, new object[] { k.Key.m_IDU.m_IDUName, new Length() { CalcValue = IDULength }.UIValue, Math.Abs(k.Key.m_IDU.m_IDUDgnContext.m_douFailToODU.UIValue), UnitsSetting.LengthUnit });
                             // Stops at the first failing IDU, so at most one P10042 tip is
                             // produced, even when several IDUs fail.
                             break;
@@ -634,20 +634,20 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltPipes = new List<BaseConnDev>();
             try
             {
-                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10005);
+                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Above_Fall);
 
                 // The helper fills ltPipes with the devices on the worst path. Those devices are
                 // highlighted when the limit is exceeded.
                 double MaxFallValue = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Above(ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10005;
+                Check.m_CheckType = PipingCheckItemType.ODU_IDU_Above_Fall;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxFallValue };
                 if (LimitValue < MaxFallValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10005", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10005", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -665,7 +665,7 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltPipes = new List<BaseConnDev>();
             try
             {
-                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10006);
+                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Below_Fall);
 
                 double MaxFallValue = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Below(ltPipes);
                 // The below-fall value can come back negative, so its magnitude is compared with
@@ -673,13 +673,13 @@ namespace VRFProject.Piping.Helper
                 MaxFallValue = Math.Abs(MaxFallValue);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10006;
+                Check.m_CheckType = PipingCheckItemType.ODU_IDU_Below_Fall;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxFallValue };
                 if (LimitValue < MaxFallValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10006", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10006", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -697,7 +697,7 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltPipes = new List<BaseConnDev>();
             try
             {
-                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10007);
+                double LimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUs_Fall);
 
                 double MaxFallValue = PipingSys.m_IndoorPipingSys.MaxFall_IDUs(ltPipes);
 
@@ -705,14 +705,14 @@ namespace VRFProject.Piping.Helper
                 if (LimitValue < MaxFallValue)
                 {
                     PipingCheckItem Check = new PipingCheckItem();
-                    Check.m_CheckType = PipingCheckItemType.P10007;
+                    Check.m_CheckType = PipingCheckItemType.IDUs_Fall;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = MaxFallValue };
 
                     if (LimitValue < MaxFallValue)
                     {
                         Check.m_IsSuccess = false;
-                        Check.AddPipingTip(MesType.Warning, "P10007", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10007", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
                     listItem.Add(Check);
                 }
@@ -730,7 +730,7 @@ namespace VRFProject.Piping.Helper
                         double Height_IDU = p_IDU.m_IDU.m_IDUDgnContext.m_douFailToODU.CalcValue;//IDU的高度
                         double height_difference = Math.Abs(Height_ODU - Height_IDU);// 落差高度
                         PipingCheckItem Check = new PipingCheckItem();
-                        Check.m_CheckType = PipingCheckItemType.P10007;
+                        Check.m_CheckType = PipingCheckItemType.IDUs_Fall;
                         Check.m_Limit = new Length() { CalcValue = LimitValue };
                         Check.m_Actual = new Length() { CalcValue = height_difference };
                         if (LimitValue < height_difference)
@@ -741,7 +741,7 @@ namespace VRFProject.Piping.Helper
                             // list as it stands at that moment.
                             pipes.Add(p_ODU);
                             pipes.Add(p_IDU);
-                            Check.AddPipingTip(MesType.Warning, "P10010", pipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                            Check.AddPipingTip(MesType.Warn, "P10010", pipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                         }
                         listItem.Add(Check);
                     }
@@ -774,19 +774,19 @@ namespace VRFProject.Piping.Helper
             try
             {
                 // 热水单元机之间允许压差 从表中取数据
-                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10011);
+                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Generator_ODU);
 
                 // 找出系统中离输配泵最远的距离
                 double MaxValue = OutdoorPipingSys.GetLengthODU_FarestGenerator(ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10011;
+                Check.m_CheckType = PipingCheckItemType.Generator_ODU;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxValue };
                 if (LimitValue < MaxValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10011", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10011", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -805,19 +805,19 @@ namespace VRFProject.Piping.Helper
             try
             {
                 //ODU与输配泵的最大落差
-                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10012);
+                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Generator_ODU_Fall);
 
                 //热水机组泵和热水机组的最大落差
                 double MaxValue = OutdoorPipingSys.GetFallGenerator_ODU(ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10012;
+                Check.m_CheckType = PipingCheckItemType.Generator_ODU_Fall;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxValue };
                 if (LimitValue < MaxValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10012", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10012", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -835,18 +835,18 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltPipes = new List<BaseConnDev>();
             try
             {
-                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10013);
+                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Generator_WaterTank_Fall);
 
                 double MaxValue = OutdoorPipingSys.GetFallGenerator_WaterTank(ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10013;
+                Check.m_CheckType = PipingCheckItemType.Generator_WaterTank_Fall;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxValue };
                 if (LimitValue < MaxValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10013", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10013", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -864,18 +864,18 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10014);
+                double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Generator_WaterTank);
 
                 double MaxValue = OutdoorPipingSys.GetLengthGenerator_WaterTank(ltPipes);
 
                 // Process Check
-                Check.m_CheckType = PipingCheckItemType.P10014;
+                Check.m_CheckType = PipingCheckItemType.Generator_WaterTank;
                 Check.m_Limit = new Length() { CalcValue = LimitValue };
                 Check.m_Actual = new Length() { CalcValue = MaxValue };
                 if (LimitValue < MaxValue)
                 {
                     Check.m_IsSuccess = false;
-                    Check.AddPipingTip(MesType.Warning, "P10014", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                    Check.AddPipingTip(MesType.Warn, "P10014", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                 }
             }
             catch (Exception ex)
@@ -895,20 +895,20 @@ namespace VRFProject.Piping.Helper
             {
                 // Only HWHP systems are checked here. Other types return a default item with no
                 // check type set.
-                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.HWHP)
+                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.HW_S2)
                 {
-                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10015);
+                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Generator_FirstBranch);
 
                     double MaxValue = OutdoorPipingSys.GetLengthGenerator_FirstBranch(ltPipes);
 
                     // Process Check
-                    Check.m_CheckType = PipingCheckItemType.P10015;
+                    Check.m_CheckType = PipingCheckItemType.Generator_FirstBranch;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = MaxValue };
                     if (LimitValue < MaxValue)
                     {
                         Check.m_IsSuccess = false;
-                        Check.AddPipingTip(MesType.Warning, "P10015", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10015", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
                 }
             }
@@ -933,21 +933,21 @@ namespace VRFProject.Piping.Helper
             {
                 // Only VRF systems are checked here. Otherwise the default item is returned
                 // unchanged.
-                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.VRF)
+                if (OutdoorPipingSys.m_PipingSysType == PipingSysType.HP_A)
                 {
                     //热水机组最远热水机组的配管长度
-                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.P10016);
+                    double LimitValue = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ConnGeneratorTotalLength);
 
                     double MaxValue = OutdoorPipingSys.GetTotalLengthOfGenerator(ltPipes);
 
                     // Process Check
-                    Check.m_CheckType = PipingCheckItemType.P10016;
+                    Check.m_CheckType = PipingCheckItemType.ConnGeneratorTotalLength;
                     Check.m_Limit = new Length() { CalcValue = LimitValue };
                     Check.m_Actual = new Length() { CalcValue = MaxValue };
                     if (LimitValue < MaxValue)
                     {
                         Check.m_IsSuccess = false;
-                        Check.AddPipingTip(MesType.Warning, "P10016", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
+                        Check.AddPipingTip(MesType.Warn, "P10016", ltPipes, new object[] { Check.m_Limit.UIValue, UnitsSetting.LengthUnit, Check.m_Actual.UIValue, UnitsSetting.LengthUnit });
                     }
 
                 }
@@ -1358,7 +1358,7 @@ namespace VRFProject.Piping.Helper
                         cp.m_IsSuccess = false;
                         // The five arguments fill the P30001 message: branch and pipe names twice,
                         // then the branch inlet's low-gas, high-gas and liquid sizes.
-                        cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                        cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                                 BranchGeneratorLeft.m_DevName, Pipe.m_DevName,
                                 BranchGeneratorLeft.m_DevName, Pipe.m_DevName,
                                 BranchGeneratorLeftDiameter.BranchTotal.String_Gas_Low,
@@ -1384,7 +1384,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(Pipe);
                         cp.m_IsSuccess = false;
-                        cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                        cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                                 Branch.m_DevName, Pipe.m_DevName,
                                 Branch.m_DevName, Pipe.m_DevName,
                                 BranchDiameter.BranchTotal.String_Gas_Low,
@@ -1452,7 +1452,7 @@ namespace VRFProject.Piping.Helper
                     {
                         ltPipes.Add(BranchY.m_Pipe1);
                         cp.m_IsSuccess = false;
-                        cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                        cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                                 BranchY.m_DevName, BranchY.m_Pipe1.m_DevName,
                                 BranchY.m_DevName, BranchY.m_Pipe1.m_DevName,
                                 BranchDiameter.Branch_W.String_Gas_Low,
@@ -1471,7 +1471,7 @@ namespace VRFProject.Piping.Helper
                         {
                             ltPipes.Add(BranchY.m_Pipe2);
                             cp.m_IsSuccess = false;
-                            cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                            cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                                 BranchY.m_DevName, BranchY.m_Pipe2.m_DevName,
                                 BranchY.m_DevName, BranchY.m_Pipe2.m_DevName,
                                 BranchDiameter.Branch_Z.String_Gas_Low,
@@ -1516,7 +1516,7 @@ namespace VRFProject.Piping.Helper
             {
                 ltPipes.Add(BranchGenerator.m_ToGenerator1);
                 cp.m_IsSuccess = false;
-                cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                         BranchGenerator.m_DevName, BranchGenerator.m_ToGenerator1.m_DevName,
                         BranchGenerator.m_DevName, BranchGenerator.m_ToGenerator1.m_DevName,
                         BranchDiameter.Branch_W.String_Gas_Low,
@@ -1531,7 +1531,7 @@ namespace VRFProject.Piping.Helper
                 {
                     ltPipes.Add(BranchGenerator.m_ToGenerator2);
                     cp.m_IsSuccess = false;
-                    cp.AddPipingTip(MesType.Warning, "P30001", ltPipes, new object[] {
+                    cp.AddPipingTip(MesType.Warn, "P30001", ltPipes, new object[] {
                         BranchGenerator.m_DevName, BranchGenerator.m_ToGenerator2.m_DevName,
                         BranchGenerator.m_DevName, BranchGenerator.m_ToGenerator2.m_DevName,
                         BranchDiameter.Branch_Z.String_Gas_Low,
@@ -1556,7 +1556,7 @@ namespace VRFProject.Piping.Helper
         {
             // With manual diameter setting, every branch counts as matching and no reducer check
             // is made.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.Manual)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.NS_RE)
             {
                 return true;
             }

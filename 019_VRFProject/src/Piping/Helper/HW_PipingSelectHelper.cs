@@ -8,15 +8,12 @@ namespace VRFProject.Piping.Helper
     using VRFCommon.Units.Enum;
     using VRFDataBase;
     using VRFModel;
-    using VRFModel.BasicUnit;
     using VRFModel.Enum;
     using VRFModel.Piping.PipeDevice;
-    using VRFProject.Common;
     using VRFProject.Piping.Enum;
     using VRFProject.Piping.PipingComponent;
     using VRFProject.Piping.PipingComponent.Device;
     using VRFProject.Piping.PipingSys;
-    using VRFProject.ProjectContainer;
     /// <summary>
     /// 设备定位和管径的选择
     /// </summary>
@@ -83,13 +80,13 @@ namespace VRFProject.Piping.Helper
                 Energy CoolCapa = ODU.m_BasicUnit.m_douUnitCapa;
                 // The lookup uses the unit's cooling capacity, not its rated capacity, together
                 // with the refrigerant type.
-                PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.MainPipe, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
+                PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.OutdoorUnit_BranchOrTranslator, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
                 //气液 液体管
                 PipingSys.m_MainPipe.m_Pipe.m_douLiquid = mainPipe.GetValue(DiaType.Liquid);
                 //主配管低压气管
-                PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GaseLow);
+                PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GasLow);
                 //发生器从属于ODUBranch连接到ODU,此处管径可由发生器连接的ODU配管确定
-                PipeInfo omagepipe = PipeDia.GetOutdoor_HW(PipeType.Generator1TO0DU, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+                PipeInfo omagepipe = PipeDia.GetOutdoor_HW(PipeType.Branch_BranchGenerator_Or_OutdoorUnit_BranchGenerator_1, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
                 // Both outcomes assign the same generator-to-ODU sizes to the first branch's
                 // Pipe1.
                 if (PipingSys.m_obBranch[0].m_Pipe1.m_NextDev.m_DevType==DevType.Generator)
@@ -97,20 +94,20 @@ namespace VRFProject.Piping.Helper
                     //气液 液体管
                     PipingSys.m_obBranch[0].m_Pipe1.m_douLiquid = omagepipe.GetValue(DiaType.Liquid);
                     //主配管低压气管
-                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GaseLow);
+                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GasLow);
                 }
                 else
                 {
                     //气液 液体管
                     PipingSys.m_obBranch[0].m_Pipe1.m_douLiquid = omagepipe.GetValue(DiaType.Liquid);
                     //主配管低压气管
-                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GaseLow);
+                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GasLow);
                 }
 
-                PipeInfo generatorpipe = PipeDia.GetOutdoor_HW(PipeType.Generator1TO0DU, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+                PipeInfo generatorpipe = PipeDia.GetOutdoor_HW(PipeType.Branch_BranchGenerator_Or_OutdoorUnit_BranchGenerator_1, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
                 // With one generator, the high-pressure gas line on the generator's own pipe to
                 // the ODU is set from the same table row.
-                PipingSys.m_obGenerator[0].m_ToOutdoorUnit.m_douGaseHigh = generatorpipe.GetValue(DiaType.GaseHigh);
+                PipingSys.m_obGenerator[0].m_ToOutdoorUnit.m_douGaseHigh = generatorpipe.GetValue(DiaType.GasHigh);
                 #endregion
             }
             else
@@ -118,43 +115,43 @@ namespace VRFProject.Piping.Helper
                 #region 制热室外机管径表示例
                 //制热，双发生器，根据室外机制冷量(不是额定能力)，输入冷媒类型，得到管径
                 Energy CoolCapa = ODU.m_BasicUnit.m_douUnitCapa;
-                PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.MainPipe, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
+                PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.OutdoorUnit_BranchOrTranslator, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
                 //气液 液体管
                 PipingSys.m_MainPipe.m_Pipe.m_douLiquid = mainPipe.GetValue(DiaType.Liquid);
                 //主配管低压气管
-                PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GaseLow);
+                PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GasLow);
 
                 //发生器从属于ODUBranch连接到ODU,此处管径可由发生器连接的ODU配管确定
-                PipeInfo omagepipe = PipeDia.GetOutdoor_HW(PipeType.Generator2TO0DU, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+                PipeInfo omagepipe = PipeDia.GetOutdoor_HW(PipeType.Branch_BranchGenerator_Or_OutdoorUnit_BranchGenerator_2, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
                 if (PipingSys.m_obBranch[0].m_Pipe1.m_NextDev.m_DevType == DevType.Generator)
                 {
                     //气液 液体管
                     PipingSys.m_obBranch[0].m_Pipe1.m_douLiquid = omagepipe.GetValue(DiaType.Liquid);
                     //主配管低压气管
-                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GaseLow);
+                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GasLow);
                 }
                 else
                 {
                     //气液 液体管
                     PipingSys.m_obBranch[0].m_Pipe1.m_douLiquid = omagepipe.GetValue(DiaType.Liquid);
                     //主配管低压气管
-                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GaseLow);
+                    PipingSys.m_obBranch[0].m_Pipe1.m_douGaseLow = omagepipe.GetValue(DiaType.GasLow);
                 }
 
-                PipeInfo generatorpipe = PipeDia.GetOutdoor_HW(PipeType.Generator2TO0DU, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+                PipeInfo generatorpipe = PipeDia.GetOutdoor_HW(PipeType.Branch_BranchGenerator_Or_OutdoorUnit_BranchGenerator_2, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
                 //发生器连接ODU的组合管
-                PipingSys.m_GeneratorBranch.m_ToOutdoorUnit.m_douGaseHigh = generatorpipe.GetValue(DiaType.GaseHigh);
+                PipingSys.m_GeneratorBranch.m_ToOutdoorUnit.m_douGaseHigh = generatorpipe.GetValue(DiaType.GasHigh);
 
                 // Both legs from the generator branch to the two generators get identical liquid,
                 // low-gas and high-gas sizes from one row.
-                PipeInfo Generator_BranchtToGenerator = PipeDia.GetOutdoor_HW(PipeType.Generator_BranchtToGenerator, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+                PipeInfo Generator_BranchtToGenerator = PipeDia.GetOutdoor_HW(PipeType.BranchGenerator_Generator, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
                 //发生器连接发生器的配管
                 PipingSys.m_GeneratorBranch.m_ToGenerator1.m_douLiquid = Generator_BranchtToGenerator.GetValue(DiaType.Liquid);
-                PipingSys.m_GeneratorBranch.m_ToGenerator1.m_douGaseLow = Generator_BranchtToGenerator.GetValue(DiaType.GaseLow);
-                PipingSys.m_GeneratorBranch.m_ToGenerator1.m_douGaseHigh = Generator_BranchtToGenerator.GetValue(DiaType.GaseHigh);
+                PipingSys.m_GeneratorBranch.m_ToGenerator1.m_douGaseLow = Generator_BranchtToGenerator.GetValue(DiaType.GasLow);
+                PipingSys.m_GeneratorBranch.m_ToGenerator1.m_douGaseHigh = Generator_BranchtToGenerator.GetValue(DiaType.GasHigh);
                 PipingSys.m_GeneratorBranch.m_ToGenerator2.m_douLiquid = Generator_BranchtToGenerator.GetValue(DiaType.Liquid);
-                PipingSys.m_GeneratorBranch.m_ToGenerator2.m_douGaseLow = Generator_BranchtToGenerator.GetValue(DiaType.GaseLow);
-                PipingSys.m_GeneratorBranch.m_ToGenerator2.m_douGaseHigh = Generator_BranchtToGenerator.GetValue(DiaType.GaseHigh);
+                PipingSys.m_GeneratorBranch.m_ToGenerator2.m_douGaseLow = Generator_BranchtToGenerator.GetValue(DiaType.GasLow);
+                PipingSys.m_GeneratorBranch.m_ToGenerator2.m_douGaseHigh = Generator_BranchtToGenerator.GetValue(DiaType.GasHigh);
 
                 // The generator branch model comes from a fixed table selection with no capacity
                 // input. Only the model names are copied here.
@@ -224,21 +221,21 @@ namespace VRFProject.Piping.Helper
             P_ODU ODU = PipingSys.m_obODU[0];
             #region 室外机到换热器管径选择
 
-            PipeInfo TranslatorPipe = PipeDia.GetOutdoor_HW(PipeType.Translator0DU, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
+            PipeInfo TranslatorPipe = PipeDia.GetOutdoor_HW(PipeType.Translator_Wanter, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, new Energy());
             //换热器液体管
             PipingSys.m_Translator.m_ToWaterTank.m_douLiquid = TranslatorPipe.GetValue(DiaType.Liquid);
             //换热器低压气管
-            PipingSys.m_Translator.m_ToWaterTank.m_douGaseLow = TranslatorPipe.GetValue(DiaType.GaseLow);
+            PipingSys.m_Translator.m_ToWaterTank.m_douGaseLow = TranslatorPipe.GetValue(DiaType.GasLow);
 
             Energy CoolCapa = ODU.m_BasicUnit.m_douUnitCapa;
-            PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.MainPipe, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
+            PipeInfo mainPipe = PipeDia.GetOutdoor_HW(PipeType.OutdoorUnit_BranchOrTranslator, ODU.m_BasicUnit.m_ODUType.m_RefrigerantType, CoolCapa);
 
             //气液 液体管
             PipingSys.m_MainPipe.m_Pipe.m_douLiquid = mainPipe.GetValue(DiaType.Liquid);
             //主配管低压气管
-            PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GaseLow);
+            PipingSys.m_MainPipe.m_Pipe.m_douGaseLow = mainPipe.GetValue(DiaType.GasLow);
             //主配管高压气管
-            PipingSys.m_MainPipe.m_Pipe.m_douGaseHigh = mainPipe.GetValue(DiaType.GaseHigh);
+            PipingSys.m_MainPipe.m_Pipe.m_douGaseHigh = mainPipe.GetValue(DiaType.GasHigh);
             #endregion 室外机到换热器管径选择
         }
 
@@ -462,11 +459,11 @@ namespace VRFProject.Piping.Helper
             // formatted value may use a comma or a point. Only a 6.35 liquid line that feeds an
             // IDU (not an AHUKIT) and is longer than PipingHelper.Branch_to_IDU_Length is raised
             // one size. The gas line keeps the table value.
-            if ((Pipe.m_douLiquid.GetValue(PipeDimensionUnit.M) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.M)=="6,35") && (Pipe.m_NextDev.m_DevType == DevType.IDU && Pipe.m_douLength.CalcValue > PipingHelper.Branch_to_IDU_Length))
+            if ((Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == "6.35" || Pipe.m_douLiquid.GetValue(PipeDimensionUnit.Decimal)=="6,35") && (Pipe.m_NextDev.m_DevType == DevType.IDU && Pipe.m_douLength.CalcValue > PipingHelper.Branch_to_IDU_Length))
             {
                 Pipe.m_douLiquid = Pipe.m_douLiquid.IncreaseSize();
             }
-            Pipe.m_douGaseLow = info.GetValue(DiaType.GaseLow);
+            Pipe.m_douGaseLow = info.GetValue(DiaType.GasLow);
 
             return Pipe;
         }
@@ -479,7 +476,7 @@ namespace VRFProject.Piping.Helper
             DBPipingDiameterHelper PipeDia = DBPipingDiameterHelper.GetInstance();
             PipeInfo info = PipeDia.GetIndoor_Branch_To_Branch_HW(Capa, refType);
             Pipe.m_douLiquid = info.GetValue(DiaType.Liquid);
-            Pipe.m_douGaseLow = info.GetValue(DiaType.GaseLow);
+            Pipe.m_douGaseLow = info.GetValue(DiaType.GasLow);
             return Pipe;
         }
 
@@ -735,11 +732,11 @@ namespace VRFProject.Piping.Helper
             // ServiceMenu1, when the fitting lists no diameters for this line, or when the
             // computed diameter is "0" (line not sized). In those cases the returned reducer is
             // empty.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.ServiceMenu1 && DiaList != null && DiaList.Count > 0 && dia.Value != "0")
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet != RE_Set.NS_RE && DiaList != null && DiaList.Count > 0 && dia.Value != "0")
             {
                 if (DiaList.Contains(dia))
                 {
-                    PipeDia = dia.GetValue();
+                    PipeDia = dia.GetValue(PipeDimensionUnit.Decimal);
                 }
                 else
                 {
@@ -747,12 +744,12 @@ namespace VRFProject.Piping.Helper
                     // Under ServiceMenu0, catalogue reducers are tried in list order, and the
                     // first branch-side size with a catalogue model wins. Under any other setting,
                     // this search is skipped and only the fallback below applies.
-                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.ServiceMenu0)
+                    if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.S_RE)
                     {
                         foreach (PipeDimension item in DiaList)
                         {
                             pipe = VariablePipeSelect(item, dia, pipeName);
-                            PipeDia = item.GetValue();
+                            PipeDia = item.GetValue(PipeDimensionUnit.Decimal);
                             if (!string.IsNullOrEmpty(pipe.m_strModel))
                             {
                                 pipe.m_REType = VariablePipeEnum.RE_Pipe;
@@ -767,12 +764,12 @@ namespace VRFProject.Piping.Helper
                     {
                         PipeDimension pip = new PipeDimension();
 
-                        double fdia = Double.Parse(dia.GetValue());
+                        double fdia = Double.Parse(dia.GetValue(PipeDimensionUnit.Decimal));
                         foreach (PipeDimension item in DiaList)
                         {
                             // This assumes DiaList is in ascending order. With 9.52, 12.7 and
                             // 15.88 listed and 11 computed, 12.7 is chosen.
-                            if (fdia > Double.Parse(item.GetValue()))
+                            if (fdia > Double.Parse(item.GetValue(PipeDimensionUnit.Decimal)))
                             {
                                 continue;
                             }
@@ -790,7 +787,7 @@ namespace VRFProject.Piping.Helper
                             pip = DiaList[DiaList.Count - 1];
                         }
 
-                        PipeDia = pip.GetValue();
+                        PipeDia = pip.GetValue(PipeDimensionUnit.Decimal);
                         pipe.m_strModel = "RE" + pip.Value + "_" + dia.Value;
                         pipe.m_strModelCustomer = "RE" + pip.Value + "_" + dia.Value;
                         pipe.m_REType = VariablePipeEnum.RE_Information;
@@ -859,12 +856,12 @@ namespace VRFProject.Piping.Helper
                     // The computed size is clamped to the list ends, which assumes DiaList is
                     // ascending. A size below the first entry maps to the first entry, and a size
                     // above the last maps to the last; both flag a reducer.
-                    if (Convert.ToDouble(dia.GetValue()) < Convert.ToDouble(DiaList[0].GetValue()))
+                    if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(DiaList[0].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         pip = DiaList[0];
                     }
-                    else if (Convert.ToDouble(dia.GetValue()) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue()))
+                    else if (Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(DiaList[DiaList.Count - 1].GetValue(PipeDimensionUnit.Decimal)))
                     {
                         isMiddle = false;
                         pip = DiaList[DiaList.Count - 1];
@@ -901,11 +898,11 @@ namespace VRFProject.Piping.Helper
             {
                 // Last throws if no entry is smaller than dia, and First throws if none is larger.
                 // The caller reaches this only when dia lies strictly inside the list range.
-                pipe = DiaList.Last(item => Convert.ToDouble(dia.GetValue()) > Convert.ToDouble(item.GetValue()));
+                pipe = DiaList.Last(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) > Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             else
             {
-                pipe = DiaList.First(item => Convert.ToDouble(dia.GetValue()) < Convert.ToDouble(item.GetValue()));
+                pipe = DiaList.First(item => Convert.ToDouble(dia.GetValue(PipeDimensionUnit.Decimal)) < Convert.ToDouble(item.GetValue(PipeDimensionUnit.Decimal)));
             }
             return pipe;
         }

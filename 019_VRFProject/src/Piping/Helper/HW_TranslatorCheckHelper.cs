@@ -147,8 +147,8 @@ namespace VRFProject.Piping.Helper
                 // The limit comes from the database by system type and check type. Each check
                 // below follows the same pattern: fill in limit and actual, then add one error tip
                 // when actual exceeds limit.
-                LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.总长度管线, true);
-                _CheckItem.m_CheckType = PipingCheckItemType.总长度管线;
+                LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.TotalActualLength, true);
+                _CheckItem.m_CheckType = PipingCheckItemType.TotalActualLength;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = MainPipeLength + IndoorPipeLength + TranslatorPipeLength };
                 // The limit itself is allowed; only a strictly greater length fails.
@@ -196,11 +196,11 @@ namespace VRFProject.Piping.Helper
 
                 TranslatorToFarIDUActLength = TranslatorToFarIDUActLen.CalcValue;
 
-                LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.凝水器和最远室内机距离, true);
+                LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Actual, true);
 
                 // Only the main pipe is highlighted for this check.
                 ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                _CheckItem.m_CheckType = PipingCheckItemType.凝水器和最远室内机距离;
+                _CheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Actual;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = TranslatorToFarIDUActLength };
                 if (LimitLenght < TranslatorToFarIDUActLength)
@@ -241,10 +241,10 @@ namespace VRFProject.Piping.Helper
                 // pipes on the path are collected into ltPipes so the tip can highlight them.
                 FirstBranch_FarIDU_length = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(1, ref ltPipes);
 
-                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.凝水器至最远室内机的均衡管长, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_FarestIDU_Equival, true);
 
                 ltPipes.Add(PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe);
-                _CheckItem.m_CheckType = PipingCheckItemType.凝水器至最远室内机的均衡管长;
+                _CheckItem.m_CheckType = PipingCheckItemType.ODU_FarestIDU_Equival;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 // The equivalent length adds half of each pipe's elbow count to the main pipe and
                 // translator-to-indoor lengths, plus the first-branch-to-farthest-IDU length and a
@@ -278,9 +278,9 @@ namespace VRFProject.Piping.Helper
             List<BasePipe> ltPipes = new List<BasePipe>();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.一级分歧后和最远室内机, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FirstBranch_FarestIDU, true);
                 double FirstBranch_FarIDU_length = PipingSys.m_IndoorPipingSys.FirstBranchToFarestIDULength(0, ref ltPipes);
-                _CheckItem.m_CheckType = PipingCheckItemType.一级分歧后和最远室内机;
+                _CheckItem.m_CheckType = PipingCheckItemType.FirstBranch_FarestIDU;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = FirstBranch_FarIDU_length };
                 if (LimitLenght < FirstBranch_FarIDU_length)
@@ -307,11 +307,11 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevices = new List<BaseConnDev>();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU和最高IDU高度, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Above_Fall, true);
                 // The devices that set the maximum upper fall are collected into ltDevices for the
                 // tip.
                 double ODU_IDU_Above_Fall = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Above(ltDevices);
-                _CheckItem.m_CheckType = PipingCheckItemType.ODU和最高IDU高度;
+                _CheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Above_Fall;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = ODU_IDU_Above_Fall };
                 if (LimitLenght < ODU_IDU_Above_Fall)
@@ -338,12 +338,12 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevices = new List<BaseConnDev>();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU和最低IDU高度, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.ODU_IDU_Below_Fall, true);
                 double ODU_IDU_Below_Fall = PipingSys.m_IndoorPipingSys.MaxFall_IDU_ODU_Below(ltDevices);
                 // The lower fall can come back negative, so its magnitude is compared against the
                 // positive limit.
                 ODU_IDU_Below_Fall = Math.Abs(ODU_IDU_Below_Fall);
-                _CheckItem.m_CheckType = PipingCheckItemType.ODU和最低IDU高度;
+                _CheckItem.m_CheckType = PipingCheckItemType.ODU_IDU_Below_Fall;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = ODU_IDU_Below_Fall };
                 if (LimitLenght < ODU_IDU_Below_Fall)
@@ -370,14 +370,14 @@ namespace VRFProject.Piping.Helper
             List<BaseConnDev> ltDevices = new List<BaseConnDev>();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUs的最大高度差, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.IDUs_Fall, true);
 
                 // This first item covers the largest fall between any two IDUs. Per-unit
                 // translator-to-IDU items are added after it.
                 double IDU_IDU_Fall = PipingSys.m_IndoorPipingSys.MaxFall_IDUs(ltDevices);
 
                 PipingCheckItem _CheckItem = new PipingCheckItem();
-                _CheckItem.m_CheckType = PipingCheckItemType.IDUs的最大高度差;
+                _CheckItem.m_CheckType = PipingCheckItemType.IDUs_Fall;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = IDU_IDU_Fall };
                 if (LimitLenght < IDU_IDU_Fall)
@@ -396,7 +396,7 @@ namespace VRFProject.Piping.Helper
                     double UDU_IDU_Fall = Math.Abs(PipingSys.m_OutdoorPipingSys.m_Translator.m_Translator.m_FallToODU.CalcValue - idu.m_IDU.m_IDUDgnContext.m_douFailToODU.CalcValue);
 
                     _CheckItem = new PipingCheckItem();
-                    _CheckItem.m_CheckType = PipingCheckItemType.IDUs的最大高度差;
+                    _CheckItem.m_CheckType = PipingCheckItemType.IDUs_Fall;
                     _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                     _CheckItem.m_Actual = new Length() { CalcValue = UDU_IDU_Fall };
                     if (LimitLenght < UDU_IDU_Fall)
@@ -440,11 +440,11 @@ namespace VRFProject.Piping.Helper
             PipingCheckItem _CheckItem = new PipingCheckItem();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.制冷机与凝水器管长, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Translator_ODU, true);
                 // The pipes on the ODU-to-translator run are collected into ltBasePipes so the tip
                 // can point at them.
                 double _CalcResult = OutdoorPipingSys.GetLengthODU_Translator(ltBasePipes);
-                _CheckItem.m_CheckType = PipingCheckItemType.制冷机与凝水器管长;
+                _CheckItem.m_CheckType = PipingCheckItemType.Translator_ODU;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = _CalcResult };
                 if (LimitLenght < _CalcResult)
@@ -471,11 +471,11 @@ namespace VRFProject.Piping.Helper
             PipingCheckItem _CheckItem = new PipingCheckItem();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.制冷机与凝水器高差, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Translator_ODU_Fall, true);
                 // Despite its name, ltBasePipes collects devices here, because fall tips highlight
                 // devices rather than pipes.
                 double _CalcResult = OutdoorPipingSys.GetFallODU_Translator(ltBasePipes);
-                _CheckItem.m_CheckType = PipingCheckItemType.制冷机与凝水器高差;
+                _CheckItem.m_CheckType = PipingCheckItemType.Translator_ODU_Fall;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = _CalcResult };
                 if (LimitLenght < _CalcResult)
@@ -502,9 +502,9 @@ namespace VRFProject.Piping.Helper
             PipingCheckItem _CheckItem = new PipingCheckItem();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.凝水器和储水罐高差, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Translator_WaterTank_Fall, true);
                 double _CalcResult = OutdoorPipingSys.GetFallTranslator_WaterTank(ltBasePipes);
-                _CheckItem.m_CheckType = PipingCheckItemType.凝水器和储水罐高差;
+                _CheckItem.m_CheckType = PipingCheckItemType.Translator_WaterTank_Fall;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = _CalcResult };
                 if (LimitLenght < _CalcResult)
@@ -531,11 +531,11 @@ namespace VRFProject.Piping.Helper
             PipingCheckItem _CheckItem = new PipingCheckItem();
             try
             {
-                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.凝水器和储水罐管长, true);
+                double LimitLenght = CheckHelper.GetPipingLimitValue(OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.Translator_WaterTank, true);
                 // The limit-exceeded rule is strict, as in the other checks: a length equal to the
                 // limit passes.
                 double _CalcResult = OutdoorPipingSys.GetLengthTranslator_WaterTank(ltBasePipes);
-                _CheckItem.m_CheckType = PipingCheckItemType.凝水器和储水罐管长;
+                _CheckItem.m_CheckType = PipingCheckItemType.Translator_WaterTank;
                 _CheckItem.m_Limit = new Length() { CalcValue = LimitLenght };
                 _CheckItem.m_Actual = new Length() { CalcValue = _CalcResult };
                 if (LimitLenght < _CalcResult)
@@ -1021,7 +1021,7 @@ namespace VRFProject.Piping.Helper
         {
             // Under the Roger_Economics diameter setting, branch diameters are never compared and
             // every branch passes.
-            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.Roger_Economics)
+            if (ProjectContainerHelpr.GetInstance().GetCalcSetting().m_DiaSet == RE_Set.NS_RE)
             {
                 return true;
             }

@@ -7,19 +7,14 @@ using VRFModel.Enum;
 
 using VRFCommon;
 using VRFCommon.Units;
-using VRFCommon.Output;
 
 using VRFDataBase;
 
-using VRFSelectionLogic.Canvas;
-using VRFSelectionLogic.Canvas.Template;
-using VRFSelectionLogic.Others;
 using VRFSelectionLogic.OutdoorDesignContext;
 
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingSys;
-using VRFSelectionLogic.Devices.Template;
 using VRFProject.OutdoorUnit;
 using VRFProject.IndoorUnit;
 namespace VRFProject.Piping.Helper
@@ -167,7 +162,7 @@ namespace VRFProject.Piping.Helper
 					Length length = CalcTotalLength(0, listPipes);
 
 					PipingCheckItem check = new PipingCheckItem();
-					check.m_CheckType = PipingCheckItemType.主机配管长度;
+					check.m_CheckType = PipingCheckItemType.ODU_to_LengthestODU;
 					check.m_Limit = new Length { CalcValue = ODU_to_LengthestODU };
 					check.m_Actual = new Length { CalcValue = length.CalcValue };
 					// The limit counts as within range when it is equal. For example, 10 passes
@@ -214,7 +209,7 @@ namespace VRFProject.Piping.Helper
 
             foreach (P_IDU idu in IndoorSys.m_obIDU)
             {
-                if (idu.m_UpstreamDev == null && idu.m_IDU.m_IDUInfo.m_IDUType != IDUType.Industry)
+                if (idu.m_UpstreamDev == null && idu.m_IDU.m_IDUInfo.m_IDUType != IDUType.Umatch_Duct)
                 {
                     bIsConnected = false;
                     break;
@@ -231,7 +226,7 @@ namespace VRFProject.Piping.Helper
             foreach (P_IDU idu in IndoorSys.m_obIDU)
             {
                 //XRZ
-                if (idu.m_UpstreamDev == null && idu.m_IDU.m_IDUInfo.m_IDUType == IDUType.Industry)
+                if (idu.m_UpstreamDev == null && idu.m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_Duct)
                 {
                     bIsConnected = false;
                     break;
@@ -1227,7 +1222,7 @@ namespace VRFProject.Piping.Helper
         /// differently while an XDev is replaced.
         /// </summary>
         public static void SetPosition_Idr(
-            VRFProject.Piping.PipingComponent.BaseConnDev Dev,
+            this VRFProject.Piping.PipingComponent.BaseConnDev Dev,
             System.Windows.Point DevPt, bool IsReplaceXDev = false)
         {
             if (double.IsNaN(DevPt.X) || double.IsNaN(DevPt.Y))
@@ -2300,7 +2295,7 @@ namespace VRFProject.Piping.Helper
         /// Stops at the device directly below the main pipe, or at the top of an unattached chain.
         /// A main pipe passed in is returned as it is.
         /// </summary>
-        public static VRFProject.Piping.PipingComponent.BaseConnDev GetRoot(VRFProject.Piping.PipingComponent.BaseConnDev Dev)
+        public static VRFProject.Piping.PipingComponent.BaseConnDev GetRoot(this VRFProject.Piping.PipingComponent.BaseConnDev Dev)
         {
             if (Dev.m_UpstreamDev == null || Dev is VRFProject.Piping.PipingComponent.Device.P_MainPipe)
             {
@@ -2416,7 +2411,7 @@ namespace VRFProject.Piping.Helper
         /// </summary>
         public static void AddCheckItem(BasePipingSys PipingSys, PipingCheckItem CheckItem, bool bMiss = false) 
         {
-            if (CheckItem.m_CheckType > PipingCheckItemType.None)
+            if (CheckItem.m_CheckType > default(PipingCheckItemType))
             {
                 PipingSys.CheckItemsAddItem(CheckItem);
             }
@@ -2464,7 +2459,7 @@ namespace VRFProject.Piping.Helper
             {
                 // The ratio is shown as a percentage to one decimal place, and the bounds as whole
                 // percentages. For example, 1.256 is shown as 125.6.
-                PipingSys.m_Mes.Add(MesType.Warning, "P20029", Math.Round(ratio * 100, 1), Math.Round(lo * 100, 0), Math.Round(ho * 100, 0));
+                PipingSys.m_Mes.Add(MesType.Warn, "P20029", Math.Round(ratio * 100, 1), Math.Round(lo * 100, 0), Math.Round(ho * 100, 0));
                 return false;
             }
             return true;

@@ -10,8 +10,6 @@ using VRFSelectionCanvas.Model;
 using System;
 using System.Windows;
 using System.Runtime.Serialization;
-using VRFSelectionCanvas.UI.RenderControl;
-using VRFModel.Defaults;
 
 namespace VRFProject.Piping.PipingComponent
 {

@@ -1,6 +1,5 @@
 using System;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFModel.Piping.Property;
 using VRFModel.Common;
 using VRFModel.Piping.PipeDevice;
 using VRFProject.Piping.Enum;

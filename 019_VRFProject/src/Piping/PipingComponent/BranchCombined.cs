@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using VRFModel.Common;
-using VRFModel.Defaults;
 using VRFModel.Enum;
 using VRFModel.Piping;
 using VRFModel.Piping.PipeDevice;
 using VRFProject.Piping.Enum;
 using VRFSelectionCanvas.Enum;
-using VRFSelectionCanvas.UI.RenderControl;
 using VRFCommon.Units;
 using VRFSelectionCanvas.Model;
 namespace VRFProject.Piping.PipingComponent

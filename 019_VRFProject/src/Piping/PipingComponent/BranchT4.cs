@@ -92,16 +92,16 @@ namespace VRFProject.Piping.PipingComponent
             xDev.m_UpstreamDev = this;
             switch (position)
             {
-                case PointPosition.CirclePosA:
+                case PointPosition.Branch1:
                     m_Pipe1.m_NextDev = xDev;
                     break;
-                case PointPosition.CirclePosB:
+                case PointPosition.Branch2:
                     m_Pipe2.m_NextDev = xDev;
                     break;
-                case PointPosition.CirclePosC:
+                case PointPosition.Branch3:
                     m_Pipe3.m_NextDev = xDev;
                     break;
-                case PointPosition.CirclePosD:
+                case PointPosition.Branch4:
                     m_Pipe4.m_NextDev = xDev;
                     break;
                 // None initialises all four outlets. A fresh XDev is created for each one, because
@@ -164,28 +164,28 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe4.m_NextDev = new XDev();
                         m_Pipe4.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case PointPosition.CirclePosA:
+                    case PointPosition.Branch1:
                         m_Pipe1.m_NextDev.m_UpstreamDev = null;
                         m_Pipe1.m_NextDev.m_ReferPoisiton = new Point { X = Double.NaN, Y = Double.NaN };
                         m_Pipe1 = new CuPipe();
                         m_Pipe1.m_NextDev = new XDev();
                         m_Pipe1.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case PointPosition.CirclePosB:
+                    case PointPosition.Branch2:
                         m_Pipe2.m_NextDev.m_UpstreamDev = null;
                         m_Pipe2.m_NextDev.m_ReferPoisiton = new Point { X = Double.NaN, Y = Double.NaN };
                         m_Pipe2 = new CuPipe();
                         m_Pipe2.m_NextDev = new XDev();
                         m_Pipe2.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case PointPosition.CirclePosC:
+                    case PointPosition.Branch3:
                         m_Pipe3.m_NextDev.m_UpstreamDev = null;
                         m_Pipe3.m_NextDev.m_ReferPoisiton = new Point { X = Double.NaN, Y = Double.NaN };
                         m_Pipe3 = new CuPipe();
                         m_Pipe3.m_NextDev = new XDev();
                         m_Pipe3.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case PointPosition.CirclePosD:
+                    case PointPosition.Branch4:
                         m_Pipe4.m_NextDev.m_UpstreamDev = null;
                         m_Pipe4.m_NextDev.m_ReferPoisiton = new Point { X = Double.NaN, Y = Double.NaN };
                         m_Pipe4 = new CuPipe();
@@ -201,7 +201,7 @@ namespace VRFProject.Piping.PipingComponent
                 // overwrites that reference.
                 switch (position)
                 {
-                    case PointPosition.CirclePosA:
+                    case PointPosition.Branch1:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         // After this line, the new pipe ends at the device the outlet already led
                         // to, so that device stays linked to this fitting.
@@ -210,17 +210,17 @@ namespace VRFProject.Piping.PipingComponent
                         // falls through every case here, so nothing changes.
                         m_Pipe1 = basePipe as CuPipe;
                         break;
-                    case PointPosition.CirclePosB:
+                    case PointPosition.Branch2:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe2.m_NextDev;
                         m_Pipe2 = basePipe as CuPipe;
                         break;
-                    case PointPosition.CirclePosC:
+                    case PointPosition.Branch3:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe3.m_NextDev;
                         m_Pipe3 = basePipe as CuPipe;
                         break;
-                    case PointPosition.CirclePosD:
+                    case PointPosition.Branch4:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe4.m_NextDev;
                         m_Pipe4 = basePipe as CuPipe;
@@ -239,13 +239,13 @@ namespace VRFProject.Piping.PipingComponent
             // Positions A to D map to pipes 1 to 4. Any other position returns null.
             switch (position)
             {
-                case PointPosition.CirclePosA:
+                case PointPosition.Branch1:
                     return m_Pipe1;
-                case PointPosition.CirclePosB:
+                case PointPosition.Branch2:
                     return m_Pipe2;
-                case PointPosition.CirclePosC:
+                case PointPosition.Branch3:
                     return m_Pipe3;
-                case PointPosition.CirclePosD:
+                case PointPosition.Branch4:
                     return m_Pipe4;
                 default:
                     return null;

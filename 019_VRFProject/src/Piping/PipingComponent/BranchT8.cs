@@ -190,38 +190,38 @@ namespace VRFProject.Piping.PipingComponent
         /// 初始化画布模块管， 新建的时候才会调用
         /// </summary>
         /// <param name="position"></param>
-        public override void InitCanvasBranchPipe(VRFSelectionCanvas.Enum.PointPosition position = VRFSelectionCanvas.Enum.PointPosition.default_p0)
+        public override void InitCanvasBranchPipe(VRFSelectionCanvas.Enum.PointPosition position = VRFSelectionCanvas.Enum.PointPosition.None)
         {
             XDev xDev = new XDev();
             xDev.m_UpstreamDev = this;
 
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.right_p1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     m_Pipe1.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     m_Pipe2.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     m_Pipe3.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     m_Pipe4.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p5:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                     m_Pipe5.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p6:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                     m_Pipe6.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p7:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                     m_Pipe7.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p8:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                     m_Pipe8.m_NextDev = xDev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.default_p0:
+                case VRFSelectionCanvas.Enum.PointPosition.None:
                     
                     // Each outlet gets its own XDev. Sharing one instance would make all eight
                     // pipes lead to the same downstream device.
@@ -263,7 +263,7 @@ namespace VRFProject.Piping.PipingComponent
                 switch (position)
                 {
                    
-                    case VRFSelectionCanvas.Enum.PointPosition.default_p0:
+                    case VRFSelectionCanvas.Enum.PointPosition.None:
                         // Every outlet must already have a downstream device here, or this line
                         // throws.
                         m_Pipe1.m_NextDev.m_UpstreamDev = null;
@@ -326,56 +326,56 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe8.m_NextDev = new XDev();
                         m_Pipe8.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         m_Pipe1.m_NextDev.m_UpstreamDev = null;
                         m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe1 = new CuPipe();
                         m_Pipe1.m_NextDev = new XDev();
                         m_Pipe1.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         m_Pipe2.m_NextDev.m_UpstreamDev = null;
                         m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe2 = new CuPipe();
                         m_Pipe2.m_NextDev = new XDev();
                         m_Pipe2.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         m_Pipe3.m_NextDev.m_UpstreamDev = null;
                         m_Pipe3.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe3 = new CuPipe();
                         m_Pipe3.m_NextDev = new XDev();
                         m_Pipe3.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         m_Pipe4.m_NextDev.m_UpstreamDev = null;
                         m_Pipe4.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe4 = new CuPipe();
                         m_Pipe4.m_NextDev = new XDev();
                         m_Pipe4.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p5:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                         m_Pipe5.m_NextDev.m_UpstreamDev = null;
                         m_Pipe5.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe5 = new CuPipe();
                         m_Pipe5.m_NextDev = new XDev();
                         m_Pipe5.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p6:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                         m_Pipe6.m_NextDev.m_UpstreamDev = null;
                         m_Pipe6.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe6 = new CuPipe();
                         m_Pipe6.m_NextDev = new XDev();
                         m_Pipe6.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p7:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                         m_Pipe7.m_NextDev.m_UpstreamDev = null;
                         m_Pipe7.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe7 = new CuPipe();
                         m_Pipe7.m_NextDev = new XDev();
                         m_Pipe7.m_NextDev.m_UpstreamDev = this;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p8:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                         m_Pipe8.m_NextDev.m_UpstreamDev = null;
                         m_Pipe8.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe8 = new CuPipe();
@@ -390,7 +390,7 @@ namespace VRFProject.Piping.PipingComponent
 
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         // The device already on the incoming pipe is pointed at this fitting
                         // first. The next line then replaces that device with the one that was on
                         // the current outlet, so the new pipe keeps the existing downstream
@@ -402,37 +402,37 @@ namespace VRFProject.Piping.PipingComponent
                         // is what gets stored at this outlet.
                         m_Pipe1 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe2.m_NextDev;
                         m_Pipe2 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe3.m_NextDev;
                         m_Pipe3 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.right_p4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe4.m_NextDev;
                         m_Pipe4 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p5:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe5.m_NextDev;
                         m_Pipe5 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p6:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe6.m_NextDev;
                         m_Pipe6 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p7:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe7.m_NextDev;
                         m_Pipe7 = basePipe as CuPipe;
                         break;
-                    case VRFSelectionCanvas.Enum.PointPosition.left_p8:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe8.m_NextDev;
                         m_Pipe8 = basePipe as CuPipe;
@@ -452,21 +452,21 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.right_p1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     return m_Pipe1;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     return m_Pipe2;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     return m_Pipe3;
-                case VRFSelectionCanvas.Enum.PointPosition.right_p4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     return m_Pipe4;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p5:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                     return m_Pipe5;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p6:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                     return m_Pipe6;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p7:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                     return m_Pipe7;
-                case VRFSelectionCanvas.Enum.PointPosition.left_p8:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                     return m_Pipe8;
                 default:
                     return null;

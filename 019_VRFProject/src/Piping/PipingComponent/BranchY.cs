@@ -107,7 +107,7 @@ namespace VRFProject.Piping.PipingComponent
 
         #region at the stage of generating by canvas
         //---------------------------------------- (at the stage of generating by canvas) --------------------------------------//
-        public override void InitCanvasBranchPipe(VRFSelectionCanvas.Enum.PointPosition position = VRFSelectionCanvas.Enum.PointPosition.Start)
+        public override void InitCanvasBranchPipe(VRFSelectionCanvas.Enum.PointPosition position = VRFSelectionCanvas.Enum.PointPosition.None)
         {
             // The placeholder XDev points back to this joint, so walking upstream from the empty
             // end reaches the branch.
@@ -116,19 +116,19 @@ namespace VRFProject.Piping.PipingComponent
 
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     {
                         m_Pipe1.m_NextDev = tempDev;
                         break;
                     }
-                case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     {
                         m_Pipe2.m_NextDev = tempDev;
                         break;
                     }
                 // Start attaches a separate XDev to each pipe; the two pipes must not share one
                 // placeholder, or detaching one would also detach the other.
-                case VRFSelectionCanvas.Enum.PointPosition.Start:
+                case VRFSelectionCanvas.Enum.PointPosition.None:
                     {
                         m_Pipe1.m_NextDev = tempDev;
 
@@ -152,7 +152,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.None:
                         {
                             // The old downstream device is unlinked before the pipe is replaced,
                             // because it still points up to this joint. Its position becomes NaN
@@ -170,7 +170,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe2.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
                             m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -179,7 +179,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe1.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         {
                             m_Pipe2.m_NextDev.m_UpstreamDev = null;
                             m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -195,12 +195,12 @@ namespace VRFProject.Piping.PipingComponent
                 // Start is not handled when a pipe is given, so that call changes nothing.
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         {
                             m_Pipe1.InitPipeData(basePipe.m_PipeData);
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         {
                             m_Pipe2.InitPipeData(basePipe.m_PipeData); 
                             break;
@@ -231,7 +231,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.None:
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
                             m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -246,7 +246,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe2.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
                             m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -255,7 +255,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe1.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         {
                             m_Pipe2.m_NextDev.m_UpstreamDev = null;
                             m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -270,7 +270,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         {
                             // Order matters: the device basePipe points to is first linked back to
                             // this joint, and only then is basePipe pointed at the current
@@ -283,7 +283,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe1 = basePipe as CuPipe;
                             break;
                         }
-                    case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         {
                             basePipe.m_NextDev.m_UpstreamDev = this;
                             basePipe.m_NextDev = m_Pipe2.m_NextDev;
@@ -299,11 +299,11 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.Pipe1_Start:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     {
                         return m_Pipe1;
                     }
-                case VRFSelectionCanvas.Enum.PointPosition.Pipe2_Start:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     {
                         return m_Pipe2;
                     }

@@ -4,13 +4,11 @@ using System.Windows;
 
 using VRFCommon.Units;
 using VRFModel.Common;
-using VRFModel.Defaults;
 using VRFModel.Enum;
 using VRFModel.Piping;
 using VRFModel.Piping.PipeDevice;
 
 using VRFSelectionCanvas.Enum;
-using VRFSelectionCanvas.UI.RenderControl;
 
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent.Device;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VRFCommon.Units;
-using VRFCommon.Conversion;
-using VRFModel.Piping.Property;
 using VRFModel.Common;
 
 namespace VRFProject.Piping.PipingComponent

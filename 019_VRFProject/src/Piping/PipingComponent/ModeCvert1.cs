@@ -1,7 +1,6 @@
 using System;
 using VRFSelectionCanvas.Enum;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFModel.Piping.Property;
 using VRFModel.Common;
 using VRFProject.Piping.Enum;
 
@@ -40,21 +39,21 @@ namespace VRFProject.Piping.PipingComponent
         }
 
         /// <summary>
-        /// Start and Pipe1_Start do the same thing, because there is only one outgoing pipe.
+        /// None and Branch1 do the same thing, because there is only one outgoing pipe.
         /// </summary>
-        public override void InitCanvasBranchPipe(PointPosition position = PointPosition.Start)
+        public override void InitCanvasBranchPipe(PointPosition position = PointPosition.None)
         {
             XDev tempDev = new XDev();
             tempDev.m_UpstreamDev = this;
 
             switch (position)
             {
-                case PointPosition.Start:
+                case PointPosition.None:
                     {
                         m_Pipe1.m_NextDev = tempDev;
                         break;
                     }
-                case PointPosition.Pipe1_Start:
+                case PointPosition.Branch1:
                     {
                         m_Pipe1.m_NextDev = tempDev;
                         break;
@@ -72,8 +71,8 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case PointPosition.Start:
-                    case PointPosition.Pipe1_Start:
+                    case PointPosition.None:
+                    case PointPosition.Branch1:
 
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
@@ -90,7 +89,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case PointPosition.Pipe1_Start:
+                    case PointPosition.Branch1:
                         {
                             basePipe.m_NextDev.m_UpstreamDev = this;
                             basePipe.m_NextDev = m_Pipe1.m_NextDev;
@@ -106,7 +105,7 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case PointPosition.Pipe1_Start:
+                case PointPosition.Branch1:
                     {
                         return m_Pipe1;
                     }

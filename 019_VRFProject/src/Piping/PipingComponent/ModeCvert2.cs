@@ -1,7 +1,6 @@
 using System;
 using VRFSelectionCanvas.Enum;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFModel.Piping.Property;
 using VRFModel.Common;
 using VRFProject.Piping.Enum;
 
@@ -42,24 +41,24 @@ namespace VRFProject.Piping.PipingComponent
 
         #region at the stage of generating by canvas
         //---------------------------------------- (at the stage of generating by canvas) --------------------------------------//
-        public override void InitCanvasBranchPipe(PointPosition position = PointPosition.Start)
+        public override void InitCanvasBranchPipe(PointPosition position = PointPosition.None)
         {
             XDev tempDev = new XDev();
             tempDev.m_UpstreamDev = this;
 
             switch (position)
             {
-                case PointPosition.Pipe1_Start:
+                case PointPosition.Branch1:
                     {
                         m_Pipe1.m_NextDev = tempDev;
                         break;
                     }
-                case PointPosition.Pipe2_Start:
+                case PointPosition.Branch2:
                     {
                         m_Pipe2.m_NextDev = tempDev;
                         break;
                     }
-                // Any position other than Pipe1_Start or Pipe2_Start, Start included, gives each
+                // Any position other than Branch1 or Branch2, None included, gives each
                 // pipe its own new XDev.
                 default:
                     {
@@ -81,7 +80,7 @@ namespace VRFProject.Piping.PipingComponent
         }
 
         /// <summary>
-        /// Start resets both pipes. When a pipe is given, only Pipe1_Start and Pipe2_Start have any
+        /// None resets both pipes. When a pipe is given, only Branch1 and Branch2 have any
         /// effect.
         /// </summary>
         public override void ReplaceCanvasBranchPipe(PointPosition position, BasePipe basePipe = null)
@@ -90,7 +89,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case PointPosition.Start:
+                    case PointPosition.None:
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
                             m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -105,7 +104,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe2.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case PointPosition.Pipe1_Start:
+                    case PointPosition.Branch1:
                         {
                             m_Pipe1.m_NextDev.m_UpstreamDev = null;
                             m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -114,7 +113,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe1.m_NextDev.m_UpstreamDev = this;
                             break;
                         }
-                    case PointPosition.Pipe2_Start:
+                    case PointPosition.Branch2:
                         {
                             m_Pipe2.m_NextDev.m_UpstreamDev = null;
                             m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
@@ -129,7 +128,7 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case PointPosition.Pipe1_Start:
+                    case PointPosition.Branch1:
                         {
                             // The device basePipe points to is linked back up first, and then
                             // basePipe takes over the current downstream device.
@@ -140,7 +139,7 @@ namespace VRFProject.Piping.PipingComponent
                             m_Pipe1 = basePipe as CuPipe;
                             break;
                         }
-                    case PointPosition.Pipe2_Start:
+                    case PointPosition.Branch2:
                         {
                             basePipe.m_NextDev.m_UpstreamDev = this;
                             basePipe.m_NextDev = m_Pipe2.m_NextDev;
@@ -158,11 +157,11 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case PointPosition.Pipe1_Start:
+                case PointPosition.Branch1:
                     {
                         return m_Pipe1;
                     }
-                case PointPosition.Pipe2_Start:
+                case PointPosition.Branch2:
                     {
                         return m_Pipe2;
                     }

@@ -1,7 +1,5 @@
-using VRFModel.Project;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.Piping.ReleasedRefrigerant;
 
 namespace VRFProject.Piping.PipingComponent
 {
@@ -86,16 +84,16 @@ namespace VRFProject.Piping.PipingComponent
             dev.m_UpstreamDev = this;
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     m_Pipe1.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     m_Pipe2.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     m_Pipe3.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     m_Pipe4.m_NextDev = dev;
                     break;
                 default:
@@ -157,7 +155,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe4.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         m_Pipe1.m_NextDev.m_UpstreamDev = default;
                         m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe1 = new CuPipe();
@@ -165,7 +163,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe1.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         m_Pipe2.m_NextDev.m_UpstreamDev = default;
                         m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe2 = new CuPipe();
@@ -173,7 +171,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe2.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         m_Pipe3.m_NextDev.m_UpstreamDev = default;
                         m_Pipe3.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe3 = new CuPipe();
@@ -181,7 +179,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe3.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         m_Pipe4.m_NextDev.m_UpstreamDev = default;
                         m_Pipe4.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe4 = new CuPipe();
@@ -194,25 +192,25 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe1.m_NextDev;
                         m_Pipe1 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe2.m_NextDev;
                         m_Pipe2 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe3.m_NextDev;
                         m_Pipe3 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe4.m_NextDev;
                         m_Pipe4 = basePipe as CuPipe;
@@ -228,13 +226,13 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     return m_Pipe1;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     return m_Pipe2;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     return m_Pipe3;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     return m_Pipe4;
                 default:
                     return null;

@@ -1,7 +1,5 @@
-using VRFModel.Project;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFProject.Piping.ReleasedRefrigerant;
 
 namespace VRFProject.Piping.PipingComponent
 {
@@ -114,28 +112,28 @@ namespace VRFProject.Piping.PipingComponent
             dev.m_UpstreamDev = this;
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     m_Pipe1.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     m_Pipe2.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     m_Pipe3.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     m_Pipe4.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch5:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                     m_Pipe5.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch6:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                     m_Pipe6.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch7:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                     m_Pipe7.m_NextDev = dev;
                     break;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch8:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                     m_Pipe8.m_NextDev = dev;
                     break;
                 default:
@@ -235,7 +233,7 @@ namespace VRFProject.Piping.PipingComponent
 
                     // Resetting one branch leaves the other seven pipes and their devices as they
                     // are.
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         m_Pipe1.m_NextDev.m_UpstreamDev = default;
                         m_Pipe1.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe1 = new CuPipe();
@@ -243,7 +241,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe1.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         m_Pipe2.m_NextDev.m_UpstreamDev = default;
                         m_Pipe2.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe2 = new CuPipe();
@@ -251,7 +249,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe2.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         m_Pipe3.m_NextDev.m_UpstreamDev = default;
                         m_Pipe3.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe3 = new CuPipe();
@@ -259,7 +257,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe3.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         m_Pipe4.m_NextDev.m_UpstreamDev = default;
                         m_Pipe4.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe4 = new CuPipe();
@@ -267,7 +265,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe4.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch5:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                         m_Pipe5.m_NextDev.m_UpstreamDev = default;
                         m_Pipe5.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe5 = new CuPipe();
@@ -275,7 +273,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe5.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch6:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                         m_Pipe6.m_NextDev.m_UpstreamDev = default;
                         m_Pipe6.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe6 = new CuPipe();
@@ -283,7 +281,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe6.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch7:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                         m_Pipe7.m_NextDev.m_UpstreamDev = default;
                         m_Pipe7.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe7 = new CuPipe();
@@ -291,7 +289,7 @@ namespace VRFProject.Piping.PipingComponent
                         m_Pipe7.m_NextDev.m_UpstreamDev = this;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch8:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                         m_Pipe8.m_NextDev.m_UpstreamDev = default;
                         m_Pipe8.m_NextDev.m_ReferPoisiton = new System.Windows.Point(double.NaN, double.NaN);
                         m_Pipe8 = new CuPipe();
@@ -304,49 +302,49 @@ namespace VRFProject.Piping.PipingComponent
             {
                 switch (position)
                 {
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe1.m_NextDev;
                         m_Pipe1 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe2.m_NextDev;
                         m_Pipe2 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe3.m_NextDev;
                         m_Pipe3 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe4.m_NextDev;
                         m_Pipe4 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch5:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe5.m_NextDev;
                         m_Pipe5 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch6:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe6.m_NextDev;
                         m_Pipe6 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch7:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe7.m_NextDev;
                         m_Pipe7 = basePipe as CuPipe;
                         break;
 
-                    case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch8:
+                    case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                         basePipe.m_NextDev.m_UpstreamDev = this;
                         basePipe.m_NextDev = m_Pipe8.m_NextDev;
                         m_Pipe8 = basePipe as CuPipe;
@@ -362,21 +360,21 @@ namespace VRFProject.Piping.PipingComponent
         {
             switch (position)
             {
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch1:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch1:
                     return m_Pipe1;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch2:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch2:
                     return m_Pipe2;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch3:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch3:
                     return m_Pipe3;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch4:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch4:
                     return m_Pipe4;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch5:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch5:
                     return m_Pipe5;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch6:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch6:
                     return m_Pipe6;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch7:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch7:
                     return m_Pipe7;
-                case VRFSelectionCanvas.Enum.PointPosition.ModeCvertBranch8:
+                case VRFSelectionCanvas.Enum.PointPosition.Branch8:
                     return m_Pipe8;
                 default:
                     return null;

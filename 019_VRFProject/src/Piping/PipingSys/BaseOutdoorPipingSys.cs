@@ -149,9 +149,9 @@ namespace VRFProject.Piping.PipingSys
             Area currArea = instance.GetCurrArea();
             FrequenceType currFreq = instance.GetCurrFreq();
             DBODUSeriesHelper instance2 = DBODUSeriesHelper.GetInstance(currArea, currFreq);
-            if (SysODU.m_ODUType.m_SelectorType == SelectorType.Direct_Commercial)//只有fs系列的特殊空调
+            if (SysODU.m_ODUType.m_SelectorType == SelectorType.RoofTop)//只有fs系列的特殊空调
             {
-                m_PipingSysType = PipingSysType.FS;
+                m_PipingSysType = PipingSysType.HP_C_2;
             }
             else
             {
@@ -199,9 +199,9 @@ namespace VRFProject.Piping.PipingSys
             Area currArea = instance.GetCurrArea();
             FrequenceType currFreq = instance.GetCurrFreq();
             DBODUSeriesHelper instance2 = DBODUSeriesHelper.GetInstance(currArea, currFreq);
-            if (SysODU.m_ODUType.m_SelectorType == SelectorType.Direct_Commercial)//只有fs系列的特殊空调
+            if (SysODU.m_ODUType.m_SelectorType == SelectorType.RoofTop)//只有fs系列的特殊空调
             {
-                m_PipingSysType = PipingSysType.FS;
+                m_PipingSysType = PipingSysType.HP_C_2;
             }
             else
             {
@@ -297,7 +297,7 @@ namespace VRFProject.Piping.PipingSys
             BaseConnDev CurrNode = new XDev();
             switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_SelectionDesignMode)
             {
-                case SelectionDesignMode.BestSelection:
+                case SelectionDesignMode.Process:
                     // Recursive chain builder: each call adds one BranchY whose Pipe2 takes the
                     // next unit in capacity order and whose Pipe1 takes the rest of the chain.
                     // With 3 units: branch0.Pipe2 gets unit 0, branch1.Pipe2 gets unit 1,
@@ -327,7 +327,7 @@ namespace VRFProject.Piping.PipingSys
                     break;
                 // In this mode no chain is built and a new XDev is returned, so the main pipe is
                 // left facing an empty placeholder.
-                case SelectionDesignMode.SpecifiedSelection:
+                case SelectionDesignMode.Canvas:
                     break;
                 default:
                     if(m_obBranch.Count + 1 < m_obODU.Count)

@@ -114,9 +114,9 @@ namespace VRFProject.Piping.PipingSys
             get
             {
                 // A cached weight whose CalcValue is 0 counts as not computed, so a layout that
-                // truly needs no extra refrigerant is recalculated on every read; setting null or
-                // a zero weight forces the next read to recompute.
-                if (extraRefrigerant == null || extraRefrigerant.CalcValue == 0)
+                // truly needs no extra refrigerant is recalculated on every read; setting a zero
+                // weight forces the next read to recompute.
+                if (extraRefrigerant.CalcValue == 0)
                 {
                     extraRefrigerant = this.CalcRefrigerant();
                 }
@@ -187,9 +187,9 @@ namespace VRFProject.Piping.PipingSys
 
             switch (PrjSys.m_ODUInfo.m_ODUType.m_FuncType)
             {
-                case FuncType.Cooling:
-                case FuncType.RefrigeHeat:
-                case FuncType.FreshAir:
+                case FuncType.CoolingOnly:
+                case FuncType.Heatpump:
+                case FuncType.WaterHeatpump:
                     {
                         Flag = this is HeatPumpPipingSys;
                     }
@@ -199,7 +199,7 @@ namespace VRFProject.Piping.PipingSys
                 // attached with heating or hot water switched on; otherwise the plain heat
                 // recovery variant is expected.
                 case FuncType.HeatRecovery:
-                case FuncType.HeatRecoveryMulti:
+                case FuncType.WaterHeatRecovery:
                     {
                         if (PrjSys.m_HRHotWaterSystem != null
                             && (PrjSys.m_HRHotWaterSystem.m_bHeating || PrjSys.m_HRHotWaterSystem.m_bHotWater))
@@ -215,9 +215,9 @@ namespace VRFProject.Piping.PipingSys
 
                 // Only the first generator's type decides the expected class, so this assumes a
                 // hot-water system with at least one generator.
-                case FuncType.HotWater:
+                case FuncType.HeatWater:
                     {
-                        if (PrjSys.m_HotWaterSystem.m_obGenerator[0].m_GeneratorType == GeneratorType.HW)
+                        if (PrjSys.m_HotWaterSystem.m_obGenerator[0].m_GeneratorType == GeneratorType.Translator)
                         {
                             Flag = this is HeatWater_TranslatorPipingSys;
                         }

@@ -9,7 +9,6 @@ using System.Windows;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
 using VRFModel.Common;
-using VRFCommon.Exceptions;
 using VRFCommon.Units;
 
 using VRFProject.IndoorUnit;
@@ -153,14 +152,14 @@ namespace VRFProject.Piping.PipingSys
                             else
                             {
                                 P_IDU pIDU = new P_IDU(item);
-                                if (item.m_IDUInfo.m_IDUType == IDUType.Fan)
+                                if (item.m_IDUInfo.m_IDUType == IDUType.Umatch_FC)
                                 {
                                     // Fan units are inserted directly after the fan units already
                                     // in the list, so all fans stay together at the front of
                                     // m_obIDU. The insert index is the current fan count: with
                                     // fans at 0 and 1, a new fan goes to index 2 and every non-fan
                                     // shifts down one. Other units are appended at the end.
-                                    m_obIDU.Insert(m_obIDU.Count(p => p.m_IDU.m_IDUInfo.m_IDUType == IDUType.Fan), pIDU);
+                                    m_obIDU.Insert(m_obIDU.Count(p => p.m_IDU.m_IDUInfo.m_IDUType == IDUType.Umatch_FC), pIDU);
                                 }
                                 else
                                 {

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Collections.Specialized;
 using VRFCommon;
 using VRFCommon.Units;
-using VRFCommon.Utils;
 
 using VRFModel.IndoorUnit;
 using VRFModel.Enum;
@@ -543,7 +542,7 @@ namespace VRFProject.Piping.PipingSys
                     // Earlier messages are cleared so that P20027 is the only message shown for
                     // this change.
                     mes.Clear();
-                    mes.Add(MesType.Bad, "P20027");
+                    mes.Add(MesType.Error, "P20027");
                     baseCvert.m_ModeCvertType = ModeCvertType.Parallel;
                     return;
                 }
@@ -1246,12 +1245,12 @@ namespace VRFProject.Piping.PipingSys
                         }
                         if (PipingHelper.IsOverModeCvertSeriesCounts(xDev, tempModecvert))
                         {
-                            mes.Add(MesType.Bad, "P20025");
+                            mes.Add(MesType.Error, "P20025");
                             IsReplace = false;
                         }
                         if (PipingHelper.IsOverModeCvertSeriesBranchCount(xDev,tempModecvert))
                         {
-                            mes.Add(MesType.Bad, "P20026");
+                            mes.Add(MesType.Error, "P20026");
                             IsReplace = false;
                         }
                         if (PipingHelper.IsExistModeCvertUpstream(xDev))
@@ -1260,7 +1259,7 @@ namespace VRFProject.Piping.PipingSys
                         }
                         if (PipingHelper.IsOverModeCvertSeriesCapaLimit(this, xDev, ReplacedDev))
                         {
-                            mes.Add(MesType.Bad, "P20027");
+                            mes.Add(MesType.Error, "P20027");
                             IsReplace = false;
                         }
                         break;
@@ -1358,7 +1357,7 @@ namespace VRFProject.Piping.PipingSys
 
                             if (PipingHelper.IsOverModeCvertSeriesCapaLimit(this, xDev, ReplacedDev))
                             {
-                                mes.Add(MesType.Bad, "P20027");
+                                mes.Add(MesType.Error, "P20027");
                                 IsReplace = false;
                             }
                         }

@@ -202,7 +202,7 @@ namespace VRFProject.Piping.PipingSys
                     if (PipingHelper.IsOverModeCvertSeriesCapaLimit(this, BaseCvert, BaseCvert))
                     {
                         mes.Clear();
-                        mes.Add(VRFModel.Enum.MesType.IsError, "P20027");
+                        mes.Add(VRFModel.Enum.MesType.Error, "P20027");
                         BaseCvert.m_ModeCvertType = ModeCvertType.Parallel;
                         return;
                     }

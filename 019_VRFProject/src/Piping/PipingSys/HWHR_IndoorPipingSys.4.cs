@@ -9,8 +9,7 @@ namespace VRFProject.Piping.PipingSys
     /// XDev for a real indoor unit or hot-water generator. When the unit's capacity is over one
     /// converter outlet's limit, two outlets are joined through a BranchCombined.
     /// </summary>
-    [Serializable]
-    public class HWHR_IndoorPipingSys : BaseIndoorPipingSys
+    public partial class HWHR_IndoorPipingSys : BaseIndoorPipingSys
     {
         #region ReplaceAHUXDev
 

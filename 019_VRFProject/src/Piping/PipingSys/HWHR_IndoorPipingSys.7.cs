@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using VRFModel;
-using VRFModel.Database;
-using VRFModel.VRFContext;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.Helper;
 using VRFProject.Piping.PipingComponent;

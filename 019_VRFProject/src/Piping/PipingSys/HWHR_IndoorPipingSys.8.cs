@@ -9,27 +9,8 @@ using VRFProject.Piping.PipingComponent.Device;
 
 namespace VRFProject.Piping.PipingSys
 {
-    [System.Serializable]
-    public class HWHR_IndoorPipingSys : BaseIndoorPipingSys
+    public partial class HWHR_IndoorPipingSys : BaseIndoorPipingSys
     {
-        public System.Collections.ObjectModel.ObservableCollection<VRFProject.Piping.PipingComponent.Device.P_WaterTank> m_obWaterTank
-        {
-            get;
-            set;
-        }
-
-        public System.Collections.ObjectModel.ObservableCollection<VRFProject.Piping.PipingComponent.Device.P_HRGenerator> m_obGenerator
-        {
-            get;
-            set;
-        }
-
-        public VRFProject.Piping.PipingComponent.BranchGenerator m_GeneratorBranch
-        {
-            get;
-            set;
-        }
-
         /// <summary>
         /// Gets the length between the first branch and the indoor unit.
         /// </summary>
@@ -621,8 +602,8 @@ namespace VRFProject.Piping.PipingSys
             bool result = false;
             switch (Dev.m_DevType)
             {
-                case Enum.DevType.Y形分歧管:
-                case Enum.DevType.V形分歧管:
+                case Enum.DevType.BranchY:
+                case Enum.DevType.BranchA:
                     {
                         BranchY dev = (BranchY)Dev;
                         if (this.GetPipeGenerator_FirstBranch(dev.m_Pipe1.m_NextDev, Target, Pipes))

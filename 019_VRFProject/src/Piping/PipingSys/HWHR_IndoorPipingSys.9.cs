@@ -6,7 +6,6 @@ using VRFProject.OutdoorUnit;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.Helper;
-using VRFSelectionLogic.LogicDimension;
 
 namespace VRFProject.Piping.PipingSys
 {

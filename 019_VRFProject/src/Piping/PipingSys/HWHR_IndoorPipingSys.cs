@@ -4,16 +4,12 @@ using System.Linq;
 using VRFProject.IndoorUnit;
 using VRFProject.Piping.Enum;
 using VRFProject.Piping.Helper;
-using VRFProject.Piping.Layout;
-using VRFProject.Piping.Line;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
-using VRFContent.Annotative;
 using System.Collections.ObjectModel;
 using VRFCommon;
 using VRFModel.IndoorUnit;
 using VRFModel.HotWater;
-using VRFProject.Algorithm.GraphAssist;
 using VRFCommon.Helper;
 
 namespace VRFProject.Piping.PipingSys

@@ -615,7 +615,7 @@ namespace VRFProject.Piping.PipingSys
             switch (Dev.m_DevType)
             {
                 case DevType.BranchA:
-                case DevType.BranchB:
+                case DevType.BranchY:
                     BranchY BranchY1 = Dev as BranchY;
                     if (GetPipeGenerator_FirstBranch(BranchY1.m_Pipe1.m_NextDev, Target, Pipes))
                     {

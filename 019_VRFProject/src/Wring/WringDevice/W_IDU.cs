@@ -16,7 +16,7 @@ namespace VRFProject.Wring.WringDevice
         {
             m_IDU = IDU;
             // Only design selector units get signal terminal labels; others get empty strings.
-            if (IDU.m_SelectorType == VRFCommon.SelectorType.ForDesign)
+            if (IDU.m_SelectorType == VRFCommon.SelectorType.Umatch)
             {
                 m_H1H2 = "H1,H2";
                 m_D1D2 = "D1,D2";

@@ -16,7 +16,7 @@ namespace VRFProject.Wring.WringDevice
         public W_ODU(BasicUnit Unit, bool IsMetric)
         {
             m_ODU = Unit;
-            if (Unit.m_ODUType.m_SelectorType == VRFCommon.SelectorType.ForDesign)
+            if (Unit.m_ODUType.m_SelectorType == VRFCommon.SelectorType.Umatch)
             {
                 m_G1G2 = "G1,G2";
                 m_D1D2 = "D1,D2";

@@ -283,7 +283,7 @@ namespace VRFProject.Piping.PipingComponent.Device
                 case "m_IDUInfo":
                     // Fires when the new info is an ahuExchanger that is not an AHUKIT, or an
                     // AHUKIT not marked as a component.
-                    if (this.m_IDU.m_IDUInfo.m_IDUType == IDUType.ahuExchanger)
+                    if (this.m_IDU.m_IDUInfo.m_IDUType == IDUType.AHUKIT)
                     {
                         AHUKIT ahuKit = this.m_IDU.m_IDUInfo as AHUKIT;
                         if (ahuKit == null)

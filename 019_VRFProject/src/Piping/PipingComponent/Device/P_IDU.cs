@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VRFModel.Common;
-using VRFProject.Piping.PipingComponent.Base;
 using VRFProject.Piping.Enum;
 using VRFModel.Enum;
 
@@ -40,7 +39,7 @@ namespace VRFProject.Piping.PipingComponent.Device
             switch (e.PropertyName)
             {
                 case "m_IDUInfo":
-                    if (m_IDU.m_IDUInfo.m_IDUType == IDUType.AHU2)
+                    if (m_IDU.m_IDUInfo.m_IDUType == IDUType.AHU)
                     {
                         VRFModel.IndoorUnit.AHUKIT ahuKit = m_IDU.m_IDUInfo as VRFModel.IndoorUnit.AHUKIT;
                         if (ahuKit != null && ahuKit.m_bIsComponent)

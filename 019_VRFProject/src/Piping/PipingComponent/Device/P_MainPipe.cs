@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VRFProject.Piping.PipingComponent.Base;
-using VRFProject.Piping.PipingComponent.Pipe;
 using VRFModel.Common;
 
 namespace VRFProject.Piping.PipingComponent.Device

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VRFModel.Common;
-using VRFProject.Piping.PipingComponent.Base;
 using VRFProject.Piping.Enum;
 using VRFModel.OutdoorUnit;
 using VRFSelectionCanvas.Model;
@@ -59,7 +58,7 @@ namespace VRFProject.Piping.PipingComponent.Device
             }
             m_DeviceData.m_SysGuid = system.m_GuidSelf;
             m_DeviceData.m_DeviceGuid = this.m_GuidSelf;
-            m_DeviceData.m_BlockType = VRFSelectionCanvas.Enum.BlockType.OutdoorUnit;
+            m_DeviceData.m_BlockType = VRFSelectionCanvas.Enum.BlockType.Outdoor;
             m_DeviceData.m_Name = system.m_ODUName;
             m_DeviceData.m_Model = this.m_BasicUnit.m_strModel;
             m_DeviceData.m_CustomerModel = this.m_BasicUnit.m_strModelCustomer;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using VRFProject.Piping.PipingComponent.Base;
 
 namespace VRFProject.Piping.PipingComponent.Device
 {
