@@ -15,6 +15,8 @@ namespace VRFSelector.Common
         public BaseWindow()
         {
             Language = System.Windows.Markup.XmlLanguage.GetLanguage(System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag);
+            // The template's parts (CloseWinButton, WindowTitleTbl, WindowIcon) are looked up on Loaded.
+            SetResourceReference(TemplateProperty, "BaseWindowTemplate");
             Loaded += new RoutedEventHandler(ModernWindow_Loaded);
         }
 

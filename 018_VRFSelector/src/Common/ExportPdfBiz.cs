@@ -64,26 +64,26 @@ namespace VRFSelector.Common
                     // IDENTITY_H with embedding is used so that CJK glyphs render without the
                     // reader having the font installed.
                     _bfSun = BaseFont.CreateFont("c:/windows/fonts/SIMYOU.TTF", BaseFont.IDENTITY_H, BaseFont.EMBEDDED);
-                    fontCoverTitle = HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 22, 1, BaseColor.BLACK);
-                    fontCover = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 17, 0, BaseColor.BLACK);
-                    fontColumn = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 11, 0, BaseColor.BLACK);
-                    fontTxt1 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 18, 0, BaseColor.BLACK);
-                    fontTxt2 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 15, 1, BaseColor.BLACK);
-                    fontTxt3 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 15, 1, BaseColor.BLACK);
-                    fontText = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 11, 0, BaseColor.BLACK);
+                    fontCoverTitle = HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 22, 1, BaseColor.Black);
+                    fontCover = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 17, 0, BaseColor.Black);
+                    fontColumn = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 11, 0, BaseColor.Black);
+                    fontTxt1 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 18, 0, BaseColor.Black);
+                    fontTxt2 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 15, 1, BaseColor.Black);
+                    fontTxt3 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 15, 1, BaseColor.Black);
+                    fontText = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.黑体, 11, 0, BaseColor.Black);
                 }
                 else
                 {
                     // CP1252 only covers Western European characters. Text outside that set cannot
                     // be shown with this base font.
                     _bfSun = BaseFont.CreateFont("Times-Roman", BaseFont.CP1252, BaseFont.EMBEDDED);
-                    fontCoverTitle = HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 22, 1, BaseColor.BLACK);
-                    fontCover = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 17, 0, BaseColor.BLACK);
-                    fontColumn = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 11, 1, BaseColor.BLACK);
-                    fontTxt1 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 16, 0, BaseColor.BLACK);
-                    fontTxt2 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 14, 0, BaseColor.BLACK);
-                    fontTxt3 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 12, 0, BaseColor.BLACK);
-                    fontText = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 11, 0, BaseColor.BLACK);
+                    fontCoverTitle = HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 22, 1, BaseColor.Black);
+                    fontCover = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 17, 0, BaseColor.Black);
+                    fontColumn = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 11, 1, BaseColor.Black);
+                    fontTxt1 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 16, 0, BaseColor.Black);
+                    fontTxt2 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 14, 0, BaseColor.Black);
+                    fontTxt3 = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 12, 0, BaseColor.Black);
+                    fontText = ExportPdfBiz.HeaderAndFooterEvent.BaseFontAndSize(eFontType.Airal, 11, 0, BaseColor.Black);
                 }
                 // The folder and name are joined without checks. FileMode.Create later overwrites
                 // an existing file of the same name.
@@ -1817,8 +1817,8 @@ namespace VRFSelector.Common
             public static PdfTemplate tpl = null;
             public static bool PAGE_NUMBER = false;
             #region handlers
-            private Font font10 = BaseFontAndSize(eFontType.黑体, 10, Font.NORMAL, BaseColor.BLACK);
-            private Font font30 = BaseFontAndSize(eFontType.黑体, 30, Font.NORMAL, BaseColor.BLACK);
+            private Font font10 = BaseFontAndSize(eFontType.黑体, 10, Font.NORMAL, BaseColor.Black);
+            private Font font30 = BaseFontAndSize(eFontType.黑体, 30, Font.NORMAL, BaseColor.Black);
 
             public override void OnEndPage(PdfWriter writer, Document document)
             {

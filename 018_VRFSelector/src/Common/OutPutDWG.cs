@@ -60,6 +60,13 @@ namespace VRFSelector.Common
             // CADIndex must be a valid index into CADVer, otherwise this line throws before any
             // helper is created.
             string selVer = PageConst.PreferenceUnitsModel.PreferenceInfo.Views.CADVer[selIndex];
+            // The helpers only connect to a running AutoCAD (and wait while it starts), so with
+            // none running the program chosen in the preferences (CADPath) is started first.
+            string cadPath = PageConst.PreferenceUnitsModel.PreferenceInfo.Views.CADPath;
+            if (System.Diagnostics.Process.GetProcessesByName("acad").Length == 0 && File.Exists(cadPath))
+            {
+                System.Diagnostics.Process.Start(cadPath);
+            }
 
             BaseAutoCadHelper cad = new BaseAutoCadHelper();
             if (selVer == "CAD2010")

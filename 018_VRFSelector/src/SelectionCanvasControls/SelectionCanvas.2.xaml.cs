@@ -79,7 +79,7 @@ namespace VRFSelector.SelectionCanvasControls
                         Point tmpPoint = e.GetPosition(myDesignerCanvas);
 
                         BuildFloor floor = ProjectHelper.GetCurrProject().m_BuildTree.GetFloor(vmCanvas.m_WorkingLayer.FloorGuid);
-                        PipeData newfPipeData = canvasLogic.SetVerticalPipeData(vmCanvas);
+                        DeviceData newfPipeData = canvasLogic.SetVerticalPipeData(vmCanvas);
 
                         //弹出垂直管窗口
                         WinEditVerticalPipe winEditVerticalPipe =

@@ -102,6 +102,7 @@ namespace VRFSelector.SelectionCanvasControls
         private void DeviceMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
+            IintDeviceContextMenu(menu);
             LanguageHelper.GetElement(menu);
             this.CreateLayerMenuItem(menu, 5, VRFSelectionCanvas.Enum.BlockType.Breach);
         }
@@ -109,6 +110,7 @@ namespace VRFSelector.SelectionCanvasControls
         private void BreachMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
+            InitBranchContextMenu(menu);
             LanguageHelper.GetElement(menu);
             this.CreateLayerMenuItem(menu, 6, VRFSelectionCanvas.Enum.BlockType.Breach);
         }
@@ -116,6 +118,7 @@ namespace VRFSelector.SelectionCanvasControls
         private void PipeMenu_Opened(object sender, RoutedEventArgs e)
         {
             ContextMenu menu = sender as ContextMenu;
+            InitPipeContextMenu(menu);
             LanguageHelper.GetElement(menu);
         }
 

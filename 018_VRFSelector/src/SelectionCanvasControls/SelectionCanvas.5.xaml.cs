@@ -53,7 +53,7 @@ namespace VRFSelector.SelectionCanvasControls
                 var visualHitBase = o as PipeConnector;
                 if (visualHitBase != null)
                 {
-                    if (visualHitBase.DevicePointModel != null && visualHitBase.DevicePointModel.PointStatus == PointStatus.Connected)
+                    if (visualHitBase.DevicePointModel != null && visualHitBase.DevicePointModel.PointStatus == PointStatus.IsLock)
                     {
                         myDesignerCanvas.EditPipeConnector = visualHitBase.DevicePointModel;
                         result = HitTestFilterBehavior.Stop;
@@ -64,7 +64,7 @@ namespace VRFSelector.SelectionCanvasControls
                     var visualMiddle = o as PipeMiddlePoint;
                     if (visualMiddle != null)
                     {
-                        if (visualMiddle.PointModel != null && visualMiddle.PointModel.IsPointConnected && visualMiddle.PointModel.PointStatus == PointStatus.Connected)
+                        if (visualMiddle.PointModel != null && visualMiddle.PointModel.IsPointConnected && visualMiddle.PointModel.PointStatus == PointStatus.IsLock)
                         {
                             myDesignerCanvas.EditPipeConnector = visualMiddle.PointModel.m_ConnectedPoint;
                             result = HitTestFilterBehavior.Stop;
@@ -305,15 +305,15 @@ namespace VRFSelector.SelectionCanvasControls
                         switch (vertPipe.m_IndoorOutdoorType)
                         {
                             case IndoorOutdoorType.Indoor:
-                                if (vertPipe.m_DeviceConnector.GetUpstreamPointModel().Connect(horPipe.Points.Last()))
+                                if (vertPipe.m_DeviceConnector.GetUpstreamPointModel(PointPosition.DefaultPosition).Connect(horPipe.Points.Last()))
                                 {
-                                    ProjSys.m_PipingSys.CanvasConnect(vertPipe, horPipe);
+                                    ProjSys.m_PipingSys.CanvasConnect(vertPipe, horPipe, PointPosition.None);
                                 }
                                 break;
                             case IndoorOutdoorType.Outdoor:
-                                if (vertPipe.m_DeviceConnector.GetUpstreamPointModel().Connect(horPipe.Points[0]))
+                                if (vertPipe.m_DeviceConnector.GetUpstreamPointModel(PointPosition.DefaultPosition).Connect(horPipe.Points[0]))
                                 {
-                                    ProjSys.m_PipingSys.CanvasConnect(vertPipe, horPipe);
+                                    ProjSys.m_PipingSys.CanvasConnect(vertPipe, horPipe, PointPosition.None);
                                 }
                                 break;
                         }
@@ -360,7 +360,7 @@ namespace VRFSelector.SelectionCanvasControls
         {
             DeviceVmPipe pipeCut = null;
 
-            if (insertPipe.PointPosition == PointPosition.Inlet)
+            if (insertPipe.PointPosition == PointPosition.Left)
             {
                 return pipeCut;
             }
@@ -490,7 +490,7 @@ namespace VRFSelector.SelectionCanvasControls
                     }
 
 
-                    DeviceData BranchYData = canvasLogic.SetBranchData(BlockType.YconnPipe, vmCanvas);
+                    DeviceData BranchYData = canvasLogic.SetBranchData(BlockType.BranchY, vmCanvas);
                     DeviceVmBranchY pipeYLeft = new DeviceVmBranchY(insertPipe.GetPoint(), BranchYData);
                     pipeYLeft.Angle = pm.GetAngleOfMainPipe();
 
@@ -552,7 +552,7 @@ namespace VRFSelector.SelectionCanvasControls
             {
                 if (dvm.m_UpstreamDev is DeviceVmMainPipe dvmmp)
                 {
-                    tempList.Add(dvmmp.m_DeviceVmPipe);
+                    tempList.Add(dvmmp.m_MainPipe);
                     return;
                 }
                 else if(dvm.m_UpstreamDev is DeviceVmVerticalPipe)

@@ -24,7 +24,7 @@ namespace VRFSelector.SelectionCanvasControls
         /// fewer than two points or a picked unit shares mainPipe's root device.
         /// </summary>
         private bool ConnectSelectedDevicesAndSelectedMainPipe(
-                ObservableCollection<DesignerItemViewModelBase> deviceVms,
+                ObservableCollection<DeviceVm> deviceVms,
                 DeviceVmPipe mainPipe)
         {
             if (mainPipe.Points.Count < 2)
@@ -58,7 +58,7 @@ namespace VRFSelector.SelectionCanvasControls
                     // the loop.
                     GetDeviceVmUpStreamList(removeList, outdoorVm);
 
-                    outdoorVm.DisConnect(Enum.PointPosition.PointZero);
+                    outdoorVm.DisConnect(Enum.PointPosition.DefaultPosition);
 
                     outdoors.Add(outdoorVm);
 
@@ -74,7 +74,7 @@ namespace VRFSelector.SelectionCanvasControls
 
                     GetDeviceVmUpStreamList(removeList, indoorVm);
 
-                    indoorVm.DisConnect(Enum.PointPosition.PointZero);
+                    indoorVm.DisConnect(Enum.PointPosition.DefaultPosition);
 
                     indoors.Add(indoorVm);
 

@@ -18,7 +18,7 @@ namespace VRFSelector.SelectionCanvasControls
     {
         #region auto connect all devices
       
-        private void AutoConnectAllDevices(ObservableCollection<DesignerItemViewModelBase> deviceVms)
+        private void AutoConnectAllDevices(ObservableCollection<DeviceVm> deviceVms)
         {
             System.Collections.Generic.List<VRFSelectionCanvas.Helpers.GeometricCalculationHelper.GroupRect> normalPipeGroupRects = null;
             var outdoors = new ObservableCollection<VRFSelectionCanvas.DeviceVm>();

@@ -70,7 +70,7 @@ namespace VRFSelector.SelectionCanvasControls
                     var projSys = vmDrawing.m_VmOutdoor.LoadSystem(deviceVm.m_DeviceData.m_SysGuid);
                     if (projSys != null)
                     {
-                        projSys.m_PipingSys.CanvasDisConnect(deviceVm);
+                        projSys.m_PipingSys.CanvasDisConnect(deviceVm, null, PointPosition.None);
                         if (deviceVm is DeviceVmBranch branch2)
                         {
                             vmDrawing.DeleteDeviceVmFromSystem(branch2);
@@ -164,15 +164,15 @@ namespace VRFSelector.SelectionCanvasControls
                         // drop that link. Otherwise null is passed.
                         if (pipeVm.m_UpstreamDev is DeviceVmVerticalPipe)
                         {
-                            projSys.m_PipingSys.CanvasDisConnect(pipeVm.m_UpstreamDev as DeviceVmVerticalPipe, pipeVm);
+                            projSys.m_PipingSys.CanvasDisConnect(pipeVm.m_UpstreamDev as DeviceVmVerticalPipe, pipeVm, PointPosition.None);
                         }
                         else if (pipeVm.m_NextDev is DeviceVmVerticalPipe)
                         {
-                            projSys.m_PipingSys.CanvasDisConnect(pipeVm.m_NextDev as DeviceVmVerticalPipe, pipeVm);
+                            projSys.m_PipingSys.CanvasDisConnect(pipeVm.m_NextDev as DeviceVmVerticalPipe, pipeVm, PointPosition.None);
                         }
                         else
                         {
-                            projSys.m_PipingSys.CanvasDisConnect(null, pipeVm);
+                            projSys.m_PipingSys.CanvasDisConnect(null, pipeVm, PointPosition.None);
                         }
                         vmDrawing.DeleteDeviceVmFromSystem(pipeVm);
                     }
@@ -252,9 +252,14 @@ namespace VRFSelector.SelectionCanvasControls
         }
         private void RibbonCheckBox_Click(object sender, RoutedEventArgs e)
         {
+            // The check boxes change the canvas settings; the drawing code reads the static modes.
+            VmSelectionCanvas.IsParallelMode = vmCanvas.m_ParallelModeSetting;
+            VmSelectionCanvas.IsConnectionSnap = vmCanvas.m_ConnectionSnapMode;
+            VmSelectionCanvas.IsMiddlePointSnap = vmCanvas.m_MiddlePointSnapMode;
         }
         private void OrthogonalSnapMode_Click(object sender, RoutedEventArgs e)
         {
+            VmSelectionCanvas.IsOrthogonalSnap = vmCanvas.m_OrthogonalSnapMode;
         }
         private void device_focus_Click(object sender, RoutedEventArgs e)
         {

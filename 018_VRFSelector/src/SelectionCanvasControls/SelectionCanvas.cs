@@ -374,7 +374,9 @@ namespace VRFSelector.SelectionCanvasControls
         /// </summary>
         private void QuickSelectConnect_Click(object sender, RoutedEventArgs e)
         {
-
+            // The devices picked next are joined to the main pipe picked after them
+            // (LoaclCanvas_PreviewMouseLeftButtonUp).
+            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.QuickConnectSelectedDevice;
         }
         private void AutomaticConnect_Click(object sender, RoutedEventArgs e)
         {
@@ -433,7 +435,11 @@ namespace VRFSelector.SelectionCanvasControls
         }
         private void layer_ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            // New devices go to the layer picked here.
+            if (vmCanvas != null && (sender as ComboBox).SelectedItem is LayerManagement layer)
+            {
+                vmCanvas.m_WorkingLayer = layer;
+            }
         }
         private void SystemCheckButton_Click(object sender, RoutedEventArgs e)
         {
@@ -659,6 +665,9 @@ namespace VRFSelector.SelectionCanvasControls
                         }
                     }
                     break;
+                // A system node carries the system's own device data (Background); it places the
+                // system's outdoor units the same way.
+                case BlockType.Background:
                 case BlockType.Outdoor:
 
                     var projectSystem = this.vmDrawing.m_VmOutdoor.GetProjectSystem(sysGuid);

@@ -28,6 +28,7 @@ using VRFSelector.ViewModel.Model.OutdoorModel;
 using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
+using VRF_Selector;
 
 namespace VRFSelector.View
 {
@@ -869,7 +870,7 @@ namespace VRFSelector.View
 
                         break;
 
-                    case BlockType.System:
+                    case BlockType.Background:
                     default:
                         NewOutdoorWindow(sender, e as MouseButtonEventArgs);
                         break;
@@ -1317,7 +1318,7 @@ namespace VRFSelector.View
                     }
                 }
             }
-            else if (deviceData.m_BlockType == BlockType.System)
+            else if (deviceData.m_BlockType == BlockType.Background)
             {
                 // An outdoor unit may move only within its own system and never to the unconnected
                 // list.
@@ -1329,7 +1330,7 @@ namespace VRFSelector.View
                     || source.TreeNodeType == TreeNodeType.UndeployedDevices)
                 {
                     ProjectSystem proSys = vm.m_VmOutdoor.GetProjectSystem(deviceData.m_SysGuid);
-                    srcItems = Canvas.CreateDevice(BlockType.System, p,
+                    srcItems = Canvas.CreateDevice(BlockType.Background, p,
                         proSys.m_GuidSelf, target.FloorGuid, null, proSys);
                     vm.MoveDeviceInToCanvas(tarCanvas, srcItems,
                         target.SystemGuid, target.FloorGuid);
@@ -1403,7 +1404,7 @@ namespace VRFSelector.View
                             else if (devNode.TreeNodeType == TreeNodeType.DeviceOdu && source.SystemGuid == target.SystemGuid)
                             {
                                 ProjectSystem proSys = vm.m_VmOutdoor.GetProjectSystem(devNode.DeviceData.m_SysGuid);
-                                ObservableCollection<SelectableDesignerItemViewModelBase> tmpItems = Canvas.CreateDevice(BlockType.System, p,
+                                ObservableCollection<SelectableDesignerItemViewModelBase> tmpItems = Canvas.CreateDevice(BlockType.Background, p,
                                     proSys.m_GuidSelf, source.FloorGuid, null, proSys);
                                 foreach (var tmp in tmpItems)
                                 {
@@ -1538,7 +1539,7 @@ namespace VRFSelector.View
                 // Deleting an outdoor unit deletes its whole system. An indoor unit in a system is
                 // disconnected and moved to the floor node looked up with Guid.Empty. An indoor
                 // unit without a system is deleted.
-                if (deviceNode.DeviceData.m_BlockType == BlockType.System)
+                if (deviceNode.DeviceData.m_BlockType == BlockType.Background)
                 {
                     DeleteSystem(vm.m_SystemTree.GetSystemNode(deviceNode.DeviceData.m_SysGuid));
                 }
@@ -1671,7 +1672,7 @@ namespace VRFSelector.View
                             vm.m_VmIndoor.m_WaitingIDUs.Clear();
                         }
                     }
-                    else if (node.DeviceData.m_BlockType == BlockType.System)
+                    else if (node.DeviceData.m_BlockType == BlockType.Background)
                     {
                         EditSysNode(node.SystemGuid);
                     }
@@ -1701,12 +1702,12 @@ namespace VRFSelector.View
                 SystemFloorNode FloorNode = systemNode.FloorList[0];
                 int i = 0;
                 // This clears the first floor down to one node. The system's own node
-                // (BlockType.System) is stepped over by advancing i, and every other node is
+                // (BlockType.Background) is stepped over by advancing i, and every other node is
                 // deleted in place. That relies on DeleteDevice removing the node from DeviceList.
                 while (FloorNode.DeviceList.Count > 1)
                 {
                     DeviceNode node = FloorNode.DeviceList[i];
-                    if (node.DeviceData.m_BlockType == BlockType.System)
+                    if (node.DeviceData.m_BlockType == BlockType.Background)
                     {
                         i++;
                         continue;
@@ -1890,7 +1891,7 @@ namespace VRFSelector.View
                 {
                     var floorCanvas = vm.m_VmRoomDevManagement.
                         GetFloorVmCanvas(vm.m_VmSelectionCanvas.m_WorkingLayer.FloorGuid);
-                    Canvas.AddDeviceToCanvas(BlockType.System, floorCanvas,
+                    Canvas.AddDeviceToCanvas(BlockType.Background, floorCanvas,
                         system.m_GuidSelf, system.m_GuidSelf, default(Point));
 
                     var src = vm.m_SystemTree.GetDeviceFloor(system.InitDeviceDate());

@@ -1736,7 +1736,8 @@ namespace VRFSelector.View
         /// </summary>
         private void OnSolutionRedesignRefrigerant()
         {
-
+            // 制冷剂释放量超限：回到室外机页面重新设计系统
+            PageCommon.ShowPage("BtnOutdoorUnits");
         }
 
         /// <summary>
@@ -1798,7 +1799,8 @@ namespace VRFSelector.View
         /// </summary>
         private void OnSolutionDesignMechanicalVentilation()
         {
-
+            // 机械通风属于房间设计：回到建筑页面
+            PageCommon.ShowPage("BtnBuilding");
         }
 
         #endregion

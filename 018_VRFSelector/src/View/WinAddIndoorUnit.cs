@@ -36,7 +36,7 @@ namespace VRFSelector.View
         private int countError = 0;
         private int countChangeError = 0;
         private Dictionary<string, int> dicErrorControl = new Dictionary<string, int>();
-        Project.iProjectContainerHelpr ProjectHelepr = ProjectContainerHelpr.GetInstance();
+        VRFProject.Project.iProjectContainerHelpr ProjectHelepr = ProjectContainerHelpr.GetInstance();
         private Guid pageid = Guid.NewGuid();
         private bool Nameflag;
         /// <summary>

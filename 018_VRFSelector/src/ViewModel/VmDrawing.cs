@@ -618,7 +618,7 @@ namespace VRFSelector.ViewModel
             }
 
             // A BuildSystem block is keyed by its system GUID in the tree, not by its device GUID.
-            if (deviceData.m_BlockType == BlockType.BuildSystem)
+            if (deviceData.m_BlockType == BlockType.Background)
             {
                 DragMoveDevice(source, tager, deviceData.m_SysGuid);
             }
@@ -874,7 +874,7 @@ namespace VRFSelector.ViewModel
                 {
                     #region 订正 20171008 指定IDU不能拖动到其他系统的ODU
                     //如果不是移动到未连接列表
-                    if (item.DeviceData.m_BlockType == BlockType.BuildSystem)
+                    if (item.DeviceData.m_BlockType == BlockType.Background)
                     {
                         if (target.TreeNodeType == VRFModel.Enum.TreeNodeType.UndeployedDevices)
                         {
@@ -1210,7 +1210,7 @@ namespace VRFSelector.ViewModel
                         }
                         LoadCurrentOutdoorShow(deviceData.m_SysGuid);
                         break;
-                    case BlockType.BuildSystem:
+                    case BlockType.Background:
                         ProjectSystem system = m_VmOutdoor.LoadSystem(deviceData.m_SysGuid);
                         if (system != null)
                         {
@@ -2039,7 +2039,7 @@ namespace VRFSelector.ViewModel
         public OutdoorDesign SetOutdoorInfo()
         {
             OutdoorDesign outdoor = new OutdoorDesign();
-            outdoor.OutdoorBaseInfoModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorBaseInfoModel.CloneObject() as OutdoorBaseInfoModel;
+            outdoor.OutdoorBaseInfoModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorBaseInfoModel.CloneObject() as OutdoorBaseInfo;
             //存储值
             outdoor.OutdoorBaseInfoModel.MaxConnectionIndex = (Convert.ToDouble(outdoor.OutdoorBaseInfoModel.MaxConnectionIndex) * 100d).ToString();
             //存储值

@@ -649,6 +649,25 @@ namespace VRFSelector.View.Dialog
 
         private void ManualSelection_Click(object sender, RoutedEventArgs e)
         {
+            // 手动选型面板与底部面板互相切换（同 WinOutdoorEdit）
+            if (this.manualSelectionTab.Visibility != System.Windows.Visibility.Visible)
+            {
+                this.manualSelectionTab.Visibility = System.Windows.Visibility.Visible;
+                this.BorBottom.Visibility = System.Windows.Visibility.Hidden;
+                if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 78 || vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 79)
+                {
+                    MessageBox.Show(LanguageHelper.GetControlLanguage("Tip001"));
+                }
+                if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 82 || vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 83)
+                {
+                    MessageBox.Show(LanguageHelper.GetControlLanguage("Tip002"));
+                }
+            }
+            else
+            {
+                this.manualSelectionTab.Visibility = System.Windows.Visibility.Hidden;
+                this.BorBottom.Visibility = System.Windows.Visibility.Visible;
+            }
         }
 
         /// <summary>
@@ -1744,7 +1763,7 @@ namespace VRFSelector.View.Dialog
 
         private void BtnCancel_Click(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
-
+            this.Close();
         }
     }
 

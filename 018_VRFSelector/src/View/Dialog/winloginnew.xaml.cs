@@ -77,7 +77,7 @@ namespace VRFSelector.View.Dialog
 
                     //缓存文件保存的默认路径
                     PageConst.SavingPath = System.IO.Path.Combine(PageConst.PreferenceUnitsModel.PreferenceInfo.Views.SavePath, name);
-                    MainWindow mainWindow = new MainWindow();
+                    MainWindow mainWindow = MainWindow.GetInstance();
                     PageConst.MainPage.InitSavingTimer();
 
                     UpdateSoft();

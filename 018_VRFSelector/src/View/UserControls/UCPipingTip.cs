@@ -261,7 +261,13 @@ namespace VRFSelector.View.UserControls
 
         private void MesLocate_Click(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-
+            // 定位：把点中提示涉及的第一个设备（或第一根管的下游设备）移到管路画布中央
+            var item = System.Windows.Controls.ItemsControl.ContainerFromElement(ltPopupItems, e.OriginalSource as System.Windows.DependencyObject);
+            var tip = (item as System.Windows.FrameworkElement)?.DataContext as VRFModel.Common.PipingTip;
+            if (tip == null) return;
+            var dev = tip.m_Devs.FirstOrDefault() ?? tip.m_Pipes.Select(p => p.m_NextDev).FirstOrDefault(d => d != null);
+            if (dev == null) return;
+            PagePiping.CreateInstance().SetCenterOFCanvas(VRFSelector.View.ViewCommon.GridHelper.GetActualPosition(dev.m_ReferPoisiton));
         }
     }
 }

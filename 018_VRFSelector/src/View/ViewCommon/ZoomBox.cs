@@ -74,6 +74,31 @@ namespace VRFSelector.View.ViewCommon
         }
 
         /// <summary>
+        /// 画布（设备定位用）
+        /// </summary>
+        public VRFSelectionCanvas.DesignerCanvas DesignerCanvas { get; set; }
+
+        /// <summary>
+        /// 恢复原始大小
+        /// </summary>
+        public void ResetScale()
+        {
+            zoomSlider.Value = 100;
+        }
+
+        /// <summary>
+        /// 滚动画布，使设备位于可视区域中心
+        /// </summary>
+        public void FocusCanvasCenterToDevice(VRFSelectionCanvas.DeviceVm dvm)
+        {
+            if (DesignerCanvas == null || ScrollViewer == null || dvm == null)
+                return;
+            Point center = DesignerCanvas.TranslatePoint(new Point(dvm.Left + dvm.ItemWidth / 2, dvm.Top + dvm.ItemHeight / 2), ScrollViewer);
+            ScrollViewer.ScrollToHorizontalOffset(ScrollViewer.HorizontalOffset + center.X - ScrollViewer.ViewportWidth / 2);
+            ScrollViewer.ScrollToVerticalOffset(ScrollViewer.VerticalOffset + center.Y - ScrollViewer.ViewportHeight / 2);
+        }
+
+        /// <summary>
         /// 当前缩放率（百分比，100 为原始大小）
         /// </summary>
         public double GetValue()

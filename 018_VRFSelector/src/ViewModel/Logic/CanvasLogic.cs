@@ -229,7 +229,7 @@ namespace VRFSelector.ViewModel.Logic
         {
             VRFSelectionCanvas.Model.PipeData pipeItem = new VRFSelectionCanvas.Model.PipeData();
             pipeItem.m_DeviceGuid = Guid.NewGuid();
-            pipeItem.m_BlockType = BlockType.PIPE_PIC;
+            pipeItem.m_BlockType = BlockType.Pipe;
             pipeItem.m_FloorGuid = vmCanvas.m_WorkingLayer.FloorGuid;
             pipeItem.m_LayerGuid = vmCanvas.m_WorkingLayer.LayerGuid;
             return pipeItem;

@@ -18,6 +18,7 @@ using VRFProject.Piping.PipingSys;
 using VRFSelector.View.PipingCompoent;
 using VRFSelector.View.PipingCompoent.Enum;
 using VRFSelector.ViewModel.Model.PipingModel;
+using VRF_Selector;
 
 #endregion
 

@@ -214,7 +214,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
 
                 // Set after any reversal, so the status lands on the same PointModel object
                 // wherever it now sits in the list.
-                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.UnDecided;
+                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrawing;
                 return true;
             }
             return false;
@@ -245,7 +245,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 // Assumes PointList has at least one entry and that DraggedMiddlePoint is not null
                 // here, because both are dereferenced without a check.
                 DraggedMiddlePoint = PointList[PointList.Count - 1];
-                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.UnDecided;
+                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrawing;
                 IsShowTick = true;
             }
             else
@@ -254,7 +254,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddlePoint == null)
                     {
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Selected;
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrag;
                         UpdatePreviewPoints(IsDrawing, m_DeviceVmPipe.Points.IndexOf(DraggedMiddlePoint.PointModel));
                         IsShowTick = true;
                     }
@@ -276,7 +276,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddleLine == null)
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.Selected;
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsDrag;
                         UpdatePreviewPoints(IsDrawing, m_DeviceVmPipe.Points.IndexOf(DraggedMiddleLine.PointModel1), m_DeviceVmPipe.Points.IndexOf(DraggedMiddleLine.PointModel2));
                         IsShowTick = true;
                     }

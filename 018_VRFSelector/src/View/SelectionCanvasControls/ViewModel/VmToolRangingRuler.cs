@@ -195,7 +195,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
         {
             if (IsDrawing)
             {
-                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.default_;
+                DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree;
                 // While drawing, the newest point in PointList becomes the one that follows the
                 // cursor.
                 DraggedMiddlePoint = PointList[PointList.Count - 1];
@@ -213,7 +213,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     }
                     else
                     {
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.default_;
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsFree;
                         UpdatePreviewPoints(false);
                         PreviewDraggedMiddlePoint = null;
                         DraggedMiddlePoint = null;
@@ -230,7 +230,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                     }
                     else
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.default_;
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsFree;
                         UpdatePreviewPoints(false);
                         PreviewDraggedMiddleLine = null;
                         DraggedMiddleLine = null;

@@ -275,7 +275,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddlePoint == null)//没有生成预览点
                     {
-                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.Capture;
+                        DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrag;
                         // If the point is not in Points, IndexOf gives -1 and UpdatePreviewPoints
                         // leaves the preview empty.
                         UpdatePreviewPoints(false, Points.IndexOf(DraggedMiddlePoint.PointModel));
@@ -292,7 +292,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 {
                     if (PreviewDraggedMiddleLine == null)//没有生成预览点
                     {
-                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.Capture;
+                        DraggedMiddleLine.PointModel.PointStatus = PointStatus.IsDrag;
                         // The preview code treats the second index as the first plus one, so
                         // PointModel1 must come directly before PointModel2 in Points.
                         UpdatePreviewPoints(false, Points.IndexOf(DraggedMiddleLine.PointModel1), Points.IndexOf(DraggedMiddleLine.PointModel2));

@@ -353,7 +353,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             {
                 // 1. Set the last point of the pipe to wait for the drawing position
                 this.vm.DraggedMiddlePoint = this.vm.PointList.Last();
-                this.vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.WaitingForPreviewDrawingPosition;
+                this.vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsDrawing;
 
                 // 2. Produce points in the control, and associated events 
                 this.vm.UpdatePreviewPoints(true, -1, -1);
@@ -799,7 +799,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // Record the new point position and confirm the move
                 PointModel changePoint = new PointModel(e.GetPosition(this.canvas), PointStatus.IsFree);
 
-                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
+                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     this.UpdateDrawingCircles(false);
                 } 
@@ -835,7 +835,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                     // may go on. On false the selection is dropped and nothing else happens.
                     if (currentVmSelectionCanvas.m_MouseOperationStatus == MouseOperationStatus.Line)
                     {
-                        if (this.vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.WrongFormat)
+                        if (this.vm.DraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsLock)
                         {
                             // A locked point in drawing mode has the click marked as handled, so
                             // the canvas underneath does not also react to it.
@@ -855,14 +855,14 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 switch (this.vm.DraggedMiddlePoint.PointModel.PointStatus)
                 {
                     // Start Draw
-                    case (PointStatus.WaitingForPreviewDrawingPosition):
+                    case (PointStatus.IsDrawing):
                         this.UpdateDrawingCircles(true);
                         break;
 
                     // Move coordinates
                     case (PointStatus.IsFree):
                     case (PointStatus.IsOver):
-                    case (PointStatus.WrongFormat):
+                    case (PointStatus.IsLock):
                         // vm
                         this.vm.UpdatePreviewControls(false);
 
@@ -945,7 +945,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 // While drawing, the point follows the mouse relative to the last pipe point. When
                 // moving an existing point, the preview point is moved and the dashed preview line
                 // is redrawn.
-                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
+                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     this.UpdateMoveDrawingPoint(this.vm.DraggedMiddlePoint, this.vm.PreviewDraggedMiddlePoint, changePoint);
                 } 
@@ -1040,8 +1040,8 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                 this.vm.DraggedMiddleLine = sender as PipeMiddleLine;
                 // A line with a locked end cannot be dragged. It is kept as EditedLockMiddleLine
                 // so that a length typed in the ruler sets its length instead.
-                if ((this.vm.DraggedMiddleLine.PointModel1.PointStatus == PointStatus.WrongFormat) ||
-                    (this.vm.DraggedMiddleLine.PointModel2.PointStatus == PointStatus.WrongFormat))
+                if ((this.vm.DraggedMiddleLine.PointModel1.PointStatus == PointStatus.IsLock) ||
+                    (this.vm.DraggedMiddleLine.PointModel2.PointStatus == PointStatus.IsLock))
                 {
                     this.vm.DraggedMiddleLine = null;
                     this.vm.EditedLockMiddleLine = sender as PipeMiddleLine;
@@ -1147,7 +1147,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if (this.vm.PreviewDraggedMiddlePoint == sender)
             {
                 // While drawing, the preview point captures the mouse
-                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
+                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     this.vm.PreviewDraggedMiddlePoint.CaptureMouse();
 
@@ -1204,8 +1204,8 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                         break;
                     case (PointStatus.IsOver):
                     case (PointStatus.IsDrag):
-                    case (PointStatus.WrongFormat):
-                    case (PointStatus.WaitingForPreviewDrawingPosition):
+                    case (PointStatus.IsLock):
+                    case (PointStatus.IsDrawing):
                         break;
                 }
                 // Ticks appear only after a point or line has actually been resolved under the
@@ -1243,7 +1243,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                     {
                         if (this.vm.DraggedMiddlePoint.PointModel.IsPointConnected)
                         {
-                            this.vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.WrongFormat;
+                            this.vm.DraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsLock;
                         }
 
                         // InitControls resets the preview and displacement state to match the
@@ -1307,9 +1307,9 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                         break;
                     case (PointStatus.IsDrag):
                         break;
-                    case (PointStatus.WrongFormat):
+                    case (PointStatus.IsLock):
                         break;
-                    case (PointStatus.WaitingForPreviewDrawingPosition):
+                    case (PointStatus.IsDrawing):
                         break;
                 }
                 // Ticks are hidden on every leave that resolved a point or line.
@@ -1331,7 +1331,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             if (this.vm.PreviewDraggedMiddlePoint == sender)
             {
                 // 如果是產生新點狀態中 - If generating new status
-                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
+                if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                 {
                     this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus = PointStatus.IsOver;
                     this.ClearControls();
@@ -1486,7 +1486,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
         private void polyline_ElbowHorizontalVertical_Click(object sender, RoutedEventArgs e)
         {
             // Same as above, with the serpentine style.
-            this.vm.m_DeviceVmPipe.UpdateLineAdjustType(LineAdjustType.蛇型);
+            this.vm.m_DeviceVmPipe.UpdateLineAdjustType(LineAdjustType.Elbow_BaseMainPipe);
         }
 
         /// <summary>
@@ -1535,7 +1535,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
             {
                 // No menu for a locked end point of the device
                 if ((currentPipeMiddlePoint.PointModel.PointPosition == PointPosition.EndPoint) &&
-                    (currentPipeMiddlePoint.PointModel.PointStatus == PointStatus.WrongFormat))
+                    (currentPipeMiddlePoint.PointModel.PointStatus == PointStatus.IsLock))
                 {
                     this.canvas.ContextMenu = null;
                 }
@@ -1649,7 +1649,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                     case (PointStatus.IsFree):
                     case (PointStatus.IsOver):
                     case (PointStatus.IsDrag):
-                        lockPoint.PointStatus = PointStatus.WrongFormat;
+                        lockPoint.PointStatus = PointStatus.IsLock;
                         break;
                     default:
                         lockPoint.PointStatus = PointStatus.IsFree;
@@ -1722,7 +1722,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Device
                     if (this.vm.PreviewDraggedMiddlePoint != null)
                     {
                         // 產生新定位點的動作
-                        if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.WaitingForPreviewDrawingPosition)
+                        if (this.vm.PreviewDraggedMiddlePoint.PointModel.PointStatus == PointStatus.IsDrawing)
                         {
                             // While drawing, the new segment starts at the last pipe point and
                             // points toward the preview point. The preview point is placed at the

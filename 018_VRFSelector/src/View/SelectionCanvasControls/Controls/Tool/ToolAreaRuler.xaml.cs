@@ -185,7 +185,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                     PointModel middlepoint1 = vm.DraggedMiddlePoint.PointModel.Copy();
                     vm.Points.Add(middlepoint1);
 
-                    PipeMiddlePoint drawingmiddlepoint1 = new PipeMiddlePoint(middlepoint1, VmCanvasUI.CanvasUISetting.AreaRulerColor.Size);
+                    PipeMiddlePoint drawingmiddlepoint1 = new PipeMiddlePoint(middlepoint1, VmCanvasUI.CanvasUISetting.AreaRulerColor.Size, PointType.FreePoint);
                     Canvas.SetLeft(drawingmiddlepoint1, drawingmiddlepoint1.PointModel.X - (drawingmiddlepoint1.Width / 2));
                     Canvas.SetTop(drawingmiddlepoint1, drawingmiddlepoint1.PointModel.Y - (drawingmiddlepoint1.Height / 2));
 
@@ -239,7 +239,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                     // relies on PointList and Points sharing indices.
                     foreach (PointModel point in vm.Points)
                     {
-                        PipeMiddlePoint middlepoint = new PipeMiddlePoint(point, VmCanvasUI.CanvasUISetting.AreaRulerColor.Size);
+                        PipeMiddlePoint middlepoint = new PipeMiddlePoint(point, VmCanvasUI.CanvasUISetting.AreaRulerColor.Size, PointType.FreePoint);
                         Canvas.SetLeft(middlepoint, point.X - (middlepoint.Width / 2));
                         Canvas.SetTop(middlepoint, point.Y - (middlepoint.Height / 2));
 
@@ -656,7 +656,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 vm.Points[index] = new PointModel(mousePos.GetPoint(), vm.Points[index].PointStatus);
                 // The marker is given the same instance that is now stored in Points, so later
                 // status changes act on the list entry.
-                drag.UpdatePointModel(vm.Points[index]);
+                drag.UpdatePointModel(vm.Points[index], PointType.FreePoint);
                 // Markers are centred on the point by offsetting half their width and height.
                 Canvas.SetLeft(drag, vm.Points[index].X - (drag.Width / 2));
                 Canvas.SetTop(drag, vm.Points[index].Y - (drag.Height / 2));
@@ -707,7 +707,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             #endregion
 
             vm.Points[index] = new PointModel(mousePos.GetPoint(), vm.Points[index].PointStatus);
-            preview.UpdatePointModel(vm.Points[index]);
+            preview.UpdatePointModel(vm.Points[index], PointType.FreePoint);
             Canvas.SetLeft(preview, vm.Points[index].X - (preview.Width / 2));
             Canvas.SetTop(preview, vm.Points[index].Y - (preview.Height / 2));
         }
