@@ -27,5 +27,7 @@ namespace VRFSelectionCanvas.Enum
         SSV,
         RefrigerantBlock,
         W_Block,
+        /// <summary>分歧管（菜单用，不区分种类）</summary>
+        Breach = 100,
     }
 }

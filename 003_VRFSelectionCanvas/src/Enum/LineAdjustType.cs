@@ -7,5 +7,7 @@ namespace VRFSelectionCanvas.Enum
     {
         Elbow_BaseMainPipe,
         Elbow_HorizontalVertical,
+        /// <summary>一般折线（保持原有的点）</summary>
+        一般折線 = 100,
     }
 }

@@ -29,6 +29,7 @@ using VRFSelectionCanvas;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
 using VRF_Selector;
+using VRF_Selector;
 
 namespace VRFSelector.View
 {
@@ -261,7 +262,7 @@ namespace VRFSelector.View
                 var outdoor = sender as DeviceVmOutdoor;
                 if (outdoor != null)
                 {
-                    vm.EditSystem(vm.m_VmOutdoor.LoadSystem(outdoor.m_SystemGuid));
+                    vm.EditSystem(vm.m_VmOutdoor.LoadSystem(outdoor.m_DeviceData.m_SysGuid));
                 }
             }
             else if (e.PropertyName == "m_DeviceData")
@@ -433,7 +434,7 @@ namespace VRFSelector.View
                             // Default.
                             if ((fn.TreeNodeType != TreeNodeType.UndeployedDevices) && (fn.TreeNodeType != TreeNodeType.FloorUndeployedDevices))
                             {
-                                if (vpipe.m_OutdoorFloorVerticalPipeType == OutdoorFloorVerticalPipeType.VReturn)
+                                if (vpipe.m_OutdoorFloorVerticalPipeType == OutdoorFloorVerticalPipeType.YES)
                                 {
                                     vpipeDevVM.m_IndoorOutdoorType = IndoorOutdoorType.IndoorPipeOutdoor;
                                 }
