@@ -765,8 +765,15 @@ namespace VRFSelector
                     try
                     {
                         string filename = openFileDialog.FileName;
-                        //解析AHU
-                        ahuFileParameterHelper.ReadAhuDataFile(filename);
+                        //解析AHU，导入为项目的 AHU KIT 室内机（第一个 AHU KIT 系列、第一个室内设计工况）
+                        var parameters = ahuFileParameterHelper.ReadAhuDataFile(filename);
+                        VmIndoor vmIndoor = new VmIndoor();
+                        vmIndoor.CurrentSelectIndoor.IduSeries = vmIndoor.IndoorUnitSeriesCollection.FirstOrDefault(item => item.IndoorSeriesType == VRFSelector.Model.IndoorSeriesTypeEnum.AhuKit);
+                        vmIndoor.SetIdrDgnCnd(vmIndoor.vmIdrDgnCnd.m_ObIdrDgnCnd.FirstOrDefault());
+                        for (int i = 0; i < parameters.Count; i++)
+                        {
+                            vmIndoor.AddAHUIndoorUnitCollection(false, i == parameters.Count - 1, parameters[i]);
+                        }
                     }
                     finally
                     {

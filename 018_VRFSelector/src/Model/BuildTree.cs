@@ -774,15 +774,14 @@ namespace VRFSelector.Model
     }
 
     /// <summary>
-    /// 系统节点
+    /// 系统节点（检查提示 m_Mes 来自 MessageNode）
     /// </summary>
-    public class SystemNode : BaseViewModel
+    public class SystemNode : MessageNode
     {
         private Guid systemGuid;
         private string name;
         private bool isSelected;
         private bool isExpanded;
-        private Mes mes = new Mes();
         private ObservableCollection<SystemFloorNode> floorList = new ObservableCollection<SystemFloorNode>();
 
         public SystemNode(VRFModel.Canvas.System system)
@@ -815,15 +814,6 @@ namespace VRFSelector.Model
         {
             get { return isExpanded; }
             set { UpdateProperty(ref isExpanded, value, "IsExpanded"); }
-        }
-
-        /// <summary>
-        /// 系统检查的提示信息
-        /// </summary>
-        public Mes m_Mes
-        {
-            get { return mes; }
-            set { UpdateProperty(ref mes, value, "m_Mes"); }
         }
 
         public ObservableCollection<SystemFloorNode> FloorList

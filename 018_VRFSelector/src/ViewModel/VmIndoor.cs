@@ -146,6 +146,25 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
+        /// Umatch/屋顶机：可配该外机类型、支持该电源、属于该室内机类型的系列（参数为空时不按该项筛选）
+        /// </summary>
+        public ObservableCollection<BaseIDUSeries> GetIndoorSeries(string outdoorType, string power, string indoorType)
+        {
+            ObservableCollection<BaseIDUSeries> result = new ObservableCollection<BaseIDUSeries>();
+            foreach (BaseIDUSeries series in IndoorUnitSeriesAllowCollection)
+            {
+                if (!string.IsNullOrEmpty(outdoorType) && series.OduType.ToString() != outdoorType)
+                    continue;
+                if (!string.IsNullOrEmpty(power) && series.PowerList.Count > 0 && !series.PowerList.Any(es => es.ToString() == power || es.ToString().Replace("/", "~") == power))
+                    continue;
+                if (!string.IsNullOrEmpty(indoorType) && series.IduType.ToString() != indoorType)
+                    continue;
+                result.Add(series);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// 可选系列：新建时为全部，编辑时只能在同一系列类型（普通/新风/AHU KIT）内改
         /// </summary>
         public void InitAllowCollectionIDUSerice(bool isEdit)
@@ -355,19 +374,16 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// 编辑已有室内机：当前室内机取该室内机的界面数据，手动选型时选中原型号
+        /// 编辑已有室内机（调用方已把它的界面数据放进 CurrentSelectIndoor）：手动选型的室内机选中原型号
         /// </summary>
         public void SetManualSelection(Guid iduGuid)
         {
             SystemIDU idu = GetSystemIDU(iduGuid);
-            if (idu == null) return;
-            BaseIndoor indoor = indoorLogic.GetBaseIndoor(idu);
-            CurrentSelectIndoor = indoor.IndoorModel;
-            CurrentSelectIndoor.Id = idu.m_GuidSelf;
-            if (CurrentSelectIndoor.IsManualSelection && idu.m_IDUInfo != null)
-            {
-                CurrentSelectIndoor.IndoorModel = new IndoorInfo { Id = idu.m_IDUInfo.m_GuidSelf, ModelName = idu.m_IDUInfo.m_strModelCustomer, SeriesFlag = idu.m_IDUInfo.m_strSeriesFlag };
-            }
+            if (idu == null || idu.m_IDUInfo == null || idu.m_IDUDgnContext == null || !idu.m_IDUDgnContext.m_IsManualSelected)
+                return;
+            CurrentSelectIndoor.IsManualSelection = true;
+            CurrentSelectIndoor.ModelName = idu.m_IDUInfo.m_strModelCustomer;
+            CurrentSelectIndoor.IndoorModel = new IndoorInfo { Id = idu.m_IDUInfo.m_GuidSelf, ModelName = idu.m_IDUInfo.m_strModelCustomer, SeriesFlag = idu.m_IDUInfo.m_strSeriesFlag };
         }
 
         /// <summary>

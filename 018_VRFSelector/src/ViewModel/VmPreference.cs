@@ -102,7 +102,7 @@ namespace VRFSelector.ViewModel
         {
             var list = isProject ? PipingDiaList : PipingDiaDBList;
             if (index < 0 || index >= list.Count) return;
-            list[index].m_IsEnabled = isAvailable && IsNeighbourAvailable(list, index);
+            list[index].m_IsEnabled = isAvailable && IsNeighbourAvailable(list, index) && index != list.Count - 1;
         }
 
         private static bool IsNeighbourAvailable(ObservableCollection<PipingDiaState> list, int index)

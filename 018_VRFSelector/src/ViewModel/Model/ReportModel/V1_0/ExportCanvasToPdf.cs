@@ -9,28 +9,21 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
     {
         public void ExportPdfFromCanvas(Canvas canvas)
         {
-            // Create a new PDF document
+            // The canvas is rendered to an image first (SaveCanvasToImage lays it out and trims
+            // it to the drawn parts), and the page takes the image's size.
+            string imagePath = System.IO.Path.Combine(AppDataPathHelper.GetDocumentCacheFolder(), "output.png");
+            VRFSelector.Common.PageCommon.SaveCanvasToImage(canvas, 96, imagePath);
+
             PdfSharp.Pdf.PdfDocument document = new PdfSharp.Pdf.PdfDocument();
-
-            // Create an empty page
             PdfSharp.Pdf.PdfPage page = document.AddPage();
-            // PDF page size is taken straight from the canvas's ActualWidth and ActualHeight,
-            // which are zero until the canvas has been laid out.
-            page.Width = canvas.ActualWidth;
-            page.Height = canvas.ActualHeight;
-
-            // Get an XGraphics object for drawing
-            PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page);
-
-            // Create a font
-            PdfSharp.Drawing.XFont font = new PdfSharp.Drawing.XFont("Verdana", 20, PdfSharp.Drawing.XFontStyleEx.BoldItalic);
-
-            // Draw the text
-            gfx.DrawString("Hello, World!", font, PdfSharp.Drawing.XBrushes.Black, new PdfSharp.Drawing.XRect(0, 0, page.Width, page.Height), PdfSharp.Drawing.XStringFormats.TopLeft);
-
-            foreach (var child in canvas.Children)
+            using (PdfSharp.Drawing.XImage image = PdfSharp.Drawing.XImage.FromFile(imagePath))
             {
-                ContentPresenter presenter = child as ContentPresenter;
+                page.Width = image.PointWidth;
+                page.Height = image.PointHeight;
+                using (PdfSharp.Drawing.XGraphics gfx = PdfSharp.Drawing.XGraphics.FromPdfPage(page))
+                {
+                    gfx.DrawImage(image, 0, 0, image.PointWidth, image.PointHeight);
+                }
             }
 
             // A fixed file name in the document cache folder, so each export overwrites the
