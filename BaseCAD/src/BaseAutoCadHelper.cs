@@ -32,7 +32,7 @@ namespace BaseCAD
         public virtual void ConnectLine(List<System.Drawing.Point> points, int colorIndex = 7) { }
         public virtual void ZoomExtents() { }
         public virtual void GetBlocksFromDwg(string DwgName, int times = 10) { }
-        public virtual object InsertBlock(Layer layer, double x, double y, string blockName, Dictionary<string, string> attributesDic, double scaleX = 1, double scaleY = 1, double scaleZ = 1, double rotation = 0) { return null; }
+        public virtual object InsertBlock(Layer layer, double x, double y, string blockName, Dictionary<string, string> attributesDic = null, double scaleX = 1, double scaleY = 1, double scaleZ = 1, double rotation = 0) { return null; }
         public virtual object[] Explode(object obj) { return null; }
         public virtual void AddBlocksFromDwg(double x, double y, string DwgName) { }
         public virtual void Dispose() { }
