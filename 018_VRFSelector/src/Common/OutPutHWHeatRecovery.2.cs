@@ -131,11 +131,11 @@ namespace VRFSelector.Common
                         // An indoor unit reached through a combined branch whose upstream is a
                         // BU-type 4- or 8-port converter uses the same stacked layout as one
                         // connected to that converter directly.
-                        if (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.BranchCombined)
+                        if (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.BranchYCombined)
                         {
                             var CombinedOut = pIDU.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
                             var CombinedConvertOut = CombinedOut.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
-                            if (CombinedConvertOut.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU && (CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8))
+                            if (CombinedConvertOut.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel && (CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8))
                             {
                                 CvertOutDu = true;
                             }
@@ -145,7 +145,7 @@ namespace VRFSelector.Common
                         // Stacked layout: the header goes at the origin and the parameter frame
                         // goes 50 units lower (PARALIST1). In the else branch the frame is placed
                         // 50 units to the right instead (PARALIST).
-                        if ((temp != null && temp.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU && (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8)) | CvertOutDu)
+                        if ((temp != null && temp.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel && (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8)) | CvertOutDu)
                         {
                             //当内机后面带有 换向阀时 的绘制
                             //绘制IDU 的图头部分
@@ -176,7 +176,7 @@ namespace VRFSelector.Common
                         break;
                     // A branch head draws nothing and does not recurse, so nothing below it
                     // appears in this drawing.
-                    case VRFProject.Piping.Enum.DevType.BranchHead:
+                    case VRFProject.Piping.Enum.DevType.ODU:
                         #region BranchHead
                         break;
                         #endregion
@@ -276,12 +276,12 @@ namespace VRFSelector.Common
                         break;
                     // A Z branch draws nothing and does not recurse, so devices below it are not
                     // drawn here.
-                    case VRFProject.Piping.Enum.DevType.BranchZ:
+                    case VRFProject.Piping.Enum.DevType.BranchA:
                         #region BranchZ
 
                         break;
                         #endregion
-                    case VRFProject.Piping.Enum.DevType.BranchCombined:
+                    case VRFProject.Piping.Enum.DevType.BranchYCombined:
                         #region BranchCombined
                         var BranchCombined = baseConnDev as VRFProject.Piping.PipingComponent.BranchCombined;
 
@@ -335,7 +335,7 @@ namespace VRFSelector.Common
                         // The BU converter draws one block and continues right along its only
                         // port. The else branch also labels the series pipe, m_Pipe_Next, and then
                         // draws the next converter in the series after the port subtree.
-                        if (ModeCvert1.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU)
+                        if (ModeCvert1.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
                         {
                             //绘制换向阀的名称
                             if (!collkeyValuepair.ContainsKey("NAME"))
@@ -429,7 +429,7 @@ namespace VRFSelector.Common
                         collkeyValuepair.Clear();
                         // BU converter with two ports: port 1 on the block's row and port 2 one
                         // row lower.
-                        if (ModeCvert2.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU)
+                        if (ModeCvert2.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
                         {
                             //绘制换向阀的名称
                             if (!collkeyValuepair.ContainsKey("NAME"))
@@ -441,7 +441,7 @@ namespace VRFSelector.Common
                             // The port labels are written only when the port does not lead into a
                             // combined branch. Otherwise the combined branch's own block carries
                             // the pipe labels.
-                            if (ModeCvert2.m_Pipe1.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchCombined)
+                            if (ModeCvert2.m_Pipe1.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchYCombined)
                             {
                                 if (!collkeyValuepair.ContainsKey("QGYG1"))
                                 {
@@ -489,7 +489,7 @@ namespace VRFSelector.Common
                                 //递归绘制管路
                                 DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, ModeCvert2.m_Pipe1.m_NextDev, drawPoint);
                             }
-                            if (ModeCvert2.m_Pipe2.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchCombined)
+                            if (ModeCvert2.m_Pipe2.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchYCombined)
                             {
                                 // Adds only if the combined-branch path above has not already
                                 // filled this key with an empty string.
@@ -577,7 +577,7 @@ namespace VRFSelector.Common
                                 collkeyValuepair.Add("NAME", string.IsNullOrWhiteSpace(ModeCvert2.m_ModeConverter.m_ModeCvertModelCustomer) ? "" : $"{ModeCvert2.m_DevName}:{ModeCvert2.m_ModeConverter.m_ModeCvertModelCustomer}");
                             }
 
-                            if (ModeCvert2.m_Pipe1.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchCombined)
+                            if (ModeCvert2.m_Pipe1.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchYCombined)
                             {
                                 if (!collkeyValuepair.ContainsKey("QGYG1"))
                                 {
@@ -619,7 +619,7 @@ namespace VRFSelector.Common
                                 //递归绘制管路
                                 DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, ModeCvert2.m_Pipe1.m_NextDev, drawPoint);
                             }
-                            if (ModeCvert2.m_Pipe2.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchCombined)
+                            if (ModeCvert2.m_Pipe2.m_NextDev.m_DevType != VRFProject.Piping.Enum.DevType.BranchYCombined)
                             {
                                 if (!collkeyValuepair.ContainsKey("QGYG2"))
                                 {
@@ -732,7 +732,7 @@ namespace VRFSelector.Common
                         collkeyValuepair.Clear();
                         // BU converters spread their ports horizontally. SC converters stack them
                         // vertically and continue the series to the next converter.
-                        if (ModeCvert4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU)
+                        if (ModeCvert4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
                         {
                             //绘制换向阀的名称
                             if (!collkeyValuepair.ContainsKey("NAME"))
@@ -989,7 +989,7 @@ namespace VRFSelector.Common
                         #region ModeCvert8
                         var ModeCvert8 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert8;
                         collkeyValuepair.Clear();
-                        if (ModeCvert8.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.BU)
+                        if (ModeCvert8.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
                         {
                             //绘制换向阀的名称
                             if (!collkeyValuepair.ContainsKey("NAME"))
@@ -1455,18 +1455,18 @@ namespace VRFSelector.Common
                         // recursion below still run.
                         switch (HRGenerator.m_UpstreamDev.m_DevType)
                         {
-                            case VRFProject.Piping.Enum.DevType.NONE:
+                            case VRFProject.Piping.Enum.DevType.MainPipe:
                                 break;
                             case VRFProject.Piping.Enum.DevType.IDU:
                                 break;
-                            case VRFProject.Piping.Enum.DevType.BranchHead:
+                            case VRFProject.Piping.Enum.DevType.ODU:
                                 break;
                             case VRFProject.Piping.Enum.DevType.BranchY:
-                            case VRFProject.Piping.Enum.DevType.BranchZ:
+                            case VRFProject.Piping.Enum.DevType.BranchA:
                                 obj = cad.InsertBlock(BaseCAD.Layer.Layer0, drawPoint.X, drawPoint.Y, "GENERATOR2", collkeyValuepair);
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
-                            case VRFProject.Piping.Enum.DevType.BranchCombined:
+                            case VRFProject.Piping.Enum.DevType.BranchYCombined:
                                 var BranchCombined_ = HRGenerator.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
                                 // Both sides insert the same block, so a generator under a
                                 // combined branch gets GENERATOR2 whatever feeds that branch.
@@ -1501,15 +1501,15 @@ namespace VRFSelector.Common
                                 break;
                             case VRFProject.Piping.Enum.DevType.HeatingRoom:
                                 break;
-                            case VRFProject.Piping.Enum.DevType.HeatPump:
+                            case VRFProject.Piping.Enum.DevType.Generator:
                                 break;
-                            case VRFProject.Piping.Enum.DevType.Boiler:
+                            case VRFProject.Piping.Enum.DevType.Translator:
                                 break;
-                            case VRFProject.Piping.Enum.DevType.WetDulb:
+                            case VRFProject.Piping.Enum.DevType.GeneratorBranch:
                                 break;
                             case VRFProject.Piping.Enum.DevType.SanTong:
                                 break;
-                            case VRFProject.Piping.Enum.DevType.POOL:
+                            case VRFProject.Piping.Enum.DevType.XDev:
                                 break;
                         }
 
@@ -1537,7 +1537,7 @@ namespace VRFSelector.Common
                         #endregion
                         break;
                     // Draws nothing and does not recurse.
-                    case VRFProject.Piping.Enum.DevType.WetDulb:
+                    case VRFProject.Piping.Enum.DevType.GeneratorBranch:
                         #region WetDulb
 
                         break;
@@ -1621,7 +1621,7 @@ namespace VRFSelector.Common
                         #endregion
                         break;
                     // A pool draws nothing and does not recurse.
-                    case VRFProject.Piping.Enum.DevType.POOL:
+                    case VRFProject.Piping.Enum.DevType.XDev:
                         #region POOL
 
                         break;

@@ -43,27 +43,27 @@ namespace VRFSelector.Common
                 SanTong santong;
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.InnerDev:
+                    case DevType.IDU:
                         // An indoor unit's width depends on the device feeding it. Only a Branch_Y
                         // upstream reserves 50. Upstream types not listed add nothing.
                         switch (baseConnDev.m_UpstreamDev.m_DevType)
                         {
-                            case DevType.InnerDev:
-                            case DevType.CPipe:
+                            case DevType.IDU:
+                            case DevType.BranchT4:
                                 break;
                             case DevType.BranchY:
                                 width += 50;
                                 break;
-                            case DevType.Branch_Combined:
-                            case DevType.Branch_CH_REC:
+                            case DevType.BranchYCombined:
+                            case DevType.WaterTank:
                             case DevType.ModeCvert1:
                             case DevType.ModeCvert2:
                             case DevType.ModeCvert4:
                             case DevType.ModeCvert8:
                             case DevType.HRGenerator:
                             case DevType.SanTong:
-                            case DevType.Branch_BS_REC:
-                            case DevType.Oil_Bal_Small:
+                            case DevType.HeatingRoom:
+                            case DevType.XDev:
                                 break;
                         }
                         break;
@@ -77,7 +77,7 @@ namespace VRFSelector.Common
                         // example, children of 50 and 150 give 250.
                         width += width1 > width2 ? width1 : width2;
                         break;
-                    case DevType.Branch_Combined:
+                    case DevType.BranchYCombined:
                         BranchCombined branchCombined;
                         branchCombined = (BranchCombined)baseConnDev;
                         // A combined branch adds no width of its own, only that of the device it
@@ -98,11 +98,11 @@ namespace VRFSelector.Common
                         width2 = CalculatePipingWidth_HeatRec(santong.m_WaterPipe2.m_NextDev, 0);
                         width += width1 > width2 ? width1 : width2;
                         break;
-                    case DevType.Branch_CH_REC:
-                    case DevType.Branch_BS_REC:
+                    case DevType.WaterTank:
+                    case DevType.HeatingRoom:
                         width += 50;
                         break;
-                    case DevType.Oil_Bal_Small:
+                    case DevType.XDev:
                         break;
                 }
                 return width;
@@ -150,26 +150,26 @@ namespace VRFSelector.Common
 
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.InnerDev:
+                    case DevType.IDU:
                         switch (baseConnDev.m_UpstreamDev.m_DevType)
                         {
-                            case DevType.InnerDev:
-                            case DevType.OutDev:
+                            case DevType.IDU:
+                            case DevType.ODU:
                                 break;
                             case DevType.BranchY:
                                 height += 50;
                                 break;
-                            case DevType.CPipe:
+                            case DevType.BranchT4:
                                 break;
-                            case DevType.DisCharge_Y:
+                            case DevType.BranchT8:
                                 break;
-                            case DevType.Branch_Combined:
+                            case DevType.BranchYCombined:
                                 height += 100;
                                 break;
 
                             case DevType.ModeCvert1:
                                 ModeCvert1 modeCvert11 = (ModeCvert1)baseConnDev.m_UpstreamDev;
-                                if (modeCvert11.m_ModeCvertType == ModeCvertType.Head_H)
+                                if (modeCvert11.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
                                     height += 50;
                                 }
@@ -181,7 +181,7 @@ namespace VRFSelector.Common
                                 break;
                             case DevType.ModeCvert2:
                                 ModeCvert2 modeCvert21 = (ModeCvert2)baseConnDev.m_UpstreamDev;
-                                if (modeCvert21.m_ModeCvertType == ModeCvertType.Head_H)
+                                if (modeCvert21.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
                                     height += 50;
                                 }
@@ -197,7 +197,7 @@ namespace VRFSelector.Common
                                 // outlets reserves 150 when less than 150 is laid out so far,
                                 // otherwise 100. This assigns rather than adds, so the 50 for a
                                 // Branch_Y upstream does not apply here.
-                                if (modeCvert41.m_ModeCvertType == ModeCvertType.Head_H)
+                                if (modeCvert41.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
                                     if (preHeight < 150)
                                     {
@@ -216,7 +216,7 @@ namespace VRFSelector.Common
                                 break;
                             case DevType.ModeCvert8:
                                 ModeCvert8 modeCvert81 = (ModeCvert8)baseConnDev.m_UpstreamDev;
-                                if (modeCvert81.m_ModeCvertType == ModeCvertType.Head_H)
+                                if (modeCvert81.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
                                     if (preHeight < 150)
                                     {
@@ -233,10 +233,10 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.Branch_CH_REC:
+                            case DevType.WaterTank:
                                 height += 100;
                                 break;
-                            case DevType.Branch_BS_REC:
+                            case DevType.HeatingRoom:
                                 height += 100;
                                 break;
                             case DevType.HRGenerator:
@@ -248,8 +248,8 @@ namespace VRFSelector.Common
                                 height += height1 <= 100 ? 100 : height1;
                                 break;
 
-                            case DevType.Branch_HeatRecovery:
-                            case DevType.High_Pressure_Oil_Balance_Pipe:
+                            case DevType.Generator:
+                            case DevType.Translator:
                                 break;
                             case DevType.SanTong:
                                 // As in the generator case, this casts the current device rather
@@ -263,11 +263,11 @@ namespace VRFSelector.Common
                                 // branches give 50.
                                 height += upSanTongHeight <= 50 ? 50 : upSanTongHeight;
                                 break;
-                            case DevType.Oil_Bal_Small:
+                            case DevType.XDev:
                                 break;
                         }
                         break;
-                    case DevType.OutDev:
+                    case DevType.ODU:
                         break;
                     case DevType.BranchY:
                         branchY = (BranchY)baseConnDev;
@@ -278,13 +278,13 @@ namespace VRFSelector.Common
                         height += CalculatePipingHeight_HeatRec(branchY.m_Pipe1.m_NextDev, height);
                         height += CalculatePipingHeight_HeatRec(branchY.m_Pipe2.m_NextDev, height);
                         break;
-                    case DevType.CPipe:
+                    case DevType.BranchT4:
                         height += 200;
                         break;
-                    case DevType.DisCharge_Y:
+                    case DevType.BranchT8:
                         height += 200;
                         break;
-                    case DevType.Branch_Combined:
+                    case DevType.BranchYCombined:
                         branchCombined = (BranchCombined)baseConnDev;
                         switch (baseConnDev.m_UpstreamDev.m_DevType)
                         {
@@ -302,7 +302,7 @@ namespace VRFSelector.Common
                             case DevType.ModeCvert8:
                                 height += 50;
                                 height += CalculatePipingHeight_HeatRec(branchCombined.m_ToIDU.m_NextDev, height);
-                                if (branchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.InnerDev)
+                                if (branchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.IDU)
                                 {
                                     // Under a 4- or 8-outlet converter, a combined branch feeding
                                     // an indoor unit contributes 0 when its total (50 plus the
@@ -321,7 +321,7 @@ namespace VRFSelector.Common
                     case DevType.ModeCvert1:
                         modeCvert1 = (ModeCvert1)baseConnDev;
                         height += CalculatePipingHeight_HeatRec(modeCvert1.m_Pipe1.m_NextDev);
-                        if (modeCvert1.m_ModeCvertType == ModeCvertType.Tail_R)
+                        if (modeCvert1.m_ModeCvertType == ModeCvertType.Series)
                         {
                             height += CalculatePipingHeight_HeatRec(modeCvert1.m_Pipe_Next.m_NextDev);
                         }
@@ -329,7 +329,7 @@ namespace VRFSelector.Common
                         break;
                     case DevType.ModeCvert2:
                         modeCvert2 = (ModeCvert2)baseConnDev;
-                        if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.Branch_Combined)
+                        if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
                             height += CalculatePipingHeight_HeatRec(modeCvert2.m_Pipe1.m_NextDev);
                         }
@@ -341,7 +341,7 @@ namespace VRFSelector.Common
 
                         // For Tail_R this adds m_Pipe2 a second time when m_Pipe1 does not lead to
                         // a combined branch, and then the continuation on m_Pipe_Next.
-                        if (modeCvert2.m_ModeCvertType == ModeCvertType.Tail_R)
+                        if (modeCvert2.m_ModeCvertType == ModeCvertType.Series)
                         {
                             height += CalculatePipingHeight_HeatRec(modeCvert2.m_Pipe2.m_NextDev);
                             height += CalculatePipingHeight_HeatRec(modeCvert2.m_Pipe_Next.m_NextDev);
@@ -354,7 +354,7 @@ namespace VRFSelector.Common
                         // sizes only its last outlet plus whatever continues after it on
                         // m_Pipe_Next. The other form sums every outlet through
                         // CalculateModeCvertPipe and adds 50.
-                        if (modeCvert4.m_ModeCvertType == ModeCvertType.Tail_R)
+                        if (modeCvert4.m_ModeCvertType == ModeCvertType.Series)
                         {
                             height += 150;
                             height += CalculatePipingHeight_HeatRec(modeCvert4.m_Pipe4.m_NextDev);
@@ -383,7 +383,7 @@ namespace VRFSelector.Common
                         break;
                     case DevType.ModeCvert8:
                         modeCvert8 = (ModeCvert8)baseConnDev;
-                        if (modeCvert8.m_ModeCvertType == ModeCvertType.Tail_R)
+                        if (modeCvert8.m_ModeCvertType == ModeCvertType.Series)
                         {
                             // The 8-outlet Tail_R form uses a fixed 350 for its body, then the
                             // last outlet and the continuation.
@@ -417,10 +417,10 @@ namespace VRFSelector.Common
                         }
 
                         break;
-                    case DevType.Branch_CH_REC:
+                    case DevType.WaterTank:
                         height += 100;
                         break;
-                    case DevType.Branch_BS_REC:
+                    case DevType.HeatingRoom:
                         height += 100;
                         break;
                     case DevType.HRGenerator:
@@ -431,8 +431,8 @@ namespace VRFSelector.Common
                         // 250 gives 250.
                         height += height1 <= 100 ? 100 : height1;
                         break;
-                    case DevType.Branch_HeatRecovery:
-                    case DevType.High_Pressure_Oil_Balance_Pipe:
+                    case DevType.Generator:
+                    case DevType.Translator:
                         break;
                     case DevType.SanTong:
                         santong = (SanTong)baseConnDev;
@@ -441,7 +441,7 @@ namespace VRFSelector.Common
                         curSanTongHeight += CalculatePipingHeight_HeatRec(santong.m_WaterPipe2.m_NextDev);
                         height += curSanTongHeight <= 50 ? 50 : curSanTongHeight;
                         break;
-                    case DevType.Oil_Bal_Small:
+                    case DevType.XDev:
                         height += 50;
                         break;
                 }
@@ -464,7 +464,7 @@ namespace VRFSelector.Common
             int cupeNum)
         {
             int height = 0;
-            if (cuPipe.m_NextDev.m_DevType == DevType.Branch_Combined)
+            if (cuPipe.m_NextDev.m_DevType == DevType.BranchYCombined)
             {
                 BranchCombined branch_Combined = (BranchCombined)cuPipe.m_NextDev;
                 if (branch_Combined.m_ToIDU.m_NextDev.m_DevType == DevType.HRGenerator)
@@ -552,12 +552,12 @@ namespace VRFSelector.Common
             else
             {
                 // A small oil-balance device on an outlet adds no height here.
-                if (cuPipe.m_NextDev.m_DevType != DevType.Oil_Bal_Small)
+                if (cuPipe.m_NextDev.m_DevType != DevType.XDev)
                 {
                     height += CalculatePipingHeight_HeatRec(cuPipe.m_NextDev, preHeight);
                     // An indoor unit whose height does not exceed the running height already
                     // reached adds 0. This keeps units sharing a row from being stacked.
-                    if (cuPipe.m_NextDev.m_DevType == DevType.InnerDev)
+                    if (cuPipe.m_NextDev.m_DevType == DevType.IDU)
                     {
                         if (height <= preHeight)
                         {

@@ -31,14 +31,14 @@ namespace VRFSelector.Common
                 BaseModeCvert curretnModeCovert = curretnCupipe.m_NextDev.m_UpstreamDev as BaseModeCvert;             //当前管段之前的模块分歧管
                 // In the Besser layout, runs go downward in Y (steps of -50). The other layout
                 // steps rightward in X (+50).
-                if (curretnModeCovert.m_ModeCvertType == ModeCvertType.Besser)
+                if (curretnModeCovert.m_ModeCvertType == ModeCvertType.Parallel)
                 {
-                    if (curretnCupipe.m_NextDev.m_DevType == DevType.HeadPiece)            //如果当前管段的下一设备是集管
+                    if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchT4)            //如果当前管段的下一设备是集管
                     {
                         // A header piece here adds nothing to the height and draws nothing.
                         return height;
                     }
-                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchCombined)    //如果当前管段的下一个设备是组合分歧管
+                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)    //如果当前管段的下一个设备是组合分歧管
                     {
                         BranchCombined curretnBranchCombined = curretnCupipe.m_NextDev as BranchCombined;
 
@@ -51,7 +51,7 @@ namespace VRFSelector.Common
 
                         else
                         {
-                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchCombined) //如果前一个设备是组合分歧管
+                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchYCombined) //如果前一个设备是组合分歧管
                             {
                                 BranchCombined preBranchCombined = preCupipe.m_NextDev as BranchCombined;
 
@@ -73,7 +73,7 @@ namespace VRFSelector.Common
                                     // A directly attached indoor unit takes the larger of the two
                                     // heights instead of adding them, because it stacks beside the
                                     // existing run rather than below it.
-                                    if (curretnBranchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.Indoor1)  //如果下一个设备是室内机
+                                    if (curretnBranchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.IDU)  //如果下一个设备是室内机
                                     {
                                         tempPoint.Y -= 50;
                                         DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, curretnBranchCombined.m_ToIDU.m_NextDev, tempPoint);
@@ -128,7 +128,7 @@ namespace VRFSelector.Common
                     }
                     else     //如果当前管段的下一个设备不是集管和靠下一个设备
                     {
-                        if (curretnCupipe.m_NextDev.m_DevType == DevType.Indoor1)   //如果下一个设备是室内机
+                        if (curretnCupipe.m_NextDev.m_DevType == DevType.IDU)   //如果下一个设备是室内机
                         {
                             object blkID = cad.InsertBlock(Layer.Equipment, tempPoint.X, tempPoint.Y, "LINE1");
                             cad.SetEntityColor(blkID, (int)Layer.Equipment);
@@ -173,14 +173,14 @@ namespace VRFSelector.Common
                 }
                 else         //如果是富士模块分歧管
                 {
-                    if (curretnCupipe.m_NextDev.m_DevType == DevType.HeadPiece)            //如果当前管段的下一设备是集管
+                    if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchT4)            //如果当前管段的下一设备是集管
                     {
                         // In this layout, a header piece adds its own subtree height even though
                         // nothing is drawn here.
                         height += CalculatePipingHeight_HeatRec(curretnCupipe.m_NextDev);
                         return height;
                     }
-                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchCombined)    //如果当前管段的下一个设备是组合分歧管
+                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)    //如果当前管段的下一个设备是组合分歧管
                     {
                         BranchCombined curretnBranchCombined = curretnCupipe.m_NextDev as BranchCombined;
 
@@ -191,7 +191,7 @@ namespace VRFSelector.Common
 
                         else
                         {
-                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchCombined) //如果前一个设备是组合分歧管
+                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchYCombined) //如果前一个设备是组合分歧管
                             {
                                 BranchCombined preBranchCombined = preCupipe.m_NextDev as BranchCombined;
 
@@ -205,7 +205,7 @@ namespace VRFSelector.Common
                                     object blkID = cad.InsertBlock(Layer.Equipment, tempPoint.X, tempPoint.Y, "BRANCHCOMBINED1", blockPara1);
                                     cad.SetEntityColor(blkID, (int)Layer.Equipment);
 
-                                    if (curretnBranchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.Indoor1) //如果下一个设备是室内机
+                                    if (curretnBranchCombined.m_ToIDU.m_NextDev.m_DevType == DevType.IDU) //如果下一个设备是室内机
                                     {
                                         // Horizontal layout: the indoor unit is placed 50 to the
                                         // right with no vertical riser.
@@ -235,7 +235,7 @@ namespace VRFSelector.Common
                     }
                     else     //如果当前管段的下一个设备不是集管和靠下一个设备
                     {
-                        if (curretnCupipe.m_NextDev.m_DevType == DevType.Indoor1)      //如果下一个设备是室内机
+                        if (curretnCupipe.m_NextDev.m_DevType == DevType.IDU)      //如果下一个设备是室内机
                         {
                             object blkID = cad.InsertBlock(Layer.Equipment, tempPoint.X, tempPoint.Y, "LINE");
                             cad.SetEntityColor(blkID, (int)Layer.Equipment);

@@ -90,7 +90,7 @@ namespace VRFSelector.Common
 						// This case and the ModeCvertCool3Hot1 and ModeCvertCool7Hot1 cases put
 						// the converter's own D1D2 under "IND". ModeCvertCool1Hot1 uses "D"
 						// instead, so the key has to match the attribute tag in each block.
-						case DevType.ModeCvertCool:
+						case DevType.ModeCvert1:
 							if (!attributes.ContainsKey("MODEL"))
 							{
 								attributes.Add("MODEL", string.IsNullOrWhiteSpace(w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer) ? "" : w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer);
@@ -141,7 +141,7 @@ namespace VRFSelector.Common
 								cursor.Y -= 150;
 							}
 							break;
-						case DevType.ModeCvertCool1Hot1:
+						case DevType.ModeCvert2:
 							if (!attributes.ContainsKey("MODEL"))
 							{
 								attributes.Add("MODEL", string.IsNullOrWhiteSpace(w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer) ? "" : w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer);
@@ -189,7 +189,7 @@ namespace VRFSelector.Common
 								cursor.Y -= 200;
 							}
 							break;
-						case DevType.ModeCvertCool3Hot1:
+						case DevType.ModeCvert4:
 							if (!attributes.ContainsKey("MODEL"))
 							{
 								attributes.Add("MODEL", string.IsNullOrWhiteSpace(w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer) ? "" : w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer);
@@ -244,7 +244,7 @@ namespace VRFSelector.Common
 								cursor.Y -= 250;
 							}
 							break;
-						case DevType.ModeCvertCool7Hot1:
+						case DevType.ModeCvert8:
 							if (!attributes.ContainsKey("MODEL"))
 							{
 								attributes.Add("MODEL", string.IsNullOrWhiteSpace(w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer) ? "" : w_ModeCvert.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer);

@@ -178,9 +178,9 @@ namespace VRFSelector.Common
 
                 switch (device.m_DevType)
                 {
-                    case DevType.Unknow:
+                    case DevType.XDev:
                         break;
-                    case DevType.P_ODU:
+                    case DevType.ODU:
                         //1.2
                         P_ODU odu = device as P_ODU;
 
@@ -266,7 +266,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(newEntity, 0);
 
                         //1.2.5
-                        if (branchY.m_Pipe2.m_NextDev.m_DevType == DevType.P_ODU)
+                        if (branchY.m_Pipe2.m_NextDev.m_DevType == DevType.ODU)
                         {
                             currentPoint.X +=50;
                             dicAttFlag.Clear();
@@ -290,31 +290,31 @@ namespace VRFSelector.Common
                         // Every device type other than an outdoor unit or a branch joint draws
                         // nothing, which ends the walk on that path.
                         break;
-                    case DevType.Hybrid_IDU:
+                    case DevType.BranchA:
                         break;
-                    case DevType.Y_HeatRecycle_IDU:
+                    case DevType.BranchT4:
                         break;
-                    case DevType.XGL_HeatRecycle_IDU:
+                    case DevType.BranchT8:
                         break;
-                    case DevType.Merge:
+                    case DevType.BranchYCombined:
                         break;
-                    case DevType.GxMerge:
+                    case DevType.ModeCvert1:
                         break;
-                    case DevType.BranchS:
+                    case DevType.ModeCvert2:
                         break;
-                    case DevType.BranchC:
+                    case DevType.ModeCvert4:
                         break;
-                    case DevType.BranchE:
+                    case DevType.ModeCvert8:
                         break;
-                    case DevType.SpeedBox:
+                    case DevType.WaterTank:
                         break;
-                    case DevType.SpeedBoxY:
+                    case DevType.HeatingRoom:
                         break;
-                    case DevType.BranchC_2:
+                    case DevType.Generator:
                         break;
-                    case DevType.HRC_OneToOne:
+                    case DevType.Translator:
                         break;
-                    case DevType.HR_Preconditions_ODU:
+                    case DevType.GeneratorBranch:
                         break;
                     default:
                         break;

@@ -251,10 +251,10 @@ namespace VRFSelector.Common
                 Dictionary<string, string> odu = new Dictionary<string, string>();
 
                 // Reads device.m_UpstreamDev.m_DevType, so the upstream device must be set.
-                // DevType.Null marks the root, which gets a leading LINE stub.
+                // DevType.MainPipe marks the root, which gets a leading LINE stub.
                 switch (device.m_UpstreamDev.m_DevType)
                 {
-                    case DevType.Null:
+                    case DevType.MainPipe:
                         oEntityId = cad.InsertBlock(Layer.Piping, paramPoint.X, paramPoint.Y, "LINE", odu);
                         cad.SetEntityColor(oEntityId, 0);
                         break;
@@ -266,12 +266,12 @@ namespace VRFSelector.Common
                 {
                     case DevType.IDU:
                         break;
-                    case DevType.P_ODU:
+                    case DevType.ODU:
                         #region 室外机单元
                         P_ODU odu_Up = device as P_ODU;
                         // Only the root outdoor unit gets the POLYL connector here; units behind a
                         // BranchY get theirs from the branch case.
-                        if (odu_Up.m_UpstreamDev.m_DevType == DevType.Null)
+                        if (odu_Up.m_UpstreamDev.m_DevType == DevType.MainPipe)
                         {
                             paramPoint.X += 50;
                             odu = new Dictionary<string, string>();
@@ -341,7 +341,7 @@ namespace VRFSelector.Common
                         // When Pipe2 leads to an outdoor unit, POLYL is drawn at +200 and the unit
                         // is drawn from there. Any other device is drawn from +150 with no
                         // connector.
-                        if (pipingBranchY.m_Pipe2.m_NextDev.m_DevType == DevType.P_ODU)
+                        if (pipingBranchY.m_Pipe2.m_NextDev.m_DevType == DevType.ODU)
                         {
                             paramPoint.X += 50;
                             odu = new Dictionary<string, string>();                            
@@ -374,23 +374,23 @@ namespace VRFSelector.Common
                         break;
                     case DevType.BranchT4:
                         break;
-                    case DevType.P_POWER:
+                    case DevType.P_KIT:
                         break;
-                    case DevType.P_CombineKIT:
+                    case DevType.CombineKIT:
                         break;
-                    case DevType.P_IDU:
+                    case DevType.AHUKIT:
                         break;
-                    case DevType.BranchYT:
+                    case DevType.BranchA:
                         break;
                     case DevType.BranchYCombinedKIT:
                         break;
-                    case DevType.BranchTCombinedKIT:
+                    case DevType.BranchYCombined:
                         break;
-                    case DevType.BranchYY:
+                    case DevType.SanTong:
                         break;
-                    case DevType.BranchYYT:
+                    case DevType.HRGenerator:
                         break;
-                    case DevType.BranchYYY:
+                    case DevType.P_HRGenerator:
                         break;
                     default:
                         break;
@@ -433,15 +433,15 @@ namespace VRFSelector.Common
 
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.Empty:
+                    case DevType.XDev:
                         attributeDic = new Dictionary<string, string>();
                         oEntityId = cad.InsertBlock(Layer.Piping, paramPoint.X, paramPoint.Y, "LINE", attributeDic);
                         cad.SetEntityColor(oEntityId, 0);
                         break;
-                    case DevType.P_CombineKIT:
+                    case DevType.CombineKIT:
                         #region "KIT"
 
-                        // A direct cast, so a P_CombineKIT type code on an object of another class
+                        // A direct cast, so a CombineKIT type code on an object of another class
                         // throws InvalidCastException here.
                         P_CombineKIT combineKIT = (P_CombineKIT)baseConnDev;
                         int combineKITCount = combineKIT.KIT_List.Count; 
@@ -618,7 +618,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(oEntityId, 0);
                         #endregion
                         break;
-                    case DevType.P_ODU:
+                    case DevType.ODU:
                         break;
                     case DevType.BranchYCombinedKIT:
                         #region "Y型分支带KIT"
@@ -845,17 +845,17 @@ namespace VRFSelector.Common
 
                         #endregion
                         break;
-                    case DevType.P_POWER:
+                    case DevType.P_KIT:
                         break;
-                    case DevType.BranchTCombinedKIT:
+                    case DevType.BranchYCombined:
                         break;
-                    case DevType.BranchYT:
+                    case DevType.BranchA:
                         break;
-                    case DevType.BranchYY:
+                    case DevType.SanTong:
                         break;
-                    case DevType.BranchYYT:
+                    case DevType.HRGenerator:
                         break;
-                    case DevType.BranchYYY:
+                    case DevType.P_HRGenerator:
                         break;
                     default:
                         break;
@@ -871,7 +871,7 @@ namespace VRFSelector.Common
         #region 计算高度
         /// <summary>
         /// Returns how far down a subtree reaches below its branch point. BranchY adds both of its
-        /// outlets, IDU and Empty count 50, T4 and T8 count 200, and every other type counts 0. For
+        /// outlets, IDU and XDev count 50, T4 and T8 count 200, and every other type counts 0. For
         /// example, BranchY(IDU, BranchY(IDU, IDU)) gives 50 + (50 + 50) = 150. The callers use
         /// this value to push the Pipe2 outlet below the whole Pipe1 subtree, so any change here
         /// moves every later branch on the indoor row.
@@ -884,14 +884,14 @@ namespace VRFSelector.Common
 
                 switch (baseConnDev.m_DevType)
                 {
-                    // IDU has no body of its own and falls through to the Empty case, so both add
+                    // IDU has no body of its own and falls through to the XDev case, so both add
                     // 50.
                     case DevType.IDU:
 
-                    case DevType.Empty:
+                    case DevType.XDev:
                         height += 50;
                         break;
-                    case DevType.P_ODU:
+                    case DevType.ODU:
                         break;
                     case DevType.BranchY:
                         BranchY branchY = baseConnDev as BranchY;
@@ -906,9 +906,9 @@ namespace VRFSelector.Common
                     case DevType.BranchT4:
                         height += 200;
                         break;
-                    case DevType.P_POWER:
+                    case DevType.P_KIT:
                         break;
-                    case DevType.P_IDU:
+                    case DevType.AHUKIT:
                         break;
                     default:
                         break;

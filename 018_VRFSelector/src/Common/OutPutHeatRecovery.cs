@@ -285,33 +285,33 @@ namespace VRFSelector.Common
                         tempPoint.X += 50;
                         DrawPipingXOutdoor_HeatRec_RecursiveFunction(pipingRecSys, tempBranchY.m_Pipe1.m_NextDev, tempPoint);
                         break;
+                    case DevType.BranchT4:
+                        break;
+                    case DevType.BranchT8:
+                        break;
+                    case DevType.BranchYCombined:
+                        break;
                     case DevType.ModeCvert1:
                         break;
                     case DevType.ModeCvert2:
                         break;
-                    case DevType.BranchCombined:
+                    case DevType.ModeCvert4:
                         break;
-                    case DevType.ModeCvert1SC:
+                    case DevType.ModeCvert8:
                         break;
-                    case DevType.ModeCvert2SC:
+                    case DevType.WaterTank:
                         break;
-                    case DevType.ModeCvert4SC:
+                    case DevType.HeatingRoom:
                         break;
-                    case DevType.ModeCvert8SC:
+                    case DevType.Generator:
                         break;
-                    case DevType.TerminalCoupling:
+                    case DevType.Translator:
                         break;
-                    case DevType.OilReturnBend:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.ReuseOilRecovery:
+                    case DevType.SanTong:
                         break;
-                    case DevType.MigrationOilRecovery:
-                        break;
-                    case DevType.Muffler:
-                        break;
-                    case DevType.ReuseOilRecovery8:
-                        break;
-                    case DevType.CheckDisplay:
+                    case DevType.XDev:
                         break;
                 }
             }
@@ -460,7 +460,7 @@ namespace VRFSelector.Common
                         // ModeCvert4SC or ModeCvert8SC, either directly or through a
                         // BranchCombined. This flag covers the BranchCombined route.
                         bool blnIsAttaModeCvert2SC = false;
-                        if (tempIdu.m_UpstreamDev.m_DevType == DevType.BranchCombined)
+                        if (tempIdu.m_UpstreamDev.m_DevType == DevType.BranchYCombined)
                         {
                             BranchCombined tempCombined = tempIdu.m_UpstreamDev as BranchCombined;
                             // The upstream of a BranchCombined has to be a mode converter here,
@@ -468,8 +468,8 @@ namespace VRFSelector.Common
                             BaseModeCvert tempCombinedUpstreamModeCvert = tempCombined.m_UpstreamDev as BaseModeCvert;
                             if (tempCombinedUpstreamModeCvert.m_ModeCvertType == ModeCvertType.Parallel)
                             {
-                                if (tempCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert4SC ||
-                                    tempCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert8SC)
+                                if (tempCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert4 ||
+                                    tempCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert8)
                                 {
                                     blnIsAttaModeCvert2SC = true;
                                 }
@@ -480,8 +480,8 @@ namespace VRFSelector.Common
                         // || blnIsAttaModeCvert2SC.
                         bool blnIsCvert2OrCvert2SC = (tempUpstreamModeCvert != null) &&
                             (tempUpstreamModeCvert.m_ModeCvertType == ModeCvertType.Parallel &&
-                            (tempIdu.m_UpstreamDev.m_DevType == DevType.ModeCvert4SC ||
-                            tempIdu.m_UpstreamDev.m_DevType == DevType.ModeCvert8SC)) ||
+                            (tempIdu.m_UpstreamDev.m_DevType == DevType.ModeCvert4 ||
+                            tempIdu.m_UpstreamDev.m_DevType == DevType.ModeCvert8)) ||
                             blnIsAttaModeCvert2SC;
                         // Vertical form: IDU2 at the point and PARALIST 50 below it. The height
                         // reserved for this form is set in CalculatePipingHeight_HeatRec.
@@ -584,11 +584,11 @@ namespace VRFSelector.Common
                         tempPoint.X += 50;
                         DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, tempBranchY.m_Pipe2.m_NextDev, tempPoint);
                         break;
-                    case DevType.ModeCvert1:
+                    case DevType.BranchT4:
                         break;
-                    case DevType.ModeCvert2:
+                    case DevType.BranchT8:
                         break;
-                    case DevType.BranchCombined:
+                    case DevType.BranchYCombined:
                         // A BranchCombined fed in series or by a ModeCvert2SC uses the horizontal
                         // BRANCHCOMBINED1 with the next device 50 to the right. Otherwise it uses
                         // the vertical BRANCHCOMBINED2 with the next device 50 below.
@@ -605,7 +605,7 @@ namespace VRFSelector.Common
                         // This reads as (series converter) || (upstream is a ModeCvert2SC). A null
                         // cast skips the first test and falls through to the second.
                         if (cur_baseModeCvert != null && cur_baseModeCvert.m_ModeCvertType == ModeCvertType.Series ||
-                            tempBranchCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert2SC)
+                            tempBranchCombined.m_UpstreamDev.m_DevType == DevType.ModeCvert2)
                         {
                             tempObj = cad.InsertBlock(Layer.Layer0, tempPoint.X, tempPoint.Y, "BRANCHCOMBINED1", tempDic);
                             cad.SetEntityColor(tempObj, 0);
@@ -623,7 +623,7 @@ namespace VRFSelector.Common
                     // One outlet. The parallel form draws MODECVERT1 and continues pipe1 50 to the
                     // right. The series form draws MODECVERT1_SC, then pipe1, then the next
                     // converter below pipe1's subtree.
-                    case DevType.ModeCvert1SC:
+                    case DevType.ModeCvert1:
                         ModeCvert1 modeCvert1;
                         modeCvert1 = baseConnDev as ModeCvert1;
 
@@ -729,7 +729,7 @@ namespace VRFSelector.Common
                     // Two outlets. The MODECVERT2 or MODECVERT2_SC block is inserted only after
                     // both outlets are handled. The pipe2 labels are added to tempDic during that
                     // handling, and the block must receive the complete dictionary.
-                    case DevType.ModeCvert2SC:
+                    case DevType.ModeCvert2:
                         ModeCvert2 modeCvert2;
                         modeCvert2 = baseConnDev as ModeCvert2;
                         tempDic.Clear();
@@ -745,7 +745,7 @@ namespace VRFSelector.Common
                             // When pipe1 ends at a BranchCombined, both outlets feed it. Only
                             // pipe1 is followed, and the combined device draws everything
                             // downstream.
-                            if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchCombined)
+                            if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchYCombined)
                             {
                                 if (!tempDic.ContainsKey("QGYG1"))
                                 {
@@ -803,7 +803,7 @@ namespace VRFSelector.Common
                                 DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys,
                                     modeCvert2.m_Pipe1.m_NextDev, tempPoint);
                             }
-                            if (modeCvert2.m_Pipe2.m_NextDev.m_DevType != DevType.BranchCombined)
+                            if (modeCvert2.m_Pipe2.m_NextDev.m_DevType != DevType.BranchYCombined)
                             {
                                 if (!tempDic.ContainsKey("QGYG2"))
                                 {
@@ -888,7 +888,7 @@ namespace VRFSelector.Common
                                         "" :
                                         string.Format("{0}:{1}", modeCvert2.m_DevName, modeCvert2.m_ModeConverter.m_ModeCvertModelCustomer));
                             }
-                            if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchCombined)
+                            if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchYCombined)
                             {
                                 if (!tempDic.ContainsKey("QGYG1"))
                                 {
@@ -944,7 +944,7 @@ namespace VRFSelector.Common
                                 DrawPipingXIndoor_HeatRec_RecursiveFunction(
                                     pipingRecSys, modeCvert2.m_Pipe1.m_NextDev, tempPoint);
                             }
-                            if (modeCvert2.m_Pipe2.m_NextDev.m_DevType != DevType.BranchCombined)
+                            if (modeCvert2.m_Pipe2.m_NextDev.m_DevType != DevType.BranchYCombined)
                             {
                                 if (!tempDic.ContainsKey("QGYG2"))
                                 {
@@ -1052,7 +1052,7 @@ namespace VRFSelector.Common
                             DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, modeCvert2.m_Pipe_Next.m_NextDev, tempPoint);
                         }
                         break;
-                    case DevType.ModeCvert4SC:
+                    case DevType.ModeCvert4:
                         ModeCvert4 modeCvert4;
                         modeCvert4 = baseConnDev as ModeCvert4;
                         tempDic.Clear();
@@ -1359,7 +1359,7 @@ namespace VRFSelector.Common
                     // ModeCvert8SC uses the ModeCvert4SC layout with eight outlets. Parallel
                     // outlets run from X+350 down to X in steps of 50. Series rows run from Y-350
                     // (pipe8) up to Y (pipe1), and the link starts at startY-425.
-                    case DevType.ModeCvert8SC:
+                    case DevType.ModeCvert8:
                         ModeCvert8 modeCvert8;
                         modeCvert8 = baseConnDev as ModeCvert8;
                         tempDic.Clear();
@@ -1849,19 +1849,19 @@ namespace VRFSelector.Common
                             DrawPipingXIndoor_HeatRec_RecursiveFunction(pipingRecSys, modeCvert8.m_Pipe_Next.m_NextDev, tempPoint);
                         }
                         break;
-                    case DevType.TerminalCoupling:
+                    case DevType.WaterTank:
                         break;
-                    case DevType.OilReturnBend:
+                    case DevType.HeatingRoom:
                         break;
-                    case DevType.ReuseOilRecovery:
+                    case DevType.Generator:
                         break;
-                    case DevType.MigrationOilRecovery:
+                    case DevType.Translator:
                         break;
-                    case DevType.Muffler:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.ReuseOilRecovery8:
+                    case DevType.SanTong:
                         break;
-                    case DevType.CheckDisplay:
+                    case DevType.XDev:
                         break;
                 }
             }
@@ -1905,29 +1905,29 @@ namespace VRFSelector.Common
                             case DevType.BranchY:
                                 width += 50;
                                 break;
-                            case DevType.BranchCombined:
+                            case DevType.BranchYCombined:
                                 break;
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 break;
-                            case DevType.TerminalCoupling:
+                            case DevType.WaterTank:
                                 break;
-                            case DevType.OilReturnBend:
+                            case DevType.HeatingRoom:
                                 break;
-                            case DevType.ReuseOilRecovery:
+                            case DevType.Generator:
                                 break;
-                            case DevType.MigrationOilRecovery:
+                            case DevType.Translator:
                                 break;
-                            case DevType.Muffler:
+                            case DevType.GeneratorBranch:
                                 break;
-                            case DevType.ReuseOilRecovery8:
+                            case DevType.SanTong:
                                 break;
-                            case DevType.CheckDisplay:
+                            case DevType.XDev:
                                 break;
                         }
                         break;
@@ -1940,33 +1940,33 @@ namespace VRFSelector.Common
                         int branchPipe2Height = CalculatePipingHeight_HeatRec(tempBranchY.m_Pipe2.m_NextDev);
                         width += branchPipe1Height > branchPipe2Height ? branchPipe1Height : branchPipe2Height;
                         break;
+                    case DevType.BranchT4:
+                        break;
+                    case DevType.BranchT8:
+                        break;
+                    case DevType.BranchYCombined:
+                        break;
                     case DevType.ModeCvert1:
                         break;
                     case DevType.ModeCvert2:
                         break;
-                    case DevType.BranchCombined:
+                    case DevType.ModeCvert4:
                         break;
-                    case DevType.ModeCvert1SC:
+                    case DevType.ModeCvert8:
                         break;
-                    case DevType.ModeCvert2SC:
+                    case DevType.WaterTank:
                         break;
-                    case DevType.ModeCvert4SC:
+                    case DevType.HeatingRoom:
                         break;
-                    case DevType.ModeCvert8SC:
+                    case DevType.Generator:
                         break;
-                    case DevType.TerminalCoupling:
+                    case DevType.Translator:
                         break;
-                    case DevType.OilReturnBend:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.ReuseOilRecovery:
+                    case DevType.SanTong:
                         break;
-                    case DevType.MigrationOilRecovery:
-                        break;
-                    case DevType.Muffler:
-                        break;
-                    case DevType.ReuseOilRecovery8:
-                        break;
-                    case DevType.CheckDisplay:
+                    case DevType.XDev:
                         break;
                 }
                 return width;
@@ -2015,15 +2015,15 @@ namespace VRFSelector.Common
                             case DevType.BranchY:
                                 height += 50;
                                 break;
-                            case DevType.ModeCvert1:
+                            case DevType.BranchT4:
                                 break;
-                            case DevType.ModeCvert2:
+                            case DevType.BranchT8:
                                 break;
-                            case DevType.BranchCombined:
+                            case DevType.BranchYCombined:
                                 // An IDU under a BranchCombined claims 100.
                                 height += 100;
                                 break;
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 ModeCvert1 upstreamModeCvert1 = baseConnDev.m_UpstreamDev as ModeCvert1;
                                 if (upstreamModeCvert1.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
@@ -2034,7 +2034,7 @@ namespace VRFSelector.Common
                                     height += 50;
                                 }
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 ModeCvert2 upstreamModeCvert2 = baseConnDev.m_UpstreamDev as ModeCvert2;
                                 if (upstreamModeCvert2.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
@@ -2046,7 +2046,7 @@ namespace VRFSelector.Common
                                 }
 
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 ModeCvert4 upstreamModeCvert4 = baseConnDev.m_UpstreamDev as ModeCvert4;
                                 if (upstreamModeCvert4.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
@@ -2068,7 +2068,7 @@ namespace VRFSelector.Common
                                     height += 50;
                                 }
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 ModeCvert8 upstreamModeCvert8 = baseConnDev.m_UpstreamDev as ModeCvert8;
                                 if (upstreamModeCvert8.m_ModeCvertType == ModeCvertType.Parallel)
                                 {
@@ -2087,19 +2087,19 @@ namespace VRFSelector.Common
                                     height += 50;
                                 }
                                 break;
-                            case DevType.TerminalCoupling:
+                            case DevType.WaterTank:
                                 break;
-                            case DevType.OilReturnBend:
+                            case DevType.HeatingRoom:
                                 break;
-                            case DevType.ReuseOilRecovery:
+                            case DevType.Generator:
                                 break;
-                            case DevType.MigrationOilRecovery:
+                            case DevType.Translator:
                                 break;
-                            case DevType.Muffler:
+                            case DevType.GeneratorBranch:
                                 break;
-                            case DevType.ReuseOilRecovery8:
+                            case DevType.SanTong:
                                 break;
-                            case DevType.CheckDisplay:
+                            case DevType.XDev:
                                 break;
                         }
                         break;
@@ -2112,21 +2112,21 @@ namespace VRFSelector.Common
                         height += CalculatePipingHeight_HeatRec(tempBranchY.m_Pipe1.m_NextDev, height);
                         height += CalculatePipingHeight_HeatRec(tempBranchY.m_Pipe2.m_NextDev, height);
                         break;
-                    case DevType.ModeCvert1:
-                        // The non-SC ModeCvert1 and ModeCvert2 types count as a fixed 200.
+                    case DevType.BranchT4:
+                        // BranchT4 and BranchT8 count as a fixed 200.
                         height += 200;
                         break;
-                    case DevType.ModeCvert2:
+                    case DevType.BranchT8:
                         height += 200;
                         break;
-                    case DevType.BranchCombined:
+                    case DevType.BranchYCombined:
                         BranchCombined tempBranchCombined = baseConnDev as BranchCombined;
 
                         // Only a BranchCombined fed by a ModeCvert2SC, 4SC or 8SC takes space.
                         // Under any other parent it counts 0.
                         switch (baseConnDev.m_UpstreamDev.m_DevType)
                         {
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 height += CalculatePipingHeight_HeatRec(tempBranchCombined.m_ToIDU.m_NextDev, height);
                                 // A combined device under a ModeCvert2SC claims at least 100 even
                                 // when its downstream needs less.
@@ -2135,8 +2135,8 @@ namespace VRFSelector.Common
                                     height = 100;
                                 }
                                 break;
-                            case DevType.ModeCvert4SC:
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert4:
+                            case DevType.ModeCvert8:
                                 height += 50;
                                 height += CalculatePipingHeight_HeatRec(tempBranchCombined.m_ToIDU.m_NextDev, height);
                                 // A combined device feeding a single IDU adds nothing when its 50
@@ -2156,7 +2156,7 @@ namespace VRFSelector.Common
                         break;
                     // A series converter also claims the whole chain after it, because the next
                     // converter is drawn under this one's outlets.
-                    case DevType.ModeCvert1SC:
+                    case DevType.ModeCvert1:
                         ModeCvert1 modevert1 = baseConnDev as ModeCvert1;
                         height += CalculatePipingHeight_HeatRec(modevert1.m_Pipe1.m_NextDev);
                         if (modevert1.m_ModeCvertType == ModeCvertType.Series)
@@ -2164,12 +2164,12 @@ namespace VRFSelector.Common
                             height += CalculatePipingHeight_HeatRec(modevert1.m_Pipe_Next.m_NextDev);
                         }
                         break;
-                    case DevType.ModeCvert2SC:
+                    case DevType.ModeCvert2:
                         ModeCvert2 modevert2 = baseConnDev as ModeCvert2;
                         // When pipe1 ends at a BranchCombined, both outlets of the ModeCvert2SC
                         // feed that one device, so only that subtree is counted. Adding pipe2 as
                         // well would count it twice.
-                        if (modevert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchCombined)
+                        if (modevert2.m_Pipe1.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
                             height += CalculatePipingHeight_HeatRec(modevert2.m_Pipe1.m_NextDev);
                         }
@@ -2183,7 +2183,7 @@ namespace VRFSelector.Common
                             height += CalculatePipingHeight_HeatRec(modevert2.m_Pipe_Next.m_NextDev);
                         }
                         break;
-                    case DevType.ModeCvert4SC:
+                    case DevType.ModeCvert4:
                         ModeCvert4 modeCvert4 = baseConnDev as ModeCvert4;
                         // Series ModeCvert4SC claims 150 for the rows above pipe4, plus pipe4's
                         // subtree, plus the rest of the chain, because the next converter is drawn
@@ -2211,7 +2211,7 @@ namespace VRFSelector.Common
                             height += 50;
                         }
                         break;
-                    case DevType.ModeCvert8SC:
+                    case DevType.ModeCvert8:
                         ModeCvert8 modeCvert8 = baseConnDev as ModeCvert8;
                         if (modeCvert8.m_ModeCvertType == ModeCvertType.Series)
                         {
@@ -2237,19 +2237,19 @@ namespace VRFSelector.Common
                             height += 50;
                         }
                         break;
-                    case DevType.TerminalCoupling:
+                    case DevType.WaterTank:
                         break;
-                    case DevType.OilReturnBend:
+                    case DevType.HeatingRoom:
                         break;
-                    case DevType.ReuseOilRecovery:
+                    case DevType.Generator:
                         break;
-                    case DevType.MigrationOilRecovery:
+                    case DevType.Translator:
                         break;
-                    case DevType.Muffler:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.ReuseOilRecovery8:
+                    case DevType.SanTong:
                         break;
-                    case DevType.CheckDisplay:
+                    case DevType.XDev:
                         // A CheckDisplay claims 50.
                         height += 50;
                         break;
@@ -2270,7 +2270,7 @@ namespace VRFSelector.Common
         private int CalculateModeCvertPipe(CuPipe cuPipe, ref BranchCombined modeCver4_Combined_Pre, ref BranchCombined modeCver4_Combined_Cur, int preHeight)
         {
             int height = 0;
-            if (cuPipe.m_NextDev.m_DevType == DevType.BranchCombined)
+            if (cuPipe.m_NextDev.m_DevType == DevType.BranchYCombined)
             {
                 modeCver4_Combined_Cur = cuPipe.m_NextDev as BranchCombined;
                 if (modeCver4_Combined_Pre == null || modeCver4_Combined_Cur.m_GuidSelf != modeCver4_Combined_Pre.m_GuidSelf)
@@ -2287,7 +2287,7 @@ namespace VRFSelector.Common
             {
                 // A CheckDisplay contributes nothing here, although CalculatePipingHeight_HeatRec
                 // on its own gives it 50.
-                if (cuPipe.m_NextDev.m_DevType == DevType.CheckDisplay)
+                if (cuPipe.m_NextDev.m_DevType == DevType.XDev)
                 {
 
                 }
@@ -2322,11 +2322,11 @@ namespace VRFSelector.Common
                 if (tempModeCvert.m_ModeCvertType == ModeCvertType.Parallel)
                 {
                     object tempObj = null;
-                    if (curretnCupipe.m_NextDev.m_DevType == DevType.CheckDisplay)
+                    if (curretnCupipe.m_NextDev.m_DevType == DevType.XDev)
                     {
                         return height;
                     }
-                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchCombined)
+                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)
                     {
                         BranchCombined tempBranchCombined = curretnCupipe.m_NextDev as BranchCombined;
 
@@ -2339,7 +2339,7 @@ namespace VRFSelector.Common
                         }
                         else
                         {
-                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchCombined)
+                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)
                             {
                                 BranchCombined preBranchCombined = preCupipe.m_NextDev as BranchCombined;
                                 // Two outlets share one combined block only when their
@@ -2457,13 +2457,13 @@ namespace VRFSelector.Common
                     // Series outlets run horizontally: devices sit to the right of a LINE instead
                     // of below, and their heights add up rather than taking the larger value.
                     object tempObj = null;
-                    if (curretnCupipe.m_NextDev.m_DevType == DevType.CheckDisplay)
+                    if (curretnCupipe.m_NextDev.m_DevType == DevType.XDev)
                     {
                         // In the series layout a CheckDisplay does add its 50.
                         height += CalculatePipingHeight_HeatRec(curretnCupipe.m_NextDev);
                         return height;
                     }
-                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchCombined)
+                    else if (curretnCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)
                     {
                         BranchCombined tempBranchCombined = curretnCupipe.m_NextDev as BranchCombined;
 
@@ -2473,7 +2473,7 @@ namespace VRFSelector.Common
                         }
                         else
                         {
-                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchCombined)
+                            if (preCupipe.m_NextDev.m_DevType == DevType.BranchYCombined)
                             {
                                 BranchCombined preBranchCombined = preCupipe.m_NextDev as BranchCombined;
                                 if (preBranchCombined.m_GuidSelf == tempBranchCombined.m_GuidSelf)
@@ -2631,7 +2631,7 @@ namespace VRFSelector.Common
 
                         switch (tempHeatRecModeCvert.m_ModeCvert.m_DevType)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 if (!tempHeatRecModeCvertAttrisDic.ContainsKey("MODEL"))
                                 {
                                     tempHeatRecModeCvertAttrisDic.Add("MODEL",
@@ -2703,7 +2703,7 @@ namespace VRFSelector.Common
                                     tempAnchorPoint.Y -= 150;
                                 }
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 if (!tempHeatRecModeCvertAttrisDic.ContainsKey("MODEL"))
                                 {
                                     tempHeatRecModeCvertAttrisDic.Add("MODEL",
@@ -2774,7 +2774,7 @@ namespace VRFSelector.Common
                                     tempAnchorPoint.Y -= 200;
                                 }
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 if (!tempHeatRecModeCvertAttrisDic.ContainsKey("MODEL"))
                                 {
                                     tempHeatRecModeCvertAttrisDic.Add("MODEL",
@@ -2857,7 +2857,7 @@ namespace VRFSelector.Common
                                     tempAnchorPoint.Y -= 250;
                                 }
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 if (!tempHeatRecModeCvertAttrisDic.ContainsKey("MODEL"))
                                 {
                                     tempHeatRecModeCvertAttrisDic.Add("MODEL",
@@ -3407,15 +3407,15 @@ namespace VRFSelector.Common
                     case 1:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 tempPoint.Y += -88;
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 tempPoint.Y += -38;
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -38;
                                 break;
                         }
@@ -3423,14 +3423,14 @@ namespace VRFSelector.Common
                     case 2:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 tempPoint.Y += -112;
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -62;
                                 break;
                         }
@@ -3438,14 +3438,14 @@ namespace VRFSelector.Common
                     case 3:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 tempPoint.Y += -138;
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -88;
                                 break;
                         }
@@ -3453,13 +3453,13 @@ namespace VRFSelector.Common
                     case 4:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -162;
                                 break;
                         }
@@ -3467,13 +3467,13 @@ namespace VRFSelector.Common
                     case 5:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -188;
                                 break;
                         }
@@ -3481,13 +3481,13 @@ namespace VRFSelector.Common
                     case 6:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -212;
                                 break;
                         }
@@ -3495,13 +3495,13 @@ namespace VRFSelector.Common
                     case 7:
                         switch (type)
                         {
-                            case DevType.ModeCvert1SC:
+                            case DevType.ModeCvert1:
                                 break;
-                            case DevType.ModeCvert2SC:
+                            case DevType.ModeCvert2:
                                 break;
-                            case DevType.ModeCvert4SC:
+                            case DevType.ModeCvert4:
                                 break;
-                            case DevType.ModeCvert8SC:
+                            case DevType.ModeCvert8:
                                 tempPoint.Y += -238;
                                 break;
                         }

@@ -950,7 +950,7 @@ namespace VRFSelector.Common
                 Dictionary<string, string> attributs = new Dictionary<string, string>();
 
                 //设备向上游添加光线
-                if (device.m_UpstreamDev.m_DevType == DevType.F9200_00000_00000_00000_00000_00000_A)
+                if (device.m_UpstreamDev.m_DevType == DevType.MainPipe)
                 {
                     lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "LINE", attributs, 100, 100, 1, 0);
                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
@@ -958,14 +958,14 @@ namespace VRFSelector.Common
 
                 switch (device.m_DevType)
                 {
-                    case DevType.F9200_00001_00000_00000_00000_00000_A:
+                    case DevType.IDU:
                         break;
 
-                    case DevType.F9200_00002_00000_00000_00000_00000_A:
+                    case DevType.ODU:
                         // This case treats the node as P_ODU and dereferences it directly. A node
                         // of this type that is not a P_ODU fails here.
                         P_ODU oDU = device as P_ODU;
-                        if (oDU.m_UpstreamDev.m_DevType == DevType.F9200_00000_00000_00000_00000_00000_A)
+                        if (oDU.m_UpstreamDev.m_DevType == DevType.MainPipe)
                         {
                             p.X += 50;
 
@@ -986,7 +986,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
-                    case DevType.F9200_00003_00000_00000_00000_00000_A:
+                    case DevType.BranchY:
                         BranchY br = device as BranchY;
 
                         PipeDimensionUnit pipedimunit = UnitsSetting.PipeDimensionUnit;
@@ -1032,7 +1032,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //向下连线
-                        if (br.m_Pipe2.m_NextDev.m_DevType == DevType.F9200_00002_00000_00000_00000_00000_A)
+                        if (br.m_Pipe2.m_NextDev.m_DevType == DevType.ODU)
                         {
                             p.X += 50;
                             attributs.Clear();
@@ -1054,46 +1054,46 @@ namespace VRFSelector.Common
                         DrawPipingXOutdoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe1.m_NextDev, p);
                         break;
 
-                    case DevType.F9200_00005_00000_00000_00000_00000_A:
+                    case DevType.BranchT4:
                         break;
 
-                    case DevType.F9200_00006_00000_00000_00000_00000_A:
+                    case DevType.BranchT8:
                         break;
 
-                    case DevType.F9200_00007_00000_00000_00000_00000_A:
+                    case DevType.BranchYCombined:
                         break;
 
-                    case DevType.F9200_00008_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert1:
                         break;
 
-                    case DevType.F9200_00009_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert2:
                         break;
 
-                    case DevType.F9200_00010_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert4:
                         break;
 
-                    case DevType.F9200_00011_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert8:
                         break;
 
-                    case DevType.F9200_00012_00000_00000_00000_00000_A:
+                    case DevType.WaterTank:
                         break;
 
-                    case DevType.F9200_00013_00000_00000_00000_00000_A:
+                    case DevType.HeatingRoom:
                         break;
 
-                    case DevType.F9200_00014_00000_00000_00000_00000_A:
+                    case DevType.Generator:
                         break;
 
-                    case DevType.F9200_00015_00000_00000_00000_00000_A:
+                    case DevType.Translator:
                         break;
 
-                    case DevType.F9200_00016_00000_00000_00000_00000_A:
+                    case DevType.GeneratorBranch:
                         break;
 
-                    case DevType.F9200_00017_00000_00000_00000_00000_A:
+                    case DevType.SanTong:
                         break;
 
-                    case DevType.F9200_00018_00000_00000_00000_00000_A:
+                    case DevType.XDev:
                         break;
 
                     default:
@@ -1122,65 +1122,65 @@ namespace VRFSelector.Common
                 // another 150 per extra unit.
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.F9200_00000_00000_00000_00000_00000_A:
+                    case DevType.MainPipe:
                         break;
 
-                    case DevType.F9200_00001_00000_00000_00000_00000_A:
+                    case DevType.IDU:
                         break;
 
-                    case DevType.F9200_00002_00000_00000_00000_00000_A:
+                    case DevType.ODU:
                         iwidth += 150;
                         break;
 
-                    case DevType.F9200_00003_00000_00000_00000_00000_A:
+                    case DevType.BranchY:
                         BranchY branchY = baseConnDev as BranchY;
                         iwidth += CalculatePipingWidth_XOutdoor_HeatWater(branchY.m_Pipe1.m_NextDev);
                         iwidth += CalculatePipingWidth_XOutdoor_HeatWater(branchY.m_Pipe2.m_NextDev);
                         break;
 
-                    case DevType.F9200_00004_00000_00000_00000_00000_A:
+                    case DevType.BranchA:
                         break;
 
-                    case DevType.F9200_00005_00000_00000_00000_00000_A:
+                    case DevType.BranchT4:
                         break;
 
-                    case DevType.F9200_00006_00000_00000_00000_00000_A:
+                    case DevType.BranchT8:
                         break;
 
-                    case DevType.F9200_00007_00000_00000_00000_00000_A:
+                    case DevType.BranchYCombined:
                         break;
 
-                    case DevType.F9200_00008_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert1:
                         break;
 
-                    case DevType.F9200_00009_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert2:
                         break;
 
-                    case DevType.F9200_00010_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert4:
                         break;
 
-                    case DevType.F9200_00011_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert8:
                         break;
 
-                    case DevType.F9200_00012_00000_00000_00000_00000_A:
+                    case DevType.WaterTank:
                         break;
 
-                    case DevType.F9200_00013_00000_00000_00000_00000_A:
+                    case DevType.HeatingRoom:
                         break;
 
-                    case DevType.F9200_00014_00000_00000_00000_00000_A:
+                    case DevType.Generator:
                         break;
 
-                    case DevType.F9200_00015_00000_00000_00000_00000_A:
+                    case DevType.Translator:
                         break;
 
-                    case DevType.F9200_00016_00000_00000_00000_00000_A:
+                    case DevType.GeneratorBranch:
                         break;
 
-                    case DevType.F9200_00017_00000_00000_00000_00000_A:
+                    case DevType.SanTong:
                         break;
 
-                    case DevType.F9200_00018_00000_00000_00000_00000_A:
+                    case DevType.XDev:
                         break;
 
                     default:
@@ -1233,10 +1233,10 @@ namespace VRFSelector.Common
 
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.F9200_00000_00000_00000_00000_00000_A:
+                    case DevType.MainPipe:
                         break;
 
-                    case DevType.F9200_00001_00000_00000_00000_00000_A:
+                    case DevType.IDU:
                         attributs.Clear();
                         // Indoor units are drawn as LINE at the start, the IDU block at +50, and
                         // PARALIST at +100.
@@ -1291,11 +1291,11 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
-                    case DevType.F9200_00002_00000_00000_00000_00000_A:
+                    case DevType.ODU:
                         break;
 
-                    case DevType.F9200_00003_00000_00000_00000_00000_A:
-                    case DevType.F9200_00004_00000_00000_00000_00000_A:
+                    case DevType.BranchY:
+                    case DevType.BranchA:
                         BranchY br = baseConnDev as BranchY;
 
                         attributs.Clear();
@@ -1317,7 +1317,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //判断是否是分支管分支
-                        if (br.m_UpstreamDev.m_DevType == DevType.F9200_00000_00000_00000_00000_00000_A)
+                        if (br.m_UpstreamDev.m_DevType == DevType.MainPipe)
                         {
                             p.Y -= 25;
                             p.X += 50;
@@ -1341,21 +1341,21 @@ namespace VRFSelector.Common
                         p.Y = startPoint.Y;
                         switch (br.m_Pipe1.m_NextDev.m_DevType)
                         {
-                            case DevType.F9200_00000_00000_00000_00000_00000_A:
+                            case DevType.MainPipe:
                                 break;
 
-                            case DevType.F9200_00001_00000_00000_00000_00000_A:
+                            case DevType.IDU:
                                 p.X += 50;
                                 DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe1.m_NextDev, p);
                                 break;
 
-                            case DevType.F9200_00002_00000_00000_00000_00000_A:
+                            case DevType.ODU:
                                 break;
 
                             // When the branch hangs off the main pipe, POLYL3 is drawn before the
                             // child branch is placed 50 to the right.
-                            case DevType.F9200_00016_00000_00000_00000_00000_A:
-                                if (br.m_UpstreamDev.m_DevType == DevType.F9200_00000_00000_00000_00000_00000_A)
+                            case DevType.GeneratorBranch:
+                                if (br.m_UpstreamDev.m_DevType == DevType.MainPipe)
                                 {
                                     lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL3", attributs, 100, 100, 1, 0);
                                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
@@ -1365,9 +1365,9 @@ namespace VRFSelector.Common
                                 DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe1.m_NextDev, p);
                                 break;
 
-                            case DevType.F9200_00003_00000_00000_00000_00000_A:
-                            case DevType.F9200_00004_00000_00000_00000_00000_A:
-                                if (br.m_UpstreamDev.m_DevType == DevType.F9200_00000_00000_00000_00000_00000_A)
+                            case DevType.BranchY:
+                            case DevType.BranchA:
+                                if (br.m_UpstreamDev.m_DevType == DevType.MainPipe)
                                 {
                                     lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL3", attributs, 100, 100, 1, 0);
                                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
@@ -1377,46 +1377,46 @@ namespace VRFSelector.Common
                                 DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe1.m_NextDev, p);
                                 break;
 
-                            case DevType.F9200_00005_00000_00000_00000_00000_A:
+                            case DevType.BranchT4:
                                 break;
 
-                            case DevType.F9200_00006_00000_00000_00000_00000_A:
+                            case DevType.BranchT8:
                                 break;
 
-                            case DevType.F9200_00007_00000_00000_00000_00000_A:
+                            case DevType.BranchYCombined:
                                 break;
 
-                            case DevType.F9200_00008_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert1:
                                 break;
 
-                            case DevType.F9200_00009_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert2:
                                 break;
 
-                            case DevType.F9200_00010_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert4:
                                 break;
 
-                            case DevType.F9200_00011_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert8:
                                 break;
 
-                            case DevType.F9200_00012_00000_00000_00000_00000_A:
+                            case DevType.WaterTank:
                                 break;
 
-                            case DevType.F9200_00013_00000_00000_00000_00000_A:
+                            case DevType.HeatingRoom:
                                 break;
 
-                            case DevType.F9200_00014_00000_00000_00000_00000_A:
+                            case DevType.Generator:
                                 // P_Generator children are drawn at the current X with no 50-unit
                                 // shift.
                                 DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe1.m_NextDev, p);
                                 break;
 
-                            case DevType.F9200_00015_00000_00000_00000_00000_A:
+                            case DevType.Translator:
                                 break;
 
-                            case DevType.F9200_00017_00000_00000_00000_00000_A:
+                            case DevType.SanTong:
                                 break;
 
-                            case DevType.F9200_00018_00000_00000_00000_00000_A:
+                            case DevType.XDev:
                                 break;
                         }
 
@@ -1443,7 +1443,7 @@ namespace VRFSelector.Common
                         // CalculatePipingHeight_HeatWater, so the two extra 50-unit drops stand in
                         // for it. Example: start Y = 0 gives a line from -100 up to -50 and
                         // MARKETL1 at Y = -100.
-                        if (br.m_Pipe1.m_NextDev.m_DevType == DevType.F9200_00016_00000_00000_00000_00000_A)
+                        if (br.m_Pipe1.m_NextDev.m_DevType == DevType.GeneratorBranch)
                         {
                             p.Y -= 50;
                         }
@@ -1465,7 +1465,7 @@ namespace VRFSelector.Common
                         }
 
                         p.X -= 25;
-                        if (br.m_Pipe1.m_NextDev.m_DevType == DevType.F9200_00016_00000_00000_00000_00000_A)
+                        if (br.m_Pipe1.m_NextDev.m_DevType == DevType.GeneratorBranch)
                         {
                             p.Y -= 50;
                         }
@@ -1477,28 +1477,28 @@ namespace VRFSelector.Common
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe2.m_NextDev, p);
                         break;
 
-                    case DevType.F9200_00005_00000_00000_00000_00000_A:
+                    case DevType.BranchT4:
                         break;
 
-                    case DevType.F9200_00006_00000_00000_00000_00000_A:
+                    case DevType.BranchT8:
                         break;
 
-                    case DevType.F9200_00007_00000_00000_00000_00000_A:
+                    case DevType.BranchYCombined:
                         break;
 
-                    case DevType.F9200_00008_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert1:
                         break;
 
-                    case DevType.F9200_00009_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert2:
                         break;
 
-                    case DevType.F9200_00010_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert4:
                         break;
 
-                    case DevType.F9200_00011_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert8:
                         break;
 
-                    case DevType.F9200_00012_00000_00000_00000_00000_A:
+                    case DevType.WaterTank:
                         P_WaterTank tank = baseConnDev as P_WaterTank;
 
                         attributs.Clear();
@@ -1518,7 +1518,7 @@ namespace VRFSelector.Common
 
                         break;
 
-                    case DevType.F9200_00013_00000_00000_00000_00000_A:
+                    case DevType.HeatingRoom:
                         P_HeatingRoom heatingRoom = baseConnDev as P_HeatingRoom;
 
                         attributs.Clear();
@@ -1532,7 +1532,7 @@ namespace VRFSelector.Common
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
-                    case DevType.F9200_00014_00000_00000_00000_00000_A:
+                    case DevType.Generator:
                         P_Generator generator = baseConnDev as P_Generator;
 
                         attributs.Clear();
@@ -1552,64 +1552,64 @@ namespace VRFSelector.Common
                         // drawn.
                         switch (generator.m_UpstreamDev.m_DevType)
                         {
-                            case DevType.F9200_00000_00000_00000_00000_00000_A:
+                            case DevType.MainPipe:
                                 break;
 
-                            case DevType.F9200_00001_00000_00000_00000_00000_A:
+                            case DevType.IDU:
 
                                 break;
 
-                            case DevType.F9200_00002_00000_00000_00000_00000_A:
+                            case DevType.ODU:
                                 break;
 
-                            case DevType.F9200_00003_00000_00000_00000_00000_A:
-                            case DevType.F9200_00004_00000_00000_00000_00000_A:
+                            case DevType.BranchY:
+                            case DevType.BranchA:
                                 lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "GENERATOR1", attributs, 100, 100, 1, 0);
                                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 break;
 
-                            case DevType.F9200_00005_00000_00000_00000_00000_A:
+                            case DevType.BranchT4:
                                 break;
 
-                            case DevType.F9200_00006_00000_00000_00000_00000_A:
+                            case DevType.BranchT8:
                                 break;
 
-                            case DevType.F9200_00007_00000_00000_00000_00000_A:
+                            case DevType.BranchYCombined:
                                 break;
 
-                            case DevType.F9200_00008_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert1:
                                 break;
 
-                            case DevType.F9200_00009_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert2:
                                 break;
 
-                            case DevType.F9200_00010_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert4:
                                 break;
 
-                            case DevType.F9200_00011_00000_00000_00000_00000_A:
+                            case DevType.ModeCvert8:
                                 break;
 
-                            case DevType.F9200_00012_00000_00000_00000_00000_A:
+                            case DevType.WaterTank:
                                 break;
 
-                            case DevType.F9200_00013_00000_00000_00000_00000_A:
+                            case DevType.HeatingRoom:
                                 break;
 
-                            case DevType.F9200_00014_00000_00000_00000_00000_A:
+                            case DevType.Generator:
                                 break;
 
-                            case DevType.F9200_00015_00000_00000_00000_00000_A:
+                            case DevType.Translator:
                                 break;
 
-                            case DevType.F9200_00016_00000_00000_00000_00000_A:
+                            case DevType.GeneratorBranch:
                                 lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "GENERATOR2", attributs, 100, 100, 1, 0);
                                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 break;
 
-                            case DevType.F9200_00017_00000_00000_00000_00000_A:
+                            case DevType.SanTong:
                                 break;
 
-                            case DevType.F9200_00018_00000_00000_00000_00000_A:
+                            case DevType.XDev:
                                 break;
                         }
 
@@ -1632,7 +1632,7 @@ namespace VRFSelector.Common
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, generator.m_WaterPipe.m_NextDev, p);
                         break;
 
-                    case DevType.F9200_00015_00000_00000_00000_00000_A:
+                    case DevType.Translator:
                         P_Translator translator = baseConnDev as P_Translator;
 
                         attributs.Clear();
@@ -1694,7 +1694,7 @@ namespace VRFSelector.Common
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, translator.m_ToIndoor.m_NextDev, p);
                         break;
 
-                    case DevType.F9200_00016_00000_00000_00000_00000_A:
+                    case DevType.GeneratorBranch:
                         BranchGenerator brannwater = baseConnDev as BranchGenerator;
 
                         attributs.Clear();
@@ -1754,7 +1754,7 @@ namespace VRFSelector.Common
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, brannwater.m_ToGenerator1.m_NextDev, p);
                         break;
 
-                    case DevType.F9200_00017_00000_00000_00000_00000_A:
+                    case DevType.SanTong:
                         // The SanTong block is followed by the first water-pipe label at +50 and
                         // its device at +100 on the same row.
                         SanTong santon = baseConnDev as SanTong;
@@ -1825,7 +1825,7 @@ namespace VRFSelector.Common
 
                         break;
 
-                    case DevType.F9200_00018_00000_00000_00000_00000_A:
+                    case DevType.XDev:
                         break;
                 }
             }
@@ -1852,49 +1852,49 @@ namespace VRFSelector.Common
                 // in the layout.
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.F9200_00001_00000_00000_00000_00000_A:
+                    case DevType.IDU:
                         iheight += 50;
                         break;
 
-                    case DevType.F9200_00002_00000_00000_00000_00000_A:
+                    case DevType.ODU:
                         break;
 
-                    case DevType.F9200_00003_00000_00000_00000_00000_A:
+                    case DevType.BranchY:
                         BranchY branchY = baseConnDev as BranchY;
                         iheight += CalculatePipingHeight_HeatWater(branchY.m_Pipe1.m_NextDev);
                         iheight += CalculatePipingHeight_HeatWater(branchY.m_Pipe2.m_NextDev);
                         break;
 
-                    case DevType.F9200_00005_00000_00000_00000_00000_A:
+                    case DevType.BranchT4:
                         break;
 
-                    case DevType.F9200_00006_00000_00000_00000_00000_A:
+                    case DevType.BranchT8:
                         break;
 
-                    case DevType.F9200_00007_00000_00000_00000_00000_A:
+                    case DevType.BranchYCombined:
                         break;
 
-                    case DevType.F9200_00008_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert1:
                         break;
 
-                    case DevType.F9200_00009_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert2:
                         break;
 
-                    case DevType.F9200_00010_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert4:
                         break;
 
-                    case DevType.F9200_00011_00000_00000_00000_00000_A:
+                    case DevType.ModeCvert8:
                         break;
 
-                    case DevType.F9200_00012_00000_00000_00000_00000_A:
+                    case DevType.WaterTank:
                         iheight += 100;
                         break;
 
-                    case DevType.F9200_00013_00000_00000_00000_00000_A:
+                    case DevType.HeatingRoom:
                         iheight += 100;
                         break;
 
-                    case DevType.F9200_00014_00000_00000_00000_00000_A:
+                    case DevType.Generator:
                         P_Generator pGenerator = baseConnDev as P_Generator;
                         int mpheight = CalculatePipingHeight_HeatWater(pGenerator.m_WaterPipe.m_NextDev);
                         // A generator reserves at least 100 units even when its downstream subtree
@@ -1902,16 +1902,16 @@ namespace VRFSelector.Common
                         iheight += mpheight <= 100 ? 100 : mpheight;
                         break;
 
-                    case DevType.F9200_00015_00000_00000_00000_00000_A:
+                    case DevType.Translator:
                         P_Translator TranslatorParent = baseConnDev as P_Translator;
                         iheight += CalculatePipingHeight_HeatWater(TranslatorParent.m_ToWaterTank.m_NextDev);
                         iheight += CalculatePipingHeight_HeatWater(TranslatorParent.m_ToIndoor.m_NextDev);
                         break;
 
-                    case DevType.F9200_00016_00000_00000_00000_00000_A:
+                    case DevType.GeneratorBranch:
                         break;
 
-                    case DevType.F9200_00017_00000_00000_00000_00000_A:
+                    case DevType.SanTong:
                         SanTong santon = baseConnDev as SanTong;
                         int santonheight = 0;
                         santonheight += CalculatePipingHeight_HeatWater(santon.m_WaterPipe1.m_NextDev);
@@ -1922,7 +1922,7 @@ namespace VRFSelector.Common
                         iheight = iheight;
                         break;
 
-                    case DevType.F9200_00018_00000_00000_00000_00000_A:
+                    case DevType.XDev:
                         break;
                 }
 

@@ -1015,7 +1015,7 @@ namespace VRFSelector.Common
 
                 Dictionary<string, string> protDic = new Dictionary<string, string>();
                 //到达管线的起点，绘制线
-                if (device.m_UpstreamDev.m_DevType == DevType.StartDevice)
+                if (device.m_UpstreamDev.m_DevType == DevType.MainPipe)
                 {
                     // Only a device directly after StartDevice gets this LINE lead-in.
                     // m_UpstreamDev has to be non-null for every device reached here.
@@ -1025,14 +1025,14 @@ namespace VRFSelector.Common
 
                 switch (device.m_DevType)
                 {
-                    case DevType.Start://首个设备
+                    case DevType.XDev://首个设备
                         break;
                     case DevType.ODU:
                         P_ODU pODU = device as P_ODU;
 
                         // An ODU straight after the start first gets a POLYL block 50 to the
                         // right.
-                        if (pODU.m_UpstreamDev.m_DevType == DevType.StartDevice)
+                        if (pODU.m_UpstreamDev.m_DevType == DevType.MainPipe)
                         {
                             linePoint.X += 50;
                             protDic.Clear();
@@ -1135,33 +1135,33 @@ namespace VRFSelector.Common
 
                         break;
                     // Types without drawing code end the outdoor walk on this path.
-                    case DevType.ThreeJointPipe:
+                    case DevType.BranchA:
                         break;
-                    case DevType.Branchheader:
+                    case DevType.BranchT4:
                         break;
-                    case DevType.BranchheaderAfter:
+                    case DevType.BranchT8:
                         break;
                     case DevType.IDU:
                         break;
-                    case DevType.DXL:
+                    case DevType.BranchYCombined:
                         break;
                     case DevType.WaterTank:
                         break;
                     case DevType.Translator:
                         break;
-                    case DevType.RefridgerantPipe:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.Cooler:
+                    case DevType.SanTong:
                         break;
-                    case DevType.N1Valve:
+                    case DevType.CombineKIT:
                         break;
-                    case DevType.filter:
+                    case DevType.BranchYCombinedKIT:
                         break;
-                    case DevType.PM:
+                    case DevType.HRGenerator:
                         break;
-                    case DevType.TX:
+                    case DevType.P_HRGenerator:
                         break;
-                    case DevType.ODU3rd:
+                    case DevType.AHUKIT:
                         break;
                 }
             }
@@ -1220,9 +1220,9 @@ namespace VRFSelector.Common
                 // this branch of the walk. baseConnDev has to be non-null.
                 switch (baseConnDev.m_DevType)
                 {
-                    case DevType.StartDevice://首个设备
+                    case DevType.MainPipe://首个设备
                         break;
-                    case DevType.Start:
+                    case DevType.XDev:
                         break;
                     case DevType.IDU:
                         protDic.Clear();
@@ -1394,13 +1394,13 @@ namespace VRFSelector.Common
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, branchY.m_Pipe2.m_NextDev, linePoint);
                         #endregion
                         break;
-                    case DevType.ThreeJointPipe:
+                    case DevType.BranchA:
                         break;
-                    case DevType.Branchheader:
+                    case DevType.BranchT4:
                         break;
-                    case DevType.BranchheaderAfter:
+                    case DevType.BranchT8:
                         break;
-                    case DevType.DXL:
+                    case DevType.BranchYCombined:
                         break;
                     case DevType.WaterTank:
 
@@ -1494,19 +1494,19 @@ namespace VRFSelector.Common
                         linePoint.X += 50;
                         DrawPipingXIndoor_HeatWater_RecursiveFunction(pipingWaterSys, translator.m_ToIndoor.m_NextDev, linePoint);
                         break;
-                    case DevType.RefridgerantPipe:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.Cooler:
+                    case DevType.SanTong:
                         break;
-                    case DevType.N1Valve:
+                    case DevType.CombineKIT:
                         break;
-                    case DevType.filter:
+                    case DevType.BranchYCombinedKIT:
                         break;
-                    case DevType.PM:
+                    case DevType.HRGenerator:
                         break;
-                    case DevType.TX:
+                    case DevType.P_HRGenerator:
                         break;
-                    case DevType.ODU3rd:
+                    case DevType.AHUKIT:
                         break;
                 }
             }
@@ -1545,13 +1545,13 @@ namespace VRFSelector.Common
                         sumHeight += CalculatePipingHeight_HeatWater(branchY.m_Pipe1.m_NextDev);
                         sumHeight += CalculatePipingHeight_HeatWater(branchY.m_Pipe2.m_NextDev);
                         break;
-                    case DevType.ThreeJointPipe:
+                    case DevType.BranchA:
                         break;
-                    case DevType.Branchheader:
+                    case DevType.BranchT4:
                         break;
-                    case DevType.BranchheaderAfter:
+                    case DevType.BranchT8:
                         break;
-                    case DevType.DXL:
+                    case DevType.BranchYCombined:
                         break;
                     case DevType.WaterTank:
                         sumHeight += 100;
@@ -1561,19 +1561,19 @@ namespace VRFSelector.Common
                         sumHeight += CalculatePipingHeight_HeatWater(translator.m_ToWaterTank.m_NextDev);
                         sumHeight += CalculatePipingHeight_HeatWater(translator.m_ToIndoor.m_NextDev);
                         break;
-                    case DevType.RefridgerantPipe:
+                    case DevType.GeneratorBranch:
                         break;
-                    case DevType.Cooler:
+                    case DevType.SanTong:
                         break;
-                    case DevType.N1Valve:
+                    case DevType.CombineKIT:
                         break;
-                    case DevType.filter:
+                    case DevType.BranchYCombinedKIT:
                         break;
-                    case DevType.PM:
+                    case DevType.HRGenerator:
                         break;
-                    case DevType.TX:
+                    case DevType.P_HRGenerator:
                         break;
-                    case DevType.ODU3rd:
+                    case DevType.AHUKIT:
                         break;
                 }
 

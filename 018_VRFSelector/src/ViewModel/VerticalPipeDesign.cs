@@ -123,7 +123,7 @@ namespace VRFSelector.ViewModel
         {
             get { return _IsConnectToODU; }
             // Changing between ODU and non-ODU re-evaluates panel visibility. In the ChangeWay
-            // state it may also default the direction to Right.
+            // state it may also default the direction to Up.
             set
             {
                 UpdateProperty(ref _IsConnectToODU, value);
@@ -220,7 +220,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         public void SetIsRadioPanelVisable()
         {
-            // Rules: ChangeWay with an ODU riser shows the panel, and None becomes Right.
+            // Rules: ChangeWay with an ODU riser shows the panel, and None becomes Up.
             // ChangeWay with any other riser hides the panel but keeps the current direction.
             // Every other status hides the panel and clears the direction to None.
             VerticalPipeType type = m_ConnectorStatus;
@@ -229,13 +229,13 @@ namespace VRFSelector.ViewModel
 
                 case VerticalPipeType.UpAndDown://变向
                     //如果是与ODU相连接的单管用户来设置的水平主管方向
-                    if (m_IsConnectToODU == OutdoorFloorVerticalPipeType.ODU)
+                    if (m_IsConnectToODU == OutdoorFloorVerticalPipeType.YES)
                     {
                         m_BranchPipe1StatusPanelVisable = true;
                         if (m_VerticalPipeBranchDirection == VerticalPipeBranchDirection.Default)
                         {
                             //如果用户没有设置立管的分支方向，或者设置了None，则默认为朝右
-                            m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Right;
+                            m_VerticalPipeBranchDirection = VerticalPipeBranchDirection.Up;
                         }
                     }
                     else

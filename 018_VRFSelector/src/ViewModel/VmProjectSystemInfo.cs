@@ -5,6 +5,7 @@ namespace VRFSelector.ViewModel
     using System.Linq;
     using VRFProject.OutdoorUnit;
     using System.Windows;
+    using VRFSelector.Common;
     using static VRFSelector.Common.PageConst;
 
     /// <summary>

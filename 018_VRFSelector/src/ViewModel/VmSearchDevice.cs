@@ -50,7 +50,7 @@ namespace VRFSelector.ViewModel
                 // unit in that system.
                 if (item.m_SystemDeviceData.m_Name.Contains(text) || item.m_SystemDeviceData.m_CustomerModel.Contains(text))
                 {
-                    List<P_ODU> odus = item.m_PipingSys.GetListOfPODU();
+                    ObservableCollection<P_ODU> odus = item.m_PipingSys.GetListOfPODU();
                     foreach (var itemOdu in odus)
                     {
                         DeviceInfo info = new DeviceInfo();

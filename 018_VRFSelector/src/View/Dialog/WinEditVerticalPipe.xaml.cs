@@ -196,11 +196,11 @@ namespace VRFSelector.View.Dialog
                 // kind.
                 if (((DeviceData)temp.m_SystemDeviceData).m_FloorGuid == vm.m_VerticalPipe.m_DeviceData.m_FloorGuid)
                 {
-                    vm.m_VerticalPipe.m_IsConnectToODU = OutdoorFloorVerticalPipeType.Outdoor;
+                    vm.m_VerticalPipe.m_IsConnectToODU = OutdoorFloorVerticalPipeType.YES;
                 }
                 else
                 {
-                    vm.m_VerticalPipe.m_IsConnectToODU = OutdoorFloorVerticalPipeType.OutdoorUpFloor;
+                    vm.m_VerticalPipe.m_IsConnectToODU = OutdoorFloorVerticalPipeType.NO;
                 }
             }
         }

@@ -214,7 +214,7 @@ namespace VRFSelector.View.Dialog
             {
                 // There is no point to centre on when the next device is missing or is an end
                 // point.
-                if (PipeList[currentIndex].m_Pipe.m_NextDev == null || PipeList[currentIndex].m_Pipe.m_NextDev.m_DevType == VRFProject.Piping.Enum.DevType.EndPoint) return;
+                if (PipeList[currentIndex].m_Pipe.m_NextDev == null || PipeList[currentIndex].m_Pipe.m_NextDev.m_DevType == VRFProject.Piping.Enum.DevType.XDev) return;
 
                 System.Windows.Point pt = VRFSelector.View.ViewCommon.GridHelper.GetActualPosition(PipeList[currentIndex].m_Pipe.m_NextDev.m_ReferPoisiton);
                 piping.SetCenterOFCanvas(pt);

@@ -67,7 +67,7 @@ namespace VRFSelector.View.PipingCompoent
                     // A combine kit is built only when it has no upstream device or its upstream
                     // is a generator. In any other case the result is null and nothing is
                     // registered.
-                    if (Dev.m_UpstreamDev == null || Dev.m_UpstreamDev.m_DevType == DevType.P_Generator)//由主机节点或者发电机节点创立的combinebox直接上连主机
+                    if (Dev.m_UpstreamDev == null || Dev.m_UpstreamDev.m_DevType == DevType.Generator)//由主机节点或者发电机节点创立的combinebox直接上连主机
                     {
                         VRFProject.Piping.PipingComponent.Device.P_CombineKIT DevCombineKIT = Dev as VRFProject.Piping.PipingComponent.Device.P_CombineKIT;
                         VP_CombineKIT CombineKIT = new VP_CombineKIT(DevCombineKIT, vector);

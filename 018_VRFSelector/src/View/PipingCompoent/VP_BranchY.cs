@@ -394,29 +394,29 @@ namespace VRFSelector.View.PipingCompoent
                 {
                     VRFProject.Piping.PipingComponent.BaseModeCvert modeCvert = m_PipeBranchY.m_Pipe1.m_NextDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
                     //接COMBINE KITVER1時
-                    if (modeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.ODUCombind)
+                    if (modeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                     {
                         Point ptAbs1SecondEntrance = PipingCompoentFactory.GetEleEntrancePoisition(modeCvert.m_GuidSelf);
                         PointCollection collPipe11 = new PointCollection();
                         switch (modeCvert.m_DevType)
                         {
-                            case VRFProject.Piping.Enum.DevType.CombineKIT:
-                                // Combine kit: rises to 55 above the converter entrance, runs to
+                            case VRFProject.Piping.Enum.DevType.ModeCvert2:
+                                // Two-pipe converter: rises to 55 above the converter entrance, runs to
                                 // 20 past its X, then comes down 5.
                                 collPipe1.Add(new Point(ptAbs1Second.X - ptStartAbs1.X, ptAbs1SecondEntrance.Y - ptStartAbs1.Y - 55));
                                 collPipe1.Add(new Point(ptAbs1SecondEntrance.X - ptStartAbs1.X + 20, ptAbs1SecondEntrance.Y - ptStartAbs1.Y - 55));
                                 //往回的處理
                                 collPipe1.Add(new Point(ptAbs1SecondEntrance.X - ptStartAbs1.X + 20, ptAbs1SecondEntrance.Y - ptStartAbs1.Y - 50));
                                 break;
-                            case VRFProject.Piping.Enum.DevType.ACCESSORY:
-                            case VRFProject.Piping.Enum.DevType.GASETEE:
-                                // Accessory or gas tee: runs level with the converter entrance to
+                            case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert8:
+                                // Four- or eight-pipe converter: runs level with the converter entrance to
                                 // 20 past its X, then drops 15.
                                 collPipe1.Add(new Point(ptAbs1SecondEntrance.X - ptStartAbs1.X + 20, ptAbs1SecondEntrance.Y - ptStartAbs1.Y));
                                 //往回的處理
                                 collPipe1.Add(new Point(ptAbs1SecondEntrance.X - ptStartAbs1.X + 20, ptAbs1SecondEntrance.Y - ptStartAbs1.Y + 15));
                                 break;
-                            case VRFProject.Piping.Enum.DevType.OILBALANCE:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert1:
                             default:
                                 //VER1
                                 collPipe1.Add(new Point(ptAbs1Second.X - ptStartAbs1.X, ptAbs1SecondEntrance.Y - ptStartAbs1.Y - 20));
@@ -446,25 +446,25 @@ namespace VRFSelector.View.PipingCompoent
                 {
                     VRFProject.Piping.PipingComponent.BaseModeCvert modeCvert = m_PipeBranchY.m_Pipe2.m_NextDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
                     //接COMBINE KITVER1時
-                    if (modeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.ODUCombind)
+                    if (modeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                     {
                         Point ptAbs2SecondEntrance = PipingCompoentFactory.GetEleEntrancePoisition(modeCvert.m_GuidSelf);
                         PointCollection collPipe11 = new PointCollection();
                         switch (modeCvert.m_DevType)
                         {
-                            case VRFProject.Piping.Enum.DevType.CombineKIT:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert2:
                                 collPipe2.Add(new Point(ptAbs2Second.X - ptStartAbs2.X, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 55));
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 55));
                                 //往回的處理
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 50));
                                 break;
-                            case VRFProject.Piping.Enum.DevType.ACCESSORY:
-                            case VRFProject.Piping.Enum.DevType.GASETEE:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert8:
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y));
                                 //往回的處理
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y + 15));
                                 break;
-                            case VRFProject.Piping.Enum.DevType.OILBALANCE:
+                            case VRFProject.Piping.Enum.DevType.ModeCvert1:
                             default:
                                 collPipe2.Add(new Point(ptAbs2Second.X - ptStartAbs2.X, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 20));
                                 collPipe2.Add(new Point(ptAbs2SecondEntrance.X - ptStartAbs2.X + 20, ptAbs2SecondEntrance.Y - ptStartAbs2.Y - 20));
@@ -529,7 +529,7 @@ namespace VRFSelector.View.PipingCompoent
             Point ptAbs2Second = PipingCompoentFactory.GetEleEntrancePoisition(m_PipeBranchY.m_Pipe1.m_NextDev.m_GuidSelf);
             PointCollection collPipe2 = new PointCollection();
             //常溫儲液桶要下去多偏移兩格
-            if (m_PipeBranchY.m_Pipe1.m_NextDev.m_DevType == VRFProject.Piping.Enum.DevType.TUBESEPARATOR)
+            if (m_PipeBranchY.m_Pipe1.m_NextDev.m_DevType == VRFProject.Piping.Enum.DevType.WaterTank)
             {
                 collPipe2.Add(new Point(0, 0));
                 collPipe2.Add(new Point(ptAbs2Second.X - ptStartAbs2.X, 0));

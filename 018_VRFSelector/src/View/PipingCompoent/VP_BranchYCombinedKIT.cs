@@ -190,7 +190,7 @@ namespace VRFSelector.View.PipingCompoent
             // Layout depends on what follows the second pipe. A DropDown gives the narrow layout
             // (symmetry width 292, gas reference x 374). Anything else gives the wide layout (532,
             // x 614). m_Pipe2.m_NextDev must be non-null.
-            if (m_PipeBranchYKIT.m_Pipe2.m_NextDev.m_DevType == DevType.DropDown)
+            if (m_PipeBranchYKIT.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
             {
                 m_PipeBranchYKIT.BranchSymmetryWidth = 292;
                 Point RowcolPoint = GridHelper.GetActualPosition(m_PipeBranchYKIT.m_ReferPoisiton);
@@ -523,7 +523,7 @@ namespace VRFSelector.View.PipingCompoent
         public void RefreshGasePipe(VP_BaseDevELe vP_BaseDev)
         {
             #region
-            if (m_PipeBranchYKIT.m_Pipe2.m_NextDev.m_DevType == DevType.DropDown)
+            if (m_PipeBranchYKIT.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
             {
                 Point RowcolPoint = GridHelper.GetActualPosition(m_PipeBranchYKIT.m_ReferPoisiton);
                 bool isConnectUpstreamDev = m_PipeBranchYKIT.m_IsConnectUpstream = m_PipeBranchYKIT.m_UpstreamDev != null;

@@ -53,7 +53,7 @@ namespace VRFSelector.View.PipingCompoent
                 if (IDU.m_UpstreamDev.m_UpstreamDev is VRFProject.Piping.PipingComponent.BaseModeCvert)
                 {
                     VRFProject.Piping.PipingComponent.BaseModeCvert ModeCvert = IDU.m_UpstreamDev.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
-                    if (ModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.TypeI)
+                    if (ModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                     {
                         m_UnitMarkOffsetPt = new Point(125, 5);
                     }

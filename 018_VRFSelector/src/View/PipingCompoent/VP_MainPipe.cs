@@ -91,14 +91,14 @@ namespace VRFSelector.View.PipingCompoent
             if (m_PMainPipe.m_Pipe.m_NextDev is BaseModeCvert)
             {
                 var ModeCvert = m_PMainPipe.m_Pipe.m_NextDev as BaseModeCvert;
-                if (ModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.NoSpecial)
+                if (ModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                 {
                     //制冷时,无特殊情况
                     var EntrancePt = PipingCompoentFactory.GetEleEntrancePoisition(ModeCvert.m_GuidSelf);
 
                     switch (ModeCvert.m_DevType)
                     {
-                        case VRFProject.Piping.Enum.DevType.NoSpecial3:
+                        case VRFProject.Piping.Enum.DevType.ModeCvert2:
                             {
                                 //先固定不变.取出模块和模块压缩机的连接管,将它应用于Y型分支管上,
                                 pointCol.Add(new Point(stopPt.X - startPt.X, EntrancePt.Y - startPt.Y - 55));
@@ -106,14 +106,14 @@ namespace VRFSelector.View.PipingCompoent
                                 pointCol.Add(new Point(EntrancePt.X - startPt.X + 20, EntrancePt.Y - startPt.Y - 50));
                             }
                             break;
-                        case VRFProject.Piping.Enum.DevType.NoSpecial3Maindistributing:
-                        case VRFProject.Piping.Enum.DevType.NoSpecial3Double:
+                        case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                        case VRFProject.Piping.Enum.DevType.ModeCvert8:
                             {
                                 pointCol.Add(new Point(EntrancePt.X - startPt.X + 20, EntrancePt.Y - startPt.Y));
                                 pointCol.Add(new Point(EntrancePt.X - startPt.X + 20, EntrancePt.Y - startPt.Y + 15));
                             }
                             break;
-                        case VRFProject.Piping.Enum.DevType.NoSpecial:
+                        case VRFProject.Piping.Enum.DevType.ModeCvert1:
                         default:
                             {
                                 //先固定不变.取出模块和模块压缩机的连接管,将它应用于Y型分支管上,

@@ -70,11 +70,11 @@ namespace VRFSelector.View.PipingCompoent
         {
             switch (this.m_PipeModeCvert1.m_ModeCvertType)
             {
-                case VRFProject.Piping.Enum.ModeCvertType.DefaultNone:
+                case VRFProject.Piping.Enum.ModeCvertType.Parallel:
                     this.m_Offset = new Point(10, 15);
                     this.IntiPipe();
                     break;
-                case VRFProject.Piping.Enum.ModeCvertType.SelectorCollection:
+                case VRFProject.Piping.Enum.ModeCvertType.Series:
                     this.m_Offset = new Point(10, 15);
                     this.IntiPipe_SC();
                     break;
@@ -153,15 +153,15 @@ namespace VRFSelector.View.PipingCompoent
             // keeps only its start point.
             var BranchT4 = this.m_PipeModeCvert1.m_Pipe_Next.m_NextDev as BaseModeCvert;
             if (BranchT4 == null ||
-                BranchT4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.DefaultNone)
+                BranchT4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
             {
                 switch (((VRFProject.Piping.PipingComponent.BasePipe)this.m_PipeModeCvert1.m_Pipe_Next).m_NextDev.m_DevType)
                 {
                     //分歧管
-                    case VRFProject.Piping.Enum.DevType.BranchT3:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert2:
                         {
-                            // The vertical run starts 80 above the entrance level for a BranchT3,
-                            // against 40 for a CH box and 45 for other devices. This matches how
+                            // The vertical run starts 80 above the entrance level for a ModeCvert2,
+                            // against 40 for a ModeCvert4 or ModeCvert8 and 45 for other devices. This matches how
                             // far each device's entrance sits below its top.
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 80));
                             collec2.Add(new Point(-20, entrancePt.Y - totalOff.Y));
@@ -169,15 +169,15 @@ namespace VRFSelector.View.PipingCompoent
                             break;
                         }
                     //CHBox
-                    case VRFProject.Piping.Enum.DevType.CHBox:
-                    case VRFProject.Piping.Enum.DevType.HR_CHBox:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert8:
                         {
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 40));
                             collec2.Add(new Point(-20, entrancePt.Y - totalOff.Y));
                             collec2.Add(new Point(entrancePt.X - totalOff.X, entrancePt.Y - totalOff.Y));
                             break;
                         }
-                    case VRFProject.Piping.Enum.DevType.BranchT2:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert1:
                     default:
                         {
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 45));
@@ -188,7 +188,7 @@ namespace VRFSelector.View.PipingCompoent
                 }
             }
 
-               else if (BranchT4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.SelectorCollection)
+               else if (BranchT4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                {
                 // When the next device is itself a selector group, the pipe stops 20 to the right
                 // of the entrance X and ends on a short vertical stub instead of running straight
@@ -196,7 +196,7 @@ namespace VRFSelector.View.PipingCompoent
                 switch (((VRFProject.Piping.PipingComponent.BasePipe)this.m_PipeModeCvert1.m_Pipe_Next).m_NextDev.m_DevType)
                 {
                     //分歧管
-                    case VRFProject.Piping.Enum.DevType.BranchT3:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert2:
                         {
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 80));
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 55));
@@ -204,14 +204,14 @@ namespace VRFSelector.View.PipingCompoent
                             collec2.Add(new Point(entrancePt.X - totalOff.X + 20, (entrancePt.Y - totalOff.Y) - 50));
                             // heightOffset moves the diameter and length labels up to the
                             // horizontal leg of the route. That leg sits 55 above the entrance
-                            // here and 20 above it in the default case. For the CH box case it
+                            // here and 20 above it in the default case. For the ModeCvert4 and ModeCvert8 case it
                             // stays 0 because the leg is at entrance level.
                             heightOffset = -55;
                             break;
                         }
                     //CHBox
-                    case VRFProject.Piping.Enum.DevType.CHBox:
-                    case VRFProject.Piping.Enum.DevType.HR_CHBox:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert8:
                         {
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 45));
                             collec2.Add(new Point(-20, entrancePt.Y - totalOff.Y));
@@ -219,7 +219,7 @@ namespace VRFSelector.View.PipingCompoent
                             collec2.Add(new Point(entrancePt.X - totalOff.X + 20, (entrancePt.Y - totalOff.Y) + 15));
                             break;
                         }
-                    case VRFProject.Piping.Enum.DevType.BranchT2:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert1:
                     default:
                         {
                             collec2.Add(new Point(-20, (entrancePt.Y - totalOff.Y) - 45));
@@ -234,7 +234,7 @@ namespace VRFSelector.View.PipingCompoent
             this.m_Pipe_Next = new VP_CuPipe(this.m_PipeModeCvert1.m_Pipe_Next, collec2, pipeNameOff2);
 
             // The labels sit at the height of the horizontal leg. For example, with entrance Y
-            // minus totalOff Y of 100 and a BranchT3 selector group, the diameter label Y is 40 +
+            // minus totalOff Y of 100 and a series ModeCvert2, the diameter label Y is 40 +
             // 5 + 100 - 55 = 90.
             m_Pipe_Next.m_PipingDiameterOffset = new Point(pipeNameOff2.X - 15, pipeNameOff2.Y + 5 + (entrancePt.Y - totalOff.Y)+heightOffset);
             m_Pipe_Next.m_PipingLengthAndElbowOffset = new Point(pipeNameOff2.X - 10, pipeNameOff2.Y -4+ (entrancePt.Y - totalOff.Y) + heightOffset);

@@ -90,10 +90,10 @@ new System.ComponentModel.PropertyChangedEventHandler(m_PipeModeCvert2_PropertyC
             // For any other type no pipes are built and InitPosition will fail on the null pipes.
             switch (m_PipeModeCvert2.m_ModeCvertType)
             {
-                case VRFProject.Piping.Enum.ModeCvertType.ModeCvert:
+                case VRFProject.Piping.Enum.ModeCvertType.Parallel:
                 IntiPipe();
                 break;
-                case VRFProject.Piping.Enum.ModeCvertType.ModeCvertA_SC:
+                case VRFProject.Piping.Enum.ModeCvertType.Series:
                 IntiPipe_SC();
                 break;
             }
@@ -288,22 +288,22 @@ new System.ComponentModel.PropertyChangedEventHandler(m_PipeModeCvert2_PropertyC
             // A non-converter target or a plain converter gets a three-segment route ending at the
             // entrance; only the horizontal approach height before the target differs by device
             // type (85, 42 or 50 above it).
-            if (devPreModeCvert == null || devPreModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.ModeCvert)
+            if (devPreModeCvert == null || devPreModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
             {
                 switch (m_PipeModeCvert2.m_Pipe_Next.m_NextDev.m_DevType)
                 {
-                    case VRFProject.Piping.Enum.DevType.ModeCvert:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert2:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 85));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y));
                     pts.Add(new Point(pt_2.X - pt_1.X, pt_2.Y - pt_1.Y));
                     break;
-                    case VRFProject.Piping.Enum.DevType.IDU:
-                    case VRFProject.Piping.Enum.DevType.IDU_F:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert8:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 42));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y));
                     pts.Add(new Point(pt_2.X - pt_1.X, pt_2.Y - pt_1.Y));
                     break;
-                    case VRFProject.Piping.Enum.DevType.P_AHUKIT:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert1:
                     default:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 50));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y));
@@ -311,25 +311,25 @@ new System.ComponentModel.PropertyChangedEventHandler(m_PipeModeCvert2_PropertyC
                     break;
                 }
             }
-            else if (devPreModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.ModeCvertA_SC)
+            else if (devPreModeCvert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
             {
                 switch (m_PipeModeCvert2.m_Pipe_Next.m_NextDev.m_DevType)
                 {
-                    case VRFProject.Piping.Enum.DevType.ModeCvert:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert2:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 80));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 55));
                     pts.Add(new Point(pt_2.X - pt_1.X + 20, pt_2.Y - pt_1.Y - 55));
                     pts.Add(new Point(pt_2.X - pt_1.X + 20, pt_2.Y - pt_1.Y - 50));
                     dbySOffset = -55;
                     break;
-                    case VRFProject.Piping.Enum.DevType.IDU:
-                    case VRFProject.Piping.Enum.DevType.IDU_F:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert4:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert8:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 45));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y));
                     pts.Add(new Point(pt_2.X - pt_1.X + 20, pt_2.Y - pt_1.Y));
                     pts.Add(new Point(pt_2.X - pt_1.X + 20, pt_2.Y - pt_1.Y + 15));
                     break;
-                    case VRFProject.Piping.Enum.DevType.P_AHUKIT:
+                    case VRFProject.Piping.Enum.DevType.ModeCvert1:
                     default:
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 45));
                     pts.Add(new Point(-20, pt_2.Y - pt_1.Y - 20));
@@ -363,7 +363,7 @@ new System.ComponentModel.PropertyChangedEventHandler(m_PipeModeCvert2_PropertyC
             Point pt = GridHelper.GetActualPosition(m_PipeModeCvert2.m_ReferPoisiton);
             Point currPos = new Point(pt.X + m_Offset.X, pt.Y + m_Offset.Y);
             SetActualPosition(currPos);
-            if (m_PipeModeCvert2.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.ModeCvertA_SC)
+            if (m_PipeModeCvert2.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
             {
                 if (m_BranchC != null)
                 {

@@ -109,11 +109,11 @@ namespace VRFSelector.View.PipingCompoent
         {
             switch (m_PipeModeCvert4.m_ModeCvertType)
             {
-                case ModeCvertType.Single:                             
+                case ModeCvertType.Parallel:                             
                     m_Offset = new Point(10, 15);
                     IntiPipe();
                     break;
-                case ModeCvertType.CommonSC:
+                case ModeCvertType.Series:
                     m_Offset = new Point(10, 15);
                     IntiPipe_SC();
                     break;
@@ -555,46 +555,46 @@ namespace VRFSelector.View.PipingCompoent
             // entered from the side. Only a downstream CommonSC converter uses the second set of
             // routes.
             if (!(m_PipeModeCvert4.m_Pipe_Next.m_NextDev is BaseModeCvert)//终点不是模块
-                || ((BaseModeCvert)(m_PipeModeCvert4.m_Pipe_Next.m_NextDev)).m_ModeCvertType == ModeCvertType.Single)
+                || ((BaseModeCvert)(m_PipeModeCvert4.m_Pipe_Next.m_NextDev)).m_ModeCvertType == ModeCvertType.Parallel)
             {
                 switch (m_PipeModeCvert4.m_Pipe_Next.m_NextDev.m_DevType)
                 {
-                    case DevType.BranchCombinedKIT:
+                    case DevType.ModeCvert2:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 115));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X, posTotalEnd.Y - posTotalStart.Y));
                         break;
-                    case DevType.BranchYCombinedKIT:
-                    case DevType.B4RCUBEYCombinedKIT:
+                    case DevType.ModeCvert4:
+                    case DevType.ModeCvert8:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 72));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X, posTotalEnd.Y - posTotalStart.Y));
                         break;
-                    // The default label shares the SpliterOutDoorLIANCE route, so unlisted device
+                    // The default label shares the ModeCvert1 route, so unlisted device
                     // types end 80 px above the entrance before dropping.
                     default:
-                    case DevType.SpliterOutDoorLIANCE:
+                    case DevType.ModeCvert1:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 80));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X, posTotalEnd.Y - posTotalStart.Y));
                         break;
                 }
             }
-            else if(((BaseModeCvert)(m_PipeModeCvert4.m_Pipe_Next.m_NextDev)).m_ModeCvertType == ModeCvertType.CommonSC)
+            else if(((BaseModeCvert)(m_PipeModeCvert4.m_Pipe_Next.m_NextDev)).m_ModeCvertType == ModeCvertType.Series)
             {
                 switch (m_PipeModeCvert4.m_Pipe_Next.m_NextDev.m_DevType)
                 {
                     // This route stops 50 px above the entrance height. ext = -55 moves both
                     // labels up to the horizontal leg at -55.
-                    case DevType.BranchCombinedKIT:
+                    case DevType.ModeCvert2:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 80));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 55));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X + 20, posTotalEnd.Y - posTotalStart.Y - 55));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X + 20, posTotalEnd.Y - posTotalStart.Y - 50));
                         ext = -55;
                         break;
-                    case DevType.BranchYCombinedKIT:
-                    case DevType.B4RCUBEYCombinedKIT:
+                    case DevType.ModeCvert4:
+                    case DevType.ModeCvert8:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 45));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X + 20, posTotalEnd.Y - posTotalStart.Y));
@@ -603,7 +603,7 @@ namespace VRFSelector.View.PipingCompoent
                     default:
                     // This route stops 15 px above the entrance. ext = -20 keeps the labels on the
                     // horizontal leg at -20.
-                    case DevType.SpliterOutDoorLIANCE:
+                    case DevType.ModeCvert1:
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 45));
                         pc_Next.Add(new Point(-20, posTotalEnd.Y - posTotalStart.Y - 20));
                         pc_Next.Add(new Point(posTotalEnd.X - posTotalStart.X + 20, posTotalEnd.Y - posTotalStart.Y - 20));
@@ -686,7 +686,7 @@ namespace VRFSelector.View.PipingCompoent
             Point posT = new Point(actPosition.X + m_Offset.X, actPosition.Y + m_Offset.Y);
 
             SetActualPosition(posT);
-            if (m_PipeModeCvert4.m_ModeCvertType == ModeCvertType.CommonSC)
+            if (m_PipeModeCvert4.m_ModeCvertType == ModeCvertType.Series)
             {
                 if (m_BranchC1 != null)
                 {
@@ -763,7 +763,7 @@ namespace VRFSelector.View.PipingCompoent
 
             switch (m_PipeModeCvert4.m_ModeCvertType)
             {
-                case ModeCvertType.Single:
+                case ModeCvertType.Parallel:
                     Point posLength1 = new Point(42, 25);
                     Point posLength2 = new Point(140, 25);
                     Point posLength3 = new Point(260, 25);
@@ -843,7 +843,7 @@ namespace VRFSelector.View.PipingCompoent
                     }
                     break;
 
-                case ModeCvertType.CommonSC:
+                case ModeCvertType.Series:
                     // Outlet x here is 35 px, not the 25 px used when drawing the CommonSC pipes,
                     // so export routes start 10 px further right.
                     Point posLength1SC = new Point(35, 55);

@@ -172,7 +172,7 @@ namespace VRFSelector.View.PipingCompoent
                 // The converter's own offset from its grid root is (10, 15) in both layouts. The
                 // layout methods add this offset when they compute absolute pipe start points, so
                 // it must be set before they run.
-                case ModeCvertType.Cuplug:
+                case ModeCvertType.Parallel:
                     m_Offset = new Point(10, 15);
                     IntiPipe();
                     break;
@@ -999,19 +999,19 @@ namespace VRFSelector.View.PipingCompoent
             // The `as` yields null when the next device is not a mode converter. Such devices take
             // the Cuplug-style routes below.
             var m_pipeModel = m_PipeModeCvert8.m_Pipe_Next.m_NextDev as BaseModeCvert;
-            if (m_pipeModel == null || m_pipeModel.m_ModeCvertType == ModeCvertType.Cuplug)
+            if (m_pipeModel == null || m_pipeModel.m_ModeCvertType == ModeCvertType.Parallel)
                 switch (m_PipeModeCvert8.m_Pipe_Next.m_NextDev.m_DevType)
                 {
-                    // Each device type gets its own drop before the final vertical leg: 115 for an
-                    // HR box, 72 for the B-change boxes, and 80 for anything else. The route then
+                    // Each device type gets its own drop before the final vertical leg: 115 for a
+                    // ModeCvert2, 72 for a ModeCvert4 or ModeCvert8, and 80 for anything else. The route then
                     // ends straight at the entrance.
-                    case DevType.P_HRBox:
+                    case DevType.ModeCvert2:
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y - 115));
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y));
                         pc_next.Add(new Point(BranchEndPoisition.X - BranchStartPoisition.X, BranchEndPoisition.Y - BranchStartPoisition.Y));
                         break;
-                    case DevType.P_BChangeBox:
-                    case DevType.P_BChangeBox_CR:
+                    case DevType.ModeCvert4:
+                    case DevType.ModeCvert8:
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y - 72));
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y));
                         pc_next.Add(new Point(BranchEndPoisition.X - BranchStartPoisition.X, BranchEndPoisition.Y - BranchStartPoisition.Y));
@@ -1025,7 +1025,7 @@ namespace VRFSelector.View.PipingCompoent
             else if (m_pipeModel.m_ModeCvertType == ModeCvertType.Series)
                 switch (m_PipeModeCvert8.m_Pipe_Next.m_NextDev.m_DevType)
                 {
-                    case DevType.P_HRBox:
+                    case DevType.ModeCvert2:
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y - 80));
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y - 55));
                         pc_next.Add(new Point(BranchEndPoisition.X - BranchStartPoisition.X + 20, BranchEndPoisition.Y - BranchStartPoisition.Y - 55));
@@ -1035,8 +1035,8 @@ namespace VRFSelector.View.PipingCompoent
                         // follow it.
                         DiplayOffsetY = -55;
                         break;
-                    case DevType.P_BChangeBox:
-                    case DevType.P_BChangeBox_CR:
+                    case DevType.ModeCvert4:
+                    case DevType.ModeCvert8:
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y - 45));
                         pc_next.Add(new Point(-20, BranchEndPoisition.Y - BranchStartPoisition.Y));
                         pc_next.Add(new Point(BranchEndPoisition.X - BranchStartPoisition.X + 20, BranchEndPoisition.Y - BranchStartPoisition.Y));
@@ -1188,7 +1188,7 @@ namespace VRFSelector.View.PipingCompoent
             switch (m_PipeModeCvert8.m_ModeCvertType)
             {
                 #region Cuplug
-                case ModeCvertType.Cuplug:
+                case ModeCvertType.Parallel:
                     {
 
                     //自身每一支路的各个配管相对于自身位置的偏移

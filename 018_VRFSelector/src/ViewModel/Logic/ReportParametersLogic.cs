@@ -225,7 +225,7 @@ namespace VRFSelector.ViewModel.Logic
         }
 
         /// <summary>
-        /// SelectorType defaults to ODU, so omitting it selects the outdoor-model lookup and the
+        /// SelectorType defaults to VRF, so omitting it selects the outdoor-model lookup and the
         /// region and water-cooled filters below; any other value leaves both value sections empty
         /// apart from their header rows.
         /// </summary>
@@ -248,7 +248,7 @@ namespace VRFSelector.ViewModel.Logic
                 List<string> strs = new List<string>();
                 switch (SelectorType)
                 {
-                    case SelectorType.ODU:
+                    case SelectorType.VRF:
                         foreach (var item in drs)
                         {
                             // The current area is fetched again on every row, so a region change
@@ -305,7 +305,7 @@ namespace VRFSelector.ViewModel.Logic
                         }
                         strs.Clear();
                         break;
-                    case SelectorType.UnMatchODU:
+                    case SelectorType.Umatch:
                         foreach (var item in drs)
                         {
                             string AttributeName = item["AttributeName"].ToString();
@@ -342,7 +342,7 @@ namespace VRFSelector.ViewModel.Logic
                 var drs1 = SourceData.Select(string.Format("Type = {0} and IsUnit ='true' ", Type), "SortNumber");
                 switch (SelectorType)
                 {
-                    case SelectorType.ODU:
+                    case SelectorType.VRF:
                         foreach (var item in drs1)
                         {
                             string AttributeName = item["AttributeName"].ToString();
@@ -399,7 +399,7 @@ namespace VRFSelector.ViewModel.Logic
                         }
                         strs.Clear();
                         break;
-                    case SelectorType.UnMatchODU:
+                    case SelectorType.Umatch:
                         foreach (var item in drs1)
                         {
                             string AttributeName = item["AttributeName"].ToString();

@@ -523,7 +523,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         grp.m_EleColl.Add(current);
                     }
                     break;
-                case VRFProject.Piping.Enum.DevType.BranchY_Odr:
+                case VRFProject.Piping.Enum.DevType.BranchA:
                     break;
             }
         }
@@ -1273,7 +1273,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         GetPipesWithoutLength(T8.m_Pipe8.m_NextDev, ltPipes);
                     }
                     break;
-                case VRFProject.Piping.Enum.DevType.BranchY_Odr:
+                case VRFProject.Piping.Enum.DevType.BranchA:
                     break;
             }
             return ltPipes;

@@ -334,7 +334,7 @@ namespace VRFSelector.ViewModel.PipingModel
         {
             // The recursion adds downstream devices before the device itself, so Dev always ends
             // up last in m_EleColl and becomes the root. If the factory returned null for Dev, or
-            // Dev is a type that adds nothing (BranchC, Joint, Liwuqi, RefSafetyCylinder), the
+            // Dev is a type that adds nothing (BranchYCombined, BranchT4, BranchT8, MainPipe), the
             // collection may be empty and the index below throws.
             PipingGroup grpRoot = new PipingGroup();
             this.InitIdrPipingGroup(grpRoot, Dev, Dev.m_ReferPoisiton);
@@ -354,7 +354,7 @@ namespace VRFSelector.ViewModel.PipingModel
             VP_BaseDevELe VPEle;
             switch (Dev.m_DevType)
             {
-                case DevType.MainPipe:
+                case DevType.XDev:
                     VPEle = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.XDev, Dev, RootReferPt);
                     if (VPEle != null)
                     {
@@ -392,7 +392,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         grp.m_EleColl.Add(ODU);
                     }
                     return;
-                case DevType.BranchC:
+                case DevType.BranchYCombined:
                     return;
                 case DevType.BranchY:
                     // Both outlets are walked before the branch is added, which keeps the branch
@@ -414,7 +414,7 @@ namespace VRFSelector.ViewModel.PipingModel
                     ModeCvert1 Dev1 = Dev as ModeCvert1;
                     this.InitIdrPipingGroup(grp, Dev1.m_Pipe1.m_NextDev, RootReferPt);
                     // The Pipe_Next outlet is followed only for Connection-type converters.
-                    if (Dev1.m_ModeCvertType == ModeCvertType.Connection)
+                    if (Dev1.m_ModeCvertType == ModeCvertType.Series)
                     {
                         this.InitIdrPipingGroup(grp, Dev1.m_Pipe_Next.m_NextDev, RootReferPt);
                     }
@@ -444,7 +444,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         this.InitIdrPipingGroup(grp, Dev2.m_Pipe2.m_NextDev, RootReferPt);
                     }
 
-                    if (Dev2.m_ModeCvertType == ModeCvertType.Connection)
+                    if (Dev2.m_ModeCvertType == ModeCvertType.Series)
                     {
                         this.InitIdrPipingGroup(grp, Dev2.m_Pipe_Next.m_NextDev, RootReferPt);
                     }
@@ -483,7 +483,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         this.InitIdrPipingGroup(grp, Dev4.m_Pipe4.m_NextDev, RootReferPt);
                     }
 
-                    if (Dev4.m_ModeCvertType == ModeCvertType.Connection)
+                    if (Dev4.m_ModeCvertType == ModeCvertType.Series)
                     {
                         this.InitIdrPipingGroup(grp, Dev4.m_Pipe_Next.m_NextDev, RootReferPt);
                     }
@@ -545,7 +545,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         this.InitIdrPipingGroup(grp, Dev8.m_Pipe8.m_NextDev, RootReferPt);
                     }
 
-                    if (Dev8.m_ModeCvertType == ModeCvertType.Connection)
+                    if (Dev8.m_ModeCvertType == ModeCvertType.Series)
                     {
                         this.InitIdrPipingGroup(grp, Dev8.m_Pipe_Next.m_NextDev, RootReferPt);
                     }
@@ -559,11 +559,11 @@ namespace VRFSelector.ViewModel.PipingModel
                     }
                     ChangeIdrUnitMarksPosition(Dev8);
                     return;
-                case DevType.Joint:
+                case DevType.BranchT4:
                     return;
-                case DevType.Liwuqi:
+                case DevType.BranchT8:
                     return;
-                case DevType.RefSafetyCylinder:
+                case DevType.MainPipe:
                     return;
             }
         }
@@ -775,7 +775,7 @@ namespace VRFSelector.ViewModel.PipingModel
             {
                 // Combined branches have their upstream device repositioned so the drawn link to
                 // the combined branch lines up.
-                if (Branch.m_DevType == DevType.BranchC)
+                if (Branch.m_DevType == DevType.BranchYCombined)
                 {
                     PipingHelper.SetPosition_Idr(Branch.m_UpstreamDev, Branch.m_UpstreamDev.m_ReferPoisiton, false);
                 }
@@ -1087,7 +1087,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         }
                     }
                     break;
-                case DevType.BranchC:
+                case DevType.BranchYCombined:
                     //BranchCombined
                     BranchCombined BranchCDev = Dev as BranchCombined;
                     GetPipesWithoutLength(BranchCDev.m_ToIDU.m_NextDev, ltPipes);
@@ -1123,7 +1123,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         }
 
                         GetPipesWithoutLength(Dev1.m_Pipe1.m_NextDev, ltPipes);
-                        if (Dev1.m_ModeCvertType == ModeCvertType.Connection)
+                        if (Dev1.m_ModeCvertType == ModeCvertType.Series)
                         {
                             if (Dev1.m_Pipe_Next.m_douLength.CalcValue == 0)
                             {
@@ -1194,7 +1194,7 @@ namespace VRFSelector.ViewModel.PipingModel
                             }
                         }
 
-                        if (Dev2.m_ModeCvertType == ModeCvertType.Connection)
+                        if (Dev2.m_ModeCvertType == ModeCvertType.Series)
                         {
                             if (Dev2.m_Pipe_Next.m_douLength.CalcValue == 0)
                             {
@@ -1298,7 +1298,7 @@ namespace VRFSelector.ViewModel.PipingModel
                             }
                         }
 
-                        if (Dev4.m_ModeCvertType == ModeCvertType.Connection)
+                        if (Dev4.m_ModeCvertType == ModeCvertType.Series)
                         {
                             if (Dev4.m_Pipe_Next.m_douLength.CalcValue == 0)
                             {
@@ -1476,7 +1476,7 @@ namespace VRFSelector.ViewModel.PipingModel
                             }
                         }
 
-                        if (Dev8.m_ModeCvertType == ModeCvertType.Connection)
+                        if (Dev8.m_ModeCvertType == ModeCvertType.Series)
                         {
                             if (Dev8.m_Pipe_Next.m_douLength.CalcValue == 0)
                             {
@@ -1491,15 +1491,15 @@ namespace VRFSelector.ViewModel.PipingModel
                         }
                     }
                     break;
-                case DevType.Joint:
+                case DevType.BranchT4:
                     break;
-                case DevType.Liwuqi:
+                case DevType.BranchT8:
                     break;
                 case DevType.MainPipe:
                     break;
                 case DevType.ODU:
                     break;
-                case DevType.RefSafetyCylinder:
+                case DevType.XDev:
                     break;
             }
             return ltPipes;
@@ -1577,7 +1577,7 @@ namespace VRFSelector.ViewModel.PipingModel
                                 ltPipes.Add(Cvert1.m_Pipe1);
                             }
 
-                            if (Dev1.m_ModeCvertType == ModeCvertType.Connection)
+                            if (Dev1.m_ModeCvertType == ModeCvertType.Series)
                             {
                                 if (Dev1.m_Pipe_Next.m_douLength.CalcValue == 0)
                                 {
@@ -1601,7 +1601,7 @@ namespace VRFSelector.ViewModel.PipingModel
                                 ltPipes.Add(Cvert2.m_Pipe2);
                             }
 
-                            if (Dev2.m_ModeCvertType == ModeCvertType.Connection)
+                            if (Dev2.m_ModeCvertType == ModeCvertType.Series)
                             {
                                 if (Dev2.m_Pipe_Next.m_douLength.CalcValue == 0)
                                 {
@@ -1633,7 +1633,7 @@ namespace VRFSelector.ViewModel.PipingModel
                                 ltPipes.Add(Cvert4.m_Pipe4);
                             }
 
-                            if (Dev4.m_ModeCvertType == ModeCvertType.Connection)
+                            if (Dev4.m_ModeCvertType == ModeCvertType.Series)
                             {
                                 if (Dev4.m_Pipe_Next.m_douLength.CalcValue == 0)
                                 {
@@ -1681,7 +1681,7 @@ namespace VRFSelector.ViewModel.PipingModel
                                 ltPipes.Add(Cvert8.m_Pipe8);
                             }
 
-                            if (Dev8.m_ModeCvertType == ModeCvertType.Connection)
+                            if (Dev8.m_ModeCvertType == ModeCvertType.Series)
                             {
                                 if (Dev8.m_Pipe_Next.m_douLength.CalcValue == 0)
                                 {

@@ -345,7 +345,7 @@ namespace VRFSelector.ViewModel.PipingModel
 			InitIdrPipingGroup(HRPipingGroup, Dev, Dev.m_ReferPoisiton);
 			// The root is the last element added because InitIdrPipingGroup adds children before
 			// their parent, so the device passed in always ends up at the end of the collection.
-			// This throws if the device type produced no element, for example BranchC, which adds
+			// This throws if the device type produced no element, for example BranchYCombined, which adds
 			// nothing.
 			HRPipingGroup.m_Root = HRPipingGroup.m_EleColl[HRPipingGroup.m_EleColl.Count - 1];
 			HRPipingGroup.InitRegion();
@@ -376,7 +376,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.IndoorDev://150mm*100mm，标准图形
+				case DevType.IDU://150mm*100mm，标准图形
 					Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.IDU, Dev, RootReferPt);
 					if (Ele != null)
 					{
@@ -396,7 +396,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.OutdoorDev://150mm*100mm，标准图形
+				case DevType.ODU://150mm*100mm，标准图形
 					Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.ODU, Dev, RootReferPt);
 					if (Ele != null)
 					{
@@ -406,7 +406,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.BranchC:
+				case DevType.BranchYCombined:
 					break;
 
 				#region 三通
@@ -433,7 +433,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					InitIdrPipingGroup(grp, ModeCvert1.m_Pipe1.m_NextDev, RootReferPt);
 					// The m_Pipe_Next outlet is only walked for Single_Additional converters; for
 					// other types whatever hangs off m_Pipe_Next is not drawn in this group.
-					if (ModeCvert1.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+					if (ModeCvert1.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 					{
 						InitIdrPipingGroup(grp, ModeCvert1.m_Pipe_Next.m_NextDev, RootReferPt);
 					}
@@ -462,7 +462,7 @@ namespace VRFSelector.ViewModel.PipingModel
 						InitIdrPipingGroup(grp, ModeCvert2.m_Pipe1.m_NextDev, RootReferPt);
 						InitIdrPipingGroup(grp, ModeCvert2.m_Pipe2.m_NextDev, RootReferPt);
 					}
-					if (ModeCvert2.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+					if (ModeCvert2.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 					{
 						InitIdrPipingGroup(grp, ModeCvert2.m_Pipe_Next.m_NextDev, RootReferPt);
 					}
@@ -502,7 +502,7 @@ namespace VRFSelector.ViewModel.PipingModel
 						InitIdrPipingGroup(grp, ModeCvert4.m_Pipe3.m_NextDev, RootReferPt);
 						InitIdrPipingGroup(grp, ModeCvert4.m_Pipe4.m_NextDev, RootReferPt);
 					}
-					if (ModeCvert4.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+					if (ModeCvert4.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 					{
 						InitIdrPipingGroup(grp, ModeCvert4.m_Pipe_Next.m_NextDev, RootReferPt);
 					}
@@ -568,7 +568,7 @@ namespace VRFSelector.ViewModel.PipingModel
 						InitIdrPipingGroup(grp, ModeCvert8.m_Pipe7.m_NextDev, RootReferPt);
 						InitIdrPipingGroup(grp, ModeCvert8.m_Pipe8.m_NextDev, RootReferPt);
 					}
-					if (ModeCvert8.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+					if (ModeCvert8.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 					{
 						InitIdrPipingGroup(grp, ModeCvert8.m_Pipe_Next.m_NextDev, RootReferPt);
 					}
@@ -654,7 +654,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.FloorHeating://带限制
+				case DevType.HeatingRoom://带限制
 					Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.FloorHeating, Dev, RootReferPt);
 					if (Ele != null)
 					{
@@ -703,7 +703,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.OutdoorDev:
+				case DevType.ODU:
 					Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.ODU, Dev, RootReferPt);
 					if (Ele != null)
 					{
@@ -918,7 +918,7 @@ namespace VRFSelector.ViewModel.PipingModel
 			//需重新判断一次
 			foreach (BaseBranch branch in _HRPipingSys.m_IndoorPipingSys.m_obBranch)
 			{
-				if (branch.m_DevType == DevType.BranchC)
+				if (branch.m_DevType == DevType.BranchYCombined)
 				{
 					// Connecting a branch to the main pipe can shift a combined branch away from
 					// it, so its upstream device is re-positioned at its current reference point.
@@ -1287,7 +1287,7 @@ namespace VRFSelector.ViewModel.PipingModel
 					}
 					break;
 
-				case DevType.BranchC:
+				case DevType.BranchYCombined:
 					BranchCombined BranchC = Dev as BranchCombined;
 
 					// A combined branch adds no pipe of its own here. Its pipe to the unit is
@@ -1368,7 +1368,7 @@ namespace VRFSelector.ViewModel.PipingModel
 
 						GetPipesWithoutLength(ModeCvert1.m_Pipe1.m_NextDev, ltPipes);
 
-						if (ModeCvert1.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+						if (ModeCvert1.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 						{
 							if (ModeCvert1.m_Pipe_Next.m_douLength.CalcValue == 0)
 							{
@@ -1442,7 +1442,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 						}
 
-						if (ModeCvert2.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+						if (ModeCvert2.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 						{
 							if (ModeCvert2.m_Pipe_Next.m_douLength.CalcValue == 0)
 							{
@@ -1554,7 +1554,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 						}
 
-						if (ModeCvert4.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+						if (ModeCvert4.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 						{
 							if (ModeCvert4.m_Pipe_Next.m_douLength.CalcValue == 0)
 							{
@@ -1751,7 +1751,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 						}
 
-						if (ModeCvert8.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+						if (ModeCvert8.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 						{
 							if (ModeCvert8.m_Pipe_Next.m_douLength.CalcValue == 0)
 							{
@@ -1852,7 +1852,7 @@ namespace VRFSelector.ViewModel.PipingModel
 								ltPipes.Add(CompomentModeCvert1Ele.m_Pipe1);
 							}
 
-							if (ModeCvert1.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+							if (ModeCvert1.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 							{
 								if (ModeCvert1.m_Pipe_Next.m_douLength.CalcValue == 0)
 								{
@@ -1883,7 +1883,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 
 							//处理
-							if (ModeCvert2.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+							if (ModeCvert2.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 							{
 								if (ModeCvert2.m_Pipe_Next.m_douLength.CalcValue == 0)
 								{
@@ -1925,7 +1925,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 
 							//处理
-							if (ModeCvert4.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+							if (ModeCvert4.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 							{
 								if (ModeCvert4.m_Pipe_Next.m_douLength.CalcValue == 0)
 								{
@@ -1989,7 +1989,7 @@ namespace VRFSelector.ViewModel.PipingModel
 							}
 
 							//处理
-							if (ModeCvert8.m_ModeCvertType == ModeCvertType.Single_Additional)//主管只有一个，下限等于容量，添加适量才递归
+							if (ModeCvert8.m_ModeCvertType == ModeCvertType.Series)//主管只有一个，下限等于容量，添加适量才递归
 							{
 								if (ModeCvert8.m_Pipe_Next.m_douLength.CalcValue == 0)
 								{

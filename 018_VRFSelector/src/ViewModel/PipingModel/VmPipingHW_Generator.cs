@@ -324,7 +324,7 @@ namespace VRFSelector.ViewModel.PipingModel
                     }
                     break;
                 case DevType.BranchY:
-                case DevType.BranchY_Idr:
+                case DevType.BranchA:
                     // BranchY and BranchY_Idr share this path and both recurse into the two
                     // outlets before adding the branch itself.
                     var by = Dev as BranchY;
@@ -432,7 +432,7 @@ namespace VRFSelector.ViewModel.PipingModel
                         grp.m_EleColl.Add(item);
                     }
                     break;
-                case DevType.FloorHeating:
+                case DevType.HeatingRoom:
                     Ele = PipingCompoentFactory.CreateCompoentByRootReferPt(PipingCompoentType.FloorHeating, Dev, RootReferPt);
                     if (Ele != null)
                     {
@@ -589,7 +589,7 @@ namespace VRFSelector.ViewModel.PipingModel
             }
 
             //主管道是否已被添加
-            bool HasAddMainPipe = m_obInrPipingGroup.Any(grp => grp.m_Root.m_PipeDev.m_DevType == DevType.BranchY_Idr);
+            bool HasAddMainPipe = m_obInrPipingGroup.Any(grp => grp.m_Root.m_PipeDev.m_DevType == DevType.BranchA);
             if (!HasAddMainPipe) //主管道未添加才添加
             {
                 InitMainPing();
@@ -785,7 +785,7 @@ namespace VRFSelector.ViewModel.PipingModel
             {
                 // A unit hanging off the BranchY_Idr is swapped as a single unit and can always be
                 // placed; other cases are decided by the indoor system.
-                if (xDev.m_UpstreamDev != null && xDev.m_UpstreamDev.m_DevType == DevType.BranchY_Idr)
+                if (xDev.m_UpstreamDev != null && xDev.m_UpstreamDev.m_DevType == DevType.BranchA)
                 {
                     Canbe = true;
                 }
@@ -811,7 +811,7 @@ namespace VRFSelector.ViewModel.PipingModel
             {
                 // A single swap reconnects the target to the indoor-side branch, and the main
                 // group is then rebuilt to show the new link.
-                if (replaceXDev.m_UpstreamDev != null && replaceXDev.m_UpstreamDev.m_DevType == DevType.BranchY_Idr) //是单个的替换
+                if (replaceXDev.m_UpstreamDev != null && replaceXDev.m_UpstreamDev.m_DevType == DevType.BranchA) //是单个的替换
                 {
                     _HWPipingSys.ConnIdrToBranchA(ReplacedDev);
 
@@ -996,7 +996,7 @@ namespace VRFSelector.ViewModel.PipingModel
                     }
                     break;
                 case DevType.BranchY:     //Y型分支
-                case DevType.BranchY_Idr:
+                case DevType.BranchA:
                     var by = Dev as BranchY;
                     var byEle = View.PipingCompoent.PipingCompoentFactory.GetVPEle(by.m_GuidSelf);
 

@@ -126,7 +126,7 @@ namespace VRFSelector.ViewModel.Model.PipingModel
             if (m_Root.m_PipeDev is VRFProject.Piping.PipingComponent.BaseModeCvert)
             {
                 VRFProject.Piping.PipingComponent.BaseModeCvert modevert = m_Root.m_PipeDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
-                if(modevert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Out2In)
+                if(modevert.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series)
                 {
                     return;
                 }
