@@ -29,8 +29,8 @@ namespace fennoVex.Tests
         {
             var con = database.getOleDbConnection();
 
-            DataTable upTo12 = database.getStaticAccess(con, 11, "12").Tables[0];
-            DataTable above12 = database.getStaticAccess(con, 11, "12.5").Tables[0];
+            DataTable upTo12 = database.getStaticAccess(con, 11, "12000").Tables[0];
+            DataTable above12 = database.getStaticAccess(con, 11, "12500").Tables[0];
 
             Assert.All(upTo12.Rows.Cast<DataRow>(), r => Assert.Equal("6.35", r["液管管径毫米"]));
             Assert.All(above12.Rows.Cast<DataRow>(), r => Assert.Equal("12.7", r["气管管径毫米"]));

@@ -1178,6 +1178,7 @@ namespace WindowsApplication1
                     // the lookup throws.
                     BoxTesto formBoxTesto = (BoxTesto)ELE_POSITION_DICT[keyStr];
                     BoxTesto newBoxTesto = new BoxTesto(formBoxTesto.getX(), formBoxTesto.getY(), formBoxTesto.getX1(), formBoxTesto.getY1());
+                    newBoxTesto.setNickName(name);
                     RichTextBox myRich = new RichTextBox();
                     myRich.Text = name;
                     // The label is replaced through the dictionary, so the old text box is removed
@@ -1205,6 +1206,7 @@ namespace WindowsApplication1
                     String keyStr = NodeType.Contoroller + "-" + pos.row + "-" + pos.col;
                     BoxTesto formBoxTesto = (BoxTesto)ELE_POSITION_DICT[keyStr];
                     BoxTesto newBoxTesto = new BoxTesto(formBoxTesto.getX(), formBoxTesto.getY(), formBoxTesto.getX1(), formBoxTesto.getY1());
+                    newBoxTesto.setNickName(name);
                     RichTextBox myRich = new RichTextBox();
                     myRich.Text = name;
                     addToElePositionDict(NodeType.Contoroller, pos, newBoxTesto);

@@ -185,7 +185,7 @@ namespace fennoVex
                         }
                         else if (Base.outtype == 7)
                         {
-                            operateEXcelmethodAll.getexcel(selectedPath);
+                            heatoperateEXcelmethodAll.getexcel(selectedPath);
                         }
                     }
                     // Forced to the maximum because integer steps and leaves that never advance

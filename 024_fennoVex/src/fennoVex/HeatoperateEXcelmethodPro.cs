@@ -2390,12 +2390,11 @@ namespace fennoVex
         }
 
         /// <summary>
-        /// Indoor parameters with both imperial and metric columns. It takes its data from
-        /// mainHome.getPipeline, not from the heat-recovery pipeline.
+        /// Indoor parameters with both imperial and metric columns, from the heat-recovery pipeline.
         /// </summary>
         public static void getinparam(IWorkbook workbook, ISheet sheet)
         {
-            LowTempPipeForm pline = mainHome.getPipeline();
+            HeatRecoveryPipeForm pline = heat.getheatPipeline();
             Dictionary<string, int> inmouldtype = pline.getAllIndoorModelToTypeDict();
             sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 14));
             IRow rowpic = sheet.CreateRow(0);
@@ -2530,7 +2529,7 @@ namespace fennoVex
         /// </summary>
         public static void getoutparam(IWorkbook workbook, ISheet sheetout)
         {
-            LowTempPipeForm pline = mainHome.getPipeline();
+            HeatRecoveryPipeForm pline = heat.getheatPipeline();
             Dictionary<string, int> outmouldtype = pline.getAllOutdoorModelToTypeDict();
             sheetout.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
             IRow rowpic = sheetout.CreateRow(0);
@@ -2631,7 +2630,7 @@ namespace fennoVex
             ICell richcell1 = rowdata.CreateCell(1);
             richcell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
             Int32 datasum = 0;
-            LowTempPipeForm pline = mainHome.getPipeline();
+            HeatRecoveryPipeForm pline = heat.getheatPipeline();
             Dictionary<string, double> pipedic = new Dictionary<string, double>();
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
@@ -2688,7 +2687,7 @@ namespace fennoVex
             ICell richcell1 = rowdata.CreateCell(1);
             richcell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
             Int32 datasum = 0;
-            LowTempPipeForm pline = mainHome.getPipeline();
+            HeatRecoveryPipeForm pline = heat.getheatPipeline();
             Dictionary<string, double> pipedic = new Dictionary<string, double>();
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
@@ -2776,7 +2775,7 @@ namespace fennoVex
                 cell3.SetCellFormula("B" + (datasum + 3) + "*C" + (datasum + 3));
                 datasum++;
             }
-            LowTempPipeForm pline = mainHome.getPipeline();
+            HeatRecoveryPipeForm pline = heat.getheatPipeline();
             Dictionary<string, int> branchlist = pline.getBranchPipeListcount();
             foreach (KeyValuePair<string, int> kv in inoroutcount.outcount)
             {

@@ -129,9 +129,9 @@ namespace fennoVex
 			if(rbroomselect.Checked==true){
 				load=VRFRoom.gettbroompa();
 			}else if(rbcoldselect.Checked==true){
-				load=Cold.getColdLoad();
+				load=VRFCold.getColdLoad();
 			}else if(rbhotselect.Checked==true){
-				load=Hot.getHotLoad();
+				load=VRFHot.getHotLoad();
 			}
 			// Returns 0 when no radio button is checked. The load is divided by 3.412 and rounded
 			// to three decimals, so 3412 gives 1000 and 100 gives 29.308.

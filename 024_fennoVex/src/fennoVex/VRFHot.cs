@@ -107,6 +107,32 @@ namespace fennoVex
 
         }
 
+        public static double getHotLoad()
+        {
+            double HotLoad = 0;
+            try
+            {
+                // Only FormatException is caught; any other exception propagates to the caller.
+                HotLoad = System.Convert.ToDouble(tbhothotpa.Text.Trim());
+                if (cbohotunitpa.Text.Equals(Init.CAP_KBTU))
+                {
+                    // This converts kBtu/h to kW, so 10 kBtu/h gives 2.93 kW.
+                    return HotLoad * 0.293;
+                }
+                else
+                {
+                    return HotLoad;
+                }
+            }
+            catch (FormatException fe)
+            {
+                Console.WriteLine("Wrong number:{0}", fe.GetType().Name);
+                MessageBox.Show("Please input correct number");
+                // Returns 0 after the message, so a caller cannot tell bad input from an entered
+                // zero.
+                return 0;
+            }
+        }
         public static ComboBox getcbohotinganpa()
         {
             return cbohotinganpa;

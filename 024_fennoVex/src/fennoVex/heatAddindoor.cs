@@ -94,12 +94,12 @@ namespace fennoVex
             else if (rbcoldselect.Checked == true)
             {
 
-                load = Cold.getColdLoad();
+                load = heatCold.getColdLoad();
             }
             else if (rbhotselect.Checked == true)
             {
 
-                load = Hot.getHotLoad();
+                load = heatHot.getHotLoad();
             }
             if (load != 0)
             {

@@ -90,6 +90,28 @@ namespace fennoVex
         }
         #endregion
 
+        /// <summary>
+        /// The heat load in KW; a load in Kbtu/h is converted (10 Kbtu/h gives 2.93).
+        /// </summary>
+        public static double getHotLoad()
+        {
+            try
+            {
+                double hotLoad = System.Convert.ToDouble(tbhothotpa.Text.Trim());
+                if (cbohotunitpa.Text.Equals(Init.CAP_KBTU))
+                {
+                    return hotLoad * 0.293;
+                }
+                return hotLoad;
+            }
+            catch (FormatException fe)
+            {
+                Console.WriteLine("Wrong number:{0}", fe.GetType().Name);
+                MessageBox.Show("Please input correct number");
+                return 0;
+            }
+        }
+
 
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace fennoVex
         /// </summary>
         public static void getexcel(string path1)
         {
-            inoroutcount.getincount();
+            inoroutcounthaet.getincountheat();
 
             // The stamp joins year, month, day, hour and minute with no zero padding, so different
             // times can give the same name. For example, month 1 with day 12 and month 11 with day

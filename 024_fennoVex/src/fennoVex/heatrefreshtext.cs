@@ -235,32 +235,32 @@ namespace fennoVex
 		public static void getaddouttextedit()
 		{
 			double num = 0.0;
-			bool flag = AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode == null;
+			bool flag = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode == null;
 			if (!flag)
 			{
-				bool flag2 = AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent == null;
+				bool flag2 = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent == null;
 				if (flag2)
 				{
-					AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text = AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text.Split(new char[]
+					heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text.Split(new char[]
 					{
 						' '
 					})[0] + " 0%";
 				}
 				else
 				{
-					string text = AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text;
+					string text = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text;
 					string text2 = text.Split(new char[]
 					{
 						' '
 					})[0];
 					string text3 = text2.Substring(text2.IndexOf("-") + 1);
 					double num2 = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, text3).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
-					foreach (TreeNode node in AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Nodes)
+					foreach (TreeNode node in heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Nodes)
 					{
 						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
 					int num3 = (int)num * 100 / Convert.ToInt32(num2);
-					AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = string.Concat(new object[]
+					heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
 						text.Split(new char[]
 						{
@@ -273,11 +273,11 @@ namespace fennoVex
 					bool flag3 = num3 >= 50 && num3 <= 135;
 					if (flag3)
 					{
-						AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.ForeColor = Color.Green;
+						heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.ForeColor = Color.Green;
 					}
 					else
 					{
-						AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.ForeColor = Color.Red;
+						heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.ForeColor = Color.Red;
 					}
 				}
 			}

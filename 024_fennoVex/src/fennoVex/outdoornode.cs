@@ -16,7 +16,7 @@ namespace fennoVex
             double capacity = 0;
             foreach (System.Windows.Forms.TreeNode tn in OutDoorUnit.gettreeout().Nodes)
             {
-                int capa1 = ((int)IndoorUnit.db.getAccess(4, tn.Text.Substring(tn.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["额定制冷量"]) / 1000;
+                int capa1 = ((int)(double)IndoorUnit.db.getAccess(4, tn.Text.Substring(tn.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["额定制冷量"]) / 1000;
                 foreach (System.Windows.Forms.TreeNode tn2 in tn.Nodes)
                 {
                     capacity += (double)IndoorUnit.db.getAccess(3, tn2.Text.Substring(tn2.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];

@@ -1,0 +1,264 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using fennoVex.util;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace fennoVex.Tests
+{
+    /// <summary>
+    /// The heat-recovery line from the start dialog: Init → Base → heat, its indoor list, the
+    /// system tree (Schema), piping, system check, wiring, report and project file.
+    /// </summary>
+    public class HeatRecoveryFixture
+    {
+        public heat Window;
+        public Schema Tree;
+        public readonly string Folder;
+
+        public HeatRecoveryFixture()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Folder = Path.Combine(Path.GetTempPath(), "heatrecovery-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Init init = new Init();
+            Ui.Click(init, "btnTrue");
+            Application.OpenForms.OfType<Base>().Last().button2_Click(null, EventArgs.Empty);
+            Window = Application.OpenForms.OfType<heat>().Last();
+            Ui.Click(Window, "btnOut");
+            Tree = Ui.Find<Schema>(Window, "Schema");
+
+            // Two indoor units (cooling-load mode, model picked), one outdoor unit, and a mode
+            // converter joining them.
+            using (new Ui.Dialogs())
+            {
+                heatAddindoor add = new heatAddindoor();
+                Ui.Find<RadioButton>(add, "rbcold").Checked = true;
+                foreach (string model in new[] { "VWM24A", "VFC24A" })
+                {
+                    heatIndoorUnit.ds = heatIndoorUnit.db.getAccess(11, model);
+                    Ui.Click(add, "button1");
+                }
+                heatAddOutdoorUnit addOut = new heatAddOutdoorUnit();
+                Ui.Find<ComboBox>(addOut, "cbooutmodel").SelectedItem = "VQ72WM-A";
+                Ui.Click(addOut, "button1");
+            }
+            Connect(Schema.gettreeout().Nodes[0], "treeViewmode", "NCHS2B(U)");
+            TreeNode converter = Schema.gettreeout().Nodes[0].Nodes[0];
+            Connect(converter, "treeView", "IDU0-VWM24A");
+            Connect(converter, "treeView", "IDU1-VFC24A");
+        }
+
+        public void Connect(TreeNode target, string list, string text)
+        {
+            TreeView from = Ui.Find<TreeView>(Tree, list);
+            Schema.gettreeout().SelectedNode = target;
+            from.SelectedNode = from.Nodes.Cast<TreeNode>().First(n => n.Text == text);
+            Tree.connect();
+        }
+
+        private bool piped;
+        public HeatRecoveryPipeForm Piping()
+        {
+            if (!piped)
+            {
+                Ui.Click(Window, "btndes");
+                using (new Ui.Dialogs(f => Ui.Click(f, "button1")))
+                {
+                    Ui.Click(heat.getheatPipeline(), "button1");
+                }
+                piped = true;
+            }
+            return heat.getheatPipeline();
+        }
+
+        public HeatRecoveryWiringForm Wiring()
+        {
+            Piping();
+            if (heat.getWiring() == null)
+            {
+                Ui.Click(Window, "button4");
+            }
+            return heat.getWiring();
+        }
+    }
+
+    [CollectionDefinition("heat recovery")]
+    public class HeatRecoveryCollection : ICollectionFixture<HeatRecoveryFixture> { }
+
+    [Collection("heat recovery")]
+    public class HeatRecoveryTests
+    {
+        private readonly HeatRecoveryFixture line;
+
+        public HeatRecoveryTests(HeatRecoveryFixture line)
+        {
+            this.line = line;
+        }
+
+        [Fact]
+        public void SelectedUnitsHangUnderTheOutdoorUnitWithTheirCapacityRatio()
+        {
+            Assert.Equal(new[] { "VWM24A", "VFC24A" }, heatIndoorUnit.getDatagridView().Rows.Cast<DataGridViewRow>().Take(2).Select(r => r.Cells[2].Value));
+            TreeNode odu = Schema.gettreeout().Nodes[0];
+            // 24 + 24 kBtu/h against the 72 kBtu/h outdoor unit.
+            Assert.Equal("ODU1-VQ72WM-A 66%", odu.Text);
+            Assert.Equal(Init.MANZUYAOQIU, Schema.getlblcapacity().Text);
+            Assert.Equal(new[] { "IDU0-VWM24A", "IDU1-VFC24A" }, odu.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Empty(Schema.gettree().Nodes);
+        }
+
+        [Fact]
+        public void IndoorListCopiesEditsAndDeletesAUnit()
+        {
+            DataGridView grid = heatIndoorUnit.getDatagridView();
+            int rows = grid.Rows.Count;
+            grid.CurrentCell = grid.Rows[0].Cells[0];
+            Ui.Click(heat.heatindoor, "COPY");
+            Form copy = Application.OpenForms.OfType<fennoVex.HeatRecovery.Heatcopy>().Single();
+            Ui.Click(copy, "button1");
+            Assert.Equal(rows + 1, grid.Rows.Count);
+            Assert.Equal("VWM24A", grid.Rows[rows].Cells[2].Value);
+            TreeNode spare = Schema.gettree().Nodes.Cast<TreeNode>().Single();
+
+            heatIndoorUnit.typeedit = rows;
+            heatAddIndoorUnit edit = new heatAddIndoorUnit();
+            heatAddIndoorUnit.getinname().Text = spare.Text.Split('-')[0];
+            heatAddIndoorUnit.getcbomodelpa().Text = "VFC12A";
+            using (new Ui.Dialogs())
+            {
+                Ui.Click(edit, "button1");
+            }
+            Assert.Equal("VFC12A", grid.Rows[rows].Cells[2].Value);
+            Assert.Equal(spare.Text.Split('-')[0] + "-VFC12A", spare.Text);
+            Assert.Equal("VFC12A", heat.dsarray[rows].Tables[0].Rows[0]["客户化"]);
+
+            grid.CurrentCell = grid.Rows[rows].Cells[0];
+            Ui.Click(heat.heatindoor, "DELETE");
+            Assert.Equal(rows, grid.Rows.Count);
+            Assert.Empty(Schema.gettree().Nodes);
+        }
+
+        [Fact]
+        public void ModeConvertersTakeNoMoreUnitsThanPortsAndNoConverterBelow()
+        {
+            TreeNode converter = Schema.gettreeout().Nodes[0].Nodes[0];
+            using (Ui.Dialogs d = new Ui.Dialogs())
+            {
+                line.Connect(converter, "treeViewmode", "NCHS1B(U)");
+                Assert.Equal(1, d.Closed);
+            }
+            Assert.Equal(2, converter.Nodes.Count);
+        }
+
+        [Fact]
+        public void PipingIsLaidOutAndTheSystemPassesItsCheck()
+        {
+            HeatRecoveryPipeForm pipe = line.Piping();
+            Assert.Empty(pipe.getUncheckedFormList());
+            Assert.Equal(1, pipe.getModelConverterListandCount()["NCHS2B(U)"]);
+        }
+
+        [Fact]
+        public void ReportWritesDiagramsAndSpreadsheetsThatReadBack()
+        {
+            line.Wiring();
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "report")).FullName;
+            heat.getheatPipeline().saveAllPipeImages(dir);
+            heat.getWiring().saveAllPowerImages(dir);
+            heat.getWiring().saveAllTransImages(dir);
+            heat.getheatPipeline().drawAllUnitDXF(dir);
+            heatoperateEXcelmethodAll.getexcel(dir);
+            foreach (string jpg in new[] { "pipe0.jpg", "power0.jpg", "trans0.jpg" })
+            {
+                Assert.True(new FileInfo(Path.Combine(dir, jpg)).Length > 0, jpg);
+            }
+            Assert.Contains("LINE", File.ReadAllText(Directory.GetFiles(dir, "*.dxf").Single()));
+            string xls = Directory.GetFiles(dir, "*.xls").Single();
+            using (FileStream fs = File.OpenRead(xls))
+            {
+                ISheet budget = new HSSFWorkbook(fs).GetSheet("Budget");
+                List<string> items = Enumerable.Range(0, budget.LastRowNum + 1).Select(budget.GetRow)
+                    .Where(r => r != null && r.GetCell(0) != null).Select(r => r.GetCell(0).ToString()).ToList();
+                Assert.Contains("VWM24A", items);
+                Assert.Contains("VQ72WM-A", items);
+                Assert.Equal(3, budget.Workbook.GetAllPictures().Count);
+            }
+        }
+
+        [Fact]
+        public void SavedProjectOpensAgainWithItsTreeAndIndoorUnits()
+        {
+            string file = Path.Combine(line.Folder, "project.xml");
+            Assert.True(new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM));
+            int rows = heatIndoorUnit.getDatagridView().Rows.Count;
+            TreeView tree = new TreeView(), rest = new TreeView(), pipes = new TreeView();
+            ReadXmlFile reader = new ReadXmlFile();
+            Assert.Equal(Init.HEAT_RECOVERY_SYSTEM, reader.getXmlSystemType(file));
+            reader.readXmlFile(file, tree, rest, pipes);
+            Assert.Equal(Schema.gettreeout().Nodes[0].Text, tree.Nodes[0].Text);
+            TreeNode converter = tree.Nodes[0].Nodes[0];
+            Assert.Equal("NCHS", converter.Name);
+            Assert.Equal(new[] { "IDU0-VWM24A", "IDU1-VFC24A" }, converter.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(rows + 2, heatIndoorUnit.getDatagridView().Rows.Count);
+        }
+    }
+
+    /// <summary>
+    /// Drives the forms as a user would: buttons by name, and the modal dialogs they open.
+    /// </summary>
+    internal static class Ui
+    {
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        public static void Click(Control root, string name)
+        {
+            Control button = root.Controls.Find(name, true)[0];
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// While alive, answers each modal dialog the code opens: message boxes are closed, other
+        /// dialogs get the given action.
+        /// </summary>
+        public sealed class Dialogs : IDisposable
+        {
+            private readonly Timer timer = new Timer();
+            public int Closed;
+
+            public Dialogs(Action<Form> answer = null)
+            {
+                timer.Interval = 200;
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        Closed++;
+                        if (answer != null && f.GetType().Assembly == typeof(heat).Assembly)
+                        {
+                            answer(f);
+                        }
+                        else
+                        {
+                            f.Close();
+                        }
+                    }
+                };
+                timer.Start();
+            }
+
+            public void Dispose()
+            {
+                timer.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
+using WindowsApplication1.util;
+using Xunit;
+
+namespace fennoVex.Tests
+{
+    /// <summary>
+    /// The low-temperature line as the program joins it: Init -> Base -> mainHome with its indoor,
+    /// outdoor, piping, wiring and report tabs. The forms keep their state in statics, so one
+    /// window is built once and each step runs once, in order, the first time a test needs it.
+    /// </summary>
+    public class LowTempLine : IDisposable
+    {
+        public mainHome Main;
+        public string Folder;
+        int step;
+
+        public LowTempLine()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Click(new Init(), "btnTrue_Click");
+            Application.OpenForms.OfType<Base>().First().btnNext_Click(null, EventArgs.Empty);
+            Main = Application.OpenForms.OfType<mainHome>().First();
+            Folder = Path.Combine(Path.GetTempPath(), "fennoVexReport" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            // The report reads its logos from Application.StartupPath, which is the test host's
+            // folder here.
+            foreach (string logo in Logos.Where(l => !File.Exists(Path.Combine(Application.StartupPath, l))))
+            {
+                File.Copy(logo, Path.Combine(Application.StartupPath, logo));
+                copied.Add(Path.Combine(Application.StartupPath, logo));
+            }
+        }
+
+        static readonly string[] Logos = { "gree.jpg", "valvafen.jpg", "jalsato.jpg" };
+        readonly List<string> copied = new List<string>();
+
+        public void Dispose()
+        {
+            copied.ForEach(File.Delete);
+            Directory.Delete(Folder, true);
+        }
+
+        public static object Call(object target, string method, params object[] args)
+        {
+            Type t = target as Type ?? target.GetType();
+            MethodInfo m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .First(x => x.Name == method && x.GetParameters().Length == args.Length);
+            return m.Invoke(target is Type ? null : target, args);
+        }
+
+        public static void Click(object target, string handler)
+        {
+            Call(target, handler, null, EventArgs.Empty);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public static Type Internal(string name)
+        {
+            return typeof(Init).Assembly.GetType(name);
+        }
+
+        /// <summary>
+        /// Closes the modal dialogs and message boxes a step opens, as a user clicking OK would.
+        /// </summary>
+        public static void WithDialogs(Action action)
+        {
+            Timer timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                {
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try { action(); } finally { timer.Stop(); }
+        }
+
+        void AddIndoor(string type, int model)
+        {
+            Addindoor add = new Addindoor();
+            Field<RadioButton>(add, "rbcold").Checked = true;
+            Field<RadioButton>(add, "rbhand").Checked = true;
+            Hand hand = Field<Panel>(add, "panel3").Controls.OfType<Hand>().First();
+            Field<ComboBox>(hand, "cbohandtype").SelectedItem = type;
+            Field<ComboBox>(hand, "cbohandmodel").SelectedIndex = model;
+            WithDialogs(() => Click(add, "button1_Click"));
+        }
+
+        public void Upto(int target)
+        {
+            for (; step < target; step++)
+            {
+                switch (step)
+                {
+                    case 0:
+                        AddIndoor("Wall-mounted", 1);
+                        AddIndoor("Wall-mounted", 2);
+                        break;
+                    case 1:
+                        Click(Main, "btnOut_Click");
+                        AddOutdoorUnit addOut = new AddOutdoorUnit();
+                        Field<ComboBox>(addOut, "cbooutmodel").SelectedItem = "VLT36WL-A";
+                        WithDialogs(() => Click(addOut, "button1_Click"));
+                        OutDoorUnit outdoor = Field<OutDoorUnit>(Main, "_outdoor");
+                        TreeView systems = OutDoorUnit.gettreeout();
+                        systems.SelectedNode = systems.Nodes[0];
+                        OutDoorUnit.gettreeViewpipepa().SelectedNode = OutDoorUnit.gettreeViewpipepa().Nodes[0];
+                        outdoor.connect();
+                        TreeNode branch = systems.Nodes[0].Nodes[0];
+                        while (OutDoorUnit.gettree().Nodes.Count > 0)
+                        {
+                            systems.SelectedNode = branch;
+                            OutDoorUnit.gettree().SelectedNode = OutDoorUnit.gettree().Nodes[0];
+                            WithDialogs(() => outdoor.connect());
+                        }
+                        break;
+                    case 2:
+                        WithDialogs(() => Click(Main, "btndes_Click"));
+                        break;
+                    case 3:
+                        WithDialogs(() => Click(mainHome.getPipeline(), "button1_Click"));
+                        break;
+                    case 4:
+                        WithDialogs(() => Click(Main, "button4_Click"));
+                        break;
+                }
+            }
+        }
+    }
+
+    [CollectionDefinition("LowTemp")]
+    public class LowTempCollection : ICollectionFixture<LowTempLine> { }
+
+    [Collection("LowTemp")]
+    public class LowTempJobs
+    {
+        readonly LowTempLine line;
+
+        public LowTempJobs(LowTempLine line)
+        {
+            this.line = line;
+        }
+
+        [Fact]
+        public void ManualIndoorSelectionAddsGridRowsAndSpareTreeNodes()
+        {
+            line.Upto(1);
+
+            // Opening the saved project (another test) appends rows; the first two are these.
+            DataGridView grid = IndoorUnit.getDatagridView();
+            Assert.Equal(new[] { "VWM09A", "VWM12A" }, mainHome.dsarray.Take(2).Select(ds => (string)ds.Tables[0].Rows[0]["内机型号"]));
+            Assert.Equal(new[] { "VWM09A", "VWM12A" }, grid.Rows.Cast<DataGridViewRow>().Take(2).Select(r => (string)r.Cells[2].Value));
+            Assert.Equal(9.0, (double)grid.Rows[0].Cells[3].Value);
+        }
+
+        [Fact]
+        public void OutdoorTreeShowsTheCapacityRatioOfItsIndoorUnits()
+        {
+            line.Upto(2);
+
+            TreeNode odu = OutDoorUnit.gettreeout().Nodes[0];
+            Assert.Equal("ODU", odu.Name);
+            // (9 + 12) kBtu/h of indoor units on a 36 kBtu/h outdoor unit: 2100 / 36 = 58 %.
+            Assert.Equal("ODU0-VLT36WL-A 58%", odu.Text);
+            Assert.Equal(Init.MANZUYAOQIU, OutDoorUnit.getlblcapacity().Text);
+            Assert.Equal(new[] { "IDU", "IDU" }, odu.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Name));
+            Assert.Empty(OutDoorUnit.gettree().Nodes);
+        }
+
+        [Fact]
+        public void PipingLaysOutTheSystemAndTheCheckVerifiesIt()
+        {
+            line.Upto(4);
+
+            LowTempPipeForm pipes = mainHome.getPipeline();
+            BlockNode[,] table = LowTempPipeForm.getBlockNodeTable(0);
+            Assert.Equal(NodeType.Outdoor, table[0, 0].type);
+            Assert.Equal(2, pipes.getIndoorList(0).Count);
+            Assert.Empty(pipes.getUncheckedFormList());
+            Assert.Contains(pipes.getSingleProjectPipeList(0), l => l != null && !string.IsNullOrEmpty(l.liquidDiameter));
+        }
+
+        [Fact]
+        public void WiringAndReportWritePicturesDxfAndASpreadsheetNpoiReadsBack()
+        {
+            line.Upto(5);
+
+            mainHome.getPipeline().saveAllProjectImages(line.Folder);
+            mainHome.getWiring().saveAllPowerImages(line.Folder);
+            mainHome.getWiring().saveAllTransImages(line.Folder);
+            mainHome.getPipeline().drawAllUnitDXF(line.Folder);
+            LowTempLine.Call(LowTempLine.Internal("fennoVex.operateEXcelmethodPro"), "getexcel", line.Folder);
+
+            foreach (string jpg in new[] { "pipe0.jpg", "power0.jpg", "trans0.jpg" })
+            {
+                Assert.True(new FileInfo(Path.Combine(line.Folder, jpg)).Length > 0, jpg);
+            }
+            Assert.Contains("VLT36WL", File.ReadAllText(Directory.GetFiles(line.Folder, "*.dxf").Single()));
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(line.Folder, "*.xls").Single()))
+            {
+                HSSFWorkbook book = new HSSFWorkbook(fs);
+                string cells = string.Join("|", Enumerable.Range(0, book.NumberOfSheets).Select(book.GetSheetAt)
+                    .SelectMany(s => Enumerable.Range(0, s.LastRowNum + 1).Select(s.GetRow).Where(r => r != null))
+                    .SelectMany(r => r.Cells).Select(c => c.ToString()));
+                Assert.Contains("VWM09", cells);
+                Assert.Contains("VLT36WL", cells);
+            }
+        }
+
+        [Fact]
+        public void SavedProjectOpensWithTheSameSystemTree()
+        {
+            line.Upto(2);
+            string path = Path.Combine(line.Folder, "project.xml");
+            string before = string.Join(",", OutDoorUnit.gettreeout().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            object saver = Activator.CreateInstance(LowTempLine.Internal("fennoVex.saveProject"));
+            Assert.True((bool)LowTempLine.Call(saver, "savaxml", path, OutDoorUnit.dsoutarrayxml, mainHome.dsarray, OutDoorUnit.gettreeout(), OutDoorUnit.gettree(), Init.LOW_TEMP_SYSTEM));
+            object reader = Activator.CreateInstance(LowTempLine.Internal("fennoVex.util.ReadXmlFile"));
+            Assert.Equal(Init.LOW_TEMP_SYSTEM, LowTempLine.Call(reader, "getXmlSystemType", path));
+            TreeView systems = new TreeView(), rest = new TreeView(), pipes = new TreeView();
+            int rows = IndoorUnit.getDatagridView().Rows.Count;
+            LowTempLine.Call(reader, "readXmlFile", path, systems, rest, pipes);
+
+            Assert.Equal(before, string.Join(",", systems.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text)));
+            Assert.Equal(rows + 2, IndoorUnit.getDatagridView().Rows.Count);
+        }
+    }
+}

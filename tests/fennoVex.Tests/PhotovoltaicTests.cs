@@ -1,0 +1,218 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NPOI.HSSF.UserModel;
+using WindowsApplication1.util;
+using Xunit;
+using static fennoVex.Tests.LowTempLine;
+
+namespace fennoVex.Tests
+{
+    /// <summary>
+    /// The photovoltaic line as the program joins it: Init -> Base -> VRF with its indoor, outdoor,
+    /// panel, piping, wiring and report tabs. Its forms keep their state in statics too, so one
+    /// window is built once and each step runs once, in order.
+    /// </summary>
+    public class PhotovoltaicLine : IDisposable
+    {
+        public const string Outdoor = "VALVAFEN-PV36WLT";
+        public VRF Main;
+        public string Folder;
+        int step;
+
+        public PhotovoltaicLine()
+        {
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Click(new Init(), "btnTrue_Click");
+            Application.OpenForms.OfType<Base>().First().btnguangfu_Click(null, EventArgs.Empty);
+            Main = Application.OpenForms.OfType<VRF>().First();
+            Folder = Path.Combine(Path.GetTempPath(), "fennoVexPV" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            foreach (string logo in new[] { "jalsato.jpg", "valvafen.jpg" }.Where(l => !File.Exists(Path.Combine(Application.StartupPath, l))))
+            {
+                File.Copy(logo, Path.Combine(Application.StartupPath, logo));
+            }
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+
+        void AddIndoor(string type, int model)
+        {
+            VRFAddindoor add = new VRFAddindoor();
+            Field<RadioButton>(add, "rbcold").Checked = true;
+            Field<RadioButton>(add, "rbhand").Checked = true;
+            VRFHand hand = Field<Panel>(add, "panel3").Controls.OfType<VRFHand>().First();
+            Field<ComboBox>(hand, "cbohandtype").SelectedItem = type;
+            Field<ComboBox>(hand, "cbohandmodel").SelectedIndex = model;
+            WithDialogs(() => Click(add, "Button1Click"));
+        }
+
+        public void Upto(int target)
+        {
+            for (; step < target; step++)
+            {
+                switch (step)
+                {
+                    case 0:
+                        AddIndoor("Wall-mounted", 1);
+                        AddIndoor("Wall-mounted", 2);
+                        break;
+                    case 1:
+                        Click(Main, "btnOut_Click");
+                        VRFAddOutdoorUnit addOut = new VRFAddOutdoorUnit();
+                        Field<ComboBox>(addOut, "cbooutmodel").SelectedItem = Outdoor;
+                        WithDialogs(() => Click(addOut, "button1_Click"));
+                        VRFOutDoorUnit outdoor = Field<VRFOutDoorUnit>(Main, "_VRFoutdoor");
+                        TreeView systems = VRFOutDoorUnit.gettreeout();
+                        systems.SelectedNode = systems.Nodes[0];
+                        VRFOutDoorUnit.gettreeViewpipepa().SelectedNode = VRFOutDoorUnit.gettreeViewpipepa().Nodes[0];
+                        outdoor.connect();
+                        TreeNode branch = systems.Nodes[0].Nodes[0];
+                        while (VRFOutDoorUnit.gettree().Nodes.Count > 0)
+                        {
+                            systems.SelectedNode = branch;
+                            VRFOutDoorUnit.gettree().SelectedNode = VRFOutDoorUnit.gettree().Nodes[0];
+                            WithDialogs(() => outdoor.connect());
+                        }
+                        break;
+                    case 2:
+                        WithDialogs(() => Click(Main, "button3_Click"));
+                        VRFBoard board = VRF.getVRFBoard();
+                        Field<ComboBox>(board, "cbomodel").SelectedIndex = 0;
+                        Field<ComboBox>(board, "cboserial").SelectedItem = "2";
+                        Field<ComboBox>(board, "cboparallel").SelectedItem = "3";
+                        break;
+                    case 3:
+                        WithDialogs(() => Click(Main, "btndes_Click"));
+                        break;
+                    case 4:
+                        WithDialogs(() => Click(VRF.getPipeline(), "button1_Click"));
+                        break;
+                    case 5:
+                        WithDialogs(() => Click(Main, "button4_Click"));
+                        break;
+                }
+            }
+        }
+    }
+
+    [CollectionDefinition("Photovoltaic")]
+    public class PhotovoltaicCollection : ICollectionFixture<PhotovoltaicLine> { }
+
+    [Collection("Photovoltaic")]
+    public class PhotovoltaicJobs
+    {
+        readonly PhotovoltaicLine line;
+
+        public PhotovoltaicJobs(PhotovoltaicLine line)
+        {
+            this.line = line;
+        }
+
+        [Fact]
+        public void ManualIndoorSelectionAddsGridRowsAndSpareTreeNodes()
+        {
+            line.Upto(1);
+
+            DataGridView grid = VRFIndoorUnit.getDatagridView();
+            Assert.Equal(new[] { "VWM09A", "VWM12A" }, VRF.dsarray.Take(2).Select(d => (string)d.Tables[0].Rows[0]["客户化"]));
+            Assert.Equal(new[] { "VWM09A", "VWM12A" }, grid.Rows.Cast<DataGridViewRow>().Take(2).Select(r => (string)r.Cells[2].Value));
+        }
+
+        [Fact]
+        public void OutdoorTreeShowsTheCapacityRatioOfItsIndoorUnits()
+        {
+            line.Upto(2);
+
+            TreeNode odu = VRFOutDoorUnit.gettreeout().Nodes[0];
+            Assert.Equal("ODU", odu.Name);
+            // (9 + 12) kBtu/h of indoor units on a 36 kBtu/h outdoor unit: 58 %.
+            Assert.EndsWith("-" + PhotovoltaicLine.Outdoor + " 58%", odu.Text);
+            Assert.Equal(new[] { "IDU", "IDU" }, odu.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Name));
+            Assert.Single(VRFAddOutdoorUnit.dsoutarray);
+        }
+
+        [Fact]
+        public void PanelChoiceGivesModelSeriesAndParallelAndDrawsTheArray()
+        {
+            line.Upto(3);
+
+            Dictionary<string, string> board = VRF.getVRFBoard().getSerialAndParrallelBoard();
+            Assert.Equal("PVB-300", board["model"]);
+            Assert.Equal("2", board["serial"]);
+            Assert.Equal("3", board["parallel"]);
+            VRF.getVRFBoard().saveBoardImage(line.Folder);
+            using (Image image = Image.FromFile(Path.Combine(line.Folder, "vrfBoard.jpg")))
+            {
+                // Three panel columns plus two for the cables, 200 px each; two rows plus one, 110 px each.
+                Assert.Equal(new Size(1000, 330), image.Size);
+            }
+        }
+
+        [Fact]
+        public void PipingLaysOutTheSystemWithThePanelAndTheCheckVerifiesIt()
+        {
+            line.Upto(5);
+
+            PhotovoltaicPipeForm pipes = VRF.getPipeline();
+            BlockNode[,] table = PhotovoltaicPipeForm.getBlockNodeTable(0);
+            Assert.Equal(NodeType.Outdoor, table[0, 0].type);
+            Assert.Equal(2, pipes.getIndoorList(0).Count);
+            Assert.Empty(pipes.getUncheckedFormList());
+            Assert.Contains(pipes.getSingleProjectPipeList(0), l => l != null && !string.IsNullOrEmpty(l.liquidDiameter));
+        }
+
+        [Fact]
+        public void WiringAndReportWritePicturesDxfAndASpreadsheetNpoiReadsBack()
+        {
+            line.Upto(6);
+
+            VRF.getPipeline().saveAllProjectImages(line.Folder);
+            VRF.getVRFBoard().saveBoardImage(line.Folder);
+            VRF.getWiring().saveAllPowerImages(line.Folder);
+            VRF.getWiring().saveAllTransImages(line.Folder);
+            VRF.getPipeline().drawAllUnitDXF(line.Folder);
+            Call(Internal("fennoVex.VRFoperateEXcelmethodPro"), "getexcel", line.Folder);
+
+            foreach (string jpg in new[] { "pipe0.jpg", "vrfBoard.jpg", "power0.jpg", "trans0.jpg" })
+            {
+                Assert.True(new FileInfo(Path.Combine(line.Folder, jpg)).Length > 0, jpg);
+            }
+            Assert.Contains("PV36WLT", File.ReadAllText(Directory.GetFiles(line.Folder, "*.dxf").Single()));
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(line.Folder, "*.xls").Single()))
+            {
+                HSSFWorkbook book = new HSSFWorkbook(fs);
+                string cells = string.Join("|", Enumerable.Range(0, book.NumberOfSheets).Select(book.GetSheetAt)
+                    .SelectMany(s => Enumerable.Range(0, s.LastRowNum + 1).Select(s.GetRow).Where(r => r != null))
+                    .SelectMany(r => r.Cells).Select(c => c.ToString()));
+                Assert.Contains("VWM09", cells);
+                Assert.Contains("PV36WLT", cells);
+            }
+        }
+
+        [Fact]
+        public void SavedProjectOpensWithTheSameSystemTree()
+        {
+            line.Upto(2);
+            string path = Path.Combine(line.Folder, "pv.xml");
+            string before = string.Join(",", VRFOutDoorUnit.gettreeout().Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+
+            object saver = Activator.CreateInstance(Internal("fennoVex.saveProject"));
+            Assert.True((bool)Call(saver, "savaxml", path, VRFOutDoorUnit.dsoutarrayxml, VRF.dsarray, VRFOutDoorUnit.gettreeout(), VRFOutDoorUnit.gettree(), Init.PHOTOVOLTAIC_SYSTEM));
+            object reader = Activator.CreateInstance(Internal("fennoVex.util.ReadXmlFile"));
+            Assert.Equal(Init.PHOTOVOLTAIC_SYSTEM, Call(reader, "getXmlSystemType", path));
+            TreeView systems = new TreeView(), rest = new TreeView(), pipes = new TreeView();
+            int rows = VRFIndoorUnit.getDatagridView().Rows.Count;
+            Call(reader, "readXmlFile", path, systems, rest, pipes);
+
+            Assert.Equal(before, string.Join(",", systems.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text)));
+            Assert.Equal(rows + 2, VRFIndoorUnit.getDatagridView().Rows.Count);
+        }
+    }
+}
