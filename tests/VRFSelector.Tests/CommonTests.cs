@@ -1,0 +1,84 @@
+using System.Data;
+using System.Linq;
+using VRFCommon.Helper;
+using VRFModel.Enum;
+using VRFSelector.Common;
+using VRFSelector.Model;
+using VRFSelector.ViewModel;
+using VRFSelector.ViewModel.Model.IndoorModel;
+using VRFSelector.ViewModel.Model.WelcomeModel;
+using Xunit;
+
+namespace VRFSelector.Tests
+{
+    /// <summary>
+    /// The program's helpers over the user data folder (language files, open-file history, the
+    /// remembered customer and designer entries), enum lists and the input validation of the
+    /// design-condition grid.
+    /// </summary>
+    [Collection("Selector")]
+    public class CommonTests
+    {
+        [Fact]
+        public void LanguageListedAtLoginLoadsItsTexts()
+        {
+            // as VmLogin and the login window do
+            LanguageHelper.getXMLLanguageList();
+            Assert.Equal(EnumHelper.EnumToList<LangaugeTypeEnum>(), LanguageHelper.languageList.Keys.ToList());
+
+            LanguageHelper.GetLanguageDic("中文", false);
+            Assert.StartsWith("室外机", LanguageHelper.GetControlLanguage("Error010"));
+            LanguageHelper.GetLanguageDic("English", false);
+            Assert.StartsWith("Outdoor unit", LanguageHelper.GetControlLanguage("Error010"));
+            Assert.Equal("NoSuchKey", LanguageHelper.GetControlLanguage("NoSuchKey"));
+        }
+
+        [Fact]
+        public void EnumNamesListedForTheOutdoorTypesParseBack()
+        {
+            // VmOutdoor lists the outdoor types by name and turns the chosen name back into FuncType
+            var names = EnumHelper.EnumToList<FuncType>();
+            Assert.Equal(EnumHelper.EnumToEnumList<FuncType>().OrderBy(f => f.ToString()), names.Select(EnumHelper.StringToEnum<FuncType>).OrderBy(f => f.ToString()));
+        }
+
+        [Fact]
+        public void OpenFileHistoryKeepsTheLatestFirstAndOnce()
+        {
+            SaveDocPath.SaveHistoryList(FileType.Normal, "/p/a.vrfx");
+            SaveDocPath.SaveHistoryList(FileType.Normal, "/p/b.vrfx");
+            SaveDocPath.SaveHistoryList(FileType.Crush, "/p/a.vrfx");
+
+            var history = SaveDocPath.GetHistoryList();
+            Assert.Equal(new[] { "/p/a.vrfx", "/p/b.vrfx" }, history.Select(h => h.Path));
+            Assert.Equal(FileType.Crush, history[0].FlieType);
+
+            SaveDocPath.RemovePath("/p/a.vrfx");
+            Assert.Equal("/p/b.vrfx", Assert.Single(SaveDocPath.GetHistoryList()).Path);
+        }
+
+        [Fact]
+        public void SavedCustomerIsRememberedAndUpdatedByName()
+        {
+            ComboBoxHelper.UpdateOrSave("CustomerInfo", "Ann Lee ", "Engineer", "Co", "Street 1", "123", "456", true);
+            ComboBoxHelper.UpdateOrSave("CustomerInfo", "Ann Lee", "Manager", "Co", "Street 1", "123", "456", true);
+
+            DataRow last = ComboBoxHelper.GetLastOneInfo("CustomerInfo");
+            Assert.Equal("Ann Lee", last["Name"]);
+            Assert.Equal("Manager", last["Job"]);
+            Assert.Single(ComboBoxHelper.GetInfoByType("CustomerInfo"), r => (string)r["Name"] == "Ann Lee");
+            DataSet written = new DataSet();
+            written.ReadXml(AppDataPathHelper.GetUserConfigFilePath("ProjectInfo.xml"));
+            Assert.Contains(written.Tables[0].Rows.Cast<DataRow>(), r => (string)r["Name"] == "Ann Lee" && (string)r["Job"] == "Manager");
+        }
+
+        [Fact]
+        public void DesignConditionOutOfRangeGivesItsMessage()
+        {
+            IdrDgnCnd condition = new IdrDgnCnd { m_DgnName = "Office", m_DB_C = 27 };
+            Assert.Equal(string.Empty, condition["m_DB_C"]);
+
+            condition.m_DB_C = 50;
+            Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 16, 45), condition["m_DB_C"]);
+        }
+    }
+}

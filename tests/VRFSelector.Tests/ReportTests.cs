@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using NPOI.XWPF.UserModel;
+using VRFCommon;
+using VRFCommon.Units;
+using VRFProject.IndoorUnit;
+using VRFProject.OutdoorUnit;
+using VRFProject.Piping;
+using VRFProject.Wring;
+using VRFSelector.ViewModel;
+using VRFSelector.ViewModel.Logic;
+using VRFSelector.ViewModel.Model.ReportModel.V1_0;
+using Xunit;
+
+namespace VRFSelector.Tests
+{
+    /// <summary>
+    /// The report builders that run without WPF. The specifications report is written for Word as
+    /// VmParameters.CreateParameter writes it: the NPOI tables first (Common.ExportWord), then the
+    /// V1_0 builder appends the indoor-unit parameter tables through DocX (stubs/Xceed.Words.NET).
+    /// VmParameters itself reads PageConst (WPF-typed statics), so its unit rows are made here as
+    /// its GetUnits makes them.
+    /// </summary>
+    [Collection("Selector")]
+    public class ReportTests
+    {
+        [Fact]
+        public void SpecificationsWordReportHoldsTheIndoorUnitTables()
+        {
+            SelectorFixture.NewProject();
+            ProjectSystem system = SelectorFixture.NewSystem();
+            ReportParametersLogic logic = new ReportParametersLogic();
+            List<ModelUnits> idus = new List<ModelUnits>();
+            foreach (SystemIDU idu in system.m_SysIDU.GroupBy(i => i.m_IDUInfo.m_strModel).Select(g => g.First()))
+            {
+                ModelUnits m = new ModelUnits
+                {
+                    m_SelectorType = SelectorType.VRF, Counts = 1, Guid_sys = idu.m_GuidSelf, Model = idu.m_IDUInfo.m_strModel,
+                    ModelCustomer = idu.m_IDUInfo.m_strModelCustomer, Frequence = idu.m_IDUInfo.m_ElectricSource.Frequence.ToString(),
+                    SeriesID = idu.m_IDUInfo.m_iSeriesID, m_IsMetric = idu.m_IDUInfo.m_IDUSeriesType.m_IsMetric,
+                    m_ParameterType = logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF),
+                };
+                m.m_interfaceTypes = logic.GetParameterInterfaces(m.m_ParameterType, m.m_IsMetric);
+                idus.Add(m);
+            }
+            string[] models = idus.Select(m => m.ModelCustomer).ToArray();
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.doc");
+
+            Common.ExportWord.OutputParametersWord(logic.GetIDUParametersData(idus), logic.GetODUParametersData(new List<ModelUnits>()), path, true);
+            int npoiTables;
+            using (FileStream fs = File.OpenRead(path))
+            {
+                npoiTables = new XWPFDocument(fs).Tables.Count;
+            }
+            ViewModel.Model.ReportModel.V1_0.ExportWord.ExprotParameterTable(logic, idus, new List<ModelUnits>(), path);
+
+            using (FileStream fs = File.OpenRead(path))
+            {
+                XWPFDocument doc = new XWPFDocument(fs);
+                Assert.Contains(doc.Paragraphs, p => p.Text == Path.GetFileNameWithoutExtension(path));
+                // one table for up to four units; its first row: the caption cell, then each model
+                XWPFTable table = Assert.Single(doc.Tables.Skip(npoiTables));
+                Assert.Equal(models, table.GetRow(0).GetTableCells().Skip(1).Take(models.Length).Select(c => c.GetText()).ToArray());
+            }
+            // the V1_0 writer takes the written units off the list it is given
+            Assert.Empty(idus);
+        }
+
+        [Fact]
+        public void ReportWiringListsIndoorUnitsByName()
+        {
+            SelectorFixture.NewProject();
+            ProjectSystem system = SelectorFixture.NewSystem();
+            HeatPumpPipingSys piping = new HeatPumpPipingSys(system);
+            system.m_PipingSys = piping;
+            foreach (var pipe in piping.GetAllPipes())
+            {
+                pipe.m_douLength = new Length { CalcValue = 10 };
+            }
+            Assert.True(piping.CheckPipingLengthLimit());
+            system.ResetWringSys();
+            HeatPumpWringSys wiring = Assert.IsType<HeatPumpWringSys>(system.m_WringSys);
+
+            // as VmReport.GetWiringInfoType fills the report's wiring
+            Wirings report = new Wirings { m_ODUs = wiring.m_ODU, m_IDUs = wiring.m_WIDU.ToList() };
+            report.SortIDUs();
+
+            Assert.Equal(new[] { "IDU 3", "IDU 1", "IDU 2" }, wiring.m_WIDU.Select(w => w.m_IDU.m_IDUName));
+            Assert.Equal(new[] { "IDU 1", "IDU 2", "IDU 3" }, report.m_IDUs.Select(w => w.m_IDU.m_IDUName));
+        }
+    }
+}
