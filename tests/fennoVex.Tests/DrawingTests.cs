@@ -94,18 +94,17 @@ namespace fennoVex.Tests
         [Fact]
         public void TwoLinesAndATextReadBackAsDxfEntities()
         {
-            Type api = typeof(Shapes).Assembly.GetType("fennoVex.DXFGraphAPI");
-            object graph = Activator.CreateInstance(api);
-            api.GetMethod("drawLine").Invoke(graph, new object[] { 0.0, 0.0, 3.5, 0.0 });
-            api.GetMethod("drawLine").Invoke(graph, new object[] { 3.5, 0.0, 3.5, -2.25 });
+            DXFGraphAPI graph = new DXFGraphAPI();
+            graph.drawLine(0, 0, 3.5, 0);
+            graph.drawLine(3.5, 0, 3.5, -2.25);
             // as drawAllUnitDXF does, the label's text is read back from the canvas through its RTF
             BoxTesto label = new BoxTesto(0, 0, 50, 20);
             new Shapes().addTextBox(label, new RichTextBox { Text = "ODU-1 室外机" }, System.Drawing.Color.Black, System.Drawing.Color.White, 1f, false);
             RichTextBox rt = new RichTextBox();
             rt.Rtf = label.rtf;
-            api.GetMethod("drawText").Invoke(graph, new object[] { rt.Text, 1.2, 0.5, 0.3 });
+            graph.drawText(rt.Text, 1.2, 0.5, 0.3);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".dxf");
-            api.GetMethod("SaveDXFfile").Invoke(graph, new object[] { file });
+            graph.SaveDXFfile(file);
 
             string[] lines = File.ReadAllLines(file);
             File.Delete(file);

@@ -101,7 +101,7 @@ namespace fennoVex.Tests
             Ele unit = new ImgBox(NodeType.Indoor, pos, "Wall-mounted", "K1", "VWM07A", 0, 0, 50, 50, null);
             BlockNode k1 = new BlockNode(NodeType.Indoor, pos, "K1-VWM07A") { capacity = 7000, deltaHeight = 2 };
             BlockNode k2 = new BlockNode(NodeType.Indoor, new Position(2, 3), "K2-VWM12A") { capacity = 12000 };
-            BlockNode odu = new BlockNode(NodeType.Outdoor, new Position(0, 0), "ODU0-VQ72WM-A") { capacity = 72000 };
+            BlockNode odu = new BlockNode(NodeType.Outdoor, new Position(0, 0), "ODU0-VQ72WM-A");
 
             EditIndoorUnit form = new EditHeatRecoveryIndoorUnit(unit, new List<BlockNode> { k1, k2 }, new List<BlockNode> { odu }, 0);
             Assert.Contains("Standard 4-way cassette", Items(form, "cboType"));

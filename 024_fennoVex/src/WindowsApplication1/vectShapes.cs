@@ -1101,6 +1101,7 @@ namespace WindowsApplication1
                     // Otherwise the indexer throws KeyNotFoundException.
                     BoxTesto oldCt = (BoxTesto)ELE_POSITION_DICT[CT_POS_KEY];
                     BoxTesto btNew = new BoxTesto(oldCt.getX(), oldCt.getY(), oldCt.getX1(), oldCt.getY1());
+                    btNew.setNickName(newControllerName);
                     RichTextBox rtb = new RichTextBox();
                     rtb.Text = newControllerName;
                     this.addToElePositionDict(NodeType.TeleController, pos, btNew);
@@ -1128,6 +1129,7 @@ namespace WindowsApplication1
                     // Otherwise the indexer throws KeyNotFoundException.
                     BoxTesto oldCt = (BoxTesto)ELE_POSITION_DICT[CT_POS_KEY];
                     BoxTesto btNew = new BoxTesto(oldCt.getX(), oldCt.getY(), oldCt.getX1(), oldCt.getY1());
+                    btNew.setNickName(newControllerName);
                     RichTextBox rtb = new RichTextBox();
                     rtb.Text = newControllerName;
                     this.addToElePositionDict(NodeType.Contoroller, pos, btNew);

@@ -42,7 +42,7 @@ namespace fennoVex
         private Ele ele;
         private BlockNode indoor;
         private List<BlockNode> indoors;
-        private List<BlockNode> outdoors;
+        private double outdoorCapacity = 0;
         private DataTable units;
         private string typeColumn;
         private Dictionary<string, object> changedMsg = new Dictionary<string, object>();
@@ -65,7 +65,12 @@ namespace fennoVex
             EditLengthForm.setTexts(this, "editdialog");
             this.ele = ele;
             this.indoors = indoors;
-            this.outdoors = outdoors;
+            foreach (BlockNode b in outdoors)
+            {
+                string name = b.getNodeName();
+                DataTable rated = database.getAccessinordoor(4, name.Substring(name.IndexOf('-') + 1)).Tables[0];
+                outdoorCapacity += rated.Rows.Count > 0 ? (double)rated.Rows[0]["额定制冷量"] : 0;
+            }
             Position pos = ele.getPos();
             indoor = indoors.Find(b => b.pos != null && b.pos.row == pos.row && b.pos.col == pos.col);
             lblNameValue.Text = ele.getName().Split('-')[0];
@@ -131,26 +136,22 @@ namespace fennoVex
 
         /// <summary>
         /// Indoor capacities (Btu/h) of the system with the chosen model in this unit's place, over
-        /// the outdoor capacity, within [50%,135%] as the outdoor tree requires.
+        /// the rated capacity (额定制冷量) of its outdoor units, within [50%,135%] as the outdoor tree
+        /// requires.
         /// </summary>
         private void cboModel_SelectedIndexChanged(object sender, EventArgs e)
         {
             double indoorSum = ((double)selectedUnit()["制冷量英制"]) * 1000;
-            double outdoorSum = 0;
             foreach (BlockNode b in indoors)
             {
                 indoorSum += b == indoor ? 0 : b.capacity;
             }
-            foreach (BlockNode b in outdoors)
-            {
-                outdoorSum += b.capacity;
-            }
-            if (outdoorSum == 0)
+            if (outdoorCapacity == 0)
             {
                 lblRatio.Text = "";
                 return;
             }
-            int percent = (int)(indoorSum * 100 / outdoorSum);
+            int percent = (int)(indoorSum * 100 / outdoorCapacity);
             bool inRange = percent >= 50 && percent <= 135;
             lblRatio.Text = percent + "%  " + (inRange ? Init.MANZUYAOQIU : Init.RONGLIANG + "[50%,135%]");
             lblRatio.ForeColor = inRange ? Color.Green : Color.Red;
