@@ -68,7 +68,7 @@ INSERT INTO [内机列表compact] VALUES ('VCS18A', 'VCS18A', '座挂机', 'Cons
 INSERT INTO [内机列表compact] VALUES ('VAH24A', 'VAH24A', '新风机', 'Air Handler', 24.0, 7.0, 26.4, 7.7, 'R410A', '5/8', '3/8', '54x13x8', '1360x326x200', '208/230V-1Ph-60Hz', '0.9', '15', '49', '36', '560', '940', '187', '0.06', '0.06');
 
 -- Outdoor units; 外机类型 lowtemp/heatpump are the values the low-temperature piping compares.
-CREATE TABLE [外机列表] ([外机型号] TEXT, [客户化] TEXT, [外机类型] TEXT, [额定制冷量] REAL, [额定制热量] REAL, [标称制冷量] INTEGER, [标称制热量] INTEGER, [制冷功率输入] TEXT, [制热功率输入] TEXT, [最小电路容量] TEXT, [最大过电流保护] TEXT, [保险丝容量] TEXT, [空气流量英制] TEXT, [组合方式] TEXT, [供电电源] TEXT, [供电电源最高电压] TEXT, [冷媒] TEXT, [外形英制] TEXT, [外形国际制] TEXT, [噪音级] TEXT, [电源] TEXT, [气管英制] TEXT, [液管英制] TEXT, [气管尺寸国际制] TEXT, [气管尺寸英制] TEXT, [液管尺寸国际制] TEXT, [液管尺寸英制] TEXT, [低压气管尺寸国际制] TEXT, [低压气管尺寸英制] TEXT, [高压气管尺寸国际制] TEXT, [高压气管尺寸英制] TEXT);
+CREATE TABLE [外机列表] ([外机型号] TEXT, [客户化] TEXT, [外机类型] TEXT, [额定制冷量] REAL, [额定制热量] REAL, [标称制冷量] TEXT, [标称制热量] TEXT, [制冷功率输入] TEXT, [制热功率输入] TEXT, [最小电路容量] TEXT, [最大过电流保护] TEXT, [保险丝容量] TEXT, [空气流量英制] TEXT, [组合方式] TEXT, [供电电源] TEXT, [供电电源最高电压] TEXT, [冷媒] TEXT, [外形英制] TEXT, [外形国际制] TEXT, [噪音级] TEXT, [电源] TEXT, [气管英制] TEXT, [液管英制] TEXT, [气管尺寸国际制] TEXT, [气管尺寸英制] TEXT, [液管尺寸国际制] TEXT, [液管尺寸英制] TEXT, [低压气管尺寸国际制] TEXT, [低压气管尺寸英制] TEXT, [高压气管尺寸国际制] TEXT, [高压气管尺寸英制] TEXT);
 INSERT INTO [外机列表] VALUES ('VLT36WL-A', 'VLT36WL-A', 'lowtemp', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VLT36WL', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8', '15.88', '5/8', '9.52', '3/8', '', '', '', '');
 INSERT INTO [外机列表] VALUES ('VLT48WL-A', 'VLT48WL-A', 'lowtemp', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VLT48WL', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '', '', '', '');
 INSERT INTO [外机列表] VALUES ('VHP36WL-A', 'VHP36WL-A', 'heatpump', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VHP36WL', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8', '15.88', '5/8', '9.52', '3/8', '', '', '', '');
@@ -76,13 +76,13 @@ INSERT INTO [外机列表] VALUES ('VHP48WL-A', 'VHP48WL-A', 'heatpump', 48000.0
 INSERT INTO [外机列表] VALUES ('VQ72WM-A', 'VQ72WM-A', 'heatrecovery', 72000.0, 80640.0, 72000, 80640, '5.76', '5.33', '44', '51', '51', '5600', 'VQ72WM', '208/230V-3Ph-60Hz', '253', 'R410A', '37x58x14', '940x1464x360', '58', '208/230V-3Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '22.22', '7/8', '19.05', '3/4');
 INSERT INTO [外机列表] VALUES ('VQ96WM-A', 'VQ96WM-A', 'heatrecovery', 96000.0, 107520.0, 96000, 107520, '7.68', '7.11', '56', '63', '63', '6800', 'VQ96WM', '208/230V-3Ph-60Hz', '253', 'R410A', '37x60x14', '940x1512x360', '60', '208/230V-3Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '25.4', '1', '22.22', '7/8');
 INSERT INTO [外机列表] VALUES ('VQ168WM-A', 'VQ168WM-A', 'heatrecovery', 168000.0, 188160.0, 168000, 188160, '13.44', '12.44', '92', '99', '99', '10400', 'VQ72WM+VQ96WM', '208/230V-3Ph-60Hz', '253', 'R410A', '37x66x14', '940x1656x360', '66', '208/230V-3Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '28.58', '1-1/8', '25.4', '1');
-INSERT INTO [外机列表] VALUES ('VPV36WLT-A', 'VPV36WLT-A', 'photovoltaic', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VPV36WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8', '15.88', '5/8', '9.52', '3/8', '', '', '', '');
-INSERT INTO [外机列表] VALUES ('VPV48WLT-A', 'VPV48WLT-A', 'photovoltaic', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VPV48WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '', '', '', '');
+INSERT INTO [外机列表] VALUES ('VALVAFEN-PV36WLT', 'VALVAFEN-PV36WLT', 'photovoltaic', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VPV36WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8', '15.88', '5/8', '9.52', '3/8', '', '', '', '');
+INSERT INTO [外机列表] VALUES ('VALVAFEN-PV48WLT', 'VALVAFEN-PV48WLT', 'photovoltaic', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VPV48WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8', '19.05', '3/4', '9.52', '3/8', '', '', '', '');
 
 -- Outdoor units of the compact/photovoltaic line.
-CREATE TABLE [外机列表compact] ([外机型号] TEXT, [客户化] TEXT, [外机类型] TEXT, [额定制冷量] REAL, [额定制热量] REAL, [标称制冷量] INTEGER, [标称制热量] INTEGER, [制冷功率输入] TEXT, [制热功率输入] TEXT, [最小电路容量] TEXT, [最大过电流保护] TEXT, [保险丝容量] TEXT, [空气流量英制] TEXT, [组合方式] TEXT, [供电电源] TEXT, [供电电源最高电压] TEXT, [冷媒] TEXT, [外形英制] TEXT, [外形国际制] TEXT, [噪音级] TEXT, [电源] TEXT, [气管英制] TEXT, [液管英制] TEXT);
-INSERT INTO [外机列表compact] VALUES ('VPV36WLT-A', 'VPV36WLT-A', 'photovoltaic', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VPV36WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8');
-INSERT INTO [外机列表compact] VALUES ('VPV48WLT-A', 'VPV48WLT-A', 'photovoltaic', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VPV48WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8');
+CREATE TABLE [外机列表compact] ([外机型号] TEXT, [客户化] TEXT, [外机类型] TEXT, [额定制冷量] REAL, [额定制热量] REAL, [标称制冷量] TEXT, [标称制热量] TEXT, [制冷功率输入] TEXT, [制热功率输入] TEXT, [最小电路容量] TEXT, [最大过电流保护] TEXT, [保险丝容量] TEXT, [空气流量英制] TEXT, [组合方式] TEXT, [供电电源] TEXT, [供电电源最高电压] TEXT, [冷媒] TEXT, [外形英制] TEXT, [外形国际制] TEXT, [噪音级] TEXT, [电源] TEXT, [气管英制] TEXT, [液管英制] TEXT);
+INSERT INTO [外机列表compact] VALUES ('VALVAFEN-PV36WLT', 'VALVAFEN-PV36WLT', 'photovoltaic', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VPV36WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8');
+INSERT INTO [外机列表compact] VALUES ('VALVAFEN-PV48WLT', 'VALVAFEN-PV48WLT', 'photovoltaic', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VPV48WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8');
 
 -- Room types: cooling load per area, W/m2 (metric) and Btu/h.ft2 (imperial); the 编辑 columns hold the user-edited values, reset from the first two.
 CREATE TABLE [房间类型] ([建筑类型及房间名称] TEXT, [建筑类型及房间名称英语] TEXT, [冷负荷指标] TEXT, [冷负荷指标英制] TEXT, [冷负荷指标编辑] TEXT, [冷负荷指标英制编辑] TEXT);
@@ -685,8 +685,8 @@ INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VLT36WL-A', '1
 INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VLT48WL-A', '19.05', '3/4', '9.52', '3/8');
 INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VHP36WL-A', '15.88', '5/8', '9.52', '3/8');
 INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VHP48WL-A', '19.05', '3/4', '9.52', '3/8');
-INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VPV36WLT-A', '15.88', '5/8', '9.52', '3/8');
-INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VPV48WLT-A', '19.05', '3/4', '9.52', '3/8');
+INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VALVAFEN-PV36WLT', '15.88', '5/8', '9.52', '3/8');
+INSERT INTO [外机与第一分歧管间连接管管径] VALUES ('VALVAFEN-PV48WLT', '19.05', '3/4', '9.52', '3/8');
 
 -- Heat recovery main pipe by outdoor model; the (>=50) columns apply from 50 m equivalent length.
 CREATE TABLE [热回收外机与第一分歧管间连接管管径] ([外机型号] TEXT, [低压气管毫米] TEXT, [低压气管英寸] TEXT, [高压气管毫米] TEXT, [高压气管英寸] TEXT, [液管毫米] TEXT, [液管英寸] TEXT, [低压气管毫米(>=50)] TEXT, [低压气管英寸(>=50)] TEXT, [高压气管毫米(>=50)] TEXT, [高压气管英寸(>=50)] TEXT, [液管毫米(>=50)] TEXT, [液管英寸(>=50)] TEXT);
@@ -807,9 +807,9 @@ INSERT INTO [热回收管长限制条件] VALUES ('Height difference between IDU
 
 -- Photovoltaic boards that fit each outdoor model.
 CREATE TABLE [光伏板选型] ([光伏板型号] TEXT, [外机型号] TEXT, [客户化] TEXT);
-INSERT INTO [光伏板选型] VALUES ('PVB-300', 'VPV36WLT-A', 'PVB300');
-INSERT INTO [光伏板选型] VALUES ('PVB-300', 'VPV48WLT-A', 'PVB300');
-INSERT INTO [光伏板选型] VALUES ('PVB-360', 'VPV48WLT-A', 'PVB360');
+INSERT INTO [光伏板选型] VALUES ('PVB-300', 'VALVAFEN-PV36WLT', 'PVB300');
+INSERT INTO [光伏板选型] VALUES ('PVB-300', 'VALVAFEN-PV48WLT', 'PVB300');
+INSERT INTO [光伏板选型] VALUES ('PVB-360', 'VALVAFEN-PV48WLT', 'PVB360');
 
 -- Outdoor cooling capacity factor by capacity rate, outdoor and indoor dry bulb (℃).
 CREATE TABLE [热回收制冷温度修正72] ([Capacity_Rate] REAL, [Odoor_DBT] REAL, [InDBT_20] REAL, [InDBT_21] REAL, [InDBT_22] REAL, [InDBT_23] REAL, [InDBT_24] REAL, [InDBT_25] REAL, [InDBT_26] REAL, [InDBT_27] REAL, [InDBT_28] REAL, [InDBT_29] REAL, [InDBT_30] REAL, [InDBT_31] REAL, [InDBT_32] REAL, [InDBT_33] REAL, [InDBT_34] REAL);

@@ -382,7 +382,7 @@ namespace WindowsApplication1
                 {
                     try
                     {
-                        bmpNew.Save(path1, imgformat);
+                        using (System.IO.FileStream fs = System.IO.File.Create(path1)) bmpNew.Save(fs, imgformat);
                     }
                     catch { MessageBox.Show("保存失败,你还没有截取过图片或已经清空图片!"); }
                 }
