@@ -5,16 +5,29 @@ using Xunit;
 
 namespace VRFCommon.Tests
 {
+    /// <summary>
+    /// The user data folder goes to a fresh temporary folder before anything reads it (Mono takes
+    /// LocalApplicationData from XDG_DATA_HOME).
+    /// </summary>
+    public class UserFolderFixture
+    {
+        public UserFolderFixture()
+        {
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "VRFCommon.Tests", System.Guid.NewGuid().ToString("N")));
+        }
+    }
+
+    [CollectionDefinition("UserFolder")]
+    public class UserFolderCollection : ICollectionFixture<UserFolderFixture>
+    {
+    }
+
+    [Collection("UserFolder")]
     public class AppDataPathHelperTests
     {
         [Fact]
         public void StartUpSeedsTheUserFolderWithTheDatabaseAndSettings()
         {
-            // What an earlier run seeded goes first, so the files below come from this start.
-            File.Delete(AppDataPathHelper.GetSqliteFilePath());
-            File.Delete(Path.Combine(AppDataPathHelper.GetConfigFolder(), "coefficient.xml"));
-            File.Delete(Path.Combine(AppDataPathHelper.GetLanguageContentFolder(), "Lang_EN.xml"));
-
             AppDataPathHelper.Initialize();
 
             Assert.True(new FileInfo(AppDataPathHelper.GetSqliteFilePath()).Length > 0);

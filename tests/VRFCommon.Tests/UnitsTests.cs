@@ -12,6 +12,7 @@ using Xunit;
 
 namespace VRFCommon.Tests
 {
+    [Collection("UserFolder")]
     public class UnitsTests
     {
         [Fact]
@@ -40,6 +41,7 @@ namespace VRFCommon.Tests
         }
     }
 
+    [Collection("UserFolder")]
     public class ValueExtensionsTests
     {
         [Fact]
@@ -62,6 +64,7 @@ namespace VRFCommon.Tests
         }
     }
 
+    [Collection("UserFolder")]
     public class LoggerTests
     {
         [Fact]
