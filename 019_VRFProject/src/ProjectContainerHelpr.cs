@@ -79,17 +79,18 @@ namespace VRFProject
             m_ProjectFileName = file.Name;
             try
             {
-                m_Project = FileUtility.SerializeHelper.DeserizlizeObj<Project.Project>(path);
-                m_Project.m_CanvasUISettingModel.IsOpen = true;
+                Project.Project project = FileUtility.SerializeHelper.DeserizlizeObj<Project.Project>(path);
+                project.m_CanvasUISettingModel.IsOpen = true;
 
                 List<AreaVM> areaList = new List<AreaVM>();
 
                 int rowCnt;
                 DBAreaHelper helper = DBAreaHelper.Init();
-                if (helper.GetArea(out  rowCnt).All(x =>m_Project.m_ProjectContext.m_Area != (VRFModel.Enum.Area)x.Area_ID))
+                if (helper.GetArea(out  rowCnt).All(x =>project.m_ProjectContext.m_Area != (VRFModel.Enum.Area)x.Area_ID))
                 {
                     throw new Exception("W20030");
                 }
+                m_Project = project;
             }
             catch (Exception ex)
             {

@@ -55,18 +55,21 @@ namespace VRFProject.Tests
         }
 
         [Fact]
-        public void FileOfAnAreaNotInTheDatabaseIsRefused()
+        public void FileOfAnAreaNotInTheDatabaseIsRefusedAndTheOpenProjectStays()
         {
             ProjectFixture.NewProject().m_ProjectContext.m_Area = (Area)99;
             string path = TempFile();
             ProjectContainerHelpr helper = ProjectContainerHelpr.GetInstance();
             helper.SaveProject(path);
+            Project.Project open = ProjectFixture.NewProject();
 
             Exception ex = Assert.Throws<Exception>(() => helper.OpenProject(path));
             Assert.Equal("W20030", ex.Message);
+            Assert.Same(open, helper.GetCurrProject());
 
             File.WriteAllText(path, "not a project");
             Assert.Equal("W20035", Assert.Throws<Exception>(() => helper.OpenProject(path)).Message);
+            Assert.Same(open, helper.GetCurrProject());
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace VRFSelector.ViewModel
                                 m_BuildTree.DeleteBuild(bn.BuildGuid);
                                 break;
                             }
-                        case TreeNodeAction.Update:
+                        case TreeNodeAction.Edit:
                             {
                                 bn.Updata(build);
                                 break;
@@ -120,7 +120,7 @@ namespace VRFSelector.ViewModel
                                 m_BuildTree.DeleteFloor(floor.BuildGuid, floor.FloorGuid);
                                 break;
                             }
-                        case TreeNodeAction.Update:
+                        case TreeNodeAction.Edit:
                             {
                                 fn.Updata(floor);
                                 break;
@@ -158,7 +158,7 @@ namespace VRFSelector.ViewModel
                                 m_BuildTree.DeleteRoom(rn);
                                 break;
                             }
-                        case TreeNodeAction.Update:
+                        case TreeNodeAction.Edit:
                             {
                                 rn.Updata(room);
                                 break;
@@ -422,13 +422,15 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// Only true adds a unit; false or null removes it. Adding does not check for an existing
-        /// entry, so checking the same unit twice lists it twice.
+        /// Only true adds a unit; false or null removes it. A unit already listed is not added
+        /// again: its box raises Checked once more whenever the dialog list shows it ticked.
         /// </summary>
         public void IDUSelectedChange(IDUNodex nodex, bool? status)
         {
             if (status == true)
             {
+                if (m_IDUSelected.Any(item => item.m_NodeGuid == nodex.m_NodeGuid))
+                    return;
                 IDUNodex node = new IDUNodex();
                 node.m_NodeGuid = nodex.m_NodeGuid;
                 if (nodex.m_SystemIDU.m_Guid_Sys != Guid.Empty)
