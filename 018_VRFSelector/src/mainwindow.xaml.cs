@@ -1091,9 +1091,9 @@ namespace VRFSelector
                     ThreadManager.OpenThread();
                     #endregion
                     string filename = openFileDialog.FileName;
-                    SaveDocPath.CurrentOpenFilePath = filename;
-                    SaveDocPath.SaveHistoryList(FileType.Normal, "");
+                    SaveDocPath.SaveHistoryList(FileType.Normal, filename);
                     proj.OpenProject(filename);
+                    SaveDocPath.CurrentOpenFilePath = filename;
                     vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
                     PageConst.PreferenceUnitsModel.vmLogin.userInfo.Area = vmLogin.userInfo.Area;
                     PageConst.UserInfoModel.Area = vmLogin.userInfo.Area;
@@ -1184,9 +1184,9 @@ namespace VRFSelector
                 ThreadManager.OpenThread();
                 #endregion
                 string filename = filePath;
-                SaveDocPath.CurrentOpenFilePath = filename;
-                SaveDocPath.SaveHistoryList(FileType.Normal, "");
+                SaveDocPath.SaveHistoryList(FileType.Normal, filename);
                 proj.OpenProject(filename);
+                SaveDocPath.CurrentOpenFilePath = filename;
                 vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
                 PageConst.PreferenceUnitsModel.vmLogin.userInfo.Area = vmLogin.userInfo.Area;
                 PageConst.UserInfoModel.Area = vmLogin.userInfo.Area;

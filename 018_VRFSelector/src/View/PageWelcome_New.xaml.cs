@@ -110,11 +110,11 @@ namespace VRFSelector.View
                     // path closes it on failure.
                     ThreadManager.OpenThread();
                     string url = dialog.FileName;
-                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = dialog.FileName;
                     // The history entry is written before the project is opened, so a file that
                     // then fails to open still stays in the list.
-                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal, "");
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.SaveHistoryList(VRFSelector.ViewModel.FileType.Normal, url);
                     projHelper.OpenProject(url);
+                    VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = url;
                     // Without a current project the user's previous area is kept. Otherwise the
                     // project's area wins and is copied to the preference and user-info models.
                     vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
@@ -249,7 +249,6 @@ namespace VRFSelector.View
                 // item.
                 PathModel item = (PathModel)list.SelectedItem;
                 ProjectContainerHelpr projHelper = ProjectContainerHelpr.GetInstance();
-                VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
 
                 // A history entry whose file no longer exists is removed from the list and a
                 // warning is shown. Nothing is opened.
@@ -265,6 +264,7 @@ namespace VRFSelector.View
                 }
                 ThreadManager.OpenThread();
                 projHelper.OpenProject(item.FilePath);
+                VRFSelector.ViewModel.Model.WelcomeModel.SaveDocPath.CurrentOpenFilePath = item.FilePath;
                 vmLogin.userInfo.Area = PageConst.ProjectHelper.GetCurrProject() == null ? vmLogin.userInfo.Area : (int)PageConst.ProjectHelper.GetCurrProject().m_ProjectContext.m_Area;
                 PageConst.PreferenceUnitsModel.vmLogin.userInfo.Area = vmLogin.userInfo.Area;
                 PageConst.UserInfoModel.Area = vmLogin.userInfo.Area;
