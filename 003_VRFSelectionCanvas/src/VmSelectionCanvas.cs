@@ -4,7 +4,15 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Input;
+using Docnet.Core;
+using Docnet.Core.Converters;
+using Docnet.Core.Models;
+using Docnet.Core.Readers;
+using Bitmap = System.Drawing.Bitmap;
+using Rectangle = System.Drawing.Rectangle;
+using System.Drawing.Imaging;
 using VRFCommon.Enum;
 using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
@@ -670,18 +678,35 @@ namespace VRFSelectionCanvas
         /// </summary>
         public void SetBackground(string fileName, ColorMannagement backgroudColor)
         {
-            DeviceVmBackground background = new DeviceVmBackground(File.ReadAllBytes(fileName));
+            SetBackground(File.ReadAllBytes(fileName), backgroudColor);
+        }
+
+        private void SetBackground(byte[] pngData, ColorMannagement backgroudColor)
+        {
+            DeviceVmBackground background = new DeviceVmBackground(pngData);
             background.m_Opacity = backgroudColor == null ? 1 : backgroudColor.Opcity / 100;
             ClearBackground();
             items.Insert(0, background);
         }
 
         /// <summary>
-        /// PDF 底图需要 PDF 渲染器，这里没有
+        /// 导入 PDF 底图：第一页按页面大小（1 点 = 1 像素）渲染成 PNG，再照 PNG 底图放置
         /// </summary>
         public void SetBackground_PDF(string fileName, ColorMannagement backgroudColor)
         {
-            throw new NotSupportedException("No PDF renderer is available to turn " + fileName + " into a floor plan; import a PNG.");
+            using (IDocReader doc = DocLib.Instance.GetDocReader(fileName, new PageDimensions(1d)))
+            using (IPageReader page = doc.GetPageReader(0))
+            using (Bitmap bitmap = new Bitmap(page.GetPageWidth(), page.GetPageHeight(), PixelFormat.Format32bppArgb))
+            using (MemoryStream png = new MemoryStream())
+            {
+                // PDFium gives BGRA rows, the memory layout of Format32bppArgb.
+                byte[] bgra = page.GetImage(new NaiveTransparencyRemover());
+                BitmapData data = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.WriteOnly, bitmap.PixelFormat);
+                Marshal.Copy(bgra, 0, data.Scan0, bgra.Length);
+                bitmap.UnlockBits(data);
+                bitmap.Save(png, ImageFormat.Png);
+                SetBackground(png.ToArray(), backgroudColor);
+            }
         }
 
         public void ClearBackground()

@@ -6,7 +6,7 @@ using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
 using Xunit;
 
-public class CanvasEditTests
+public partial class CanvasEditTests
 {
     static VmSelectionCanvas Canvas(params SelectableDesignerItemViewModelBase[] items)
     {

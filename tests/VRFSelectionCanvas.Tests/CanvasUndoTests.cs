@@ -102,6 +102,24 @@ public class CanvasUndoTests
         Assert.Equal(new[] { 15d, 5d }, new[] { a.Left, a.Top });
     }
 
+    // A move merged into the previous move is still a new step: the undone add is not redone.
+    [Fact]
+    public void MergedMove_ClearsRedo()
+    {
+        var vm = Canvas();
+        var a = Indoor(0, 0);
+        var b = Indoor(100, 0);
+        vm.AddItemCommand.Execute(a);
+        vm.MoveItems(new[] { a }, 10, 0);
+        vm.AddItemCommand.Execute(b);
+        vm.UndoCommand.Execute(null);
+
+        vm.MoveItems(new[] { a }, 5, 0);
+        vm.RedoCommand.Execute(null);
+        Assert.Equal(new[] { a }, vm.Items);
+        Assert.Equal(15, a.Left);
+    }
+
     [Fact]
     public void UndoHistory_KeepsTheLast50Commands()
     {

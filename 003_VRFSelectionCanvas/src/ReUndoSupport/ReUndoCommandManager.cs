@@ -74,13 +74,13 @@ namespace VRFSelectionCanvas.ReUndoSupport
 		public void ExecuteCommand(IReUndoCommand command)
 		{
 			// A merged move has already been applied to the existing command, so it is not pushed
-			// again and the redo stack is left as it is.
+			// again. Either way a new command clears the redo stack.
 			if (!this.CommandMerge(command))
 			{
 				command.Execute();
 				this.UndoStackPush(command);
-				_redoStack.Clear();
 			}
+			_redoStack.Clear();
 		}
 
 		public void Undo(object parameter)

@@ -102,17 +102,17 @@ namespace VRFProject.Canvas
                 case UISettingType.pointDrawingMidColor:
                 case UISettingType.pointDrawingEndColor: return Single(120, 0, 200, 6);
                 case UISettingType.canvasFillColor: return Single(255, 255, 255, 1);
-                case UISettingType.backgroudColor: return Single(245, 245, 245, 1);
+                case UISettingType.backgroudColor: return Single(245, 245, 245, 1, 100);
                 case UISettingType.areaRulerColor: return Single(255, 0, 0, 1);
                 case UISettingType.DeviceInfoColor: return Single(0, 0, 0, 1);
                 default: return Single(0, 150, 255, 1);
             }
         }
 
-        private static ColorMannagementModel Single(int r, int g, int b, double size)
+        private static ColorMannagementModel Single(int r, int g, int b, double size, double opcity = 1)
         {
             ColorCustomerModel color = new ColorCustomerModel(255, r, g, b);
-            return new ColorMannagementModel(ColorType.Single, color, 1, size, 1, color, color);
+            return new ColorMannagementModel(ColorType.Single, color, 1, size, opcity, color, color);
         }
     }
 
