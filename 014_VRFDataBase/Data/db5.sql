@@ -5,7 +5,7 @@
 --   Area 1..8 (Europe..Taiwan); Freq/Frequence 50 (FrequenceType._50Hz); RefrigerantType 0 = R410A;
 --   FuncType 0 Heatpump, 1 HeatRecovery; ODUSeriesType 0 Normal; OutWindOrentation 0 Up;
 --   OduMaxIDUConutType 0 Default (1..4 unified tables); PipingSysType 1 HP_A, 10 HR_Q;
---   ValvafenGenerationNum 0; ParameterType 0 (P0); IDUType 0 NormalIDU (cassette), 1 FreshAir_X, 2 FreshAir_D,
+--   ValvafenGenerationNum 0; ParameterType 0 (P0); IDUType 0 NormalIDU (cassette), 1 FreshAir_X, 2 FreshAir_D, 3 AHUKIT (KIT rows),
 --   4 Duct, 11 Umatch (cassette), 12 Umatch_Duct, 8 AHU (the rooftop series type DBIDUSeriesHelper reads);
 --   OutdoorSeries_Umatch.SeriesID 121/122 = emSeriesType ENUM043MOSESC/ENUM043MOSES4;
 --   GeneratorType 1 Generator, 2 Translator; BlockValveType 0 Outdoor, 1 Indoor;
@@ -1246,7 +1246,8 @@ INSERT INTO IndoorSeries (SeriesID,SeriesName,SeriesFlag,DisplayOrder,Image,Para
 (1,'Four-way Cassette','Cassette',1,'IDU_Cassette',0,'IDU_CST',1,0,0,'TopView_Cassette',1,0,1,'',0,1,0,'V20',0,'1',0,0,0,'XC-D**Q4/A',0,'R410A',1,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1),
 (2,'Ducted','Duct',2,'IDU_Duct',0,'IDU_DUCT',1,0,0,'TopView_IDU',0,0,1,'',4,1,0,'V19',0,'1',0,0,0,'XD-D**PH/A',0,'R410A',2,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1),
 (3,'Fresh Air Processing','FreshAir',3,'IDU_FreshAir',0,'IDU_DUCT',1,0,0,'TopView_IDU',0,0,1,'',1,1,0,'V19',0,'1',0,0,0,'XF-D**PH/A',0,'R410A',3,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1),
-(4,'Variable Air Volume Fresh Air','FreshAirVAV',4,'IDU_FreshAir',0,'IDU_DUCT',1,0,0,'TopView_IDU',0,0,1,'',2,1,0,'V19',0,'1',0,0,0,'XF-D**PV/A',0,'R410A',4,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1);
+(4,'Variable Air Volume Fresh Air','FreshAirVAV',4,'IDU_FreshAir',0,'IDU_DUCT',1,0,0,'TopView_IDU',0,0,1,'',2,1,0,'V19',0,'1',0,0,0,'XF-D**PV/A',0,'R410A',4,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1),
+(5,'AHU KIT','AHUKIT',5,'IDU_AHUKIT',0,'IDU_DUCT',1,0,0,'TopView_IDU',0,0,1,'',3,1,0,'V19',0,'1',0,0,0,'XK-D**PH/A',0,'R410A',5,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1);
 INSERT INTO IndoorSeries_UMatch (SeriesID,SeriesName,SeriesFlag,DisplayOrder,Image,ParameterType,CadGroup,IsSupportCanvas,PipeSide,WindSide,TopViewType,IsCassette,IsSupportEXV,StandardController,StandardSA,IDUType,IsUsingSeriesController,RefrigerantType,ControllerGroup,IsRefSensorBuiltIn,SAGroup,IsImperial,IsTransRefrigerant,FuncType,UnitModel,Coeff_A_Type,Refrigerant,Priority,WorkingConditionID,AreaID,IsObSolete,IsDisplay,Voltage1,Frequence1,Phase1,Voltage2,Frequence2,Phase2) VALUES
 (101,'U-Match Cassette','UMatch_IDU',1,'IDU_UMatch_Cassette',0,'IDU_UMATCH',1,0,0,'TopView_IDU',0,0,1,'',11,1,0,'U1',0,'1',0,0,0,'XU-D**C/A',0,'R410A',1,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1),
 (102,'U-Match Duct','UMatch_IDU',2,'IDU_UMatch_Duct',0,'IDU_UMATCH',1,0,0,'TopView_IDU',0,0,1,'',12,1,0,'U1',0,'1',0,0,0,'XU-D**D/A',0,'R410A',2,1,'1;2;3;4;5;6;7;8',0,1,'220-240V',50,1,'220-240V',50,1);
@@ -1268,7 +1269,10 @@ INSERT INTO IDUSpecificationMetric (ID,SeriesID,UnitModel,UnitModelCustomer,CapS
 (13,3,'XF-D140PH/A','XF-D140PH/A-C','140',14.0,9.1,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,90.0,1200.0,1020.0,840.0,44.0,41.0,38.0,0.4,'0.400','0.400','0.480',1.5,1.35,1.2000000000000002,0.75,2600.0,1),
 (14,3,'XF-D250PH/A','XF-D250PH/A-C','250',25.0,16.2,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,120.0,2000.0,1700.0,1400.0,48.0,45.0,42.0,0.7,'0.700','0.700','0.840',1.5,1.35,1.2000000000000002,0.75,3900.0,1),
 (15,4,'XF-D140PV/A','XF-D140PV/A-C','140',14.0,9.1,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,95.0,1500.0,1275.0,1050.0,45.0,42.0,39.0,0.45,'0.450','0.450','0.540',1.5,1.35,1.2000000000000002,0.75,2900.0,1),
-(16,4,'XF-D280PV/A','XF-D280PV/A-C','280',28.0,18.2,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,150.0,3000.0,2550.0,2100.0,49.0,46.0,43.0,0.9,'0.900','0.900','1.080',1.5,1.35,1.2000000000000002,0.75,4600.0,1);
+(16,4,'XF-D280PV/A','XF-D280PV/A-C','280',28.0,18.2,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,150.0,3000.0,2550.0,2100.0,49.0,46.0,43.0,0.9,'0.900','0.900','1.080',1.5,1.35,1.2000000000000002,0.75,4600.0,1),
+(17,5,'XK-D56PH/A','XK-D56PH/A-C','56',5.6,6.3,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,12.0,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,900.0,1),
+(18,5,'XK-D112PH/A','XK-D112PH/A-C','112',11.2,12.5,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,14.0,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,1100.0,1),
+(19,5,'XK-D224PH/A','XK-D224PH/A-C','224',22.4,25.0,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,16.0,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,1400.0,1);
 INSERT INTO IDUSpecificationImperial (ID,SeriesID,UnitModel,UnitModelCustomer,CapSwitch,CoolCap,HeatCap,Freq,Volt,Phases,PLineDia,PLineCount,Breaker,MCA,MOP,Length,Height,Width,NetWeight,WindVol_H,WindVol_M,WindVol_L,Noise_H,Noise_M,Noise_L,PowerConsumption,PI_C,PI_H,Max_PI,ReleasableCharge,ReleasableChargeHeating,ReleasableChargeCooling,ReleasableChargeShutdown,Price,IsDisplay) VALUES
 (1,1,'XC-D22Q4/A','XC-D22Q4/A-C','22',7507.0,8530.0,'50','220-240',1,'1.5','3','10','0.5','10',840.0,246.0,840.0,44.1,353.0,300.0,247.0,36.0,33.0,30.0,0.03,'0.030','0.030','0.036',0.62,0.558,0.496,0.31,650.0,1),
 (2,1,'XC-D28Q4/A','XC-D28Q4/A-C','28',9554.0,10578.0,'50','220-240',1,'1.5','3','10','0.5','10',840.0,246.0,840.0,44.1,388.0,330.0,272.0,37.0,34.0,31.0,0.03,'0.030','0.030','0.036',0.68,0.6120000000000001,0.544,0.34,700.0,1),
@@ -1285,7 +1289,14 @@ INSERT INTO IDUSpecificationImperial (ID,SeriesID,UnitModel,UnitModelCustomer,Ca
 (13,3,'XF-D140PH/A','XF-D140PH/A-C','140',47770.0,31050.0,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,198.4,706.0,600.0,494.0,44.0,41.0,38.0,0.4,'0.400','0.400','0.480',1.5,1.35,1.2000000000000002,0.75,2600.0,1),
 (14,3,'XF-D250PH/A','XF-D250PH/A-C','250',85304.0,55277.0,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,264.6,1177.0,1001.0,824.0,48.0,45.0,42.0,0.7,'0.700','0.700','0.840',1.5,1.35,1.2000000000000002,0.75,3900.0,1),
 (15,4,'XF-D140PV/A','XF-D140PV/A-C','140',47770.0,31050.0,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,209.4,883.0,750.0,618.0,45.0,42.0,39.0,0.45,'0.450','0.450','0.540',1.5,1.35,1.2000000000000002,0.75,2900.0,1),
-(16,4,'XF-D280PV/A','XF-D280PV/A-C','280',95540.0,62101.0,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,330.7,1766.0,1501.0,1236.0,49.0,46.0,43.0,0.9,'0.900','0.900','1.080',1.5,1.35,1.2000000000000002,0.75,4600.0,1);
+(16,4,'XF-D280PV/A','XF-D280PV/A-C','280',95540.0,62101.0,'50','220-240',1,'1.5','3','10','0.5','10',1400.0,400.0,900.0,330.7,1766.0,1501.0,1236.0,49.0,46.0,43.0,0.9,'0.900','0.900','1.080',1.5,1.35,1.2000000000000002,0.75,4600.0,1),
+(17,5,'XK-D56PH/A','XK-D56PH/A-C','56',19108.0,21496.0,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,26.5,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,900.0,1),
+(18,5,'XK-D112PH/A','XK-D112PH/A-C','112',38216.0,42652.0,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,30.9,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,1100.0,1),
+(19,5,'XK-D224PH/A','XK-D224PH/A-C','224',76432.0,85304.0,'50','220-240',1,'1.5','3','10','0.5','10',600.0,300.0,400.0,35.3,0.0,0.0,0.0,0.0,0.0,0.0,0.02,'0.020','0.020','0.024',0.0,0.0,0.0,0.0,1400.0,1);
+INSERT INTO KIT (SeriesID,UnitModel,Cap_Switch,IsComponent,OneByMore,OneByOne,Capacity,CoolCap,HeatCap,CoolCap_Min,CoolCap_Max,HeatCap_Min,HeatCap_Max,WindVol_Min,WindVol_Max,Cubage_Min,Cubage_Max) VALUES
+(5,'XK-D56PH/A','56',0,0,1,5.6,5.6,6.3,0.0,5.6,0.0,6.3,500.0,1200.0,0.0,0.0),
+(5,'XK-D112PH/A','112',0,0,1,11.2,11.2,12.5,5.6,11.2,6.3,12.5,1000.0,2400.0,0.0,0.0),
+(5,'XK-D224PH/A','224',0,0,1,22.4,22.4,25.0,11.2,22.4,12.5,25.0,2000.0,4800.0,0.0,0.0);
 INSERT INTO IDUPressure (UnitModel,DefualtPressure,OptionalPressure,MatchODU) VALUES
 ('XD-D22PH/A',50.0,'30~80',''),
 ('XD-D36PH/A',50.0,'30~80',''),

@@ -608,6 +608,9 @@ namespace VRFDataBase
                                         RoofTop roofTop = iduInfo as RoofTop;
                                         roofTop.m_Coeff_A_Type = Series.m_Coeff_A_Type;
                                     }
+                                    // The packaged unit is its own outdoor unit, so its outdoor
+                                    // power is the series' own supply.
+                                    Series.m_ODUPowerList.Add(Series.m_ElectricSource1);
                                     if (Series.m_ltIDU.Count == 0)
                                         return null;
                                 }

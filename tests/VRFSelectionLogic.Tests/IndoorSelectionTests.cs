@@ -1,11 +1,16 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using AHUSelectorPlatform.Model;
 using VRFCommon;
 using VRFCommon.Units;
 using VRFDataBase;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
+using VRFProject.IndoorUnit;
+using VRFProject.Project;
 using VRFSelectionLogic.IndoorDesignContext;
 using Xunit;
 
@@ -82,6 +87,52 @@ namespace VRFSelectionLogic.Tests
             Assert.Equal("XC-D45Q4/A", unit.m_strModel);
             Assert.Equal(0.964, unit.m_douCoeff_b_C, 3);
             Assert.Equal(4.5 * 0.964, unit.m_douActual_C.CalcValue, 3);
+        }
+
+        [Fact]
+        public void RoofTopUnitIsSelectedForItsLoadAndOffersItsSupply()
+        {
+            // Seed Roof Top series 201: 16, 25 and 35 kW packaged units on 380-415 V.
+            List<IDUSeries> roofTop = DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz).GetIDUSeries(201, SelectorType.RoofTop);
+            var mes = new Mes();
+
+            BaseIDUInfo unit = IDUSelectHelper.GetInstance().SelectUnit(new CalcSetting(), roofTop, Room(10), mes, SelectorType.RoofTop);
+
+            Assert.Equal("XT-R160PH/A", unit.m_strModel);
+            Assert.Empty(mes.m_Tips);
+            Assert.Equal("380-415V,3Ph,50Hz", Assert.Single(roofTop[0].m_ODUPowerList).ToString());
+        }
+
+        [Fact]
+        public void AhusReadFromAnAhuDataFileJoinTheProjectAsAhuKits()
+        {
+            // As the main window's import: the .ahudata file read by 021, each AHU selected from
+            // the AHU KIT series on its cooling and heating capacity, then added to the project.
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ahudata");
+            FileUtility.SerializeHelper.SerializeObjectToFile(path, new List<ExportParameter>
+            {
+                new ExportParameter { UnitName = "AHU-1", IsAHUKit = 1, CoolingCapacity = 8, HeatingCapacity = 9 },
+                new ExportParameter { UnitName = "AHU-2", IsAHUKit = 1, CoolingCapacity = 18, HeatingCapacity = 20 },
+            });
+            ProjectContext context = new ProjectContext { m_ProjectInfo = new ProjectInfo(), m_Area = Area.Europe, m_Freq = FrequenceType._50Hz };
+            VRFProject.ProjectContainerHelpr.GetInstance().NewProject(context);
+            Project project = VRFProject.ProjectContainerHelpr.GetInstance().GetCurrProject();
+            List<IDUSeries> kits = DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz).GetAllIDUSeriesForCurrArea()["AHUKIT"];
+
+            foreach (ExportParameter ahu in AHUSelectorPlatform.AHUFileParameterHelper.GetInstance().ReadAhuDataFile(path))
+            {
+                NormalIDUDgnContext room = Room(ahu.CoolingCapacity);
+                room.m_douHeatingLoad = new Energy { CalcValue = ahu.HeatingCapacity };
+                room.m_douSensibleLoad = new Energy();
+                room.m_AHU = new AHU { UnitName = ahu.UnitName, IsImport = true };
+                var mes = new Mes();
+                BaseIDUInfo unit = IDUSelectHelper.GetInstance().SelectUnit(project.m_ProjectContext.m_CalcSetting, kits, room, mes, SelectorType.VRF);
+                project.AddIDU_ToProject(new SystemIDU { m_IDUName = ahu.UnitName, m_SelectorType = SelectorType.VRF, m_IDUInfo = unit, m_IDUDgnContext = room, m_Mes = mes });
+            }
+
+            Assert.Equal(new[] { "AHU-1 XK-D112PH/A 11.2 12.5", "AHU-2 XK-D224PH/A 22.4 25" },
+                project.GetTotalProjectIDU().Select(i => i.m_IDUName + " " + i.m_IDUInfo.m_strModel + " " + i.m_IDUInfo.m_douCapa_C.CalcValue + " " + i.m_IDUInfo.m_douCapa_H.CalcValue));
+            Assert.All(project.GetTotalProjectIDU(), i => Assert.Equal(i.m_IDUName, ((AHUKIT)i.m_IDUInfo).m_AHU.UnitName));
         }
     }
 }

@@ -81,9 +81,19 @@ namespace VRFSelector.ViewModel
 
         public Guid CurrentSelectIndoorSysId { get; set; }
 
-        public SelectorType m_SelectorType { get; set; }
+        private SelectorType selectorType;
+        public SelectorType m_SelectorType
+        {
+            get { return selectorType; }
+            set { UpdateProperty(ref selectorType, value); }
+        }
 
-        public RefrigerantType m_RefrigerantType { get; set; }
+        private RefrigerantType refrigerantType;
+        public RefrigerantType m_RefrigerantType
+        {
+            get { return refrigerantType; }
+            set { UpdateProperty(ref refrigerantType, value); }
+        }
 
         public VmIdrDgnCnd vmIdrDgnCnd { get; set; }
 
@@ -151,7 +161,7 @@ namespace VRFSelector.ViewModel
         public ObservableCollection<BaseIDUSeries> GetIndoorSeries(string outdoorType, string power, string indoorType)
         {
             ObservableCollection<BaseIDUSeries> result = new ObservableCollection<BaseIDUSeries>();
-            foreach (BaseIDUSeries series in IndoorUnitSeriesAllowCollection)
+            foreach (BaseIDUSeries series in IndoorUnitSeriesCollection)
             {
                 if (!string.IsNullOrEmpty(outdoorType) && series.OduType.ToString() != outdoorType)
                     continue;
@@ -243,7 +253,7 @@ namespace VRFSelector.ViewModel
         {
             if (string.IsNullOrEmpty(power))
                 return;
-            ObservableCollection<BaseIDUSeries> list = new ObservableCollection<BaseIDUSeries>(IndoorUnitSeriesAllowCollection.Where(series =>
+            ObservableCollection<BaseIDUSeries> list = new ObservableCollection<BaseIDUSeries>(IndoorUnitSeriesCollection.Where(series =>
                 series.PowerList.Count == 0 || series.PowerList.Any(es => es.ToString() == power || es.ToString().Replace("/", "~") == power)));
             CurrentSelectIndoor.IndoorSeriesCollection = list;
             if (CurrentSelectIndoor.IduSeries == null || !list.Contains(CurrentSelectIndoor.IduSeries))
@@ -251,13 +261,12 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// 当前系列可选的电源
+        /// 页面所列系列可选的电源
         /// </summary>
         public ObservableCollection<string> GetElectricSource()
         {
             ObservableCollection<string> result = new ObservableCollection<string>();
-            IEnumerable<BaseIDUSeries> series = CurrentSelectIndoor.IduSeries != null ? new[] { CurrentSelectIndoor.IduSeries } : IndoorUnitSeriesAllowCollection.AsEnumerable();
-            foreach (ElectricSource es in series.SelectMany(item => item.PowerList))
+            foreach (ElectricSource es in IndoorUnitSeriesCollection.SelectMany(item => item.PowerList))
             {
                 string text = es.ToString();
                 if (!result.Contains(text))
@@ -272,7 +281,7 @@ namespace VRFSelector.ViewModel
         public ObservableCollection<OduType> GetOutdoorType()
         {
             ObservableCollection<OduType> result = new ObservableCollection<OduType>();
-            foreach (FuncType type in IndoorUnitSeriesAllowCollection.Select(item => item.OduType).Distinct())
+            foreach (FuncType type in IndoorUnitSeriesCollection.Select(item => item.OduType).Distinct())
             {
                 result.Add(new OduType { Name = type.ToString(), NameLang = LanguageHelper.GetControlLanguage(type.ToString()) });
             }
@@ -285,7 +294,7 @@ namespace VRFSelector.ViewModel
         public ObservableCollection<IduType> GetIndoorType(string outdoorType, string power)
         {
             ObservableCollection<IduType> result = new ObservableCollection<IduType>();
-            foreach (BaseIDUSeries series in IndoorUnitSeriesAllowCollection)
+            foreach (BaseIDUSeries series in IndoorUnitSeriesCollection)
             {
                 if (!string.IsNullOrEmpty(outdoorType) && series.OduType.ToString() != outdoorType)
                     continue;

@@ -197,6 +197,8 @@ namespace VRFModel.IndoorUnit
         private void CalcCoolingCapa_U()
         {
             this.m_douActual_C = new Energy() { CalcValue = this.m_douCapa_C.CalcValue * this._douCoeff_RT_a_C };
+            // 总冷量
+            this.m_douActual_S = new Energy() { CalcValue = this.m_douCapa_C.CalcValue * this._douCoeff_RT_a_C };
         }
         /// <summary>
         /// 计算实际制热量

@@ -470,6 +470,7 @@ namespace VRFSelector.ViewModel.Logic
                     case VRFModel.Enum.IDUType.Umatch_Duct:
                     case VRFModel.Enum.IDUType.Umatch:
                     case VRFModel.Enum.IDUType.Umatch_FC:
+                    case VRFModel.Enum.IDUType.AHU:
                         idu = this.GetUmatchSeriesByKey(key);
                         break;
                 }
