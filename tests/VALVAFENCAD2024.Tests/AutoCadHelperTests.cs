@@ -68,6 +68,33 @@ namespace VALVAFENCAD2024.Tests
         }
 
         [Fact]
+        public void ShippedBlockDrawingsHoldTheBlocksOfASystemWithThreeIndoorUnits()
+        {
+            // The blocks OutPutDWG inserts for one heat-pump system (one outdoor unit, three cassettes), each
+            // drawing in a new document from the library drawing it opens beside the program.
+            var drawings = new Dictionary<string, string[]>
+            {
+                { "VRF_Wring.dwg", new[] { "ODU", "IDU", "IDU", "IDU", "MR" } },
+                { "VRF_Piping.dwg", new[] { "MARKETL2", "LINE", "POLYL", "ODU", "BRANCHY2", "LINE", "IDU", "PARALIST", "MARKETL1", "BRANCHY2", "LINE", "IDU", "PARALIST", "MARKETL1", "LINE", "IDU", "PARALIST" } },
+                { "VRF_Device.dwg", new[] { "SYSTEMFRAME", "ODU_S", "SYSTEMFRAME", "IDU_Cassette", "IDU_Cassette", "IDU_Cassette" } },
+                { "title.dwg", new[] { "title1" } },
+            };
+            foreach (var drawing in drawings)
+            {
+                cad.AddDocument();
+                foreach (var name in Enum.GetNames(typeof(Layer)).Skip(1))
+                    acad.Documents.Item(acad.Documents.Count - 1).Layers.Add(name);
+                cad.GetBlocksFromDwg(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dwg", "CHS", drawing.Key), 0);
+                foreach (var block in drawing.Value)
+                    cad.InsertBlock(Layer.Piping, 0, 0, block, new Dictionary<string, string> { { "NAME", "IDU 1" } });
+                var path = Path.Combine(dir, "P_ODU1_" + drawing.Key);
+                cad.SaveAs(path);
+
+                Assert.Equal(drawing.Value, File.ReadAllLines(path).Where(l => l.StartsWith("AcDbBlockReference\tPiping\t")).Select(l => l.Split('\t')[4]));
+            }
+        }
+
+        [Fact]
         public void InsertBlockFailsWithoutLibraryOrBlock()
         {
             cad.AddDocument();

@@ -41,6 +41,10 @@ namespace VRFSelector.View
             {
                 vmPreference.vmLogin.userInfo.Language = PageConst.PreferenceUnitsModel.vmLogin.userInfo.Language;
             }
+            // The language list and the user's language are there when the window opens, so OK
+            // can read CbLanguage.SelectedValue without the drop-down having been opened.
+            CbLanguage.ItemsSource = LanguageHelper.languageList.Keys.ToList();
+            CbLanguage.SelectedIndex = vmPreference.vmLogin.userInfo.Language;
 
             // All XAML bindings resolve against this view model; the controls are only filled once
             // it is set.
@@ -218,7 +222,7 @@ namespace VRFSelector.View
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 // Written to the model only; it is used for autosave once OK is pressed.
-                vmPreference.PreferenceInfo.Views.SavePath = dialog.SelectedPath;
+                vmPreference.SavePath = dialog.SelectedPath;
             }
         }
 

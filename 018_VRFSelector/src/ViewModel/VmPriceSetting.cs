@@ -47,16 +47,16 @@ namespace VRFSelector.ViewModel
         {
             this.configInfo = VRFCommon.OEMConfigManager.ConfigInfo.GetInstance();
             this.PreferenceInfo = vmPreference.PreferenceInfo;
-            // CalcType.SI sets m_IsMetric to false. Every other calc type is treated as metric.
+            // CalcType.Metric sets m_IsMetric; every other calc type is imperial.
             // This flag picks the price rows, the update tables and the unit suffixes below.
             switch (this.PreferenceInfo.Units.CalcType)
             {
                 case CalcType.Metric:
-                    this.m_IsMetric = false;
+                    this.m_IsMetric = true;
                     break;
 
                 default:
-                    this.m_IsMetric = true;
+                    this.m_IsMetric = false;
                     break;
             }
 

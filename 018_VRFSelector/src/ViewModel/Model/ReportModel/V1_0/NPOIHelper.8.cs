@@ -260,7 +260,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // factor.
             int imgWidth = 0;
             int imgHeight = 0;
-            TalsaNor.ImageHelper.GetImageSize(picPath, out imgWidth, out imgHeight);
+            TalsaNor.ImageHelper.GetImageSize(picPath, out imgHeight, out imgWidth);
             //等比缩放
             double originalWidth = imgWidth;
             double originalHeight = imgHeight;

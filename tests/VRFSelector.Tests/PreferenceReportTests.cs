@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using OpenCvSharp;
+using VRFSelector.ViewModel;
+using VRFSelector.ViewModel.Model.ReportModel;
+using VRFSelector.ViewModel.Model.ReportModel.V1_0;
+using Xunit;
+
+namespace VRFSelector.Tests
+{
+    /// <summary>
+    /// The report's chapter choice from the shipped preference settings and the scaling of the
+    /// Excel report's pictures. VmPreference's constructor reads PageConst (WPF-typed statics), so
+    /// the view model whose Get() ExportWord calls is made without it.
+    /// </summary>
+    [Collection("Selector")]
+    public class PreferenceReportTests
+    {
+        [Fact]
+        public void WordReportHasEveryChapterUntilTheUserChoosesSome()
+        {
+            VmPreference preference = (VmPreference)FormatterServices.GetUninitializedObject(typeof(VmPreference));
+            ChapterSeting chapters = preference.Get().Chapter;
+
+            Assert.All(typeof(ChapterSeting).GetProperties(), p => Assert.True((bool)p.GetValue(chapters), p.Name));
+        }
+
+        [Fact]
+        public void ExcelReportPictureIsScaledToFitByBothSides()
+        {
+            if (RuntimeInformation.ProcessArchitecture != Architecture.X64)
+            {
+                Console.WriteLine("skipped: OpenCvSharp's native runtime is served for Linux x64 only");
+                return;
+            }
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jpg");
+            using (Mat picture = new Mat(300, 1800, MatType.CV_8UC3, Scalar.All(128)))
+                picture.ImWrite(path);
+            HSSFWorkbook workbook = new HSSFWorkbook();
+            HSSFPatriarch patriarch = (HSSFPatriarch)workbook.CreateSheet().CreateDrawingPatriarch();
+            int index = workbook.AddPicture(File.ReadAllBytes(path), PictureType.JPEG);
+            // as ExportDiagram places a system diagram, then SetPicSize fits it into 900 x 600
+            HSSFPicture diagram = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), index);
+            typeof(NPOIHelper).GetMethod("SetPicSize", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(HSSFPicture) }, null)
+                .Invoke(null, new object[] { path, diagram });
+            HSSFPicture half = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), index);
+            half.Resize(0.5);
+
+            IClientAnchor expected = half.ClientAnchor, actual = diagram.ClientAnchor;
+            Assert.Equal(new[] { expected.Col2, expected.Dx2, expected.Row2, expected.Dy2 }, new[] { actual.Col2, actual.Dx2, actual.Row2, actual.Dy2 });
+        }
+    }
+}
