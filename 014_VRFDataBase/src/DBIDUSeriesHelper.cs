@@ -1867,6 +1867,7 @@ namespace VRFDataBase
                                     energy2.SetValue(value, EnergyUnit.kW);
                                 }
                                 IDU.m_douUnitCapa = energy2;
+                                IDU.m_BlockName = tempSeriesHP.GetBlockName(Series.m_CadGroup, IDU.m_douUnitCapa.CalcValue, !IsMetric, true);
 
                                 // Power is stored as a raw CalcValue with no unit set.
                                 double douFactor = Double.NaN;

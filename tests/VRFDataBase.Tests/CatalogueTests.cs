@@ -34,6 +34,8 @@ namespace VRFDataBase.Tests
             Assert.NotEmpty(iduSeries);
             Assert.All(iduSeries, s => Assert.NotEmpty(s.m_ltIDU));
             Assert.Contains(iduSeries, s => s.m_ltIDU.Any(u => u.m_douUnitCapa.CalcValue > 0));
+            // The drawing export inserts each unit by its block name.
+            Assert.Contains(iduSeries, s => s.m_CadGroup == "IDU_CST" && s.m_ltIDU.All(u => u.m_BlockName == "IDU_Cassette"));
 
             var oduSeries = DBODUSeriesHelper.GetInstance(area, FrequenceType._50Hz).GetAllODUSeriesForCurrArea().Values.SelectMany(l => l).ToList();
             Assert.NotEmpty(oduSeries);
