@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using NPOI.XWPF.UserModel;
 using VRFCommon;
 using VRFCommon.Units;
@@ -30,6 +31,9 @@ namespace VRFSelector.Tests
         public void SpecificationsWordReportHoldsTheIndoorUnitTables()
         {
             SelectorFixture.NewProject();
+            // the language chosen at login, as the program loads it
+            Common.LanguageHelper.getXMLLanguageList();
+            Common.LanguageHelper.GetLanguageDic("English", false);
             ProjectSystem system = SelectorFixture.NewSystem();
             ReportParametersLogic logic = new ReportParametersLogic();
             List<ModelUnits> idus = new List<ModelUnits>();
@@ -63,6 +67,11 @@ namespace VRFSelector.Tests
                 // one table for up to four units; its first row: the caption cell, then each model
                 XWPFTable table = Assert.Single(doc.Tables.Skip(npoiTables));
                 Assert.Equal(models, table.GetRow(0).GetTableCells().Skip(1).Take(models.Length).Select(c => c.GetText()).ToArray());
+                // every heading is shown in the language, none as its key (S10129, W12016, Attr_CoolCap, ...)
+                Regex key = new Regex(@"^([A-Z][A-Za-z]*\d{3,}[A-Za-z]?|[A-Za-z]+_[A-Za-z]+)$");
+                IEnumerable<string> texts = doc.Paragraphs.Select(p => p.Text)
+                    .Concat(doc.Tables.SelectMany(t => t.Rows.SelectMany(r => r.GetTableCells().Select(c => c.GetText()))));
+                Assert.DoesNotContain(texts.SelectMany(t => t.Split(' ', '(', ')', '/')), w => key.IsMatch(w));
             }
             // the V1_0 writer takes the written units off the list it is given
             Assert.Empty(idus);
