@@ -163,6 +163,13 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void CanvasIsDrawnWhenItsFormOpens()
+        {
+            vectShapes_heatrecovery canvas = new HeatRecoveryForm(table, Init.PictureType.HeatRecoveryPipe, 0).getVectShapes();
+            Assert.True(LowTempLine.Drawn(LowTempLine.Field<Bitmap>(canvas, "offScreenBackBmp")));
+        }
+
+        [Fact]
         public void EditedPipeLengthGoesToTheLineTableAndTheLabel()
         {
             vectShapes_heatrecovery canvas = new HeatRecoveryForm(table, Init.PictureType.HeatRecoveryPipe, 0).getVectShapes();

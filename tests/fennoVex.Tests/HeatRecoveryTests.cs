@@ -192,6 +192,14 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void AddWizardAndReportPageTakeInputUnderMono()
+        {
+            Assert.True(LowTempLine.WizardFormsEnabled(heat.heatindoor, "ADD_Click"));
+            Ui.Click(line.Window, "button6");
+            Assert.True(LowTempLine.StartAndCancelVisible(LowTempLine.Field<heatOutput>(line.Window, "_heatoutput")));
+        }
+
+        [Fact]
         public void SavedProjectOpensAgainWithItsTreeAndIndoorUnits()
         {
             string file = Path.Combine(line.Folder, "project.xml");

@@ -65,6 +65,40 @@ namespace fennoVex.Tests
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
+        /// <summary>
+        /// Opens the indoor list's add wizard as its ADD button does and tells whether the room and
+        /// recommend forms it embeds take input while it is up.
+        /// </summary>
+        public static bool WizardFormsEnabled(Form indoorList, string addHandler)
+        {
+            bool enabled = false;
+            using (new Ui.Dialogs(f =>
+            {
+                enabled = Field<Panel>(f, "panel2").Controls[0].Enabled && Field<Panel>(f, "panel3").Controls[0].Enabled;
+                f.Close();
+            }))
+            {
+                Click(indoorList, addHandler);
+            }
+            return enabled;
+        }
+
+        // Whether a report page shows its Start and Cancel buttons inside the panel that hosts it.
+        public static bool StartAndCancelVisible(Form page)
+        {
+            return new[] { "button1", "button2" }.All(b => page.ClientRectangle.Contains(Field<Button>(page, b).Bounds));
+        }
+
+        // Whether a canvas's back buffer holds its drawing (an opaque dark pixel near the origin).
+        public static bool Drawn(System.Drawing.Bitmap back)
+        {
+            for (int x = 0; x < 600; x++)
+                for (int y = 0; y < 400; y++)
+                    if (back.GetPixel(x, y).A == 255 && back.GetPixel(x, y).R < 128)
+                        return true;
+            return false;
+        }
+
         public static Type Internal(string name)
         {
             return typeof(Init).Assembly.GetType(name);
@@ -217,6 +251,14 @@ namespace fennoVex.Tests
                 Assert.Contains("VWM09", cells);
                 Assert.Contains("VLT36WL", cells);
             }
+        }
+
+        [Fact]
+        public void AddWizardAndReportPageTakeInputUnderMono()
+        {
+            Assert.True(LowTempLine.WizardFormsEnabled(LowTempLine.Field<IndoorUnit>(line.Main, "_indoor"), "ADD_Click"));
+            LowTempLine.Click(line.Main, "button6_Click");
+            Assert.True(LowTempLine.StartAndCancelVisible(LowTempLine.Field<Output>(line.Main, "_output")));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
+using WindowsApplication1;
 using WindowsApplication1.util;
 using Xunit;
 using static fennoVex.Tests.LowTempLine;
@@ -194,6 +195,22 @@ namespace fennoVex.Tests
                 Assert.Contains("VWM09", cells);
                 Assert.Contains("PV36WLT", cells);
             }
+        }
+
+        [Fact]
+        public void AddWizardAndReportPageTakeInputUnderMono()
+        {
+            Assert.True(WizardFormsEnabled(Field<VRFIndoorUnit>(line.Main, "_VRFindoor"), "ADD_Click"));
+            Click(line.Main, "button6_Click");
+            Assert.True(StartAndCancelVisible(Field<VRFOutput>(line.Main, "_VRFOutput")));
+        }
+
+        [Fact]
+        public void PipeCanvasIsDrawnWhenItsFormOpens()
+        {
+            line.Upto(4);
+            vectShapes_photovoltaic canvas = new PhotovoltaicForm(PhotovoltaicPipeForm.getBlockNodeTable(0), Init.PictureType.PhotovoltaicPipe, VRF.getVRFBoard().getSerialAndParrallelBoard(), 0).getVectShapes();
+            Assert.True(Drawn(Field<Bitmap>(canvas, "offScreenBackBmp")));
         }
 
         [Fact]

@@ -1316,6 +1316,11 @@ namespace WindowsApplication1
             // MAX_WIDTH or MAX_HEIGHT takes effect on the next resize.
             offScreenBackBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
             offScreenBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
+            // The new back buffer is empty: draw the shapes into it again (as vectShapes does).
+            if (s != null)
+            {
+                redraw(true);
+            }
         }
 
         public void BackGroundVMove(object sender, ScrollEventArgs e, int deltaSpace, bool direction)

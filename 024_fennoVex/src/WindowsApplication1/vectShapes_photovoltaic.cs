@@ -1392,6 +1392,11 @@ namespace WindowsApplication1
             // control's size, so scrolled content up to those limits fits.
             offScreenBackBmp = new System.Drawing.Bitmap(MAX_WIDTH, MAX_HEIGHT);
             offScreenBmp = new System.Drawing.Bitmap(MAX_WIDTH, MAX_HEIGHT);
+            // The new back buffer is empty: draw the shapes into it again (as vectShapes does).
+            if (s != null)
+            {
+                redraw(true);
+            }
         }
 
         public void BackGroundVMove(object sender, ScrollEventArgs e, int deltaSpace, bool direction)

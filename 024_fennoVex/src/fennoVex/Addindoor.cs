@@ -42,6 +42,9 @@ namespace fennoVex
             soft.Dock = DockStyle.Fill;
             panel3.Controls.Add(soft);
             soft.Show();
+            // Mono's ShowDialog disables every form shown before it, these two as well: enable them
+            // again once the dialog is up.
+            Load += delegate { room.Enabled = true; soft.Enabled = true; };
             rbcoldselect = rbcold;
             rbhotselect = rbhot;
             rbroomselect = rbroom;

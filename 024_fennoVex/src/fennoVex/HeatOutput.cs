@@ -128,7 +128,7 @@ namespace fennoVex
                         DateTime.Now.Day.ToString(),
                         DateTime.Now.Hour.ToString(),
                         DateTime.Now.Minute.ToString()
-                    })).ToString();
+                    })).FullName;
                     // Step per item is the integer share of 100 across every checked leaf. For
                     // example, 3 leaves give 33 each. Only pipeline and wiring advance the bar, so
                     // it can stay well short of 100 until it is forced full below.

@@ -150,7 +150,7 @@ namespace fennoVex
 			// The subfolder name joins year, month, day, hour and minute with no padding or
 			// separators. Directory.CreateDirectory returns the existing folder if the name
 			// already exists.
-			url = System.IO.Directory.CreateDirectory(url+"\\"+ System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Hour + System.DateTime.Now.Minute).ToString();
+			url = System.IO.Directory.CreateDirectory(url+"\\"+ System.DateTime.Now.Year + System.DateTime.Now.Month + System.DateTime.Now.Day + System.DateTime.Now.Hour + System.DateTime.Now.Minute).FullName;
 			 
 
 			// Integer division: with 3 selected items each step adds 33, so the steps reach 99 and
@@ -474,8 +474,9 @@ namespace fennoVex
             // 
             // Output
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // Scaled by DPI as VRF, whose panel hosts the page (see Output).
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(216)))), ((int)(((byte)(229)))), ((int)(((byte)(250)))));
             this.ClientSize = new System.Drawing.Size(1089, 564);
             this.Controls.Add(this.button2);

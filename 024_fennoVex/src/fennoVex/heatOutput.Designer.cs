@@ -119,8 +119,9 @@ namespace fennoVex
 			this.button2.Text = "Cancle";
 			this.button2.UseVisualStyleBackColor = true;
 			this.button2.Click += new System.EventHandler(this.button2_Click);
-			base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 12f);
-			base.AutoScaleMode = AutoScaleMode.Font;
+			// Scaled by DPI as heat, whose panel hosts the page (see Output).
+			base.AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
+			base.AutoScaleMode = AutoScaleMode.Dpi;
 			this.BackColor = System.Drawing.Color.FromArgb(216, 229, 250);
 			base.ClientSize = new System.Drawing.Size(1089, 564);
 			base.Controls.Add(this.button2);
