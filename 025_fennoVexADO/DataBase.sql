@@ -84,16 +84,23 @@ CREATE TABLE [外机列表compact] ([外机型号] TEXT, [客户化] TEXT, [外�
 INSERT INTO [外机列表compact] VALUES ('VALVAFEN-PV36WLT', 'VALVAFEN-PV36WLT', 'photovoltaic', 36000.0, 40320.0, 36000, 40320, '2.88', '2.67', '26', '33', '33', '3800', 'VPV36WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x55x14', '940x1392x360', '55', '208/230V-1Ph-60Hz', '5/8', '3/8');
 INSERT INTO [外机列表compact] VALUES ('VALVAFEN-PV48WLT', 'VALVAFEN-PV48WLT', 'photovoltaic', 48000.0, 53760.0, 48000, 53760, '3.84', '3.56', '32', '39', '39', '4400', 'VPV48WLT', '208/230V-1Ph-60Hz', '253', 'R410A', '37x56x14', '940x1416x360', '56', '208/230V-1Ph-60Hz', '3/4', '3/8');
 
--- Room types: cooling load per area, W/m2 (metric) and Btu/h.ft2 (imperial); the 编辑 columns hold the user-edited values, reset from the first two.
+-- Room types (the names the room forms list): cooling load per area, W/m2 (metric) and kBtu/h.ft2 (imperial, the Kbtu/ft² the forms show); the 编辑 columns hold the user-edited values, reset from the first two.
 CREATE TABLE [房间类型] ([建筑类型及房间名称] TEXT, [建筑类型及房间名称英语] TEXT, [冷负荷指标] TEXT, [冷负荷指标英制] TEXT, [冷负荷指标编辑] TEXT, [冷负荷指标英制编辑] TEXT);
-INSERT INTO [房间类型] VALUES ('办公室', 'Office', '150', '47.5', '150', '47.5');
-INSERT INTO [房间类型] VALUES ('会议室', 'Meeting room', '180', '57.1', '180', '57.1');
-INSERT INTO [房间类型] VALUES ('客厅', 'Living room', '140', '44.4', '140', '44.4');
-INSERT INTO [房间类型] VALUES ('卧室', 'Bedroom', '110', '34.9', '110', '34.9');
-INSERT INTO [房间类型] VALUES ('餐厅', 'Restaurant', '250', '79.2', '250', '79.2');
-INSERT INTO [房间类型] VALUES ('商店', 'Shop', '200', '63.4', '200', '63.4');
-INSERT INTO [房间类型] VALUES ('酒店客房', 'Hotel room', '120', '38.0', '120', '38.0');
-INSERT INTO [房间类型] VALUES ('教室', 'Classroom', '160', '50.7', '160', '50.7');
+INSERT INTO [房间类型] VALUES ('旅游旅馆：客房（标准层）', 'Hotel guest room (standard floor)', '100', '0.0317', '100', '0.0317');
+INSERT INTO [房间类型] VALUES ('酒吧、咖啡', 'Barroom or Café', '100', '0.0317', '100', '0.0317');
+INSERT INTO [房间类型] VALUES ('中餐厅、宴会厅', 'Chinese restaurant or Banquet hall', '250', '0.0793', '250', '0.0793');
+INSERT INTO [房间类型] VALUES ('中庭、接待', 'Atrium or Reception', '110', '0.0349', '110', '0.0349');
+INSERT INTO [房间类型] VALUES ('大会议室（不允许吸烟）', 'Large meeting room (no smoking)', '200', '0.0634', '200', '0.0634');
+INSERT INTO [房间类型] VALUES ('理发、美容', 'Barbershop or Beauty salon', '150', '0.0476', '150', '0.0476');
+INSERT INTO [房间类型] VALUES ('健身房、保龄球', 'Gym or Bowling alley', '150', '0.0476', '150', '0.0476');
+INSERT INTO [房间类型] VALUES ('科研、办公', 'Research or Office', '120', '0.038', '120', '0.038');
+INSERT INTO [房间类型] VALUES ('医院：一般手术室', 'Hospital: General operating room', '120', '0.038', '120', '0.038');
+INSERT INTO [房间类型] VALUES ('X光、B超、CT诊断', 'X-ray, Ultrasound or CT diagnosis', '130', '0.0412', '130', '0.0412');
+INSERT INTO [房间类型] VALUES ('影剧院：观众席', 'Theater: Auditorium', '250', '0.0793', '250', '0.0793');
+INSERT INTO [房间类型] VALUES ('休息厅（允许吸烟）', 'Lounge (smoking allowed)', '350', '0.111', '350', '0.111');
+INSERT INTO [房间类型] VALUES ('体育馆：比赛馆', 'Stadium: Arena', '200', '0.0634', '200', '0.0634');
+INSERT INTO [房间类型] VALUES ('公寓、住宅', 'Apartment or Residence', '90', '0.0285', '90', '0.0285');
+INSERT INTO [房间类型] VALUES ('餐馆', 'Restaurant', '250', '0.0793', '250', '0.0793');
 
 -- Users.
 CREATE TABLE [用户表] ([ID] INTEGER, [用户名] TEXT);
@@ -785,7 +792,6 @@ INSERT INTO [光伏系统管长限制] VALUES ('Total length', 300.0, 984.0);
 INSERT INTO [光伏系统管长限制] VALUES ('Length of farthest pipe(Actual length)', 120.0, 394.0);
 INSERT INTO [光伏系统管长限制] VALUES ('Equivalent from the first branch to the farthest IDU', 40.0, 131.25);
 INSERT INTO [光伏系统管长限制] VALUES ('From the first branch to the farthest IDU', 40.0, 131.25);
-INSERT INTO [光伏系统管长限制] VALUES ('From IDU to its nearest branch', 10.0, 32.75);
 INSERT INTO [光伏系统管长限制] VALUES ('Maximum length of Main pipe', 90.0, 295.25);
 INSERT INTO [光伏系统管长限制] VALUES ('Difference of the pipelength from the farthest IDU to the nearest IDU', 40.0, 131.25);
 INSERT INTO [光伏系统管长限制] VALUES ('Height difference between ODU & IDU(ODU at upper)', 50.0, 164.0);
@@ -797,7 +803,6 @@ CREATE TABLE [热回收管长限制条件] ([PipeType] TEXT, [Allowable_m] REAL,
 INSERT INTO [热回收管长限制条件] VALUES ('Total length', 1000.0, 3280.75);
 INSERT INTO [热回收管长限制条件] VALUES ('Length of farthest pipe(Actual length)', 165.0, 541.25);
 INSERT INTO [热回收管长限制条件] VALUES ('Equivalent from the first branch to the farthest IDU', 40.0, 131.25);
-INSERT INTO [热回收管长限制条件] VALUES ('From the first branch to the farthest IDU', 40.0, 131.25);
 INSERT INTO [热回收管长限制条件] VALUES ('From IDU to its nearest branch', 10.0, 32.75);
 INSERT INTO [热回收管长限制条件] VALUES ('Maximum length of Main pipe', 90.0, 295.25);
 INSERT INTO [热回收管长限制条件] VALUES ('Difference of the pipelength from the farthest IDU to the nearest IDU', 40.0, 131.25);

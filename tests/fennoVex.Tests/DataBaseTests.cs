@@ -49,12 +49,12 @@ namespace fennoVex.Tests
         [Fact]
         public void EditedRoomLoadIsWrittenAndResetFromTheDefault()
         {
-            database.getcoolLoad("175", "Office", "冷负荷指标编辑");
-            Assert.Equal("175", new database().getAccess(2, "办公室").Tables[0].Rows[0]["冷负荷指标编辑"]);
+            database.getcoolLoad("175", "Research or Office", "冷负荷指标编辑");
+            Assert.Equal("175", new database().getAccess(2, "科研、办公").Tables[0].Rows[0]["冷负荷指标编辑"]);
 
-            DataRow room = database.getuser(1).Tables[0].Select("建筑类型及房间名称英语 = 'Office'")[0];
+            DataRow room = database.getuser(1).Tables[0].Select("建筑类型及房间名称英语 = 'Research or Office'")[0];
             database.getcoolLoad(room["冷负荷指标"].ToString(), room["建筑类型及房间名称英语"].ToString(), "冷负荷指标编辑");
-            Assert.Equal("150", new database().getAccess(9, "Office").Tables[0].Rows[0]["冷负荷指标编辑"]);
+            Assert.Equal("120", new database().getAccess(9, "Research or Office").Tables[0].Rows[0]["冷负荷指标编辑"]);
         }
     }
 }

@@ -162,6 +162,9 @@ namespace fennoVex.Tests
             HeatRecoveryPipeForm pipe = line.Piping();
             Assert.Empty(pipe.getUncheckedFormList());
             Assert.Equal(1, pipe.getModelConverterListandCount()["NCHS2B(U)"]);
+            // Each row of the check reads a length the piping measured under that name.
+            string[] measured = typeof(fennoVex.drawPicture.HeatRecoveryPipeLine.PipeType).GetFields().Select(f => (string)f.GetValue(null)).ToArray();
+            Assert.All(pipe.getLengthInfoOfAllSystems()[0], row => Assert.Contains(row.getType(), measured));
         }
 
         [Fact]
@@ -188,6 +191,9 @@ namespace fennoVex.Tests
                 Assert.Contains("VWM24A", items);
                 Assert.Contains("VQ72WM-A", items);
                 Assert.Equal(3, budget.Workbook.GetAllPictures().Count);
+                // VQ72WM-A on the outdoor sheet: heating power input (kW) and air flow (cfm).
+                IRow odu = budget.Workbook.GetSheet("Outdoor parameters").GetRow(2);
+                Assert.Equal(new[] { "VQ72WM-A", "5.33", "5600" }, new[] { 0, 6, 7 }.Select(c => odu.GetCell(c).ToString()));
             }
         }
 

@@ -193,6 +193,19 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void SystemCheckRowsShowTheLengthsThePipingMeasured()
+        {
+            line.Upto(4);
+
+            Dictionary<string, string> rows = mainHome.getPipeline().getLengthInfoOfAllSystems()[0]
+                .ToDictionary(r => r.getType(), r => r.getActuralLength() + r.getResult());
+            // The diagram's 3 m labels: main pipe, branch to unit, first branch to the farthest unit.
+            Assert.Equal("3√", rows["Maximum length of Main pipe"]);
+            Assert.Equal("3√", rows["From IDU to its nearest branch"]);
+            Assert.Equal("3√", rows["Equivalent from the first branch to the farthest IDU"]);
+        }
+
+        [Fact]
         public void WiringAndReportWritePicturesDxfAndASpreadsheetNpoiReadsBack()
         {
             line.Upto(5);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
 using WindowsApplication1.util;
 using Xunit;
 using static fennoVex.Tests.LowTempLine;
@@ -139,6 +140,42 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void IndoorListCopiesEditsAndDeletesUnitsWithTheirOwnNodes()
+        {
+            line.Upto(2);
+            VRFIndoorUnit list = Field<VRFIndoorUnit>(line.Main, "_VRFindoor");
+            DataGridView grid = VRFIndoorUnit.getDatagridView();
+            TreeView spare = VRFOutDoorUnit.gettree();
+            int rows = grid.Rows.Count;
+            grid.CurrentCell = grid.Rows[1].Cells[0];
+            Click(list, "COPY_Click");
+            Assert.Equal(grid.Rows[rows].Cells[0].Value + "-VWM12A", spare.Nodes[0].Text);
+            Assert.IsType<fennoVex.util.NodeTag>(spare.Nodes[0].Tag);
+
+            // The copy renamed and given another model, as the project file will keep it.
+            VRFIndoorUnit.typeedit = rows;
+            VRFAddIndoorUnit edit = new VRFAddIndoorUnit();
+            VRFAddIndoorUnit.getinname().Text = "Office7";
+            VRFAddIndoorUnit.getcbomodelpa().Text = "VWM24A";
+            WithDialogs(() => Click(edit, "button1_Click"));
+            Assert.Equal("Office7-VWM24A", spare.Nodes[0].Text);
+            Assert.Equal("VWM24A", VRF.dsarray[rows].Tables[0].Rows[0]["客户化"]);
+
+            // A copy of the copy gets a name of its own; deleting each takes its own node.
+            grid.CurrentCell = grid.Rows[rows].Cells[0];
+            Click(list, "COPY_Click");
+            Assert.NotEqual("Office7", grid.Rows[rows + 1].Cells[0].Value);
+            Assert.Equal(grid.Rows[rows + 1].Cells[0].Value + "-VWM24A", spare.Nodes[1].Text);
+            grid.CurrentCell = grid.Rows[rows + 1].Cells[0];
+            Click(list, "DELETE_Click");
+            Assert.Equal("Office7-VWM24A", spare.Nodes.Cast<TreeNode>().Single().Text);
+            grid.CurrentCell = grid.Rows[rows].Cells[0];
+            Click(list, "DELETE_Click");
+            Assert.Equal(rows, grid.Rows.Count);
+            Assert.Empty(spare.Nodes);
+        }
+
+        [Fact]
         public void PanelChoiceGivesModelSeriesAndParallelAndDrawsTheArray()
         {
             line.Upto(3);
@@ -166,6 +203,10 @@ namespace fennoVex.Tests
             Assert.Equal(2, pipes.getIndoorList(0).Count);
             Assert.Empty(pipes.getUncheckedFormList());
             Assert.Contains(pipes.getSingleProjectPipeList(0), l => l != null && !string.IsNullOrEmpty(l.liquidDiameter));
+            // The check shows the 3 m main pipe; this line measures no pipe to the nearest branch.
+            Dictionary<string, string> rows = pipes.getLengthInfoOfAllSystems()[0].ToDictionary(r => r.getType(), r => r.getActuralLength() + r.getResult());
+            Assert.Equal("3√", rows["Maximum length of Main pipe"]);
+            Assert.DoesNotContain("From IDU to its nearest branch", rows.Keys);
         }
 
         [Fact]
@@ -193,6 +234,10 @@ namespace fennoVex.Tests
                     .SelectMany(r => r.Cells).Select(c => c.ToString()));
                 Assert.Contains("VWM09", cells);
                 Assert.Contains("PV36WLT", cells);
+                // The indoor unit's row on the System sheet: heating capacity, kBtu/h.
+                ISheet system = book.GetSheet("System");
+                IRow idu = Enumerable.Range(0, system.LastRowNum + 1).Select(system.GetRow).First(r => r != null && r.GetCell(1)?.ToString() == "VWM09A");
+                Assert.Equal("9.9", idu.GetCell(3).ToString());
             }
         }
 

@@ -979,7 +979,7 @@ namespace fennoVex
                 cell_add1_hang11col2.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
                 ICell cell_add1_hang11col3 = row11.CreateCell(3);
                 cell_add1_hang11col3.CellStyle = getcellstyleYoubian(workbook);
-                cell_add1_hang11col3.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                cell_add1_hang11col3.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
                 ICell cell_add1_hang11col4 = row11.CreateCell(4);
                 cell_add1_hang11col4.CellStyle = getcellstyleYoubian(workbook);
                 // Only one side of the allocated load is filled: a cooling unit shows "load/--"

@@ -302,7 +302,7 @@ namespace fennoVex
             {
                double Hotarearl = VRFWorkingparam.paxiuzhengHot;
                 DataSet ds = null;
-               switch (Hot.getcbohotunitpa().Text)
+               switch (VRFHot.getcbohotunitpa().Text)
                {
                    case "KW":
                        // Heating uses query mode 5 for metric and mode 7 for imperial.

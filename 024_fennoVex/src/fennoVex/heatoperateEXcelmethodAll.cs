@@ -408,10 +408,10 @@ namespace fennoVex
                     cellRatedHeatingCapacity.SetCellValue(ds1.Tables[0].Rows[0]["额定制热量"].ToString());
                     ICell cellRatedHeatingPowerInput = rowout1.CreateCell(6);
                     cellRatedHeatingPowerInput.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                    cellRatedHeatingPowerInput.SetCellValue((string)ds1.Tables[0].Rows[0]["制冷功率输入"]);
+                    cellRatedHeatingPowerInput.SetCellValue((string)ds1.Tables[0].Rows[0]["制热功率输入"]);
                     ICell cellAirMassFlowOfImperialUnitSystem = rowout1.CreateCell(7);
                     cellAirMassFlowOfImperialUnitSystem.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                    cellAirMassFlowOfImperialUnitSystem.SetCellValue(ds1.Tables[0].Rows[0]["额定制热量"].ToString());
+                    cellAirMassFlowOfImperialUnitSystem.SetCellValue(ds1.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }

@@ -1334,7 +1334,8 @@ namespace fennoVex.drawPicture
             // first branch. Subtracting it leaves the length from the first branch to the furthest
             // indoor unit. Example: an indoor label of 3 m plus two branch labels of 3 m, one of
             // them at (0,1), gives 9 m furthest and 9 − 3 = 6 m after the first branch.
-            FirstBranchToFurthestIndoorLength = FurthestIndoorLength - getLineLength(new util.Position(0, 1));
+            double mainPipeLength = getLineLength(new util.Position(0, 1));
+            FirstBranchToFurthestIndoorLength = FurthestIndoorLength - mainPipeLength;
 
             // Cleared first because Add throws on the keys left by the previous pass.
             LENGTH_INFO.Clear();
@@ -1343,6 +1344,8 @@ namespace fennoVex.drawPicture
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.EQUIVALENT_FIRST_BRANCH, this.FirstBranchToFurthestIndoorLength);
 
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.ACTURE_FARTHEST_LENGTH, this.FurthestIndoorLength);
+            LENGTH_INFO.Add(LowTempPipeLine.PipeType.MAIN_PIPE, mainPipeLength);
+            LENGTH_INFO.Add(LowTempPipeLine.PipeType.DIFFERENCE_FARTHEST_AND_NEAREST_LENGTH, IDR_TO_FIRST_BRANCH_MAX - IDR_TO_FIRST_BRANCH_MIN);
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.HEIGHT_IDU, this.DELTAHEIGHT_IDU);
             // The height entries are mapped as follows. HEIGHT_ODU_IDU_LOWER gets the largest
             // positive indoor height. HEIGHT_ODU_IDU_UPER gets the most negative one, turned

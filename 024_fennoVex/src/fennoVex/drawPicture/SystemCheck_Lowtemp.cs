@@ -1068,7 +1068,17 @@ namespace fennoVex.drawPicture
                     actualLength = LengthInfo[LowTempPipeLine.PipeType.EQUIVALENT_FARTHEST_LENGTH];
                     break;
                 case "From the first branch to the farthest IDU":
+                case "Equivalent from the first branch to the farthest IDU":
                     actualLength = LengthInfo[LowTempPipeLine.PipeType.EQUIVALENT_FIRST_BRANCH];
+                    break;
+                case "From IDU to its nearest branch":
+                    actualLength = LengthInfo[LowTempPipeLine.PipeType.NEAEST_IDU];
+                    break;
+                case "Maximum length of Main pipe":
+                    actualLength = LengthInfo[LowTempPipeLine.PipeType.MAIN_PIPE];
+                    break;
+                case "Difference of the pipelength from the farthest IDU to the nearest IDU":
+                    actualLength = LengthInfo[LowTempPipeLine.PipeType.DIFFERENCE_FARTHEST_AND_NEAREST_LENGTH];
                     break;
                 case "Height difference between ODU & IDU(ODU at upper)":
                     actualLength = LengthInfo[LowTempPipeLine.PipeType.HEIGHT_ODU_IDU_UPER];
