@@ -39,6 +39,32 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void SmallerCoolingLoadInTheSameWizardAddsTheModelTheRecommendPanelShows()
+        {
+            Init.selectlangle = Init.ENGLISH;
+            // Each line's wizard, its recommend panel's model and the unit its Add would take.
+            var lines = new (Form add, Func<string> shown, Func<System.Data.DataSet> taken)[]
+            {
+                (new Addindoor(), () => softwarerecommend.getcbsoft().Text, () => IndoorUnit.ds),
+                (new heatAddindoor(), () => heatsoftwarerecommend.getcbsoft().Text, () => heatIndoorUnit.ds),
+                (new VRFAddindoor(), () => VRFsoftwarerecommend.getcbsoft().Text, () => VRFIndoorUnit.ds),
+            };
+            foreach (var line in lines)
+            {
+                Field<RadioButton>(line.add, "rbcold").Checked = true;
+                Form cold = (Form)Field<Panel>(line.add, "panel2").Controls[0];
+                foreach (string load in new[] { "6", "3" })
+                {
+                    Click(cold, "button2_Click");
+                    Field<TextBox>(cold, "tbColdcold").Text = load;
+                    WithDialogs(() => Click(cold, "button1_Click"));
+                }
+                Assert.Equal("VWM12A", line.shown());
+                Assert.Equal("VWM12A", line.taken().Tables[0].Rows[0]["客户化"]);
+            }
+        }
+
+        [Fact]
         public void PhotovoltaicHeatingLoadRecommendsUnitsInItsOwnUnit()
         {
             Init.selectlangle = Init.ENGLISH;

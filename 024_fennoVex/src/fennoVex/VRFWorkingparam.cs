@@ -135,6 +135,7 @@ namespace fennoVex
                 }
                 // This must run after the model box is set, because the rated capacities are read
                 // for the model name now in that box.
+                VRFIndoorUnit.ds = VRFIndoorUnit.db.getAccess(11, VRFsoftwarerecommend.getcbsoft().Text);
                 VRFsoftwarerecommend.getlblsoftcold().Text = VRFIndoorUnit.db.getAccess(11, VRFsoftwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制冷量国际制"].ToString();
                 VRFsoftwarerecommend.getlblsofthot().Text = VRFIndoorUnit.db.getAccess(11, VRFsoftwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制热量国际制"].ToString();
                 return true;

@@ -135,6 +135,7 @@ namespace fennoVex
                 }
                 // Capacities are looked up by the model name just written to the form, so this
                 // must come after the selection. A name with no row throws on Rows[0].
+                IndoorUnit.ds = IndoorUnit.db.getAccess(11, softwarerecommend.getcbsoft().Text);
                 softwarerecommend.getlblsoftcold().Text = IndoorUnit.db.getAccess(11, softwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制冷量国际制"].ToString();
                 softwarerecommend.getlblsofthot().Text = IndoorUnit.db.getAccess(11, softwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制热量国际制"].ToString();
                 return true;

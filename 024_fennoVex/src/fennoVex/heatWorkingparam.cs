@@ -148,6 +148,7 @@ namespace fennoVex
                 // Rated capacities are read back by the text now in the model box, so that text
                 // must match a row. Both labels come from the same columns whichever unit was
                 // chosen.
+                heatIndoorUnit.ds = heatIndoorUnit.db.getAccess(11, heatsoftwarerecommend.getcbsoft().Text);
                 heatsoftwarerecommend.getlblsoftcold().Text = heatIndoorUnit.db.getAccess(11, heatsoftwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制冷量国际制"].ToString();
                         heatsoftwarerecommend.getlblsofthot().Text = heatIndoorUnit.db.getAccess(11, heatsoftwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制热量国际制"].ToString();
                 return true;
