@@ -13,7 +13,7 @@ namespace VRFProject.Tests
     /// <summary>
     /// Central-control groups and the building/system trees the project keeps for the canvas.
     /// </summary>
-    [Collection("Project")]
+    [Collection("DataLayer")]
     public class BmsAndTreeTests
     {
         [Fact]

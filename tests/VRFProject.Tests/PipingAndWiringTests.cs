@@ -13,7 +13,7 @@ namespace VRFProject.Tests
     /// The heat-pump piping calculation and the wiring it hands on to, step by step as
     /// PipingCommHandler and ResetWringSys run them.
     /// </summary>
-    [Collection("Project")]
+    [Collection("DataLayer")]
     public class PipingAndWiringTests
     {
         [Fact]

@@ -13,7 +13,7 @@ namespace VRFProject.Tests
     /// New, save and open a project file through ProjectContainerHelpr, and the system and
     /// indoor-unit bookkeeping of the project.
     /// </summary>
-    [Collection("Project")]
+    [Collection("DataLayer")]
     public class ProjectFileTests
     {
         private static string TempFile()

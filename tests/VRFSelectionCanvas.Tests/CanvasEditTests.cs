@@ -8,13 +8,13 @@ using Xunit;
 
 public partial class CanvasEditTests
 {
-    static VmSelectionCanvas Canvas(params SelectableDesignerItemViewModelBase[] items)
+    internal static VmSelectionCanvas Canvas(params SelectableDesignerItemViewModelBase[] items)
     {
         var layers = new ObservableCollection<LayerManagement> { new LayerManagement(Guid.NewGuid(), Guid.NewGuid(), "0", false, true) };
         return new VmSelectionCanvas(new ObservableCollection<SelectableDesignerItemViewModelBase>(items), layers, new ObservableCollection<SystemInfo>());
     }
 
-    static DeviceVmIndoor Indoor(double x, double y, double width, Guid sysGuid)
+    internal static DeviceVmIndoor Indoor(double x, double y, double width = 40, Guid sysGuid = default(Guid))
     {
         return new DeviceVmIndoor(new Point(x, y), new DeviceData { m_Width = width, m_Length = 40, m_DeviceGuid = Guid.NewGuid(), m_SysGuid = sysGuid });
     }

@@ -6,20 +6,10 @@ using VRFSelectionCanvas.Enum;
 using VRFSelectionCanvas.Model;
 using VRFSelectionCanvas.ReUndoSupport;
 using Xunit;
+using static CanvasEditTests;
 
 public class CanvasUndoTests
 {
-    static VmSelectionCanvas Canvas()
-    {
-        var layers = new ObservableCollection<LayerManagement> { new LayerManagement(Guid.NewGuid(), Guid.NewGuid(), "0", false, true) };
-        return new VmSelectionCanvas(new ObservableCollection<SelectableDesignerItemViewModelBase>(), layers, new ObservableCollection<SystemInfo>());
-    }
-
-    static DeviceVmIndoor Indoor(double x, double y, Guid sysGuid = default(Guid))
-    {
-        return new DeviceVmIndoor(new Point(x, y), new DeviceData { m_Width = 40, m_Length = 40, m_DeviceGuid = Guid.NewGuid(), m_SysGuid = sysGuid });
-    }
-
     [Fact]
     public void AddItems_UndoTakesThemOff_RedoPutsThemBack()
     {

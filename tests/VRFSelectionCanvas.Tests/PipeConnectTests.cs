@@ -74,6 +74,25 @@ public class PipeConnectTests
         Assert.Null(pipe.m_UpstreamDev);
     }
 
+    // The Y branch put in at a cut follows the main pipe's direction, with its second branch on
+    // the inserted pipe's side (SelectionCanvas.ConnectPipeAndPipe).
+    [Fact]
+    public void CutOffPipe_GivesTheYBranchTheMainPipeAngle_AndTheSideOfTheInsertedPipe()
+    {
+        var main = Pipe(0, 0, 400, 0);
+        var above = Pipe(200, 0, 200, -100);
+        var pm = new AnglePointModel();
+        bool reverse = false;
+
+        var cut = main.CutOffPipe(above.Points[0], new PipeData(), false, ref reverse, ref pm);
+
+        Assert.NotNull(cut);
+        Assert.Equal(0d, pm.GetAngleOfMainPipe(), 6);
+        Assert.True(pm.GetBranch2OverMainPipe());
+        pm.m_PB2 = new PointModel(200, 100);
+        Assert.False(pm.GetBranch2OverMainPipe());
+    }
+
     [Fact]
     public void ManhattanRoute_GoesRoundABlockingDevice_WithOneOrthogonalElbow()
     {

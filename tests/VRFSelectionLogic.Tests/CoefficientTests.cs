@@ -9,7 +9,7 @@ namespace VRFSelectionLogic.Tests
     /// The length/height factor b: the inputs are placed on the coefficient.xml grid (Drop0 for
     /// normal series) and the database rows at the cell's corners are interpolated.
     /// </summary>
-    [Collection("Selection")]
+    [Collection("DataLayer")]
     public class CoefficientTests
     {
         private static ODUType HeatPump()

@@ -15,7 +15,7 @@ namespace VRFSelectionLogic.Tests
     /// tanks, 600 l), then one generator per tank or heating circuit.
     /// Seed tanks: XWT-200/A (200 l) and XWT-300/A (300 l, solar), both with an inside coil.
     /// </summary>
-    [Collection("Selection")]
+    [Collection("DataLayer")]
     public class HotWaterSelectionTests
     {
         private static HotWaterSystem Demand(double litres)

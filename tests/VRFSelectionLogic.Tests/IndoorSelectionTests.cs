@@ -21,7 +21,7 @@ namespace VRFSelectionLogic.Tests
     /// IDUSelectHelper.SelectUnit with the project's CalcSetting and the room's design context.
     /// Seed series 1 is a four-way cassette of 2.2, 2.8, 3.6, 4.5, 5.6 and 7.1 kW.
     /// </summary>
-    [Collection("Selection")]
+    [Collection("DataLayer")]
     public class IndoorSelectionTests
     {
         private static List<IDUSeries> Cassettes()

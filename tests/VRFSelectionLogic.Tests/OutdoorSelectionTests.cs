@@ -18,7 +18,7 @@ namespace VRFSelectionLogic.Tests
     /// SetOutdoorContext: design ratio 135 %), then ODUSelectHelper.SelectUnit. Seed heat-pump
     /// series VRF_HP offers 22.4, 28.0, 33.5 and 50.4 kW (22.4 + 28.0); heat recovery VRF_HR the same.
     /// </summary>
-    [Collection("Selection")]
+    [Collection("DataLayer")]
     public class OutdoorSelectionTests
     {
         private static List<ODUSeries> Series(string flag)

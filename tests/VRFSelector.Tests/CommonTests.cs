@@ -16,7 +16,7 @@ namespace VRFSelector.Tests
     /// remembered customer and designer entries), enum lists and the input validation of the
     /// design-condition grid.
     /// </summary>
-    [Collection("Selector")]
+    [Collection("DataLayer")]
     public class CommonTests
     {
         [Fact]

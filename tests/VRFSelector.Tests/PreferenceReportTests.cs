@@ -18,7 +18,7 @@ namespace VRFSelector.Tests
     /// Excel report's pictures. VmPreference's constructor reads PageConst (WPF-typed statics), so
     /// the view model whose Get() ExportWord calls is made without it.
     /// </summary>
-    [Collection("Selector")]
+    [Collection("DataLayer")]
     public class PreferenceReportTests
     {
         [Fact]

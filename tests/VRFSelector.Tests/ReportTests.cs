@@ -5,10 +5,10 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using NPOI.XWPF.UserModel;
 using VRFCommon;
-using VRFCommon.Units;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping;
+using VRFProject.Tests;
 using VRFProject.Wring;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Logic;
@@ -24,17 +24,17 @@ namespace VRFSelector.Tests
     /// VmParameters itself reads PageConst (WPF-typed statics), so its unit rows are made here as
     /// its GetUnits makes them.
     /// </summary>
-    [Collection("Selector")]
+    [Collection("DataLayer")]
     public class ReportTests
     {
         [Fact]
         public void SpecificationsWordReportHoldsTheIndoorUnitTables()
         {
-            SelectorFixture.NewProject();
+            ProjectFixture.NewProject();
             // the language chosen at login, as the program loads it
             Common.LanguageHelper.getXMLLanguageList();
             Common.LanguageHelper.GetLanguageDic("English", false);
-            ProjectSystem system = SelectorFixture.NewSystem();
+            ProjectSystem system = ProjectFixture.NewSystem();
             ReportParametersLogic logic = new ReportParametersLogic();
             List<ModelUnits> idus = new List<ModelUnits>();
             foreach (SystemIDU idu in system.m_SysIDU.GroupBy(i => i.m_IDUInfo.m_strModel).Select(g => g.First()))
@@ -80,14 +80,9 @@ namespace VRFSelector.Tests
         [Fact]
         public void ReportWiringListsIndoorUnitsByName()
         {
-            SelectorFixture.NewProject();
-            ProjectSystem system = SelectorFixture.NewSystem();
-            HeatPumpPipingSys piping = new HeatPumpPipingSys(system);
-            system.m_PipingSys = piping;
-            foreach (var pipe in piping.GetAllPipes())
-            {
-                pipe.m_douLength = new Length { CalcValue = 10 };
-            }
+            ProjectFixture.NewProject();
+            ProjectSystem system = ProjectFixture.NewSystem(ProjectFixture.Indoor("IDU 3", 7.1), ProjectFixture.Indoor("IDU 1", 7.1), ProjectFixture.Indoor("IDU 2", 5.6));
+            HeatPumpPipingSys piping = ProjectFixture.HeatPumpPiping(system);
             Assert.True(piping.CheckPipingLengthLimit());
             system.ResetWringSys();
             HeatPumpWringSys wiring = Assert.IsType<HeatPumpWringSys>(system.m_WringSys);

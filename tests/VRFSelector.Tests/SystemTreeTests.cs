@@ -3,6 +3,7 @@ using System.Linq;
 using VRFModel.Canvas;
 using VRFModel.Enum;
 using VRFProject.IndoorUnit;
+using VRFProject.Tests;
 using VRFSelector.Model;
 using VRFSelector.ViewModel.Logic;
 using Xunit;
@@ -14,13 +15,13 @@ namespace VRFSelector.Tests
     /// builds it, then moved and deleted in step with the project as VmDrawing does (VmDrawing
     /// itself starts from Application.Current and PageConst, which need WPF).
     /// </summary>
-    [Collection("Selector")]
+    [Collection("DataLayer")]
     public class SystemTreeTests
     {
-        private readonly VRFProject.Project.Project project = SelectorFixture.NewProject();
+        private readonly VRFProject.Project.Project project = ProjectFixture.NewProject();
         private readonly Guid sysGuid = Guid.NewGuid();
         private readonly BuildFloor floor;
-        private readonly SystemIDU[] idus = { SelectorFixture.Indoor("IDU 1", 5.6), SelectorFixture.Indoor("IDU 2", 5.6) };
+        private readonly SystemIDU[] idus = { ProjectFixture.Indoor("IDU 1", 5.6), ProjectFixture.Indoor("IDU 2", 5.6) };
 
         public SystemTreeTests()
         {

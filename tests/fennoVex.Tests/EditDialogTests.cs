@@ -8,6 +8,7 @@ using fennoVex.drawPicture;
 using WindowsApplication1;
 using WindowsApplication1.util;
 using Xunit;
+using static fennoVex.Tests.Ui;
 
 namespace fennoVex.Tests
 {
@@ -20,11 +21,6 @@ namespace fennoVex.Tests
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Init.selectlangle = Init.ENGLISH;
             Init.UNIT = Init.UNIT_INTERNATIONVER;
-        }
-
-        internal static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls[name];
         }
 
         static void Press(Form form, string button)
@@ -146,20 +142,11 @@ namespace fennoVex.Tests
 
         static void DoubleClick<T>(vectShapes_heatrecovery canvas, Action<T> user) where T : Form
         {
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            using (new Ui.Dialogs(f => user((T)f)))
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (dialog != null)
-                {
-                    timer.Stop();
-                    user(dialog);
-                }
-            };
-            timer.Start();
-            typeof(vectShapes_heatrecovery).GetMethod("UserControl1_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(canvas, new object[] { canvas, EventArgs.Empty });
-            timer.Stop();
+                typeof(vectShapes_heatrecovery).GetMethod("UserControl1_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(canvas, new object[] { canvas, EventArgs.Empty });
+            }
         }
 
         [Fact]
@@ -177,8 +164,8 @@ namespace fennoVex.Tests
 
             DoubleClick<EditLengthForm>(canvas, f =>
             {
-                EditDialogTests.Find<TextBox>(f, "tbLength").Text = "7.5";
-                EditDialogTests.Find<Button>(f, "btnOK").PerformClick();
+                Find<TextBox>(f, "tbLength").Text = "7.5";
+                Find<Button>(f, "btnOK").PerformClick();
             });
 
             Assert.Equal(7.5, HeatRecoveryPipeForm.lineNodeTableList[0][0, 1].length);
@@ -197,8 +184,8 @@ namespace fennoVex.Tests
 
             DoubleClick<EditController>(canvas, f =>
             {
-                EditDialogTests.Find<ComboBox>(f, "cboController").SelectedItem = "XK19";
-                EditDialogTests.Find<Button>(f, "btnOK").PerformClick();
+                Find<ComboBox>(f, "cboController").SelectedItem = "XK19";
+                Find<Button>(f, "btnOK").PerformClick();
             });
 
             Assert.Equal(new Dictionary<string, int> { { "XK19", 1 } }, form.getPictureBoard().GetTransmissionControllerInfo());

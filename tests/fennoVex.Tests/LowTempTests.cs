@@ -109,16 +109,10 @@ namespace fennoVex.Tests
         /// </summary>
         public static void WithDialogs(Action action)
         {
-            Timer timer = new Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
+            using (new Ui.Dialogs())
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    f.Close();
-                }
-            };
-            timer.Start();
-            try { action(); } finally { timer.Stop(); }
+                action();
+            }
         }
 
         void AddIndoor(string type, int model)

@@ -1,10 +1,5 @@
-using System;
-using System.IO;
-using Microsoft.Extensions.DependencyInjection;
 using VRFCommon;
-using VRFCommon.Helper;
 using VRFCommon.Units;
-using VRFDataBase;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFProject;
@@ -19,22 +14,12 @@ using Xunit;
 namespace VRFProject.Tests
 {
     /// <summary>
-    /// Starts the data layer over the seed database as the program does, and builds systems the
-    /// way the selector does: indoor units selected from loads, then the outdoor unit.
+    /// Builds projects and systems over the seed database (DataLayerFixture) the way the selector
+    /// does: indoor units selected from loads, then the outdoor unit. Linked into VRFProject.Tests
+    /// and VRFSelector.Tests.
     /// </summary>
-    public class ProjectFixture
+    public static class ProjectFixture
     {
-        public ProjectFixture()
-        {
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "VRFProject.Tests", Guid.NewGuid().ToString("N")));
-            AppDataPathHelper.Initialize();
-            AppServices.Provider = new ServiceCollection()
-                .AddVrfInfrastructure("SQLite")
-                .AddVrfHelpers()
-                .BuildServiceProvider()
-                .WarmUpVrfHelpers();
-        }
-
         public static Project.Project NewProject()
         {
             ProjectContext context = new ProjectContext();
@@ -120,10 +105,5 @@ namespace VRFProject.Tests
             }
             Assert.NotNull(system.m_WringSys);
         }
-    }
-
-    [CollectionDefinition("Project")]
-    public class ProjectCollection : ICollectionFixture<ProjectFixture>
-    {
     }
 }
