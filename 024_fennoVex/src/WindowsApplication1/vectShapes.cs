@@ -314,10 +314,7 @@ namespace WindowsApplication1
                     {
                         // Saved through a FileStream so the path is opened like every other file
                         // the program writes (GDI+ would take it verbatim).
-                        using (System.IO.FileStream fs = new System.IO.FileStream(mfil, System.IO.FileMode.Create))
-                        {
-                            bit.Save(fs, Format);
-                        }
+                        using (System.IO.FileStream fs = System.IO.File.Create(mfil)) bit.Save(fs, Format);
                     }
                     catch
                     {

@@ -313,7 +313,7 @@ namespace WindowsApplication1
                 {
                     try
                     {
-                        bit.Save(mfil, Format);
+                        using (System.IO.FileStream fs = System.IO.File.Create(mfil)) bit.Save(fs, Format);
                     }
                     catch
                     {

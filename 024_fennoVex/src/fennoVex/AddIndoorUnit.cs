@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -33,14 +32,7 @@ namespace fennoVex
             inname = tbinname;
             cbotypepa = cbotype;
             cbomodelpa = cbomodel;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "addindoorunit");
-            foreach (Control c in this.Controls)
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "addindoorunit");
             string typeColumn = Init.selectlangle == Init.ENGLISH ? "内机类型英语" : "内机类型";
             foreach (DataRow row in database.getDataSetFromTable("内机列表").Tables[0].Rows)
             {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
@@ -35,14 +34,7 @@ namespace fennoVex
             outnameedit = tboutnameedit;
             treeaddedit = treeViewaddedit;
             treeaddoutedit = treeViewaddoutedit;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "addoutdoor");
-            foreach (Control c in this.Controls)
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "addoutdoor");
             outdoorNode = OutDoorUnit.gettreeout().SelectedNode;
             IndoorUnit.ds = null;
             string name = outdoorNode.Text.Split(' ')[0];

@@ -31,14 +31,7 @@ namespace fennoVex
             InitializeComponent();
             treeadd = treeViewadd;
             outNamepa = tboutname;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "addoutdoor");
-            foreach (Control c in this.Controls)
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "addoutdoor");
             tboutname.Text = "ODU" + OutDoorUnit.ass;
             IndoorUnit.ds = null;
             DataSet models = database.getDataSetFromTable("外机列表");

@@ -48,17 +48,13 @@ namespace fennoVex
         public static Label getlblcompa() { return lblcompa; }
         public static Button getbtncompa() { return btncompa; }
 
-        partial void openLowTemp();
-        partial void openPhotovoltaic();
-        partial void openHeatRecovery();
-
         /// <summary>
         /// Low-temperature heat pump: opens mainHome.
         /// </summary>
         public void btnNext_Click(object sender, EventArgs e)
         {
             this.Visible = false;
-            openLowTemp();
+            new mainHome(new IndoorUnit(), new OutDoorUnit(), new Controller(), new Output()).Show();
         }
 
         /// <summary>
@@ -67,7 +63,7 @@ namespace fennoVex
         public void button2_Click(object sender, EventArgs e)
         {
             this.Visible = false;
-            openHeatRecovery();
+            new heat(new heatIndoorUnit(), new heatController(), new heatOutput(), new Schema()).Show();
         }
 
         /// <summary>
@@ -76,7 +72,7 @@ namespace fennoVex
         public void btnguangfu_Click(object sender, EventArgs e)
         {
             this.Visible = false;
-            openPhotovoltaic();
+            new VRF(new VRFIndoorUnit(), new VRFOutDoorUnit(), new VRFController(), new VRFOutput()).Show();
         }
 
         private void Base_FormClosing(object sender, FormClosingEventArgs e)

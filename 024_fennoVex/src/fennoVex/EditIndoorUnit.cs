@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using fennoVex.ADO;
 using WindowsApplication1;
@@ -107,7 +106,7 @@ namespace fennoVex
                     break;
                 }
             }
-            return (Bitmap)typeof(Properties.Resources).GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null, null);
+            return Properties.Resources.get(name);
         }
 
         private DataRow selectedUnit()

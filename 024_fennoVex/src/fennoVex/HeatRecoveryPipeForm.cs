@@ -510,7 +510,7 @@ namespace fennoVex
             // missing key.
             if (vectShapesList[projectID] != null)
             {
-                vectShapesList[projectID].Saver(System.IO.Path.Combine(path, "pipe" + projectID + ".jpg"), blockNodeTable[projectID].GetLength(0), blockNodeTable[projectID].GetLength(1), Init.PictureType.HeatRecoveryPipe);
+                vectShapesList[projectID].Saver(path + "\\pipe" + projectID + ".jpg", blockNodeTable[projectID].GetLength(0), blockNodeTable[projectID].GetLength(1), Init.PictureType.HeatRecoveryPipe);
             }
         }
 

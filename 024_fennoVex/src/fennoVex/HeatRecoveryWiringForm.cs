@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Windows.Forms;
 using WindowsApplication1;
 using WindowsApplication1.util;
@@ -50,7 +49,7 @@ namespace fennoVex
         {
             for (int i = 0; i < powerBoards.Count; i++)
             {
-                powerBoards[i].getVectShapes().Saver(Path.Combine(path, "power" + i + ".jpg"), blockNodeTable[i].GetLength(0), blockNodeTable[i].GetLength(1), Init.PictureType.HeatRecoveryPower);
+                powerBoards[i].getVectShapes().Saver(path + "\\power" + i + ".jpg", blockNodeTable[i].GetLength(0), blockNodeTable[i].GetLength(1), Init.PictureType.HeatRecoveryPower);
             }
         }
 
@@ -61,7 +60,7 @@ namespace fennoVex
         {
             for (int i = 0; i < transBoards.Count; i++)
             {
-                transBoards[i].getVectShapes().Saver(Path.Combine(path, "trans" + i + ".jpg"), blockNodeTable[i].GetLength(0), blockNodeTable[i].GetLength(1), Init.PictureType.HeatRecoveryTransmission);
+                transBoards[i].getVectShapes().Saver(path + "\\trans" + i + ".jpg", blockNodeTable[i].GetLength(0), blockNodeTable[i].GetLength(1), Init.PictureType.HeatRecoveryTransmission);
             }
         }
 

@@ -217,16 +217,13 @@ namespace fennoVex
                 treeViewpipe.Nodes.Add(node.Name, node.Text);
             }
             node.Remove();
+            // The ratio is worked out again from one of the remaining nodes, or set to 0%.
             treeViewout.SelectedNode = parent;
-            if (parent.Name == Init.TREE_NODE_ODU && parent.Nodes.Count == 0)
+            if (parent.Name == Init.TREE_NODE_ODU && parent.Nodes.Count > 0)
             {
-                heatrefreshtext.getouttextshu();
+                treeViewout.SelectedNode = parent.Nodes[0];
             }
-            else
-            {
-                treeViewout.SelectedNode = parent.Name == Init.TREE_NODE_ODU ? parent.Nodes[0] : parent;
-                heatrefreshtext.getouttextshu();
-            }
+            heatrefreshtext.getouttextshu();
         }
 
         /// <summary>

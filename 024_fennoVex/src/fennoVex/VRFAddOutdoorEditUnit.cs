@@ -1,9 +1,7 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using fennoVex.ADO;
 
 namespace fennoVex
 {
@@ -35,28 +33,17 @@ namespace fennoVex
             outnameedit = tboutnameedit;
             treeaddedit = treeViewaddedit;
             treeaddoutedit = treeViewaddoutedit;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "addoutdoor");
-            foreach (Control c in this.Controls)
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "addoutdoor");
             outdoorNode = VRFOutDoorUnit.gettreeout().SelectedNode;
             VRFIndoorUnit.ds = null;
             string name = outdoorNode.Text.Split(' ')[0];
             tboutnameedit.Text = name.Split('-')[0];
             treeViewaddedit.Nodes.Add((TreeNode)outdoorNode.Clone());
             treeViewaddedit.ExpandAll();
-            DataSet models = database.getDataSetFromTable("外机列表");
+            DataSet models = VRFIndoorUnit.db.getAccess(1, "photovoltaic");
             foreach (DataRow row in models.Tables[0].Rows)
             {
-                // Only the photovoltaic outdoor units.
-                if (row["外机类型"].Equals("photovoltaic"))
-                {
-                    cbooutmodeledit.Items.Add(row["客户化"]);
-                }
+                cbooutmodeledit.Items.Add(row["客户化"]);
             }
             cbooutmodeledit.Text = name.Substring(name.IndexOf("-") + 1);
         }

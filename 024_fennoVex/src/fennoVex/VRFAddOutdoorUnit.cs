@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using fennoVex.ADO;
 
 namespace fennoVex
 {
@@ -31,24 +30,13 @@ namespace fennoVex
             InitializeComponent();
             treeadd = treeViewadd;
             outNamepa = tboutname;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "addoutdoor");
-            foreach (Control c in this.Controls)
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "addoutdoor");
             tboutname.Text = "ODU" + VRFOutDoorUnit.ass;
             VRFIndoorUnit.ds = null;
-            DataSet models = database.getDataSetFromTable("外机列表");
+            DataSet models = VRFIndoorUnit.db.getAccess(1, "photovoltaic");
             foreach (DataRow row in models.Tables[0].Rows)
             {
-                // Only the photovoltaic outdoor units.
-                if (row["外机类型"].Equals("photovoltaic"))
-                {
-                    cbooutmodel.Items.Add(row["客户化"]);
-                }
+                cbooutmodel.Items.Add(row["客户化"]);
             }
         }
 

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace fennoVex
@@ -54,14 +53,8 @@ namespace fennoVex
             treeViewpipepa = treeViewpipe;
             lblcapacitypa = lblcapacity;
             contralpa = contral;
-            Dictionary<string, string> texts = XmlOperator.ReadXML(Init.selectlangle, "outdoor");
-            foreach (Control c in this.Controls.Cast<Control>().Concat(contral.Controls.Cast<Control>()))
-            {
-                if (texts != null && texts.ContainsKey(c.Name))
-                {
-                    c.Text = texts[c.Name];
-                }
-            }
+            EditLengthForm.setTexts(this, "outdoor");
+            EditLengthForm.setTexts(contral, "outdoor");
             // Five spare branch pipes are offered, as when a project is opened.
             for (int i = 0; i < 5; i++)
             {

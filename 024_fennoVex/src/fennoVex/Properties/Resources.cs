@@ -7,7 +7,7 @@ namespace fennoVex.Properties
     /// </summary>
     internal class Resources
     {
-        private static Bitmap get(string name)
+        internal static Bitmap get(string name)
         {
             return new Bitmap(typeof(Resources).Assembly.GetManifestResourceStream("fennoVex.Resources." + name + ".png"));
         }
