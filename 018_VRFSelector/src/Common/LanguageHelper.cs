@@ -15,6 +15,7 @@ using System.Xml.Linq;
 using VRFModel.Common;
 using VRFSelector.View;
 using VRFSelector.View.ViewCommon;
+using ViewCommon = VRFSelector.View.ViewCommon;
 using VRFSelector.ViewModel.Model.LanguageModel;
 using VRFCommon.Helper;
 using VRFDataBase;
@@ -413,7 +414,7 @@ namespace VRFSelector.Common
         {
             // Every column is expected to carry the Lang attached property; a column without one
             // gives null here, and ToString then throws.
-            string keyHeader = column.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string keyHeader = column.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(keyHeader))
             {
                 column.Header = dicLanguage[keyHeader];
@@ -427,7 +428,7 @@ namespace VRFSelector.Common
         {
             // This null-to-ToString pattern is repeated in the Load methods below: a control that
             // is reached must have Lang set. Only the TextBox handler checks for null first.
-            string key = win.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = win.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 win.Title = dicLanguage[key];
@@ -448,7 +449,7 @@ namespace VRFSelector.Common
         /// <param name="btn"></param>
         private static void LoadButtonLanguage(Button btn)
         {
-            string key = btn.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = btn.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 btn.Content = dicLanguage[key];
@@ -461,7 +462,7 @@ namespace VRFSelector.Common
         /// <param name="tb"></param>
         private static void LoadTextBlockLanguage(TextBlock tb)
         {
-            string key = tb.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = tb.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 tb.Text = dicLanguage[key];
@@ -479,7 +480,7 @@ namespace VRFSelector.Common
         /// <param name="cb"></param>
         private static void LoadComboBoxLanguage(ComboBox cb)
         {
-            string key = cb.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = cb.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 // Read before the items are replaced; see the restore below.
@@ -533,7 +534,7 @@ namespace VRFSelector.Common
         /// <param name="tc"></param>
         private static void LoadTabControlLanguage(TabItem tc)
         {
-            string key = tc.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = tc.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 tc.Header = dicLanguage[key];
@@ -546,7 +547,7 @@ namespace VRFSelector.Common
         /// <param name="gb"></param>
         private static void LoadGroupBoxLanguage(GroupBox gb)
         {
-            string key = gb.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = gb.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 gb.Header = dicLanguage[key];
@@ -559,7 +560,7 @@ namespace VRFSelector.Common
         /// <param name="rd"></param>
         private static void LoadRadioButtonLanguage(RadioButton rd)
         {
-            string key = rd.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = rd.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 rd.Content = dicLanguage[key];
@@ -572,7 +573,7 @@ namespace VRFSelector.Common
         /// <param name="Chk"></param>
         private static void LoadCheckBoxLanguage(CheckBox Chk)
         {
-            string key = Chk.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = Chk.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             // A Lang value of "contentKey,toolTipKey" sets both Content and ToolTip; only the
             // first two parts are read, and each part is applied only if it is found.
             if (key.Contains(","))
@@ -602,7 +603,7 @@ namespace VRFSelector.Common
         /// <param name="tb"></param>
         private static void LoadTabItemLanguage(TabItem tb)
         {
-            string key = tb.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = tb.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 tb.Header = dicLanguage[key];
@@ -616,7 +617,7 @@ namespace VRFSelector.Common
         /// <param name="MI"></param>
         private static void LoadMenuItemLanguage(MenuItem MI)
         {
-            string key = MI.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = MI.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 MI.Header = dicLanguage[key];
@@ -630,7 +631,7 @@ namespace VRFSelector.Common
         /// <param name="image"></param>
         private static void LoadImageLanguage(Image image)
         {
-            string key = image.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = image.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 image.ToolTip = dicLanguage[key];
@@ -639,9 +640,9 @@ namespace VRFSelector.Common
         }
         private static void LoadTextBoxLanguage(TextBox textBox)
         {
-            if (textBox.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty) != null)
+            if (textBox.GetValue(ViewCommon.ControlInfo.LangProperty) != null)
             {
-                string key = textBox.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+                string key = textBox.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
                 if (dicLanguage.ContainsKey(key))
                 {
                     textBox.Text = dicLanguage[key];
@@ -650,7 +651,7 @@ namespace VRFSelector.Common
         }
         private static void LoadToolTipLanguage(ToolTip toolTip)
         {
-            string key = toolTip.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = toolTip.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 toolTip.Content = dicLanguage[key];
@@ -659,7 +660,7 @@ namespace VRFSelector.Common
 
         private static void LoadRibbonButtonLanguage(RibbonButton button)
         {
-            string key = button.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = button.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 button.Label = dicLanguage[key];
@@ -669,7 +670,7 @@ namespace VRFSelector.Common
 
         private static void LoadRibbonToggleButtonLanguage(RibbonToggleButton button)
         {
-            string key = button.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = button.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 button.Label = dicLanguage[key];
@@ -678,7 +679,7 @@ namespace VRFSelector.Common
 
         private static void LoadRibbonSplitButtonLanguage(RibbonSplitButton button)
         {
-            string key = button.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = button.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 button.Label = dicLanguage[key];
@@ -687,7 +688,7 @@ namespace VRFSelector.Common
 
         private static void LoadRibbonGalleryCategoryLanguage(RibbonGalleryCategory button)
         {
-            string key = button.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = button.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
 
@@ -697,7 +698,7 @@ namespace VRFSelector.Common
         }
         private static void LoadRibbonGroupLanguage(RibbonGroup group)
         {
-            string key = group.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = group.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 group.Header = dicLanguage[key];
@@ -705,7 +706,7 @@ namespace VRFSelector.Common
         }
         private static void LoadRibbonTabLanguage(RibbonTab tab)
         {
-            string key = tab.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = tab.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 tab.Header = dicLanguage[key];
@@ -713,7 +714,7 @@ namespace VRFSelector.Common
         }
         private static void LoadRibbonCheckBox(RibbonCheckBox checkBox)
         {
-            string key = checkBox.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+            string key = checkBox.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
             if (dicLanguage.ContainsKey(key))
             {
                 checkBox.Label = dicLanguage[key];
@@ -751,7 +752,7 @@ namespace VRFSelector.Common
             {
                 foreach (GridViewColumn gvc in view.Columns)
                 {
-                    string key = gvc.GetValue(VRFSelector.View.ViewCommon.ControlInfo.LangProperty).ToString();
+                    string key = gvc.GetValue(ViewCommon.ControlInfo.LangProperty).ToString();
 
                     if (dicLanguage.ContainsKey(key))
                     {

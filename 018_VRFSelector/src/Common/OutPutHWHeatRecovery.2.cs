@@ -10,6 +10,7 @@ using VRFSelectionLogic;
 using TalsaNor;
 using System.Drawing;
 using VRFProject.Piping;
+using PipingComponent = VRFProject.Piping.PipingComponent;
 using VRFCommon.Units.Enum;
 using VRFCommon.Units;
 
@@ -27,7 +28,7 @@ namespace VRFSelector.Common
         /// under keys made from a device guid, a slot index and a suffix, and the polylines are
         /// drawn from them afterwards.
         /// </summary>
-        private void DrawPipingXIndoor_HeatRec_RecursiveFunction(HWHeatRecoveryPipingSys pipingRecSys, VRFProject.Piping.PipingComponent.BaseConnDev baseConnDev, Point startPoint)
+        private void DrawPipingXIndoor_HeatRec_RecursiveFunction(HWHeatRecoveryPipingSys pipingRecSys, PipingComponent.BaseConnDev baseConnDev, Point startPoint)
         {
             try
             {
@@ -54,7 +55,7 @@ namespace VRFSelector.Common
                         //绘制室内机的名称
                         collkeyValuepair.Clear();
 
-                        VRFProject.Piping.PipingComponent.Device.P_IDU pIDU = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_IDU;
+                        PipingComponent.Device.P_IDU pIDU = baseConnDev as PipingComponent.Device.P_IDU;
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
                             // A blank name becomes an empty string, so the block attribute is
@@ -133,14 +134,14 @@ namespace VRFSelector.Common
                         // connected to that converter directly.
                         if (pIDU.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.BranchYCombined)
                         {
-                            var CombinedOut = pIDU.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
-                            var CombinedConvertOut = CombinedOut.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
+                            var CombinedOut = pIDU.m_UpstreamDev as PipingComponent.BranchCombined;
+                            var CombinedConvertOut = CombinedOut.m_UpstreamDev as PipingComponent.BaseModeCvert;
                             if (CombinedConvertOut.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel && (CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert4 || CombinedOut.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert8))
                             {
                                 CvertOutDu = true;
                             }
                         }
-                        var temp = pIDU.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
+                        var temp = pIDU.m_UpstreamDev as PipingComponent.BaseModeCvert;
 
                         // Stacked layout: the header goes at the origin and the parameter frame
                         // goes 50 units lower (PARALIST1). In the else branch the frame is placed
@@ -183,7 +184,7 @@ namespace VRFSelector.Common
                     case VRFProject.Piping.Enum.DevType.BranchY:
                         #region BranchY
                         //管路线长为 50
-                        var BranchY = baseConnDev as VRFProject.Piping.PipingComponent.BranchY;
+                        var BranchY = baseConnDev as PipingComponent.BranchY;
                         collkeyValuepair.Clear();
                         //绘制Branch的名称
                         if (!collkeyValuepair.ContainsKey("NAME"))
@@ -283,7 +284,7 @@ namespace VRFSelector.Common
                         #endregion
                     case VRFProject.Piping.Enum.DevType.BranchYCombined:
                         #region BranchCombined
-                        var BranchCombined = baseConnDev as VRFProject.Piping.PipingComponent.BranchCombined;
+                        var BranchCombined = baseConnDev as PipingComponent.BranchCombined;
 
                         collkeyValuepair.Clear();
                         //绘制Branch的名称
@@ -293,7 +294,7 @@ namespace VRFSelector.Common
                         }
 
                         //绘制组合分歧管 第一个开关块 2~3
-                        var upstreamdevCombined = BranchCombined.m_UpstreamDev as VRFProject.Piping.PipingComponent.BaseModeCvert;
+                        var upstreamdevCombined = BranchCombined.m_UpstreamDev as PipingComponent.BaseModeCvert;
 
                         // A combined branch fed by an SC converter, or by a two-port converter, is
                         // drawn inline to the right and carries the labels of that converter's
@@ -301,7 +302,7 @@ namespace VRFSelector.Common
                         // branch continues 50 units lower.
                         if ((upstreamdevCombined != null && upstreamdevCombined.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series) || BranchCombined.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
                         {
-                            var ModeCvert2_ = BranchCombined.m_UpstreamDev as VRFProject.Piping.PipingComponent.ModeCvert2;
+                            var ModeCvert2_ = BranchCombined.m_UpstreamDev as PipingComponent.ModeCvert2;
 
                             if (!collkeyValuepair.ContainsKey("QGYG3"))
                             {
@@ -330,7 +331,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert1:
                         #region ModeCvert1
-                        var ModeCvert1 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert1;
+                        var ModeCvert1 = baseConnDev as PipingComponent.ModeCvert1;
                         collkeyValuepair.Clear();
                         // The BU converter draws one block and continues right along its only
                         // port. The else branch also labels the series pipe, m_Pipe_Next, and then
@@ -425,7 +426,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert2:
                         #region ModeCvert2
-                        var ModeCvert2 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert2;
+                        var ModeCvert2 = baseConnDev as PipingComponent.ModeCvert2;
                         collkeyValuepair.Clear();
                         // BU converter with two ports: port 1 on the block's row and port 2 one
                         // row lower.
@@ -728,7 +729,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert4:
                         #region ModeCvert4
-                        var ModeCvert4 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert4;
+                        var ModeCvert4 = baseConnDev as PipingComponent.ModeCvert4;
                         collkeyValuepair.Clear();
                         // BU converters spread their ports horizontally. SC converters stack them
                         // vertically and continue the series to the next converter.
@@ -987,7 +988,7 @@ namespace VRFSelector.Common
                         break;
                     case VRFProject.Piping.Enum.DevType.ModeCvert8:
                         #region ModeCvert8
-                        var ModeCvert8 = baseConnDev as VRFProject.Piping.PipingComponent.ModeCvert8;
+                        var ModeCvert8 = baseConnDev as PipingComponent.ModeCvert8;
                         collkeyValuepair.Clear();
                         if (ModeCvert8.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
                         {
@@ -1399,7 +1400,7 @@ namespace VRFSelector.Common
                     // downstream recursion.
                     case VRFProject.Piping.Enum.DevType.WaterTank:
                         #region  WaterTank
-                        var WaterTank = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_WaterTank;
+                        var WaterTank = baseConnDev as PipingComponent.Device.P_WaterTank;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
@@ -1420,7 +1421,7 @@ namespace VRFSelector.Common
                     // downstream.
                     case VRFProject.Piping.Enum.DevType.HeatingRoom:
                         #region HeatingRoom
-                        var HeatingRoom = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_HeatingRoom;
+                        var HeatingRoom = baseConnDev as PipingComponent.Device.P_HeatingRoom;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
@@ -1436,7 +1437,7 @@ namespace VRFSelector.Common
                     // single downstream device is drawn from two columns to the right.
                     case VRFProject.Piping.Enum.DevType.HRGenerator:
                         #region HRGenerator
-                        var HRGenerator = baseConnDev as VRFProject.Piping.PipingComponent.Device.P_HRGenerator;
+                        var HRGenerator = baseConnDev as PipingComponent.Device.P_HRGenerator;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {
@@ -1467,7 +1468,7 @@ namespace VRFSelector.Common
                                 cad.SetEntityColor(obj, 0);//块内的图形全变成 ByBlock  颜色值 为0
                                 break;
                             case VRFProject.Piping.Enum.DevType.BranchYCombined:
-                                var BranchCombined_ = HRGenerator.m_UpstreamDev as VRFProject.Piping.PipingComponent.BranchCombined;
+                                var BranchCombined_ = HRGenerator.m_UpstreamDev as PipingComponent.BranchCombined;
                                 // Both sides insert the same block, so a generator under a
                                 // combined branch gets GENERATOR2 whatever feeds that branch.
                                 if (BranchCombined_.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
@@ -1546,7 +1547,7 @@ namespace VRFSelector.Common
                     // second is placed below the first branch's subtree.
                     case VRFProject.Piping.Enum.DevType.SanTong:
                         #region SanTong
-                        var SanTong = baseConnDev as VRFProject.Piping.PipingComponent.SanTong;
+                        var SanTong = baseConnDev as PipingComponent.SanTong;
                         collkeyValuepair.Clear();
                         if (!collkeyValuepair.ContainsKey("NAME"))
                         {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Xml.Linq;
 using VRFCommon.Helper;
 using VRFSelector.ViewModel.Model;
+using SoftwareVersionInfoModel = VRFSelector.ViewModel.Model.SoftwareVersionInfoModel;
 
 namespace VRFSelector.Common
 {
@@ -112,9 +113,9 @@ namespace VRFSelector.Common
         /// 获取配置文件（SoftwareVersion.xml 的版本信息）
         /// </summary>
         /// <returns>版本信息列表</returns>
-        public static ObservableCollection<VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo> GetSoftwareVersion()
+        public static ObservableCollection<SoftwareVersionInfoModel.VersionInfo> GetSoftwareVersion()
         {
-            ObservableCollection<VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo> versionInfoList = new ObservableCollection<VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo>();
+            ObservableCollection<SoftwareVersionInfoModel.VersionInfo> versionInfoList = new ObservableCollection<SoftwareVersionInfoModel.VersionInfo>();
             // Each Item element supplies Version and Key attributes, and missing attributes become
             // null. Key also looks up the localized branch text. A missing file gives an empty
             // list.
@@ -127,7 +128,7 @@ namespace VRFSelector.Common
                     string versionNo = (string)item.Attribute("Version");
                     string key = (string)item.Attribute("Key");
                     string branches = VRFSelector.Common.LanguageHelper.GetControlLanguage(key);
-                    VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo versionInfo = new VRFSelector.ViewModel.Model.SoftwareVersionInfoModel.VersionInfo(versionNo, key, branches);
+                    SoftwareVersionInfoModel.VersionInfo versionInfo = new SoftwareVersionInfoModel.VersionInfo(versionNo, key, branches);
                     versionInfoList.Add(versionInfo);
                 }
             }

@@ -253,8 +253,7 @@ namespace VRFSelector.ViewModel
         {
             if (string.IsNullOrEmpty(power))
                 return;
-            ObservableCollection<BaseIDUSeries> list = new ObservableCollection<BaseIDUSeries>(IndoorUnitSeriesCollection.Where(series =>
-                series.PowerList.Count == 0 || series.PowerList.Any(es => es.ToString() == power || es.ToString().Replace("/", "~") == power)));
+            ObservableCollection<BaseIDUSeries> list = GetIndoorSeries(null, power, null);
             CurrentSelectIndoor.IndoorSeriesCollection = list;
             if (CurrentSelectIndoor.IduSeries == null || !list.Contains(CurrentSelectIndoor.IduSeries))
                 CurrentSelectIndoor.IduSeries = list.FirstOrDefault();
@@ -294,12 +293,8 @@ namespace VRFSelector.ViewModel
         public ObservableCollection<IduType> GetIndoorType(string outdoorType, string power)
         {
             ObservableCollection<IduType> result = new ObservableCollection<IduType>();
-            foreach (BaseIDUSeries series in IndoorUnitSeriesCollection)
+            foreach (BaseIDUSeries series in GetIndoorSeries(outdoorType, power, null))
             {
-                if (!string.IsNullOrEmpty(outdoorType) && series.OduType.ToString() != outdoorType)
-                    continue;
-                if (!string.IsNullOrEmpty(power) && series.PowerList.Count > 0 && !series.PowerList.Any(es => es.ToString() == power || es.ToString().Replace("/", "~") == power))
-                    continue;
                 string name = series.IduType.ToString();
                 if (!result.Any(item => item.Name == name))
                     result.Add(new IduType { Name = name, NameLang = LanguageHelper.GetControlLanguage(name) });

@@ -17,6 +17,7 @@ using VRFModel.IndoorUnit;
 using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
 using VRFSelectionLogic;
+using OutdoorDesignContext = VRFSelectionLogic.OutdoorDesignContext;
 using VRFSelector;
 using VRFSelector.Common;
 using VRFSelector.Model;
@@ -44,7 +45,7 @@ namespace VRFSelector.ViewModel
             List<ODUSeries> outdoorSeriesList = new List<ODUSeries>();
             List<BaseIDUInfo> baseIduInfoList = new List<BaseIDUInfo>();
             ObservableCollection<SystemIDU> systemIduList = new ObservableCollection<SystemIDU>();
-            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             // Automatic selection clears the manual flag that the basic-unit editing methods set.
             CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = false;
             // Humidity is held as a fraction in the design condition and shown as a percentage,
@@ -82,7 +83,7 @@ namespace VRFSelector.ViewModel
         /// </summary>
         /// <param name="oduInfo">室外机对象</param>
         /// <param name="context">室外机上下文对象</param>
-        private void SetOudoorInfo(BaseODUInfo oduInfo, VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context)
+        private void SetOudoorInfo(BaseODUInfo oduInfo, OutdoorDesignContext.BaseODUDgnContext context)
         {
             OutdoorSelection outdoorSelection = CurrentOutdoorDesign.OutdoorSelectionModel;
             OutdoorBaseInfo outdoorBaseInfo = CurrentOutdoorDesign.OutdoorBaseInfoModel;
@@ -195,7 +196,7 @@ namespace VRFSelector.ViewModel
             int index = baseODUInfoList.IndexOf(oduInfo);
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
             baseODUInfoList[index] = oduInfo;
-            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
 
             // Capacity is recalculated against the current design context and connected indoor
@@ -214,7 +215,7 @@ namespace VRFSelector.ViewModel
         public void UpdateOutdoorInfoByBasic(OutdoorBasicUnit basicUnit, bool isEdit, bool isCanvas)
         {
             CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = true;
-            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             BaseODUInfo oduInfo = baseODUInfoList.FirstOrDefault(p => p.m_GuidSelf == basicUnit.Id);
             ManualSelection selectOutdoorModel = CurrentOutdoorDesign.ManualSelectionBasicUnit;
             double lowerLimit = Convert.ToDouble(selectOutdoorModel.LowerBound);
@@ -303,7 +304,7 @@ namespace VRFSelector.ViewModel
             // starts from a cached outdoor unit.
             BaseODUInfo oduInfo = new BaseODUInfo();
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
-            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
             oduInfo = this.oduSelectHelper.ModifyOutdoorUnitCapacity(project.m_ProjectContext.m_CalcSetting, oduInfo, context, baseIduInfoList);
             SychornizeOutdoorUnit(basicUnit, oduInfo);
@@ -321,7 +322,7 @@ namespace VRFSelector.ViewModel
             //室外机实际容量
             BaseODUInfo oduInfo = new BaseODUInfo();
             oduInfo = this.oduSeriesHelper.ChangeBasicUnits(oduInfo, basicUnit.BasicUnitList);
-            VRFSelectionLogic.OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
+            OutdoorDesignContext.BaseODUDgnContext context = GetContext(isEdit, isCanvas);
             List<BaseIDUInfo> baseIduInfoList = GetBaseIduInfoList(CurrentOutdoorDesign.ConnectionIndoorCollection);
             oduInfo = this.oduSelectHelper.ModifyOutdoorUnitCapacity(project.m_ProjectContext.m_CalcSetting, oduInfo, context, baseIduInfoList);
             SetOudoorInfo(oduInfo, context);

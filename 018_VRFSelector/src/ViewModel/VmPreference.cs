@@ -52,9 +52,7 @@ namespace VRFSelector.ViewModel
                 preferenceInfo.m_CalcSetting.m_OdrModifyFactorOption = current.PreferenceInfo.m_CalcSetting.m_OdrModifyFactorOption;
             }
             vmLogin = current != null ? current.vmLogin : new VmLogin();
-            string chapterPath = AppDataPathHelper.GetUserConfigFilePath("PreferenceSetting.xml");
-            XElement chapters = File.Exists(chapterPath) ? XDocument.Load(chapterPath).Root.Element("SelectTab")?.Element("Current") : null;
-            Chapters = chapters != null ? ReadChapters(chapters, null) : new ObservableCollection<NodeXChapter>();
+            Chapters = ReadChapters();
             InitPipingDiaList();
         }
 
@@ -74,8 +72,15 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// 报告章节树（PreferenceSetting.xml 的 SelectTab/Current，元素名为章节键，Name 为语言键，Checked 为是否输出）
+        /// 报告章节树（PreferenceSetting.xml 的 SelectTab/Current，元素名为章节键，Name 为语言键，Checked 为是否输出）；没有设置时为空
         /// </summary>
+        private static ObservableCollection<NodeXChapter> ReadChapters()
+        {
+            string chapterPath = AppDataPathHelper.GetUserConfigFilePath("PreferenceSetting.xml");
+            XElement current = File.Exists(chapterPath) ? XDocument.Load(chapterPath).Root.Element("SelectTab")?.Element("Current") : null;
+            return current != null ? ReadChapters(current, null) : new ObservableCollection<NodeXChapter>();
+        }
+
         private static ObservableCollection<NodeXChapter> ReadChapters(XElement parent, NodeXChapter parentNode)
         {
             ObservableCollection<NodeXChapter> nodes = new ObservableCollection<NodeXChapter>();
@@ -310,33 +315,12 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// 报告的章节设置：PreferenceSetting.xml 中 SelectTab/Current 下各章节（元素名为章节键，值为是否输出）；
-        /// 没有设置文件时输出全部章节
+        /// 报告的章节设置：PreferenceSetting.xml 中 SelectTab/Current 下各章节是否输出
         /// </summary>
         public ChapterSetting Get()
         {
             ChapterSetting setting = new ChapterSetting();
-            ObservableCollection<NodeXChapter> chapters = new ObservableCollection<NodeXChapter>();
-            string configPath = AppDataPathHelper.GetUserConfigFilePath("PreferenceSetting.xml");
-            XElement current = File.Exists(configPath) ? XDocument.Load(configPath).Root.Element("SelectTab")?.Element("Current") : null;
-            if (current != null)
-            {
-                foreach (XElement item in current.Descendants())
-                {
-                    bool isChecked;
-                    NodeXChapter node = new NodeXChapter { m_DealText = item.Name.LocalName, Nodes = new ObservableCollection<NodeXChapter>() };
-                    node.Checked = bool.TryParse(item.Attribute("Checked")?.Value ?? item.Value, out isChecked) ? isChecked : (bool?)null;
-                    chapters.Add(node);
-                }
-            }
-            else
-            {
-                string keys = "RT2 RT2.1 RT2.2 RT2.3 RT3 VRF VRF3.1 VRF3.2 VRF3.3 VRF3.4 VRF3.5 VRF3.6 VRF3.7 Umatch Umatch3.1 Umatch3.1.1 Umatch3.1.2 Umatch3.1.3 "
-                    + "Umatch3.2 Umatch3.3 Umatch3.3.1 Umatch3.3.2 RoofTop RT3.1 RT3.1.1 RT3.1.2 RT3.2 RT4 RT5 RT6 RT7 RT8 RT9";
-                foreach (string key in keys.Split(' '))
-                    chapters.Add(new NodeXChapter { m_DealText = key, Nodes = new ObservableCollection<NodeXChapter>() });
-            }
-            setting.LoadSetting(chapters);
+            setting.LoadSetting(ReadChapters());
             return setting;
         }
     }
