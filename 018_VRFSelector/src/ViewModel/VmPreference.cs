@@ -315,12 +315,20 @@ namespace VRFSelector.ViewModel
         }
 
         /// <summary>
-        /// 报告的章节设置：PreferenceSetting.xml 中 SelectTab/Current 下各章节是否输出
+        /// 报告的章节设置：PreferenceSetting.xml 中 SelectTab/Current 下各章节是否输出；没有设置文件时输出全部章节
         /// </summary>
         public ChapterSetting Get()
         {
             ChapterSetting setting = new ChapterSetting();
-            setting.LoadSetting(ReadChapters());
+            ObservableCollection<NodeXChapter> chapters = ReadChapters();
+            if (chapters.Count == 0)
+            {
+                string keys = "RT2 RT2.1 RT2.2 RT2.3 RT3 VRF VRF3.1 VRF3.2 VRF3.3 VRF3.4 VRF3.5 VRF3.6 VRF3.7 Umatch Umatch3.1 Umatch3.1.1 Umatch3.1.2 Umatch3.1.3 "
+                    + "Umatch3.2 Umatch3.3 Umatch3.3.1 Umatch3.3.2 RoofTop RT3.1 RT3.1.1 RT3.1.2 RT3.2 RT4 RT5 RT6 RT7 RT8 RT9";
+                foreach (string key in keys.Split(' '))
+                    chapters.Add(new NodeXChapter { m_DealText = key, Nodes = new ObservableCollection<NodeXChapter>() });
+            }
+            setting.LoadSetting(chapters);
             return setting;
         }
     }
