@@ -6,15 +6,10 @@ namespace update
 
     public class SoftUpdate
     {
-        private readonly string exePath;
-        private readonly string softName;
-
         public event UpdateState UpdateFinish;
 
         public SoftUpdate(string exePath, string softName)
         {
-            this.exePath = exePath;
-            this.softName = softName;
         }
 
         public bool IsUpdate

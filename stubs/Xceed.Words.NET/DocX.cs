@@ -12,7 +12,6 @@ namespace Xceed.Words.NET
 {
     public class DocX : IDisposable
     {
-        private const int TwipsPerPoint = 20;
         private readonly string fileName;
 
         internal XWPFDocument Xwpf { get; private set; }
@@ -60,22 +59,22 @@ namespace Xceed.Words.NET
 
         public float MarginLeft
         {
-            set { Margins.left = (ulong)(value * TwipsPerPoint); }
+            set { Margins.left = (ulong)(value * Table.TwipsPerPoint); }
         }
 
         public float MarginRight
         {
-            set { Margins.right = (ulong)(value * TwipsPerPoint); }
+            set { Margins.right = (ulong)(value * Table.TwipsPerPoint); }
         }
 
         public float MarginTop
         {
-            set { Margins.top = (ulong)(value * TwipsPerPoint); }
+            set { Margins.top = (ulong)(value * Table.TwipsPerPoint); }
         }
 
         public float MarginBottom
         {
-            set { Margins.bottom = (ulong)(value * TwipsPerPoint); }
+            set { Margins.bottom = (ulong)(value * Table.TwipsPerPoint); }
         }
 
         private CT_PageMar Margins

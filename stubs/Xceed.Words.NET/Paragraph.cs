@@ -11,7 +11,6 @@ namespace Xceed.Words.NET
 {
     public class Paragraph
     {
-        private const int TwipsPerPoint = 20;
         private const int TwipsPerCentimetre = 567;
         private const int EmusPerPixel = 9525;
         private static readonly ConditionalWeakTable<CT_P, Paragraph> wrappers = new ConditionalWeakTable<CT_P, Paragraph>();
@@ -65,7 +64,7 @@ namespace Xceed.Words.NET
         /// <summary>Space before the paragraph, in points.</summary>
         public Paragraph Position(double points)
         {
-            xwpf.SpacingBefore = (int)(points * TwipsPerPoint);
+            xwpf.SpacingBefore = (int)(points * Table.TwipsPerPoint);
             return this;
         }
 
