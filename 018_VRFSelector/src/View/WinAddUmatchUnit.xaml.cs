@@ -120,7 +120,7 @@ namespace VRFSelector.View
 
         private void GetDropODU()
         {
-            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.IduAbove)
+            if (vm.CurrentSelectIndoor.IsAboveOdu == DropFromIdu.Zero)
             {
                 Zero.IsChecked = true;
                 TxtDropODU.Visibility = System.Windows.Visibility.Collapsed;
@@ -541,7 +541,7 @@ namespace VRFSelector.View
             // the constructor, so that would stop the dialog from opening.
             vm.CurrentSelectIndoor.IsAboveOdu = (DropFromIdu)Enum.Parse(typeof(DropFromIdu), xml.SelectData("IsAboveOdu"));
             DropFromIdu index = vm.CurrentSelectIndoor.IsAboveOdu;
-            if (index == DropFromIdu.IduAbove)
+            if (index == DropFromIdu.Zero)
             {
                 TxtDropODU.Visibility = System.Windows.Visibility.Collapsed;
                 ZeroValue.Visibility = System.Windows.Visibility.Visible;
