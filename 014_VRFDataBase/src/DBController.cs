@@ -6,7 +6,6 @@ using VRFModel.IndoorUnit;
 using VRFModel.Enum;
 using VRFModel;
 using VRFModel.BMS;
-using ControllerType = VRFModel.Enum.ControllerType;
 using VRFCommon;
 using Microsoft.Extensions.DependencyInjection;
 using VRFDataBase.Interface;

@@ -198,7 +198,7 @@ namespace VRFModel.IndoorUnit
         {
             this.m_douActual_C = new Energy() { CalcValue = this.m_douCapa_C.CalcValue * this._douCoeff_RT_a_C };
             // 总冷量
-            this.m_douActual_S = new Energy() { CalcValue = this.m_douCapa_C.CalcValue * this._douCoeff_RT_a_C };
+            this.m_douActual_S = this.m_douActual_C.Copy();
         }
         /// <summary>
         /// 计算实际制热量
