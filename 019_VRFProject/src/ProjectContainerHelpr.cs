@@ -77,6 +77,8 @@ namespace VRFProject
         {
             FileInfo file = new FileInfo(path);
             m_ProjectFileName = file.Name;
+            Project.Project previous = m_Project;
+            SelectionDesignMode previousMode = SoftwareHelper.GetInstance().m_SelectionDesignMode;
             try
             {
                 Project.Project project = FileUtility.SerializeHelper.DeserizlizeObj<Project.Project>(path);
@@ -99,34 +101,43 @@ namespace VRFProject
                 throw new Exception("W20035");
             }
 
-            //设置工程的机型类型，防止保存前修改了机型类型，打开工程时用工程保存的机型类型与当前全局机型不符
-            if (m_Project.m_SelectorType != SelectorType.Umatch)
-            {
-                foreach (OutdoorUnit.ProjectSystem system in m_Project.m_ProjectSystem)
-                {
-                    system.m_SelectorType = m_Project.m_SelectorType;
-                }
-            }
-            SoftwareHelper.GetInstance().m_SelectionDesignMode = m_Project.m_SelectionDesignMode;
-            //用工程保存的Area和Freq判断，防止保存后修改了area和freq，读取出现问题
-            DBODUSeriesHelper helpe = DBODUSeriesHelper.GetInstance(m_Project.m_ProjectContext.m_Area, m_Project.m_ProjectContext.m_Freq);
-            helpe.m_dicODUSeries.Clear();
-            helpe.GetAllODUSeriesForCurrArea();
-
-            UpdateProject();
             try
             {
-                UpdateSeriesFlagName(m_Project);
+                //设置工程的机型类型，防止保存前修改了机型类型，打开工程时用工程保存的机型类型与当前全局机型不符
+                if (m_Project.m_SelectorType != SelectorType.Umatch)
+                {
+                    foreach (OutdoorUnit.ProjectSystem system in m_Project.m_ProjectSystem)
+                    {
+                        system.m_SelectorType = m_Project.m_SelectorType;
+                    }
+                }
+                SoftwareHelper.GetInstance().m_SelectionDesignMode = m_Project.m_SelectionDesignMode;
+                //用工程保存的Area和Freq判断，防止保存后修改了area和freq，读取出现问题
+                DBODUSeriesHelper helpe = DBODUSeriesHelper.GetInstance(m_Project.m_ProjectContext.m_Area, m_Project.m_ProjectContext.m_Freq);
+                helpe.m_dicODUSeries.Clear();
+                helpe.GetAllODUSeriesForCurrArea();
+
+                UpdateProject();
+                try
+                {
+                    UpdateSeriesFlagName(m_Project);
+                }
+                catch (Exception ex)
+                {
+                    throw ex;
+                }
+                UpdatePipingType(m_Project);
+
+                UpdateSystemPiping(m_Project);
+
+                m_Project.GetProjectChanged();
             }
-            catch (Exception ex)
+            catch
             {
-                throw ex;
+                m_Project = previous;
+                SoftwareHelper.GetInstance().m_SelectionDesignMode = previousMode;
+                throw;
             }
-            UpdatePipingType(m_Project);
-
-            UpdateSystemPiping(m_Project);
-
-            m_Project.GetProjectChanged();
 
         }
 

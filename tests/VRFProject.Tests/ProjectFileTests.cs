@@ -73,6 +73,19 @@ namespace VRFProject.Tests
         }
 
         [Fact]
+        public void FileThatFailsLaterInTheOpenLeavesTheOpenProject()
+        {
+            ProjectFixture.NewProject().m_ProjectIDUUnConnected.Add(new SystemIDU { m_IDUName = "No model" });
+            string path = TempFile();
+            ProjectContainerHelpr helper = ProjectContainerHelpr.GetInstance();
+            helper.SaveProject(path);
+            Project.Project open = ProjectFixture.NewProject();
+
+            Assert.Throws<NullReferenceException>(() => helper.OpenProject(path));
+            Assert.Same(open, helper.GetCurrProject());
+        }
+
+        [Fact]
         public void DeletedSystemHandsItsUnitsBackToTheProject()
         {
             Project.Project project = ProjectFixture.NewProject();
