@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -28,6 +29,24 @@ namespace VRFCommon.Tests
             Assert.Equal("ft", UnitsSymbol.LengthSymbol);
             UnitsSetting.CapacityUnit = EnergyUnit.kBtu;
             Assert.Equal("kBtu/h", UnitsSymbol.CapacitySymbol);
+        }
+
+        [Fact]
+        public void LengthAndAreaTypedAsTextAreReadInTheChosenUnitAndShowBack()
+        {
+            // the views' TextBox bindings convert through the type's converter
+            UnitsSetting.LengthUnit = LengthUnit.m;
+            UnitsSetting.AreaUnit = AreaUnit.ft2;
+            UnitsSetting.UIPrecision = 2;
+            TypeConverter length = TypeDescriptor.GetConverter(typeof(Length));
+            TypeConverter area = TypeDescriptor.GetConverter(typeof(Area2));
+
+            Length height = (Length)length.ConvertFrom("3.2");
+            Assert.Equal(3.2, height.CalcValue);
+            Assert.Equal("3.2", length.ConvertToString(height));
+            Area2 room = (Area2)area.ConvertFrom("100");
+            Assert.Equal(9.2903, room.CalcValue);
+            Assert.Equal("100", area.ConvertToString(room));
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using VRFCommon.Units.Enum;
 namespace VRFCommon.Units
 {
     [Serializable]
+    [System.ComponentModel.TypeConverter(typeof(UnitsTypeConverter))]
     public struct Length
     {
         #region 单位

@@ -6,6 +6,7 @@ namespace VRFCommon.Units.Enum
     /// 面积
     /// </summary>
     [Serializable]
+    [System.ComponentModel.TypeConverter(typeof(UnitsTypeConverter))]
     public struct Area2
     {
         /// <summary>
