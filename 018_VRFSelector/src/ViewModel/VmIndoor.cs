@@ -525,6 +525,7 @@ namespace VRFSelector.ViewModel
         private void AddToProject(SystemIDU idu, bool isLastCreate, bool isCanvas)
         {
             project.AddIDU_ToProject(idu);
+            CurrentSelectIndoorId = idu.m_GuidSelf;
             if (isCanvas)
             {
                 IsWait = true;
