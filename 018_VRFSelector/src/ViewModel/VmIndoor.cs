@@ -502,8 +502,8 @@ namespace VRFSelector.ViewModel
                 context.m_AHU = ahu;
             Mes mes = new Mes();
             BaseIDUInfo info = SelectIndoorUnit(indoor, context, mes);
-            if (info == null)
-                throw new Exception("W30035");
+            if (info == null || string.IsNullOrEmpty(info.m_strModel))
+                throw new Exception(mes.m_Tips.Count > 0 ? mes.m_Tips[0].m_LangKey : "W30035");
             SystemIDU idu = new SystemIDU();
             idu.m_GuidSelf = Guid.NewGuid();
             idu.m_IDUName = CreateIndName(nameFlag);
