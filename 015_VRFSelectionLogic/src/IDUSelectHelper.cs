@@ -519,9 +519,9 @@ namespace VRFSelectionLogic
                     List<AHUKIT> ltKIT = ltIndoorUnits.Cast<AHUKIT>().ToList();
 
                     //1.1 判断负荷超出机型能力处理
-                    var CoolingLoadBeyond = ltKIT.Any(p => DgnContext.m_douCoolingLoad.CalcValue > p.m_CoolActualCap_Max.CalcValue);
-                    var HeatingLoadBeyond = ltKIT.Any(p => DgnContext.m_douHeatingLoad.CalcValue > p.m_HeatActualCap_Max.CalcValue);
-                    var SensableLoadBeyond = ltKIT.Any(p => DgnContext.m_douSensibleLoad.CalcValue > p.m_SensibleActualCap_Max.CalcValue);
+                    var CoolingLoadBeyond = ltKIT.All(p => DgnContext.m_douCoolingLoad.CalcValue > p.m_CoolActualCap_Max.CalcValue);
+                    var HeatingLoadBeyond = ltKIT.All(p => DgnContext.m_douHeatingLoad.CalcValue > p.m_HeatActualCap_Max.CalcValue);
+                    var SensableLoadBeyond = ltKIT.All(p => DgnContext.m_douSensibleLoad.CalcValue > p.m_SensibleActualCap_Max.CalcValue);
 
                     //1.2 按照KIT类型检索机型
 
@@ -561,10 +561,10 @@ namespace VRFSelectionLogic
                         }
                     }
                     int All = 0;
-                    // A selection is attempted unless the load exceeds some kit's maximum actual
-                    // capacity in cooling, heating and sensible all at once. If all three are
-                    // beyond, All stays 0 and the check below marks the unit as failed.
-                    if (!(CoolingLoadBeyond && HeatingLoadBeyond && SensableLoadBeyond))
+                    // A selection is attempted unless the cooling, heating or sensible load
+                    // exceeds the maximum actual capacity of every kit. Then All stays 0 and the
+                    // check below marks the unit as failed.
+                    if (!(CoolingLoadBeyond || HeatingLoadBeyond || SensableLoadBeyond))
                     {
                         var A = FilteHelper.FilterUnit_MinUnit(ltIndoorUnitCooling);
                         var B = FilteHelper.FilterUnit_MinUnit(ltIndoorUnitHeating);

@@ -134,5 +134,22 @@ namespace VRFSelectionLogic.Tests
                 project.GetTotalProjectIDU().Select(i => i.m_IDUName + " " + i.m_IDUInfo.m_strModel + " " + i.m_IDUInfo.m_douCapa_C.CalcValue + " " + i.m_IDUInfo.m_douCapa_H.CalcValue));
             Assert.All(project.GetTotalProjectIDU(), i => Assert.Equal(i.m_IDUName, ((AHUKIT)i.m_IDUInfo).m_AHU.UnitName));
         }
+
+        [Fact]
+        public void AnImportedAhuLargerThanEveryKitIsRefusedWithError013()
+        {
+            // As the import builds it: cooling and heating from the file, no sensible load. The
+            // largest seed kit is 22.4 kW.
+            NormalIDUDgnContext room = Room(60);
+            room.m_douSensibleLoad = new Energy();
+            room.m_AHU = new AHU { UnitName = "AHU-3", IsImport = true };
+            List<IDUSeries> kits = DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz).GetAllIDUSeriesForCurrArea()["AHUKIT"];
+            var mes = new Mes();
+
+            BaseIDUInfo unit = IDUSelectHelper.GetInstance().SelectUnit(new CalcSetting(), kits, room, mes, SelectorType.VRF);
+
+            Assert.Equal("", unit.m_strModel ?? "");
+            Assert.Contains(mes.m_Tips, t => t.m_LangKey == "Error013");
+        }
     }
 }
