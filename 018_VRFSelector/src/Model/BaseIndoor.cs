@@ -234,7 +234,7 @@ namespace VRFSelector.Model
         {
             get { return hotDesignLoad; }
             set { this.UpdateProperty(ref hotDesignLoad, value); }
-        }//显热负荷
+        }//设计热负荷
 
         public double HotActualCapacity
         {
@@ -448,7 +448,7 @@ namespace VRFSelector.Model
 
         private double actualIndoorCapacity;
 
-        private double hotDesignLoad;//显热负荷
+        private double hotDesignLoad;//设计热负荷
 
         private double hotActualCapacity;//实际制热量
 
