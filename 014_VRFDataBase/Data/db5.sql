@@ -687,6 +687,7 @@ CREATE TABLE FreshAirUnitOneByOne (
 CREATE TABLE EXV_Model (
   ID INTEGER DEFAULT 0 PRIMARY KEY,
   UnitModel TEXT DEFAULT '',
+  Model TEXT DEFAULT '',
   UnitModelCustomer TEXT DEFAULT '',
   Cap_Min REAL DEFAULT 0,
   Cap_Max REAL DEFAULT 0,
@@ -918,6 +919,7 @@ CREATE TABLE PipingModeConverter (
 CREATE TABLE PipingThickness (
   ID INTEGER DEFAULT 0 PRIMARY KEY,
   PipingDim REAL DEFAULT 0,
+  Model TEXT DEFAULT '',
   Thickness_metric TEXT DEFAULT '',
   Thickness_im TEXT DEFAULT '',
   PipingType TEXT DEFAULT '',
@@ -965,6 +967,7 @@ CREATE TABLE RefrigerantDensity (
 CREATE TABLE ControllerModel (
   ID INTEGER DEFAULT 0 PRIMARY KEY,
   OptionalController TEXT DEFAULT '',
+  ControlModel TEXT DEFAULT '',
   CustomerController TEXT DEFAULT '',
   Type INTEGER DEFAULT 0,
   Image TEXT DEFAULT '',
@@ -988,6 +991,7 @@ CREATE TABLE Controller (
 CREATE TABLE CentralControlNew (
   ID INTEGER DEFAULT 0 PRIMARY KEY,
   ControlModel TEXT DEFAULT '',
+  OptionalController TEXT DEFAULT '',
   ControlModelCustomer TEXT DEFAULT '',
   LangKey TEXT DEFAULT '',
   PicName TEXT DEFAULT '',
@@ -1050,6 +1054,7 @@ CREATE TABLE DevicePrice (
   ID INTEGER DEFAULT 0 PRIMARY KEY,
   DeviceType INTEGER DEFAULT 0,
   Model TEXT DEFAULT '',
+  PipingDim TEXT DEFAULT '',
   ModelCustomer TEXT DEFAULT '',
   Price REAL DEFAULT 0
 );
@@ -1342,9 +1347,9 @@ INSERT INTO IDUPressure_RoofTop (UnitModel,DefualtPressure,OptionalPressure) VAL
 ('XT-R160PH/A',150.0,'100|150|250'),
 ('XT-R250PH/A',150.0,'100|150|250'),
 ('XT-R350PH/A',150.0,'100|150|250');
-INSERT INTO EXV_Model (ID,UnitModel,UnitModelCustomer,Cap_Min,Cap_Max,EXVImage,Price) VALUES
-(1,'XEXV-56/A','XEXV-56/A-C',0.0,5.6,'EXV',120.0),
-(2,'XEXV-140/A','XEXV-140/A-C',5.6,14.0,'EXV',150.0);
+INSERT INTO EXV_Model (ID,UnitModel,Model,UnitModelCustomer,Cap_Min,Cap_Max,EXVImage,Price) VALUES
+(1,'XEXV-56/A','XEXV-56/A','XEXV-56/A-C',0.0,5.6,'EXV',120.0),
+(2,'XEXV-140/A','XEXV-140/A','XEXV-140/A-C',5.6,14.0,'EXV',150.0);
 INSERT INTO AHUKITAdjustableCapacity (Capacity,Cooling,Heating,Cooling_I,Heating_I) VALUES
 (5.6,5.6,6.2,19108,21019),
 (11.2,11.2,12.3,38216,42038),
@@ -2145,18 +2150,18 @@ INSERT INTO PipingCheckItem_Umatch (PipingLimitGroup,CapaMin,CapaMax,PipingLengt
 INSERT INTO PipingModeConverter (ID,ModeCvertModel,ModeCvertModelCustomer,LangKey,MaxTotalIDUCount,MaxIDUCountOfBranch,MininumBranchUsed,IsU,SplitCount,ODUModel,MaxIDUCapaOfBranch,MaxGeneratorCapaOfBranch,MaxGeneratorCount,MaxTotalGeneratorCapa,MaxTotalIDUCapa,Voltage1,Frequency1,Phase1,Voltage2,Frequency2,Phase2,PLineDia,PLineCount,Breaker,MCA,MOP,Price) VALUES
 (1,'XMS-1/A','XMS-1/A-C','ModeCvert_1',8,8,1,0,1,'XR-**WM/A',16.0,16.0,1,16.0,16.0,'220-240V',50,1,'220-240V',50,1,'1.5','3','6','0.2','6',450.0),
 (2,'XMS-4/A','XMS-4/A-C','ModeCvert_4',32,8,2,0,4,'XR-**WM/A',16.0,16.0,2,32.0,45.0,'220-240V',50,1,'220-240V',50,1,'1.5','3','6','0.5','6',1300.0);
-INSERT INTO PipingThickness (ID,PipingDim,Thickness_metric,Thickness_im,PipingType,IsUnAvailable,VolumePerMeter,Price) VALUES
-(1,6.35,'0.8','0.03','O',0,1.772e-05,5.81),
-(2,9.52,'0.8','0.03','O',0,4.927e-05,7.71),
-(3,12.7,'0.8','0.03','O',0,9.677e-05,9.62),
-(4,15.9,'1.0','0.04','O',0,0.00015175,11.54),
-(5,19.05,'1.0','0.04','O',0,0.00022832,13.43),
-(6,22.2,'1.0','0.04','1/2H',0,0.00032047,15.32),
-(7,25.4,'1.0','0.04','1/2H',0,0.00043005,17.24),
-(8,28.6,'1.0','0.04','1/2H',0,0.00055572,19.16),
-(9,31.8,'1.1','0.045','1/2H',0,0.00068813,21.08),
-(10,34.9,'1.2','0.05','1/2H',0,0.00082958,22.94),
-(11,38.1,'1.35','0.053','1/2H',0,0.00098423,24.86);
+INSERT INTO PipingThickness (ID,PipingDim,Model,Thickness_metric,Thickness_im,PipingType,IsUnAvailable,VolumePerMeter,Price) VALUES
+(1,6.35,'6.35','0.8','0.03','O',0,1.772e-05,5.81),
+(2,9.52,'9.52','0.8','0.03','O',0,4.927e-05,7.71),
+(3,12.7,'12.7','0.8','0.03','O',0,9.677e-05,9.62),
+(4,15.9,'15.9','1.0','0.04','O',0,0.00015175,11.54),
+(5,19.05,'19.05','1.0','0.04','O',0,0.00022832,13.43),
+(6,22.2,'22.2','1.0','0.04','1/2H',0,0.00032047,15.32),
+(7,25.4,'25.4','1.0','0.04','1/2H',0,0.00043005,17.24),
+(8,28.6,'28.6','1.0','0.04','1/2H',0,0.00055572,19.16),
+(9,31.8,'31.8','1.1','0.045','1/2H',0,0.00068813,21.08),
+(10,34.9,'34.9','1.2','0.05','1/2H',0,0.00082958,22.94),
+(11,38.1,'38.1','1.35','0.053','1/2H',0,0.00098423,24.86);
 INSERT INTO RefrigerantPipe (PipeDimension,RefrigerantType,AddRefrigerantType,CalcValueMetric,CalcValueImperial) VALUES
 ('6.35',0,1,0.022,0.0148),
 ('9.52',0,1,0.054,0.0363),
@@ -2203,11 +2208,11 @@ INSERT INTO RefrigerantDensity (ReleasableRefrigerantType,RefrigerantType,PipeTy
 (1,0,3,0,'Liquid',1030.0),
 (1,0,3,1,'Liquid',1030.0),
 (1,0,3,2,'Liquid',1030.0);
-INSERT INTO ControllerModel (ID,OptionalController,CustomerController,Type,Image,IsDisplay,Price) VALUES
-(1,'XK-W01','XK-W01-C',0,'Ctrl_Wired',1,80.0),
-(2,'XK-R02','XK-R02-C',1,'Ctrl_Remote',1,40.0),
-(3,'XK-T03','XK-T03-C',4,'Ctrl_Touch',1,160.0),
-(4,'XK-G04','XK-G04-C',5,'Ctrl_Group',0,220.0);
+INSERT INTO ControllerModel (ID,OptionalController,ControlModel,CustomerController,Type,Image,IsDisplay,Price) VALUES
+(1,'XK-W01','XK-W01','XK-W01-C',0,'Ctrl_Wired',1,80.0),
+(2,'XK-R02','XK-R02','XK-R02-C',1,'Ctrl_Remote',1,40.0),
+(3,'XK-T03','XK-T03','XK-T03-C',4,'Ctrl_Touch',1,160.0),
+(4,'XK-G04','XK-G04','XK-G04-C',5,'Ctrl_Group',0,220.0);
 INSERT INTO Controller_new (AreaID,StandardController,Controller,IsDisplay) VALUES
 ('V19','1','1/2/3',1),
 ('V20','1','1/2/3',1),
@@ -2218,9 +2223,9 @@ INSERT INTO Controller_new (AreaID,StandardController,Controller,IsDisplay) VALU
 ('G1','1','1/2/3',1);
 INSERT INTO Controller (AreaID,IsDuct,ISGeneratorController,StandardController,OptionalControllerXK,ControllerCustomerXK) VALUES
 ('G1',0,1,'1','XK-W01/XK-T03','XK-W01-C/XK-T03-C');
-INSERT INTO CentralControlNew (ID,ControlModel,ControlModelCustomer,LangKey,PicName,MaxIdus,MaxSystems,Introduction,IsVRF,IsUMatch,IsRoofTop,Type,Port_1,Port_2,LCDSize,Thinckness,Size_Width,Size_Height,DisplayOrder,Price,IsDisplay) VALUES
-(1,'XCC-64','XCC-64-C','CC_Touch','CC_Touch',64,16,'Central touch controller',1,0,0,0,'RS485','',7.0,20.0,200.0,130.0,1,900.0,1),
-(2,'XGW-255','XGW-255-C','CC_Gateway','CC_Gateway',255,64,'BMS gateway',1,1,1,1,'RS485','Ethernet',0.0,40.0,220.0,150.0,2,1500.0,1);
+INSERT INTO CentralControlNew (ID,ControlModel,OptionalController,ControlModelCustomer,LangKey,PicName,MaxIdus,MaxSystems,Introduction,IsVRF,IsUMatch,IsRoofTop,Type,Port_1,Port_2,LCDSize,Thinckness,Size_Width,Size_Height,DisplayOrder,Price,IsDisplay) VALUES
+(1,'XCC-64','XCC-64','XCC-64-C','CC_Touch','CC_Touch',64,16,'Central touch controller',1,0,0,0,'RS485','',7.0,20.0,200.0,130.0,1,900.0,1),
+(2,'XGW-255','XGW-255','XGW-255-C','CC_Gateway','CC_Gateway',255,64,'BMS gateway',1,1,1,1,'RS485','Ethernet',0.0,40.0,220.0,150.0,2,1500.0,1);
 INSERT INTO BlockValveModel (ID,Model,CustomerModel,BlockValveType,SplitCount,LangKey,Price,IsDisplay,Voltage1,Frequence1,Phase1,Voltage2,Frequence2,Phase2) VALUES
 (1,'XSSV-1','XSSV-1-C',1,1,'SSV_1',300.0,1,'220-240V',50,1,'220-240V',50,1),
 (2,'XSSV-4','XSSV-4-C',1,4,'SSV_4',900.0,1,'220-240V',50,1,'220-240V',50,1);
@@ -2233,12 +2238,12 @@ INSERT INTO SafetyAlarmsModel (ID,Model,CustomerModel,IsStandardSensors,Image,Si
 INSERT INTO SafetyAlarmsPlan (ID,SafetyAlarmsID) VALUES
 (1,'1'),
 (2,'1;2');
-INSERT INTO DevicePrice (ID,DeviceType,Model,ModelCustomer,Price) VALUES
-(1,5,'HBST','HBST',650.0),
-(2,6,'HBWP','HBWP',180.0),
-(3,12,'PowerCord','PowerCord',1.2),
-(4,13,'CommunicationWire','CommunicationWire',0.8),
-(5,14,'Refrigerant','Refrigerant',15.0);
+INSERT INTO DevicePrice (ID,DeviceType,Model,PipingDim,ModelCustomer,Price) VALUES
+(1,5,'HBST','HBST','HBST',650.0),
+(2,6,'HBWP','HBWP','HBWP',180.0),
+(3,12,'PowerCord','PowerCord','PowerCord',1.2),
+(4,13,'CommunicationWire','CommunicationWire','CommunicationWire',0.8),
+(5,14,'Refrigerant','Refrigerant','Refrigerant',15.0);
 INSERT INTO HW_Generator (ID,capacity,FHCap,MaxWater,ImageName,FuncType,UnitModel,UnitModelCustomer,Voltage,Frequence,Phase,Length,Width,Height,OutdoorSeriesID,NetWeight,ControllerGroup,Price) VALUES
 (1,14.0,3.0,500.0,'HW_Generator',1,'XHW-140G/A','XHW-140G/A-C','220-240V',50,1,'500','300','800','1,2',45.0,'G1',2400.0),
 (2,28.0,5.0,1000.0,'HW_Translator',2,'XHW-280T/A','XHW-280T/A-C','220-240V',50,1,'500','300','800','1,2',45.0,'G1',3100.0),
