@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
+using NPOI.SS.Util;
 using OpenCvSharp;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.ReportModel;
@@ -48,11 +49,11 @@ namespace VRFSelector.Tests
             HSSFPicture diagram = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), index);
             typeof(NPOIHelper).GetMethod("SetPicSize", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(HSSFPicture) }, null)
                 .Invoke(null, new object[] { path, diagram });
-            HSSFPicture half = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), index);
-            half.Resize(0.5);
 
-            IClientAnchor expected = half.ClientAnchor, actual = diagram.ClientAnchor;
-            Assert.Equal(new[] { expected.Col2, expected.Dx2, expected.Row2, expected.Dy2 }, new[] { actual.Col2, actual.Dx2, actual.Row2, actual.Dy2 });
+            // 1800 x 300 px by the factor 0.5: 900 x 150 px on the sheet (EMU = px * 9525)
+            SixLabors.ImageSharp.Size size = ImageUtils.GetDimensionFromAnchor(diagram);
+            Assert.InRange(size.Width / 9525.0, 899, 901);
+            Assert.InRange(size.Height / 9525.0, 149, 151);
         }
     }
 }

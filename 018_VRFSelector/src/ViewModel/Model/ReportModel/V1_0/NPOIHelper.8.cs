@@ -266,6 +266,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             double originalHeight = imgHeight;
             double widthSize = m_ImgMaxWidth / originalWidth;
             double heigthSize = m_ImgMaxHeight / originalHeight;
+            // Resize(scale) scales the current anchor, counted in whole pixels, so the anchor first
+            // takes the picture's size in pixels.
+            SixLabors.ImageSharp.Size anchorSize = NPOI.SS.Util.ImageUtils.GetDimensionFromAnchor(pict);
+            pict.Resize(originalWidth / (anchorSize.Width / NPOI.Util.Units.EMU_PER_PIXEL), originalHeight / (anchorSize.Height / NPOI.Util.Units.EMU_PER_PIXEL));
             if (originalWidth > m_ImgMaxWidth)
             {
                 // Both sides too big: the smaller factor is used so both fit. For example, a
@@ -289,8 +293,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 }
                 else
                 {
-                    // Picture already fits: it is shown at natural size.
-                    pict.Resize();
+                    // Picture already fits: it is shown at its size in pixels.
                 }
             }
         }
