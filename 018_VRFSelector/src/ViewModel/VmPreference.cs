@@ -268,7 +268,7 @@ namespace VRFSelector.ViewModel
 
         public void SavePipingDiaToDB()
         {
-            DBPipingThicknessHelper.GetInstance().UpdatePipingDiaState(PipingDiaDBList);
+            DBPipingThicknessHelper.GetInstance().UpdatePipingThickness(PipingDiaDBList);
         }
 
         /// <summary>
