@@ -125,19 +125,29 @@ namespace fennoVex.Tests
             Assert.Equal(rows + 1, grid.Rows.Count);
             Assert.Equal("VWM24A", grid.Rows[rows].Cells[2].Value);
             TreeNode spare = Schema.gettree().Nodes.Cast<TreeNode>().Single();
+            Assert.Equal(grid.Rows[rows].Cells[0].Value + "-VWM24A", spare.Text);
+            Assert.IsType<NodeTag>(spare.Tag);
 
+            // The copy named after its room and given another model.
             heatIndoorUnit.typeedit = rows;
             heatAddIndoorUnit edit = new heatAddIndoorUnit();
-            heatAddIndoorUnit.getinname().Text = spare.Text.Split('-')[0];
+            heatAddIndoorUnit.getinname().Text = "Office3";
             heatAddIndoorUnit.getcbomodelpa().Text = "VFC12A";
             using (new Ui.Dialogs())
             {
                 Ui.Click(edit, "button1");
             }
             Assert.Equal("VFC12A", grid.Rows[rows].Cells[2].Value);
-            Assert.Equal(spare.Text.Split('-')[0] + "-VFC12A", spare.Text);
+            Assert.Equal("Office3-VFC12A", spare.Text);
             Assert.Equal("VFC12A", heat.dsarray[rows].Tables[0].Rows[0]["客户化"]);
 
+            // A copy of the room-named unit; deleting each takes its own node.
+            grid.CurrentCell = grid.Rows[rows].Cells[0];
+            Ui.Click(heat.heatindoor, "COPY");
+            Ui.Click(Application.OpenForms.OfType<fennoVex.HeatRecovery.Heatcopy>().Last(), "button1");
+            grid.CurrentCell = grid.Rows[rows + 1].Cells[0];
+            Ui.Click(heat.heatindoor, "DELETE");
+            Assert.Equal("Office3-VFC12A", Schema.gettree().Nodes.Cast<TreeNode>().Single().Text);
             grid.CurrentCell = grid.Rows[rows].Cells[0];
             Ui.Click(heat.heatindoor, "DELETE");
             Assert.Equal(rows, grid.Rows.Count);

@@ -479,32 +479,27 @@ namespace fennoVex
             DataSet thisds = db.getAccess(11, (string)(dgv.Rows[index].Cells[2].Value));
             string dgvindoorname = (string)dgv.Rows[index].Cells[0].Value;
 
-            // 查找字符尾部是否有数字
-            int lastIntegerIndex = GlobalFunctionUtil.getLastIntegerFromString(dgvindoorname);
-
-            // 如果没有，直接设置为设备类型名称
-            String copyname = dgvindoorname;
-            int copynum = 0;
-
-            if (lastIntegerIndex != -1)
+            // The copies take the load and the cooling or heating choice that addIN gave the
+            // original's node, wherever it hangs now.
+            NodeTag originalTag = new NodeTag(0, 0, 0, "Cooling");
+            foreach (TreeView tree in new TreeView[] { Schema.gettree(), Schema.gettreeout() })
             {
-                // The returned index is the last character kept in the prefix. With index 2,
-                // "IDU12" splits into "IDU" and 12. An empty suffix makes ToInt16 throw
-                // FormatException, and a value over 32767 throws OverflowException.
-                copyname = dgvindoorname.Substring(0, lastIntegerIndex + 1);
-                copynum = System.Convert.ToInt16(dgvindoorname.Substring(lastIntegerIndex + 1, dgvindoorname.Length - lastIntegerIndex - 1));
+                foreach (TreeNode node in tree.Nodes.Find("IDU", true))
+                {
+                    if (node.Text.Split('-')[0] == dgvindoorname && node.Tag is NodeTag)
+                    {
+                        originalTag = (NodeTag)node.Tag;
+                    }
+                }
             }
 
             for (int i = 0; i < fennoVex.HeatRecovery.Heatcopy.copynumber; i++)
             {
                 int dgvindex = dataGridView1.Rows.Add();
 
-                // The row was just added, so RowCount - 1 equals dgvindex. Copying IDU12 twice
-                // from a 3-row grid gives IDU12 and IDU13. From a 20-row grid the first copy gets
-                // IDU20.
-                int n = copynum > dataGridView1.RowCount ? copynum + i : dataGridView1.RowCount - 1;
-
-                dgv.Rows[dgvindex].Cells[0].Value = copyname + n;
+                // As with addIN's default name, the row and its tree node carry the same name:
+                // "IDU" + a, the next number of the count.
+                dgv.Rows[dgvindex].Cells[0].Value = "IDU" + a;
                 dgv.Rows[dgvindex].Cells[2].Value = thisds.Tables[0].Rows[0]["客户化"];
                 dgv.Rows[dgvindex].Cells[3].Value = thisds.Tables[0].Rows[0]["制冷量英制"];
                 dgv.Rows[dgvindex].Cells[4].Value = thisds.Tables[0].Rows[0]["制冷量国际制"];
@@ -517,10 +512,10 @@ namespace fennoVex
                 dgv.Rows[dgvindex].Cells[11].Value = thisds.Tables[0].Rows[0]["最小电流"];
                 dgv.Rows[dgvindex].Cells[12].Value = thisds.Tables[0].Rows[0]["熔断电流"];
 
-                // heat.dsarray is read by grid row index here and appended once per new row, so it
-                // must stay in the same order as the grid rows. The node text uses "IDU" + a,
-                // which can differ from the name written to cell 0.
-                Schema.gettree().Nodes.Add("IDU", "IDU" + a + "-" + heat.dsarray[index].Tables[0].Rows[0]["客户化"]);
+                TreeNode Tr = new TreeNode("IDU" + a + "-" + thisds.Tables[0].Rows[0]["客户化"]);
+                Tr.Name = "IDU";
+                Tr.Tag = new NodeTag(0, 0, originalTag.load, originalTag.cooling ? "Cooling" : "Heating");
+                Schema.gettree().Nodes.Add(Tr);
                 heat.dsarray.Add(thisds);
                 // ProgressBar.Value throws ArgumentOutOfRangeException if the sum passes the bar's
                 // Maximum.
