@@ -227,10 +227,10 @@ namespace fennoVex.Tests
 
             Dictionary<string, string> rows = mainHome.getPipeline().getLengthInfoOfAllSystems()[0]
                 .ToDictionary(r => r.getType(), r => r.getActuralLength() + r.getResult());
-            // The diagram's 3 m labels: main pipe, branch to unit, first branch to the farthest unit.
-            Assert.Equal("3√", rows["Maximum length of Main pipe"]);
-            Assert.Equal("3√", rows["From IDU to its nearest branch"]);
+            // The diagram's 3 m label from the first branch to the farthest unit. The main pipe is
+            // reported only for heat-pump outdoor units, not for this low-temperature one.
             Assert.Equal("3√", rows["Equivalent from the first branch to the farthest IDU"]);
+            Assert.DoesNotContain("Maximum length of Main pipe", rows.Keys);
         }
 
         [Fact]

@@ -1766,9 +1766,13 @@ namespace fennoVex.drawPicture
             // negative one, with its sign flipped, is reported as the ODU-upper case.
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.HEIGHT_ODU_IDU_LOWER, this.DELTAHEIGHT_UPPER_MAX);
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.HEIGHT_ODU_IDU_UPER, -this.DELTAHEIGHT_LOWER_MIN);
-            LENGTH_INFO.Add(LowTempPipeLine.PipeType.DIFFERENCE_FARTHEST_AND_NEAREST_LENGTH, this.IDR_TO_FIRST_BRANCH_MAX - this.IDR_TO_FIRST_BRANCH_MIN);
-            LENGTH_INFO.Add(LowTempPipeLine.PipeType.MAIN_PIPE, this.MAIN_PIPE_LENGTH);
-            LENGTH_INFO.Add(LowTempPipeLine.PipeType.NEAEST_IDU, this.IDR_TO_NEAREST_BRANCH_MAX);
+            // These three figures are reported only for heat-pump outdoor units.
+            if (this.ODU_Type.Equals("heatpump"))
+            {
+                LENGTH_INFO.Add(LowTempPipeLine.PipeType.DIFFERENCE_FARTHEST_AND_NEAREST_LENGTH, this.IDR_TO_FIRST_BRANCH_MAX - this.IDR_TO_FIRST_BRANCH_MIN);
+                LENGTH_INFO.Add(LowTempPipeLine.PipeType.MAIN_PIPE, this.MAIN_PIPE_LENGTH);
+                LENGTH_INFO.Add(LowTempPipeLine.PipeType.NEAEST_IDU, this.IDR_TO_NEAREST_BRANCH_MAX);
+            }
             LENGTH_INFO.Add(LowTempPipeLine.PipeType.EQUIVALENT_FARTHEST_LENGTH,this.getFarthestIduLengthCeil());
 
             #region check pipe length

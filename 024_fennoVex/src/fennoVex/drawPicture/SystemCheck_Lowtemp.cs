@@ -1071,9 +1071,7 @@ namespace fennoVex.drawPicture
                 case "Equivalent from the first branch to the farthest IDU":
                     actualLength = LengthInfo[LowTempPipeLine.PipeType.EQUIVALENT_FIRST_BRANCH];
                     break;
-                case "From IDU to its nearest branch":
-                    actualLength = LengthInfo[LowTempPipeLine.PipeType.NEAEST_IDU];
-                    break;
+                // Only the photovoltaic table lists these two rows; its line reports both lengths.
                 case "Maximum length of Main pipe":
                     actualLength = LengthInfo[LowTempPipeLine.PipeType.MAIN_PIPE];
                     break;
