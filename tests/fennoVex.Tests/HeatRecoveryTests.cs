@@ -62,6 +62,18 @@ namespace fennoVex.Tests
             Tree.connect();
         }
 
+        public void AddIndoor(string room, string model)
+        {
+            using (new Ui.Dialogs())
+            {
+                heatAddindoor add = new heatAddindoor();
+                Ui.Find<RadioButton>(add, "rbcold").Checked = true;
+                Ui.Find<TextBox>(add, "tbroom").Text = room;
+                heatIndoorUnit.ds = heatIndoorUnit.db.getAccess(11, model);
+                Ui.Click(add, "button1");
+            }
+        }
+
         private bool piped;
         public HeatRecoveryPipeForm Piping()
         {
@@ -230,6 +242,27 @@ namespace fennoVex.Tests
             Assert.Equal("NCHS", converter.Name);
             Assert.Equal(new[] { "IDU0-VWM24A", "IDU1-VFC24A" }, converter.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal(rows + 2, heatIndoorUnit.getDatagridView().Rows.Count);
+        }
+
+        [Fact]
+        public void ReopenedIndoorRowsCarryTheNamesOfTheirTreeNodes()
+        {
+            line.AddIndoor("Lobby", "VFC24A");
+            string file = Path.Combine(line.Folder, "names.xml");
+            new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM);
+            DataGridView grid = heatIndoorUnit.getDatagridView();
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
+            Ui.Click(heat.heatindoor, "DELETE");
+            int rows = grid.Rows.Count;
+            TreeView tree = new TreeView(), rest = new TreeView();
+            new ReadXmlFile().readXmlFile(file, tree, rest, new TreeView());
+            string[] names = tree.Nodes.Find("IDU", true).Concat(rest.Nodes.Cast<TreeNode>()).Select(n => n.Text.Split('-')[0]).ToArray();
+            string[] opened = grid.Rows.Cast<DataGridViewRow>().Skip(rows).Select(r => (string)r.Cells[0].Value).ToArray();
+            // The opened rows go again, so that the other tests find the fixture's own units.
+            heat.dsarray.RemoveRange(rows, opened.Length);
+            while (grid.Rows.Count > rows) grid.Rows.RemoveAt(rows);
+            Assert.Contains("Lobby", names);
+            Assert.All(opened, n => Assert.Contains(n, names));
         }
     }
 

@@ -711,7 +711,7 @@ namespace fennoVex
                 // added.
                 ds = db.getAccess(11, xn.InnerText);
                 int j = getDatagridView().Rows.Add();
-                getDatagridView().Rows[j].Cells[0].Value = "IDU" + a;
+                getDatagridView().Rows[j].Cells[0].Value = ((XmlElement)xn).GetAttribute("name");
                 getDatagridView().Rows[j].Cells[2].Value = ds.Tables[0].Rows[0]["客户化"];
                 getDatagridView().Rows[j].Cells[3].Value = ds.Tables[0].Rows[0]["制冷量英制"];
                 getDatagridView().Rows[j].Cells[4].Value = ds.Tables[0].Rows[0]["制冷量国际制"];

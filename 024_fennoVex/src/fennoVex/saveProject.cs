@@ -135,13 +135,14 @@ namespace fennoVex
             XmlElement systemIndoors = xdoc.CreateElement("All-Indoors");
             systemIndoors.SetAttribute("type", "all_indoor");
             root.AppendChild(systemIndoors);
+            DataGridView grid = systemType == Init.LOW_TEMP_SYSTEM ? IndoorUnit.getDatagridView() : systemType == Init.PHOTOVOLTAIC_SYSTEM ? VRFIndoorUnit.getDatagridView() : heatIndoorUnit.getDatagridView();
             for (int i = 0; i < indoorname.Count; i++)
             {
                 XmlElement indoor = xdoc.CreateElement("indoor");
-                // Only the model in the first row of the first table is stored. Names IDU0, IDU1
-                // and so on follow list order.
+                // Only the model in the first row of the first table is stored. The name is the
+                // unit's name in the indoor grid, the same name its tree node starts with.
                 indoor.InnerText = (String)indoorname[i].Tables[0].Rows[0]["内机型号"];
-                indoor.SetAttribute("name", "IDU"+i);
+                indoor.SetAttribute("name", (string)grid.Rows[i].Cells[0].Value);
                 systemIndoors.AppendChild(indoor);
             }
 
