@@ -264,6 +264,22 @@ namespace fennoVex.Tests
             Assert.Contains("Lobby", names);
             Assert.All(opened, n => Assert.Contains(n, names));
         }
+
+        [Fact]
+        public void DeletingAUnitUnderAModeConverterTakesItOutOfTheSystem()
+        {
+            line.AddIndoor("Hall", "VWM07A");
+            TreeNode odu = Schema.gettreeout().Nodes[0];
+            line.Connect(odu, "treeViewmode", "NCHS1B(U)");
+            TreeNode converter = odu.Nodes[odu.Nodes.Count - 1];
+            line.Connect(converter, "treeView", "Hall-VWM07A");
+            DataGridView grid = heatIndoorUnit.getDatagridView();
+            grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
+            Ui.Click(heat.heatindoor, "DELETE");
+            Assert.Empty(converter.Nodes);
+            Schema.gettreeout().SelectedNode = converter;
+            line.Tree.disconnect();
+        }
     }
 
     /// <summary>
