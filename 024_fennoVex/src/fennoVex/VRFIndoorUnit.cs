@@ -550,10 +550,11 @@ namespace fennoVex
                         tree.Remove();
                     }
                 }
-                // The second pass looks one level below the roots of the other tree.
+                // The second pass looks at the indoor units at any depth below the roots of the
+                // other tree, also those under a branch pipe.
                 foreach (TreeNode tree in VRFOutDoorUnit.gettreeout().Nodes)
                 {
-                    foreach (TreeNode stree in tree.Nodes)
+                    foreach (TreeNode stree in tree.Nodes.Find("IDU", true))
                     {
                         // A null child ends the whole handler.
                         if (stree == null)
