@@ -559,10 +559,11 @@ namespace fennoVex
                         tree.Remove();
                     }
                 }
-                // The second pass looks one level below the roots of the other tree.
+                // The second pass looks at the indoor units at any depth below the roots of the
+                // other tree, also those under a branch pipe or a mode converter.
                 foreach (TreeNode tree in Schema.gettreeout().Nodes)
                 {
-                    foreach (TreeNode stree in tree.Nodes)
+                    foreach (TreeNode stree in tree.Nodes.Find("IDU", true))
                     {
                         // A null child ends the whole handler.
                         if (stree == null)
@@ -713,7 +714,7 @@ namespace fennoVex
                 // added.
                 ds = db.getAccess(11, xn.InnerText);
                 int j = getDatagridView().Rows.Add();
-                getDatagridView().Rows[j].Cells[0].Value = "IDU" + a;
+                getDatagridView().Rows[j].Cells[0].Value = ((XmlElement)xn).GetAttribute("name");
                 getDatagridView().Rows[j].Cells[2].Value = ds.Tables[0].Rows[0]["客户化"];
                 getDatagridView().Rows[j].Cells[3].Value = ds.Tables[0].Rows[0]["制冷量英制"];
                 getDatagridView().Rows[j].Cells[4].Value = ds.Tables[0].Rows[0]["制冷量国际制"];
