@@ -1901,18 +1901,7 @@ namespace VRFSelector.View.Dialog
 
         private void LbNotConnectIndoor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            BaseIndoor xIndoor = this.LbNotConnectIndoor.SelectedItem as BaseIndoor;
-            if ((xIndoor != null) && (CurrentSelectIndoor != null))
-            {
-                CurrentSelectIndoor.Model = xIndoor.Model;
-                CurrentSelectIndoor.Name = xIndoor.Name;
-                CurrentSelectIndoor.DesignStaticPressure = xIndoor.DesignStaticPressure;
-                CurrentSelectIndoor.DesignFreshAir = xIndoor.DesignFreshAir;
-                CurrentSelectIndoor.MakeColdDesignLoad = xIndoor.MakeColdDesignLoad;
-                CurrentSelectIndoor.MakeHotDesignLoad = xIndoor.MakeHotDesignLoad;
-                CurrentSelectIndoor.HotDesignLoad = xIndoor.HotDesignLoad;
-                CurrentSelectIndoor.ShowPanel = xIndoor.ShowPanel;
-            }
+            this.UcIduDetail.DataContext = this.LbNotConnectIndoor.SelectedItem as BaseIndoor ?? CurrentSelectIndoor;
         }
 
         private void UpdateCheckBox(ListView listView, object dataItem, bool isChecked)
