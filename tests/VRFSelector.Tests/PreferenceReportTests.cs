@@ -47,13 +47,21 @@ namespace VRFSelector.Tests
             int index = workbook.AddPicture(File.ReadAllBytes(path), PictureType.JPEG);
             // as ExportDiagram places a system diagram, then SetPicSize fits it into 900 x 600
             HSSFPicture diagram = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), index);
-            typeof(NPOIHelper).GetMethod("SetPicSize", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(HSSFPicture) }, null)
-                .Invoke(null, new object[] { path, diagram });
+            MethodInfo setPicSize = typeof(NPOIHelper).GetMethod("SetPicSize", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(HSSFPicture) }, null);
+            setPicSize.Invoke(null, new object[] { path, diagram });
 
             // 1800 x 300 px by the factor 0.5: 900 x 150 px on the sheet (EMU = px * 9525)
             SixLabors.ImageSharp.Size size = ImageUtils.GetDimensionFromAnchor(diagram);
             Assert.InRange(size.Width / 9525.0, 899, 901);
             Assert.InRange(size.Height / 9525.0, 149, 151);
+
+            // a TGA, which the image reader (OpenCV) reads as 0 x 0, keeps its natural size (300 x 200 px)
+            using (var tga = new SixLabors.ImageSharp.Image<SixLabors.ImageSharp.PixelFormats.Rgb24>(300, 200))
+                SixLabors.ImageSharp.ImageExtensions.SaveAsTga(tga, path);
+            HSSFPicture unread = (HSSFPicture)patriarch.CreatePicture(new HSSFClientAnchor(0, 0, 1023, 0, 0, 7, 2, 11), workbook.AddPicture(File.ReadAllBytes(path), PictureType.JPEG));
+            setPicSize.Invoke(null, new object[] { path, unread });
+            size = ImageUtils.GetDimensionFromAnchor(unread);
+            Assert.Equal(new[] { 300, 200 }, new[] { (int)Math.Round(size.Width / 9525.0), (int)Math.Round(size.Height / 9525.0) });
         }
     }
 }

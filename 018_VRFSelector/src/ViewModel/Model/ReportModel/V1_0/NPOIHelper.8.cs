@@ -256,8 +256,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         private static void SetPicSize(string picPath, NPOI.HSSF.UserModel.HSSFPicture pict)
         {
             // Scales the picture by one factor so it fits m_ImgMaxWidth by m_ImgMaxHeight and
-            // keeps its aspect ratio. A zero width or height from GetImageSize gives an infinite
-            // factor.
+            // keeps its aspect ratio. A size GetImageSize cannot read (0 x 0) keeps the natural size.
             int imgWidth = 0;
             int imgHeight = 0;
             TalsaNor.ImageHelper.GetImageSize(picPath, out imgHeight, out imgWidth);
@@ -266,6 +265,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             double originalHeight = imgHeight;
             double widthSize = m_ImgMaxWidth / originalWidth;
             double heigthSize = m_ImgMaxHeight / originalHeight;
+            if (imgWidth == 0 || imgHeight == 0) { pict.Resize(); return; }
             // Resize(scale) scales the current anchor, counted in whole pixels, so the anchor first
             // takes the picture's size in pixels.
             SixLabors.ImageSharp.Size anchorSize = NPOI.SS.Util.ImageUtils.GetDimensionFromAnchor(pict);
