@@ -456,11 +456,15 @@ namespace VRFSelector.Model
 
         public void Updata(BuildFloor floor)
         {
+            // Read all first: each set is saved at once into the project's floor, which may be this one.
+            bool isLowest = floor.IsLowest;
+            Length floorHeight = floor.m_FloorHeight, defRoomHeight = floor.m_DefRoomHeight;
+            Area2 defRoomArea = floor.m_DefRoomArea;
             Name = floor.Name;
-            IsLowest = floor.IsLowest;
-            m_FloorHeight = floor.m_FloorHeight;
-            m_DefRoomHeight = floor.m_DefRoomHeight;
-            m_DefRoomArea = floor.m_DefRoomArea;
+            IsLowest = isLowest;
+            m_FloorHeight = floorHeight;
+            m_DefRoomHeight = defRoomHeight;
+            m_DefRoomArea = defRoomArea;
         }
 
         /// <summary>

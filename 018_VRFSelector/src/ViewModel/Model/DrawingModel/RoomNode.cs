@@ -173,10 +173,13 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
 
         public void Updata(Room room)
         {
+            // Read all first: each set is saved at once into the project's room, which may be this one.
+            Length height = room.m_Height, falseCeiling = room.m_FalseCeiling;
+            Area2 roomArea = room.m_RoomArea;
             m_RoomName = room.m_RoomName;
-            m_Height = room.m_Height;
-            m_RoomArea = room.m_RoomArea;
-            m_FalseCeiling = room.m_FalseCeiling;
+            m_Height = height;
+            m_RoomArea = roomArea;
+            m_FalseCeiling = falseCeiling;
         }
 
         /// <summary>
