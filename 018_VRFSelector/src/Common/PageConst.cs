@@ -136,6 +136,14 @@ namespace VRFSelector.Common
             PreferenceUnitsModel.PreferenceInfo.Units.HeatLoadUnit = HeatLoadUnit.Btu_ft2_h;
             PreferenceUnitsModel.PreferenceInfo.Units.AreaUnit = AreaUnit.ft2;
             PreferenceUnitsModel.PreferenceInfo.Units.WringDiaUnit = WringDiaUnit.AWG;
+            UpdateUnitsSetting();
+        }
+
+        /// <summary>
+        /// Copies the preference model's units into UnitsSetting (also at start, from Preference.ini).
+        /// </summary>
+        public static void UpdateUnitsSetting()
+        {
             //默认
             UnitsSetting.CalcType = PreferenceUnitsModel.PreferenceInfo.Units.CalcType;
             UnitsSetting.TemperatureUnit = PreferenceUnitsModel.PreferenceInfo.Units.TemperatureUnit;
@@ -151,8 +159,7 @@ namespace VRFSelector.Common
             UnitsSetting.HeatLoadUnit = PreferenceUnitsModel.PreferenceInfo.Units.HeatLoadUnit;
             UnitsSetting.AreaUnit = PreferenceUnitsModel.PreferenceInfo.Units.AreaUnit;
             UnitsSetting.WringDiaUnit = PreferenceUnitsModel.PreferenceInfo.Units.WringDiaUnit;
-            // Replaces the value copied just above, based on CalcType. Because CalcType was set to
-            // Imperial at the top, this always yields AWG.
+            // Replaces the value copied just above, based on CalcType.
             UnitsSetting.WringDiaUnit = UnitsSetting.CalcType == CalcType.Metric ? WringDiaUnit.mm2 : WringDiaUnit.AWG;
         }
         #endregion

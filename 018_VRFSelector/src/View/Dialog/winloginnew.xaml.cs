@@ -45,6 +45,7 @@ namespace VRFSelector.View.Dialog
             // 记录当前登陆用户localization
             PageConst.UserInfoModel = vmLogin.userInfo;
             PageConst.PreferenceUnitsModel = new VmPreference();
+            PageConst.UpdateUnitsSetting();
             Wintitle.MouseDown += OnMouseDown_Click;
         }
         private void BtnLogin_Click(object sender, RoutedEventArgs e)
