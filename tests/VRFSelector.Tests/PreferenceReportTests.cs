@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
@@ -7,6 +8,7 @@ using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
 using OpenCvSharp;
+using VRFProject.Tests;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.ReportModel;
 using VRFSelector.ViewModel.Model.ReportModel.V1_0;
@@ -15,9 +17,10 @@ using Xunit;
 namespace VRFSelector.Tests
 {
     /// <summary>
-    /// The report's chapter choice from the shipped preference settings and the scaling of the
-    /// Excel report's pictures. VmPreference's constructor reads PageConst (WPF-typed statics), so
-    /// the view model whose Get() ExportWord calls is made without it.
+    /// The report's chapter choice from the shipped preference settings, the pipe sizes the
+    /// Preferences list for the project, and the scaling of the Excel report's pictures.
+    /// VmPreference's constructor reads PageConst (WPF-typed statics), so the view model is made
+    /// without it.
     /// </summary>
     [Collection("DataLayer")]
     public class PreferenceReportTests
@@ -29,6 +32,17 @@ namespace VRFSelector.Tests
             ChapterSeting chapters = preference.Get().Chapter;
 
             Assert.All(typeof(ChapterSeting).GetProperties(), p => Assert.True((bool)p.GetValue(chapters), p.Name));
+        }
+
+        [Fact]
+        public void PreferencesListTheNewProjectsPipeSizesFromTheDatabase()
+        {
+            ProjectFixture.NewProject();
+            VmPreference preference = (VmPreference)FormatterServices.GetUninitializedObject(typeof(VmPreference));
+            preference.InitPipingDiaList();
+
+            Assert.NotEmpty(preference.PipingDiaList);
+            Assert.Equal(preference.PipingDiaDBList.Select(s => s.m_PipingDim), preference.PipingDiaList.Select(s => s.m_PipingDim));
         }
 
         [Fact]

@@ -13,6 +13,7 @@ using VRFCommon;
 using VRFModel.Common;
 using VRFDataBase;
 using VRFModel.Piping;
+using VRFProject;
 using VRFSelector.Common;
 using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.ReportModel;
@@ -214,8 +215,10 @@ namespace VRFSelector.ViewModel
         /// </summary>
         public void InitPipingDiaList()
         {
-            var project = PageConst.ProjectHelper == null ? null : PageConst.ProjectHelper.GetCurrProject();
+            var project = ProjectContainerHelpr.GetInstance().GetCurrProject();
             PipingDiaList = new ObservableCollection<PipingDiaState>();
+            // A new project gets its states from the database first, as Project.GetAvailablePipingDia does.
+            if (project != null && project.m_pipingDiaStates == null) ProjectContainerHelpr.GetInstance().UpdateProjectPipingDiaStates(project);
             if (project != null && project.m_pipingDiaStates != null)
             {
                 foreach (var item in project.m_pipingDiaStates)
