@@ -2240,7 +2240,7 @@ INSERT INTO SafetyAlarmsPlan (ID,SafetyAlarmsID) VALUES
 (2,'1;2');
 INSERT INTO DevicePrice (ID,DeviceType,Model,PipingDim,ModelCustomer,Price) VALUES
 (1,5,'HBST','HBST','HBST',650.0),
-(2,6,'HBWP','HBWP','HBWP',180.0),
+(2,6,'DN25','DN25','DN25',180.0),
 (3,12,'PowerCord','PowerCord','PowerCord',1.2),
 (4,13,'CommunicationWire','CommunicationWire','CommunicationWire',0.8),
 (5,14,'Refrigerant','Refrigerant','Refrigerant',15.0);
