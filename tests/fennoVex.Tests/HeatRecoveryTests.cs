@@ -280,6 +280,35 @@ namespace fennoVex.Tests
             Schema.gettreeout().SelectedNode = converter;
             line.Tree.disconnect();
         }
+
+        [Fact]
+        public void UnitCopiedAfterReopeningGetsANewNameAndDeleteTakesOnlyIt()
+        {
+            // The project's last unit is numbered past its row count, as after deletions; it is
+            // opened in a new session, whose count starts at 0 as at program start.
+            DataGridView grid = heatIndoorUnit.getDatagridView();
+            int rows = grid.Rows.Count;
+            line.AddIndoor("IDU" + (rows + 1), "VWM07A");
+            line.Connect(Schema.gettreeout().Nodes[0], "treeView", "IDU" + (rows + 1) + "-VWM07A");
+            string file = Path.Combine(line.Folder, "counter.xml");
+            new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM);
+            heatIndoorUnit.a = 0;
+            new ReadXmlFile().readXmlFile(file, new TreeView(), Schema.gettree(), new TreeView());
+            int opened = grid.Rows.Count;
+            grid.CurrentCell = grid.Rows[opened - 1].Cells[0];
+            Ui.Click(heat.heatindoor, "COPY");
+            Ui.Click(Application.OpenForms.OfType<fennoVex.HeatRecovery.Heatcopy>().Last(), "button1");
+            grid.CurrentCell = grid.Rows[opened].Cells[0];
+            Ui.Click(heat.heatindoor, "DELETE");
+            Assert.Equal(opened, heat.dsarray.Count);
+            Assert.Empty(Schema.gettree().Nodes);
+            // The unit and the opened rows go again, so that the other tests find the fixture's own units.
+            Schema.gettreeout().SelectedNode = Schema.gettreeout().Nodes[0].LastNode;
+            line.Tree.disconnect();
+            heat.dsarray.RemoveRange(rows, opened - rows);
+            while (grid.Rows.Count > rows) grid.Rows.RemoveAt(rows);
+            Schema.gettree().Nodes.Clear();
+        }
     }
 
     /// <summary>

@@ -728,6 +728,9 @@ namespace fennoVex
                 getDatagridView().Rows[j].Cells[11].Value = ds.Tables[0].Rows[0]["最小电流"];
                 getDatagridView().Rows[j].Cells[12].Value = ds.Tables[0].Rows[0]["熔断电流"];
                 a++;
+                // The count also goes past the number of a default name read ("IDU" + n), so add and
+                // copy give no saved name again.
+                if (((XmlElement)xn).GetAttribute("name").StartsWith("IDU") && int.TryParse(((XmlElement)xn).GetAttribute("name").Substring(3), out int n) && n >= a) a = n + 1;
                 // The model is queried a second time so that heat.dsarray gains one entry per new
                 // grid row.
                 heat.dsarray.Add(db.getAccess(11, (string)(dgv.Rows[j].Cells[2].Value)));
