@@ -309,6 +309,24 @@ namespace fennoVex.Tests
             while (grid.Rows.Count > rows) grid.Rows.RemoveAt(rows);
             Schema.gettree().Nodes.Clear();
         }
+
+        [Fact]
+        public void TwoReportRunsOfOneProjectCountTheSameUnits()
+        {
+            line.Wiring();
+            string[] budgets = new[] { "first", "second" }.Select(run =>
+            {
+                string dir = Directory.CreateDirectory(Path.Combine(line.Folder, run)).FullName;
+                heatoperateEXcelmethodAll.getexcel(dir);
+                using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
+                {
+                    ISheet budget = new HSSFWorkbook(fs).GetSheet("Budget");
+                    return string.Join(";", Enumerable.Range(2, budget.LastRowNum - 1).Select(budget.GetRow).Where(r => r != null).Select(r => r.GetCell(0) + "=" + r.GetCell(1)));
+                }
+            }).ToArray();
+            Assert.Contains("VQ72WM-A=1", budgets[0]);
+            Assert.Equal(budgets[0], budgets[1]);
+        }
     }
 
     /// <summary>

@@ -17,8 +17,10 @@ namespace fennoVex
         {
 
             // Each DataSet is one unit, keyed by its first row. For example, models A, B, A give A
-            // = 2, B = 1. The dictionaries are not cleared here, so each call adds to earlier
-            // counts.
+            // = 2, B = 1. Fresh dictionaries on every call keep counts from accumulating;
+            // references taken earlier keep the old tallies.
+            incount = new Dictionary<string, int>();
+            outcount = new Dictionary<string, int>();
             for (int ins = 0; ins < heat.dsarray.Count; ins++)
             {
 
