@@ -74,6 +74,20 @@ namespace fennoVex.Tests
             }
         }
 
+        /// <summary>
+        /// Opens a saved project as File > Open does, into the window's list of spare units. The
+        /// open starts the line afresh, so the fixture's outdoor list and counter go back after it
+        /// for the other tests.
+        /// </summary>
+        public void Open(string file, TreeView systems)
+        {
+            List<System.Data.DataSet> outdoors = heatAddOutdoorUnit.dsoutarray;
+            int counter = Schema.ass;
+            new ReadXmlFile().readXmlFile(file, systems, Schema.gettree(), new TreeView());
+            heatAddOutdoorUnit.dsoutarray = outdoors;
+            Schema.ass = counter;
+        }
+
         private bool piped;
         public HeatRecoveryPipeForm Piping()
         {
@@ -232,16 +246,19 @@ namespace fennoVex.Tests
         {
             string file = Path.Combine(line.Folder, "project.xml");
             Assert.True(new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM));
-            int rows = heatIndoorUnit.getDatagridView().Rows.Count;
-            TreeView tree = new TreeView(), rest = new TreeView(), pipes = new TreeView();
-            ReadXmlFile reader = new ReadXmlFile();
-            Assert.Equal(Init.HEAT_RECOVERY_SYSTEM, reader.getXmlSystemType(file));
-            reader.readXmlFile(file, tree, rest, pipes);
+            DataGridView grid = heatIndoorUnit.getDatagridView();
+            string[] saved = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+            // A unit added after the save is not in the project opened into the window.
+            line.AddIndoor("Store", "VFC24A");
+            TreeView tree = new TreeView();
+            Assert.Equal(Init.HEAT_RECOVERY_SYSTEM, new ReadXmlFile().getXmlSystemType(file));
+            line.Open(file, tree);
             Assert.Equal(Schema.gettreeout().Nodes[0].Text, tree.Nodes[0].Text);
             TreeNode converter = tree.Nodes[0].Nodes[0];
             Assert.Equal("NCHS", converter.Name);
             Assert.Equal(new[] { "IDU0-VWM24A", "IDU1-VFC24A" }, converter.Nodes.Cast<TreeNode>().Select(n => n.Text));
-            Assert.Equal(rows + 2, heatIndoorUnit.getDatagridView().Rows.Count);
+            Assert.Equal(saved, grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+            Assert.Equal(saved.Length, heat.dsarray.Count);
         }
 
         [Fact]
@@ -251,16 +268,13 @@ namespace fennoVex.Tests
             string file = Path.Combine(line.Folder, "names.xml");
             new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM);
             DataGridView grid = heatIndoorUnit.getDatagridView();
+            TreeView tree = new TreeView();
+            line.Open(file, tree);
+            string[] names = tree.Nodes.Find("IDU", true).Concat(Schema.gettree().Nodes.Cast<TreeNode>()).Select(n => n.Text.Split('-')[0]).ToArray();
+            string[] opened = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+            // Lobby goes again, so that the other tests find the fixture's own units.
             grid.CurrentCell = grid.Rows[grid.Rows.Count - 1].Cells[0];
             Ui.Click(heat.heatindoor, "DELETE");
-            int rows = grid.Rows.Count;
-            TreeView tree = new TreeView(), rest = new TreeView();
-            new ReadXmlFile().readXmlFile(file, tree, rest, new TreeView());
-            string[] names = tree.Nodes.Find("IDU", true).Concat(rest.Nodes.Cast<TreeNode>()).Select(n => n.Text.Split('-')[0]).ToArray();
-            string[] opened = grid.Rows.Cast<DataGridViewRow>().Skip(rows).Select(r => (string)r.Cells[0].Value).ToArray();
-            // The opened rows go again, so that the other tests find the fixture's own units.
-            heat.dsarray.RemoveRange(rows, opened.Length);
-            while (grid.Rows.Count > rows) grid.Rows.RemoveAt(rows);
             Assert.Contains("Lobby", names);
             Assert.All(opened, n => Assert.Contains(n, names));
         }
@@ -284,16 +298,15 @@ namespace fennoVex.Tests
         [Fact]
         public void UnitCopiedAfterReopeningGetsANewNameAndDeleteTakesOnlyIt()
         {
-            // The project's last unit is numbered past its row count, as after deletions; it is
-            // opened in a new session, whose count starts at 0 as at program start.
+            // The project's last unit is numbered past its row count, as after deletions; the open
+            // starts the count at 0 as at program start.
             DataGridView grid = heatIndoorUnit.getDatagridView();
             int rows = grid.Rows.Count;
             line.AddIndoor("IDU" + (rows + 1), "VWM07A");
             line.Connect(Schema.gettreeout().Nodes[0], "treeView", "IDU" + (rows + 1) + "-VWM07A");
             string file = Path.Combine(line.Folder, "counter.xml");
             new saveProject().savaxml(file, Schema.dsoutarrayxml, heat.dsarray, Schema.gettreeout(), Schema.gettree(), Init.HEAT_RECOVERY_SYSTEM);
-            heatIndoorUnit.a = 0;
-            new ReadXmlFile().readXmlFile(file, new TreeView(), Schema.gettree(), new TreeView());
+            line.Open(file, new TreeView());
             int opened = grid.Rows.Count;
             grid.CurrentCell = grid.Rows[opened - 1].Cells[0];
             Ui.Click(heat.heatindoor, "COPY");

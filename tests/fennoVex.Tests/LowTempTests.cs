@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -186,7 +187,7 @@ namespace fennoVex.Tests
         {
             line.Upto(1);
 
-            // Opening the saved project (another test) appends rows; the first two are these.
+            // Opening the saved project (another test) reads the same units again; the first two are these.
             DataGridView grid = IndoorUnit.getDatagridView();
             Assert.Equal(new[] { "VWM09A", "VWM12A" }, mainHome.dsarray.Take(2).Select(ds => (string)ds.Tables[0].Rows[0]["内机型号"]));
             Assert.Equal(new[] { "VWM09A", "VWM12A" }, grid.Rows.Cast<DataGridViewRow>().Take(2).Select(r => (string)r.Cells[2].Value));
@@ -280,11 +281,18 @@ namespace fennoVex.Tests
             object reader = Activator.CreateInstance(LowTempLine.Internal("fennoVex.util.ReadXmlFile"));
             Assert.Equal(Init.LOW_TEMP_SYSTEM, LowTempLine.Call(reader, "getXmlSystemType", path));
             TreeView systems = new TreeView(), rest = new TreeView(), pipes = new TreeView();
-            int rows = IndoorUnit.getDatagridView().Rows.Count;
+            string[] saved = IndoorUnit.getDatagridView().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+            List<DataSet> outdoors = AddOutdoorUnit.dsoutarray;
+            int counter = OutDoorUnit.ass;
             LowTempLine.Call(reader, "readXmlFile", path, systems, rest, pipes);
+            // The open starts the line afresh; the fixture's outdoor list and counter go back for the other tests.
+            AddOutdoorUnit.dsoutarray = outdoors;
+            OutDoorUnit.ass = counter;
 
             Assert.Equal(before, string.Join(",", systems.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text)));
-            Assert.Equal(rows + 2, IndoorUnit.getDatagridView().Rows.Count);
+            // The window already held these units: it now holds the file's, each once.
+            Assert.Equal(saved, IndoorUnit.getDatagridView().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+            Assert.Equal(saved.Length, mainHome.dsarray.Count);
         }
     }
 }

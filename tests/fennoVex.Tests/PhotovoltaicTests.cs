@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -270,11 +271,18 @@ namespace fennoVex.Tests
             object reader = Activator.CreateInstance(Internal("fennoVex.util.ReadXmlFile"));
             Assert.Equal(Init.PHOTOVOLTAIC_SYSTEM, Call(reader, "getXmlSystemType", path));
             TreeView systems = new TreeView(), rest = new TreeView(), pipes = new TreeView();
-            int rows = VRFIndoorUnit.getDatagridView().Rows.Count;
+            string[] saved = VRFIndoorUnit.getDatagridView().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+            List<DataSet> outdoors = VRFAddOutdoorUnit.dsoutarray;
+            int counter = VRFOutDoorUnit.ass;
             Call(reader, "readXmlFile", path, systems, rest, pipes);
+            // The open starts the line afresh; the fixture's outdoor list and counter go back for the other tests.
+            VRFAddOutdoorUnit.dsoutarray = outdoors;
+            VRFOutDoorUnit.ass = counter;
 
             Assert.Equal(before, string.Join(",", systems.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text)));
-            Assert.Equal(rows + 2, VRFIndoorUnit.getDatagridView().Rows.Count);
+            // The window already held these units: it now holds the file's, each once.
+            Assert.Equal(saved, VRFIndoorUnit.getDatagridView().Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value));
+            Assert.Equal(saved.Length, VRF.dsarray.Count);
         }
     }
 }

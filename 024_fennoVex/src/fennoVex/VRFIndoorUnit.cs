@@ -696,6 +696,12 @@ namespace fennoVex
         //从xml加载室内机
         public static void setIndoorPannelByXmlFile(System.Xml.XmlElement xe, int systemCount)
         {
+            // An open starts the line afresh, as the window's back button does, before the file's units are read.
+            getDatagridView().Rows.Clear();
+            VRF.dsarray = new List<DataSet>();
+            VRFAddOutdoorUnit.dsoutarray = new List<DataSet>();
+            a = 0;
+            VRFOutDoorUnit.ass = 0;
             // The system count from the file is stored before any rows are loaded.
             VRFIndoorUnit.System_Count = systemCount;
             foreach (XmlNode xn in xe)
