@@ -720,7 +720,8 @@ namespace fennoVex
                 // added.
                 ds = db.getAccess(11, xn.InnerText);
                 int j = getDatagridView().Rows.Add();
-                getDatagridView().Rows[j].Cells[0].Value = ((XmlElement)xn).GetAttribute("name");
+                string name = ((XmlElement)xn).GetAttribute("name");
+                getDatagridView().Rows[j].Cells[0].Value = name;
                 getDatagridView().Rows[j].Cells[2].Value = ds.Tables[0].Rows[0]["客户化"];
                 getDatagridView().Rows[j].Cells[3].Value = ds.Tables[0].Rows[0]["制冷量英制"];
                 getDatagridView().Rows[j].Cells[4].Value = ds.Tables[0].Rows[0]["制冷量国际制"];
@@ -736,7 +737,7 @@ namespace fennoVex
                 a++;
                 // The count also goes past the number of a default name read ("IDU" + n), so add and
                 // copy give no saved name again.
-                if (((XmlElement)xn).GetAttribute("name").StartsWith("IDU") && int.TryParse(((XmlElement)xn).GetAttribute("name").Substring(3), out int n) && n >= a) a = n + 1;
+                if (name.StartsWith("IDU") && int.TryParse(name.Substring(3), out int n) && n >= a) a = n + 1;
                 // The model is queried a second time so that heat.dsarray gains one entry per new
                 // grid row.
                 heat.dsarray.Add(db.getAccess(11, (string)(dgv.Rows[j].Cells[2].Value)));

@@ -260,12 +260,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             int imgWidth = 0;
             int imgHeight = 0;
             TalsaNor.ImageHelper.GetImageSize(picPath, out imgHeight, out imgWidth);
+            if (imgWidth == 0 || imgHeight == 0) { pict.Resize(); return; }
             //等比缩放
             double originalWidth = imgWidth;
             double originalHeight = imgHeight;
             double widthSize = m_ImgMaxWidth / originalWidth;
             double heigthSize = m_ImgMaxHeight / originalHeight;
-            if (imgWidth == 0 || imgHeight == 0) { pict.Resize(); return; }
             // Resize(scale) scales the current anchor, counted in whole pixels, so the anchor first
             // takes the picture's size in pixels.
             SixLabors.ImageSharp.Size anchorSize = NPOI.SS.Util.ImageUtils.GetDimensionFromAnchor(pict);
