@@ -347,6 +347,12 @@ namespace VALVAFEN.CAD2024
                 tempBlock = obj_Doc.Blocks.Item(blockName);
                 var tem = tempBlock;
                 tempBlock = null;
+                for (int i = obj_Doc.ModelSpace.Count - 1; i >= 0; i--)
+                {
+                    var blockRef = obj_Doc.ModelSpace.Item(i) as AcadBlockReference;
+                    if (blockRef != null && blockRef.Name == blockName)
+                        blockRef.Delete();
+                }
                 tem.Delete();
             }
             catch
@@ -1085,7 +1091,7 @@ namespace VALVAFEN.CAD2024
         {
             AcadEntity en = entity as AcadEntity;
             AcadEntity en2 = en.Copy();
-            var DocUCS = obj_Doc.UserCoordinateSystems.Item(0);
+            var DocUCS = obj_Doc.UserCoordinateSystems.Count > 0 ? obj_Doc.UserCoordinateSystems.Item(0) : null;
             return en2;
         }
 
@@ -1322,9 +1328,9 @@ namespace VALVAFEN.CAD2024
             if (!isFirstMerge)
             {
                 // The first row is reformatted as a data row and then unmerged from column 0 up to
-                // `columns`, so the title row is split into ordinary cells.
+                // the last column, so the title row is split into ordinary cells.
                 cadTable.SetCellFormat(0, 0, AcRowType.acDataRow.ToString());
-                cadTable.UnmergeCells(0, 0, 0, columns);
+                cadTable.UnmergeCells(0, 0, 0, columns - 1);
                 cadTable.Update();
             }
             return cadTable;
@@ -1606,20 +1612,20 @@ namespace VALVAFEN.CAD2024
         /// <returns></returns>
         public override object AddRectangle(double leftUpX, double leftUpY, double rightDownX, double rightDownY, double width, double height)
         {
-            // The top-left corner sends edges right by width and up by height. The bottom-right
-            // corner sends edges left by width and down by height. With both corners given, the
+            // The top-left corner sends edges right by width and down by height. The bottom-right
+            // corner sends edges left by width and up by height. With both corners given, the
             // four edges close only when the corners are consistent with width and height.
             object object1 = obj_Doc.ModelSpace.AddLine(new double[3] { leftUpX, leftUpY, 0 },
                 new double[3] { leftUpX + width, leftUpY, 0 });
 
             object object2 = obj_Doc.ModelSpace.AddLine(new double[3] { leftUpX, leftUpY, 0 },
-                new double[3] { leftUpX, leftUpY + height, 0 });
+                new double[3] { leftUpX, leftUpY - height, 0 });
 
             object object3 = obj_Doc.ModelSpace.AddLine(new double[3] { rightDownX, rightDownY, 0 },
                 new double[3] { rightDownX - width, rightDownY, 0 });
 
             object object4 = obj_Doc.ModelSpace.AddLine(new double[3] { rightDownX, rightDownY, 0 },
-                new double[3] { rightDownX, rightDownY - height, 0 });
+                new double[3] { rightDownX, rightDownY + height, 0 });
 
             var objectArr = new object[] { object1, object2, object3, object4 };
             return objectArr;
@@ -1664,6 +1670,7 @@ namespace VALVAFEN.CAD2024
         public override void Open(string filePath)
         {
             var doc = obj_Acad.Documents.Open(filePath);
+            obj_Doc = doc;
             Visible = true;
         }
 
