@@ -86,9 +86,10 @@ namespace VALVAFEN.CAD2025
                 // Liberar recursos no administrados
                 try
                 {
-                    // This closes the attached AutoCAD itself, not just the connection. If
+                    // This releases only the connection; the attached AutoCAD stays open. If
                     // Application is null, the call throws and the error is swallowed.
-                    _application.Quit();
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch { } // Ignorar errores al cerrar
             }
