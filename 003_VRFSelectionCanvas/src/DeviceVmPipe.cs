@@ -603,6 +603,9 @@ namespace VRFSelectionCanvas
 								}
 
 								m_UpstreamDev = null;
+
+								if (m_NextDev != null)
+									m_NextDev.m_UpstreamDev = null;
 							}
 
 							if (oldItem.m_DeviceVm == this.m_NextDev)
