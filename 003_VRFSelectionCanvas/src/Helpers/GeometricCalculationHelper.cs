@@ -2063,7 +2063,7 @@ namespace VRFSelectionCanvas.Helpers
                         else
                         {
                             //下 下
-                            if (first.X > next.X)
+                            if (first.Y > next.Y)
                             {
                                 temPoint = new PointModel(next.X, first.Y, PointStatus.IsFree);
                             }
