@@ -224,6 +224,7 @@ namespace VRFSelectionCanvas.Model
         {
             x = a;
             y = b;
+            pointStatus = status;
         }
 
 
