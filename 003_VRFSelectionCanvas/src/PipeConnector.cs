@@ -129,6 +129,7 @@ namespace VRFSelectionCanvas
 
             // Only undoes the hover state set in OnMouseEnter. Other statuses are left to whatever
             // set them.
+            if (DevicePointModel != null)
             switch (DevicePointModel.PointStatus)
             {
                 case PointStatus.IsFree:
