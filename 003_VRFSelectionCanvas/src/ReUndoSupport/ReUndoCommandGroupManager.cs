@@ -92,8 +92,8 @@ namespace VRFSelectionCanvas.ReUndoSupport
 				}
 			}
 
-			// This cast throws if devices[0] is not a DeviceVm.
-			DeviceVm device0 = (DeviceVm)devices[0];
+			// device0 is null if devices[0] is not a DeviceVm.
+			DeviceVm device0 = devices[0] as DeviceVm;
 			vmSourse.RemoveItemsCommand.Execute(objects);
 
 
