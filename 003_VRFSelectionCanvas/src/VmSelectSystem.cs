@@ -72,11 +72,11 @@ namespace VRFSelectionCanvas
                 // null only if the removed system was the selected one.
                 if (SelectSystemInfo != null && sysGuid == SelectSystemInfo.m_sysGuid)
                 {
-                    SelectSystemInfo = null;
+                    m_SelectSystemInfo = null;
                 }
                 if (SystemInfos.Count != 0)
                 {
-                    SelectSystemInfo = SystemInfos[0];
+                    m_SelectSystemInfo = SystemInfos[0];
                 }
             }
         }
