@@ -43,8 +43,9 @@ namespace FileUtility
 
                     foreach (var prop in type.GetProperties(BindingFlags.Instance | BindingFlags.Public))
                     {
-                        // An indexer property needs arguments, so GetValue throws here for such a
-                        // type.
+                        // An indexer property needs arguments, so it is passed over here.
+                        if (prop.GetIndexParameters().Length > 0)
+                            continue;
                         object value = prop.GetValue(obj);
                         if (value != null)
                         {
