@@ -73,15 +73,16 @@ namespace VALVAFEN.CAD2022
             {
                 try
                 {
-                    // Quits the user's running application, not just the connection; a null
+                    // Releases only the connection; the user's running application stays open. A null
                     // application or failed call is swallowed here.
-                    _application.Quit();
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch
                 {
                 }
             }
-            // Set even when Quit fails, so Quit is tried once.
+            // Set even when the release fails, so the release is tried once.
             _disposed = true;
         }
     }
