@@ -121,18 +121,20 @@ namespace DiagramDesigner
 		{
 			if (this.designerItem != null && this.designerCanvas != null && this.designerItem.IsSelected)
 			{
-				// The loop breaks after the first item, so only that item is measured.
+				// Every moved item but a connector is measured, so the nearest one to the edge sets the clamp.
 				double minLeft = double.MaxValue;
 				double minTop = double.MaxValue;
-				foreach (IBaseItem item in designerCanvas.SelectedItems)
+				foreach (IBaseItem item in SelectedItems)
 				{
+					// A connector sits at 0,0 with its path in canvas coordinates, so its Left and
+					// Top do not show where it lies.
+					if (item is Connector) continue;
 					ContentControl o = (ContentControl)item;
 					minLeft = Math.Min(Canvas.GetLeft(o), minLeft);
                     minTop = Math.Min(Canvas.GetTop(o), minTop);
-					break;
 				}
 
-				// The change is clamped so that item stops at 0. For example, minLeft 10 with a
+				// The change is clamped so that the nearest item stops at 0. For example, minLeft 10 with a
 				// change of -25 moves by -10.
 				double deltaHorizontal = Math.Max(-minLeft, e.HorizontalChange);
 				double deltaVertical = Math.Max(-minTop, e.VerticalChange);
