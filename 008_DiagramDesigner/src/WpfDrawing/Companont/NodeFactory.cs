@@ -435,8 +435,8 @@ namespace WpfDrawing.Companont
                     double sourceLeft = (double)ctr.GetValue(Canvas.LeftProperty);
                     DesignerItem ctrLeftMax = GetLeftMaxItem(source);
                     int[] gridLeftMax = GridHelper.GetItemPostion(ctrLeftMax);
-                    ctr.SetValue(Canvas.LeftProperty, (gridLeftMax[0] + 1) * 120 + 30);
-                    ctr.SetValue(Canvas.TopProperty, gridSink[1] * 70 + 20);
+                    ctr.SetValue(Canvas.LeftProperty, (double)((gridLeftMax[0] + 1) * 120 + 30));
+                    ctr.SetValue(Canvas.TopProperty, (double)(gridSink[1] * 70 + 20));
 
 
 
@@ -474,13 +474,13 @@ namespace WpfDrawing.Companont
 
                     if (source.Direction == DirectionEnum.Left.ToString())
                     {
-                        ctr.SetValue(Canvas.LeftProperty, sourceOrgin[0] * 120 + 30);
-                        ctr.SetValue(Canvas.TopProperty, (sourceOrgin[1] + 1) * 70 + 20);
+                        ctr.SetValue(Canvas.LeftProperty, (double)(sourceOrgin[0] * 120 + 30));
+                        ctr.SetValue(Canvas.TopProperty, (double)((sourceOrgin[1] + 1) * 70 + 20));
                     }
                     else
                     {
-                        ctr.SetValue(Canvas.LeftProperty, (sourceOrgin[0] - 1) * 120 + 30);
-                        ctr.SetValue(Canvas.TopProperty, sourceOrgin[1] * 70 + 20);
+                        ctr.SetValue(Canvas.LeftProperty, (double)((sourceOrgin[0] - 1) * 120 + 30));
+                        ctr.SetValue(Canvas.TopProperty, (double)(sourceOrgin[1] * 70 + 20));
                     }
 
                     sinkOrgin = GridHelper.GetItemPostion(ctr);
@@ -886,8 +886,8 @@ namespace WpfDrawing.Companont
                     double sourceLeft = (double)(ctr as ContentControl).GetValue(Canvas.LeftProperty);
                     DesignerItem ctrLeftMax = GetLeftMaxItem(source);
                     int[] gridLeftMax = GridHelper.GetItemPostion(ctrLeftMax);
-                    ctr.SetValue(Canvas.LeftProperty, (gridLeftMax[0] + 1) * 120 + 30);
-                    ctr.SetValue(Canvas.TopProperty, gridSink[1] * 70 + 20);
+                    ctr.SetValue(Canvas.LeftProperty, (double)((gridLeftMax[0] + 1) * 120 + 30));
+                    ctr.SetValue(Canvas.TopProperty, (double)(gridSink[1] * 70 + 20));
 
 
 
@@ -936,13 +936,13 @@ namespace WpfDrawing.Companont
                         Node src = source as Node;
                         if (src.Direction == DirectionEnum.Left.ToString())
                         {
-                            ctr.SetValue(Canvas.LeftProperty, sourceOrgin[0] * 120 + 30);
-                            ctr.SetValue(Canvas.TopProperty, (sourceOrgin[1] + 1) * 70 + 20);
+                            ctr.SetValue(Canvas.LeftProperty, (double)(sourceOrgin[0] * 120 + 30));
+                            ctr.SetValue(Canvas.TopProperty, (double)((sourceOrgin[1] + 1) * 70 + 20));
                         }
                         else
                         {
-                            ctr.SetValue(Canvas.LeftProperty, (sourceOrgin[0] - 1) * 120 + 30);
-                            ctr.SetValue(Canvas.TopProperty, sourceOrgin[1] * 70 + 20);
+                            ctr.SetValue(Canvas.LeftProperty, (double)((sourceOrgin[0] - 1) * 120 + 30));
+                            ctr.SetValue(Canvas.TopProperty, (double)(sourceOrgin[1] * 70 + 20));
                         }
 
                     }
@@ -950,13 +950,13 @@ namespace WpfDrawing.Companont
                     {
                         if (source is FourPipe)
                         {
-                            ctr.SetValue(Canvas.LeftProperty, (sourceOrgin[0] - 1) * 120 + 30);
-                            ctr.SetValue(Canvas.TopProperty, sourceOrgin[1] * 70 + 20);
+                            ctr.SetValue(Canvas.LeftProperty, (double)((sourceOrgin[0] - 1) * 120 + 30));
+                            ctr.SetValue(Canvas.TopProperty, (double)(sourceOrgin[1] * 70 + 20));
                         }
                         else
                         {
-                            ctr.SetValue(Canvas.LeftProperty, (sourceOrgin[0] - 1) * 120 + 30);
-                            ctr.SetValue(Canvas.TopProperty, sourceOrgin[1] * 70 + 20);
+                            ctr.SetValue(Canvas.LeftProperty, (double)((sourceOrgin[0] - 1) * 120 + 30));
+                            ctr.SetValue(Canvas.TopProperty, (double)(sourceOrgin[1] * 70 + 20));
                         }
                     }
 
