@@ -172,10 +172,9 @@ namespace VRFCommon.OEMConfigManager
             {
                 XElement root = _xDoc.Element("root");
 
-                // The path starts with "/", so it is searched from the document root rather than
-                // from root, and only matches a top-level Language element. A quote in
-                // languageIndex breaks the query.
-                string config = root.XPathSelectElement(string.Format("/Language[@key='{0}']", languageIndex)).Value;
+                // The path is relative, so it matches a Language element directly under root.
+                // A quote in languageIndex breaks the query.
+                string config = root.XPathSelectElement(string.Format("Language[@key='{0}']", languageIndex)).Value;
 
                 return config;
             }
