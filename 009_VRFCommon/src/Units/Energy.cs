@@ -66,8 +66,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(Double.NaN, UnitType);
                 isSave = false;
-                // Parse failures throw, so callers should not rely on a false result.
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
 
             return isSave;
@@ -78,11 +76,12 @@ namespace VRFCommon.Units
         {
             switch (UnitType)
             {
-                // The rounded getter has no W case, so asking for W with a precision returns NaN.
                 case EnergyUnit.kBtu:
                     return Math.Round(_kBtuh, Precision, MidpointRounding.AwayFromZero);
                 case EnergyUnit.kW:
                     return Math.Round(_kW, Precision, MidpointRounding.AwayFromZero);
+                case EnergyUnit.W:
+                    return Math.Round(_W, Precision, MidpointRounding.AwayFromZero);
                 default:
                     break;
             }
