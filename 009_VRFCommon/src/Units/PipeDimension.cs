@@ -251,9 +251,12 @@ namespace VRFCommon.Units
 
         public static string GetPipingDia(double dia, CalcType calcType)
         {
-            // A dia not in the table gives index -1, and the indexer below then throws
-            // ArgumentOutOfRangeException.
+            // A dia not in the table gives index -1, and "NaN" is then returned.
             int index = Decimal.IndexOf(dia);
+            if (index == -1)
+            {
+                return "NaN";
+            }
 
             if (calcType == CalcType.Metric)
             {
