@@ -136,10 +136,13 @@ namespace VRFCommon.Units
                 {
                     return "m";
                 }
-                // Both ft and inch map to "ft", so an inch setting shows the foot symbol.
-                if (UnitsSetting.LengthUnit == LengthUnit.ft || UnitsSetting.LengthUnit == LengthUnit.inch)
+                if (UnitsSetting.LengthUnit == LengthUnit.ft)
                 {
                     return "ft";
+                }
+                if (UnitsSetting.LengthUnit == LengthUnit.inch)
+                {
+                    return "in";
                 }
                 if (UnitsSetting.LengthUnit == LengthUnit.mm)
                 {
