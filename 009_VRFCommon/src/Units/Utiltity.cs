@@ -64,9 +64,9 @@ namespace VRFCommon.Units
             strFuzzy = strFuzzy.Replace(")", "@");
             strDistinct = strDistinct.Replace("(", "@");
             strDistinct = strDistinct.Replace(")", "@");
-            string pattern = strFuzzy.Replace("**", "(.*.)");
-            pattern = pattern.Replace("***", "(.*.)");
-            pattern = pattern.Replace("****", "(.*.)");//替换通配符*为正则表达式
+            string pattern = strFuzzy.Replace("****", "*");
+            pattern = pattern.Replace("***", "*");
+            pattern = pattern.Replace("**", "*").Replace("*", "(.*.)");//替换通配符*为正则表达式
             result = Regex.IsMatch(strDistinct, "^" + pattern + "$", RegexOptions.Singleline);
             return result;//将正则表达式匹配结果作为返回值返回
         }
