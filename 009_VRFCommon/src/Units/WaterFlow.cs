@@ -45,7 +45,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(double.NaN, UnitType);
                 re = false;
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
             return re;
         }
