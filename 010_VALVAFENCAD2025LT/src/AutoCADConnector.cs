@@ -91,9 +91,10 @@ namespace VALVAFEN.CAD2025LT
             {
                 try
                 {
-                    // Closes the running application itself, not just this connection. With no
-                    // connection the null access throws and is ignored.
-                    _application.Quit();
+                    // Releases only this connection; the running application stays open. With no
+                    // connection the call throws and is ignored.
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch
                 {
@@ -101,7 +102,7 @@ namespace VALVAFEN.CAD2025LT
                 }
 
             }
-            // Set even when Quit fails, so a second Dispose never calls it again.
+            // Set even when the release fails, so a second Dispose never tries it again.
             _disposed = true;
         }
 
