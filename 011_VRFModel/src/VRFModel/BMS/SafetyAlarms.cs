@@ -80,6 +80,7 @@ namespace VRFModel.BMS
             safety.m_GuidSelf = Guid.NewGuid();
             // m_ID is copied unchanged, so the copy keeps the source's sort position.
             safety.m_ID = m_ID;
+            safety.m_Name = m_Name;
             safety.m_Model = m_Model;
             safety.m_ModelCustomer = m_ModelCustomer;
             safety.m_IsStandardSensors = m_IsStandardSensors;
