@@ -302,7 +302,7 @@ namespace VRFModel.Canvas
             if (item != null)
             {
                 ///删除楼层时，自动添加负荷到第一个楼层中
-                foreach (var dev in item.DeviceList)
+                foreach (var dev in item.DeviceList.ToList())
                 {
                     // Devices from the removed floor go to FloorList[0], which is the
                     // undeployed-devices floor while it stays first. AddDevice gives each of them
