@@ -1333,13 +1333,12 @@ namespace VRFModel.IndoorUnit
             l_idu.m_douPI = this.m_douPI.Copy();
             l_idu.m_douCapa_C = this.m_douCapa_C.Copy();
             l_idu.m_douCapa_H = this.m_douCapa_H.Copy();
-            // The stored actual values are read through their getters, so with a second amendment
-            // active the clone gets the already scaled value. Its amendment is also copied, so
-            // reading it again may scale it a second time. Assigning the value refreshes the
+            // The stored actual values are copied from their backing fields, unscaled, so the
+            // clone applies its copied amendment once on read. Assigning the value refreshes the
             // clone's transit copies from this value.
-            l_idu.m_douActual_C = this.m_douActual_C.Copy();
-            l_idu.m_douActual_H = this.m_douActual_H.Copy();
-            l_idu.m_douActual_S = this.m_douActual_S.Copy();
+            l_idu.m_douActual_C = this._douActual_C.Copy();
+            l_idu.m_douActual_H = this._douActual_H.Copy();
+            l_idu.m_douActual_S = this._douActual_S.Copy();
             l_idu.m_douCoeff_m_C = this.m_douCoeff_m_C;
             l_idu.m_douCoeff_b_C = this.m_douCoeff_b_C;
             l_idu.m_douCoeff_m_H = this.m_douCoeff_m_H;
@@ -1351,8 +1350,8 @@ namespace VRFModel.IndoorUnit
             l_idu.m_UmatchWindLevel = this.m_UmatchWindLevel;
             l_idu.m_AhuType = this.m_AhuType;
             l_idu.m_strAHUCapaSwitch = this.m_strAHUCapaSwitch;
-            // Copied after the capacities, but the getters above had already read the source's
-            // amendment, so this order does not change what is copied.
+            // Copied after the capacities, which were taken unscaled from the backing fields, so
+            // this order does not change what is copied.
             l_idu.SecondAmendment = this.SecondAmendment.Copy();
             l_idu.m_Length = this.m_Length;
             l_idu.m_Height = this.m_Height;
