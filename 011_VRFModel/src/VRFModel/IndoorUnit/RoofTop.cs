@@ -264,8 +264,8 @@ namespace VRFModel.IndoorUnit
             unit.RelativeUnitModel = this.m_strModel;
             unit.RelativeUnitModelCustomer = this.m_strModelCustomer;
             unit.m_strImgName = this.m_strImgName;
-            // Appends without clearing, so each call adds another basic unit; the property setter
-            // is the only place that resets the list.
+            // The basic unit list is rebuilt with a single entry, as in the property setter.
+            this._RoofTopODUInfo.m_obBasicUnits = new ObservableCollection<BasicUnit>();
             this._RoofTopODUInfo.m_obBasicUnits.Add(unit);
         }
         #endregion
