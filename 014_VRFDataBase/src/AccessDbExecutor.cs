@@ -359,8 +359,8 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                // After a rollback, the count of rows already affected is still returned, even
-                // though nothing was committed.
+                // After a rollback, -1 is returned, since nothing was committed.
+                totalAffected = -1;
                 transaction?.Rollback();
                 VRFHelper.Logger.Log(LogType.Error, ex);
             }
