@@ -361,6 +361,7 @@ namespace VRFDataBase
                 {
                     ControllerSelect controller = new ControllerSelect();
                     controller.m_Area = reader["AreaID"].ToString();
+                    controller.m_StandardController = reader["StandardController"].ToString();
 
                     // A row is kept whether or not its StandardController ID resolves to a
                     // displayed model; both branches build the group the same way and differ only
@@ -500,9 +501,16 @@ namespace VRFDataBase
             // Throws NullReferenceException when no group matches the unit's controller group;
             // AreadID, IsDuct and Flag play no part in the lookup.
             ControllerSelect controller = ltControllerSelect.FirstOrDefault(item => item.m_Area == IDU.m_IDUSeriesType.m_controllerGroup);
-            // Init never sets m_IsStandard on the controllers it builds, so this returns a match
-            // only if a caller has marked one.
-            return controller.m_Controllers.FirstOrDefault(item => item.m_IsStandard);
+            // The controller whose ID is the group's StandardController is returned as a marked
+            // copy, so the cached entry that the optional lists return stays unmarked.
+            VRFModel.BMS.Controller standard = controller.m_Controllers.FirstOrDefault(item => item.m_ID == controller.m_StandardController);
+            if (standard == null)
+            {
+                return null;
+            }
+            standard = standard.Copy();
+            standard.m_IsStandard = true;
+            return standard;
         }
 
         public VRFModel.BMS.Controller GetStandardController(int AreadID, GeneratorType m_GeneratorType, string str_Model)
@@ -565,8 +573,7 @@ namespace VRFDataBase
 
             // Same lookup as the overload with IsDuct; a missing group throws
             // NullReferenceException.
-            ControllerSelect controller = ltControllerSelect.FirstOrDefault(item => item.m_Area == IDU.m_IDUSeriesType.m_controllerGroup);
-            return controller.m_Controllers.FirstOrDefault(item => item.m_IsStandard);
+            return GetStandardController(AreadID, IDU, false, null);
         }
 
         /// <summary>
@@ -645,6 +652,8 @@ namespace VRFDataBase
         public bool m_IsDuct { get; set; }
 
         public bool m_IsGenerator { get; set; }
+
+        public string m_StandardController { get; set; }
 
         /// <summary>
         /// The property reads and writes the public _Controllers field, so both names refer to the
