@@ -459,15 +459,22 @@ namespace VRFDataBase
 
             ltODUSeries = ltQuery.Where(s => s != null).ToList();
 
+            if (m_dicODUSeries.Count == 0)
+            {
+                InitSeriesForArea(m_AreaID, m_Freq);
+            }
+
             foreach (var s in ltODUSeries.OrderBy(p => p.m_iDisplayOrder).ToList())
             {
                 if (!m_dicODUSeries.Keys.Contains(s.m_strSeriesFlag))
                 {
                     m_dicODUSeries.Add(s.m_strSeriesFlag, new List<ODUSeries>() { s });
                 }
-                // The flag's list is replaced with the rows of this query rather than appended to,
-                // so other series already cached under the same flag no longer appear there.
-                m_dicODUSeries[s.m_strSeriesFlag] = ltODUSeries;
+                // The series is appended to the flag's list unless its ID is already listed there.
+                else if (!m_dicODUSeries[s.m_strSeriesFlag].Any(item => item.m_iSeriesID == s.m_iSeriesID))
+                {
+                    m_dicODUSeries[s.m_strSeriesFlag].Add(s);
+                }
             }
 
             // Null when the ID has no matching row.
@@ -1000,8 +1007,17 @@ namespace VRFDataBase
                 if (m_dicODUSeries.Keys.Contains(basic.m_strSeriesFlag))
                 {
                     // FirstOrDefault returns null when the series has no model with that name, and
-                    // the next line then throws.
+                    // a placeholder unit is then returned.
                     BaseODUInfo baodu = Series.m_ltODU.FirstOrDefault(item => item.m_strModel == basic.m_strModel);
+                    if (baodu == null)
+                    {
+                        ODUInfo.m_strModel = "-";
+                        ODUInfo.m_strModelCustomer = "-";
+                        ODUInfo.m_strComponents = "-";
+                        ODUInfo.m_strComponentsCustomer = "-";
+                        ODUInfo.m_strImgName = "FailedUnit";
+                        return ODUInfo;
+                    }
                     ODUInfo.m_strModel = baodu.m_strModel;
                     ODUInfo.m_strModelCustomer = baodu.m_strModelCustomer;
                     ODUInfo.m_strComponents = baodu.m_strModel;
@@ -1355,9 +1371,8 @@ namespace VRFDataBase
                     }
                 }
 
-                // This tests only the factory pattern for ';', even when the customer pattern is
-                // the one being built.
-                if (Series.m_SeriesUnitModel.Contains(";"))
+                // The matched pattern is used when the pattern being built lists several.
+                if (arrayModelType.Length > 1)
                 {
                     szModel = arrayModelType[iRegularIndex].Replace("**", douModel.ToString());
                 }
