@@ -130,24 +130,24 @@ namespace VRFDataBase
                     breaker = Breaker.ToDoubleForDB();
                     // Of a compound rating, only the first number is kept. For example "15/20+5"
                     // gives 15, and "12+3" gives 12.
-                    if (MCA.Contains('/') || MCA.Contains('+'))
+                    if (MCA != null && (MCA.Contains('/') || MCA.Contains('+')))
                     {
                         String[] temp1 = MCA.Split('/');
                         String[] temp2 = temp1[0].Split('+');
                         mca = temp2[0].ToDoubleForDB();
                     }
-                    else
+                    else if (MCA != null)
                     {
                         mca = MCA.ToDoubleForDB();
                     }
                     // MOP follows the same first-number rule as MCA.
-                    if (MOP.Contains('/') || MOP.Contains('+'))
+                    if (MOP != null && (MOP.Contains('/') || MOP.Contains('+')))
                     {
                         String[] temp1 = MOP.Split('/');
                         String[] temp2 = temp1[0].Split('+');
                         mop = temp2[0].ToDoubleForDB();
                     }
-                    else
+                    else if (MOP != null)
                     {
                         mop = MOP.ToDoubleForDB();
                     }
