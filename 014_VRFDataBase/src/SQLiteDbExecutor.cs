@@ -52,9 +52,15 @@ namespace VRFDataBase
         public IDbConnection GetConnection()
         {
             _semaphore.Wait();
-            // Once CloseAll has emptied the queue, the dequeue finds nothing and null is returned
-            // even though a permit was taken.
+            // Once CloseAll has emptied the queue, the dequeue finds nothing and a new connection
+            // is opened in its place under the permit that was taken.
             _pool.TryDequeue(out var conn);
+            if (conn == null)
+            {
+                conn = new SQLiteConnection(_connectionString);
+                try { conn.Open(); }
+                catch { conn.Dispose(); _semaphore.Release(); throw; }
+            }
             // 연결 끊김 감지 → 재생성
             if (conn != null && conn.State != ConnectionState.Open)
             {
@@ -74,7 +80,8 @@ namespace VRFDataBase
         {
             if (conn == null) return;
             _pool.Enqueue(conn);
-            _semaphore.Release();
+            try { _semaphore.Release(); }
+            catch (SemaphoreFullException) { }
         }
 
         /// <summary>
@@ -403,9 +410,9 @@ namespace VRFDataBase
             }
             catch (Exception ex)
             {
-                // After a rollback, the total still counts rows from statements that ran before
-                // the failure, even though those rows were undone.
+                // After a rollback, -1 is returned so the caller can tell that no rows were kept.
                 tx?.Rollback();
+                total = -1;
                 VRFHelper.Logger.Log(LogType.Error, ex);
             }
             finally
