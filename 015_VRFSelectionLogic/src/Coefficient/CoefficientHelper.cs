@@ -645,7 +645,7 @@ namespace VRFSelectionLogic.Coefficient
         }
 
         /// <summary>
-        /// The cache is chosen by bPI, but GetDiffCalcValue is called without bPI.
+        /// The cache is chosen by bPI, and bPI is also passed to GetDiffCalcValue.
         /// </summary>
         public static double GetCoeff_d_or_PI_C(dgnCondition_C Condition_C, dgnCondition_W Condition_W, double CurCapacityPercent, bool bPI = false)
         {
@@ -673,7 +673,7 @@ namespace VRFSelectionLogic.Coefficient
                     }
                     else
                     {
-                        retValue = GetDiffCalcValue(new List<double> { CurCapacityPercent, Odoor_DBT, InWBT, WaterFlow }, null, CoefficientType.GetCoeff_d_C);
+                        retValue = GetDiffCalcValue(new List<double> { CurCapacityPercent, Odoor_DBT, InWBT, WaterFlow }, null, CoefficientType.GetCoeff_d_C, bPI);
                         dicCoeff_d_C_PI[key] = retValue;
                     }
                 }
@@ -725,7 +725,7 @@ namespace VRFSelectionLogic.Coefficient
                     }
                     else
                     {
-                        retValue = GetDiffCalcValue(new List<double> { CurCapacityPercent, Odoor_DBT, InDBT, WaterFlow }, null, CoefficientType.GetCoeff_d_H);
+                        retValue = GetDiffCalcValue(new List<double> { CurCapacityPercent, Odoor_DBT, InDBT, WaterFlow }, null, CoefficientType.GetCoeff_d_H, bPI);
                         dicCoeff_d_H_PI[key] = retValue;
                     }
                 }
