@@ -76,13 +76,13 @@ namespace VRFSelectionLogic.Common
                 // This is linear interpolation of the lower pressure limit between its values at
                 // low and high airflow. For example, with airflow 1.5–3.0, PressureLow_WL 50 and
                 // PressureLow_WH 20, a design airflow of 2.0 gives (0.5/1.5)*(20-50)+50 = 40.
-                double PressHighA = (dgnWindValue - IDU.m_douWindLow.CalcValue) /
+                double PressHighA = (dgnWindLoad.CalcValue - IDU.m_douWindLow.CalcValue) /
                                     (IDU.m_douWindHigh.CalcValue - IDU.m_douWindLow.CalcValue) *
                                     (IDU.m_douPressureLow_WH.CalcValue - IDU.m_douPressureLow_WL.CalcValue) +
                                     IDU.m_douPressureLow_WL.CalcValue;
                 // This interpolates the upper pressure limit the same way, using the PressureHigh
                 // pair. The allowed band at the design airflow is [PressHighA, PressHighB].
-                double PressHighB = (dgnWindValue - IDU.m_douWindLow.CalcValue) /
+                double PressHighB = (dgnWindLoad.CalcValue - IDU.m_douWindLow.CalcValue) /
                                     (IDU.m_douWindHigh.CalcValue - IDU.m_douWindLow.CalcValue) *
                                     (IDU.m_douPressureHigh_WH.CalcValue - IDU.m_douPressureHigh_WL.CalcValue) +
                                     IDU.m_douPressureHigh_WL.CalcValue;
@@ -247,11 +247,13 @@ namespace VRFSelectionLogic.Common
                 }
                 else if (strOptions.Length == 1)
                 {
-                    // A single fixed value is not passed through Pressure, so it is compared as
-                    // stored with no unit conversion. It only passes on exact equality.
+                    // A single fixed value is converted through Pressure before it is compared.
+                    // It only passes on exact equality.
                     double val = Convert.ToDouble(strOptions[0]);
-                    if (val <= IDUDgnContext.m_douDgnPressure.CalcValue &&
-                        IDUDgnContext.m_douDgnPressure.CalcValue <= val)
+                    Pressure fixedPressure = new Pressure();
+                    fixedPressure.SetValue(val, isMetric ? PressureUnit.Pa : PressureUnit.inWG);
+                    if (fixedPressure.CalcValue <= IDUDgnContext.m_douDgnPressure.CalcValue &&
+                        IDUDgnContext.m_douDgnPressure.CalcValue <= fixedPressure.CalcValue)
                     {
                         ret = true;
                     }
@@ -477,11 +479,11 @@ namespace VRFSelectionLogic.Common
 
             if (isInRange)
             {
-                double PressHighA = (dgnWindLoad - IDU.m_douWindLow.CalcValue) /
+                double PressHighA = (dgnWind.CalcValue - IDU.m_douWindLow.CalcValue) /
                                     (IDU.m_douWindHigh.CalcValue - IDU.m_douWindLow.CalcValue) *
                                     (IDU.m_douPressureLow_WH.CalcValue - IDU.m_douPressureLow_WL.CalcValue) +
                                     IDU.m_douPressureLow_WL.CalcValue;
-                double PressHighB = (dgnWindLoad - IDU.m_douWindLow.CalcValue) /
+                double PressHighB = (dgnWind.CalcValue - IDU.m_douWindLow.CalcValue) /
                                     (IDU.m_douWindHigh.CalcValue - IDU.m_douWindLow.CalcValue) *
                                     (IDU.m_douPressureHigh_WH.CalcValue - IDU.m_douPressureHigh_WL.CalcValue) +
                                     IDU.m_douPressureHigh_WL.CalcValue;
