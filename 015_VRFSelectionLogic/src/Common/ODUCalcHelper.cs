@@ -300,7 +300,7 @@ namespace VRFSelectionLogic.Common
             {
                 BaseODUInfo ODU = ltODU[i];
                 ODU.m_douActualCapaRatio = ODUDgnContext.m_SysIDUCapa.CalcValue / ODU.m_douUnitCapa.CalcValue;
-                if (ODUDgnContext.m_SysCapaRatioRange.low == ODU.m_douActualCapaRatio && ODU.m_douActualCapaRatio == ODUDgnContext.m_SysCapaRatioRange.high)
+                if (ODUDgnContext.m_SysCapaRatioRange.low <= ODU.m_douActualCapaRatio && ODU.m_douActualCapaRatio <= ODUDgnContext.m_SysCapaRatioRange.high)
                 {
                     ltODU[i] = ModifyOutdoorUnitCapacity(Setting, ODU, ODUDgnContext, ltIDU);//室外机机型额定能力修正(室内工况、负荷率回风量计算)
                 }
