@@ -452,12 +452,12 @@ namespace VRFSelectionLogic.Common
         {
             if (SelectionType == ODUSelectionType.OnlyAHUKIT)
             {
-                // Both counts must be non-zero to fail, so the list is rejected only when it holds
-                // at least one unit under 72 kW and at least one over 144 kW at the same time.
+                // Either count being non-zero fails, so the list is rejected when it holds any unit
+                // under 72 kW or any unit over 144 kW.
                 var CountNotSatifyAHUKITConditon=ltIDU.Count(item=>item.m_douCapa_C.GetValue(VRFCommon.Units.Enum.EnergyUnit.kW) < 72);
                 var CountNotSatifyAHUKITConditon1=ltIDU.Count(item=>item.m_douCapa_C.GetValue(VRFCommon.Units.Enum.EnergyUnit.kW) > 144);
 
-                if ((CountNotSatifyAHUKITConditon > 0) && (CountNotSatifyAHUKITConditon1 > 0))
+                if ((CountNotSatifyAHUKITConditon > 0) || (CountNotSatifyAHUKITConditon1 > 0))
                 {
                     return false;
                 }
