@@ -159,12 +159,12 @@ namespace VRFSelectionLogic.Common
             for (int i=0;i<MatchODUUnits.Length;i++)
             { 
                 // For ERV series each entry is split at the wildcard into a prefix and a suffix;
-                // an entry without a wildcard has no second part.
+                // an entry without a wildcard gets an empty suffix.
                 if(FreshAirUnit.m_strSeriesFlag!=null&&FreshAirUnit.m_strSeriesFlag.Contains("ERV")){
                     // Example: "AB**CD" becomes "AB*CD", giving prefix "AB" and suffix "CD".
                     string[] temp= MatchODUUnits[i].Replace("**","*").Split('*');
                     MatchODUUnitstempf.Add(temp[0]);
-                    MatchODUUnitstempa.Add(temp[1]);
+                    MatchODUUnitstempa.Add(temp.Length > 1 ? temp[1] : "");
                 }
                 // Non-ERV entries drop the trailing wildcard and are then matched as prefixes.
                 MatchODUUnits[i] = MatchODUUnits[i].Replace("**", "");
@@ -176,12 +176,11 @@ namespace VRFSelectionLogic.Common
 
                 if (FreshAirUnit.m_strSeriesFlag != null && FreshAirUnit.m_strSeriesFlag.Contains("ERV"))
                 {
-                    // Every prefix is paired with every suffix, so a unit can match a prefix and
-                    // suffix from different entries, and a unit appears once per matching pair.
-                    m_ODUList = ltODU.SelectMany(_ODU => MatchODUUnitstempf, (_ODU, _MatchUnitf) => new { _ODU, _MatchUnitf })
-                                 .SelectMany(p => MatchODUUnitstempa, (p, _MatchUnita) => new { p, _MatchUnita })
-                                 .Where(p => p.p._ODU.m_strModel.StartsWith(p.p._MatchUnitf) && p.p._ODU.m_strModel.EndsWith(p._MatchUnita))
-                                 .Select(p => p.p._ODU).ToList();
+                    // Each prefix is paired only with the suffix of its own entry, and a unit
+                    // appears once if any entry matches.
+                    m_ODUList = ltODU.Where(_ODU => Enumerable.Range(0, MatchODUUnitstempf.Count)
+                                 .Any(j => _ODU.m_strModel.StartsWith(MatchODUUnitstempf[j]) && _ODU.m_strModel.EndsWith(MatchODUUnitstempa[j])))
+                                 .ToList();
                 }
                 else {
                     // A unit matching several prefixes is added once per match, so duplicates are
