@@ -90,6 +90,7 @@ namespace VRFSelectionLogic
                 {
                     allWaterTanks = allWaterTanks.FindAll(item => item.m_IsInSideCoil);
                 }
+                if (allWaterTanks.Count == 0) return WaterTanks;
                 // This needs at least one tank in the list, because LINQ Max throws on an empty
                 // sequence.
                 double maxVolume = allWaterTanks.Max(item => item.m_WaterTankVol.CalcValue);
@@ -179,8 +180,9 @@ namespace VRFSelectionLogic
                     return WaterTanks;
                 }
                 // Unlike SelectWaterTank, this step always narrows to inside-coil tanks. If there
-                // are none, the Max below has an empty list.
+                // are none, no tank is selected.
                 allWaterTanks = allWaterTanks.FindAll(item => item.m_IsInSideCoil);
+                if (allWaterTanks.Count == 0) return WaterTanks;
                 double maxVolume = allWaterTanks.Max(item => item.m_WaterTankVol.CalcValue);
                 if (countLimit == 6)
                 {
@@ -218,9 +220,13 @@ namespace VRFSelectionLogic
                                                 break;
                                             }
                                         }
+                                        if (WaterTanks.Count > 0) break;
                                     }
+                                    if (WaterTanks.Count > 0) break;
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 5)
@@ -250,9 +256,13 @@ namespace VRFSelectionLogic
                                                 break;
                                             }
                                         }
+                                        if (WaterTanks.Count > 0) break;
                                     }
+                                    if (WaterTanks.Count > 0) break;
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 4)
@@ -279,8 +289,11 @@ namespace VRFSelectionLogic
                                             break;
                                         }
                                     }
+                                    if (WaterTanks.Count > 0) break;
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 3)
@@ -304,7 +317,9 @@ namespace VRFSelectionLogic
                                         break;
                                     }
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 2)
@@ -326,6 +341,7 @@ namespace VRFSelectionLogic
                                     break;
                                 }
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 1)
@@ -377,8 +393,11 @@ namespace VRFSelectionLogic
                                             break;
                                         }
                                     }
+                                    if (WaterTanks.Count > 0) break;
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 3)
@@ -401,7 +420,9 @@ namespace VRFSelectionLogic
                                         break;
                                     }
                                 }
+                                if (WaterTanks.Count > 0) break;
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 2)
@@ -422,6 +443,7 @@ namespace VRFSelectionLogic
                                     break;
                                 }
                             }
+                            if (WaterTanks.Count > 0) break;
                         }
                     }
                     else if (number == 1)
@@ -985,9 +1007,13 @@ namespace VRFSelectionLogic
                                                     break;
                                                 }
                                             }
+                                            if (selectGenerator.Count > 0) break;
                                         }
+                                        if (selectGenerator.Count > 0) break;
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 5)
@@ -1002,7 +1028,7 @@ namespace VRFSelectionLogic
                                         {
                                             foreach (Generator aTankD in gs)
                                             {
-                                                if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue + aTankD.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                                if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue + aTankD.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                                 {
                                                     selectGenerator.Add(aTank);
                                                     selectGenerator.Add(aTankA);
@@ -1017,9 +1043,13 @@ namespace VRFSelectionLogic
                                                     break;
                                                 }
                                             }
+                                            if (selectGenerator.Count > 0) break;
                                         }
+                                        if (selectGenerator.Count > 0) break;
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 4)
@@ -1032,7 +1062,7 @@ namespace VRFSelectionLogic
                                     {
                                         foreach (Generator aTankC in gs)
                                         {
-                                            if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                            if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                             {
                                                 selectGenerator.Add(aTank);
                                                 selectGenerator.Add(aTankA);
@@ -1046,8 +1076,11 @@ namespace VRFSelectionLogic
                                                 break;
                                             }
                                         }
+                                        if (selectGenerator.Count > 0) break;
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 3)
@@ -1058,7 +1091,7 @@ namespace VRFSelectionLogic
                                 {
                                     foreach (Generator aTankB in gs)
                                     {
-                                        if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                        if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                         {
                                             selectGenerator.Add(aTank);
                                             selectGenerator.Add(aTankA);
@@ -1071,7 +1104,9 @@ namespace VRFSelectionLogic
                                             break;
                                         }
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 2)
@@ -1081,7 +1116,7 @@ namespace VRFSelectionLogic
                                 foreach (Generator aTankA in gs)
                                 {
 
-                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                     {
                                         selectGenerator.Add(aTank);
                                         selectGenerator.Add(aTankA);
@@ -1093,13 +1128,14 @@ namespace VRFSelectionLogic
                                         break;
                                     }
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 1)
                         {
                             foreach (Generator aTank in gs)
                             {
-                                if (aTank.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                if (aTank.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                 {
                                     selectGenerator.Add(aTank);
                                     break;
@@ -1132,7 +1168,7 @@ namespace VRFSelectionLogic
                                     {
                                         foreach (Generator aTankC in gs)
                                         {
-                                            if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                            if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue + aTankC.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                             {
                                                 selectGenerator.Add(aTank);
                                                 selectGenerator.Add(aTankA);
@@ -1145,8 +1181,11 @@ namespace VRFSelectionLogic
                                                 break;
                                             }
                                         }
+                                        if (selectGenerator.Count > 0) break;
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 3)
@@ -1157,7 +1196,7 @@ namespace VRFSelectionLogic
                                 {
                                     foreach (Generator aTankB in gs)
                                     {
-                                        if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                        if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue + aTankB.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                         {
                                             selectGenerator.Add(aTank);
                                             selectGenerator.Add(aTankA);
@@ -1169,7 +1208,9 @@ namespace VRFSelectionLogic
                                             break;
                                         }
                                     }
+                                    if (selectGenerator.Count > 0) break;
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 2)
@@ -1178,7 +1219,7 @@ namespace VRFSelectionLogic
                             {
                                 foreach (Generator aTankA in gs)
                                 {
-                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                     {
                                         selectGenerator.Add(aTank);
                                         selectGenerator.Add(aTankA);
@@ -1190,13 +1231,14 @@ namespace VRFSelectionLogic
                                         break;
                                     }
                                 }
+                                if (selectGenerator.Count > 0) break;
                             }
                         }
                         else if (number == 1)
                         {
                             foreach (Generator aTank in gs)
                             {
-                                if (aTank.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                if (aTank.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                 {
                                     selectGenerator.Add(aTank);
                                     break;
@@ -1219,7 +1261,7 @@ namespace VRFSelectionLogic
                             {
                                 foreach (Generator aTankA in gs)
                                 {
-                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHotWaterReq.CalcValue)
+                                    if (aTank.m_capacity.CalcValue + aTankA.m_capacity.CalcValue >= HWSys.m_douTotalHeatingReq.CalcValue)
                                     {
                                         selectGenerator.Add(aTank);
                                         selectGenerator.Add(aTankA);
