@@ -305,7 +305,7 @@ namespace VRFSelectionLogic
                 return ODUSelectionType.HaveAHUKIT;
             }
             //如果选择的室内机的数量不等于0，并且室内机系列标识含有"-u"
-            if (n_ltIDUCount > 0 && ltIDU[0].m_strSeriesFlag.Contains("-u"))
+            if (n_ltIDUCount > 0 && ltIDU[0].m_strSeriesFlag != null && ltIDU[0].m_strSeriesFlag.Contains("-u"))
             {
                 return ODUSelectionType.UMatch;
             }
