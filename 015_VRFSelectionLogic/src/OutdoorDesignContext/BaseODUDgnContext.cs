@@ -172,7 +172,7 @@ namespace VRFSelectionLogic.OutdoorDesignContext
 
             _Result.m_FuncType = this.m_FuncType;
 
-            // m_Is_Access_XRZ is not copied, so the copy keeps its default of false.
+            _Result.m_Is_Access_XRZ = this.m_Is_Access_XRZ;
             _Result.m_IsManualSelected = this.m_IsManualSelected;
             _Result.m_IsCanvas = this.m_IsCanvas;
             return _Result;
