@@ -74,25 +74,22 @@ namespace RegisterDll.BLL
             {
                 XmlElement root = GetXmlRoot();
                 string lan = GetLanguagePackage();//获取默认语言
-                // GetElementsByTagName searches recursively, so this list holds both the outer
-                // Resource groups and their inner entries. The active language is matched against
-                // a Resource key attribute, not against the Language element itself.
-                XmlNodeList lagNodeList = root.GetElementsByTagName("Resource");//获取所有语言包列表
+                // The active language is matched against the value attribute of each Language
+                // element; its entries are the Resource elements nested in its Resource groups.
+                XmlNodeList lagNodeList = root.GetElementsByTagName("Language");//获取所有语言包列表
                 //枚举所有语言包
                 foreach (XmlNode node in lagNodeList)
                 {
-                    // Every Resource node must carry a key attribute, or this throws.
-                    string lanType = node.Attributes["key"].Value;
+                    // Every Language node must carry a value attribute, or this throws.
+                    string lanType = node.Attributes["value"].Value;
                     if (lanType == lan)
                     {
                         //查找key值
-                        XmlNodeList resList = node.ChildNodes;
+                        XmlNodeList resList = node.SelectNodes("Resource/Resource");
 
                         foreach (XmlNode resNode in resList)
                         {
-                            // Each child of a matching group must be an element with a key
-                            // attribute. An XML comment placed there has no attributes and makes
-                            // this throw.
+                            // Each entry of a matching group must carry a key attribute.
                             string resKey = resNode.Attributes["key"].Value;
                             if (resKey == key)
                             {
