@@ -46,7 +46,7 @@ namespace VRFSelector.Common
                 // callers check Tables.Count first.
                 ds_All.ReadXml(str_FileName);
             }
-            else//新建
+            if (ds_All == null || ds_All.Tables.Count == 0)//新建
             {
                 ds_All = new DataSet();
                 ds_All.DataSetName = "ComboBox";
