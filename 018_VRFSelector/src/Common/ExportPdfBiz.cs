@@ -490,7 +490,7 @@ namespace VRFSelector.Common
 
                 ProjectTitleTable.AddCell(NewPdfPCell(dict.OutDBT_C, fontText, Element.ALIGN_CENTER));
                 ProjectTitleTable.AddCell(NewPdfPCell(dict.OutWBT_C, fontText, Element.ALIGN_CENTER));
-                ProjectTitleTable.AddCell(NewPdfPCell(dict.OutRelativeHumidity_H, fontText, Element.ALIGN_CENTER));
+                ProjectTitleTable.AddCell(NewPdfPCell(dict.OutRelativeHumidity_C, fontText, Element.ALIGN_CENTER));
 
                 document.Add(ProjectTitleTable);
 
