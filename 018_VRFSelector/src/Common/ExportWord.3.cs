@@ -588,7 +588,7 @@ namespace VRFSelector.Common
                         // Example: a maximum of 500 with a height of 1000 gives 0.5, halving the
                         // width.
                         var pixheight = (double)m_ImgMaxHeight / imags.Height;
-                        run.AddPicture(fs, format, strFileName, (int)Math.Floor((imags.Width * 10000d * pixheight)), (int)Math.Floor((864 * pixheight) * 10000d));
+                        run.AddPicture(fs, format, strFileName, (int)Math.Floor((imags.Width * 10000d * pixheight)), (int)Math.Floor((imags.Height * pixheight) * 10000d));
                     }
                     //都没超过弄的是原图
                     else
