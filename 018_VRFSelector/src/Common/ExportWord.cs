@@ -72,10 +72,11 @@ namespace VRFSelector.Common
                 }
                 catch (Exception ex)
                 {
-                    // Errors from writing or opening the file are logged here and not shown to the
+                    // Errors from writing or opening the file are logged here and shown to the
                     // user. The outer catch then swallows anything left over, so this method never
                     // throws.
                     VRFHelper.Logger.Log(LogType.Error, ex.ToString());
+                    MessageBox.Show(ex.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
 
