@@ -38,6 +38,7 @@ namespace VRFSelector.Common
                 element.Arrange(new Rect(new Point(0, 0), sz));
                 render.Render(element);
                 WriteableBitmap wb = new WriteableBitmap(render);
+                SaveRTBAsPNG(wb, fileName);
             }
             else if (height <= 2480 && width > 3508)//只换页
             {
@@ -63,6 +64,8 @@ namespace VRFSelector.Common
                     // so other extensions stay in the name.
                     string fileName2 = string.Format(fileName.Replace(".jpg", "") + "({0}).jpg", i);
                     WriteableBitmap wb = new WriteableBitmap(render);
+
+                    SaveRTBAsPNG(wb, fileName2);
 
                     render = null;
                     // Each 3508 × 2480 Pbgra32 bitmap holds about 35 MB. A collection is forced
