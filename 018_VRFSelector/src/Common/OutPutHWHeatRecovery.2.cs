@@ -298,19 +298,19 @@ namespace VRFSelector.Common
 
                         // A combined branch fed by an SC converter, or by a two-port converter, is
                         // drawn inline to the right and carries the labels of that converter's
-                        // first pipe. Any other upstream gets the BRANCHCOMBINED2 block, and the
+                        // first pipe when it has two ports. Any other upstream gets the BRANCHCOMBINED2 block, and the
                         // branch continues 50 units lower.
                         if ((upstreamdevCombined != null && upstreamdevCombined.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Series) || BranchCombined.m_UpstreamDev.m_DevType == VRFProject.Piping.Enum.DevType.ModeCvert2)
                         {
                             var ModeCvert2_ = BranchCombined.m_UpstreamDev as PipingComponent.ModeCvert2;
 
-                            if (!collkeyValuepair.ContainsKey("QGYG3"))
+                            if (ModeCvert2_ != null && !collkeyValuepair.ContainsKey("QGYG3"))
                             {
                                 // Only the low gas and liquid diameters are shown here, because
                                 // this pipe carries no high-pressure gas label.
                                 collkeyValuepair.Add("QGYG3", $"{ModeCvert2_.m_Pipe1.m_douGaseLow.GetValue(pipeDimUnit)}/{ModeCvert2_.m_Pipe1.m_douLiquid.GetValue(pipeDimUnit)}");
                             }
-                            if (!collkeyValuepair.ContainsKey("GCWTS3"))
+                            if (ModeCvert2_ != null && !collkeyValuepair.ContainsKey("GCWTS3"))
                             {
                                 collkeyValuepair.Add("GCWTS3", $"{ModeCvert2_.m_Pipe1.m_douLength.GetValue(unitsLength, 1)}{UnitsSymbol.LengthSymbol}({ModeCvert2_.m_Pipe1.m_iElbows})");
                             }
