@@ -39,7 +39,7 @@ namespace VRFSelector.Common
 				DrawWringODU(hWHeatRecoveryWringSys, origin);
 				if (hWHeatRecoveryWringSys.m_ModeCvert.Count > 0)
 				{
-					Point cursor = new Point(0, 0);
+					Point cursor = new Point(origin.X, origin.Y);
 					cursor.X += 400;
 					cursor.Y -= 50;
 					p.X = cursor.X;
