@@ -967,8 +967,9 @@ namespace VRFSelector.Common
                         attributeDic.Add(df_IDU, string.IsNullOrWhiteSpace(pidu.m_IDU.m_IDUName) ? "" : pidu.m_IDU.m_IDUName);
                     }
 
-                    // MODEL, ZL, ZR and XR carry no index, so within one dictionary the guards
-                    // keep whichever value was written first.
+                    // MODEL, ZL, ZR and XR carry no index, so they are cleared here and each
+                    // outlet's PARALIST1 gets its own unit's values.
+                    attributeDic.Remove("MODEL"); attributeDic.Remove("ZL"); attributeDic.Remove("ZR"); attributeDic.Remove("XR");
                     if (!attributeDic.ContainsKey("MODEL"))
                     {
                         attributeDic.Add("MODEL", string.IsNullOrWhiteSpace(pidu.m_IDU.m_IDUInfo.m_strModelCustomer) ? "" : pidu.m_IDU.m_IDUInfo.m_strModelCustomer);
@@ -1434,7 +1435,10 @@ namespace VRFSelector.Common
 
                     // The XRZ index is passed here, and WringDrawLocalCCMR compares it with the
                     // last index of m_SysIDU.
-                    WringDrawLocalCCMR(currentSys, iduPoint,xrz_num);
+                    if (currentSys.m_SelectorType != SelectorType.VRF)
+                    {
+                        WringDrawLocalCCMR(currentSys, iduPoint,xrz_num);
+                    }
                     iduPoint.Y = iduPoint.Y - 150;
                 }
 
@@ -1637,8 +1641,8 @@ namespace VRFSelector.Common
                     }
                     if (currentSys.m_SelectorType == SelectorType.VRF)//a-MR b-局控
                     {
-                        // Called only for NormalSys here; the XRZ loop above calls it for every
-                        // system type.
+                        // Called only for NormalSys here; the XRZ loop above calls it for the
+                        // other system types.
                         WringDrawLocalCCMR(currentSys, iduPoint, sIdu_num);
                     }
                     // Same 150 row step as the XRZ units, so both loops share one column.
