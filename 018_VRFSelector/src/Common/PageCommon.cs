@@ -881,6 +881,13 @@ namespace VRFSelector.Common
             {
                 switch (element.m_Type)
                 {
+                    case PipingCompoentType.ODU:
+                        var odu = element as VP_ODU;
+                        if (odu.m_IsLast)
+                        {
+                            PipingCanvas.Children.Remove(odu.m_UnitMark);
+                        }
+                        break;
                     case PipingCompoentType.IDU:
                         var idu = element as VP_IDU;
                         PipingCanvas.Children.Remove(idu.m_ctlHeightDiff);
@@ -943,6 +950,7 @@ namespace VRFSelector.Common
                         PipingCanvas.Children.Remove(xdev);
                         break;
                     case PipingCompoentType.BranchY:
+                    case PipingCompoentType.BranchY_Odr:
                         var branchy = element as VP_BranchY;
                         PipingCanvas.Children.Remove(branchy.m_BranchNameAndModel);
                         PipingCanvas.Children.Remove(branchy.m_VarPipe_T);
