@@ -14,11 +14,14 @@ namespace VRFSelector.Common
 
         private static readonly object _lock = new object();
 
+        private static bool closeRequested;
+
         public static void OpenThread()
         {
             // 窗体不存在或已释放时重新创建
             lock (_lock)
             {
+                closeRequested = false;
                 // Closing a modal dialog does not dispose it, so later calls reuse and show the
                 // same instance.
                 if (frmLoading == null || frmLoading.IsDisposed)
@@ -52,9 +55,33 @@ namespace VRFSelector.Common
                         }
                     }
 
-                    // Blocks this background thread until IsClose sets DialogResult; OpenThread
-                    // itself returns at once.
-                    frm.ShowDialog();
+                    EventHandler onVisible = (s, e) =>
+                    {
+                        bool close;
+                        lock (_lock)
+                        {
+                            close = closeRequested;
+                        }
+                        if (close && frm.Visible)
+                        {
+                            frm.BeginInvoke(new Action(() =>
+                            {
+                                frm.DialogResult = System.Windows.Forms.DialogResult.OK;
+                                frm.Close();
+                            }));
+                        }
+                    };
+                    frm.VisibleChanged += onVisible;
+                    try
+                    {
+                        // Blocks this background thread until IsClose sets DialogResult; OpenThread
+                        // itself returns at once.
+                        frm.ShowDialog();
+                    }
+                    finally
+                    {
+                        frm.VisibleChanged -= onVisible;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -80,6 +107,7 @@ namespace VRFSelector.Common
                 Frmwait frm;
                 lock (_lock)
                 {
+                    closeRequested = true;
                     frm = frmLoading;
                 }
                 
