@@ -336,6 +336,7 @@ namespace VRFSelector.Projects
             {
                 DirectoryInfo dir = new DirectoryInfo(srcStr);
                 DirectoryInfo dirInfo = new DirectoryInfo(desStr);
+                if (!dirInfo.Exists) dirInfo.Create();
                 FileSystemInfo[] fileArray = dir.GetFileSystemInfos();
                 foreach (FileSystemInfo file in fileArray)
                 {
