@@ -328,7 +328,7 @@ namespace VRFSelector.SelectionCanvasControls
                     // pipes and branches. That happens only when both the pipe and the branch are
                     // found, and only for Y-branch points.
                     var waitPipe = vmOutdoor.m_WaitingSys.m_PipingSys.m_WaitPipe.FirstOrDefault(item => item.m_GuidSelf == DevicePoint.m_ConnectedPoint.m_DeviceVmPipe.m_PipeData.m_DeviceGuid);
-                    var waitBranch = vmOutdoor.m_WaitingSys.m_PipingSys.m_WaitBranch.FirstOrDefault(item => item.m_GuidSelf == DevicePoint.m_ConnectedPoint.m_DeviceVmPipe.m_PipeData.m_DeviceGuid);
+                    var waitBranch = vmOutdoor.m_WaitingSys.m_PipingSys.m_WaitBranch.FirstOrDefault(item => item.m_GuidSelf == EditDevice.m_DeviceData.m_DeviceGuid);
                     if (waitPipe != null && waitBranch != null)
                     {
                         switch (DevicePoint.PointPosition)
