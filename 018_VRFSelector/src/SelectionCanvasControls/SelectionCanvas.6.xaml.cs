@@ -40,14 +40,20 @@ namespace VRFSelector.SelectionCanvasControls
 
             ObservableCollection<SelectableDesignerItemViewModelBase> removeList = new ObservableCollection<SelectableDesignerItemViewModelBase>();
 
+            if (deviceVms.Any(d => (d is DeviceVmOutdoor o && mainPipe.GetRootDeviceVm() == o.GetRootDeviceVm())
+                || (d is DeviceVmIndoor i && mainPipe.GetRootDeviceVm() == i.GetRootDeviceVm())))
+            {
+                return false;
+            }
+
             //add selected outdoor and indoor
             foreach (DesignerItemViewModelBase item in deviceVms)
             {
                 if (item is DeviceVmOutdoor outdoorVm)
                 {
                     // A unit already under the same root as mainPipe would join its own system, so
-                    // the whole call stops here. Units met earlier in the loop have already been
-                    // disconnected by then.
+                    // the whole call stops here. Such units are normally caught before the loop,
+                    // while nothing has been disconnected yet.
                     if (mainPipe.GetRootDeviceVm() == outdoorVm.GetRootDeviceVm())
                     {
                         return false;
@@ -112,12 +118,12 @@ namespace VRFSelector.SelectionCanvasControls
 
             // A main pipe with nothing at either end gets a fixed orientation. Otherwise it is
             // reversed when the new devices are of the opposite type to the device at its end. If
-            // m_NextDev is null while m_OutdoorDev is set, the else branch reads m_NextDev.
+            // m_NextDev is null while m_OutdoorDev is set, the orientation is left as it is.
             if (mainPipe.m_NextDev == null && mainPipe.m_OutdoorDev == null)
             {
                 mainPipe.UpdateMainPipePointsReverse(false);
             }
-            else
+            else if (mainPipe.m_NextDev != null)
             {
                 if ((mainPipe.m_NextDev.m_IndoorOutdoorType == Enum.IndoorOutdoorType.Indoor && outdoors.Count > 0))
                 {
