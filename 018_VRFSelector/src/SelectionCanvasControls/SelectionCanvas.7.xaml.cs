@@ -61,11 +61,20 @@ namespace VRFSelector.SelectionCanvasControls
                         else
                         {
                             //其他设备从列表中移除，并从画布也移除
-                            deviceVms.Remove(item);
                             otherDevices.Add(item);
                         }
                     }
                 }
+            }
+            // Without outdoor units nothing is connected, and the non-unit items are kept.
+            if (outdoors.Count == 0)
+            {
+                MessageBox.Show(VRFSelector.Common.LanguageHelper.GetControlLanguage("C30007"));
+                return;
+            }
+            foreach (var other in otherDevices)
+            {
+                deviceVms.Remove((DeviceVm)other);
             }
             //其他设备从画布也移除
             DeleteItemFromCanvas(otherDevices,false);
@@ -77,14 +86,6 @@ namespace VRFSelector.SelectionCanvasControls
             var pipedata = canvasLogic.SetPipeModel(vmCanvas);//创建一个管道模型
             
             var allPathPoints = new System.Collections.Generic.List<VRFSelectionCanvas.Model.PointModel>();
-            // The check for missing outdoor units happens only after the non-unit items have
-            // already been removed from both the list and the canvas. Even on this early return,
-            // those items are gone.
-            if (outdoors.Count == 0)
-            {
-                MessageBox.Show(VRFSelector.Common.LanguageHelper.GetControlLanguage("C30007"));
-                return;
-            }
 
             // ========== 第一步：室外机水平干管 ==========
             // 排序室外机
