@@ -228,9 +228,13 @@ namespace VRFSelector.SelectionCanvasControls
                                         }
                                     }
                                 }
+                                // If no copied item produced a device, for example when every
+                                // ItemsCopy entry has no matching indoor unit, nothing is pasted.
+                                if (devices.Count == 0)
+                                {
+                                    break;
+                                }
                                 vmCanvas.m_MouseOperationStatus = MouseOperationStatus.PasteFromItemsCopy;
-                                // devices[0] throws if no copied item produced a device, for
-                                // example when every ItemsCopy entry has no matching indoor unit.
                                 myDesignerCanvas.ToolCopyDevice = new ToolVmCopyDevice(devices[0], devices);
                                 vmDrawing.AddDeviceToCanvas(myDesignerCanvas.ToolCopyDevice, vmCanvas);
                                 myDesignerCanvas.EditDeviceVm = null;
