@@ -402,6 +402,10 @@ namespace VRFSelector.View.Dialog
         {
             // The child series window is closed with this dialog so it is not left open.
             if (win != null) win.Close();
+
+            vm.CurrentSelectIndoor.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(RoofTopBaseInfoModel_PropertyChanged);
+            vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(DesignContext_PropertyChanged);
+            vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(DesignContext_PropertyChanged);
         }
 
         #endregion
