@@ -247,7 +247,10 @@ namespace VRFSelector.View.Dialog
                 // empty.
                 if (textbox.Text != "")
                 {
-                    vmProjectSystemInfo.currentSys.m_ODUName = textbox.Text;
+                    // The system is taken from the row's own data, so the selection does not matter.
+                    ProjectSystem sys = textbox.DataContext as ProjectSystem;
+                    if (sys != null)
+                        sys.m_ODUName = textbox.Text;
                 }
             }
         }
@@ -258,9 +261,10 @@ namespace VRFSelector.View.Dialog
                 TextBox textbox = (TextBox)sender;
                 if (textbox.Text != "")
                 {
-                    // Relies on the preview handler having already selected the clicked row; with
-                    // no selection the index is -1.
-                    vmProjectSystemInfo.currentSys.m_SysIDU[LbIDULists.SelectedIndex].m_IDUName = textbox.Text;
+                    // The unit is taken from the row's own data, so the selection does not matter.
+                    SystemIDU idu = textbox.DataContext as SystemIDU;
+                    if (idu != null)
+                        idu.m_IDUName = textbox.Text;
                 }
             }
         }
