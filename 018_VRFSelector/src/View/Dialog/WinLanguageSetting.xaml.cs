@@ -128,7 +128,7 @@ namespace VRFSelector.View.Dialog
 
                         // The message shows only after the whole workbook is written; a failure in
                         // the try is caught and shows nothing.
-                        using (sw = File.OpenWrite(saveFileName))
+                        using (sw = File.Create(saveFileName))
                         {
                             workbook.Write(sw);
                             PageCommon.ShowMsg(LanguageHelper.GetControlLanguage("L0007"));
@@ -200,14 +200,14 @@ namespace VRFSelector.View.Dialog
                             {
                                 row = sheet.GetRow(j);
                                 // An empty row ends the import, so rows after a gap are not read.
-                                if (row.Cells.Count == 0)
+                                if (row == null || row.Cells.Count == 0)
                                 {
                                     break;
                                 }
 
                                 // Rows with no key or no current text are skipped; a blank new
                                 // text is allowed and stored as "".
-                                if (string.IsNullOrEmpty(row.GetCell(0).ToString().Trim()) || string.IsNullOrEmpty(row.GetCell(1).ToString().Trim()))
+                                if (row.GetCell(0) == null || row.GetCell(1) == null || string.IsNullOrEmpty(row.GetCell(0).ToString().Trim()) || string.IsNullOrEmpty(row.GetCell(1).ToString().Trim()))
                                 {
                                     continue;
                                 }
