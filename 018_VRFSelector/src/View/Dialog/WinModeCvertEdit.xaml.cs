@@ -198,9 +198,11 @@ namespace VRFSelector.View.Dialog
 			{
 					PageCommon.ShowMsg(string.Format(LanguageHelper.GetControlLanguage("W14068"),0, hMax.UIValue));//高差不在[0,max]范围内
 					BtnConfirm.IsEnabled = false;
+					BtnConfirm2.IsEnabled = false;
 				return;
 			}
 			BtnConfirm.IsEnabled = true;
+			BtnConfirm2.IsEnabled = true;
 		}
 
 		/// <summary>
