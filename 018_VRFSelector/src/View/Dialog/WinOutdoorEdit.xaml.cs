@@ -606,7 +606,7 @@ namespace VRFSelector.View.Dialog
 
                 // Series 111 does not allow floor heating or solar, so those options are unticked
                 // and disabled.
-                if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 111)
+                if (vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries != null && vm.CurrentOutdoorDesign.OutdoorBaseInfoModel.OutdoorSeries.SeriesID == 111)
                 {
                     this.UcWaterSytemDesign.ChkFloorHeating.IsEnabled = false;
                     this.UcWaterSytemDesign.ChkFloorHeating.IsChecked = false;
@@ -1484,17 +1484,17 @@ namespace VRFSelector.View.Dialog
                 case "IsSolarPowerConnetion":
                     break;
                 case "IsSelectedFloorHeating":
-                    // The flag passed for the property that just changed is negated. This suggests
-                    // the CheckBox reading is taken as the state before the new value reaches it.
+                    // The change comes from the bound CheckBox, which already holds the new value,
+                    // so both CheckBoxes are passed as read.
                     isWater = UcHRWaterSytemDesign.ChkHotWater.IsChecked.Value;
                     isHeating = UcHRWaterSytemDesign.ChkFloorHeating.IsChecked.Value;
-                    InitHWHRPage(!isHeating, isWater);
+                    InitHWHRPage(isHeating, isWater);
                     vm.UpdateFloorHeatingDesign();
                     break;
                 case "IsSelectedHotWater":
                     isWater = UcHRWaterSytemDesign.ChkHotWater.IsChecked.Value;
                     isHeating = UcHRWaterSytemDesign.ChkFloorHeating.IsChecked.Value;
-                    InitHWHRPage(isHeating, !isWater);
+                    InitHWHRPage(isHeating, isWater);
                     vm.UpdateWaterTankDesign();
 
                     break;
@@ -2100,9 +2100,10 @@ namespace VRFSelector.View.Dialog
                             if (vm.CurrentOutdoorDesign.ConnectionIndoorCollection.FirstOrDefault(item => item.IsDoubleChiller == true) == null)
                             {
                                 vm.CurrentOutdoorDesign.ConnectionIndoorCollection.Add(indoor);
-                                // Normal units are removed from the filtered
-                                // NotConnectionIndoorCollectionShow, the list the user picked them
-                                // from.
+                                // Normal units are removed from the full not-connected collection
+                                // and from the filtered NotConnectionIndoorCollectionShow, the list
+                                // the user picked them from.
+                                vm.CurrentOutdoorDesign.NotConnectionIndoorCollection.Remove(indoor);
                                 vm.CurrentOutdoorDesign.NotConnectionIndoorCollectionShow.Remove(indoor);
                             }
                             else
