@@ -24,6 +24,11 @@ namespace VRFSelector.View.Dialog
 			LanguageHelper.GetElement(this);
 			string url = AppDomain.CurrentDomain.BaseDirectory + @"Resourse\Audio\test.mp4";
 			MediaPlayer.Source = new Uri(url);
+			this.Closed += (s, args) =>
+			{
+				timer.Stop();
+				timer.Tick -= timer_tick;
+			};
 		}
 
 		private void MediaPlayer_MediaOpened(object sender, RoutedEventArgs e)
