@@ -85,7 +85,7 @@ namespace VRFSelector.View.Dialog
                     // The selected item is matched by valve m_ID rather than by reference, since
                     // the bound list can hold different instances; the ?. handles entries with no
                     // valve.
-                    var selectIdx = vmPipe.m_BlockValves.FirstOrDefault(item => item.m_BlockValve?.m_ID == vmPipe.m_BlockValveSelected.m_BlockValve.m_ID);
+                    var selectIdx = vmPipe.m_BlockValves.FirstOrDefault(item => item.m_BlockValve?.m_ID == vmPipe.m_BlockValveSelected.m_BlockValve?.m_ID);
                     SSVCombox.SelectedIndex = vmPipe.m_BlockValves.IndexOf(selectIdx);
                 }
                 if (vmPipe.m_IsUseSSV)
@@ -372,6 +372,13 @@ namespace VRFSelector.View.Dialog
         {
             var screen = System.Windows.Forms.Screen.FromHandle(new WindowInteropHelper(this).Handle);
             var workingArea = screen.WorkingArea;
+            var source = PresentationSource.FromVisual(this);
+            if (source?.CompositionTarget != null)
+            {
+                var m = source.CompositionTarget.TransformFromDevice;
+                workingArea = new Rectangle((int)(workingArea.Left * m.M11), (int)(workingArea.Top * m.M22),
+                    (int)(workingArea.Width * m.M11), (int)(workingArea.Height * m.M22));
+            }
             // A window still at 0,0 is taken as not yet placed and is centred in the working area
             // of its current monitor.
             if (this.Left == 0 && this.Top == 0)
