@@ -35,7 +35,7 @@ namespace VRFSelector.View.Dialog
             var canvasVM = selectionCanvas.DataContext as VRFSelectionCanvas.VmSelectionCanvas;
             if (canvasVM != null)
             {
-                FloorName.Text = vmDrawing.m_VmRoomDevManagement.GetFloorNode(canvasVM.m_WorkingLayer.FloorGuid).Name;
+                FloorName.Text = vmDrawing.m_VmRoomDevManagement.GetFloorNode(canvasVM.m_WorkingLayer.FloorGuid)?.Name ?? string.Empty;
             }
         }
 
