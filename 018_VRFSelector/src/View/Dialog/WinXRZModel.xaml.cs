@@ -245,8 +245,12 @@ namespace VRFSelector.View.Dialog
                 }
                 else
                 {
-                    // Unchecking clears only the design collection; the per-unit view-model
-                    // entries are left untouched.
+                    // Unchecking removes each unit's view-model entry and then clears the design
+                    // collection.
+                    for (int i = ODUdesign.ConnectionXRZCollection.Count; i > 0; i--)
+                    {
+                        vmodr.listSystemXRZ_Del(ODUdesign.Id.ToString(), ODUdesign.ConnectionXRZCollection[i - 1].Id);
+                    }
                     ODUdesign.ConnectionXRZCollection.Clear();
                     ODUdesign.Is_Access_XRZ = false;
                     Close();
