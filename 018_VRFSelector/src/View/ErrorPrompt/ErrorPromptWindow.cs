@@ -200,8 +200,7 @@ namespace VRFSelector.View.ErrorPrompt
         public ErrorPromptWindow()
         {
             InitializeComponent();
-            // Only this constructor localizes the window; the one taking errors and solutions does
-            // not.
+            // Both constructors localize the window.
             LanguageHelper.GetElement(this);
             InitTimer();
             
@@ -221,6 +220,7 @@ namespace VRFSelector.View.ErrorPrompt
         public ErrorPromptWindow(List<BindingError> errors, List<SolutionOption> solutions)
         {
             InitializeComponent();
+            LanguageHelper.GetElement(this);
             InitTimer();
             
             // 创建ViewModel并绑定到窗体
