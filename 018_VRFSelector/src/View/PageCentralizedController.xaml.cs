@@ -319,15 +319,19 @@ namespace VRFSelector.View
                 ListBoxItem targetItem = Utils.FindVisualParent<ListBoxItem>(hitTest.VisualHit);
                 if (null == targetItem)
                     return;
-                // Selection is read from the right-hand system list, not from the group's inner
-                // list. With nothing selected there, only the row under the mouse is dragged.
-                if (LbOutdoorSystemList.SelectedItems.Count <= 0)
+                // Selection is read from the group's inner list that holds the pressed row. With
+                // nothing selected there, only the row under the mouse is dragged.
+                OutdoorCenCtrl pressedRow = targetItem.Content as OutdoorCenCtrl;
+                if (null == pressedRow)
+                    return;
+                ListBox ownerList = ItemsControl.ItemsControlFromItemContainer(targetItem) as ListBox;
+                if (ownerList == null || ownerList.SelectedItems.Count <= 0)
                 {
-                    currentIndoorList.Add(targetItem.Content as OutdoorCenCtrl);
+                    currentIndoorList.Add(pressedRow);
                 }
                 else
                 {
-                    foreach (var item in LbOutdoorSystemList.SelectedItems)
+                    foreach (var item in ownerList.SelectedItems)
                     {
                         currentIndoorList.Add(item as OutdoorCenCtrl);
                     }
