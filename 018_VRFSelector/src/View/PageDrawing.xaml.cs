@@ -1060,9 +1060,10 @@ namespace VRFSelector.View
             try
             {
                 BuildFloorNode buildFloorNode = ((MenuItem)e.OriginalSource).DataContext as BuildFloorNode;
-                // A floor is deleted only when there is more than one building and the floor is
-                // not the last one.
-                if (vm.m_VmRoomDevManagement.m_BuildTree.BuildList.Count > 1)
+                // A floor is deleted only when there is more than one building or its building has
+                // more than one floor, and the floor is not the last one.
+                if (vm.m_VmRoomDevManagement.m_BuildTree.BuildList.Count > 1
+                    || buildFloorNode.ParentNode.FloorList.Count > 1)
                 {
                     if (!vm.m_VmRoomDevManagement.IsTheLastFloor(buildFloorNode))
                     {
@@ -1848,6 +1849,11 @@ namespace VRFSelector.View
             }
             outdoorBaseInfo.OutdoorTypeCollection =
                 vm.m_VmOutdoor.GetOutdoorType(outdoorBaseInfo.m_RefrigerantType, true);
+            if (outdoorBaseInfo.OutdoorTypeCollection.Count() == 0)
+            {
+                MessageBox.Show(LanguageHelper.GetControlLanguage("W20028"));
+                return;
+            }
             outdoorBaseInfo.OutdoorType = outdoorBaseInfo.OutdoorTypeCollection[0];
             outdoorBaseInfo.PowerCollection =
                 vm.m_VmOutdoor.GetElectricSource(outdoorBaseInfo.OutdoorType.Name, SelectorType.VRF, outdoorBaseInfo.m_RefrigerantType);
