@@ -173,7 +173,7 @@ namespace VRFSelector.View
                 
 
                 // Column visibility must be read before the grids are built, because each column
-                // definition indexes normalColArray.
+                // definition indexes normalColArray or freshColArray.
                 InitColVisible();
                 InitNormalIndoorList();
                 InitFreshAirList();
@@ -617,21 +617,21 @@ namespace VRFSelector.View
                 new ObservableCollection<DataGridColumnModel>()
             {
 
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13001","Name",normalColArray[0],"W13002"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13003","Comments",normalColArray[1],"W13004"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13005","Model",normalColArray[2],"W13006"),
-               new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13007","ColdDryTemp_Dampness",normalColArray[3],preferenceUnits.TemperatureUnitStr + "/%","W13008"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13009","HotDryTemp",normalColArray[4],preferenceUnits.TemperatureUnitStr,"W13010"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13001","Name",freshColArray[0],"W13002"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13003","Comments",freshColArray[1],"W13004"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13005","Model",freshColArray[2],"W13006"),
+               new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13007","ColdDryTemp_Dampness",freshColArray[3],preferenceUnits.TemperatureUnitStr + "/%","W13008"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13009","HotDryTemp",freshColArray[4],preferenceUnits.TemperatureUnitStr,"W13010"),
                 
-                 new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13060","DesignFreshAir",normalColArray[5],preferenceUnits.WindVolUnitStr,"W13044"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13031","DesignStaticPressure",normalColArray[6],preferenceUnits.PressureUnitStr,"W13032"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn, "W13027", "WindRange", normalColArray[7], preferenceUnits.WindVolUnitStr, "W13028"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn, "W13033", "PressureRange", normalColArray[8], preferenceUnits.PressureUnitStr, "W13034"),
+                 new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13060","DesignFreshAir",freshColArray[5],preferenceUnits.WindVolUnitStr,"W13044"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13031","DesignStaticPressure",freshColArray[6],preferenceUnits.PressureUnitStr,"W13032"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn, "W13027", "WindRange", freshColArray[7], preferenceUnits.WindVolUnitStr, "W13028"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn, "W13033", "PressureRange", freshColArray[8], preferenceUnits.PressureUnitStr, "W13034"),
 
-                 new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13025","SpecifiedColdCapacity",normalColArray[9],preferenceUnits.PowerUnitStr,"W13026"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13023","SpecifiedHotCapacity",normalColArray[10],preferenceUnits.PowerUnitStr,"W13024"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13029","Noise",normalColArray[11],preferenceUnits.NosieUnit,"W13030"),
-                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13041","Weight",normalColArray[12],preferenceUnits.WeightUnitStr,"W13042"),
+                 new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13025","SpecifiedColdCapacity",freshColArray[9],preferenceUnits.PowerUnitStr,"W13026"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13023","SpecifiedHotCapacity",freshColArray[10],preferenceUnits.PowerUnitStr,"W13024"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13029","Noise",freshColArray[11],preferenceUnits.NosieUnit,"W13030"),
+                new DataGridColumnModel(DataGridColumnEnum.DataGridTextColumn,"W13041","Weight",freshColArray[12],preferenceUnits.WeightUnitStr,"W13042"),
             
             };
 
