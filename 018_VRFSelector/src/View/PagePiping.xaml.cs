@@ -309,8 +309,8 @@ namespace VRFSelector.View
         /// </summary>
         private void PipingGroup_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
         {
-            // Marshalled like the property handler. Reset clears the whole canvas, including the
-            // main pipe, and does not redraw it.
+            // Marshalled like the property handler. Reset clears the whole canvas and redraws
+            // every group and the main pipe from the model.
             CurrDispatcher.Invoke((Action)(() =>
             {
                 switch (e.Action)
@@ -337,6 +337,20 @@ namespace VRFSelector.View
                         break;
                     case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
                         this.PipingCanvas.Children.Clear();
+                        foreach (var grp in currVmPiping.m_obInrPipingGroup)
+                        {
+                            PageCommon.AddPipingGroup(this.PipingCanvas, grp);
+                        }
+                        foreach (var grp in currVmPiping.m_obOdrPipingGroup)
+                        {
+                            PageCommon.AddPipingGroup(this.PipingCanvas, grp);
+                        }
+                        if (this.VMainPipe != null)
+                        {
+                            this.PipingCanvas.Children.Add(this.VMainPipe);
+                            this.PipingCanvas.Children.Add(this.VMainPipe.m_PipingDiameter);
+                            this.PipingCanvas.Children.Add(this.VMainPipe.m_PipingLengthAndElbow);
+                        }
                         break;
                 }
 
