@@ -162,7 +162,7 @@ namespace VRFSelector.View
             try
             {
                 // The user's Language value is used as an index into the key order of
-                // languageList; a value outside that range throws, and the catch block rethrows
+                // languageList; a value outside that range throws, and the catch block reports
                 // it.
                 var helpName = LanguageHelper.languageList.Keys.ToList()[PageConst.PreferenceUnitsModel.vmLogin.userInfo.Language];
                 switch (helpName)
@@ -182,7 +182,7 @@ namespace VRFSelector.View
             }
             catch (Exception ex)
             {
-                throw ex;
+                MessageBox.Show(LanguageHelper.GetControlLanguage(ex.Message));
             }
         }
 
