@@ -842,7 +842,7 @@ namespace VRFSelector.View.PipingCompoent
             if (m_PipeBranchYKIT.m_Pipe2.m_NextDev is BranchY)
             {
                 //如果是串联，占据二格
-                RectangleGeometry rowCol10 = new RectangleGeometry(new Rect(new Point(RowcolPoint.X + 120, 0),
+                RectangleGeometry rowCol10 = new RectangleGeometry(new Rect(new Point(RowcolPoint.X + 120, RowcolPoint.Y),
                                                         new Size(120, 210)));
                 mergeColGroup.Geometry2 = rowCol10;
 
