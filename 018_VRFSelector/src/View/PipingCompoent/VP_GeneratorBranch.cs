@@ -250,18 +250,18 @@ namespace VRFSelector.View.PipingCompoent
             Canvas.SetLeft(m_VarPipe_2, m_ActualPosition.X + m_VarPipe_2Offset.X);
             Canvas.SetTop(m_VarPipe_2, m_ActualPosition.Y + m_VarPipe_2Offset.Y);
 
-            this._PipeBranchGenerator.m_ReferPoisiton = GridHelper.GetReferPosition(m_ActualPosition);
+            this._PipeBranchGenerator.m_ReferPoisiton = GridHelper.GetReferPosition(new Point(m_ActualPosition.X - m_Offset.X, m_ActualPosition.Y - m_Offset.Y));
 
         }
 
         /// <summary>
-        /// Places the element at the raw reference point first, then aligns it, so the offset from
-        /// InitPipe is applied exactly once.
+        /// Places the element at the reference point plus the offset from InitPipe, then aligns it;
+        /// the offset is applied exactly once.
         /// </summary>
         void InitPosition()
         {
             Point _referActualPoint = GridHelper.GetActualPosition(this._PipeBranchGenerator.m_ReferPoisiton);
-            this.SetActualPosition(_referActualPoint);
+            this.SetActualPosition(new Point(_referActualPoint.X + m_Offset.X, _referActualPoint.Y + m_Offset.Y));
             Align();
         }
 
