@@ -95,8 +95,7 @@ namespace VRFSelector.View.PipingCompoent
             IDU.PropertyChanged += new PropertyChangedEventHandler(IDU_PropertyChanged);
             // Both the IDU and its design context feed the same handler, because either can change
             // m_douFailToODU.
-            IDU.m_IDU.PropertyChanged += new PropertyChangedEventHandler(m_IDU_PropertyChanged);
-            IDU.m_IDU.m_IDUDgnContext.PropertyChanged += new PropertyChangedEventHandler(m_IDU_PropertyChanged);
+            HookIDU();
 
             // Runs last because positioning reads m_UnitMarkOffsetPt and moves the unit mark and
             // label created above.
@@ -111,8 +110,9 @@ namespace VRFSelector.View.PipingCompoent
                     m_IsShowError = m_PipeIDU.m_IsShowError;
                     break;
                 case "m_IDU":
-                    // Replacing the whole IDU model rebuilds the height text; the handlers added
-                    // in the constructor stay on the old model object.
+                    // Replacing the whole IDU model moves the handlers to the new model and
+                    // rebuilds the height text.
+                    HookIDU();
                     InitctlHeightDiff();
                     break;
                 default:
@@ -125,6 +125,9 @@ namespace VRFSelector.View.PipingCompoent
             switch (e.PropertyName)
             {
                 case "m_IDUDgnContext":
+                    HookIDU();
+                    InitctlHeightDiff();
+                    break;
                 case "m_douFailToODU":
                     InitctlHeightDiff();
                     break;
@@ -153,6 +156,25 @@ namespace VRFSelector.View.PipingCompoent
         /// </summary>
         public Point m_UnitMarkOffsetPt { get; protected set; }
         private Dispatcher CurrDispatcher;
+        [NonSerialized]
+        private Action m_UnhookIDU;
+
+        private void HookIDU()
+        {
+            if (m_UnhookIDU != null)
+            {
+                m_UnhookIDU();
+            }
+            var idu = m_PipeIDU.m_IDU;
+            var ctx = idu.m_IDUDgnContext;
+            idu.PropertyChanged += new PropertyChangedEventHandler(m_IDU_PropertyChanged);
+            ctx.PropertyChanged += new PropertyChangedEventHandler(m_IDU_PropertyChanged);
+            m_UnhookIDU = delegate
+            {
+                idu.PropertyChanged -= new PropertyChangedEventHandler(m_IDU_PropertyChanged);
+                ctx.PropertyChanged -= new PropertyChangedEventHandler(m_IDU_PropertyChanged);
+            };
+        }
 
         #region 依赖属性
         public static readonly DependencyProperty IsShowErrorProperty =
