@@ -59,6 +59,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Compoent
             if (param != null)
             {
                 param.PointsArea.Changed += PointsArea_Changed;
+                PointsArea_Changed(this, EventArgs.Empty);
             }
         }
 
@@ -127,7 +128,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Compoent
         {
             LanguageHelper.GetElement(this);//加载语言
             // Labels are rebuilt after the element's language is applied.
-            UpdatePolygonData();
+            DrawingPolygon();
         }
         #endregion
     }
