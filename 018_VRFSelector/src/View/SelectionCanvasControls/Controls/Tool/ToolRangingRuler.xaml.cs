@@ -133,6 +133,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 middlePoint.MouseEnter += new MouseEventHandler(Point_Line_MouseEnter);
                 middlePoint.MouseLeave += new MouseEventHandler(Point_Line_MouseLeave);
                 middlePoint.LostMouseCapture += new MouseEventHandler(Ellipse_LostMouseCapture);
+                foreach (PipeMiddlePoint stalePoint in vm.PreviewPointList)
+                {
+                    canvas.Children.Remove(stalePoint);
+                }
+                vm.PreviewPointList.Clear();
                 vm.PreviewPointList.Add(middlePoint);
                 canvas.Children.Add(middlePoint);
                 vm.PreviewDraggedMiddlePoint = vm.PreviewPointList[0];
