@@ -66,6 +66,8 @@ namespace VRFSelector.View.UserControls
 
         private void Window_Closed_1(object sender, System.EventArgs e)
         {
+            if (progressT != null)
+                progressT.Abort();
             Box = null;
         }
 
@@ -86,7 +88,7 @@ namespace VRFSelector.View.UserControls
             // dispatcher, and the worker thread uses it to reach the progress bar.
             var dis = Dispatcher.CurrentDispatcher;
             // Loops forever, filling the bar from 1 to 100 about every 5 seconds and then starting
-            // over; it stops only through ShutDown.
+            // over; it stops when the window is closed.
             progressT = new Thread(() =>
             {
                 var i = 0;
