@@ -334,6 +334,10 @@ namespace VRFSelector.View.UserControls
                     {
                         // Unchecking empties the collection and clears the flag without reading
                         // the count text.
+                        for (int i = ODUdesign.ConnectionXRZCollection.Count; i > 0; i--)
+                        {
+                            vmodr.listSystemXRZ_Del(ODUdesign.Id.ToString(), ODUdesign.ConnectionXRZCollection[i - 1].Id);
+                        }
                         ODUdesign.ConnectionXRZCollection.Clear();
                         ODUdesign.Is_Access_XRZ = false;
                     }
