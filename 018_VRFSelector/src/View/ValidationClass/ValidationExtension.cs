@@ -157,7 +157,8 @@ namespace VRFSelector.View.ValidationClass
         /// </summary>
         public override bool IsValid(object value)
         {
-            // A null value throws here rather than failing, unlike the range attributes.
+            // A null value fails here rather than passing, unlike the unit-aware range attributes.
+            if (value == null) return false;
             string temp = value.ToString().TrimEnd();
             if (!string.IsNullOrEmpty(temp) && temp.Length <= MaxLenth)
             {
@@ -283,7 +284,8 @@ namespace VRFSelector.View.ValidationClass
     {
         public override bool IsValid(object value)
         {
-            // A null value throws here; trailing spaces are trimmed before parsing.
+            // A null value fails here; trailing spaces are trimmed before parsing.
+            if (value == null) return false;
             string temp = value.ToString().TrimEnd();
             double d = 0;
             if (double.TryParse(temp, out d))
