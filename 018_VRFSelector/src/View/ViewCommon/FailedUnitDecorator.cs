@@ -41,6 +41,13 @@ namespace VRFSelector.View.ViewCommon
         {
             // Takes the adorner out of its layer when this control leaves the tree.
             Unloaded += SelectedDecorator_Unloaded;
+            // Puts the adorner back when this control returns to the tree.
+            Loaded += FailedUnitDecorator_Loaded;
+        }
+        void FailedUnitDecorator_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (ShowDecorator)
+                ShowAdorner();
         }
         //Hides the adorner
         void HideAdorner()
@@ -137,6 +144,12 @@ namespace VRFSelector.View.ViewCommon
         public SelectedDecorator()
         {
             Unloaded += SelectedDecorator_Unloaded;
+            Loaded += SelectedDecorator_Loaded;
+        }
+        void SelectedDecorator_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (ShowDecorator)
+                ShowAdorner();
         }
         //Hides the adorner
         void HideAdorner()
