@@ -35,6 +35,7 @@ namespace VRFSelector.View
         /// </summary>
         private void GetLoadType(IDUType type)
         {
+            SenCheck.Visibility = Visibility.Visible;
             switch (type)
             {
                 case IDUType.AHUKIT:  //新风机
@@ -80,8 +81,8 @@ namespace VRFSelector.View
                     panHeating.Visibility = Visibility.Collapsed;
                     panStaticPressure.Visibility = Visibility.Visible;
                     panfreshAir.Visibility = Visibility.Visible;
-                    // For these types SenCheck is collapsed and no other case makes it visible
-                    // again, so it stays hidden if the user later switches to another series.
+                    // For these types SenCheck is collapsed; switching to another series shows it
+                    // again.
                     SenCheck.Visibility = Visibility.Collapsed;
                     AHUType.Visibility = Visibility.Collapsed;
                     break;
@@ -491,6 +492,8 @@ namespace VRFSelector.View
             {
                 win.Close();
             }
+
+            vm.CurrentSelectIndoor.PropertyChanged -= CurrentSelectIndoor_PropertyChanged;
         }
 
         /// <summary>
@@ -501,6 +504,7 @@ namespace VRFSelector.View
         private void UpdateControls(IDUType type)
         {
             var calcSetting = ProjectHelepr.GetCalcSetting();
+            SenCheck.Visibility = Visibility.Visible;
             switch (type)
             {
                 case IDUType.AHUKIT:
@@ -976,9 +980,9 @@ namespace VRFSelector.View
 
                         foreach (AHUSelectorPlatform.Model.ExportParameter exportParameter in ahuParameterСollection)
                         {
-                            // IsLastCreat is true for every parameter set when exactly one file is
-                            // chosen, and never true when several are chosen.
-                            if (path.Length == 1)
+                            // IsLastCreat is true only for the last parameter set of the last
+                            // chosen file.
+                            if (pathName == path[path.Length - 1] && ReferenceEquals(exportParameter, ahuParameterСollection[ahuParameterСollection.Count - 1]))
                                 IsLastCreat = true;
 
                             vm.AddAHUIndoorUnitCollection(Nameflag, IsLastCreat, exportParameter);
