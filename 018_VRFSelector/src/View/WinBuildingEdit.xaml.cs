@@ -181,6 +181,7 @@ namespace VRFSelector.View
                     stRoomNode.IsShowMenu = true;
                     stRoomNode.m_Height = stFloorNode.m_DefRoomHeight;
                     stRoomNode.m_RoomArea = stFloorNode.m_DefRoomArea;
+                    stRoomNode.IsLowest = stFloorNode.IsLowest;
                     newRoomPanl.DataContext = stRoomNode;
                     NewNodePandVisable();
                     newRoomPanl.Visibility = Visibility.Visible;
