@@ -131,6 +131,8 @@ namespace VRFSelector.View
             // The hit usually lands on a child element inside the item, so the code walks up to
             // the ListBoxItem. The item's content takes priority over the selected value.
             ListBoxItem hitVisual = Utils.FindVisualParent<ListBoxItem>(hitTestResult.VisualHit);
+            if (hitVisual == null)
+                return;
 
             if (hitVisual != null)
             {
@@ -249,6 +251,8 @@ namespace VRFSelector.View
                 return;
 
             ListBoxItem hitVisual = Utils.FindVisualParent<ListBoxItem>(hitTestResult.VisualHit);
+            if (hitVisual == null)
+                return;
 
             if (hitVisual != null)
             {
