@@ -260,7 +260,7 @@ namespace VRFSelector.View
                 Project project = PageConst.ProjectHelper.GetCurrProject();
                 // Produces a name like "Autosave-[ProjectName]-[yyyyMMddHHmmss].vrfx", with a
                 // 14-digit local timestamp taken when OK is pressed.
-                var savingFilename = string.Format("Autosave-[{0}]-[{1}].vrfx", project.m_ProjectContext.m_ProjectInfo.m_ProjectName, DateTime.Now.ToString("yyyyMMddHHmmss"));
+                var savingFilename = string.Format("Autosave-[{0}]-[{1}].vrfx", project?.m_ProjectContext.m_ProjectInfo.m_ProjectName, DateTime.Now.ToString("yyyyMMddHHmmss"));
                 PageConst.SavingPath = Path.Combine(vmPreference.PreferenceInfo.Views.SavePath, savingFilename);
                 // The timer is restarted so the new folder and interval take effect at once.
                 PageConst.MainPage.InitSavingTimer();
@@ -478,7 +478,7 @@ namespace VRFSelector.View
 			try
 			{
 				Project project = PageConst.ProjectHelper.GetCurrProject();
-				var savingFilename = string.Format("Autosave-[{0}]-[{1}].vrfx", project.m_ProjectContext.m_ProjectInfo.m_ProjectName, DateTime.Now.ToString("yyyyMMddHHmmss"));
+				var savingFilename = string.Format("Autosave-[{0}]-[{1}].vrfx", project?.m_ProjectContext.m_ProjectInfo.m_ProjectName, DateTime.Now.ToString("yyyyMMddHHmmss"));
 				PageConst.SavingPath = Path.Combine(vmPreference.PreferenceInfo.Views.SavePath, savingFilename);
 				PageConst.MainPage.InitSavingTimer();
 
