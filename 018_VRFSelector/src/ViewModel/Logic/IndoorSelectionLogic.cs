@@ -698,11 +698,10 @@ namespace VRFSelector.ViewModel.Logic
         /// <returns></returns>
         private string GetIndoorSeriesESP(List<BaseIDUInfo> _indoorList, SelectorType type)
         {
-            // Both bounds start at 0 and are only widened by the loop. The lower bound therefore
-            // never rises above 0, and the upper bound never drops below 0. If no unit
-            // contributes, the result is the pressure range for 0 ~ 0, not "N/A".
-            double minSP = 0;
-            double maxSP = 0;
+            // Both bounds start as NaN, are set by the first contributing value, and are then only
+            // widened by the loop. If no unit contributes, the result is "N/A".
+            double minSP = double.NaN;
+            double maxSP = double.NaN;
             if (_indoorList.Count() > 0)
             {
                 foreach (var indoorSeries in _indoorList)
@@ -744,11 +743,11 @@ namespace VRFSelector.ViewModel.Logic
                                     {
                                         CalcValue = tmpSP.CalcValue - 50 > 0 ? tmpSP.CalcValue - 50 : 0
                                     };
-                                    if (minSP > tmpSP.CalcValue)
+                                    if (double.IsNaN(minSP) || minSP > tmpSP.CalcValue)
                                     {
                                         minSP = tmpSP.CalcValue;
                                     }
-                                    if (maxSP < tmpSP2.CalcValue)
+                                    if (double.IsNaN(maxSP) || maxSP < tmpSP2.CalcValue)
                                     {
                                         maxSP = tmpSP2.CalcValue;
                                     }
@@ -761,14 +760,14 @@ namespace VRFSelector.ViewModel.Logic
                                 // Each of the four FreshAir_D static-pressure readings can widen
                                 // the range. The assignment inside the true branch gives the same
                                 // result as returning the value.
-                                minSP = minSP > idu.m_douPressureHigh_WH.CalcValue ? minSP = idu.m_douPressureHigh_WH.CalcValue : minSP;
-                                minSP = minSP > idu.m_douPressureHigh_WL.CalcValue ? minSP = idu.m_douPressureHigh_WL.CalcValue : minSP;
-                                minSP = minSP > idu.m_douPressureLow_WH.CalcValue ? minSP = idu.m_douPressureLow_WH.CalcValue : minSP;
-                                minSP = minSP > idu.m_douPressureLow_WL.CalcValue ? minSP = idu.m_douPressureLow_WL.CalcValue : minSP;
-                                maxSP = maxSP < idu.m_douPressureHigh_WH.CalcValue ? maxSP = idu.m_douPressureHigh_WH.CalcValue : maxSP;
-                                maxSP = maxSP < idu.m_douPressureHigh_WL.CalcValue ? maxSP = idu.m_douPressureHigh_WL.CalcValue : maxSP;
-                                maxSP = maxSP < idu.m_douPressureLow_WH.CalcValue ? maxSP = idu.m_douPressureLow_WH.CalcValue : maxSP;
-                                maxSP = maxSP < idu.m_douPressureLow_WL.CalcValue ? maxSP = idu.m_douPressureLow_WL.CalcValue : maxSP;
+                                minSP = double.IsNaN(minSP) || minSP > idu.m_douPressureHigh_WH.CalcValue ? minSP = idu.m_douPressureHigh_WH.CalcValue : minSP;
+                                minSP = double.IsNaN(minSP) || minSP > idu.m_douPressureHigh_WL.CalcValue ? minSP = idu.m_douPressureHigh_WL.CalcValue : minSP;
+                                minSP = double.IsNaN(minSP) || minSP > idu.m_douPressureLow_WH.CalcValue ? minSP = idu.m_douPressureLow_WH.CalcValue : minSP;
+                                minSP = double.IsNaN(minSP) || minSP > idu.m_douPressureLow_WL.CalcValue ? minSP = idu.m_douPressureLow_WL.CalcValue : minSP;
+                                maxSP = double.IsNaN(maxSP) || maxSP < idu.m_douPressureHigh_WH.CalcValue ? maxSP = idu.m_douPressureHigh_WH.CalcValue : maxSP;
+                                maxSP = double.IsNaN(maxSP) || maxSP < idu.m_douPressureHigh_WL.CalcValue ? maxSP = idu.m_douPressureHigh_WL.CalcValue : maxSP;
+                                maxSP = double.IsNaN(maxSP) || maxSP < idu.m_douPressureLow_WH.CalcValue ? maxSP = idu.m_douPressureLow_WH.CalcValue : maxSP;
+                                maxSP = double.IsNaN(maxSP) || maxSP < idu.m_douPressureLow_WL.CalcValue ? maxSP = idu.m_douPressureLow_WL.CalcValue : maxSP;
                                 break;
                             }
                         case IDUType.Duct:
@@ -807,11 +806,11 @@ namespace VRFSelector.ViewModel.Logic
                                 {
                                     CalcValue = (tmpSP.CalcValue - 20 > 0 ? tmpSP.CalcValue - 20 : 0)
                                 };
-                                if (minSP > tmpSP.CalcValue)
+                                if (double.IsNaN(minSP) || minSP > tmpSP.CalcValue)
                                 {
                                     minSP = tmpSP.CalcValue;
                                 }
-                                if (maxSP < tmpSP2.CalcValue)
+                                if (double.IsNaN(maxSP) || maxSP < tmpSP2.CalcValue)
                                 {
                                     maxSP = tmpSP2.CalcValue;
                                 }
