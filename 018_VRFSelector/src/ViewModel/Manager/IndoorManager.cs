@@ -31,10 +31,14 @@ namespace VRFSelector.ViewModel.Manager
                 if (item.IndoorModel==null || item.IndoorModel.IduSeries==null)
                 {
                     ExceptionModels.Add(item);
-                    // If the first unit in the list has no model or series, models is still empty
-                    // here and Last() throws InvalidOperationException. Each clone is appended to
+                    // If no earlier unit has a model and series, the unit is left as it is and is
+                    // only reported. Each clone is appended to
                     // models, so several faulty units in a row all copy the same earlier model.
-                    item.IndoorModel = models.Last().IndoorModel.CloneObject();
+                    var lastValid = models.LastOrDefault(p => p.IndoorModel != null && p.IndoorModel.IduSeries != null);
+                    if (lastValid != null)
+                    {
+                        item.IndoorModel = lastValid.IndoorModel.CloneObject();
+                    }
                     models.Add(item);
                 }
                 else
