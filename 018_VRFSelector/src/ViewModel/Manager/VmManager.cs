@@ -77,9 +77,12 @@ namespace VRFSelector.ViewModel.Manager
             switch (e.PropertyName)
             {
                 case "m_ProjectSystem":
-                    // The event is raised without a null check, so a change to m_ProjectSystem
-                    // throws if nothing has subscribed.
-                    this.UpdateVmHandlerEvent("VmOutdoor");
+                    // The event is raised only when something has subscribed to it.
+                    UpdateVmHandler handler = this.UpdateVmHandlerEvent;
+                    if (handler != null)
+                    {
+                        handler("VmOutdoor");
+                    }
                     break;
             }
         }
