@@ -426,9 +426,8 @@ namespace VRFSelector.ViewModel.Model.DrawingModel
                                                             colorCustomer.Color1.G,
                                                             colorCustomer.Color1.B);
 
-                        // This branch stores colorCustomer.ColorType, whereas the other branches
-                        // store the colorType argument.
-                        return new ColorMannagementModel(colorCustomer.ColorType, default_, colorCustomer.Thickness, colorCustomer.Size, colorCustomer.Opcity, color1);
+                        // Like the other branches, this branch stores the colorType argument.
+                        return new ColorMannagementModel(colorType, default_, colorCustomer.Thickness, colorCustomer.Size, colorCustomer.Opcity, color1);
                     }
             }
         }
