@@ -348,6 +348,7 @@ namespace VRFSelector.ViewModel.Model
             result.SensibleIsVisible = this.SensibleIsVisible;
             result.AhuType = this.AhuType;
             result.IsImport = this.IsImport;
+            result.WindLevelind = this.WindLevelind;
             result.OutdoorType = this.OutdoorType;
             result.Power = this.Power;
             result.IndoorType = this.IndoorType;
