@@ -219,6 +219,7 @@ namespace VRFSelector.ViewModel.Model.OutdoorModel
             cloneModel.DifferentRatioHeating = this.DifferentRatioHeating;
             cloneModel.DifferentRatioSenible = this.DifferentRatioSenible; 
             cloneModel.MaxIduConnections = this.MaxIduConnections;
+            cloneModel.StaticPresureRange = this.StaticPresureRange;
 
             return cloneModel;
         }
