@@ -277,7 +277,7 @@ namespace VRFSelector.ViewModel.Model.PipingModel
         public void SetMainPipeBlockValve()
         {
             VP_MainPipe VP_MainPipe = _VP_Pipe as VP_MainPipe;
-            if (VP_MainPipe != null)
+            if (VP_MainPipe != null && this.m_BlockValveSelected != null)
             {
                 if (this.m_BlockValveSelected.m_BlockValve != null)
                 {
