@@ -45,8 +45,8 @@ namespace VRFSelector.ViewModel.Model.PipingModel
                 IsVisible = Visibility.Collapsed;
             }
 
-            // Only whole replacement of the indoor model is observed; the finer handlers below are
-            // not subscribed in this class.
+            // Whole replacement of the indoor model is observed here; the indoor model and its
+            // design context are observed through HookIDU, called from InitIDU.
             IDU.PropertyChanged += IDU_PropertyChanged;
 
             InitIDU(IDU);
@@ -314,12 +314,34 @@ namespace VRFSelector.ViewModel.Model.PipingModel
 
         #endregion
 
+        private INotifyPropertyChanged m_HookedIDU;
+        private INotifyPropertyChanged m_HookedDgnCtx;
+
+        private void HookIDU(P_IDU IDU)
+        {
+            var idu = (object)IDU.m_IDU as INotifyPropertyChanged;
+            if (!ReferenceEquals(idu, m_HookedIDU))
+            {
+                if (m_HookedIDU != null) PropertyChangedEventManager.RemoveHandler(m_HookedIDU, m_IDU_PropertyChanged, string.Empty);
+                m_HookedIDU = idu;
+                if (idu != null) PropertyChangedEventManager.AddHandler(idu, m_IDU_PropertyChanged, string.Empty);
+            }
+            var ctx = (IDU.m_IDU == null ? null : (object)IDU.m_IDU.m_IDUDgnContext) as INotifyPropertyChanged;
+            if (!ReferenceEquals(ctx, m_HookedDgnCtx))
+            {
+                if (m_HookedDgnCtx != null) PropertyChangedEventManager.RemoveHandler(m_HookedDgnCtx, m_IDUDgnContext_PropertyChanged, string.Empty);
+                m_HookedDgnCtx = ctx;
+                if (ctx != null) PropertyChangedEventManager.AddHandler(ctx, m_IDUDgnContext_PropertyChanged, string.Empty);
+            }
+        }
+
         /// <summary>
         /// 设置图框内的数据
         /// </summary>
         /// <param name="IDU"></param>
         private void InitIDU(P_IDU IDU)
         {
+            HookIDU(IDU);
             // With no indoor info selected the previous label text is kept.
             if (IDU.m_IDU.m_IDUInfo != null)
             {
