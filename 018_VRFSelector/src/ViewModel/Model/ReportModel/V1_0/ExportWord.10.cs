@@ -15,7 +15,6 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // pipe and accessory lists used in the first subsection.
             SysProposal sysProposal = reportSys.m_SysProposal;
 
-            Paragraph paragraph = document.InsertParagraph();
             // index numbers the subsections and only goes up after an enabled subsection is
             // written, so the numbers stay in sequence. If subsection 3.1 is turned off, the
             // subsystem table becomes "<title>.1".
@@ -23,11 +22,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             // Joining a string with a char adds a space. For example, title "3" and index 1 give
             // "3.1 " followed by the localized heading.
             string paragraphtext = title + "." + index + ' ' + LanguageHelper.GetControlLanguage("R0052");
-            SetTitleStyle(paragraph, "Heading3", paragraphtext, _strFontFamily, 14, _colorSmallTitle);
-            document.InsertParagraph();
 
             if (chapterSeting.Chapter.Uchapter3_1)
             {
+                Paragraph paragraph = document.InsertParagraph();
+                SetTitleStyle(paragraph, "Heading3", paragraphtext, _strFontFamily, 14, _colorSmallTitle);
+                document.InsertParagraph();
                 // tableindex numbers only the tables that are enabled in this subsection. If the
                 // unit table is turned off, the pipe table becomes "1.".
                 var tableindex = 1;
@@ -211,8 +211,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     TableMergeCells(table, 4, 1, 4);
                     TableMergeCells(table, _iFontSizeTxt, 0, 1);
                     TableMergeCells(table, _iFontSizeTxt, 1, 2);
-                    TableMergeCells(table, _iFontSizeTxt, 0, 1);
-                    TableMergeCells(table, _iFontSizeTxt, 1, 2);
+                    TableMergeCells(table, _iFontSizeFourSmall, 0, 1);
+                    TableMergeCells(table, _iFontSizeFourSmall, 1, 2);
+                    TableMergeCells(table, _iFontSizeFour, 0, 1);
+                    TableMergeCells(table, _iFontSizeFour, 1, 2);
 
                     //单位
                     var energyunit = VRFCommon.Units.Enum.EnergyUnit.kW;
