@@ -45,6 +45,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // In the UMatch layout, rows 3 and 4 share one vertical cell in column 0 for the
                 // height-difference label written at row 3.
                 table.MergeCellsInColumn(0, 3, 4);
+                TableMergeCells(table, 2, 0, 1);
             }
             else
             {
