@@ -555,6 +555,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         /// <param name="PathFileName"></param>
         public static void ExprotParameterTable(ReportParametersLogic parametersLogic, List<ModelUnits> IndoorUnitsList,List<ModelUnits> outdoorUnitList, string PathFileName)
         {
+            bool saved = false;
             try
             {
                 // The document must already exist at PathFileName; tables are appended to it and
@@ -568,6 +569,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     ExprotIDUParameter(parametersLogic, document, IndoorUnitsList);
                     #endregion
                     document.Save();
+                    saved = true;
                     document.Dispose();
                 }
                 //打开文件
@@ -576,12 +578,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
             catch (Exception)
             {
-                // Any failure is swallowed unless the path is null or empty, in which case a
-                // message key is thrown for the caller to translate.
+                // A null or empty path throws a message key for the caller to translate; any
+                // other failure before the document is saved is passed on to the caller. A failure
+                // to open the saved file is ignored.
                 if (string.IsNullOrEmpty(PathFileName))
                 {
                     throw new Exception("W12136");
                 }
+                if (!saved)
+                    throw;
             }
         }
         /// <summary>
