@@ -209,9 +209,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // Closes the last table when the list ends partway through a group of four.
                     // The flag stops a second merge when that last unit has just filled a table at
                     // the step above.
-                    if (idus[idus.Count - 1] == item && !bInsertNewtable)
+                    if (idus.FindLast(u => u.m_SelectorType != SelectorType.Umatch && u.m_SelectorType != SelectorType.RoofTop) == item && !bInsertNewtable)
                     {
-                        InitTableMerge(iduTable, idus[idus.Count - 1].m_interfaceTypes, IsMetric);
+                        InitTableMerge(iduTable, item.m_interfaceTypes, IsMetric);
                     }
                 }
 
