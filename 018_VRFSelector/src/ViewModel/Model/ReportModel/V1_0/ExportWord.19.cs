@@ -184,16 +184,16 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             foreach (string item2 in items42)
                             {
                                 string tilfen1 = "~";
-                                // The separator is dropped when the value equals the last element
-                                // by text, not by position. So for "50~50" both ends match and
-                                // neither gets a "~", and the two numbers run together.
+                                // The "~" is replaced when the value equals the last element by
+                                // text, not by position. So for "50~50" both ends match and
+                                // neither gets a "~".
                                 if (item2 == items42[items42.Count() - 1])
                                 {
-                                    tilfen1 = string.Empty;
+                                    tilfen1 = item == splits[splits.Count() - 1] ? string.Empty : "/";
                                 }
-                                // Inside a range the "~" after the last end is dropped, but no "/"
-                                // is added after the range, so a range followed by another segment
-                                // runs straight into it.
+                                // Inside a range the "~" after the last end is replaced by the "/"
+                                // before the next segment, or dropped when the range is the last
+                                // segment.
                                 MetricToImperial(item2, ref Pressure_I, tilfen1);
                             }
                         }
@@ -211,10 +211,18 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                 }
             }
+            else if (StaticPressure.Contains("~") || StaticPressure.Contains("～") || StaticPressure.Contains("-"))
+            {
+                string[] ends = PressureRangeSplite(StaticPressure);
+                for (int i = 0; i < ends.Length; i++)
+                {
+                    MetricToImperial(ends[i], ref Pressure_I, i < ends.Length - 1 ? "~" : string.Empty);
+                }
+            }
             else
             {
-                // A value with no "/" is converted as one number, even if it holds a range. Its
-                // text then fails to parse and comes out as the value of 0.
+                // A value with no "/" and no range mark is converted as one number. Text that
+                // fails to parse comes out as the value of 0.
                 MetricToImperial(StaticPressure, ref Pressure_I, "");
 
             }
