@@ -282,16 +282,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 // the first end, and a repeated last item drops its "/" earlier.
                                 if (subitem == Range[Range.Count() - 1])
                                 {
-                                    flag = string.Empty;
+                                    flag = item == array[array.Count() - 1] ? string.Empty : slash;
                                 }
                                 MetricToImperial(subitem, ref Pressure_I, flag);
                             }
                         }
                         else
                         {
-                            // After a range item the trailing "/" is never appended, because the
-                            // range loop ends with an empty separator. So "50~100/150" loses the
-                            // slash before 150.
+                            // The last item gets no trailing separator. A range item appends "/"
+                            // after its last end unless it is the last item itself.
                             if (item == array[array.Count() - 1])
                             {
                                 flag = string.Empty;
@@ -299,6 +298,14 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                             MetricToImperial(item, ref Pressure_I, flag);
                         }
                     }
+                }
+            }
+            else if (StaticPressure.Contains("~") || StaticPressure.Contains("～") || StaticPressure.Contains("-"))
+            {
+                string[] Range = PressureRangeSplite(StaticPressure);
+                for (int i = 0; i < Range.Length; i++)
+                {
+                    MetricToImperial(Range[i], ref Pressure_I, i < Range.Length - 1 ? "~" : string.Empty);
                 }
             }
             else
