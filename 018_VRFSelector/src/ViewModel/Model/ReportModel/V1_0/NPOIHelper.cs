@@ -56,7 +56,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     TemplatePath = AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_PU.xls";
                     break;
                 case "西班牙语":
-                    TemplatePath = AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_FR.xls";
+                    TemplatePath = AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_SP.xls";
                     break;
                 default:
                     TemplatePath = AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_EN.xls";
