@@ -351,7 +351,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
             // EER is capacity divided by input power; it is computed only when the input is a real
             // non-zero value, so the division can never be by zero. Example: 50 / 12.5 = 4.0000.
-            if (details.m_ActlPIC == "0" || details.m_ActlPIC == "NaN" || details.m_ActlPIC == "非数字")
+            if (details.m_ActlPIC == "0" || details.m_ActlPIC == "NaN" || details.m_ActlPIC == "非数字" || details.m_ActlPIC == "0.0000")
             {
                 details.m_ActlPIC = "/";
                 details.EER = "/";
@@ -362,7 +362,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
             // COP follows the same rule in heating, e.g. 56 / 14 = 4.0000; otherwise it is shown
             // as "/".
-            if (details.m_ActlPIH == "0" || details.m_ActlPIH == "NaN" || details.m_ActlPIH == "非数字")
+            if (details.m_ActlPIH == "0" || details.m_ActlPIH == "NaN" || details.m_ActlPIH == "非数字" || details.m_ActlPIH == "0.0000")
             {
                 details.m_ActlPIH = "/";
                 details.COP = "/";
