@@ -353,9 +353,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 idrElectricCollocate.m_Wiresectioncores = "/";
             }
 
-            // The PI lookup uses the whole combined AHU model from the unit, not the split part
-            // model, so every row built from one AHU carries the same PI values.
-            string[] strPI = dbIDUSeriesHelper.GetIDUPI(metric_bool, idu.m_IDUInfo.m_strModel).Split('|');
+            // The PI lookup uses the split part model, so each row built from one AHU carries
+            // the PI values of its own part.
+            string[] strPI = dbIDUSeriesHelper.GetIDUPI(metric_bool, Model).Split('|');
             if (strPI[0] == "/" && strPI[1] == "/")
             {
                 idrElectricCollocate.m_PIC = strPI[3];
