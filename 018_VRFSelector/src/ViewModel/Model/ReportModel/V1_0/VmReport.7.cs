@@ -57,11 +57,17 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 System.Windows.Controls.Canvas objCanvas = InitPipingCanvas(vmPiping);
                 // 96 dpi gives one pixel per WPF device-independent unit, so the image has the
                 // canvas's own size.
-                PageCommon.SaveCanvasToImage(objCanvas, 96, strGuidPath);
-                // Clearing the children detaches the shared piping elements from this canvas so
-                // they can be placed on another panel later. Without this, the next add of the
-                // same element would throw.
-                objCanvas.Children.RemoveRange(0, objCanvas.Children.Count);
+                try
+                {
+                    PageCommon.SaveCanvasToImage(objCanvas, 96, strGuidPath);
+                }
+                finally
+                {
+                    // Clearing the children detaches the shared piping elements from this canvas so
+                    // they can be placed on another panel later. Without this, the next add of the
+                    // same element would throw.
+                    objCanvas.Children.RemoveRange(0, objCanvas.Children.Count);
+                }
                 objCanvas = null;
             }
             catch (Exception ex)
