@@ -83,8 +83,10 @@ namespace VALVAFEN.CAD2024
             {
                 try
                 {
-                    // Runs at most once; the empty catch also absorbs a null _application.
-                    _application.Quit();
+                    // Runs at most once and releases only the connection; the attached AutoCAD
+                    // stays open. The empty catch also absorbs a null _application.
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch { }
             }
