@@ -90,10 +90,10 @@ namespace VALVAFEN.CAD2019
             {
                 try
                 {
-                    // Quitting closes the whole AutoCAD session this connector attached to, not
-                    // just this connection. Errors are swallowed, including when _application is
-                    // null.
-                    _application.Quit();
+                    // Releases only this connection; the AutoCAD session it attached to stays
+                    // open. Errors are swallowed, including when _application is null.
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch { }
             }
