@@ -84,9 +84,10 @@ namespace VALVAFEN.CAD2024LT
             {
                 try
                 {
-                    // Quit closes the running application itself, not just this reference; any
+                    // Releases only this reference; the running application stays open. Any
                     // failure, including a null _application, is swallowed.
-                    _application.Quit();
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch
                 { }
