@@ -83,9 +83,10 @@ namespace VALVAFEN.CAD2020
             {
                 try
                 {
-                    // Quit closes the attached AutoCAD session itself; any error is swallowed so
-                    // disposal does not throw.
-                    this._application.Quit();
+                    // Releases only the connection; the attached AutoCAD session stays open. Any
+                    // error is swallowed so disposal does not throw.
+                    Marshal.ReleaseComObject(this._application);
+                    this._application = null;
                 }
                 catch
                 {
