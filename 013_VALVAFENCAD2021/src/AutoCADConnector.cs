@@ -101,7 +101,7 @@ namespace VALVAFEN.CAD2021
         }
 
         /// <summary>
-        /// Cierra la aplicación de AutoCAD conectada
+        /// Libera la conexión con AutoCAD; la aplicación sigue abierta
         /// </summary>
         /// <param name="disposing">true si se llama desde Dispose</param>
         protected virtual void Dispose(bool disposing)
@@ -110,9 +110,10 @@ namespace VALVAFEN.CAD2021
             {
                 try
                 {
-                    // This closes the whole running application, not just this reference. Any
+                    // This releases only this reference; the running application stays open. Any
                     // failure is swallowed, including when nothing was attached.
-                    _application.Quit();
+                    Marshal.ReleaseComObject(_application);
+                    _application = null;
                 }
                 catch { }
             }
