@@ -82,9 +82,9 @@ namespace VALVAFEN.CAD2018
         {
             if (!this._disposed)
             {
-                // Quit closes the whole attached CAD session. Any failure, including having no
-                // application, is ignored.
-                try { _application.Quit(); }
+                // Releases only the connection; the attached CAD session stays open. Any failure,
+                // including having no application, is ignored.
+                try { Marshal.ReleaseComObject(_application); _application = null; }
                 catch { }
             }
             _disposed = true;
