@@ -94,8 +94,9 @@ namespace VALVAFEN.CAD2017
             // completes.
             try
             {
-                // Quits AutoCAD; this closes all instances of AutoCAD currently running.
-                _application.Quit();
+                // Releases only the connection; the running AutoCAD stays open.
+                Marshal.ReleaseComObject(_application);
+                _application = null;
             }
             catch
             {
