@@ -1,7 +1,7 @@
 namespace VRFSelectionCanvas.Enum
 {
     /// <summary>
-    /// 点状态（IsFree 必须为 0：PointModel(double,double,status) 不设置状态）
+    /// 点状态（IsFree 必须为 0：PointModel(DeviceVm, PointPosition) 不设置状态）
     /// </summary>
     public enum PointStatus
     {
