@@ -367,11 +367,11 @@ namespace VRFModel.IndoorUnit
             aHUKIT.m_douPI = this.m_douPI.Copy();
             aHUKIT.m_douCapa_C = this.m_douCapa_C.Copy();
             aHUKIT.m_douCapa_H = this.m_douCapa_H.Copy();
-            // Actual values are carried over as they are, so the copy matches the source without a
-            // recalculation.
-            aHUKIT.m_douActual_C = this.m_douActual_C.Copy();
-            aHUKIT.m_douActual_H = this.m_douActual_H.Copy();
-            aHUKIT.m_douActual_S = this.m_douActual_S.Copy();
+            // Actual values are carried over unscaled from the transit values, so the copy matches
+            // the source without a recalculation once its copied amendment is applied on read.
+            aHUKIT.m_douActual_C = this.m_douActual_C_Transit.Copy();
+            aHUKIT.m_douActual_H = this.m_douActual_H_Transit.Copy();
+            aHUKIT.m_douActual_S = this.m_douActual_S_Transit.Copy();
 
             aHUKIT.m_douCoeff_m_C = this.m_douCoeff_m_C;
             aHUKIT.m_douCoeff_b_C = this.m_douCoeff_b_C;
