@@ -115,11 +115,11 @@ namespace VRFModel.IndoorUnit
             l_idu.m_douPI = this.m_douPI.Copy();
             l_idu.m_douCapa_C = this.m_douCapa_C.Copy();
             l_idu.m_douCapa_H = this.m_douCapa_H.Copy();
-            // Read through the amendment-scaling getters, as in the base Copy, so the cloned
-            // actual capacities are the scaled values.
-            l_idu.m_douActual_C = this.m_douActual_C.Copy();
-            l_idu.m_douActual_H = this.m_douActual_H.Copy();
-            l_idu.m_douActual_S = this.m_douActual_S.Copy();
+            // Taken unscaled from the transit values, as the base Copy takes its backing fields,
+            // so the clone applies its copied amendment once on read.
+            l_idu.m_douActual_C = this.m_douActual_C_Transit.Copy();
+            l_idu.m_douActual_H = this.m_douActual_H_Transit.Copy();
+            l_idu.m_douActual_S = this.m_douActual_S_Transit.Copy();
             l_idu.m_douCoeff_m_C = this.m_douCoeff_m_C;
             l_idu.m_douCoeff_b_C = this.m_douCoeff_b_C;
             l_idu.m_douCoeff_m_H = this.m_douCoeff_m_H;
