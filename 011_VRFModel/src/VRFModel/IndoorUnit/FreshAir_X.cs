@@ -106,9 +106,11 @@ namespace VRFModel.IndoorUnit
             newObj.m_douPI = m_douPI.Copy();
             newObj.m_douCapa_C = m_douCapa_C.Copy();
             newObj.m_douCapa_H = m_douCapa_H.Copy();
-            newObj.m_douActual_C = m_douActual_C.Copy();
-            newObj.m_douActual_H = m_douActual_H.Copy();
-            newObj.m_douActual_S = m_douActual_S.Copy();
+            // The transit values hold the actual capacities unscaled, so the copied amendment
+            // scales them once on read.
+            newObj.m_douActual_C = m_douActual_C_Transit.Copy();
+            newObj.m_douActual_H = m_douActual_H_Transit.Copy();
+            newObj.m_douActual_S = m_douActual_S_Transit.Copy();
             newObj.m_douCoeff_m_C = m_douCoeff_m_C;
             newObj.m_douCoeff_b_C = m_douCoeff_b_C;
             newObj.m_douCoeff_m_H = m_douCoeff_m_H;
