@@ -52,9 +52,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(Double.NaN, UnitType);
                 isSave = false;
-                // A parse failure throws instead of returning false, so the false return value is
-                // never actually reached.
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
 
             return isSave;
