@@ -52,8 +52,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(Double.NaN, UnitType);
                 isSave = false;
-                // Failure throws rather than returning false.
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
 
             return isSave;
