@@ -26,8 +26,7 @@ namespace VRFCommon.Units
             set { SetValue(value, TemperatureUnit.C); }
         }
         /// <summary>
-        /// Despite the Try prefix, a failed parse throws after setting NaN; the false return is
-        /// never reached, so callers only ever see true or an exception.
+        /// A failed parse sets NaN and returns false.
         /// </summary>
         public static bool TryParse(string obj, TemperatureUnit UnitType, out Temperature result)
         {
@@ -42,7 +41,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(double.NaN, UnitType);
                 IsSuccessed = false;
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
             return IsSuccessed;
         }
