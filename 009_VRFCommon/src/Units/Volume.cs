@@ -29,8 +29,7 @@ namespace VRFCommon.Units
             set { SetValue(value, VolumeUnit.L); }
         }
         /// <summary>
-        /// A failed parse throws after setting NaN; false is never returned. The message names
-        /// Capacity, not Volume.
+        /// A failed parse sets NaN and returns false.
         /// </summary>
         public static bool TryParse(string obj, VolumeUnit UnitType, out Volume result)
         {
@@ -45,7 +44,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(double.NaN, UnitType);
                 IsSuccessed = false;
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
             return IsSuccessed;
         }
