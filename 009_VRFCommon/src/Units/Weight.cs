@@ -26,8 +26,7 @@ namespace VRFCommon.Units
             set { SetValue(value, WeightUnit.kg); }
         }
         /// <summary>
-        /// A failed parse throws after setting NaN; false is never returned. The message names
-        /// Capacity, not Weight.
+        /// A failed parse sets NaN and returns false.
         /// </summary>
         public static bool TryParse(string obj, WeightUnit UnitType, out Weight result)
         {
@@ -42,7 +41,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(double.NaN, UnitType);
                 IsSuccessed = false;
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
             return IsSuccessed;
         }
