@@ -28,8 +28,7 @@ namespace VRFCommon.Units
             set { SetValue(value, WindVolUnit.m3h); }
         }
         /// <summary>
-        /// A failed parse throws after setting NaN; false is never returned. The message names
-        /// Capacity, not WindVol.
+        /// A failed parse sets NaN and returns false.
         /// </summary>
         public static bool TryParse(string obj, WindVolUnit UnitType, out WindVol result)
         {
@@ -44,7 +43,6 @@ namespace VRFCommon.Units
             {
                 result.SetValue(double.NaN, UnitType);
                 IsSuccessed = false;
-                throw new NotImplementedException("字符串转成Capacity失败：" + UnitType.ToString());
             }
             return IsSuccessed;
         }
