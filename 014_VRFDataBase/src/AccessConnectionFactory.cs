@@ -45,9 +45,15 @@ namespace VRFDataBase
             // 阻塞等待直到获取到许可
             _semaphore.Wait();
 
-            // A free semaphore slot is meant to imply a queued connection; if the queue is empty,
-            // conn is null and null is returned.
+            // A free semaphore slot is meant to imply a queued connection; once CloseAll has
+            // emptied the queue, a new connection is opened in its place under the permit taken.
             _pool.TryDequeue(out var conn);
+            if (conn == null)
+            {
+                conn = new OleDbConnection(_connectionString);
+                try { conn.Open(); }
+                catch { conn.Dispose(); _semaphore.Release(); throw; }
+            }
             if (conn != null && conn.State != ConnectionState.Open)
             {
                 try { conn.Close(); } catch { }
@@ -64,7 +70,8 @@ namespace VRFDataBase
             // The connection is not checked against this pool, so returning one twice or returning
             // a foreign one inflates the pool and the semaphore count.
             _pool.Enqueue(conn);
-            _semaphore.Release();
+            try { _semaphore.Release(); }
+            catch (SemaphoreFullException) { }
         }
 
         public void CloseAll()
