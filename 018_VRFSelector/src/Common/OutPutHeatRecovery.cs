@@ -2586,7 +2586,7 @@ namespace VRFSelector.Common
                 // and no central controller line.
                 if (tempWringSys.m_ModeCvert.Count > 0)
                 {
-                    Point tempAnchorPoint = new Point() { X = 0, Y = 0 };
+                    Point tempAnchorPoint = new Point() { X = tempPointStartPoint.X, Y = tempPointStartPoint.Y };
 
                     tempAnchorPoint.X += 400;
                     tempAnchorPoint.Y -= 50;
