@@ -210,22 +210,29 @@ namespace VRFSelector.View
 
         private void BtnHelp_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            // The stored Language value is an index into the keys of languageList. That key order
-            // must therefore match the order in which languages are stored.
-            string lan = LanguageHelper.languageList.Keys.ToList()[PageConst.PreferenceUnitsModel.vmLogin.userInfo.Language];
-            switch (lan)
+            try
             {
-                case "English":
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\VRFSelectorHelp-en.pdf");
-                    break;
-                case "中文":
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\VRFSelectorHelp-ch.pdf");
-                    break;
-                default:
-                    // Languages other than English and Chinese need a PDF named exactly after
-                    // their key, for example a key "Français" maps to "Français.pdf".
-                    Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\" + lan + ".pdf");
-                    break;
+                // The stored Language value is an index into the keys of languageList. That key order
+                // must therefore match the order in which languages are stored.
+                string lan = LanguageHelper.languageList.Keys.ToList()[PageConst.PreferenceUnitsModel.vmLogin.userInfo.Language];
+                switch (lan)
+                {
+                    case "English":
+                        Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\VRFSelectorHelp-en.pdf");
+                        break;
+                    case "中文":
+                        Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\VRFSelectorHelp-ch.pdf");
+                        break;
+                    default:
+                        // Languages other than English and Chinese need a PDF named exactly after
+                        // their key, for example a key "Français" maps to "Français.pdf".
+                        Process.Start(AppDomain.CurrentDomain.BaseDirectory + @"Resourse\HelpDoc\" + lan + ".pdf");
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(LanguageHelper.GetControlLanguage(ex.Message));
             }
         }
 
