@@ -203,6 +203,12 @@ namespace VRFSelector.SelectionCanvasControls
                         }
                         // 机型
                         tempOutdoorBaseInfo.OutdoorTypeCollection = vmOutdoor.GetOutdoorType(tempOutdoorBaseInfo.m_RefrigerantType, true);
+                        if (tempOutdoorBaseInfo.OutdoorTypeCollection.Count() == 0)
+                        {
+                            MessageBox.Show(LanguageHelper.GetControlLanguage("W20028"));
+                            vmCanvas.m_MouseOperationStatus = MouseOperationStatus.Free;
+                            break;
+                        }
                         tempOutdoorBaseInfo.OutdoorType =
                             tempOutdoorBaseInfo.OutdoorTypeCollection[0];
 
