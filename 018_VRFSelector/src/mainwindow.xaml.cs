@@ -1578,7 +1578,7 @@ namespace VRFSelector
             try
             {
                 // An index outside the key list throws ArgumentOutOfRangeException, which the
-                // catch block rethrows.
+                // catch block reports.
                 string Language = LanguageHelper.languageList.Keys.ToList()[PageConst.PreferenceUnitsModel.vmLogin.userInfo.Language];
                 switch (Language)
                 {
@@ -1597,7 +1597,7 @@ namespace VRFSelector
             }
             catch (Exception exe)
             {
-                throw exe;
+                MessageBox.Show(LanguageHelper.GetControlLanguage(exe.Message));
             }
         }
 
