@@ -154,7 +154,7 @@ namespace fennoVex
             gettrpicture(workbook, sheettr, path1);
             // The file is opened only after every sheet is built. An exception in any builder
             // leaves no file behind, and the workbook is written in one piece.
-            using (FileStream fs = File.OpenWrite((string)path))
+            using (FileStream fs = File.Create((string)path))
             {
                 workbook.Write(fs);
             }
