@@ -97,7 +97,7 @@ namespace fennoVex
                 // Nothing reaches the disk until every builder above has finished. An exception in
                 // any sheet, such as a missing image or a model with no database row, leaves no
                 // file at all.
-                using (FileStream fs = (System.IO.File.OpenWrite(filePath.ToString())))
+                using (FileStream fs = (System.IO.File.Create(filePath.ToString())))
                 {
                     wb.Write(fs);
                 }
