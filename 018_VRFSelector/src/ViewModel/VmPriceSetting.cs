@@ -480,13 +480,13 @@ namespace VRFSelector.ViewModel
                                     iRow = sheetAt.GetRow(i);
                                     // The first row with no cells ends this sheet, even if later
                                     // rows hold data.
-                                    if (iRow.Cells.Count == 0)
+                                    if (iRow == null || iRow.Cells.Count == 0)
                                     {
                                         break;
                                     }
                                     // A row with any of the six columns blank is skipped rather
                                     // than imported with partial data.
-                                    if (string.IsNullOrEmpty(iRow.GetCell(0).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(1).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(2).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(3).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(4).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(5).ToString().Trim()))
+                                    if (iRow.GetCell(0) == null || iRow.GetCell(1) == null || iRow.GetCell(2) == null || iRow.GetCell(3) == null || iRow.GetCell(4) == null || iRow.GetCell(5) == null || string.IsNullOrEmpty(iRow.GetCell(0).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(1).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(2).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(3).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(4).ToString().Trim()) || string.IsNullOrEmpty(iRow.GetCell(5).ToString().Trim()))
                                     {
                                         continue;
                                     }
