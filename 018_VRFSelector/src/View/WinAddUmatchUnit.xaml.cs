@@ -469,6 +469,10 @@ namespace VRFSelector.View
                 win.Close();
             }
             ProjectHelper.GetCurrProject().m_ProjectContext.m_isEdit = false;
+
+            vm.CurrentSelectIndoor.PropertyChanged -= UmatchBaseInfoModel_PropertyChanged;
+            vmOdr.CurrentOutdoorDesign.CoolingDesignCondition.PropertyChanged -= DesignContext_PropertyChanged;
+            vmOdr.CurrentOutdoorDesign.HeatingDesignCondition.PropertyChanged -= DesignContext_PropertyChanged;
         }
         #endregion
 
