@@ -591,6 +591,7 @@ namespace VRFSelector.View
                 roomNode.IsShowMenu = true;
                 roomNode.m_Height = floorNode.m_DefRoomHeight;
                 roomNode.m_RoomArea = floorNode.m_DefRoomArea;
+                roomNode.IsLowest = floorNode.IsLowest;
                 newRoomPanl.DataContext = roomNode;
                 NewNodePandVisable();
                 newRoomPanl.Visibility = Visibility.Visible;
