@@ -137,6 +137,11 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
                 // Only this drawing circle gets LostMouseCapture, so losing capture while drawing
                 // commits the end point.
                 ep.LostMouseCapture += Ellipse_LostMouseCapture;
+                foreach (PipeMiddlePoint item in vm.PreviewPointList)
+                {
+                    can.Children.Remove(item);
+                }
+                vm.PreviewPointList.Clear();
                 vm.PreviewPointList.Add(ep);
                 can.Children.Add(ep);
                 vm.PreviewDraggedMiddlePoint = vm.PreviewPointList[0];
