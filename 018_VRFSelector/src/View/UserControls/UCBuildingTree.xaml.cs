@@ -305,10 +305,11 @@ namespace VRFSelector.View.UserControls
                 RoomNode roomNode = new RoomNode(room);
 
                 roomNode.IsShowMenu = true;
-                // This path sets height and area from the floor's defaults but does not copy
-                // IsLowest, unlike the toolbar path.
+                // This path sets height, area and the lowest flag from the floor, like the
+                // toolbar path.
                 roomNode.m_Height = node.m_DefRoomHeight;
                 roomNode.m_RoomArea = node.m_DefRoomArea;
+                roomNode.IsLowest = node.IsLowest;
                 this.newRoomPanl.DataContext = roomNode;
 
                 NewNodePandVisable();
