@@ -65,6 +65,10 @@ namespace VRFSelector.View.PipingCompoent
             switch (e.PropertyName)
             {
                 case "m_IDUDgnContext":
+                    this.m_PipeKIT.m_IDU.m_IDUDgnContext.PropertyChanged -= m_IDU_PropertyChanged;
+                    this.m_PipeKIT.m_IDU.m_IDUDgnContext.PropertyChanged += m_IDU_PropertyChanged;
+                    InitctlHeightDiff();
+                    break;
                 case "m_douFailToODU":
                     {
                         InitctlHeightDiff();
