@@ -68,6 +68,10 @@ namespace VRFSelector.View.PipingCompoent
             switch (e.PropertyName)
             {
                 case "m_IDUDgnContext":
+                    this.m_PipeKIT.m_IDU.m_IDUDgnContext.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(m_IDU_PropertyChanged);
+                    this.m_PipeKIT.m_IDU.m_IDUDgnContext.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(m_IDU_PropertyChanged);
+                    this.InitctlHeightDiff();
+                    break;
                 case "m_douFailToODU":
                     this.InitctlHeightDiff();
                     break;
