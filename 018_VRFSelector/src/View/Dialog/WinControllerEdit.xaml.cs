@@ -263,6 +263,10 @@ namespace VRFSelector.View.Dialog
             // The item under the pointer wins over SelectedValue, so the first move of a new press
             // drags what was clicked.
             ListBoxItem hitItem = Utils.FindVisualParent<ListBoxItem>(hit.VisualHit);
+            if (hitItem == null)
+            {
+                return;
+            }
             if (hitItem != null)
             {
                 currentController = hitItem.Content;
@@ -318,6 +322,10 @@ namespace VRFSelector.View.Dialog
                 return;
             }
             ListBoxItem hitItem = Utils.FindVisualParent<ListBoxItem>(hit.VisualHit);
+            if (hitItem == null)
+            {
+                return;
+            }
             if (hitItem != null)
             {
                 currentController = hitItem.Content;
@@ -523,6 +531,10 @@ namespace VRFSelector.View.Dialog
                     return;
                 }
                 ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result1.VisualHit);
+                if (selectedItem == null)
+                {
+                    return;
+                }
                 if (selectedItem != null)
                 {
                     currentController = selectedItem.Content;
@@ -744,6 +756,10 @@ namespace VRFSelector.View.Dialog
                     return;
                 }
                 ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result1.VisualHit);
+                if (selectedItem == null)
+                {
+                    return;
+                }
                 if (selectedItem != null)
                 {
                     currentController = selectedItem.Content;
