@@ -78,7 +78,7 @@ namespace VRFSelector.Common
                     rName = System.AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_PU.xls";
                     break;
                 case "西班牙语":
-                    rName = System.AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_FR.xls";
+                    rName = System.AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_SP.xls";
                     break;
                 default:
                     rName = System.AppDomain.CurrentDomain.BaseDirectory + "template\\ProjectReport_EN.xls";
