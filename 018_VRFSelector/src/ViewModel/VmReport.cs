@@ -1681,10 +1681,16 @@ namespace VRFSelector.ViewModel
                 }
 
                 System.Windows.Controls.Canvas canvasPipe = InitPipingCanvas(vmPiping);
-                PageCommon.SaveCanvasToImage(canvasPipe, 96, strFilePath);
-                // The children are removed after saving so the piping elements are released from
-                // this canvas and can be attached elsewhere.
-                canvasPipe.Children.RemoveRange(0, canvasPipe.Children.Count);
+                try
+                {
+                    PageCommon.SaveCanvasToImage(canvasPipe, 96, strFilePath);
+                }
+                finally
+                {
+                    // The children are removed after saving so the piping elements are released from
+                    // this canvas and can be attached elsewhere.
+                    canvasPipe.Children.RemoveRange(0, canvasPipe.Children.Count);
+                }
                 canvasPipe = null;
             }
             catch (Exception ex)
