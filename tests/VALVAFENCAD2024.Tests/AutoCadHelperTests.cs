@@ -68,6 +68,20 @@ namespace VALVAFENCAD2024.Tests
         }
 
         [Fact]
+        public void DisposeLeavesTheAttachedAutoCadAndItsDrawingsOpen()
+        {
+            // The connector holds the running AutoCAD it attached to, as OpenCad leaves it.
+            var connector = new AutoCADConnector("AutoCAD.Application.24");
+            typeof(AutoCADConnector).GetField("_application", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(connector, acad);
+            typeof(AutoCadHelper).GetField("cad", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cad, connector);
+            acad.Documents.Add();
+
+            cad.Dispose();
+
+            Assert.Equal(1, acad.Documents.Count);
+        }
+
+        [Fact]
         public void ShippedBlockDrawingsHoldTheBlocksOfASystemWithThreeIndoorUnits()
         {
             // The blocks OutPutDWG inserts for one heat-pump system (one outdoor unit, three cassettes), each

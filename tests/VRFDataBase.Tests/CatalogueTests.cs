@@ -43,6 +43,19 @@ namespace VRFDataBase.Tests
         }
 
         [Fact]
+        public void SeriesReadByIdBeforeTheAreaListKeepsTheWholeList()
+        {
+            Area area = (Area)DBAreaHelper.Init().GetFirstArea();
+            int count = DBODUSeriesHelper.GetInstance(area, FrequenceType._50Hz).GetAllODUSeriesForCurrArea().Values.SelectMany(l => l).Count();
+            // Switching the frequency away and back empties the cache, as a fresh start has it.
+            DBODUSeriesHelper.GetInstance(area, FrequenceType._60Hz);
+            var helper = DBODUSeriesHelper.GetInstance(area, FrequenceType._50Hz);
+
+            Assert.NotNull(helper.GetObsoletedSeries(1, SelectorType.VRF));
+            Assert.Equal(count, helper.GetAllODUSeriesForCurrArea().Values.SelectMany(l => l).Count());
+        }
+
+        [Fact]
         public void CoefficientLookupBindsEveryParameter()
         {
             DataRow row = _db.QueryDataTable("select * from CoefficientFallLengthCooling where Coefficien <> 1").Rows[0];

@@ -117,5 +117,15 @@ namespace VRFModel.Tests
             setting.m_CorrectionMethodType = CorrectionMethodType.OneTime;
             Assert.Equal(1, new SecondAmendmentHelper(new List<BaseIDUInfo> { idu }, odu, setting).GetSecondAmendment().Coeff_SecondAmendment_C);
         }
+
+        [Fact]
+        public void ACopiedIndoorUnitScalesItsAmendedCapacityOnce()
+        {
+            var idu = new BaseIDUInfo { m_douActual_C = kW(10) };
+            idu.SecondAmendment = new SecondAmendment { IDU_SecondAmendment_C = true, Coeff_SecondAmendment_C = 0.9 };
+            BaseIDUInfo copy = idu.Copy();
+            Assert.Equal(9, copy.m_douActual_C.CalcValue, 4);
+            Assert.Equal(10, copy.m_douActual_C_Transit.CalcValue, 4);
+        }
     }
 }

@@ -59,5 +59,13 @@ namespace VRFModel.Tests
             Assert.Same(device, undeployed.DeleteDevice(device.m_DeviceGuid));
             Assert.Empty(undeployed.DeviceList);
         }
+
+        [Fact]
+        public void DeletingTheUndeployedFloorThatHoldsDevicesDoesNotThrow()
+        {
+            var system = new VRFModel.Canvas.System(Guid.NewGuid(), "S1", "Undeployed");
+            system.FloorList[0].AddDevice(new DeviceData { m_DeviceGuid = Guid.NewGuid() });
+            Assert.Null(Record.Exception(() => system.DeleteSystemFloor(Guid.Empty)));
+        }
     }
 }

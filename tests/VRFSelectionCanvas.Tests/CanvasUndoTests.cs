@@ -125,6 +125,21 @@ public class CanvasUndoTests
     }
 
     [Fact]
+    public void MoveDeviceToOtherCanvas_MovesASelectionThatStartsWithAPipe()
+    {
+        var source = Canvas();
+        var target = Canvas();
+        var outdoor = new DeviceVmOutdoor(new Point(0, 0), new DeviceData { m_Width = 100, m_Length = 80, m_DeviceGuid = Guid.NewGuid() }, Guid.NewGuid());
+        var pipe = new DeviceVmPipe(new ObservableCollection<PointModel> { new PointModel(0, 0), new PointModel(0, 300) }, new PipeData());
+        source.AddItemsCommand.Execute(new ObservableCollection<SelectableDesignerItemViewModelBase> { pipe, outdoor });
+
+        new ReUndoCommandGroupManager().MoveDeviceToOtherCanvas(source, target, new ObservableCollection<SelectableDesignerItemViewModelBase> { pipe, outdoor }, Guid.NewGuid(), Guid.NewGuid());
+
+        Assert.Empty(source.Items);
+        Assert.Equal(new[] { outdoor }, target.Items);
+    }
+
+    [Fact]
     public void MoveDeviceToOtherCanvas_TakesUnitsAndPipesOff_AndPutsUnitsOnTargetInTheNewSystemAndFloor()
     {
         var source = Canvas();

@@ -62,6 +62,25 @@ public class PipeConnectTests
     }
 
     [Fact]
+    public void Disconnect_PipeFromItsYBranch_AlsoUnlinksTheDownstreamUnitFromTheBranch()
+    {
+        var branchY = new DeviceVmBranchY(new Point(400, 0), Data(20, 20));
+        var indoor = new DeviceVmIndoor(new Point(400, 300), Data(60, 60));
+        var y = (BranchYConnectorModel)branchY.m_DeviceConnector;
+        y.Branch1Connector.SetPoint(400, 20);
+        indoor.GetConnectionPositionPoint().SetPoint(400, 300);
+        var branch = Pipe(400, 20, 400, 300);
+        Assert.True(y.Branch1Connector.Connect(branch.Points[0]));
+        Assert.True(indoor.GetConnectionPositionPoint().Connect(branch.Points[1]));
+        Assert.Same(branchY, indoor.m_UpstreamDev);
+
+        branch.Points[0].DisConnect();
+
+        Assert.Null(branch.m_UpstreamDev);
+        Assert.Null(indoor.m_UpstreamDev);
+    }
+
+    [Fact]
     public void Connect_RefusesPipeBackToItsOwnRootDevice()
     {
         var outdoor = new DeviceVmOutdoor(new Point(0, 0), Data(100, 80), Guid.Empty);

@@ -67,6 +67,16 @@ namespace VRFSelectionLogic.Tests
         }
 
         [Fact]
+        public void NoTankForASideOutletGivesNoTankInsteadOfAnError()
+        {
+            // No seed tank has a side outlet without a solar connection.
+            HotWaterSystem hws = Demand(150);
+            hws.m_OutWindOrentation = OutWindOrentation.Side;
+
+            Assert.Empty(HotWaterSelectHelper.GetInstance().SelectWaterTank(hws, null, new Mes()));
+        }
+
+        [Fact]
         public void TanksWithoutAnInsideCoilGetTranslatorsOfTheSeries()
         {
             HotWaterSystem hws = Demand(150);

@@ -7,6 +7,7 @@ using VRFModel.Common;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
 using VRFModel.OutdoorUnit;
+using VRFSelectionLogic.Common;
 using VRFSelectionLogic.OutdoorDesignContext;
 using Xunit;
 
@@ -84,6 +85,21 @@ namespace VRFSelectionLogic.Tests
             Assert.True(string.IsNullOrEmpty(odu.m_strModel));
             Assert.Equal("FailedUnit", odu.m_strImgName);
             Assert.Contains(mes.m_Tips, t => t.m_LangKey == "Error015");
+        }
+
+        [Fact]
+        public void TheUmatchCorrectionKeepsTheUnitsInsideTheRatio()
+        {
+            // 25.8 kW of indoor units against 0.8..1.1: only 28.0 kW (92 %) is inside.
+            List<ODUSeries> series = Series("VRF_HP");
+            List<BaseIDUInfo> idus = Indoors("XC-D71Q4/A", "XC-D71Q4/A", "XC-D71Q4/A", "XC-D45Q4/A");
+            BaseODUDgnContext context = System(series, FuncType.Heatpump, idus);
+            context.m_SysCapaRatioRange = ODUSelectHelper.GetInstance().GetCapaRange(series[0], idus);
+            List<BaseODUInfo> odus = series[0].m_ltODU.Select(o => VRFHelper.DeepCopy<BaseODUInfo>(o)).ToList();
+
+            List<BaseODUInfo> kept = ODUCalcHelper.GetInstance().ModifyUmatchAllUnitCapacity(new CalcSetting(), odus, context, idus);
+
+            Assert.Equal(new[] { "XV-280WM/A" }, kept.Select(o => o.m_strModel));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.Data;
+using System.IO;
 using System.Linq;
 using VRFCommon.Helper;
 using VRFModel.Enum;
@@ -72,6 +73,28 @@ namespace VRFSelector.Tests
         }
 
         [Fact]
+        public void CustomerIsSavedAfterAnEmptyContactFileWasWritten()
+        {
+            // a first run saves the still-empty table, then the program starts again
+            ComboBoxHelper.DataSet_All = null;
+            ComboBoxHelper.DataSet_All.Tables[0].Clear();
+            ComboBoxHelper.WriteDataSetToXML();
+            ComboBoxHelper.DataSet_All = null;
+            try
+            {
+                ComboBoxHelper.UpdateOrSave("CustomerInfo", "Bo Chen", "Engineer", "Co", "Street 2", "789", "012", true);
+
+                ComboBoxHelper.DataSet_All = null;
+                Assert.Equal("Bo Chen", ComboBoxHelper.GetLastOneInfo("CustomerInfo")?["Name"]);
+            }
+            finally
+            {
+                File.Delete(AppDataPathHelper.GetUserConfigFilePath("ProjectInfo.xml"));
+                ComboBoxHelper.DataSet_All = null;
+            }
+        }
+
+        [Fact]
         public void DesignConditionOutOfRangeGivesItsMessage()
         {
             IdrDgnCnd condition = new IdrDgnCnd { m_DgnName = "Office", m_DB_C = 27 };
@@ -79,6 +102,14 @@ namespace VRFSelector.Tests
 
             condition.m_DB_C = 50;
             Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 16, 45), condition["m_DB_C"]);
+        }
+
+        [Fact]
+        public void NewDesignConditionWithoutNameGivesTheLengthMessage()
+        {
+            // the row VmIdrDgnCnd.AddInrDgnCnd adds has no name yet
+            IdrDgnCnd condition = new IdrDgnCnd();
+            Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage003"), 1, 20), condition["m_DgnName"]);
         }
     }
 }

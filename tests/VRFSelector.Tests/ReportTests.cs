@@ -78,6 +78,14 @@ namespace VRFSelector.Tests
         }
 
         [Fact]
+        public void SpecificationsWordTablesReportADocumentThatCannotBeOpened()
+        {
+            // the V1_0 builder appends to the file the NPOI step wrote; here that file is missing
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.doc");
+            Assert.ThrowsAny<Exception>(() => ViewModel.Model.ReportModel.V1_0.ExportWord.ExprotParameterTable(new ReportParametersLogic(), new List<ModelUnits>(), new List<ModelUnits>(), path));
+        }
+
+        [Fact]
         public void ReportWiringListsIndoorUnitsByName()
         {
             ProjectFixture.NewProject();
