@@ -319,14 +319,14 @@ namespace VRFSelector.ViewModel.Model.PipingModel
 
         private void HookIDU(P_IDU IDU)
         {
-            var idu = (object)IDU.m_IDU as INotifyPropertyChanged;
+            INotifyPropertyChanged idu = IDU.m_IDU;
             if (!ReferenceEquals(idu, m_HookedIDU))
             {
                 if (m_HookedIDU != null) PropertyChangedEventManager.RemoveHandler(m_HookedIDU, m_IDU_PropertyChanged, string.Empty);
                 m_HookedIDU = idu;
                 if (idu != null) PropertyChangedEventManager.AddHandler(idu, m_IDU_PropertyChanged, string.Empty);
             }
-            var ctx = (IDU.m_IDU == null ? null : (object)IDU.m_IDU.m_IDUDgnContext) as INotifyPropertyChanged;
+            INotifyPropertyChanged ctx = IDU.m_IDU == null ? null : IDU.m_IDU.m_IDUDgnContext;
             if (!ReferenceEquals(ctx, m_HookedDgnCtx))
             {
                 if (m_HookedDgnCtx != null) PropertyChangedEventManager.RemoveHandler(m_HookedDgnCtx, m_IDUDgnContext_PropertyChanged, string.Empty);
