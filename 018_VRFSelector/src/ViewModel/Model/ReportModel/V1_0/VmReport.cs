@@ -49,9 +49,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
           if (proSys.m_SelectorType == SelectorType.Umatch)
           {
             //报告中的主机信息
-            if (projectInfo.m_DictODAC.Find(p => p.m_Model == proSys.m_ODUInfo.m_strModel) != null)
+            if (projectInfo.m_DictODAC.Find(p => p.m_Model == proSys.m_ODUInfo.m_strModelCustomer) != null)
             {
-              projectInfo.m_DictODAC.Find(pm => pm.m_Model == proSys.m_ODUInfo.m_strModel).m_CountInt++;
+              projectInfo.m_DictODAC.Find(pm => pm.m_Model == proSys.m_ODUInfo.m_strModelCustomer).m_CountInt++;
             }
             else
             {
@@ -62,9 +62,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             //报告中的内机信息
             foreach (SystemIDU idubasic in proSys.m_SysIDU)
             {
-              if (projectInfo.m_DictODAC.Find(p => p.m_Model == idubasic.m_IDUInfo.m_strModel) != null)
+              if (projectInfo.m_DictODAC.Find(p => p.m_Model == idubasic.m_IDUInfo.m_strModelCustomer) != null)
               {
-                projectInfo.m_DictODAC.Find(pm => pm.m_Model == idubasic.m_IDUInfo.m_strModel).m_CountInt++;
+                projectInfo.m_DictODAC.Find(pm => pm.m_Model == idubasic.m_IDUInfo.m_strModelCustomer).m_CountInt++;
               }
               else
               {
@@ -1088,9 +1088,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             //报告中的主机信息
             foreach (SystemIDU idubasic in proSys.m_SysIDU)
             {
-              // Rows for this selector are matched by internal model, while their text shows the
-              // customer model.
-              ProposalBasicInfo pdata = projectInfo.m_DictODAC.FirstOrDefault(item => item.m_Model == idubasic.m_IDUInfo.m_strModel);
+              // Rows for this selector are matched by customer model, which their text also
+              // shows.
+              ProposalBasicInfo pdata = projectInfo.m_DictODAC.FirstOrDefault(item => item.m_Model == idubasic.m_IDUInfo.m_strModelCustomer);
               if (pdata != null)
               {
                 pdata.m_CountInt++;
