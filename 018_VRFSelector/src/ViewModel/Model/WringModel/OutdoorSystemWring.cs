@@ -151,7 +151,11 @@ namespace VRFSelector.ViewModel.Model.WringModel
             {
                 IDUControllerTypeList = GetIDUControllerType();
                 // IduCollection.Count > 0 alone does not make the list non-empty: if every unit is
-                // XRZ, the list is empty and [0] throws.
+                // XRZ, the list is empty and nothing is selected.
+                if (IDUControllerTypeList.Count == 0)
+                {
+                    return;
+                }
                 SelectIDUControllerType = IDUControllerTypeList[0];
                 var lstWringIdu = IduCollection.Where(p => p.IDUControllerType.ToString() == SelectIDUControllerType.Name).ToList();
                 foreach (var item in lstWringIdu)
