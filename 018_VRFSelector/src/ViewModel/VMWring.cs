@@ -684,7 +684,7 @@ namespace VRFSelector.ViewModel
                             group_Idu.g_Guid = Mode.ContainIndoors[i][j].ID;
                             group_Idu.ParentId = Group_ModeBranch_Id;
                             group_Idu.NodesType = NodesType.Idu;
-                            group_Idu.GroupName = string.Format(Mode.ContainIndoors[i][j].GroupName);
+                            group_Idu.GroupName = string.Format("{0}", Mode.ContainIndoors[i][j].GroupName);
                             group_Idu.ID = ++Id;
                             GroupList.Add(group_Idu);
                         }
