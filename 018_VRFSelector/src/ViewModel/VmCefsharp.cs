@@ -50,9 +50,9 @@ namespace VRFSelector.ViewModel
                 //new一个新的辅助类文件
                 App = new ApplicationClass();                  
                     object sourceObj = SourcePath;
-                    // Replaces every "doc" in the path, folder names included. For example,
-                    // C:\docs\a.docx becomes C:\pdfs\a.pdfx.
-                    string tarPath = SourcePath.Replace("doc", "pdf");
+                    // Only the file extension is changed to .pdf; folder names are kept. For example,
+                    // C:\docs\a.docx becomes C:\docs\a.pdf.
+                    string tarPath = System.IO.Path.ChangeExtension(SourcePath, ".pdf");
                     object targetObj = tarPath;
                 //open一个新的文档
                 doc = App.Documents.Open
@@ -88,8 +88,10 @@ namespace VRFSelector.ViewModel
                 }
                 if (App != null)
                 {
-                    // Word is neither quit nor released here, so the process started by
-                    // ApplicationClass stays open.
+                    // Word is quit and released here, so the process started by
+                    // ApplicationClass does not stay open.
+                    App.Quit(ref missingObj, ref missingObj, ref missingObj);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(App);
                     App = null;
                 }
             }
@@ -103,24 +105,26 @@ namespace VRFSelector.ViewModel
         public bool ConvertWordToPdf(string  sourcePath)
         {
             var result = false;
-            // Word is started and the file opened outside the try, so a failure there throws to
-            // the caller instead of returning false.
-            Microsoft.Office.Interop.Word.Application word = new Microsoft.Office.Interop.Word.ApplicationClass();
-            Microsoft.Office.Interop.Word.Documents docs = word.Documents;
-            Microsoft.Office.Interop.Word.Document doc;
+            // Word is started and the file opened inside the try, so a failure returns false and
+            // a started Word is quit below.
+            Microsoft.Office.Interop.Word.Application word = null;
+            Microsoft.Office.Interop.Word.Documents docs;
+            Microsoft.Office.Interop.Word.Document doc = null;
             string tarpath;
             // 打开文件
             object input = sourcePath;
             object paramSourceDocPath = input;
             object paramMissing = System.Type.Missing;
-            doc = docs.Open(ref paramSourceDocPath, ref paramMissing, ref paramMissing, ref paramMissing
+            // 另存为
+            tarpath = System.IO.Path.ChangeExtension(sourcePath, ".pdf");
+            try
+            {
+                word = new Microsoft.Office.Interop.Word.ApplicationClass();
+                docs = word.Documents;
+                doc = docs.Open(ref paramSourceDocPath, ref paramMissing, ref paramMissing, ref paramMissing
                               , ref paramMissing, ref paramMissing, ref paramMissing, ref paramMissing
                                 , ref paramMissing, ref paramMissing, ref paramMissing, ref paramMissing
                                   , ref paramMissing, ref paramMissing, ref paramMissing, ref paramMissing);
-            // 另存为
-            tarpath = sourcePath.Replace(".doc", ".pdf");
-            try
-            {
                 //参数列表
                 Microsoft.Office.Interop.Word.Document paramDocument = doc;
                 object paramFileName = tarpath;
