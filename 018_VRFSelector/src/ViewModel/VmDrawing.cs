@@ -467,7 +467,7 @@ namespace VRFSelector.ViewModel
         /// <param name="systemIDU"></param>
         public void EditDevice(SystemIDU systemIDU)
         {
-            DeviceData device = SetIduDevice(systemIDU, systemIDU.m_Guid_Sys, GetDeviceNodeFloor(systemIDU.m_Guid_Sys, systemIDU.m_Guid_Sys));
+            DeviceData device = SetIduDevice(systemIDU, systemIDU.m_Guid_Sys, GetDeviceNodeFloor(systemIDU.m_Guid_Sys, systemIDU.m_GuidSelf));
 
             project.EditDevice(device);
             m_SystemTree.EditSysDevice(device);
@@ -917,12 +917,13 @@ namespace VRFSelector.ViewModel
             {
                 // A move of a single device is not checked against refrigerant or BuildSystem
                 // rules. Callers must have checked it already.
-                if (source != null)
+                if (source == null)
                 {
-                    project.DragMoveDevice(source.m_SystemFloor, target.m_SystemFloor, device);
-                    m_SystemTree.DragMoveDevice(source, target, device);
-                    MoveDevice(source, target, device);
+                    return;
                 }
+                project.DragMoveDevice(source.m_SystemFloor, target.m_SystemFloor, device);
+                m_SystemTree.DragMoveDevice(source, target, device);
+                MoveDevice(source, target, device);
             }
             //更新所有的
             VmSelectionCanvas s = m_VmRoomDevManagement.GetFloorVmCanvas(source.FloorGuid);
@@ -1834,6 +1835,10 @@ namespace VRFSelector.ViewModel
                     if (canvas != null)
                     {
                         DeleteSystemTreeDevice(canvas, vp.m_DeviceData.m_DeviceGuid, DeviceAction.Link, null);
+                    }
+                    else
+                    {
+                        k++;
                     }
                 }
             }
