@@ -94,8 +94,8 @@ namespace VRFSelector.ViewModel
             string path = AppDataPathHelper.GetUserConfigFilePath("UserDesignCondition.xml");
             XDocument xDocument = XDocument.Load(path);
             XElement xRoot = xDocument.Root;
-            // Relative humidity is written by Save but never read back here, so m_RH always starts
-            // at its default after a load.
+            // Relative humidity is stored by Save as a percentage and read back here as a fraction
+            // when present.
             IEnumerable<XElement> Indoor = xRoot.Element("Indoor").Elements("DesignCondition");
             foreach (XElement xe in Indoor)
             {
@@ -115,6 +115,9 @@ namespace VRFSelector.ViewModel
                 DgnCnd.m_DB_C = tem.UIValue;
                 DgnCnd.m_WB_C = temwb.UIValue;
                 DgnCnd.m_DB_H = temh.UIValue;
+                XElement rh = xe.Element("RelativeHumidity_C");
+                if (rh != null)
+                    DgnCnd.m_RH = ValueExtensions.ToDoubleForDB(rh.Value) / 100d;
                 m_ObIdrDgnCnd.Add(DgnCnd);
             }
         }
