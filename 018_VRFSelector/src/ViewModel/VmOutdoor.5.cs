@@ -340,12 +340,12 @@ namespace VRFSelector.ViewModel
                 list.Add(CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GDropForOdu4);
                 list.Add(CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GDropForOdu5);
                 list.Add(CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GDropForOdu6);
-                // Unlike the drop check above, this one compares against the limit's CalcValue and
-                // reports that value, not the value in the user's length unit.
-                if (list.Max(p => Math.Abs(p)) > item.m_LimitValue.CalcValue)
+                // Like the drop check above, this one compares against the limit in the user's
+                // length unit and reports that value.
+                if (list.Max(p => Math.Abs(p)) > item.m_LimitValue.GetValue(UnitsSetting.LengthUnit, 2))
                 {
                     //您所选的热水器落差已超出系统最大值[0]m
-                    mes.Add(MesType.Error, "Error079", item.m_LimitValue.CalcValue, UnitsSetting.LengthUnit);
+                    mes.Add(MesType.Error, "Error079", item.m_LimitValue.GetValue(UnitsSetting.LengthUnit, 2), UnitsSetting.LengthUnit);
                     result = false;
                     return result;
                 }
@@ -584,7 +584,7 @@ namespace VRFSelector.ViewModel
             }));
 
             //出现提示错误信息
-            if (system != null)
+            if (system != null && (e.Action == NotifyCollectionChangedAction.Add || e.Action == NotifyCollectionChangedAction.Replace))
             {
                 string checkODUFreshAirERVXRZText = "";
                 ShowODU_Fresh_ERV_XRZ_Date(newItem, out checkODUFreshAirERVXRZText);
