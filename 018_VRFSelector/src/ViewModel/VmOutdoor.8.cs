@@ -136,8 +136,8 @@ namespace VRFSelector.ViewModel
                 // name. Only the values 2, 4 and 6 are handled. Any other value assigns no
                 // generator in this branch, so all six slots keep whatever they held before.
                 int hrTankCount = dBHotWaterHelper.GetHRWaterTankCountLimit(totalOdu, hrHotWaterSystem.m_strODUUnitModel);
-                // With a limit of 2, only circuits 1 and 2 are reselected. Slots 3 to 6 are not
-                // touched here and keep their earlier values.
+                // With a limit of 2, only circuits 1 and 2 are reselected. Slots 3 to 6 are
+                // cleared.
                 if (hrTankCount == 2)
                 {
                     // With both services on, a circuit needs a generator if either its floor load
@@ -152,11 +152,15 @@ namespace VRFSelector.ViewModel
                         CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel2 = CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.generatorCollection.FirstOrDefault(p => p.m_MaxWater.UIValue >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT2Value && p.m_capacity.UIValue_Capa >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL2Value);
                     else
                         CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel2 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel3 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel4 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel5 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel6 = null;
                 }
                 else if (hrTankCount == 4)
                 {
-                    // With a limit of 4, circuits 1 to 4 are reselected. Slots 5 and 6 keep their
-                    // earlier values.
+                    // With a limit of 4, circuits 1 to 4 are reselected. Slots 5 and 6 are
+                    // cleared.
                     if (CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL1Value > 0 || CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT1Value > 0)
                         CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel1 = CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.generatorCollection.FirstOrDefault(p => p.m_MaxWater.UIValue >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT1Value && p.m_capacity.UIValue_Capa >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL1Value);
                     else
@@ -173,6 +177,8 @@ namespace VRFSelector.ViewModel
                         CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel4 = CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.generatorCollection.FirstOrDefault(p => p.m_MaxWater.UIValue >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oWT4Value && p.m_capacity.UIValue_Capa >= CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.oFL4Value);
                     else
                         CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel4 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel5 = null;
+                    CurrentOutdoorDesign.HRWaterSystemDesignModel.HRHotWaterModel.GeneratorModel6 = null;
                 }
                 else if (hrTankCount == 6)
                 {
