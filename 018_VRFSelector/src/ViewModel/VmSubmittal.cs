@@ -179,9 +179,12 @@ namespace VRFSelector.ViewModel
                 {
                     if (item.m_Describe.Contains("Controller") || new System.Text.RegularExpressions.Regex("^[M]-[1,2,4,8]$").Match(item.m_Describe).Success)
                     {
-                        // Accessory items are not checked for repeats, so a second copy of one
-                        // item makes File.Copy fail because the target file already exists.
-                        Model.Add(item.m_Item);
+                        // Accessory items are checked for repeats, as a second copy of one
+                        // item would make File.Copy fail because the target file already exists.
+                        if (!Model.Contains(item.m_Item))
+                        {
+                            Model.Add(item.m_Item);
+                        }
                     }
                 }
                     return CopySubmittal(Model, LackModel, Dir);
