@@ -618,9 +618,10 @@ namespace VRFSelector.ViewModel
                                 {
                                     m_VerticalDownPipes.Remove(item);
                                 }
-                                // The index advances even after a removal here, so the item that
-                                // moved into this slot is not checked in this pass.
-                                index++;
+                                // The index only advances when the item was kept, so the item that
+                                // moves into a freed slot is checked in this pass too.
+                                if (index < m_VerticalDownPipes.Count && m_VerticalDownPipes[index] == item)
+                                    index++;
                             }
                     }
                 }
@@ -685,7 +686,8 @@ namespace VRFSelector.ViewModel
                                 {                                    
                                     m_VerticalUpPipes.Remove(item);
                                 }
-                                index++;       
+                                if (index < m_VerticalUpPipes.Count && m_VerticalUpPipes[index] == item)
+                                    index++;
                             }
                     }
                }                                                       
