@@ -1084,14 +1084,12 @@ namespace VRFSelector.ViewModel
                 CheckWiringGroupIDUs(lstControllers);
                 CheckIDUController(controllers);
                 SortIDUController(controllers, vmController);
-                var curIDU = vmWring.GetOutdoorSystemWring(currentSys).IduCollection.FirstOrDefault(item => item.ID == currentidu.m_GuidSys);
+                var curIDU = vmWring.GetOutdoorSystemWring(currentSys).IduCollection.FirstOrDefault(item => item.ID == currentidu.m_GuidSelf);
                 int num1 = vmController.CurrentIDUControllerCount(curIDU);
                 vmController.SetItControllers( controllers, currentidu.m_GuidSys);
                 int num2 = vmController.CurrentIDUControllerCount(curIDU);
                 // Length delta uses 3 per counted controller, as elsewhere. curIDU is looked up by
-                // comparing the unit ID with the system Guid rather than the unit's own Guid, so
-                // it matches only if those values coincide; the counts are read from whatever that
-                // lookup returns.
+                // the unit's own Guid, and the counts are read from that unit.
                 vmController.currentSystem.WringTotallLength += 3 * (num2 - num1);
 
                 #region
@@ -1241,8 +1239,8 @@ namespace VRFSelector.ViewModel
                         return true;
                 }
             }
-            // When currentidu is null, control reaches this line and reading its model throws.
-            mes.Add(MesType.Error,"ErrorMessage016",controller.m_ModelCustomer,currentidu.m_ModelCustomer);
+            // When currentidu is null, control reaches this line and no unit model is given.
+            mes.Add(MesType.Error,"ErrorMessage016",controller.m_ModelCustomer,currentidu?.m_ModelCustomer);
             return false;
         }
 
