@@ -67,6 +67,7 @@ namespace VRFSelector
         public ViewModel.VmLogin vmLogin = new ViewModel.VmLogin();
         private Thread updateThread = null;
         private bool IsCanvasModel = false;
+        private bool isSaveConfirmed = false;
 
         private const int WM_SYSCOMMAND = 0x112;
         private HwndSource _HwndSource;
@@ -125,7 +126,19 @@ namespace VRFSelector
             BtnReport.Tag = AddNavigate(BtnReport);
             BtnChange.Tag = AddNavigateModelChange(BtnChange);
             //开启自动保存
-            m_SavingTimer.Elapsed += m_SavingTimer_Elapsed;
+            // The timer fires on a pool thread; the save runs on the UI thread, and a failure is
+            // logged rather than left to end the program.
+            m_SavingTimer.Elapsed += (s, args) => Dispatcher.BeginInvoke((Action)(() =>
+            {
+                try
+                {
+                    m_SavingTimer_Elapsed(s, args);
+                }
+                catch (Exception ex)
+                {
+                    VRFHelper.Logger.Log(LogType.Error, ex);
+                }
+            }));
             // These are static PageConst events, so the handlers keep this window referenced for
             // as long as PageConst holds them.
             PageConst.Changedstr += FlowChange;
@@ -466,7 +479,7 @@ namespace VRFSelector
                     {
                         isSave = SaveProj();
                     }
-
+                    isSaveConfirmed = isSave;
                 }
             }
 
@@ -1608,6 +1621,11 @@ namespace VRFSelector
         /// <param name="e"></param>
         private void WinMain_Closing(object sender, CancelEventArgs e)
         {
+            if (isSaveConfirmed)
+            {
+                ExecutePendingResetTask();
+                return;
+            }
             bool isSave = true;
             VRFProject.Project.Project _Project = PageConst.ProjectHelper.GetCurrProject();
             if (_Project != null)
