@@ -172,19 +172,16 @@ namespace VRFProject.Canvas
             if (system != null)
             {
                 SystemFloor systemFloor = system.FloorList.FirstOrDefault(item => item.FloorGuid == device.m_FloorGuid);
-                // Removes any earlier copy of the device wherever it sits, so that after the add
-                // the guid lives in one floor only.
-                ClearTheSameDevice(device.m_DeviceGuid);
-                if (systemFloor != null)
-                {
-                    systemFloor.AddDevice(device);
-                }
-                else
+                if (systemFloor == null)
                 {
                     // An unknown floor guid falls back to the system's first floor. This throws if
                     // the system has no floors.
-                    system.FloorList[0].AddDevice(device);
+                    systemFloor = system.FloorList[0];
                 }
+                // Removes any earlier copy of the device wherever it sits, so that after the add
+                // the guid lives in one floor only.
+                ClearTheSameDevice(device.m_DeviceGuid);
+                systemFloor.AddDevice(device);
             }
             else
             {
@@ -212,10 +209,6 @@ namespace VRFProject.Canvas
             VRFModel.Canvas.System system = systemList.FirstOrDefault(item => item.SystemGuid == device.m_SysGuid);
             if (system != null)
             {
-                // This runs before the lookup below, so the device is first removed everywhere and
-                // then found missing and added again with the new data. UpdataDeviceData is
-                // reached only if the device was not removed.
-                ClearTheSameDevice(device.m_DeviceGuid); //外机换管子引起的机型图片变化前后不一致
                 // Editing an outdoor unit renames its whole system.
                 if (device.m_BlockType == BlockType.Outdoor)
                 {
@@ -224,6 +217,10 @@ namespace VRFProject.Canvas
                 SystemFloor systemFloor = system.FloorList.FirstOrDefault(item => item.FloorGuid == device.m_FloorGuid);
                 if (systemFloor != null)
                 {
+                    // This runs before the device lookup below, so the device is first removed everywhere and
+                    // then found missing and added again with the new data. UpdataDeviceData is
+                    // reached only if the device was not removed.
+                    ClearTheSameDevice(device.m_DeviceGuid); //外机换管子引起的机型图片变化前后不一致
                     DeviceData temp = systemFloor.DeviceList.FirstOrDefault(item => item.m_DeviceGuid == device.m_DeviceGuid);
                     if (temp != null)
                     {
@@ -367,12 +364,15 @@ namespace VRFProject.Canvas
         //根据设备的GUID清除重复设备
         public void ClearTheSameDevice(Guid deviceGuid)
         {
-            // Checks only the default unconnected floor. Other unconnected floors keep their
-            // copies.
-            DeviceData temp = UndeployedDevices[0].DeviceList.FirstOrDefault(item => item.m_DeviceGuid == deviceGuid);
-            if (temp != null)
+            // Checks every unconnected floor, then every system floor.
+            DeviceData temp;
+            foreach (SystemFloor undeployedFloor in UndeployedDevices)
             {
-                UndeployedDevices[0].DeleteDevice(deviceGuid);
+                temp = undeployedFloor.DeviceList.FirstOrDefault(item => item.m_DeviceGuid == deviceGuid);
+                if (temp != null)
+                {
+                    undeployedFloor.DeleteDevice(deviceGuid);
+                }
             }
 
             foreach (VRFModel.Canvas.System system in SystemList)
