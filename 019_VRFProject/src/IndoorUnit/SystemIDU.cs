@@ -569,8 +569,8 @@ namespace VRFProject.IndoorUnit
             IDBIDUSeriesHelper iDBIDUSeriesHelper = DBIDUSeriesHelper.GetInstance(currArea, currFreq);
             CalcSetting Setting = iprojMgr.GetCalcSetting();
             List<IDUSeries> allSeries = iDBIDUSeriesHelper.GetIDUSeries(84, SelectorType.VRF);
-            // Always takes the first unit of the first series from series 84.
-            m_IDUInfo = allSeries[0].m_ltIDU[0];
+            // Always takes a copy of the first unit of the first series from series 84.
+            m_IDUInfo = allSeries[0].m_ltIDU[0].Copy();
         }
 
         public void InitXRZ(int Index)
