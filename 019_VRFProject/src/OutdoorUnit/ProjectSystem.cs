@@ -1241,6 +1241,10 @@ namespace VRFProject.OutdoorUnit
 
                             TempOduNo.Add(tmpODU);
                         }
+                        else
+                        {
+                            IsMatch = true;
+                        }
 
                     } while (!IsMatch);
 
