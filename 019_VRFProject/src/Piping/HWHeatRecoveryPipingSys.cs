@@ -871,7 +871,8 @@ namespace VRFProject.Piping
             {
                 copy.VarPipeList.Add(item.Copy());
             }
-            copy._PrjSys.PropertyChanged += PrjSys_PropertyChanged;
+            copy._PrjSys.PropertyChanged -= copy.PrjSys_PropertyChanged;
+            copy._PrjSys.PropertyChanged += copy.PrjSys_PropertyChanged;
             return copy;
         }
     }
