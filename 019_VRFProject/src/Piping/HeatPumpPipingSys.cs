@@ -1066,7 +1066,7 @@ namespace VRFProject.Piping
 
             if (idu != null)
             {
-                value = this.m_IndoorPipingSys.GetLengthFromIDUToOtherUnit(idu, true, false, true);
+                value = this.m_IndoorPipingSys.GetLengthFromIDUToOtherUnit(idu, true, false, false);
             }
 
             return new Length()
