@@ -498,11 +498,16 @@ namespace VRFProject.Piping.Helper
                     CapaReturn = new Energy() { CalcValue = capa_1.CalcValue + capa_2.CalcValue };
                     switch (branch.m_Pipe1.m_NextDev.m_DevType)
                     {
-                        // A P_KIT on the first side is taken to mean this branch hangs under a
-                        // combined kit. The upstream device must then be a BranchYCombinedKIT
-                        // holding an AHU kit, or these casts give null.
+                        // A P_KIT on the first side under a BranchYCombinedKIT means this branch
+                        // hangs under a combined kit holding an AHU kit. Otherwise the joint is
+                        // chosen from the summed capacity.
                         case DevType.P_KIT:
                             BranchYCombinedKIT combinedKIT = branch.m_UpstreamDev as BranchYCombinedKIT;
+                            if (combinedKIT == null)
+                            {
+                                BranchSelect(branch, IsU, CapaReturn);
+                                break;
+                            }
                             P_CombineKIT kitcombine = combinedKIT.m_CombinedKIT as P_CombineKIT;
                             AHUKIT ahuKIT = kitcombine.m_IDU.m_IDUInfo as AHUKIT;
                             // In that case the joint is chosen from the kit's capacity switch
@@ -897,11 +902,12 @@ namespace VRFProject.Piping.Helper
             // category: 0 for two-way and 5 for four- and eight-way joints.
             int BranchPortType = 0;
             DBPipingBranchHelper DBHelper = DBPipingBranchHelper.GetInstance();
-            // For BranchA or any other type the switch leaves this default object, which is not
+            // For any other type the switch leaves this default object, which is not
             // null. Its fields are then copied onto the branch.
             PipingBranch pBranch = new PipingBranch();
             switch (branch.m_DevType)
             {
+                case DevType.BranchA:
                 case DevType.BranchY:
                     BranchPortType = 2;
                     pBranch = DBHelper.GetPipingBranch(IsU, 0, Capa, BranchPortType);
