@@ -512,10 +512,9 @@ namespace VRFProject.Piping.Helper
                             CheckItem.m_IsSuccess = false;
                             douMaxDiff = Math.Abs(len1 - len2);
                         }
-                        // The success flag is shared by all kits. After one failure, every later
-                        // direct kit also adds a tip, with a difference of 0 when that kit itself
-                        // is within the limit.
-                        if (!CheckItem.m_IsSuccess)
+                        // The success flag is shared by all kits, but a tip is added only for a
+                        // direct kit whose own difference is over the limit.
+                        if (douMaxDiff > 0)
                         {
                             CheckItem.AddPipingTip(MesType.Error, "P10048", ltPipes,
                                                    ahu.m_IDU.m_IDUName, new Length { CalcValue = douMaxDiff }.UIValue, Limit.UIValue, UnitsSetting.LengthUnit);
@@ -594,7 +593,7 @@ namespace VRFProject.Piping.Helper
                                         }
                                     }
                                 }
-                                if (!CheckItem.m_IsSuccess)
+                                if (douMaxDiff > 0)
                                 {
                                     CheckItem.AddPipingTip(MesType.Error, "P10048", ltPipes,
                                                            branchCombined.m_CombinedKIT.m_IDU.m_IDUName, new Length { CalcValue = douMaxDiff }.UIValue, Limit.UIValue, UnitsSetting.LengthUnit);
@@ -1362,14 +1361,13 @@ namespace VRFProject.Piping.Helper
                                     result = false;
                                 }
                             }
-                            // The pair for ports 3 and 4 uses the single per-branch maximum even
-                            // when it ends in a combined branch. Ports 1 and 2, and every pair on
-                            // the eight-port converter, use double that maximum in the same
-                            // situation.
+                            // The pair for ports 3 and 4 uses double the per-branch maximum when
+                            // it ends in a combined branch, the same as ports 1 and 2 and every
+                            // pair on the eight-port converter.
                             if (Cvert4.m_Pipe3.m_NextDev is BranchCombined)
                             {
                                 iIdrCount = HR_PipingSelectHelper.CalcDevTotalIdrCount(Cvert4.m_Pipe3.m_NextDev);
-                                if (iIdrCount > douCapa)
+                                if (iIdrCount > douCapa * 2)
                                 {
                                     result = false;
                                 }
