@@ -999,8 +999,8 @@ namespace VRFProject.Piping.Helper
                         }
                         if (_ModeCvert.m_Pipe3.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
-                            totalCapa += IndoorPipingSelect(_ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType, null).CalcValue;
-                            Capa = new Energy() { CalcValue = totalCapa };
+                            Capa = IndoorPipingSelect(_ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType, null);
+                            totalCapa += Capa.CalcValue;
                             _ModeCvert.m_Pipe3 = PipeSelect(_ModeCvert.m_Pipe3, IsU, Capa, false, refType, null);
 
                         }
@@ -1051,8 +1051,8 @@ namespace VRFProject.Piping.Helper
                         }
                         if (_ModeCvert.m_Pipe3.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
-                            totalCapa += IndoorPipingSelect(_ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType, null).CalcValue;
-                            Capa = new Energy() { CalcValue = totalCapa };
+                            Capa = IndoorPipingSelect(_ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType, null);
+                            totalCapa += Capa.CalcValue;
                             _ModeCvert.m_Pipe3 = PipeSelect(_ModeCvert.m_Pipe3, IsU, Capa, false, refType, null);
 
                         }
@@ -1067,8 +1067,8 @@ namespace VRFProject.Piping.Helper
                         }
                         if (_ModeCvert.m_Pipe5.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
-                            totalCapa += IndoorPipingSelect(_ModeCvert.m_Pipe5.m_NextDev, IsU, false, ODUModel, refType, null).CalcValue;
-                            Capa = new Energy() { CalcValue = totalCapa };
+                            Capa = IndoorPipingSelect(_ModeCvert.m_Pipe5.m_NextDev, IsU, false, ODUModel, refType, null);
+                            totalCapa += Capa.CalcValue;
                             _ModeCvert.m_Pipe5 = PipeSelect(_ModeCvert.m_Pipe5, IsU, Capa, false, refType, null);
 
                         }
@@ -1083,8 +1083,8 @@ namespace VRFProject.Piping.Helper
                         }
                         if (_ModeCvert.m_Pipe7.m_NextDev.m_DevType == DevType.BranchYCombined)
                         {
-                            totalCapa += IndoorPipingSelect(_ModeCvert.m_Pipe7.m_NextDev, IsU, false, ODUModel, refType, null).CalcValue;
-                            Capa = new Energy() { CalcValue = totalCapa };
+                            Capa = IndoorPipingSelect(_ModeCvert.m_Pipe7.m_NextDev, IsU, false, ODUModel, refType, null);
+                            totalCapa += Capa.CalcValue;
                             _ModeCvert.m_Pipe7 = PipeSelect(_ModeCvert.m_Pipe7, IsU, Capa, false, refType, null);
 
                         }
