@@ -863,7 +863,7 @@ namespace VRFProject.Piping.Helper
                             pipingCheckItem.m_IsSuccess = false;
                             diffActual = Math.Abs(gasLength - liquidLength);
                         }
-                        if (!pipingCheckItem.m_IsSuccess)
+                        if (diffActual > diffLimit.CalcValue)
                         {
                             pipingCheckItem.AddPipingTip(MesType.Error, "P10048", ltDevs, ktIDU.m_IDU.m_IDUName, new Length { CalcValue = diffActual }.UIValue, diffLimit.UIValue, UnitsSetting.LengthUnit);
                         }
@@ -940,7 +940,7 @@ namespace VRFProject.Piping.Helper
                                         }
                                     }
                                 }
-                                if (!pipingCheckItem.m_IsSuccess)
+                                if (diffActual > diffLimit.CalcValue)
                                 {
                                     pipingCheckItem.AddPipingTip(MesType.Error, "P10048", ltDevs, kitBranch.m_CombinedKIT.m_IDU.m_IDUName, new Length { CalcValue = diffActual }.UIValue, diffLimit.UIValue, UnitsSetting.LengthUnit);
                                 }
@@ -2674,7 +2674,9 @@ namespace VRFProject.Piping.Helper
             var connDev = HR_PipingSelectHelper.FindDevConnModeCvertDirected(Dev);
             if (connDev != null)
             {
-                BaseModeCvert cvert = connDev as BaseModeCvert;
+                BaseModeCvert cvert = connDev.m_UpstreamDev as BaseModeCvert;
+                if (cvert == null)
+                    return false;
                 if (HR_PipingSelectHelper.CalcBranchCapa(connDev).CalcValue +
                     IDU.m_IDU.m_IDUInfo.m_douUnitCapa.CalcValue > cvert.m_ModeConverter.m_MaxIDUCapaOfBranch.CalcValue)
                 {
