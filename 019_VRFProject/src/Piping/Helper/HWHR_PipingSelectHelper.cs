@@ -1204,8 +1204,6 @@ namespace VRFProject.Piping.Helper
 
 						if (ModeCvert.m_Pipe1.m_NextDev.m_DevType == DevType.BranchYCombined)
 						{
-							// CapTotal already holds the earlier pairs, so this Capa, and the pipe
-							// sized from it, is the running total, not the joint's own capacity.
 							Capa = IndoorPipingSelect(ModeCvert.m_Pipe1.m_NextDev, IsU, false, ODUModel, refType);
 							CapTotal += Capa.CalcValue;
 							Capa = new Energy() { CalcValue = CapTotal };
@@ -1228,8 +1226,8 @@ namespace VRFProject.Piping.Helper
 						{
 							Capa = IndoorPipingSelect(ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType);
 							CapTotal += Capa.CalcValue;
-							Capa = new Energy() { CalcValue = CapTotal };
 							ModeCvert.m_Pipe3 = PipeSelect(ModeCvert.m_Pipe3, IsU, Capa, false, refType);
+							Capa = new Energy() { CalcValue = CapTotal };
 
 
 						}
@@ -1294,8 +1292,8 @@ namespace VRFProject.Piping.Helper
 						{
 							Capa = IndoorPipingSelect(ModeCvert.m_Pipe3.m_NextDev, IsU, false, ODUModel, refType);
 							CapTotal += Capa.CalcValue;
-							Capa = new Energy() { CalcValue = CapTotal };
 							ModeCvert.m_Pipe3 = PipeSelect(ModeCvert.m_Pipe3, IsU, Capa, false, refType);
+							Capa = new Energy() { CalcValue = CapTotal };
 
 
 						}
@@ -1314,8 +1312,8 @@ namespace VRFProject.Piping.Helper
 						{
 							Capa = IndoorPipingSelect(ModeCvert.m_Pipe5.m_NextDev, IsU, false, ODUModel, refType);
 							CapTotal += Capa.CalcValue;
-							Capa = new Energy() { CalcValue = CapTotal };
 							ModeCvert.m_Pipe5 = PipeSelect(ModeCvert.m_Pipe5, IsU, Capa, false, refType);
+							Capa = new Energy() { CalcValue = CapTotal };
 
 
 						}
@@ -1334,8 +1332,8 @@ namespace VRFProject.Piping.Helper
 						{
 							Capa = IndoorPipingSelect(ModeCvert.m_Pipe7.m_NextDev, IsU, false, ODUModel, refType);
 							CapTotal += Capa.CalcValue;
-							Capa = new Energy() { CalcValue = CapTotal };
 							ModeCvert.m_Pipe7 = PipeSelect(ModeCvert.m_Pipe7, IsU, Capa, false, refType);
+							Capa = new Energy() { CalcValue = CapTotal };
 
 
 						}
