@@ -754,8 +754,12 @@ namespace VRFProject.Piping.Helper
                 VRFHelper.Logger.Log(LogType.Error, ex);
             }
             // All per-pair items and the optional overall item are reduced to the one with the
-            // largest actual value in display units. Max throws on an empty list, and that happens
-            // outside the try when nothing was added.
+            // largest actual value in display units. When nothing was added, a default item is
+            // returned.
+            if (listItem.Count == 0)
+            {
+                return new PipingCheckItem();
+            }
             double MaxActualHeight = listItem.Max(item => Convert.ToDouble(item.m_Actual.UIValue.ToString()));
             PipingCheckItem finally_pipingCheckItem = listItem.FirstOrDefault(item => Convert.ToDouble(item.m_Actual.UIValue.ToString()) == MaxActualHeight);
             return finally_pipingCheckItem;
@@ -970,11 +974,10 @@ namespace VRFProject.Piping.Helper
         {
             bool IsSuccess = true;
 
-            // The main pipe's next device is taken as a BranchY without a type test, so a
-            // different device makes the cast null and the next line throws. An XDev on the second
-            // outlet makes the connection incomplete.
+            // The main pipe's next device is expected to be a BranchY. A missing or different
+            // device, or an XDev on the second outlet, makes the connection incomplete.
             BranchY Branch = PipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_NextDev as BranchY;
-            if (Branch.m_Pipe2.m_NextDev is XDev)
+            if (Branch == null || Branch.m_Pipe2.m_NextDev is XDev)
             {
                 IsSuccess = false;
             }
