@@ -421,6 +421,10 @@ namespace VRFProject.Piping.Helper
             // translator-to-IDU items is picked by comparing display values, so the check that is
             // reported is the one with the biggest fall, whether or not it failed. For example,
             // falls of 4, 9 and 6 return the item holding 9.
+            if (ltPipingCheckItems.Count == 0)
+            {
+                return new PipingCheckItem();
+            }
             double MaxActualHeight = ltPipingCheckItems.Max(item => Convert.ToDouble(item.m_Actual.UIValue.ToString()));
             // FirstOrDefault takes the first item whose display value equals the maximum, so when
             // two items tie, the earlier one in the list wins, which is the overall item before
@@ -730,7 +734,7 @@ namespace VRFProject.Piping.Helper
                         Result = false;
                         mian.m_Pipe.m_IsShowError = true;
                     }
-                    CheckHWPipingLengthIsInputed(mian.m_Pipe.m_NextDev);
+                    Result = CheckHWPipingLengthIsInputed(mian.m_Pipe.m_NextDev) && Result;
                     break;
                 
                 case Enum.DevType.BranchY:
@@ -748,8 +752,8 @@ namespace VRFProject.Piping.Helper
                     }
                     // Both outlets of a Y branch are descended so that zero-length pipes anywhere
                     // below are marked.
-                    Result = CheckHWPipingLengthIsInputed(branch.m_Pipe1.m_NextDev);
-                    Result = CheckHWPipingLengthIsInputed(branch.m_Pipe2.m_NextDev);
+                    Result = CheckHWPipingLengthIsInputed(branch.m_Pipe1.m_NextDev) && Result;
+                    Result = CheckHWPipingLengthIsInputed(branch.m_Pipe2.m_NextDev) && Result;
                     break;
                 case Enum.DevType.Translator:
                     P_Translator trans = Dev as P_Translator;
@@ -765,7 +769,7 @@ namespace VRFProject.Piping.Helper
                     }
                     // Only the indoor side is descended from the translator. The water-tank pipe
                     // is checked here but has nothing beyond it to walk.
-                    Result = CheckHWPipingLengthIsInputed(trans.m_ToIndoor.m_NextDev);
+                    Result = CheckHWPipingLengthIsInputed(trans.m_ToIndoor.m_NextDev) && Result;
                     break;
                 case Enum.DevType.SanTong:
                     SanTong santong = Dev as SanTong;
