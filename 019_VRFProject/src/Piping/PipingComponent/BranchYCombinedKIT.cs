@@ -265,10 +265,16 @@ namespace VRFProject.Piping.PipingComponent
             // shared objects stay shared in the copy.
             returnModel._Pipe1 = (CuPipe)this._Pipe1.Copy(ref ListOfGuid);
             returnModel._Pipe2 = (CuPipe)this._Pipe2.Copy(ref ListOfGuid);
-            returnModel._CombinedKIT = (P_CombineKIT)this._CombinedKIT.Copy(ref ListOfGuid);
+            returnModel._CombinedKIT = this._CombinedKIT == null ? null : (P_CombineKIT)this._CombinedKIT.Copy(ref ListOfGuid);
             returnModel._branch = (BranchY)this._branch.Copy(ref ListOfGuid);
             returnModel._Branch1 = this._Branch1.Copy(ref ListOfGuid);
             returnModel._Branch2 = this._Branch2.Copy(ref ListOfGuid);
+            returnModel._Pipe1Symmetry = this._Pipe1Symmetry == null ? null : (CuPipe)this._Pipe1Symmetry.Copy(ref ListOfGuid);
+            returnModel._Pipe2Symmetry = this._Pipe2Symmetry == null ? null : (CuPipe)this._Pipe2Symmetry.Copy(ref ListOfGuid);
+            returnModel._PipeLiquidToAHU = this._PipeLiquidToAHU == null ? null : (CuPipe)this._PipeLiquidToAHU.Copy(ref ListOfGuid);
+            returnModel._PipeGaseLowToAHU = this._PipeGaseLowToAHU == null ? null : (CuPipe)this._PipeGaseLowToAHU.Copy(ref ListOfGuid);
+            returnModel._BranchSymmetryWidth = this._BranchSymmetryWidth;
+            returnModel._IsConnectUpstream = this._IsConnectUpstream;
 
 
 
