@@ -358,7 +358,7 @@ namespace VRFProject.Piping.PipingComponent.Device
                 P_CombineKIT.m_IDU = ListOfGuid[m_IDU.m_GuidSelf] as VRFProject.IndoorUnit.SystemIDU;
                 // Unlike the constructor, no earlier handler is removed before subscribing the
                 // copy.
-                P_CombineKIT.m_IDU.PropertyChanged += new PropertyChangedEventHandler(IDU_PropertyChanged);
+                P_CombineKIT.m_IDU.PropertyChanged += new PropertyChangedEventHandler(P_CombineKIT.IDU_PropertyChanged);
             }
             // Any count other than two is copied as three, so m_KIT_3 must exist then.
             if (this.KIT_List.Count == 2)
