@@ -31,8 +31,7 @@ namespace VRFProject.Piping.PipingComponent.Device
 
         /// <summary>
         /// The combine event is raised only when the IDU info is replaced by an AHU2 kit marked as
-        /// a component. The event is invoked without a null check, so it throws when nothing is
-        /// subscribed.
+        /// a component. Nothing is raised when no handler is subscribed.
         /// </summary>
         void IDU_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
@@ -42,7 +41,7 @@ namespace VRFProject.Piping.PipingComponent.Device
                     if (m_IDU.m_IDUInfo.m_IDUType == IDUType.AHU)
                     {
                         VRFModel.IndoorUnit.AHUKIT ahuKit = m_IDU.m_IDUInfo as VRFModel.IndoorUnit.AHUKIT;
-                        if (ahuKit != null && ahuKit.m_bIsComponent)
+                        if (ahuKit != null && ahuKit.m_bIsComponent && SingleUnitHaveChangedToCombineKITEvent != null)
                         {
                             SingleUnitHaveChangedToCombineKITEvent(m_IDU);
                         }
