@@ -227,16 +227,18 @@ namespace VRFProject.Piping.PipingSys
                     // The copied unit is matched to a unit in the new system through the GUID of
                     // the underlying indoor unit, not through the drawing unit's own GUID.
                     PIDU = DevPs.m_obIDU.FirstOrDefault(it => it.m_IDU.m_GuidSelf == DevIDU.m_IDU.m_GuidSelf);
-                    UpDataP_IDU(DevIDU, PIDU);
+                    if (PIDU == null) DevPs.m_obIDU.Add(DevIDU);
+                    else UpDataP_IDU(DevIDU, PIDU);
                 }
                 else
                 {
                     DevIDU = Dev.Copy(ref ListOfGuid) as P_IDU;
                     PIDU = DevPs.m_obIDU.FirstOrDefault(it => it.m_IDU.m_GuidSelf == DevIDU.m_IDU.m_GuidSelf);
-                    UpDataP_IDU(DevIDU, PIDU);
+                    if (PIDU == null) DevPs.m_obIDU.Add(DevIDU);
+                    else UpDataP_IDU(DevIDU, PIDU);
                 }
             }
-            BaseIndoorPipingSys basePipingSys = null;
+            BaseIndoorPipingSys basePipingSys = DevPs;
             return basePipingSys;
         }
 
