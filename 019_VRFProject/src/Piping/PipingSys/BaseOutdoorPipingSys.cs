@@ -520,12 +520,12 @@ namespace VRFProject.Piping.PipingSys
                     // IsTraversal is set.
                     if(Branch1!=null)
                     {
-                        ReplaceDevToXDev(BranchY.m_Pipe1.m_NextDev, new XDev(), false);
+                        BranchY.m_Pipe1.m_NextDev = new XDev() { m_UpstreamDev = BranchY };
                         Branch1.m_UpstreamDev = null;
                     }
                     if(Branch2 != null)
                     {
-                        ReplaceDevToXDev(BranchY.m_Pipe2.m_NextDev, new XDev(), false);
+                        BranchY.m_Pipe2.m_NextDev = new XDev() { m_UpstreamDev = BranchY };
                         Branch2.m_UpstreamDev = null;
                     }                    
                     break;
