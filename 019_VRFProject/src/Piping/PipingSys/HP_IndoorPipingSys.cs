@@ -518,9 +518,13 @@ namespace VRFProject.Piping.PipingSys
                                 }
                                 break;
                         }
-                        // The kit fitting leaves m_obBranch. Any nested 2-way branch of a
-                        // three-unit kit is not removed here.
+                        // The kit fitting leaves m_obBranch, along with the nested 2-way branch
+                        // of a three-unit kit.
                         m_obBranch.Remove(combine);
+                        if (combine.m_Pipe2.m_NextDev.m_DevType == DevType.BranchY)
+                        {
+                            m_obBranch.Remove(combine.m_branch);
+                        }
 
                         int i = m_obIDU.IndexOf(oldpIDU);
                         m_obIDU[i] = pIDU;
