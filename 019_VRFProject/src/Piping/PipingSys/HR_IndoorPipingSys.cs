@@ -237,24 +237,32 @@ namespace VRFProject.Piping.PipingSys
                             Comb.m_UpstreamDev = modecvert2;
                             m_obModeCvert.Add(modecvert2);
                             m_obBranch.Add(Comb);
-                            // This code expects a single-port converter to hang from a Y-branch.
-                            // If the upstream device is of another type, by is null and the next
-                            // line throws.
+                            // A single-port converter hangs from a Y-branch, directly from the
+                            // main pipe, or from the through-pipe of a converter before it. The
+                            // new converter takes its place on that device.
                             BranchY by = oldCvert1.m_UpstreamDev as BranchY;//变为一层的上游分支应该只能是Y型。
-                            if (by.m_Pipe1.m_NextDev == oldCvert1)
+                            if (by != null && by.m_Pipe1.m_NextDev == oldCvert1)
                             {
                                 by.m_Pipe1.m_NextDev = modecvert2;
                             }
-                            if (by.m_Pipe2.m_NextDev == oldCvert1)
+                            if (by != null && by.m_Pipe2.m_NextDev == oldCvert1)
                             {
                                 by.m_Pipe2.m_NextDev = modecvert2;
                             }
-                            modecvert2.m_UpstreamDev = by;
-                            // The old converter's root is taken after the new converter is linked
-                            // to the same Y-branch, so the repositioning covers the new converter
-                            // as well.
+                            if (oldCvert1.m_UpstreamDev is P_MainPipe)
+                            {
+                                (oldCvert1.m_UpstreamDev as P_MainPipe).m_Pipe.m_NextDev = modecvert2;
+                            }
+                            if (oldCvert1.m_UpstreamDev is BaseModeCvert)
+                            {
+                                (oldCvert1.m_UpstreamDev as BaseModeCvert).m_Pipe_Next.m_NextDev = modecvert2;
+                            }
+                            modecvert2.m_UpstreamDev = oldCvert1.m_UpstreamDev;
+                            modecvert2.m_ReferPoisiton = oldCvert1.m_ReferPoisiton;
+                            // The root is taken from the new converter, so the repositioning
+                            // covers it also when it hangs directly from the main pipe.
                             m_obModeCvert.Remove(oldCvert1);
-                            BaseConnDev root = oldCvert1.GetRoot();
+                            BaseConnDev root = modecvert2.GetRoot();
                             root.SetPosition_Idr(root.m_ReferPoisiton, true);
                         }
                     }
@@ -3592,10 +3600,10 @@ namespace VRFProject.Piping.PipingSys
                 }
             }
             returnSys.ODUModel = this.ODUModel;
-            // The constructor has already attached this handler to the target system's unit list.
-            // This line attaches the source system's handler, so the source system also receives
-            // changes from the copy's list.
-            returnSys.m_SysIDU.CollectionChanged += new NotifyCollectionChangedEventHandler(SysIDU_CollectionChanged);
+            // The constructor has already attached the copy's handler to the target system's unit
+            // list. It is detached and attached again so the copy holds exactly one subscription.
+            returnSys.m_SysIDU.CollectionChanged -= new NotifyCollectionChangedEventHandler(returnSys.SysIDU_CollectionChanged);
+            returnSys.m_SysIDU.CollectionChanged += new NotifyCollectionChangedEventHandler(returnSys.SysIDU_CollectionChanged);
             return returnSys;
         }
         #region "判断这个函数，与Helper类别之间的关系"
