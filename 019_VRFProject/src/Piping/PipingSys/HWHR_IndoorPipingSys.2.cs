@@ -358,20 +358,19 @@ namespace VRFProject.Piping.PipingSys
                 BaseConnDev MaybeModeCvertDev = HR_PipingSelectHelper.FindDevConnModeCvertDirected(IDU);
 
                 Energy MaxModeCvertCoolCapa = new Energy();
-                if (MaybeModeCvertDev == null)
+                BaseModeCvert ModeCvert = null;
+                if (MaybeModeCvertDev != null)
                 {
-                    // Without a mode converter upstream, the method returns before any rewiring or
-                    // relayout, so only the disconnected flag changes.
-                    return;
+                    // Without a mode converter upstream, no per-branch limit applies and the IDU's
+                    // outlet is freed directly.
+                    ModeCvert = MaybeModeCvertDev.m_UpstreamDev as BaseModeCvert;
+                    MaxModeCvertCoolCapa = ModeCvert.m_ModeConverter.m_MaxIDUCapaOfBranch;
                 }
-
-                BaseModeCvert ModeCvert = MaybeModeCvertDev.m_UpstreamDev as BaseModeCvert;
-                MaxModeCvertCoolCapa = ModeCvert.m_ModeConverter.m_MaxIDUCapaOfBranch;
 
                 // An IDU whose unit capacity is within the converter's per-branch limit occupied
                 // one slot directly, so only that slot is freed; a larger unit sits behind a
                 // BranchCombined spanning two adjacent slots and takes the else path.
-                if ((ModeCvert != null) && (IDU.m_IDU.m_IDUInfo.m_douUnitCapa.CalcValue <= MaxModeCvertCoolCapa.CalcValue))//要判断11.2及14.2的设定值
+                if ((ModeCvert == null) || (IDU.m_IDU.m_IDUInfo.m_douUnitCapa.CalcValue <= MaxModeCvertCoolCapa.CalcValue))//要判断11.2及14.2的设定值
                 {
                     switch (IDU.m_UpstreamDev.m_DevType)
                     {
