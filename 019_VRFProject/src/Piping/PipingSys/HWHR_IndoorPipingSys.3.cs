@@ -166,12 +166,17 @@ namespace VRFProject.Piping.PipingSys
                     }
 
                     // These two calls run even when there is no upstream device. They use the
-                    // detached children, which must be non-null for GetRoot and m_ReferPoisiton to
-                    // work.
-                    BaseConnDev Root1 = PipingHelper.GetRoot(PipeDev1);
-                    PipingHelper.SetPosition_Idr(Root1, Root1.m_ReferPoisiton, true);
-                    BaseConnDev Root2 = PipingHelper.GetRoot(PipeDev2);
-                    PipingHelper.SetPosition_Idr(Root2, Root2.m_ReferPoisiton, true);
+                    // detached children; a child that is null is skipped.
+                    if (PipeDev1 != null)
+                    {
+                        BaseConnDev Root1 = PipingHelper.GetRoot(PipeDev1);
+                        PipingHelper.SetPosition_Idr(Root1, Root1.m_ReferPoisiton, true);
+                    }
+                    if (PipeDev2 != null)
+                    {
+                        BaseConnDev Root2 = PipingHelper.GetRoot(PipeDev2);
+                        PipingHelper.SetPosition_Idr(Root2, Root2.m_ReferPoisiton, true);
+                    }
 
                     // The branch leaves the collection only after every link has been rewired and
                     // every position recomputed.
