@@ -260,8 +260,12 @@ namespace VRFProject.Piping.PipingSys
         public void GetFirstBranchToAllIDUTotalLength(Dictionary<P_IDU, List<object>> dicIDUs)
         {
             // The walk dereferences this device at once, so a tree with no branch or converter on
-            // the main pipe cannot be walked.
+            // the main pipe is not walked and yields no paths.
             BaseConnDev dev = GetIndoorFirstBranch();
+            if (dev == null)
+            {
+                return;
+            }
             GetFirstBranchToAllIDUTotalLength(dev, new List<object>(), dicIDUs);
         }
 
