@@ -653,10 +653,11 @@ namespace VRFProject.Piping.PipingSys
                     break;
                 case DevType.ModeCvert1:
                     var ModeCvert1 = UpstreamDev as ModeCvert1;
-                    Length += ModeCvert1.m_Pipe1.m_douLength.CalcValue;
+                    var ModeCvert1Pipe = ModeCvert1.m_Pipe_Next.m_NextDev == Dev ? ModeCvert1.m_Pipe_Next : ModeCvert1.m_Pipe1;
+                    Length += ModeCvert1Pipe.m_douLength.CalcValue;
                     if (IsEquiveLength)
                     {
-                        Length += ModeCvert1.m_Pipe1.m_iElbows * 0.5;
+                        Length += ModeCvert1Pipe.m_iElbows * 0.5;
                         // CalcModeCvertEquivalLength adds the converter's own fitting allowance.
                         // It is added only when equivalent length is requested, just like the 0.5
                         // per elbow.
@@ -673,6 +674,14 @@ namespace VRFProject.Piping.PipingSys
                     //BranchYCombined不是设备端的配管
                     if (Dev as BranchCombined is null)
                     {
+                        if (ModeCvert2.m_Pipe_Next.m_NextDev == Dev)
+                        {
+                            Length += ModeCvert2.m_Pipe_Next.m_douLength.CalcValue;
+                            if (IsEquiveLength)
+                            {
+                                Length += ModeCvert2.m_Pipe_Next.m_iElbows * 0.5;
+                            }
+                        }
                         if (ModeCvert2.m_Pipe1.m_NextDev == Dev)
                         {
                             Length += ModeCvert2.m_Pipe1.m_douLength.CalcValue;
@@ -704,6 +713,14 @@ namespace VRFProject.Piping.PipingSys
                     //BranchYCombined不是设备端的配管
                     if (Dev as BranchCombined is null)
                     {
+                        if (ModeCvert4.m_Pipe_Next.m_NextDev == Dev)
+                        {
+                            Length += ModeCvert4.m_Pipe_Next.m_douLength.CalcValue;
+                            if (IsEquiveLength)
+                            {
+                                Length += ModeCvert4.m_Pipe_Next.m_iElbows * 0.5;
+                            }
+                        }
                         if (ModeCvert4.m_Pipe1.m_NextDev == Dev)
                         {
                             Length += ModeCvert4.m_Pipe1.m_douLength.CalcValue;
@@ -752,6 +769,14 @@ namespace VRFProject.Piping.PipingSys
                     //BranchYCombined不是设备端的配管
                     if (Dev as BranchCombined is null)
                     {
+                        if (ModeCvert8.m_Pipe_Next.m_NextDev == Dev)
+                        {
+                            Length += ModeCvert8.m_Pipe_Next.m_douLength.CalcValue;
+                            if (IsEquiveLength)
+                            {
+                                Length += ModeCvert8.m_Pipe_Next.m_iElbows * 0.5;
+                            }
+                        }
                         if (ModeCvert8.m_Pipe1.m_NextDev == Dev)
                         {
                             Length += ModeCvert8.m_Pipe1.m_douLength.CalcValue;
