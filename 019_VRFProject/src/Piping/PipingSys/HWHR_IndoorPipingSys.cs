@@ -252,20 +252,31 @@ namespace VRFProject.Piping.PipingSys
 
                         BranchY oldBranch = oldmodecvert.m_UpstreamDev as BranchY;
                         // Whichever outlet of the upstream Y branch held the old converter now
-                        // carries the new one, so the position along the trunk stays the same.
-                        if (oldBranch.m_Pipe1.m_NextDev == oldmodecvert)
+                        // carries the new one, so the position along the trunk stays the same. A
+                        // one-unit system hangs its converter from the main pipe, and a series
+                        // converter hangs from the through-pipe of the converter before it.
+                        if (oldBranch != null && oldBranch.m_Pipe1.m_NextDev == oldmodecvert)
                         {
                             oldBranch.m_Pipe1.m_NextDev = newmodecvert;
                         }
-                        if (oldBranch.m_Pipe2.m_NextDev == oldmodecvert)
+                        if (oldBranch != null && oldBranch.m_Pipe2.m_NextDev == oldmodecvert)
                         {
                             oldBranch.m_Pipe2.m_NextDev = newmodecvert;
                         }
+                        if (oldmodecvert.m_UpstreamDev is P_MainPipe)
+                        {
+                            (oldmodecvert.m_UpstreamDev as P_MainPipe).m_Pipe.m_NextDev = newmodecvert;
+                        }
+                        if (oldmodecvert.m_UpstreamDev is BaseModeCvert)
+                        {
+                            (oldmodecvert.m_UpstreamDev as BaseModeCvert).m_Pipe_Next.m_NextDev = newmodecvert;
+                        }
                         //modecvert1替换之后进行重绘
-                        newmodecvert.m_UpstreamDev = oldBranch;
+                        newmodecvert.m_UpstreamDev = oldmodecvert.m_UpstreamDev;
+                        newmodecvert.m_ReferPoisiton = oldmodecvert.m_ReferPoisiton;
                         //假如内机容量比较小，新旧设备占用空间不同，用下面的方法去进行一次画布排序，应用到更新内机容量时不应该直接去计算排，应该让他直接变成紧接着的内机
                         m_obModeCvert.Remove(oldmodecvert);
-                        BaseConnDev UP = PipingHelper.GetRoot(oldmodecvert);
+                        BaseConnDev UP = PipingHelper.GetRoot(newmodecvert);
                         PipingHelper.SetPosition_Idr(UP, UP.m_ReferPoisiton, true);
                     }
                     
@@ -290,9 +301,9 @@ namespace VRFProject.Piping.PipingSys
             //根据内机容量初始化模式管
             InitModeCvert(IsMetric);
             //遍历Branch列表进行初始化Branch
-            if (m_obIDU.Count == 0)
+            if (m_obModeCvert.Count == 0)
             {
-                // With no indoor units, a placeholder device stands in for the root so callers
+                // With no converters, a placeholder device stands in for the root so callers
                 // never get null.
                 return new XDev();
             }
