@@ -169,6 +169,7 @@ namespace VRFProject.Piping.PipingSys
         private void InitCollection(HotWaterSystem HWSys)
         {
             m_obBranch.Clear();
+            _obSanTong.Clear();
             _obWaterTank.Clear();
             _obHeatingRoom.Clear();
             _obGenerator.Clear();
@@ -546,6 +547,11 @@ namespace VRFProject.Piping.PipingSys
         private double GetLengthGenerator_WaterTank(P_Generator Generator, List<BasePipe> PathPipes = null)
         {
             double Len = 0; 
+            SanTong Tee = Generator.m_WaterPipe.m_NextDev as SanTong;
+            if (!(Generator.m_WaterPipe.m_NextDev is P_WaterTank) && (Tee == null || !(Tee.m_WaterPipe1.m_NextDev is P_WaterTank || Tee.m_WaterPipe2.m_NextDev is P_WaterTank)))
+            {
+                return Len;
+            }
             Len += Generator.m_WaterPipe.m_douLength.CalcValue;
             PathPipes.Add(Generator.m_WaterPipe);
 
@@ -737,8 +743,8 @@ namespace VRFProject.Piping.PipingSys
             }
 
             // m_GeneratorBranch is set even with one generator, through the field initializer, so
-            // this check alone does not show that two generators are present.
-            if (m_GeneratorBranch != null)
+            // the generator count is checked as well to confirm that two generators are present.
+            if (m_GeneratorBranch != null && m_obGenerator.Count == 2)
             {
                 Length += m_GeneratorBranch.m_ToGenerator1.m_douLength.CalcValue + m_GeneratorBranch.m_ToGenerator2.m_douLength.CalcValue;
                 PathPipes.Add(m_GeneratorBranch.m_ToGenerator1);
