@@ -21,6 +21,7 @@ namespace TalsaNor
                 {
                     height = img.Height;
                     width = img.Width;
+                    img.Dispose();
                 }
                 else
                 {
@@ -52,6 +53,8 @@ namespace TalsaNor
                 // This overwrites the source file. OpenCV picks the output format from the path's
                 // extension.
                 imgResize.ImWrite(imgPath);
+                imgResize.Dispose();
+                img.Dispose();
             }
             catch (Exception ex)
             {
@@ -108,6 +111,8 @@ namespace TalsaNor
                 // 4000x3000 fitted to a 1000x1000 target uses 0.25 and becomes 1000x750.
                 Cv2.Resize(img, imgResize, new Size(img.Width * scale, img.Height * scale));
                 imgResize.ImWrite(imgPath);
+                imgResize.Dispose();
+                img.Dispose();
             }
             catch (Exception ex)
             {
