@@ -71,7 +71,7 @@ namespace WindowsApplication1.util
             {
                 // The "- 1" drops the one character just before the marker, so "X VALVAFEN-1" gives
                 // "X". Without the marker the result is empty.
-                nickName = name.Substring(0, name.IndexOf("VALVAFEN-") - 1);
+                nickName = name.Substring(0, Math.Max(0, name.IndexOf("VALVAFEN-") - 1));
             }
             return nickName;
         }
@@ -398,7 +398,8 @@ namespace WindowsApplication1.util
                     capaity = (((double)dt.Rows[0]["制冷量英制"]) * 1000);
                 }   
 	        }
-            return int.Parse(capaity.ToString());
+            // Rounded, not truncated: 32.3 x 1000 is 32299.999999999996 in binary and must give 32300.
+            return (int)Math.Round(capaity);
         }
 
         /// <summary>
