@@ -1271,6 +1271,7 @@ namespace WindowsApplication1
                 if (type != "" && model != "")
                 {
                     this.s.selEle.setName(realName);
+                    this.s.selEle.setModel(model);
                     this.s.selEle.setType(type);
                     ((ImgBox)s.selEle).Load_IMG(newPic);
                     Position pos = s.selEle.getPos();
@@ -1300,7 +1301,11 @@ namespace WindowsApplication1
                     newIndoor.cooling = oldIndoor.cooling;
                     newIndoor.allocatedLoad = oldIndoor.allocatedLoad;
                     fennoVex.HeatRecoveryPipeForm.resetBlockNode(pos, newIndoor, this.selectedProjectID);
-                    INDOOR_LIST[pos.row] = newIndoor;
+                    int indoorIndex = INDOOR_LIST.IndexOf(oldIndoor);
+                    if (indoorIndex >= 0)
+                    {
+                        INDOOR_LIST[indoorIndex] = newIndoor;
+                    }
                     // HEATRECOVERY_PIPELINE is set only by showAirconditionerPipePicture. This
                     // path is reached only from the pipe diagram's double-click.
                     this.HEATRECOVERY_PIPELINE.changeIndoorTypeToCountDict(pos, model, oldModel);
@@ -1314,6 +1319,8 @@ namespace WindowsApplication1
             // Both buffers are replaced with the fixed maximum canvas size (2000 x 3000 by
             // default), not the control's size, so they cover the whole scroll range. A change to
             // MAX_WIDTH or MAX_HEIGHT takes effect on the next resize.
+            if (offScreenBackBmp != null) offScreenBackBmp.Dispose();
+            if (offScreenBmp != null) offScreenBmp.Dispose();
             offScreenBackBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
             offScreenBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
             // The new back buffer is empty: draw the shapes into it again (as vectShapes does).
