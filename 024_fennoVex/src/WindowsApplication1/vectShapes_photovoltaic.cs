@@ -1352,6 +1352,7 @@ namespace WindowsApplication1
                 if (type != "" && model != "")
                 {
                     s.selEle.setName(name);
+                    s.selEle.setModel(model);
                     s.selEle.setType(type);
                     ((ImgBox)s.selEle).Load_IMG(bp);
                     //重新绘制编辑后的室内机
@@ -1378,7 +1379,11 @@ namespace WindowsApplication1
                     newIndoorNode.allocatedLoad = oldIndoorNode.allocatedLoad;
                     PhotovoltaicPipeForm.resetBlockNode(pos, newIndoorNode, this.selectedProjectID);
                     //修改当前的内机indoorNode到给定的内机表中去
-                    this.INDOOR_LIST[pos.row] = newIndoorNode;
+                    int indoorIndex = this.INDOOR_LIST.IndexOf(oldIndoorNode);
+                    if (indoorIndex >= 0)
+                    {
+                        this.INDOOR_LIST[indoorIndex] = newIndoorNode;
+                    }
                     //修改台账
                     this.PHOTOVOLTAIC_PIPELINE.changeIndoorTypeToCountDict(pos, model, oldModel);
                 }
@@ -1390,6 +1395,8 @@ namespace WindowsApplication1
         {
             // The buffers are replaced at the fixed MAX_WIDTH x MAX_HEIGHT size whatever the
             // control's size, so scrolled content up to those limits fits.
+            if (offScreenBackBmp != null) offScreenBackBmp.Dispose();
+            if (offScreenBmp != null) offScreenBmp.Dispose();
             offScreenBackBmp = new System.Drawing.Bitmap(MAX_WIDTH, MAX_HEIGHT);
             offScreenBmp = new System.Drawing.Bitmap(MAX_WIDTH, MAX_HEIGHT);
             // The new back buffer is empty: draw the shapes into it again (as vectShapes does).
