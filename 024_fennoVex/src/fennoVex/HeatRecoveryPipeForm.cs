@@ -186,19 +186,34 @@ namespace fennoVex
 
         private void initIndoorAndOutdoorModelCountList()
         {
-            // Filled only once, when empty. List positions follow vectShapesList enumeration, and
-            // systems first shown after the fill are not included.
+            // Filled only once, when empty. List positions follow system order, and every system
+            // is included.
             if (OUTDOOR_MODEL_TO_COUNT_LIST.Count == 0)
             {
-                foreach (int projectID in vectShapesList.Keys)
+                for (int projectID = 0; projectID < projectNumber; projectID++)
                 {
-                    vectShapes_heatrecovery shapes = vectShapesList[projectID];
+                    vectShapes_heatrecovery shapes = getVectShapesOf(projectID);
                     Dictionary<string, int> indoorTypeToCount = shapes.getPictureBoard().GetIndoorModelToTypeDict();
                     Dictionary<string, int> outdoorTypeToCount = shapes.getPictureBoard().GetOutdoorModelToTypeDict();
                     INDOOR_MODEL_TO_COUNT_LIST.Add(indoorTypeToCount);
                     OUTDOOR_MODEL_TO_COUNT_LIST.Add(outdoorTypeToCount);
                 }
             }
+        }
+
+        private vectShapes_heatrecovery getVectShapesOf(int projectID)
+        {
+            if (!vectShapesList.ContainsKey(projectID))
+            {
+                HeatRecoveryForm lowTempForm;
+                if (!pipeBoardDict.TryGetValue(projectID, out lowTempForm) || lowTempForm == null)
+                {
+                    lowTempForm = new HeatRecoveryForm(blockNodeTable[projectID], Init.PictureType.HeatRecoveryPipe, projectID);
+                    pipeBoardDict[projectID] = lowTempForm;
+                }
+                vectShapesList.Add(projectID, lowTempForm.getVectShapes());
+            }
+            return vectShapesList[projectID];
         }
 
         private void addToIndoorTypeToCountDict(string indoorModel, int indoorCount, Dictionary<string, int> indoorDict)
@@ -374,8 +389,8 @@ namespace fennoVex
 
         private void SearchTheBlockTable(int projectID)
         {
-            Dictionary<string, int> branch2Num = new Dictionary<string,int>();
-            Dictionary<string, int> mcn2Num = new Dictionary<string,int>();
+            Dictionary<string, int> branch2Num = this.BranchListAndCount;
+            Dictionary<string, int> mcn2Num = this.ModelConverterListAndCount;
             int rows = blockNodeTable[projectID].GetLength(0);
             int cols = blockNodeTable[projectID].GetLength(1);
             for (int row = 0; row < rows; row++)
@@ -396,8 +411,7 @@ namespace fennoVex
                     }
                 }
             }
-            // The fields are replaced, not merged, so they hold only the counts from the last
-            // system searched.
+            // The counts are added into the fields, so they sum over every system searched.
             this.BranchListAndCount = branch2Num;
             this.ModelConverterListAndCount = mcn2Num;
         }
@@ -408,6 +422,8 @@ namespace fennoVex
             // not reflected.
             if (BranchListAndCount == null || BranchListAndCount.Count == 0)
             {
+                BranchListAndCount = new Dictionary<string, int>();
+                ModelConverterListAndCount = new Dictionary<string, int>();
                 for (int i = 0; i < projectNumber; i++)
                 {
                     SearchTheBlockTable(i);
@@ -420,6 +436,8 @@ namespace fennoVex
         {
             if (ModelConverterListAndCount == null || ModelConverterListAndCount.Count == 0)
             {
+                BranchListAndCount = new Dictionary<string, int>();
+                ModelConverterListAndCount = new Dictionary<string, int>();
                 for (int i = 0; i < projectNumber; i++)
                 {
                     SearchTheBlockTable(i);
@@ -506,11 +524,11 @@ namespace fennoVex
 
         private void savePipeImages(string path, int projectID)
         {
-            // The system must have been shown at least once, because the indexer throws for a
-            // missing key.
-            if (vectShapesList[projectID] != null)
+            // A system never shown gets its shapes created first.
+            vectShapes_heatrecovery shapes = getVectShapesOf(projectID);
+            if (shapes != null)
             {
-                vectShapesList[projectID].Saver(path + "\\pipe" + projectID + ".jpg", blockNodeTable[projectID].GetLength(0), blockNodeTable[projectID].GetLength(1), Init.PictureType.HeatRecoveryPipe);
+                shapes.Saver(path + "\\pipe" + projectID + ".jpg", blockNodeTable[projectID].GetLength(0), blockNodeTable[projectID].GetLength(1), Init.PictureType.HeatRecoveryPipe);
             }
         }
 
@@ -666,6 +684,7 @@ namespace fennoVex
         private void drawAircondUnitDXF(string path, int projectID)
         {
             DXFGraphAPI graphAPI = new DXFGraphAPI();
+            getVectShapesOf(projectID);
             BlockNode[,] bNodeTable = blockNodeTable[projectID];
             BlockNode outdoorNode = bNodeTable[0, 0];
             List<BlockNode> indoorlist = getIndoorList(projectID);
@@ -806,7 +825,7 @@ namespace fennoVex
             {
                 for (int i = fistRow; i < branches; i++)
                 {
-                    PointF p1 = new PointF(start.X + (indoorHeigth * 3 / 2) - (i - 1) * deltaSpace, start.Y + indoorHeigth);
+                    PointF p1 = new PointF(start.X + (indoorHeigth * 3 / 2) - i * deltaSpace, start.Y + indoorHeigth);
                     PointF p2 = new PointF(p1.X, p1.Y - indoorHeigth);
                     graphAPI.drawLine(p1.X, p1.Y, p2.X, p2.Y);
                 }
