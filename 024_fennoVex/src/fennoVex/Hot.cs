@@ -170,9 +170,14 @@ namespace fennoVex
             else
             {
 
-                // Only the part before the first '.' is parsed, so "12.7" gives a capacity of 12;
-                // the temperatures passed below are cut the same way.
-                double capacity = double.Parse(tbHothot.Text.Split('.')[0].Trim());
+                // The whole load is parsed; the temperatures passed below keep only the part
+                // before the first '.'.
+                double capacity;
+                if (!double.TryParse(tbHothot.Text.Trim(), out capacity))
+                {
+                    MessageBox.Show(Init.xiaoshuouxzhengshu);
+                    return;
+                }
                 // These flags change before the check runs, so a rejected entry still switches the
                 // active mode to heating.
                 hotset = 1;
