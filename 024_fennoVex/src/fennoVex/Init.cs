@@ -212,9 +212,10 @@ namespace fennoVex
                 sFBrowser.ShowDialog();
                 string selectedPath = sFBrowser.FileName;
                 // FileName stays empty when the dialog is cancelled. Returning here also skips the
-                // region and language setup below, and this form has already been hidden.
+                // region and language setup below, so this form is shown again first.
                 if (string.IsNullOrEmpty(selectedPath))
                 {
+                    mainForm._init.Visible = true;
                     return;
                 }
                 // Only the two project types listed act on the file. Any other result falls
@@ -227,6 +228,7 @@ namespace fennoVex
                         break;
                     case "热回收":
                         m_base.button2_Click(sender, e);
+                        heatopenProject.openfile(selectedPath);
                         break;
                 }
             }
@@ -348,8 +350,12 @@ namespace fennoVex
                         meiyoupipeideneiji = "没有匹配的内机";
                         guandaochangduizhangchang = "管道长度在正常范围";
                         guandaochangduchao300 = "管道总长度超过限制(300m)!";
+                        guandaochangduchao1000 = "管道总长度超过限制(1000m)!";
                         guandao120 = "以下内机到外机的管道长度超过限制(120m):";
                         guandao40 = "以下内机到第一个分歧管的长度超过限制(40m):";
+                        guandao41 = "以下内机到最近分歧管的长度超过限制(10m):";
+                        guandao42 = "主管长度超过限制(90m):";
+                        guandao43 = "最远内机与最近内机的管道长度差超过限制(40m):";
                         nocopy = "没有可以复制的内容了";
                         chaoguo100 = "当超过100%时能力会衰减";
                         yinzhiganqiuin = "干球温度在66.2-95℉";
