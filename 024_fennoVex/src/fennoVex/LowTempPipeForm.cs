@@ -17,7 +17,8 @@ namespace fennoVex
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger
    (MethodBase.GetCurrentMethod().DeclaringType);
         /// <summary>
-        /// Keyed by system ID. A system has an entry only after attachPipeBoard has displayed it.
+        /// Keyed by system ID. A system gets its entry when attachPipeBoard displays it or when
+        /// getVectShapes first needs it.
         /// </summary>
         Dictionary<int, vectShapes> vectShapesList = new Dictionary<int, vectShapes>();
         drawPicture.drawPicture pictureBoard;
@@ -43,8 +44,7 @@ namespace fennoVex
         private Dictionary<int, bool> SYSTEM_CHECKED = new Dictionary<int, bool>();//系统列表中已校验的有哪些
 
         /// <summary>
-        /// One dictionary per displayed system, filled lazily by
-        /// initIndoorAndOutdoorModelCountList.
+        /// One dictionary per system, rebuilt by initIndoorAndOutdoorModelCountList.
         /// </summary>
         List<Dictionary<string, int>> INDOOR_MODEL_TO_COUNT_LIST = new List<Dictionary<string, int>>();//室内机型和数量，按系统分类
         List<Dictionary<string, int>> OUTDOOR_MODEL_TO_COUNT_LIST = new List<Dictionary<string, int>>();//室外机型和数量，按系统分类
@@ -210,19 +210,17 @@ namespace fennoVex
         /// </summary>
         private void initIndoorAndOutdoorModelCountList()
         {
-            // Built once only, on the first call. Later calls return the same lists, so systems
-            // that were not yet in vectShapesList and later redraws are never counted. List
-            // positions follow the order in which vectShapesList gained keys, not the system ID.
-            if (OUTDOOR_MODEL_TO_COUNT_LIST.Count == 0)
+            // Rebuilt on every call from every system, in system order. A system never shown
+            // gets its board created for the count.
+            INDOOR_MODEL_TO_COUNT_LIST.Clear();
+            OUTDOOR_MODEL_TO_COUNT_LIST.Clear();
+            for (int projectId = 0; projectId < projectNumber; projectId++)
             {
-                foreach (int projectId in vectShapesList.Keys)
-                {
-                    vectShapes vectShapesTable = vectShapesList[projectId];
-                    Dictionary<string, int> indoorModeToCountlDict = vectShapesTable.getPictureBoard().GetIndoorModelToTypeDict();
-                    Dictionary<string, int> ootdoorModeToCountlDict = vectShapesTable.getPictureBoard().GetOutdoorModelToTypeDict();
-                    INDOOR_MODEL_TO_COUNT_LIST.Add(indoorModeToCountlDict);
-                    OUTDOOR_MODEL_TO_COUNT_LIST.Add(ootdoorModeToCountlDict);
-                }
+                vectShapes vectShapesTable = getVectShapes(projectId);
+                Dictionary<string, int> indoorModeToCountlDict = vectShapesTable.getPictureBoard().GetIndoorModelToTypeDict();
+                Dictionary<string, int> ootdoorModeToCountlDict = vectShapesTable.getPictureBoard().GetOutdoorModelToTypeDict();
+                INDOOR_MODEL_TO_COUNT_LIST.Add(indoorModeToCountlDict);
+                OUTDOOR_MODEL_TO_COUNT_LIST.Add(ootdoorModeToCountlDict);
             }
 
         }
@@ -407,8 +405,8 @@ namespace fennoVex
                     pipeBoardDict.Add(projectID, pipeBoard);
                 }
             }
-            // vectShapesList is filled only here, so a system has an entry only once it has been
-            // displayed. It is kept pointing at the board's current vectShapes.
+            // It is kept pointing at the board's current vectShapes. getVectShapes also fills it
+            // for systems not yet displayed.
             if (!vectShapesList.ContainsKey(projectID))
             {
                 vectShapesList.Add(projectID, pipeBoard.getVectShapes());
@@ -440,6 +438,18 @@ namespace fennoVex
             pipeBoard.Show();
         }
         /// <summary>
+        /// 取得系统的vectShapes，系统界面未打开过时先创建但不显示
+        /// </summary>
+        private vectShapes getVectShapes(int projectID)
+        {
+            if (!pipeBoardDict.ContainsKey(projectID))
+            {
+                pipeBoardDict.Add(projectID, new Form1(blockNodeTable[projectID], Init.PictureType.LowTempPipe, projectID));
+            }
+            vectShapesList[projectID] = pipeBoardDict[projectID].getVectShapes();
+            return vectShapesList[projectID];
+        }
+        /// <summary>
         /// 保存多个项目图片
         /// </summary>
         public void saveAllProjectImages(string path)
@@ -451,9 +461,8 @@ namespace fennoVex
         }
         private void savePipeImages(string path, int projectID)
         {
-            // The indexer throws KeyNotFoundException for a system that has never been displayed,
-            // so every system must have been shown before saving.
-            if (vectShapesList[projectID] != null)
+            // A system that has never been displayed gets its board created first.
+            if (getVectShapes(projectID) != null)
             {
                 vectShapesList[projectID].Saver(path + "\\pipe" + projectID + ".jpg", blockNodeTable[projectID].GetLength(0), blockNodeTable[projectID].GetLength(1), Init.PictureType.LowTempPipe);
             }
@@ -741,7 +750,7 @@ namespace fennoVex
             // name, followed by row and column.
             string lenStr = NodeType.Length + "-" + pos.row + "-" + pos.col;
             string ptStr = NodeType.Line + "-" + pos.row + "-" + pos.col;
-            Dictionary<string, Ele> lenLinePositionDict = vectShapesList[projectID].getElementPositonDict();
+            Dictionary<string, Ele> lenLinePositionDict = getVectShapes(projectID).getElementPositonDict();
             if (lenLinePositionDict.ContainsKey(lenStr))
             {
                 BoxTesto lenBox = (BoxTesto)lenLinePositionDict[lenStr];
@@ -803,7 +812,7 @@ namespace fennoVex
             Position pos = bNode.pos;
             string lenStr = NodeType.Length + "-" + pos.row + "-" + pos.col;
             string ptStr = NodeType.Line + "-" + pos.row + "-" + pos.col;
-            Dictionary<string, Ele> lenLinePositionDict = vectShapesList[projectID].getElementPositonDict();
+            Dictionary<string, Ele> lenLinePositionDict = getVectShapes(projectID).getElementPositonDict();
             if (lenLinePositionDict.ContainsKey(lenStr))
             {
                 BoxTesto lenBox = (BoxTesto)lenLinePositionDict[lenStr];
