@@ -193,17 +193,16 @@ namespace fennoVex {
 
         //获取项目绘制过程中每个type：Outdoor,Indoor,每个selectedItemname 的数量
         private void initIndoorAndOutdoorModelCountList() {
-            // The lists are filled once, and only from projects whose board has already been
-            // attached. After that they are returned unchanged, so later edits or newly opened
-            // tabs are not counted.
-            if (OUTDOOR_MODEL_TO_COUNT_LIST.Count == 0) {
-                foreach (int projectId in vectShapesList.Keys) {
-                    vectShapes_photovoltaic vectShape = vectShapesList[projectId];
-                    Dictionary<string, int> indoorDict = vectShape.getPictureBoard().GetIndoorModelToTypeDict();
-                    Dictionary<string, int> outdoorDict = vectShape.getPictureBoard().GetOutdoorModelToTypeDict();
-                    INDOOR_MODEL_TO_COUNT_LIST.Add(indoorDict);
-                    OUTDOOR_MODEL_TO_COUNT_LIST.Add(outdoorDict);
-                }
+            // The lists are rebuilt on every call from every project, in project order. A board
+            // that has not been attached yet is created for the count.
+            INDOOR_MODEL_TO_COUNT_LIST.Clear();
+            OUTDOOR_MODEL_TO_COUNT_LIST.Clear();
+            for (int projectId = 0; projectId < projectNumber; projectId++) {
+                vectShapes_photovoltaic vectShape = getProjectVectShapes(projectId);
+                Dictionary<string, int> indoorDict = vectShape.getPictureBoard().GetIndoorModelToTypeDict();
+                Dictionary<string, int> outdoorDict = vectShape.getPictureBoard().GetOutdoorModelToTypeDict();
+                INDOOR_MODEL_TO_COUNT_LIST.Add(indoorDict);
+                OUTDOOR_MODEL_TO_COUNT_LIST.Add(outdoorDict);
             }
         }
 
@@ -426,6 +425,16 @@ namespace fennoVex {
             pipeBorad.Show();
         }
 
+        //取得项目的VectShapes，项目界面未打开时先创建但不显示
+        private vectShapes_photovoltaic getProjectVectShapes(int projectID) {
+            if (!pipeBoardDict.ContainsKey(projectID)) {
+                pipeBoardDict.Add(projectID, new PhotovoltaicForm(blockNodeTable[projectID], Init.PictureType.PhotovoltaicPipe, vrfBoardInfo, projectID));
+            }
+            vectShapes_photovoltaic shapes = pipeBoardDict[projectID].getVectShapes();
+            vectShapesList[projectID] = shapes;
+            return shapes;
+        }
+
         //导出所有项目的管路图片
         public void saveAllProjectImages(String path) {
 
@@ -438,9 +447,8 @@ namespace fennoVex {
 
         //保存单个项目的管路图片
         private void savePipeImages(String path, int projectID) {
-            // Each project's board must have been attached first. The indexer throws
-            // KeyNotFoundException for an id not in vectShapesList, before the null test runs.
-            if (vectShapesList[projectID] != null) {
+            // A project whose board has not been attached yet gets its board created here.
+            if (getProjectVectShapes(projectID) != null) {
                 // Writes one file per project named pipe<id>.jpg under path, for example pipe2.jpg
                 // for project 2. The image is sized from that project's row and column counts.
                 vectShapesList[projectID].Saver(path + "\\pipe" + projectID + ".jpg",
@@ -687,7 +695,7 @@ namespace fennoVex {
             // canvas for this cell.
             string lengthKey = NodeType.Length + "-" + (pos.row) + "-" + (pos.col);
             string lineKey = NodeType.Line + "-" + (pos.row) + "-" + (pos.col);
-            Dictionary<string, Ele> dict = vectShapesList[projectID].getElementPositonDict();
+            Dictionary<string, Ele> dict = getProjectVectShapes(projectID).getElementPositonDict();
 
             //这个值维护在canvas了，电脑显示上的文字，可以自关联
             if (dict.ContainsKey(lengthKey)) {
@@ -737,7 +745,7 @@ namespace fennoVex {
             Position pos = bNode.pos;
             string lengthKey = NodeType.Length + "-" + (pos.row) + "-" + (pos.col);
             string lineKey = NodeType.Line + "-" + (pos.row) + "-" + (pos.col);
-            Dictionary<string, Ele> dict = vectShapesList[projectID].getElementPositonDict();
+            Dictionary<string, Ele> dict = getProjectVectShapes(projectID).getElementPositonDict();
             //这个值维护在canvas了，电脑显示上的文字，可以自关联
             if (dict.ContainsKey(lengthKey)) {
                 BoxTesto lengthKeyBox = (BoxTesto)dict[lengthKey];
