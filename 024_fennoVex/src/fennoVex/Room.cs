@@ -161,7 +161,7 @@ namespace fennoVex
                         tbroompa = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000;
                         break;
                     case "ft²":
-                        tbroompa = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                        tbroompa = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                         break;
                 }
             }
@@ -170,7 +170,7 @@ namespace fennoVex
                 switch (getcboroomareaunitpa().Text)
                 {
                     case "m²":
-                        tbroompa = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) * 0.3048 * 0.3048 / 3.412;
+                        tbroompa = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 0.3048 / 0.3048 / 3.412;
                         break;
                     case "ft²":
                         // Imperial example: 0.03 Kbtu/ft² × 100 ft² = 3 Kbtu, / 3.412 ≈ 0.88 kW.
@@ -211,7 +211,7 @@ namespace fennoVex
                             tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000;
                             break;
                         case "ft²":
-                            tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                            tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                             break;
                     }
                 }
@@ -220,7 +220,7 @@ namespace fennoVex
                     switch (cboroomareaunit.Text)
                     {
                         case "m²":
-                            tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) * 0.3048 * 0.3048 / 3.412;
+                            tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 0.3048 / 0.3048 / 3.412;
                             break;
                         case "ft²":
                             tbroompa = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 3.412;
