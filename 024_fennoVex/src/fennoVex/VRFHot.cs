@@ -194,8 +194,13 @@ namespace fennoVex
             }
             else
             {
-                // Only the integer part is parsed. For example, "12.5" gives reitotal 12.
-                double reitotal = double.Parse(tbHothot.Text.Split('.')[0].Trim());
+                // The whole load is parsed. For example, "12.5" gives reitotal 12.5.
+                double reitotal;
+                if (!double.TryParse(tbHothot.Text.Trim(), out reitotal))
+                {
+                    MessageBox.Show(Init.xiaoshuouxzhengshu);
+                    return;
+                }
                 VRFHot.hotset = 1;
                 VRFRoom.roomset = 0;
                 VRFCold.coldset = 0;
