@@ -427,6 +427,10 @@ namespace fennoVex
             //对应的室内机有的话就展示在当前界面
             if (indoorIndex > (indoorList.Count - 1))
             {
+                PictureBox picBoxBlank = new PictureBox();
+                picBoxBlank.Width = indoorWidth * 7 / 6;
+                picBoxBlank.Height = indoorHeight;
+                flowLayoutPanel1.Controls.Add(picBoxBlank);
                 return;
             }
             int indoorCount = AircondionerUnitList[outdoorIndex].getIndoorList().Count;
@@ -436,6 +440,7 @@ namespace fennoVex
             if (outdoor2IndoorButtonList[outdoorIndex].Count == indoorCount)
             {
                 Button btnColorChanged = outdoor2IndoorButtonList[outdoorIndex][indoorIndex];
+                btnColorChanged.MouseClick -= new MouseEventHandler(IndoorButtonClick);
                 btnColorChanged.MouseClick += new MouseEventHandler(IndoorButtonClick);
                 flowLayoutPanel1.Controls.Add(btnColorChanged);
             }
@@ -447,7 +452,7 @@ namespace fennoVex
                 btnColorChanged.Width = indoorWidth * 7 / 6;
                 btnColorChanged.Height = indoorHeight;
                 btnColorChanged.Text = indoor.getName() + "\n" + indoor.getModel();
-                btnColorChanged.BackColor = Color.WhiteSmoke;
+                btnColorChanged.BackColor = Color.LightGray;
                 btnColorChanged.MouseClick += new MouseEventHandler(IndoorButtonClick);
                 // TabIndex stores the indoor index that IndoorButtonClick reads back into
                 // currentIndorID.
@@ -638,8 +643,7 @@ namespace fennoVex
 
         private void changeButtonColor(Button baseButton)
         {
-            // Only LightGray and AliceBlue toggle; any other colour, including the WhiteSmoke set
-            // on new buttons, is left as is.
+            // Only LightGray and AliceBlue toggle; any other colour is left as is.
             if (baseButton.BackColor == Color.LightGray)
             {
                 baseButton.BackColor = Color.AliceBlue;
@@ -678,12 +682,12 @@ namespace fennoVex
             flowLayoutPanel1.DrawToBitmap(origBmp, new Rectangle(0, y, flowLayoutPanel1.Width - 20, saveHeight));
             if (height < maxHeight && indoorCount * indoorHeight > flowLayoutPanel1.Height)
             {
-                height = maxHeight;
+                height = indoorCount * indoorHeight;
             }
             // The loop relies on each SB_PAGEDOWN raising flowLayoutPanel1_Scroll, which lowers
             // height by the panel height each time; without that handler running, height never
-            // drops and the loop does not end. With height 600 and a 559 px panel, one page is
-            // taken and height becomes 41.
+            // drops and the loop does not end. With 20 units (height 1200) and a 559 px panel,
+            // two pages are taken and height becomes 82.
             while (height > flowLayoutPanel1.Height)
             {
                 SendMessage(flowLayoutPanel1.Handle, WM_VSCROLL, SB_PAGEDOWN, 0);
