@@ -233,7 +233,7 @@ public class VRFRoom : Form
                         cold = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000;
                         break;
                     case "ft²":
-                        cold = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                        cold = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                         break;
 
 
@@ -244,7 +244,7 @@ public class VRFRoom : Form
                 switch (getcboroomareaunitpa().Text)
                 {
                     case "m²":
-                        cold = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim())*0.3048*0.3048 / 3.412;
+                        cold = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim())/0.3048/0.3048 / 3.412;
                         break;
                     case "ft²":
                         // The density is per ft² and 3.412 kBtu/h make 1 kW. Example: 0.05 × 200
@@ -280,7 +280,7 @@ public class VRFRoom : Form
 				}
 				// Only the integer part of the area is checked, so an area of "." or ".5" counts
 				// as empty here.
-				if (tbcold.Text.Trim() == "" || tbroonarea.Text.Split('.')[0].Trim() == "")
+				if (tbcold.Text.Trim() == "" || tbcold.Text.Trim() == "." || tbroonarea.Text.Split('.')[0].Trim() == "")
 				{
 					
 					MessageBox.Show(Init.roomarea);
@@ -297,7 +297,7 @@ public class VRFRoom : Form
                                 cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000;
                                 break;
                             case "ft²":
-                                cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                                cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                                 break;
 
 
@@ -308,7 +308,7 @@ public class VRFRoom : Form
                         switch (cboroomareaunit.Text)
                         {
                             case "m²":
-                                cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim())*0.3048*0.3048 / 3.412;
+                                cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim())/0.3048/0.3048 / 3.412;
                                 break;
                             case "ft²":
                                 cold = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 3.412;
