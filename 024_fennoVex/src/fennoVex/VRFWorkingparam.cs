@@ -303,13 +303,13 @@ namespace fennoVex
                     MessageBox.Show(Init.xiangduishidu);
                     return false;
                 }
-                else if (int.Parse(outgan) <= -30 || int.Parse(outgan) >= 27)
+                else if (int.Parse(outgan) <= -20 || int.Parse(outgan) >= 14)
                 {
                     if (VRFHot.getcbohotoutganpa().Text == "℉")
                     {
-                        // This matches the bounds checked above: -30 ℃ is -22 ℉, and 27 ℃ is 80.6
-                        // ℉, shown rounded to 81.
-                        MessageBox.Show("Outdoor design temperature in -22 ~ 81");
+                        // This matches the bounds checked above: -20 ℃ is -4 ℉, and 14 ℃ is 57.2
+                        // ℉.
+                        MessageBox.Show("Outdoor design temperature in -4 ~ 57.2");
                     }
                     else
                     {
