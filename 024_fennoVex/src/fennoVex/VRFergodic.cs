@@ -78,6 +78,7 @@ namespace fennoVex
 
             // The result travels through the static nodenew, not the return value. The walk stops
             // at the first node named ODU. A chain without one reaches a null Parent.
+            nodenew = node;
             if (node.Name != "ODU")
             {
                 nodenew = node.Parent;
@@ -90,6 +91,7 @@ namespace fennoVex
         ///查找指定节点的父节点
         public static TreeNode getnodeparentnode(TreeNode node)
         {
+            nodenew = node;
             if (node.Name != "ODU")
             {
                 nodenew = node.Parent;
