@@ -380,10 +380,10 @@ namespace fennoVex
                 cell31.SetCellValue(VRFAddOutdoorUnit.dsoutarray[i].Tables[0].Rows[0]["额定制热量"].ToString());
                 ICell cell32 = row.CreateCell(6);
                 cell32.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                cell32.SetCellValue((String)VRFAddOutdoorUnit.dsoutarray[i].Tables[0].Rows[0]["制冷功率输入"]);
+                cell32.SetCellValue((String)VRFAddOutdoorUnit.dsoutarray[i].Tables[0].Rows[0]["制热功率输入"]);
                 ICell cell41 = row.CreateCell(7);
                 cell41.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                cell41.SetCellValue(VRFAddOutdoorUnit.dsoutarray[i].Tables[0].Rows[0]["额定制热量"].ToString());
+                cell41.SetCellValue(VRFAddOutdoorUnit.dsoutarray[i].Tables[0].Rows[0]["空气流量英制"].ToString());
             }
         }
         public static void getqiguan(IWorkbook workbook, ISheet sheet)
