@@ -386,10 +386,10 @@ namespace fennoVex
                     cellc6.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
                     ICell cellc7 = rowc.CreateCell(6);
                     cellc7.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    cellc7.SetCellValue((string)ds.Tables[0].Rows[0]["制冷功率输入"]);
+                    cellc7.SetCellValue((string)ds.Tables[0].Rows[0]["制热功率输入"]);
                     ICell cellc8 = rowc.CreateCell(7);
                     cellc8.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    cellc8.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    cellc8.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
 
