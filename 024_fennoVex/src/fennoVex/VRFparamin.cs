@@ -113,13 +113,13 @@ namespace fennoVex
                                     c.Text = VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制冷量"] + " Btu";
                                     break;
                                 case "lblcool":
-                                    c.Text = ((int)(double.Parse((string)VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制冷量"]) / 3412f)) + " Btu";
+                                    c.Text = System.Math.Round(double.Parse((string)VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制冷量"]) / 3412, 2) + " KW";
                                     break;
                                 case "lblhotE":
                                     c.Text = VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制热量"] + " Btu";
                                     break;
                                 case "lblhotout":
-                                    c.Text = ((int)(double.Parse((string)VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制热量"]) / 3412f)) + " Btu";
+                                    c.Text = System.Math.Round(double.Parse((string)VRFIndoorUnit.db.getAccess(12, name).Tables[0].Rows[0]["标称制热量"]) / 3412, 2) + " KW";
 
                                     break;
                                 case "lblcoolin":
