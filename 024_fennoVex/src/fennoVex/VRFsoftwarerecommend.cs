@@ -343,9 +343,13 @@ namespace fennoVex
         {
             this.cbsoftwaremodel.Text = (string)this.cbsoftwaremodel.SelectedItem;
             VRFIndoorUnit.ds = VRFIndoorUnit.db.getAccess(11, this.cbsoftwaremodel.Text);
-            // The (double) casts unbox the cells. They throw if the column holds any other type,
+            bool coolload = VRFCold.coldset == 1 || VRFRoom.roomset == 1;
+            double needload = coolload ? VRFWorkingparam.paxiuzhengcool : VRFWorkingparam.paxiuzhengHot;
+            string loadunit = VRFCold.coldset == 1 ? VRFCold.getcbocoldunitpa().Text : (VRFRoom.roomset == 1 ? "KW" : VRFHot.getcbohotunitpa().Text);
+            string capcolumn = (coolload ? "制冷量" : "制热量") + (loadunit == "Kbtu/h" ? "英制" : "国际制");
+            // The (double) cast unboxes the cell. It throws if the column holds any other type,
             // including DBNull.
-            if ((double) VRFIndoorUnit.ds.Tables[0].Rows[0]["制冷量英制"] < (double) VRFIndoorUnit.db.getAccess(11, VRFsoftwarerecommend.getcbsoft().Text).Tables[0].Rows[0]["制冷量英制"])
+            if ((double) VRFIndoorUnit.ds.Tables[0].Rows[0][capcolumn] < needload)
             {
                 // Warns that the chosen model is undersized. The labels below are still updated.
                 MessageBox.Show("您选的机型偏小");
