@@ -289,11 +289,11 @@ namespace fennoVex
                 MessageBox.Show(Init.xiangduishidu);  //相对湿度出错
                 return false;
             }
-            else if (int.Parse(outgan) <= -30 || int.Parse(outgan) >= 27)
+            else if (int.Parse(outgan) <= -20 || int.Parse(outgan) >= 14)
             {
                 if (Hot.getcbohotoutganpa().Text == "℉")
                 {
-                    MessageBox.Show("Outdoor design temperature in -22 ~ 81");  //室外温度出错
+                    MessageBox.Show("Outdoor design temperature in -4 ~ 57.2");  //室外温度出错
                 }
                 else
                 {
