@@ -2474,11 +2474,12 @@ namespace fennoVex.drawPicture
             // The indexer is used instead of Add, so repeated verify passes overwrite the values
             // instead of throwing.
             COOLANT_INFO["ModuleBolut_Coolant_Kg"] = CoolantSupplementOfB;
-            COOLANT_INFO["ModuleBolut_Coolant_Pound"] = CoolantSupplementOfB_Pound;
+            // The British figure is shown as ounces beside the pipe's ounces, so pounds x 16.
+            COOLANT_INFO["ModuleBolut_Coolant_Pound"] = CoolantSupplementOfB_Pound * 16;
             log.Debug("Coolant Supplement Of B[Kg:" + CoolantSupplementOfB + ",Pound:" + CoolantSupplementOfB_Pound + "]");
             if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                return CoolantSupplementOfB_Pound;
+                return CoolantSupplementOfB_Pound * 16;
             }
             else
             {
@@ -2724,6 +2725,7 @@ namespace fennoVex.drawPicture
                 }
                 else if (bNode.father.type == NodeType.Outdoor)
                 {
+                    MAIN_PIPE_LENGTH = getLineLength(pos);
                     if (checkIfMainPipeLengthExceed(MAIN_PIPE_LENGTH))
                     {
                         // An empty dictionary is passed, so only a matching row fills it. Without
@@ -2828,6 +2830,7 @@ namespace fennoVex.drawPicture
                 }
                 else if (bNode.father.type == NodeType.Outdoor)
                 {
+                    MAIN_PIPE_LENGTH = getLineLength(pos);
                     if (checkIfMainPipeLengthExceed(MAIN_PIPE_LENGTH))
                     {
                         pipe_dimensions = revisePipeDimensions(this.ODU_Model, pipe_dimensions);
@@ -3026,6 +3029,7 @@ namespace fennoVex.drawPicture
                 }
                 else if (bNode.father.type == NodeType.Outdoor)
                 {
+                    MAIN_PIPE_LENGTH = getLineLength(pos);
                     if (checkIfMainPipeLengthExceed(MAIN_PIPE_LENGTH))
                     {
                         pipe_dimensions = revisePipeDimensions(ODU_Model, pipe_dimensions);
@@ -3215,6 +3219,7 @@ namespace fennoVex.drawPicture
                 }
                 else if (bNode.father.type == NodeType.Outdoor)
                 {
+                    MAIN_PIPE_LENGTH = getLineLength(pos);
                     if (checkIfMainPipeLengthExceed(MAIN_PIPE_LENGTH))
                     {
                         pipe_dimensions = revisePipeDimensions(ODU_Model, pipe_dimensions);
