@@ -110,7 +110,7 @@ namespace fennoVex.drawPicture
                 { //OUTDOOR BLOCK
                     drawOutdoorBlock(OUTDOOR_LIST[row], block_start);
                 }
-                else if (row == OUTDOOR_LIST.Count)
+                else if (row == OUTDOOR_LIST.Count && OUTDOOR_LIST.Count > 0)
                 { //OUTDOOR POWER BLOCK
                     board.drawRectangle(block_start, block_end);
                     //Bypass Transmission Line
