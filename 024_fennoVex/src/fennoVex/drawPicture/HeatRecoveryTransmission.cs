@@ -168,7 +168,7 @@ namespace fennoVex.drawPicture
         }
         private void drawTeleController(Point s, Point t, int row, int col)
         {
-            if (isIndoorDuctType(row))
+            if (row >= INDOOR_LIST.Count || isIndoorDuctType(row))
             {
                 return;
             }
@@ -536,15 +536,19 @@ namespace fennoVex.drawPicture
                     }
                 }
             }
-            // Length labels carry the anchor's column 4 position and are also registered as
-            // Length. Link lines carry column 6 and are registered only as Line.
+            // Length labels carry the anchor's column 4 position and are registered only as
+            // Length, so the anchor keeps its Line key. Link lines carry column 6 and are
+            // registered only as Line.
             foreach (String key in newElementDict.Keys)
             {
                 Ele element = newElementDict[key];
-                board.addToElePositionDict(NodeType.Line, element.getPos(), element);
                 if (element.getPos().col == 4)
                 {
                     board.addToElePositionDict(NodeType.Length, element.getPos(), element);
+                }
+                else
+                {
+                    board.addToElePositionDict(NodeType.Line, element.getPos(), element);
                 }
             }
             board.redraw(true);
