@@ -250,6 +250,9 @@ namespace fennoVex.drawPicture
             }else{
                 board.getShapes().removeAllObject();
                 this.REDRAW = false;
+                this.IDUs = 0;
+                this.INDOOR_TYPE_T0_COUNT.Clear();
+                this.OUTDOOR_TYPE_T0_COUNT.Clear();
             }
             this.blockNodeTable = newBlockNodeTable;
             drawAirconditionerPipePicture(0,0);
@@ -1901,6 +1904,8 @@ namespace fennoVex.drawPicture
             if (ODU_Type.Equals("lowtemp"))
 	        {
                 double realTotalLength = getRelativeLength(LengthDict);
+                this.CoolantSupplementOfA = 0.0;
+                this.CoolantSupplementOfA_Pound = 0.0;
 
                 if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                 {
@@ -1989,6 +1994,7 @@ namespace fennoVex.drawPicture
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
                         length = length.Substring(0, textbox.Text.Length - 2);
+                        tmp = double.Parse(length);
                     }
                     //定位到管路信息的位置
                     BoxTesto pipeBox = (BoxTesto)ElePositionDict[index];
