@@ -141,14 +141,18 @@ namespace fennoVex.drawPicture
                     point1.Add(p1);
                     point1.Add(p2);
                     this.trasmissionLine.drawLineList(point1);
-                    // This row is reached only after all outdoor units, so at least one outdoor
-                    // unit must exist here or the index becomes -1.
-                    BlockNode bNode = OUTDOOR_LIST[row - 1];
-                    // The model is the first space-separated token with everything up to its first
-                    // '-' removed. "X-Y Z" gives "Y", and a name with no '-' is used whole.
-                    string nodeInfo = bNode.getNodeName().Split(new Char[] { ' ' })[0];
-                    string model = nodeInfo.Substring(nodeInfo.IndexOf("-") + 1, nodeInfo.Length - nodeInfo.IndexOf("-") - 1);
-                    Dictionary<string, string> outdoorPower = getOutdoorPower(model);
+                    // This row is reached only after all outdoor units, so the last outdoor unit
+                    // supplies the ratings; with no outdoor unit none are drawn.
+                    Dictionary<string, string> outdoorPower = null;
+                    if (row > 0)
+                    {
+                        BlockNode bNode = OUTDOOR_LIST[row - 1];
+                        // The model is the first space-separated token with everything up to its first
+                        // '-' removed. "X-Y Z" gives "Y", and a name with no '-' is used whole.
+                        string nodeInfo = bNode.getNodeName().Split(new Char[] { ' ' })[0];
+                        string model = nodeInfo.Substring(nodeInfo.IndexOf("-") + 1, nodeInfo.Length - nodeInfo.IndexOf("-") - 1);
+                        outdoorPower = getOutdoorPower(model);
+                    }
                     if (outdoorPower != null && outdoorPower.Count != 0)
                     {
                         string outPowerStr = outdoorPower["power_supply"];
