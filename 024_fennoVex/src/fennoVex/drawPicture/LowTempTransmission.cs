@@ -128,7 +128,7 @@ namespace fennoVex.drawPicture
 
         private void drawTeleController(Point s, Point t, int row, int col)
         {
-            if (isIndoorDuctType(row))
+            if (row >= INDOOR_LIST.Count || isIndoorDuctType(row))
             {
                 //DUCT室内机不绘制遥控器
             }
@@ -498,7 +498,10 @@ namespace fennoVex.drawPicture
             foreach (string newLineKey in newLineDict.Keys)
             {
                 Ele newLine = newLineDict[newLineKey];
-                board.addToElePositionDict(NodeType.Line, newLine.getPos(), newLine);
+                if (newLine.getPos().col != 4)
+                {
+                    board.addToElePositionDict(NodeType.Line, newLine.getPos(), newLine);
+                }
                 // Only the "set wire" label boxes sit at column 4; the lines themselves are at
                 // column 6.
                 if (newLine.getPos().col == 4)
