@@ -1388,6 +1388,8 @@ namespace fennoVex.drawPicture
         {
 
             double relLength = getRelativeLength(LengthDict);
+            CoolantSupplementOfA = 0;
+            CoolantSupplementOfA_Pound = 0;
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
                 // This needs a supplement-unit row for "9.52". Without it getCoolantSupplementUnit
