@@ -129,14 +129,18 @@ namespace fennoVex.drawPicture
                     list.Add(ptTurn);
                     this.trasmissionLine.drawLineList(list);
 
-                    // This row equals OUTDOOR_LIST.Count, so row - 1 is the last outdoor unit,
-                    // drawn in the row above.
-                    BlockNode bNode = OUTDOOR_LIST[row - 1];
-                    string model = bNode.getNodeName().Split(' ')[0];
-                    // Keeps the text after the first '-' of the first space-separated token, so
-                    // "A-B C" gives "B". With no '-', IndexOf is -1 and the whole token is kept.
-                    string cabinet_model = model.Substring(model.IndexOf("-") + 1, model.Length - model.IndexOf("-") - 1);
-                    Dictionary<string, string> dict = this.getOutdoorPower(cabinet_model);
+                    Dictionary<string, string> dict = null;
+                    if (row > 0)
+                    {
+                        // This row equals OUTDOOR_LIST.Count, so row - 1 is the last outdoor unit,
+                        // drawn in the row above.
+                        BlockNode bNode = OUTDOOR_LIST[row - 1];
+                        string model = bNode.getNodeName().Split(' ')[0];
+                        // Keeps the text after the first '-' of the first space-separated token, so
+                        // "A-B C" gives "B". With no '-', IndexOf is -1 and the whole token is kept.
+                        string cabinet_model = model.Substring(model.IndexOf("-") + 1, model.Length - model.IndexOf("-") - 1);
+                        dict = this.getOutdoorPower(cabinet_model);
+                    }
                     if (dict != null && dict.Count != 0)
                     {
                         string power_supply = dict["power_supply"];
