@@ -494,13 +494,16 @@ namespace fennoVex.drawPicture
             foreach (string key in eleCollection.Keys)
             {
                 Ele line = (Ele)eleCollection[key];
-                board.addToElePositionDict(NodeType.Line, line.getPos(), line);
 
 
                 // Only the label boxes carry column 4; the new lines carry column 6.
                 if (line.getPos().col == 4)
                 {
                     board.addToElePositionDict(NodeType.Length, line.getPos(), line);
+                }
+                else
+                {
+                    board.addToElePositionDict(NodeType.Line, line.getPos(), line);
                 }
             }
 
