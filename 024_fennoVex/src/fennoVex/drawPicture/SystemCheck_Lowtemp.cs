@@ -373,13 +373,13 @@ namespace fennoVex.drawPicture
             }
 
             // The indoor dry-bulb temperature is kept within 20..34 so that it matches the table's
-            // InDBT_ columns. Any value of 35 or above is set to 34.
+            // InDBT_ columns. Any value above 34 is set to 34.
             if (Idr_DBT < 20)
             {
                 Idr_DBT = 20;
             }
 
-            if (Idr_DBT >= 35)
+            if (Idr_DBT > 34)
             {
                 Idr_DBT = 34;
             }
