@@ -84,10 +84,12 @@ namespace fennoVex {
             heatindoor = _indoor;
             con = database.getOleDbConnection();
             this._indoor = _indoor;
-            _indoor.TopLevel = false;
-            panel1.Controls.Add(_indoor);
-            _indoor.Dock = DockStyle.Fill;
-            _indoor.Show();
+            if (_indoor != null) {
+                _indoor.TopLevel = false;
+                panel1.Controls.Add(_indoor);
+                _indoor.Dock = DockStyle.Fill;
+                _indoor.Show();
+            }
             this._schema = _schema;
             this._heatcontrol = _heatcontrol;
             this._heatoutput = _heatoutput;
