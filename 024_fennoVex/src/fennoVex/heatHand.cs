@@ -106,7 +106,7 @@ namespace fennoVex
             {
                 querySql += " 内机类型英语 = ?";
             }
-            else if (Init.selectlangle.Equals(Init.CHINESE))
+            else
             {
                 querySql += " 内机类型 = ?";
             }
