@@ -240,8 +240,13 @@ namespace fennoVex
 
             else
             {
-                // Only the part before the first '.' is parsed, so "12.5" gives 12.
-                double curHotHeatTotal = double.Parse(tbHothot.Text.Split('.')[0].Trim());//获取热负荷
+                // The text before the first space is parsed in full, so "12.5" gives 12.5.
+                double curHotHeatTotal;//获取热负荷
+                if (!double.TryParse(tbHothot.Text.Split(' ')[0].Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out curHotHeatTotal))
+                {
+                    MessageBox.Show(Init.xiaoshuouxzhengshu);
+                    return;
+                }
                 // The flags are set before the check below, so a rejected input still leaves
                 // hotset at 1 and the other two at 0.
                 heatHot.hotset = 1;
