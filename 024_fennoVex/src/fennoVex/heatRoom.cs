@@ -96,9 +96,9 @@ namespace fennoVex
                         // first.
                         cool = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000;
                         break;
-                    // Example: 100 × 10 / 1000 × 3.28 × 3.28 ≈ 10.76.
+                    // Example: 100 × 10 / 1000 / 3.28 / 3.28 ≈ 0.093.
                     case "ft²":
-                        cool = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                        cool = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                         break;
                 }
             }
@@ -106,9 +106,9 @@ namespace fennoVex
             {
                 switch (getcboroomareaunitpa().Text)
                 {
-                    // 0.3048 × 0.3048 ≈ 0.0929. Example: 3.412 × 10 × 0.0929 / 3.412 ≈ 0.93.
+                    // 0.3048 × 0.3048 ≈ 0.0929. Example: 3.412 × 10 / 0.0929 / 3.412 ≈ 107.6.
                     case "m²":
-                        cool = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) * 0.3048 * 0.3048 / 3.412;
+                        cool = double.Parse(gettbcoldpa().Text.Trim()) * double.Parse(gettbroomareapa().Text.Split('.')[0].Trim()) / 0.3048 / 0.3048 / 3.412;
                         break;
                     // 3.412 kBtu/h is one kW. Example: 3.412 × 10 / 3.412 = 10 kW.
                     case "ft²":
@@ -252,7 +252,7 @@ namespace fennoVex
                             cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000;
                             break;
                         case "ft²":
-                            cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 * 3.28 * 3.28;
+                            cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 1000 / 3.28 / 3.28;
                             break;
                     }
                 }
@@ -261,7 +261,7 @@ namespace fennoVex
                     switch (cboroomareaunit.Text)
                     {
                         case "m²":
-                            cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) * 0.3048 * 0.3048 / 3.412;
+                            cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 0.3048 / 0.3048 / 3.412;
                             break;
                         case "ft²":
                             cool = double.Parse(tbcold.Text.Trim()) * double.Parse(tbroonarea.Text.Split('.')[0].Trim()) / 3.412;
