@@ -326,11 +326,11 @@ namespace fennoVex
                 MessageBox.Show(Init.xiangduishidu);
                 return false;
             }
-            else if (double.Parse(outgan) <= -30 || double.Parse(outgan) >= 24)
+            else if (double.Parse(outgan) <= -20 || double.Parse(outgan) >= 14)
             {
                 if (heatHot.getcbohotoutganpa().Text == "℉")
                 {
-                    MessageBox.Show("Outdoor design temperature in -22 ~ 75.2");
+                    MessageBox.Show("Outdoor design temperature in -4 ~ 57.2");
                 }
                 else
                 {
