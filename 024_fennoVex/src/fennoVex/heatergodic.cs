@@ -63,6 +63,7 @@ namespace fennoVex
 
        public static string getnodeparent(TreeNode node)
        {
+           nodenew = node;
            if (node.Name != "ODU")
            {
                // Walks up until an ODU node. The result is read from the shared nodenew field, not
@@ -77,6 +78,7 @@ namespace fennoVex
 
        public static TreeNode getnodeparentnode(TreeNode node)
        {
+           nodenew = node;
            if (node.Name != "ODU")
            {
                nodenew = node.Parent;
