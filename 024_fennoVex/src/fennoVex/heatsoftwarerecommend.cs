@@ -314,7 +314,7 @@ namespace fennoVex
 			// Text is set first because the lookups below read the model through getcbsoft().Text.
 			cbsoftwaremodel.Text = (string)cbsoftwaremodel.SelectedItem;
 			heatIndoorUnit.ds = heatIndoorUnit.db.getAccess(11, cbsoftwaremodel.Text);
-			if ((double)heatIndoorUnit.ds.Tables[0].Rows[0]["制冷量英制"] < (double)heatIndoorUnit.db.getAccess(11, getcbsoft().Text).Tables[0].Rows[0]["制冷量英制"])
+			if (modeltoosmall(heatIndoorUnit.ds.Tables[0].Rows[0]))
 			{
 				MessageBox.Show("您选的机型偏小");
 			}
@@ -337,6 +337,19 @@ namespace fennoVex
 					getlblsoftcold().Text = heatIndoorUnit.db.getAccess(11, getcbsoft().Text).Tables[0].Rows[0]["制冷量英制"].ToString();
 					break;
 			}
+		}
+
+		private static bool modeltoosmall(DataRow row)
+		{
+			if (heatCold.coldset == 1)
+			{
+				return (double)row[heatCold.getcbocoldunitpa().Text == "KW" ? "制冷量国际制" : "制冷量英制"] < heatWorkingparam.paxiuzhengcool;
+			}
+			if (heatRoom.roomset == 1)
+			{
+				return (double)row["制冷量国际制"] < heatWorkingparam.paxiuzhengcool;
+			}
+			return (double)row[heatHot.getcbohotunitpa().Text == "KW" ? "制热量国际制" : "制热量英制"] < heatWorkingparam.paxiuzhengHot;
 		}
 
 		/// <summary>
