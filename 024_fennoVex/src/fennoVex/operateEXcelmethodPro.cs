@@ -2421,10 +2421,10 @@ namespace fennoVex
                     hgk.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
                     ICell hgl = tt.CreateCell(6);
                     hgl.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgl.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    hgl.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
                     ICell hgm = tt.CreateCell(7);
                     hgm.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgm.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    hgm.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }
