@@ -99,11 +99,11 @@ namespace fennoVex
                     // including the selected node.
                     sum += (double)IndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];
                 }
-                // (int)sum truncates before scaling, and Convert.ToInt32 rounds outcolder to the
-                // nearest integer. For example, 7.5 + 9.6 = 17.1 becomes 17, and 18000 Btu/h
-                // becomes 18, giving 1700 / 18 = 94. An outdoor rating of 500 Btu/h or less rounds
+                // sum is scaled before it is truncated, and Convert.ToInt32 rounds outcolder to the
+                // nearest integer. For example, 7.5 + 9.6 = 17.1 gives about 1710, and 18000 Btu/h
+                // becomes 18, giving 1710 / 18 = 95. An outdoor rating of 500 Btu/h or less rounds
                 // to 0 and the division throws.
-                int per = ((int)sum * 100) / System.Convert.ToInt32(outcolder);
+                int per = (int)(sum * 100) / System.Convert.ToInt32(outcolder);
                 OutDoorUnit.gettreeout().SelectedNode.Parent.Text = outname.Split(' ')[0] + " " + per + "%";
                 // The allowed range is 50 to 135 inclusive. Values outside it turn both the
                 // capacity label and the outdoor node red.
@@ -165,7 +165,7 @@ namespace fennoVex
                 // Same integer arithmetic as getouttext, but this tree reads getAccess(4, ...) and
                 // getAccess(3, ...). It turns red above 100 rather than 135, and no capacity label
                 // is updated.
-                int per = ((int)sum * 100) / System.Convert.ToInt32(outcolder);
+                int per = (int)(sum * 100) / System.Convert.ToInt32(outcolder);
                 AddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text = outname.Split(' ')[0] + " " + per + "%";
                 if (per < 50)
                 {
@@ -211,7 +211,7 @@ namespace fennoVex
                 }
                 // Same arithmetic and the same 50 to 100 green range as getaddouttext, with the
                 // lookups used by getouttext.
-                int per = ((int)sum * 100) / System.Convert.ToInt32(outcolder);
+                int per = (int)(sum * 100) / System.Convert.ToInt32(outcolder);
                 AddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = outname.Split(' ')[0] + " " + per + "%";
                 if (per < 50)
                 {
@@ -256,7 +256,7 @@ namespace fennoVex
                 // ergodic.sum is cleared before this call and again after per is computed, so each
                 // refresh starts from zero.
                 sum = ergodic.getnode2(ergodic.getnodeparentnode(OutDoorUnit.gettreeout().SelectedNode.Parent).Nodes);
-                int per = ((int)sum * 100) / System.Convert.ToInt32(outcolder);
+                int per = (int)(sum * 100) / System.Convert.ToInt32(outcolder);
                 ergodic.sum = 0;
                 // The percent goes onto the node held in ergodic.nodenew before that field is
                 // replaced by the selected node. Swapping these two lines would write the percent
