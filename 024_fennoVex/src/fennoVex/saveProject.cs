@@ -31,7 +31,7 @@ namespace fennoVex
         /// </summary>
         int MAX_BP_ID = 0;
         /// <summary>
-        /// The map is static and shared by every instance. It is emptied at the end of each save.
+        /// The map is static and shared by every instance. It is emptied at the start and end of each save.
         /// </summary>
         private static Dictionary<String, XmlNode> TreeNodeToXmlNodeMap = new Dictionary<String, XmlNode>();
         private struct TNodeAndIndex
@@ -58,6 +58,7 @@ namespace fennoVex
         public bool savaxml(string path, Dictionary<string, ArrayList> inoroutnamesave, List<DataSet> indoorname, TreeView treeView, TreeView restIndoorTreeView, String systemType)
         {
             bool istrueksave = false;
+            TreeNodeToXmlNodeMap.Clear();
             XmlDocument xdoc = new XmlDocument();//创建一个XML文档   
 
             XmlDeclaration xmldecl;    //声明文件头
@@ -87,7 +88,7 @@ namespace fennoVex
                 saveProject.CreateNode(xdoc, systemNode, "name", tnode.Text);
                 xnode.AppendChild(systemNode);
 
-                int rootIndex = index;
+                int rootIndex = ++index;
                 Stack<TNodeAndIndex> stack = new Stack<TNodeAndIndex>();
                 stack.Push(new TNodeAndIndex(tnode, rootIndex));
                 // Keys are "number-text", so nodes with the same text stay distinct. Add throws if
