@@ -73,12 +73,12 @@ namespace fennoVex.ADO
                 case 1:
                     sourceField= "Height";
                     reference = para2.ToString();
-                    sql = string.Format("SELECT * FROM {0} WHERE " + sourceField + " = '{1}'", quoteName(tableName), para1);
+                    sql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SELECT * FROM {0} WHERE " + sourceField + " = '{1}'", quoteName(tableName), para1);
                     break;
                 case 2:
                  		  sourceField = "Capacity_Rate";
                     reference = "Odoor_DBT";
-                    sql = string.Format("SELECT * FROM {0} WHERE " + sourceField + " = {1} and  " + reference + " ={2} ", quoteName(tableName), para1, para2);
+                    sql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "SELECT * FROM {0} WHERE " + sourceField + " = {1} and  " + reference + " ={2} ", quoteName(tableName), para1, para2);
                     break;
 
                   default:
@@ -332,7 +332,7 @@ namespace fennoVex.ADO
             OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=DataBase.mdb;Persist Security Info = False; Jet OLEDB:Database Password = YOUR_DB_PASSWORD");
             // Only rows strictly above the value are returned. A model of 2.8 gives "... >2.8", so
             // a row equal to 2.8 is excluded. The value is inlined as text rather than bound.
-            string strSql = string.Format("select * from " + para0 + " where " + para1 + " >{0}" ,     C );
+            string strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para1 + " >{0}" ,     C );
             
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
             DataSet ds = new DataSet();
@@ -545,7 +545,7 @@ namespace fennoVex.ADO
                 // Range rows match Min < value <= Max, so 5.6 falls in the row 4.5–5.6 and not in
                 // 5.6–7.1. double.Parse runs only on this branch, so a non-numeric or null para
                 // throws here. The equality types accept any text.
-                strSql = string.Format("select * from " + para0 + " where " + para1 + "<{0} and " + p2 + ">={0}", double.Parse(p1));
+                strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para1 + "<{0} and " + p2 + ">={0}", double.Parse(p1));
             }
 
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
@@ -646,7 +646,7 @@ namespace fennoVex.ADO
             {
                 // Type 1 binds p1 to the single ? and inlines p2 as the range value. The Min <
                 // value <= Max rule applies, so p2 must parse as a number.
-                strSql = string.Format("select * from " + para0 + " where " + para3 + " = ? and " + para4 + "<{0} and " + para5 + ">={0}", double.Parse(p2));
+                strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para3 + " = ? and " + para4 + "<{0} and " + para5 + ">={0}", double.Parse(p2));
             }
 
             Console.WriteLine("[JalsatoSmart.DAO.DataBase]Sql:"+strSql);
@@ -675,7 +675,7 @@ namespace fennoVex.ADO
              // and the unit count must satisfy Min <= IDUs < Max. For example, a ratio of 1.0
              // matches a row of 0.5–1.0 but not 1.0–1.3, and 8 units match a row of 8–16 but not
              // 4–8.
-             string strSql =string.Format("select * from 热回收系统模块B冷媒追加 where RatedCapacity = {0} and  IDU_ODU_Capacity_Ratio_Min < {1} and IDU_ODU_Capacity_Ratio_Max >= {1} and IDUs_Min <= {2} and IDUs_Max > {2}",ratedCapactiy,IDU_ODU_Capacity_Ratio,IDUs);
+             string strSql =string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from 热回收系统模块B冷媒追加 where RatedCapacity = {0} and  IDU_ODU_Capacity_Ratio_Min < {1} and IDU_ODU_Capacity_Ratio_Max >= {1} and IDUs_Min <= {2} and IDUs_Max > {2}",ratedCapactiy,IDU_ODU_Capacity_Ratio,IDUs);
              Console.WriteLine("[JalsatoSmart.DAO.getCoolanBOfHeatRecovery]Sql:"+strSql);
              OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
              DataSet ds = new DataSet();
@@ -790,7 +790,7 @@ namespace fennoVex.ADO
             OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=DataBase.mdb; Persist Security Info = False; Jet OLEDB:Database Password = YOUR_DB_PASSWORD");
             // Rows must match the given unit type and have a capacity of at least cool. A cool of
             // 3.6 includes a row of exactly 3.6. Type 2 has no case.
-            string strSql = string.Format("select * from " + para0 + " where " + para1 + "=? and "+ para2+">={0}",cool);
+            string strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para1 + "=? and "+ para2+">={0}",cool);
 
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
             adapter.SelectCommand.Parameters.AddWithValue("@para", para ?? "");
