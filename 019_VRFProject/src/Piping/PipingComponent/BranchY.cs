@@ -374,10 +374,11 @@ namespace VRFProject.Piping.PipingComponent
                 return ListOfGuid[this.m_GuidSelf] as BranchY;
             }
 
-            // The symmetry pipes and BranchSymmetryWidth are not copied; the copy starts with
-            // fresh empty symmetry pipes.
             copyBranch._Pipe1 = (CuPipe)this.m_Pipe1.Copy(ref ListOfGuid);
             copyBranch._Pipe2 = (CuPipe)this.m_Pipe2.Copy(ref ListOfGuid);
+            copyBranch._Pipe1Symmetry = (CuPipe)this.m_Pipe1Symmetry.Copy(ref ListOfGuid);
+            copyBranch._Pipe2Symmetry = (CuPipe)this.m_Pipe2Symmetry.Copy(ref ListOfGuid);
+            copyBranch._BranchSymmetryWidth = this._BranchSymmetryWidth;
 
             copyBranch._Branch1 = this._Branch1.Copy(ref ListOfGuid);
             copyBranch._Branch2 = this._Branch2.Copy(ref ListOfGuid);
