@@ -179,11 +179,16 @@ namespace VRFProject.Piping.PipingSys
 
         /// <summary>
         /// The run length is the generator's water pipe, plus one three-way leg when the pipe ends
-        /// at a SanTong. When it ends anywhere else, only the generator pipe counts.
+        /// at a SanTong. A generator whose water pipe reaches no tank has no run and gives 0.
         /// </summary>
         public double GetLengthGenerator_WaterTank(P_HRGenerator Generator, List<VRFProject.Piping.PipingComponent.BasePipe> PathPipes = null)
         {
             double DEV_Water_Length = 0;
+            SanTong Tee = Generator.m_WaterPipe.m_NextDev as SanTong;
+            if (!(Generator.m_WaterPipe.m_NextDev is P_WaterTank) && (Tee == null || !(Tee.m_WaterPipe1.m_NextDev is P_WaterTank || Tee.m_WaterPipe2.m_NextDev is P_WaterTank)))
+            {
+                return DEV_Water_Length;
+            }
             DEV_Water_Length += Generator.m_WaterPipe.m_douLength.CalcValue;
             if (Generator.m_WaterPipe.m_NextDev is SanTong)
             {
