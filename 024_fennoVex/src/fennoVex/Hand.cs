@@ -103,7 +103,7 @@ namespace fennoVex
                 strSqlActive = strSqlActive + " 内机类型英语 = ?";
                 hasParam = true;
             }
-            else if (Init.selectlangle.Equals(Init.CHINESE))
+            else
             {
                 strSqlActive = strSqlActive + " 内机类型 = ?";
                 hasParam = true;
