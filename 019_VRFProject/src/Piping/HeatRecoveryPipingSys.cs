@@ -947,8 +947,6 @@ namespace VRFProject.Piping
                 NewPipingSys.VarPipeList.Add(item.Copy());
             }
 
-            NewPipingSys._PrjSys.PropertyChanged += PrjSys_PropertyChanged;
-
             return NewPipingSys;
         }
         private static object mylocker_c = new object();
