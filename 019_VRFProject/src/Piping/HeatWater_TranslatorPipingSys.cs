@@ -1102,10 +1102,6 @@ namespace VRFProject.Piping
                 pipingSys.VarPipeList.Add(pipe.Copy());
             }
 
-
-            //模型属性改变时侦测事件
-            pipingSys._PrjSys.PropertyChanged += PrjSys_PropertyChanged;
-
             return pipingSys;
         }
     }
