@@ -2317,10 +2317,10 @@ namespace fennoVex
                     out3cell6.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
                     ICell out3cell7 = out3row.CreateCell(6);
                     out3cell7.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-                    out3cell7.SetCellValue((string)ds.Tables[0].Rows[0]["制冷功率输入"]);
+                    out3cell7.SetCellValue((string)ds.Tables[0].Rows[0]["制热功率输入"]);
                     ICell out3cell8 = out3row.CreateCell(7);
                     out3cell8.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-                    out3cell8.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    out3cell8.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }
