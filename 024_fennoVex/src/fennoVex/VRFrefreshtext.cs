@@ -85,9 +85,9 @@ namespace fennoVex
                         // selected node. The column must hold a boxed double for this cast.
                         sum += (double)VRFIndoorUnit.db.getAccess(11, n.Text.Substring(n.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];
                     }
-                    // The (int) cast truncates sum before scaling, and the division is integer.
-                    // For example, sum 40.8 with compacity 28 gives 40*100/28 = 142.
-                    int Totalhot = (int)sum * 100 / compacity;
+                    // sum is scaled before the (int) cast, and the division is integer.
+                    // For example, sum 40.8 with compacity 28 gives 4080/28 = 145.
+                    int Totalhot = (int)(sum * 100) / compacity;
                     VRFOutDoorUnit.gettreeout().SelectedNode.Parent.Text = parenttext.Split(' ')[0] + " " + Totalhot + "%";
                     // This is an inclusive 50–135 band. The capacity label and the parent node
                     // colour both follow it.
@@ -136,7 +136,7 @@ namespace fennoVex
                         // methods.
                         sum += (double)VRFIndoorUnit.db.getAccess(3, n.Text.Substring(n.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];
                     }
-                    int Totalcool = (int)sum * 100 / compacity;
+                    int Totalcool = (int)(sum * 100) / compacity;
                     VRFAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text = parenttext.Split(' ')[0] + " " + Totalcool + "%";
                     // Added outdoor units use an inclusive 50–100 band and only colour the parent
                     // node. The capacity label is left untouched.
@@ -179,7 +179,7 @@ namespace fennoVex
                     {
                         sum += (double)VRFIndoorUnit.db.getAccess(11, n.Text.Substring(n.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];
                     }
-                    int Totalcool = (int)sum * 100 / compacity;
+                    int Totalcool = (int)(sum * 100) / compacity;
                     VRFAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = parenttext.Split(' ')[0] + " " + Totalcool + "%";
                     // This uses the same 50–100 band as getaddouttext, but the children were read
                     // through query 11.
@@ -225,7 +225,7 @@ namespace fennoVex
                     // children.
                     sum = VRFergodic.getnode2(VRFergodic.getnodeparentnode(VRFOutDoorUnit.gettreeout().SelectedNode.Parent).Nodes);
 
-                    int Totalcool = (int)sum * 100 / (int)compacity;
+                    int Totalcool = (int)(sum * 100) / (int)compacity;
                     VRFergodic.sum = 0;
                     // The text goes to whatever nodenew holds at this point, and only then is
                     // nodenew set to the selected node. Swapping these two lines would label the
