@@ -77,6 +77,7 @@ namespace fennoVex
         //找父节点
         public static String getnodeparent(TreeNode node)
         {
+            nodenew = node;
             if (node.Name != "ODU")
             {
                 nodenew = node.Parent;
@@ -88,6 +89,7 @@ namespace fennoVex
         //找父节点 树 节点
         public static TreeNode getnodeparentnode(TreeNode node)
         {
+            nodenew = node;
             if (node.Name != "ODU")
             {
                 nodenew = node.Parent;
