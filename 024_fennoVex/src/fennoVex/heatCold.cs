@@ -161,7 +161,12 @@ namespace fennoVex
                 // Only the part before the first '.' is parsed, so "12.7" becomes 12 and the
                 // fraction is dropped. Text that begins with '.', such as ".5", is stopped as
                 // empty by the checks above.
-                double coldtemp = double.Parse(tbColdcold.Text.Split('.')[0].Trim());
+                double coldtemp;
+                if (!double.TryParse(tbColdcold.Text.Split('.')[0].Trim(), out coldtemp))
+                {
+                    MessageBox.Show(Init.xiaoshuouxzhengshu);
+                    return;
+                }
                 // The cold mode flags are set before getjudge runs. If the check fails, coldset
                 // stays 1 but the inputs stay unlocked.
                 heatCold.coldset = 1;
