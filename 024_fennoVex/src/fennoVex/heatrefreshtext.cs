@@ -145,10 +145,10 @@ namespace fennoVex
 					{
 						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					// The cast applies to num alone, and the outdoor rating is rounded. Example: a
-					// total of 14.6 gives 14, and 11200/1000 = 11.2 rounds to 11, so 14*100/11 =
-					// 127. A rating that rounds to 0 throws DivideByZeroException.
-					int num3 = (int)num * 100 / Convert.ToInt32(num2);
+					// The cast applies to num * 100, and the outdoor rating is rounded. Example: a
+					// total of 14.6 gives 1460, and 11200/1000 = 11.2 rounds to 11, so 1460/11 =
+					// 132. A rating that rounds to 0 throws DivideByZeroException.
+					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
 					Schema.gettreeout().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
 						text.Split(new char[]
@@ -206,7 +206,7 @@ namespace fennoVex
 					{
 						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					int num3 = (int)num * 100 / Convert.ToInt32(num2);
+					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
 					heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
 						text.Split(new char[]
@@ -259,7 +259,7 @@ namespace fennoVex
 					{
 						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					int num3 = (int)num * 100 / Convert.ToInt32(num2);
+					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
 					heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
 						text.Split(new char[]
@@ -311,7 +311,7 @@ namespace fennoVex
 					num = ergodic.getnode2(ergodic.getnodeparentnode(Schema.gettreeout().SelectedNode.Parent).Nodes);
 					// Here the rating is truncated rather than rounded, so 11.6 gives 11, while
 					// the other methods give 12.
-					int num3 = (int)num * 100 / (int)num2;
+					int num3 = (int)(num * 100) / (int)num2;
 					ergodic.sum = 0.0;
 					// The label goes to the node stored by the previous call, because nodenew is
 					// reassigned only on the next line.
