@@ -648,13 +648,13 @@ namespace fennoVex
                     ICell celltempnamingImpericalAirFolw = row2.CreateCell(5);                      //额定制热量
                     celltempnamingImpericalAirFolw.CellStyle = Getcellstyle(workbook, stylexls.默认);
                     celltempnamingImpericalAirFolw.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
-                    ICell celltempnamingMetricAirFolw = row2.CreateCell(6);                      //制冷功率输入
+                    ICell celltempnamingMetricAirFolw = row2.CreateCell(6);                      //制热功率输入
                     celltempnamingMetricAirFolw.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingMetricAirFolw.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    celltempnamingMetricAirFolw.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
                
-                    ICell celltempnamingstaticpress = row2.CreateCell(7);                      //额定制热量
+                    ICell celltempnamingstaticpress = row2.CreateCell(7);                      //空气流量英制
                     celltempnamingstaticpress.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingstaticpress.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    celltempnamingstaticpress.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }
