@@ -320,9 +320,13 @@ namespace fennoVex
             // queries below read the newly picked model.
             cbsoftwaremodel.Text = (string)cbsoftwaremodel.SelectedItem;
             IndoorUnit.ds = IndoorUnit.db.getAccess(11, cbsoftwaremodel.Text);
-            // Both operands are unboxed as double, so the column must hold a double. A value of
-            // any other type throws.
-            if ((double)IndoorUnit.ds.Tables[0].Rows[0]["制冷量英制"] < (double)IndoorUnit.db.getAccess(11, getcbsoft().Text).Tables[0].Rows[0]["制冷量英制"])
+            // The model's capacity is compared with the load of the active mode, in that mode's
+            // unit (rooms always in kW). The column must hold a double; any other type throws.
+            bool coolload = Cold.coldset == 1 || Room.roomset == 1;
+            double needload = coolload ? Workingparam.paxiuzhengcool : Workingparam.paxiuzhengHot;
+            string loadunit = Cold.coldset == 1 ? Cold.getcbocoldunitpa().Text : (Room.roomset == 1 ? "KW" : Hot.getcbohotunitpa().Text);
+            string capcolumn = (coolload ? "制冷量" : "制热量") + (loadunit == "Kbtu/h" ? "英制" : "国际制");
+            if ((double)IndoorUnit.ds.Tables[0].Rows[0][capcolumn] < needload)
             {
                 MessageBox.Show("您选的机型偏小");
             }
