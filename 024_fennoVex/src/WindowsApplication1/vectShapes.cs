@@ -1213,6 +1213,8 @@ namespace WindowsApplication1
             // Both buffers are replaced with the fixed maximum canvas size (2000 x 3000 by
             // default), not the control's size, so they cover the whole scroll range. A change to
             // MAX_WIDTH or MAX_HEIGHT takes effect on the next resize.
+            if (offScreenBackBmp != null) offScreenBackBmp.Dispose();
+            if (offScreenBmp != null) offScreenBmp.Dispose();
             offScreenBackBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
             offScreenBmp = new Bitmap(MAX_WIDTH, MAX_HEIGHT);
             // The new back buffer is empty: draw the shapes into it again (s exists once myInit
