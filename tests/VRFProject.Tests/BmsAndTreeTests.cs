@@ -68,5 +68,26 @@ namespace VRFProject.Tests
             Assert.Empty(project.m_SystemTree.SystemList);
             Assert.Equal(idu.m_GuidSelf, Assert.Single(project.m_SystemTree.UndeployedDevices[0].DeviceList).m_DeviceGuid);
         }
+
+        [Fact]
+        public void EditingADeviceOnAnUnknownFloorKeepsIt()
+        {
+            Project.Project project = ProjectFixture.NewProject();
+            SystemIDU idu = ProjectFixture.Indoor("IDU 1", 5.6);
+            project.AddIDU_ToProject(idu);
+            Guid sysGuid = Guid.NewGuid();
+            BuildFloor floor = project.m_BuildTree.BuildList[0].FloorList[0];
+            var systemFloor = new SystemFloor(sysGuid, floor.FloorGuid, floor, TreeNodeType.SystemFloor);
+            project.AddDevice(idu.m_DeviceData);
+            project.AddSystem(new VRFModel.Canvas.System(sysGuid, "ODU 1", "NotConnected"));
+            project.BindingSystemFloor(systemFloor);
+            project.DragMoveDevice(project.m_SystemTree.UndeployedDevices[0], systemFloor, idu.m_GuidSelf);
+
+            idu.m_DeviceData.m_SysGuid = sysGuid;
+            idu.m_DeviceData.m_FloorGuid = Guid.NewGuid();
+            project.EditDevice(idu.m_DeviceData);
+
+            Assert.Equal(idu.m_GuidSelf, Assert.Single(systemFloor.DeviceList).m_DeviceGuid);
+        }
     }
 }

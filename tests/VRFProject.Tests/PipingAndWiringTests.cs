@@ -1,9 +1,16 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using VRFCommon.Units;
 using VRFCommon.Units.Enum;
+using VRFModel.Common;
 using VRFModel.Enum;
+using VRFModel.IndoorUnit;
+using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
 using VRFProject.Piping;
+using VRFProject.Piping.PipingComponent;
+using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Wring;
 using Xunit;
 
@@ -78,6 +85,71 @@ namespace VRFProject.Tests
             Assert.Equal(WringSysType.HeatPump, wiring.m_WringSysType);
             Assert.Equal(3, wiring.m_WIDU.Count);
             Assert.True(wiring.m_WringLength > 0);
+        }
+
+        [Fact]
+        public void NearestBranchActualLengthLeavesOutElbows()
+        {
+            ProjectFixture.NewProject();
+            ProjectSystem system = ProjectFixture.NewSystem();
+            HeatPumpPipingSys piping = ProjectFixture.HeatPumpPiping(system);
+            foreach (var pipe in piping.GetAllPipes())
+            {
+                pipe.m_iElbows = 2;
+            }
+
+            // Every pipe is 10 m with two elbows: the actual length leaves the elbows out.
+            SystemIDU idu = system.m_SysIDU[0];
+            Assert.Equal(10, piping.CalcIDUToNearestBranchActualLength(idu).CalcValue, 6);
+            Assert.True(piping.CalcIDUToNearestBranchEquiveLength(idu).CalcValue > 10);
+        }
+
+        [Fact]
+        public void CopiedKitBranchKeepsItsSymmetryPipes()
+        {
+            BranchYCombinedKIT kitBranch = new BranchYCombinedKIT { BranchSymmetryWidth = 292 };
+            kitBranch.m_Pipe1Symmetry.m_douLength = new Length { CalcValue = 3 };
+            kitBranch.m_Pipe2Symmetry.m_douLength = new Length { CalcValue = 4 };
+            kitBranch.m_branch.m_Pipe2Symmetry.m_douLength = new Length { CalcValue = 5 };
+            var map = new Dictionary<Guid, BaseModel>();
+
+            var copy = (BranchYCombinedKIT)kitBranch.Copy(ref map);
+
+            Assert.Equal(3, copy.m_Pipe1Symmetry.m_douLength.CalcValue);
+            Assert.Equal(4, copy.m_Pipe2Symmetry.m_douLength.CalcValue);
+            Assert.Equal(5, copy.m_branch.m_Pipe2Symmetry.m_douLength.CalcValue);
+            Assert.Equal(292, copy.BranchSymmetryWidth);
+        }
+
+        [Fact]
+        public void KitChangesReachTheRightPipingNode()
+        {
+            ProjectFixture.NewProject();
+            // A unit whose piping node has no listener becomes an AHU kit component.
+            SystemIDU single = new SystemIDU();
+            new P_IDU(single);
+            single.m_IDUInfo = new AHUKIT { m_IDUType = IDUType.AHU, m_bIsComponent = true };
+
+            // A copied combined kit reacts to its own unit, not the original one.
+            SystemIDU unit = new SystemIDU { m_IDUInfo = Kit(true) };
+            SystemIDU unitCopy = new SystemIDU { m_IDUInfo = Kit(true) };
+            var original = new P_CombineKIT(unit);
+            var map = new Dictionary<Guid, BaseModel> { { unit.m_GuidSelf, unitCopy } };
+            var copy = (P_CombineKIT)original.Copy(ref map);
+            SystemIDU raisedByCopy = null, raisedByOriginal = null;
+            copy.CombineKITHaveChangedToSingleUnitEvent += u => raisedByCopy = u;
+            original.CombineKITHaveChangedToSingleUnitEvent += u => raisedByOriginal = u;
+
+            unitCopy.m_IDUInfo = Kit(false);
+
+            Assert.Same(unitCopy, raisedByCopy);
+            Assert.Null(raisedByOriginal);
+        }
+
+        private static AHUKIT Kit(bool component)
+        {
+            return new AHUKIT { m_IDUType = IDUType.AHUKIT, m_bIsComponent = component, m_strModel = "XK-D112PH/A+XK-D56PH/A",
+                m_strModelCustomer = "XK-D112PH/A+XK-D56PH/A", m_strCapaSwitch = "112+56" };
         }
     }
 }

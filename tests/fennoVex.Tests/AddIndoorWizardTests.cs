@@ -79,5 +79,56 @@ namespace fennoVex.Tests
             // The cassettes of at least 30 kBtu/h heating (39.6 and 52.8); in kW none is that large.
             Assert.Equal(new object[] { "VFC36A", "VFC48A" }, Field<ComboBox>(soft, "cbsoftwaremodel").Items.Cast<object>().ToArray());
         }
+        [Fact]
+        public void PhotovoltaicRoomLoadIsTheSameWhicheverUnitTheAreaIsIn()
+        {
+            Init.selectlangle = Init.ENGLISH;
+            new VRFAddindoor();
+            // 107 ft² (9.94 m²) at 100 W/m², and 10 m² (107.6 ft²) at 0.0317 kBtu/h per ft²: about 1 kW.
+            VRFRoom.getcboroomareaunitpa().Text = "ft²";
+            VRFRoom.gettbroomareapa().Text = "107";
+            Assert.Equal(1.0, VRFRoom.gettbroompa(), 1);
+            VRFRoom.getlblzhibiaopa().Text = "Kbtu/ft²";
+            VRFRoom.gettbcoldpa().Text = "0.0317";
+            VRFRoom.getcboroomareaunitpa().Text = "m²";
+            VRFRoom.gettbroomareapa().Text = "10";
+            Assert.Equal(1.0, VRFRoom.gettbroompa(), 1);
+        }
+
+        [Fact]
+        public void PhotovoltaicRecommendPanelWarnsOfAModelBelowTheHeatingLoad()
+        {
+            Init.selectlangle = Init.ENGLISH;
+            VRFAddindoor add = new VRFAddindoor();
+            Field<RadioButton>(add, "rbhot").Checked = true;
+            VRFHot hot = Field<Panel>(add, "panel2").Controls.OfType<VRFHot>().First();
+            Field<TextBox>(hot, "tbHothot").Text = "30";
+            Field<ComboBox>(hot, "cbohotunit").SelectedItem = "Kbtu/h";
+            WithDialogs(() => Click(hot, "button1_Click"));
+            ComboBox models = Field<ComboBox>(Field<Panel>(add, "panel3").Controls.OfType<VRFsoftwarerecommend>().First(), "cbsoftwaremodel");
+            // VWM09A heats 9.9 kBtu/h, VFC36A 39.6 kBtu/h.
+            models.Items.Add("VWM09A");
+            foreach (var pick in new[] { ("VWM09A", 1), ("VFC36A", 0) })
+            {
+                using (Ui.Dialogs boxes = new Ui.Dialogs())
+                {
+                    models.SelectedItem = pick.Item1;
+                    Assert.Equal(pick.Item2, boxes.Closed);
+                }
+            }
+        }
+
+        [Fact]
+        public void OutdoorLookupOfAnOutdoorNodeGivesThatNode()
+        {
+            foreach (Type lookup in new[] { Internal("fennoVex.VRFergodic"), Internal("fennoVex.ergodic") })
+            {
+                TreeNode first = new TreeNode("ODU1") { Name = "ODU" }, second = new TreeNode("ODU2") { Name = "ODU" };
+                first.Nodes.Add(new TreeNode("IDU1") { Name = "IDU" });
+                Assert.Same(first, Call(lookup, "getnodeparentnode", first.Nodes[0]));
+                Assert.Same(second, Call(lookup, "getnodeparentnode", second));
+                Assert.Equal("ODU2", Call(lookup, "getnodeparent", second));
+            }
+        }
     }
 }

@@ -47,6 +47,26 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void FractionalValuesReachTheSqlWithAPointUnderACommaCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                // Indoor units above 2.5 kW, and the module charge of a 96 unit at a 0.9375 capacity ratio.
+                DataTable above = new database().getAccessxu(11, 2.5).Tables[0];
+                Assert.NotEmpty(above.Rows);
+                Assert.All(above.Rows.Cast<DataRow>(), r => Assert.True((double)r["制冷量国际制"] > 2.5));
+                DataTable charge = database.getCoolanBOfHeatRecovery(database.getOleDbConnection(), 96, 0.9375, 8).Tables[0];
+                Assert.Equal(1.5, (double)charge.Rows.Cast<DataRow>().Single()["Refrigerant_Charging_B_Kg"]);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void EditedRoomLoadIsWrittenAndResetFromTheDefault()
         {
             database.getcoolLoad("175", "Research or Office", "冷负荷指标编辑");

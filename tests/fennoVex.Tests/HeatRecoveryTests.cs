@@ -324,6 +324,31 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ASystemNeverOpenedIsExportedAndCountedWithTheOthers()
+        {
+            line.Piping();
+            // A second pipe window over the same system twice; the line's statics go back after it.
+            List<WindowsApplication1.util.BlockNode[,]> tables = HeatRecoveryPipeForm.getBlockNodeList();
+            List<WindowsApplication1.util.LineInfo[,]> lines = new List<WindowsApplication1.util.LineInfo[,]>(HeatRecoveryPipeForm.lineNodeTableList);
+            string folder = Directory.CreateDirectory(Path.Combine(line.Folder, "unopened")).FullName;
+            try
+            {
+                using (HeatRecoveryPipeForm pipes = new HeatRecoveryPipeForm(new List<WindowsApplication1.util.BlockNode[,]> { tables[0], tables[0] }))
+                {
+                    Assert.Equal(new[] { 2 }, pipes.getModelConverterListandCount().Values);
+                    Assert.Equal(new[] { 2 }, pipes.getAllOutdoorModelToTypeDict().Values);
+                    pipes.saveAllPipeImages(folder);
+                    Assert.True(File.Exists(Path.Combine(folder, "pipe1.jpg")));
+                }
+            }
+            finally
+            {
+                typeof(HeatRecoveryPipeForm).GetField("blockNodeTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, tables);
+                HeatRecoveryPipeForm.lineNodeTableList = lines;
+            }
+        }
+
+        [Fact]
         public void TwoReportRunsOfOneProjectCountTheSameUnits()
         {
             line.Wiring();

@@ -235,6 +235,49 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void CheckTakesAnIndoorTemperatureBetween34And35()
+        {
+            line.Upto(4);
+            string indoor = Base.baseganqiucoldorroomin;
+            Base.baseganqiucoldorroomin = "34.5";
+            try
+            {
+                LowTempLine.WithDialogs(() => LowTempLine.Click(mainHome.getPipeline(), "button1_Click"));
+            }
+            finally
+            {
+                Base.baseganqiucoldorroomin = indoor;
+            }
+            Assert.Empty(mainHome.getPipeline().getUncheckedFormList());
+        }
+
+        [Fact]
+        public void ASystemNeverOpenedInThePipingIsStillExportedAndCounted()
+        {
+            line.Upto(4);
+            // A second pipe window over the same system twice; the line's statics go back after it.
+            List<BlockNode[,]> tables = LowTempPipeForm.getBlockNodeList();
+            List<LineInfo[,]> lines = new List<LineInfo[,]>(LowTempPipeForm.lineNodeTableList);
+            string folder = Path.Combine(line.Folder, "unopened");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (LowTempPipeForm pipes = new LowTempPipeForm(new List<BlockNode[,]> { tables[0], tables[0] }))
+                {
+                    pipes.saveAllProjectImages(folder);
+                    pipes.drawAllUnitDXF(folder);
+                    Assert.True(File.Exists(Path.Combine(folder, "pipe1.jpg")));
+                    Assert.Equal(2, pipes.getAllIndoorModelToTypeDict()["VWM09A"]);
+                }
+            }
+            finally
+            {
+                typeof(LowTempPipeForm).GetField("blockNodeTable", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, tables);
+                LowTempPipeForm.lineNodeTableList = lines;
+            }
+        }
+
+        [Fact]
         public void WiringAndReportWritePicturesDxfAndASpreadsheetNpoiReadsBack()
         {
             line.Upto(5);

@@ -260,6 +260,31 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ASystemNeverOpenedInThePipingIsStillExportedAndCounted()
+        {
+            line.Upto(4);
+            // A second pipe window over the same system twice; the line's statics go back after it.
+            List<BlockNode[,]> tables = PhotovoltaicPipeForm.getBlockNodeList();
+            List<LineInfo[,]> lines = new List<LineInfo[,]>(PhotovoltaicPipeForm.lineNodeTableList);
+            string folder = Directory.CreateDirectory(Path.Combine(line.Folder, "unopened")).FullName;
+            try
+            {
+                using (PhotovoltaicPipeForm pipes = new PhotovoltaicPipeForm(new List<BlockNode[,]> { tables[0], tables[0] }, VRF.getVRFBoard().getSerialAndParrallelBoard()))
+                {
+                    pipes.saveAllProjectImages(folder);
+                    pipes.drawAllUnitDXF(folder);
+                    Assert.True(File.Exists(Path.Combine(folder, "pipe1.jpg")));
+                    Assert.Equal(2, pipes.getAllIndoorModelToTypeDict()["VWM09A"]);
+                }
+            }
+            finally
+            {
+                typeof(PhotovoltaicPipeForm).GetField("blockNodeTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, tables);
+                PhotovoltaicPipeForm.lineNodeTableList = lines;
+            }
+        }
+
+        [Fact]
         public void SavedProjectOpensWithTheSameSystemTree()
         {
             line.Upto(2);
