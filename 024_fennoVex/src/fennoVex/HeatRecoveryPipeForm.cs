@@ -205,13 +205,13 @@ namespace fennoVex
         {
             if (!vectShapesList.ContainsKey(projectID))
             {
-                HeatRecoveryForm lowTempForm;
-                if (!pipeBoardDict.TryGetValue(projectID, out lowTempForm) || lowTempForm == null)
+                HeatRecoveryForm heatRecoveryForm;
+                if (!pipeBoardDict.TryGetValue(projectID, out heatRecoveryForm) || heatRecoveryForm == null)
                 {
-                    lowTempForm = new HeatRecoveryForm(blockNodeTable[projectID], Init.PictureType.HeatRecoveryPipe, projectID);
-                    pipeBoardDict[projectID] = lowTempForm;
+                    heatRecoveryForm = new HeatRecoveryForm(blockNodeTable[projectID], Init.PictureType.HeatRecoveryPipe, projectID);
+                    pipeBoardDict[projectID] = heatRecoveryForm;
                 }
-                vectShapesList.Add(projectID, lowTempForm.getVectShapes());
+                vectShapesList.Add(projectID, heatRecoveryForm.getVectShapes());
             }
             return vectShapesList[projectID];
         }
