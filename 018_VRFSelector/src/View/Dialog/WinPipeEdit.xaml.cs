@@ -375,9 +375,9 @@ namespace VRFSelector.View.Dialog
             var source = PresentationSource.FromVisual(this);
             if (source?.CompositionTarget != null)
             {
-                var m = source.CompositionTarget.TransformFromDevice;
-                workingArea = new Rectangle((int)(workingArea.Left * m.M11), (int)(workingArea.Top * m.M22),
-                    (int)(workingArea.Width * m.M11), (int)(workingArea.Height * m.M22));
+                var fromDevice = source.CompositionTarget.TransformFromDevice;
+                workingArea = new Rectangle((int)(workingArea.Left * fromDevice.M11), (int)(workingArea.Top * fromDevice.M22),
+                    (int)(workingArea.Width * fromDevice.M11), (int)(workingArea.Height * fromDevice.M22));
             }
             // A window still at 0,0 is taken as not yet placed and is centred in the working area
             // of its current monitor.
