@@ -27,11 +27,11 @@ public class PipeConnectTests
         var outdoor = new DeviceVmOutdoor(new Point(0, 0), Data(100, 80), Guid.Empty);
         var branchY = new DeviceVmBranchY(new Point(400, 0), Data(20, 20));
         var indoor = new DeviceVmIndoor(new Point(400, 300), Data(60, 60));
-        var y = (BranchYConnectorModel)branchY.m_DeviceConnector;
+        var yConnectors = (BranchYConnectorModel)branchY.m_DeviceConnector;
         // The canvas places the connection points; here they are set by hand.
         outdoor.GetConnectionPositionPoint().SetPoint(0, 0);
-        y.TotalConnector.SetPoint(400, 0);
-        y.Branch1Connector.SetPoint(400, 20);
+        yConnectors.TotalConnector.SetPoint(400, 0);
+        yConnectors.Branch1Connector.SetPoint(400, 20);
         indoor.GetConnectionPositionPoint().SetPoint(400, 300);
 
         // Outdoor unit to the Y inlet: the main pipe.
@@ -39,7 +39,7 @@ public class PipeConnectTests
         Assert.True(outdoor.GetConnectionPositionPoint().Connect(main.Points[0]));
         Assert.Same(outdoor, main.m_NextDev);
         Assert.Equal(CanvasPipeType.Outdoor_Outdoor, main.m_CanvasPipeType);
-        Assert.True(y.TotalConnector.Connect(main.Points[1]));
+        Assert.True(yConnectors.TotalConnector.Connect(main.Points[1]));
         Assert.Equal(CanvasPipeType.MainPipe, main.m_CanvasPipeType);
         Assert.Same(outdoor, main.m_OutdoorDev);
         Assert.Same(branchY, main.m_IndoorDev);
@@ -50,7 +50,7 @@ public class PipeConnectTests
 
         // Y outlet to an indoor unit: an indoor branch pipe.
         var branch = Pipe(400, 20, 400, 300);
-        Assert.True(y.Branch1Connector.Connect(branch.Points[0]));
+        Assert.True(yConnectors.Branch1Connector.Connect(branch.Points[0]));
         Assert.True(indoor.GetConnectionPositionPoint().Connect(branch.Points[1]));
         Assert.Same(branchY, branch.m_UpstreamDev);
         Assert.Same(branch, branchY.m_PipeBranch1);
@@ -66,11 +66,11 @@ public class PipeConnectTests
     {
         var branchY = new DeviceVmBranchY(new Point(400, 0), Data(20, 20));
         var indoor = new DeviceVmIndoor(new Point(400, 300), Data(60, 60));
-        var y = (BranchYConnectorModel)branchY.m_DeviceConnector;
-        y.Branch1Connector.SetPoint(400, 20);
+        var yConnectors = (BranchYConnectorModel)branchY.m_DeviceConnector;
+        yConnectors.Branch1Connector.SetPoint(400, 20);
         indoor.GetConnectionPositionPoint().SetPoint(400, 300);
         var branch = Pipe(400, 20, 400, 300);
-        Assert.True(y.Branch1Connector.Connect(branch.Points[0]));
+        Assert.True(yConnectors.Branch1Connector.Connect(branch.Points[0]));
         Assert.True(indoor.GetConnectionPositionPoint().Connect(branch.Points[1]));
         Assert.Same(branchY, indoor.m_UpstreamDev);
 
