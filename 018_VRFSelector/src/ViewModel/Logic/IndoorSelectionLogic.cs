@@ -312,8 +312,8 @@ namespace VRFSelector.ViewModel.Logic
             // and 1 otherwise.
             if (baseIdu is FreshAir_D)
             {
-                FreshAir_D xx = baseIdu as FreshAir_D;
-                if (xx.m_bOnlyOneByOne)
+                FreshAir_D freshAirD = baseIdu as FreshAir_D;
+                if (freshAirD.m_bOnlyOneByOne)
                 {
                     indoor.ShowPanel = 4;
                 }
@@ -324,8 +324,8 @@ namespace VRFSelector.ViewModel.Logic
             }
             else if (baseIdu is VRFModel.IndoorUnit.FreshAir_X)
             {
-                FreshAir_X xx = baseIdu as FreshAir_X;
-                if (xx.m_bOnlyOneByOne)
+                FreshAir_X freshAirX = baseIdu as FreshAir_X;
+                if (freshAirX.m_bOnlyOneByOne)
                 {
                     indoor.ShowPanel = 4;
                 }
@@ -336,8 +336,8 @@ namespace VRFSelector.ViewModel.Logic
             }
             else if (baseIdu is VRFModel.IndoorUnit.AHUKIT)
             {
-                AHUKIT xx = baseIdu as AHUKIT;
-                if (xx.m_bOneByOne && !xx.m_bOneByMore)
+                AHUKIT ahuKit = baseIdu as AHUKIT;
+                if (ahuKit.m_bOneByOne && !ahuKit.m_bOneByMore)
                 {
                     indoor.ShowPanel = 3;
                 }
@@ -783,21 +783,21 @@ namespace VRFSelector.ViewModel.Logic
                                 // the first part is used as the low value and only the second as
                                 // the high value.
                                 string[] pressures = optionalPressure.Split('~');
-                                double value = 0;
-                                double value2 = 0;
-                                pressures[0].ToDoubleForDB(out value);
-                                pressures[1].ToDoubleForDB(out value2);
+                                double lowValue = 0;
+                                double highValue = 0;
+                                pressures[0].ToDoubleForDB(out lowValue);
+                                pressures[1].ToDoubleForDB(out highValue);
                                 Pressure tmpSP = new Pressure();
                                 Pressure tmpSP2 = new Pressure();
                                 if (isMetric)
                                 {
-                                    tmpSP.SetValue(value, PressureUnit.Pa);
-                                    tmpSP2.SetValue(value2, PressureUnit.Pa);
+                                    tmpSP.SetValue(lowValue, PressureUnit.Pa);
+                                    tmpSP2.SetValue(highValue, PressureUnit.Pa);
                                 }
                                 else
                                 {
-                                    tmpSP.SetValue(value, PressureUnit.inWG);
-                                    tmpSP2.SetValue(value2, PressureUnit.inWG);
+                                    tmpSP.SetValue(lowValue, PressureUnit.inWG);
+                                    tmpSP2.SetValue(highValue, PressureUnit.inWG);
                                 }
                                 // The Duct and AHU_unmatch lower bound is the low value minus 20,
                                 // floored at 0. Example: 50 gives 30, and 15 gives 0. The high
