@@ -1547,11 +1547,11 @@ namespace VRFSelector.Common
 
                 document.Add(NewParagraph("", Element.ALIGN_CENTER, fontText));
                 //配管图
-                var dd = system.Pipe.PipeDiagramFilePath;
+                var pipeDiagramPath = system.Pipe.PipeDiagramFilePath;
                 // A missing diagram file leaves just the heading on the page. No error is logged.
-                if (File.Exists(dd))
+                if (File.Exists(pipeDiagramPath))
                 {
-                    AddDocumentImage(document, dd, Element.ALIGN_CENTER);
+                    AddDocumentImage(document, pipeDiagramPath, Element.ALIGN_CENTER);
                 }
                 //换页
                 document.NewPage();
@@ -1564,10 +1564,10 @@ namespace VRFSelector.Common
 
                 document.Add(NewParagraph("", Element.ALIGN_CENTER, fontText));
                 //接线图
-                var ss = system.WringDiagramFilePath;
-                if (File.Exists(ss))
+                var wiringDiagramPath = system.WringDiagramFilePath;
+                if (File.Exists(wiringDiagramPath))
                 {
-                    AddDocumentImage(document, ss, Element.ALIGN_CENTER);
+                    AddDocumentImage(document, wiringDiagramPath, Element.ALIGN_CENTER);
                 }
             }
             catch (Exception ex)
@@ -1673,12 +1673,12 @@ namespace VRFSelector.Common
             {
                 iTotalWidth += width;
             }
-            PdfPTable pp = new PdfPTable(iColumnCount);
-            pp.HorizontalAlignment = iAlignment;
-            pp.TotalWidth = iTotalWidth;
-            pp.SetTotalWidth(widthSetting);
-            pp.LockedWidth = true;
-            return pp;
+            PdfPTable pdfTable = new PdfPTable(iColumnCount);
+            pdfTable.HorizontalAlignment = iAlignment;
+            pdfTable.TotalWidth = iTotalWidth;
+            pdfTable.SetTotalWidth(widthSetting);
+            pdfTable.LockedWidth = true;
+            return pdfTable;
         }
         /// <summary>
         /// 创建
@@ -1697,21 +1697,21 @@ namespace VRFSelector.Common
             {
                 fFont = fontText;
             }
-            PdfPCell pp = new PdfPCell(new Phrase(strText, fFont));
+            PdfPCell pdfCell = new PdfPCell(new Phrase(strText, fFont));
             // strText must not be null, because Contains is called on it. Text containing "_" gets
             // 5 extra points of bottom padding.
             if (strText.Contains("_"))
             {
-                pp.PaddingBottom = 5f;
+                pdfCell.PaddingBottom = 5f;
             }
             // -1 means the default border is kept.
             if (iBorder != -1)
             {
-                pp.Border = iBorder;
+                pdfCell.Border = iBorder;
             }
-            pp.HorizontalAlignment = iHAlignment;
-            pp.VerticalAlignment = iValignment;
-            return pp;
+            pdfCell.HorizontalAlignment = iHAlignment;
+            pdfCell.VerticalAlignment = iValignment;
+            return pdfCell;
         }
         /// <summary>
         /// 添加方案基本信息表格
