@@ -404,12 +404,12 @@ namespace VRFSelector.ViewModel.Model
             // The message is reset, so an empty string comes back when the check passes.
             mes = "";
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
+            int dbCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int ykCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
+            int xkCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
+            int gcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int vaCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
+            int lcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
             // The checks run against the selection as it stands before the new controller of the
             // given type is added. Only the first rule that fails reports a message.
             VRFCommon.SelectorType currentType = currentSystem.m_SelectorType;
@@ -420,7 +420,7 @@ namespace VRFSelector.ViewModel.Model
                     // when anything is already selected, and nothing else can be added once a
                     // Gateway is present.
                     if ((m_ControllerType == ControllerType.GC && n > 0) || 
-                        (m_ControllerType != ControllerType.GC && globaln > 0))
+                        (m_ControllerType != ControllerType.GC && gcCount > 0))
                     {
                         // The message names the customer model of the first Gateway offered in the
                         // option list.
@@ -440,7 +440,7 @@ namespace VRFSelector.ViewModel.Model
                     }
                     // In a Dry system, Entire and LinKongYiQi both require at least one COMMON
                     // controller already selected.
-                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (dbCount == 0))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17010");
                         result = false;
@@ -448,8 +448,8 @@ namespace VRFSelector.ViewModel.Model
                     }
                     // Entire items do not count toward the limit. Once two other controllers are
                     // selected, only Entire can still be added. For example, with n = 3 and
-                    // mjwxspann = 1, the difference is 2, so the addition is rejected.
-                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
+                    // ykCount = 1, the difference is 2, so the addition is rejected.
+                    if (m_ControllerType != ControllerType.YK && (n - ykCount >= 2))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17012");
                         result = false;
@@ -465,13 +465,13 @@ namespace VRFSelector.ViewModel.Model
                         case ControllerType.DB:
                         case ControllerType.XK:
                         case ControllerType.VA:
-                            if(globaln > 0)
+                            if(gcCount > 0)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17014");
                                 result = false;
                                 break;
                             }
-                            if (jzqn + kjmjq + kolsn >= 2)
+                            if (dbCount + xkCount + vaCount >= 2)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17012");
                                 result = false;
@@ -479,13 +479,13 @@ namespace VRFSelector.ViewModel.Model
                             }
                             break;
                         case ControllerType.GC:
-                            if (globaln > 0)
+                            if (gcCount > 0)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17016");
                                 result = false;
                                 break;
                             }
-                            else if (jzqn + kjmjq + kolsn > 0)
+                            else if (dbCount + xkCount + vaCount > 0)
                             {
                                 mes = LanguageHelper.GetControlLanguage("W17014");
                                 result = false;
@@ -501,7 +501,7 @@ namespace VRFSelector.ViewModel.Model
                 default:
                     // Assistant and any unlisted system type share the rule that at most two
                     // non-Entire controllers may be selected.
-                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - ykCount >= 2))
                     {
                         mes = LanguageHelper.GetControlLanguage("W17012");
                         result = false;
@@ -523,19 +523,19 @@ namespace VRFSelector.ViewModel.Model
         {
             bool result = true;
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
+            int dbCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int ykCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
+            int xkCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
+            int gcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int vaCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
+            int lcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
               
             VRFCommon.SelectorType currentType = this.currentSystem.m_SelectorType;
             switch (currentType)
             {
                 case VRFCommon.SelectorType.Umatch:
                     if ((m_ControllerType == ControllerType.GC && n > 0) ||
-                        (m_ControllerType != ControllerType.GC && globaln > 0))
+                        (m_ControllerType != ControllerType.GC && gcCount > 0))
                     {
                         ControllerWring wring = ControllerCollection.FirstOrDefault(item => item.m_ControllerType == ControllerType.GC);
                         mes.Add(MesType.Error, "W17011", wring.m_ModelCustomer);
@@ -549,13 +549,13 @@ namespace VRFSelector.ViewModel.Model
                         result = false;
                         break;
                     }
-                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (jzqn == 0))
+                    if ((m_ControllerType == ControllerType.YK || m_ControllerType == ControllerType.LC) && (dbCount == 0))
                     {
                         mes.Add(MesType.Error, "W17010");
                         result = false;
                         break;
                     }
-                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - ykCount >= 2))
                     {
                         mes.Add(MesType.Error, "W17012");
                         result = false;
@@ -568,13 +568,13 @@ namespace VRFSelector.ViewModel.Model
                         case ControllerType.DB:
                         case ControllerType.XK:
                         case ControllerType.VA:
-                            if (globaln > 0)
+                            if (gcCount > 0)
                             {
                                 mes.Add(MesType.Error, "W17014");
                                 result = false;
                                 break;
                             }
-                            if (jzqn + kjmjq + kolsn >= 2)
+                            if (dbCount + xkCount + vaCount >= 2)
                             {
                                 mes.Add(MesType.Error, "W17012");
                                 result = false;
@@ -582,13 +582,13 @@ namespace VRFSelector.ViewModel.Model
                             }
                             break;
                         case ControllerType.GC:
-                            if (globaln > 0)
+                            if (gcCount > 0)
                             {
                                 mes.Add(MesType.Error, "W17016");
                                 result = false;
                                 break;
                             }
-                            else if (jzqn + kjmjq + kolsn > 0)
+                            else if (dbCount + xkCount + vaCount > 0)
                             {
                                 mes.Add(MesType.Error, "W17014");
                                 result = false;
@@ -601,7 +601,7 @@ namespace VRFSelector.ViewModel.Model
                     break;
                 case VRFCommon.SelectorType.VRF:
                 default:
-                    if (m_ControllerType != ControllerType.YK && (n - mjwxspann >= 2))
+                    if (m_ControllerType != ControllerType.YK && (n - ykCount >= 2))
                     {
                         mes.Add(MesType.Error, "W17012");
                         result = false;
@@ -636,12 +636,12 @@ namespace VRFSelector.ViewModel.Model
         public void CheckControllerRemoveResult()
         {
            int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-           int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
-           int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
-           int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-           int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
-           int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
-           int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
+           int dbCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+           int ykCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
+           int xkCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
+           int gcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+           int vaCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
+           int lcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {
@@ -649,7 +649,7 @@ namespace VRFSelector.ViewModel.Model
                     // In a Dry system, removing the last COMMON controller clears the whole
                     // selection, because the other types depend on a COMMON being present. An
                     // empty selection is left alone.
-                    if(n > 0 && jzqn == 0)
+                    if(n > 0 && dbCount == 0)
                     {
                         SelectControllerCollection.Clear();
                     }
@@ -667,19 +667,19 @@ namespace VRFSelector.ViewModel.Model
         public void CheckControllerRemoveResult(ObservableCollection<ControllerWring> SelectControllerCollection)
         {
             int n = SelectControllerCollection.Count;//室内机已选的控制器数               
-            int jzqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
-            int mjwxspann = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
-            int kjmjq = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
-            int globaln = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
-            int kolsn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
-            int klyqn = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
+            int dbCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.DB);
+            int ykCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.YK);
+            int xkCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.XK);
+            int gcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.GC);
+            int vaCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.VA);
+            int lcCount = SelectControllerCollection.Count(item => item.m_ControllerType == ControllerType.LC);
           
           switch(currentSystem.m_SelectorType)
           {
                 case VRFCommon.SelectorType.Umatch:
                     // This applies the same Dry-system rule as the field-based overload, but to
                     // the collection passed in.
-                    if(n > 0 && jzqn == 0)
+                    if(n > 0 && dbCount == 0)
                     {
                         SelectControllerCollection.Clear();
                     }
