@@ -163,7 +163,7 @@ namespace VRFSelector.ViewModel.Model
         public ObservableCollection<ControllerWring> GetControllerCollection(List<VRFModel.BMS.Controller> controllers)
         {
             ObservableCollection<ControllerWring> result = new ObservableCollection<ControllerWring>();
-            ObservableCollection<ControllerWring> result1 = new ObservableCollection<ControllerWring>();
+            ObservableCollection<ControllerWring> nonXkControllers = new ObservableCollection<ControllerWring>();
 
             foreach (VRFModel.BMS.Controller item in controllers)
             {
@@ -186,18 +186,18 @@ namespace VRFSelector.ViewModel.Model
                 model.m_ModelCustomer = item.m_ModelCustomer;
                 // The description of the controller type decides the order. Types whose
                 // description contains "XK" are added to result first, and all others go to
-                // result1, which is appended afterwards. Within each group the database order is
-                // kept. For example, types A(XK), B, C(XK) come out as A, C, B.
+                // nonXkControllers, which is appended afterwards. Within each group the database
+                // order is kept. For example, types A(XK), B, C(XK) come out as A, C, B.
                 if (model.m_LineModel.Contains("XK"))
                 {
                     result.Add(model);
                 }
                 else
                 {
-                    result1.Add(model);
+                    nonXkControllers.Add(model);
                 }
             }
-            foreach (var item in result1)
+            foreach (var item in nonXkControllers)
             {
                 result.Add(item);
             }
@@ -375,16 +375,16 @@ namespace VRFSelector.ViewModel.Model
                         // Each unit's list is fully replaced by the shared selection rather than
                         // merged with what it had.
                         IDU.ControllerCollection.Clear();
-                        int nn = 0;
+                        int controllerNo = 0;
                         foreach (ControllerWring item in SelectControllerCollection)
                         {
-                            nn++;
+                            controllerNo++;
                             item.Guid_IDU = IDU.ID;
                             // Numbering starts at 1 for each unit and follows the selection order.
                             // The selected items themselves are renamed and re-pointed to this
                             // unit before being cloned, so after a batch run they hold the last
                             // unit's ID and name.
-                            item.m_Name = IDU.Name+"_"+LanguageHelper.GetControlLanguage("W17013")+nn.ToString();
+                            item.m_Name = IDU.Name+"_"+LanguageHelper.GetControlLanguage("W17013")+controllerNo.ToString();
                             IDU.ControllerCollection.Add(item.CloneObject());
                         }
                     }
