@@ -32,13 +32,13 @@ namespace VRFSelector.ViewModel
         private List<BaseIDUInfo> GetTotalIDUInfo(ObservableCollection<SystemIDU> TotalSysIDU)
         {
             // Collects the IDU info of each system unit in the same order as the input collection.
-            var list2 = new List<BaseIDUInfo>();
+            var iduInfos = new List<BaseIDUInfo>();
             foreach (var item in TotalSysIDU)
             {
-                list2.Add(item.m_IDUInfo);
+                iduInfos.Add(item.m_IDUInfo);
             }
 
-            return list2;
+            return iduInfos;
 
         }
 

@@ -335,7 +335,7 @@ namespace VRFSelector.ViewModel
                 HSSFWorkbook hSSFWorkbook = new HSSFWorkbook();
                 foreach (LangKeyDisplay deviceType in this.m_DeviceTypeCollection)
                 {
-                    string text = "";
+                    string priceUnit = "";
                     switch ((DevicePriceType)deviceType.EnumNum)
                     {
                         case DevicePriceType.Pipe:
@@ -346,27 +346,27 @@ namespace VRFSelector.ViewModel
                         case DevicePriceType.SSV:
                             if (this.m_IsMetric)
                             {
-                                text += "/m";
+                                priceUnit += "/m";
                             }
                             else
                             {
-                                text += "/ft";
+                                priceUnit += "/ft";
                             }
                             break;
 
                         case DevicePriceType.Refrigerant:
                             if (this.m_IsMetric)
                             {
-                                text += "/kg";
+                                priceUnit += "/kg";
                             }
                             else
                             {
-                                text += "/Lbs";
+                                priceUnit += "/Lbs";
                             }
                             break;
 
                         default:
-                            text += "/Pcs.";
+                            priceUnit += "/Pcs.";
                             break;
                     }
                     // Every sheet is written, including those with no rows, so sheet positions
@@ -406,12 +406,12 @@ namespace VRFSelector.ViewModel
                     this.createCell(iRow, 4, cellStyle2, LanguageHelper.GetControlLanguage("L0030") + LanguageHelper.GetControlLanguage("L0031"));
                     // The price header carries the unit suffix worked out above, such as "/m" or
                     // "/Pcs.".
-                    this.createCell(iRow, 5, cellStyle2, LanguageHelper.GetControlLanguage("L0029") + text);
-                    int num2 = 0;
+                    this.createCell(iRow, 5, cellStyle2, LanguageHelper.GetControlLanguage("L0029") + priceUnit);
+                    int priceIndex = 0;
                     foreach (var Price in this.m_ExcelPriceCollection)
                     {
                         // Row 0 is the header, so data starts at row 1.
-                        iRow = sheet.CreateRow(num2 + 1);
+                        iRow = sheet.CreateRow(priceIndex + 1);
                         // Enum values are written as their integer numbers so that import can turn
                         // them back into the same values.
                         this.createCell(iRow, 0, cellStyle, ((int)Price.m_SelectorType).ToString());
@@ -420,7 +420,7 @@ namespace VRFSelector.ViewModel
                         this.createCell(iRow, 3, cellStyle, Price.m_Model);
                         this.createCell(iRow, 4, cellStyle, Price.m_ModelCustomer);
                         this.createCell(iRow, 5, cellStyle, Price.m_Price);
-                        num2++;
+                        priceIndex++;
                     }
                 }
                 // The file is fully written and closed before it is opened with the program
@@ -461,17 +461,17 @@ namespace VRFSelector.ViewModel
                     fileStream.Close();
                     if (hSSFWorkbook != null)
                     {
-                        int num = 0;
+                        int sheetIndex = 0;
                         foreach (LangKeyDisplay deviceType in this.m_DeviceTypeCollection)
                         {
-                            ISheet sheetAt = hSSFWorkbook.GetSheetAt(num);
+                            ISheet sheetAt = hSSFWorkbook.GetSheetAt(sheetIndex);
                             IRow iRow = null;
                             ObservableCollection<DevicePrice> list = new ObservableCollection<DevicePrice>();
                             // LastRowNum 0 means the sheet has only the header row, so there is
                             // nothing to import.
                             if (sheetAt.LastRowNum == 0)
                             {
-                                num++;
+                                sheetIndex++;
                             }
                             else
                             {
@@ -500,7 +500,7 @@ namespace VRFSelector.ViewModel
                                 }
                                 // Rows are stored in the unit system currently selected.
                                 DPHelper.ImportDevicePriceList(list,m_IsMetric);
-                                num++;
+                                sheetIndex++;
                             }
                         }
                     }
@@ -563,16 +563,16 @@ namespace VRFSelector.ViewModel
                     {
                         price = Convert.ToDouble(devicePriceChange.m_Price);
                     }
-                    string text = this.CreateSql((DevicePriceType)this.m_CurrentDeviceType.EnumNum, (SelectorType)this.m_CurrentSelectionType.EnumNum, devicePriceChange.m_Model);
+                    string filter = this.CreateSql((DevicePriceType)this.m_CurrentDeviceType.EnumNum, (SelectorType)this.m_CurrentSelectionType.EnumNum, devicePriceChange.m_Model);
                     // One model can match several rows, and all of them get the new price.
-                    DataRow[] array = specification.Select(text);
+                    DataRow[] array = specification.Select(filter);
                     foreach (DataRow dataRow in array)
                     {
                         dataRow["Price"] = price;
                     }
                     if (specification2.Rows.Count != 0)
                     {
-                        DataRow[] array2 = specification2.Select(text);
+                        DataRow[] array2 = specification2.Select(filter);
                         foreach (DataRow dataRow2 in array2)
                         {
                             dataRow2["Price"] = price;

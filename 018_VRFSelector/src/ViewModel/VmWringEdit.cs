@@ -598,14 +598,14 @@ namespace VRFSelector.ViewModel
                     }
                     vmController vmController = new vmController(vmWring.GetOutdoorSystemWring(project), iDU1);
                     SortIDUController(controllers, vmController);
-                    int num1 = vmController.CurrentIDUControllerCount(iDU1);
+                    int countBefore = vmController.CurrentIDUControllerCount(iDU1);
                     vmController.SetItControllers(controllers, IDU.m_GuidSys, wiring);
-                    int num2 = vmController.CurrentIDUControllerCount(iDU1);
+                    int countAfter = vmController.CurrentIDUControllerCount(iDU1);
                     // Wiring length moves by 3 for each wired controller gained or lost on this
                     // unit. Example: 1 counted before and 2 after adds 3; 2 before and 0 after
                     // subtracts 6. The count must be read before and after SetItControllers, so
                     // the order of these three calls matters.
-                    vmController.currentSystem.WringTotallLength += 3 * (num2 - num1);
+                    vmController.currentSystem.WringTotallLength += 3 * (countAfter - countBefore);
                 }
             }
         }
@@ -1085,12 +1085,12 @@ namespace VRFSelector.ViewModel
                 CheckIDUController(controllers);
                 SortIDUController(controllers, vmController);
                 var curIDU = vmWring.GetOutdoorSystemWring(currentSys).IduCollection.FirstOrDefault(item => item.ID == currentidu.m_GuidSelf);
-                int num1 = vmController.CurrentIDUControllerCount(curIDU);
+                int countBefore = vmController.CurrentIDUControllerCount(curIDU);
                 vmController.SetItControllers( controllers, currentidu.m_GuidSys);
-                int num2 = vmController.CurrentIDUControllerCount(curIDU);
+                int countAfter = vmController.CurrentIDUControllerCount(curIDU);
                 // Length delta uses 3 per counted controller, as elsewhere. curIDU is looked up by
                 // the unit's own Guid, and the counts are read from that unit.
-                vmController.currentSystem.WringTotallLength += 3 * (num2 - num1);
+                vmController.currentSystem.WringTotallLength += 3 * (countAfter - countBefore);
 
                 #region
                 List<SafetyAlarms> lstSafetyAlarms = new List<SafetyAlarms>();

@@ -1381,8 +1381,8 @@ namespace VRFSelector.ViewModel
                 // A group counts as having a central controller only when its model string is set.
                 // An empty CentralizedCtrlModel is how "no controller" is represented throughout.
                 bool includeController = ctrlGroupScadaID.CentralizedCtrlModel.Model == null ? false : true;
-                List<OutdoorCenCtrl> list = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType == SelectorType.VRF).ToList();
-                List<OutdoorCenCtrl> list2 = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType != SelectorType.VRF).ToList();
+                List<OutdoorCenCtrl> vrfSystems = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType == SelectorType.VRF).ToList();
+                List<OutdoorCenCtrl> nonVrfSystems = ctrlGroupScadaID.OutdoorSystem.Where(item => item.m_SelectorType != SelectorType.VRF).ToList();
                 //初始化组名
                 Y3 = InitGroupName(Y2, Y3, ctrlGroupScadaID.Ctrl_GroupName);
 
@@ -1391,7 +1391,7 @@ namespace VRFSelector.ViewModel
                     //初始化中控器
                     InitCentralizedController(X1, Y1, ctrlGroupScadaID.CentralizedCtrlModel);
 
-                    if (list.Count > 0)
+                    if (vrfSystems.Count > 0)
                     {
                         //只要有vrf系统就需要绘制Matching连接模块
                         //初始化匹配电阻
@@ -1407,7 +1407,7 @@ namespace VRFSelector.ViewModel
                         InitCentralizedToFirstModule(Y, false);
                     }
 
-                    if (list2.Count > 0)
+                    if (nonVrfSystems.Count > 0)
                     {
                         //只要有umatch系统就需要绘制Matching连接模块
                         //初始化匹配电阻
@@ -1416,7 +1416,7 @@ namespace VRFSelector.ViewModel
                         InitCentralizedToMatchingRe(X1, Y, false);
                     }
                 }
-                if (list.Count > 0)
+                if (vrfSystems.Count > 0)
                 {
                     if (includeController)
                     {
@@ -1428,7 +1428,7 @@ namespace VRFSelector.ViewModel
                     double temp_X1 = X1;
                     int num = 0;
                     //此步骤中进行室内外机同一行的判断，当同一行中有多个机组时候进行树形的连接线的绘制
-                    foreach (OutdoorCenCtrl ODUInfo in list)
+                    foreach (OutdoorCenCtrl ODUInfo in vrfSystems)
                     {
                         num++;
                         //初始化室外机
@@ -1466,7 +1466,7 @@ namespace VRFSelector.ViewModel
                         // Wraps after every LimitOfRow systems, except after the last one. For
                         // example, with LimitOfRow 5 and 7 VRF systems the row wraps once after
                         // the 5th, and the 6th and 7th start back at temp_X1 on a row 900 lower.
-                        if (num % LimitOfRow == 0 && num !=list.Count)
+                        if (num % LimitOfRow == 0 && num !=vrfSystems.Count)
                         {
                             //双循环表示是否结束，外循环表示折叠换行，内循环表示折叠连接
                             InitCentralGroupLine(X1, Y, includeController,true , temp_X1, 500);
@@ -1480,7 +1480,7 @@ namespace VRFSelector.ViewModel
                             Y3 += 300.0;
                             Y4 += 300.0;
                         }
-                        else if (num != list.Count)
+                        else if (num != vrfSystems.Count)
                         {
                             // Between two systems on the same row a plain connector is drawn. None
                             // is drawn after the last system, so nothing trails past the end of
@@ -1503,7 +1503,7 @@ namespace VRFSelector.ViewModel
                 }
                 // When a group has both VRF and non-VRF systems, the controller gets a second
                 // branch from the top row (Y_Top) down to the first non-VRF row (current Y).
-                if (list.Count > 0 && list2.Count > 0)
+                if (vrfSystems.Count > 0 && nonVrfSystems.Count > 0)
                 {
                     if (includeController)
                     {
@@ -1513,7 +1513,7 @@ namespace VRFSelector.ViewModel
                     }
                     Y3 += 300;
                 }
-                if (list2.Count > 0)
+                if (nonVrfSystems.Count > 0)
                 {
                     if (includeController)
                     {
@@ -1524,7 +1524,7 @@ namespace VRFSelector.ViewModel
                     int num = 0;
 
                     //此步骤进行umatch机组的树形控制线的绘制
-                    foreach (OutdoorCenCtrl ODUInfo in list2)
+                    foreach (OutdoorCenCtrl ODUInfo in nonVrfSystems)
                     {
                         num++;
                         //初始化室外机
@@ -1538,7 +1538,7 @@ namespace VRFSelector.ViewModel
                         // Same wrap rule as the VRF block, but rows here are only 200 tall, so the
                         // step is 200 plus the 300 gap. The connector offset is +50 to line up
                         // with the gateway controls.
-                        if (num % LimitOfRow == 0 && num != list2.Count)
+                        if (num % LimitOfRow == 0 && num != nonVrfSystems.Count)
                         {
                             InitCentralGroupLine(X1+50, Y, includeController, true,temp_X1+50,100);
                             X1 = temp_X1;
@@ -1552,7 +1552,7 @@ namespace VRFSelector.ViewModel
                             Y3 += 300.0;
                             Y4 += 300.0;
                         }
-                        else if (num != list2.Count)
+                        else if (num != nonVrfSystems.Count)
                         {
                             InitCentralGroupLine(X1+50, Y, includeController, false);
                         }

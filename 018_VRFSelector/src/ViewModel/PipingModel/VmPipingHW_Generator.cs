@@ -49,7 +49,7 @@ namespace VRFSelector.ViewModel.PipingModel
             //提示管理员集合变化事件
             _HWPipingSys.m_Mes.m_Tips.CollectionChanged += m_Tips_CollectionChanged;
 
-            ConnComponent item3 = new ConnComponent()
+            ConnComponent branchYComponent = new ConnComponent()
             {
                 m_strImgName = "Branch-Y"
                    ,
@@ -58,7 +58,7 @@ namespace VRFSelector.ViewModel.PipingModel
                 m_Type = PipingCompoentType.BranchY,
                 m_ImgTip = "30018"
             };
-            m_obConnComponent.Add(item3);
+            m_obConnComponent.Add(branchYComponent);
 
             PipingCommHandler();
         }
