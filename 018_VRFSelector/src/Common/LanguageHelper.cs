@@ -363,12 +363,12 @@ namespace VRFSelector.Common
             }
             else if (element is ScrollViewer)
             {
-                ScrollViewer element1 = element as ScrollViewer;
-                if (element1 != null)
+                ScrollViewer scrollViewer = element as ScrollViewer;
+                if (scrollViewer != null)
                 {
-                    if (element1.ContextMenu != null)
+                    if (scrollViewer.ContextMenu != null)
                     {
-                        foreach (var item in element1.ContextMenu.Items)
+                        foreach (var item in scrollViewer.ContextMenu.Items)
                         {
                             LoadControlLanguage(item as FrameworkElement);
                         }

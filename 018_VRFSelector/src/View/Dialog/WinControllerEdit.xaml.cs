@@ -473,8 +473,8 @@ namespace VRFSelector.View.Dialog
         private void Del_MouseDown(object sender, MouseButtonEventArgs e)
         {
             //点击子项获取值
-            Point pp = e.GetPosition(this.LbWringLists);
-            HitTestResult result = VisualTreeHelper.HitTest(this.LbWringLists, pp);
+            Point point = e.GetPosition(this.LbWringLists);
+            HitTestResult result = VisualTreeHelper.HitTest(this.LbWringLists, point);
             if (result == null)
             {
                 return;
@@ -523,14 +523,14 @@ namespace VRFSelector.View.Dialog
                 currentController = lb.SelectedValue;
                 //必须放在return前面，否则拖动时需要重复左直按住鼠标移动两次才导致拖拽图片和当前选择listBoxItem不对！
                 // 获取当前鼠标相对于listview的位置
-                Point pp1 = e.GetPosition(this.IDUsControllers);
+                Point point = e.GetPosition(this.IDUsControllers);
                 // hit test 工具类，获取鼠标点击的集合
-                HitTestResult result1 = VisualTreeHelper.HitTest(this.IDUsControllers, pp1);
-                if (result1 == null)
+                HitTestResult result = VisualTreeHelper.HitTest(this.IDUsControllers, point);
+                if (result == null)
                 {
                     return;
                 }
-                ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result1.VisualHit);
+                ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result.VisualHit);
                 if (selectedItem == null)
                 {
                     return;
@@ -579,23 +579,23 @@ namespace VRFSelector.View.Dialog
                     //判断控制器和室内机匹配
                     int num = vmWringEdit.IDUController.Count(item => item.m_ControllerType != ControllerType.YK);
                     //判断控制器选择正确性
-                    ControllerWring item1 = cw.CloneObject();
+                    ControllerWring controllerCopy = cw.CloneObject();
                     Mes mes = new Mes();
-                    if (vmWringEdit.CheckControllerSelectResult(item1.m_ControllerType, ref mes)
-                          && vmWringEdit.CheckIsAddTheSameController(item1, ref mes)
-                          && vmWringEdit.CheckIsControllerCanJion(item1, ref mes))
+                    if (vmWringEdit.CheckControllerSelectResult(controllerCopy.m_ControllerType, ref mes)
+                          && vmWringEdit.CheckIsAddTheSameController(controllerCopy, ref mes)
+                          && vmWringEdit.CheckIsControllerCanJion(controllerCopy, ref mes))
                     {
                         //作为界面显示备胎，名字是界面显示的名字
-                        item1.m_Name = vmWringEdit.SetSysControllerName(false, null);
+                        controllerCopy.m_Name = vmWringEdit.SetSysControllerName(false, null);
                         // A fresh Guid ties this copy to one unit through Guid_IDU, even when the
                         // same catalogue controller is added to several units.
-                        item1.Guid = Guid.NewGuid();
-                        item1.Guid_IDU = vmWringEdit.currentidu.m_GuidSelf;
+                        controllerCopy.Guid = Guid.NewGuid();
+                        controllerCopy.Guid_IDU = vmWringEdit.currentidu.m_GuidSelf;
                         // Each collection gets its own clone, so a change to one entry does not
                         // show in the other two. The drag source item itself is never added.
-                        vmWringEdit.IDUController.Add(item1.CloneObject());
-                        vmcontroller.SelectControllerCollection.Add(item1.CloneObject());
-                        vmWringEdit.currentIDU.ControllerCollection.Add(item1.CloneObject());
+                        vmWringEdit.IDUController.Add(controllerCopy.CloneObject());
+                        vmcontroller.SelectControllerCollection.Add(controllerCopy.CloneObject());
+                        vmWringEdit.currentIDU.ControllerCollection.Add(controllerCopy.CloneObject());
                         PageCommon.ShowEditOutdoorMsg(mes);
                     }
                     else
@@ -748,14 +748,14 @@ namespace VRFSelector.View.Dialog
                 currentController = lb.SelectedValue;
                 //必须放在return前面，否则拖动时需要重复左直按住鼠标移动两次才导致拖拽图片和当前选择listBoxItem不对！
                 // 获取当前鼠标相对于listview的位置
-                Point pp1 = e.GetPosition(this.IDUsSafetyAlarms);
+                Point point = e.GetPosition(this.IDUsSafetyAlarms);
                 // hit test 工具类，获取鼠标点击的集合
-                HitTestResult result1 = VisualTreeHelper.HitTest(this.IDUsSafetyAlarms, pp1);
-                if (result1 == null)
+                HitTestResult result = VisualTreeHelper.HitTest(this.IDUsSafetyAlarms, point);
+                if (result == null)
                 {
                     return;
                 }
-                ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result1.VisualHit);
+                ListBoxItem selectedItem = Utils.FindVisualParent<ListBoxItem>(result.VisualHit);
                 if (selectedItem == null)
                 {
                     return;
@@ -800,20 +800,20 @@ namespace VRFSelector.View.Dialog
                     {
                         return;
                     }
-                    SafetyAlarmsWring item1 = cw.CloneObject();
+                    SafetyAlarmsWring alarmCopy = cw.CloneObject();
                     Mes mes = new Mes();
                     if (vmWringEdit.ChecksafetyAlarmSelectResult(ref mes)
-                          && vmWringEdit.CheckIsAddTheSafetyAlarms(item1, ref mes))
+                          && vmWringEdit.CheckIsAddTheSafetyAlarms(alarmCopy, ref mes))
                     {
                         //作为界面显示备胎，名字是界面显示的名字
 
-                        item1.Guid = Guid.NewGuid();
-                        item1.Guid_IDU = vmWringEdit.currentidu.m_GuidSelf;
+                        alarmCopy.Guid = Guid.NewGuid();
+                        alarmCopy.Guid_IDU = vmWringEdit.currentidu.m_GuidSelf;
                         // Same pattern as controllers: a separate clone per collection, with a
                         // fresh Guid for each added alarm.
-                        vmWringEdit.IDUSafetyAlarms.Add(item1.CloneObject());
-                        vmcontroller.SelectsafetyAlarmsCollection.Add(item1.CloneObject());
-                        vmWringEdit.currentIDU.SafetyAlarmsCollection.Add(item1.CloneObject());
+                        vmWringEdit.IDUSafetyAlarms.Add(alarmCopy.CloneObject());
+                        vmcontroller.SelectsafetyAlarmsCollection.Add(alarmCopy.CloneObject());
+                        vmWringEdit.currentIDU.SafetyAlarmsCollection.Add(alarmCopy.CloneObject());
                         PageCommon.ShowEditOutdoorMsg(mes);
                     }
                     else
@@ -829,8 +829,8 @@ namespace VRFSelector.View.Dialog
 
         private void LbIDUs_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            Point pp = e.GetPosition(this.LbIDUSLists);
-            HitTestResult result = VisualTreeHelper.HitTest(this.LbIDUSLists, pp);
+            Point point = e.GetPosition(this.LbIDUSLists);
+            HitTestResult result = VisualTreeHelper.HitTest(this.LbIDUSLists, point);
             if (result == null)
             {
                 return;
@@ -846,8 +846,8 @@ namespace VRFSelector.View.Dialog
         private void IDUAddWiringGroup_MouseDown(object sender, MouseButtonEventArgs e)
         {
             //点击子项获取值
-            Point pp = e.GetPosition(this.LbIDUSLists);
-            HitTestResult result = VisualTreeHelper.HitTest(this.LbIDUSLists, pp);
+            Point point = e.GetPosition(this.LbIDUSLists);
+            HitTestResult result = VisualTreeHelper.HitTest(this.LbIDUSLists, point);
             if (result == null)
             {
                 return;

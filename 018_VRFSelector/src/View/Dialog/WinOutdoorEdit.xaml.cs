@@ -364,7 +364,7 @@ namespace VRFSelector.View.Dialog
 
             data = e.Data;
 
-            object oo = data.GetData(typeof(List<BaseIndoor>));
+            object droppedData = data.GetData(typeof(List<BaseIndoor>));
 
             bool isNum = false;
             bool isTwoChiller = false;
@@ -376,9 +376,9 @@ namespace VRFSelector.View.Dialog
                 isNum = true;
             }
 
-            if (oo != null)
+            if (droppedData != null)
             {
-                List<BaseIndoor> indoorList = oo as List<BaseIndoor>;
+                List<BaseIndoor> indoorList = droppedData as List<BaseIndoor>;
 
                 foreach (BaseIndoor indoor in indoorList)
                 {
@@ -447,11 +447,11 @@ namespace VRFSelector.View.Dialog
 
             data = e.Data;
 
-            object oo = data.GetData(typeof(List<BaseIndoor>));
+            object droppedData = data.GetData(typeof(List<BaseIndoor>));
 
-            if (oo != null)
+            if (droppedData != null)
             {
-                List<BaseIndoor> indoorList = oo as List<BaseIndoor>;
+                List<BaseIndoor> indoorList = droppedData as List<BaseIndoor>;
 
                 foreach (BaseIndoor indoor in indoorList)
                 {

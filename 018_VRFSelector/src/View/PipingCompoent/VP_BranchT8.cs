@@ -44,10 +44,10 @@ namespace VRFSelector.View.PipingCompoent
 			this.m_BranchNameAndModel.FontSize = 9;
 			// The animated text style is optional. If the resource is not found, the labels keep
 			// the default style.
-			Object o1 = this.TryFindResource("TextBlockAnimated");
-			if (o1 != null)
+			Object animatedStyle = this.TryFindResource("TextBlockAnimated");
+			if (animatedStyle != null)
 			{
-				this.m_BranchNameAndModel.Style = (Style)o1;
+				this.m_BranchNameAndModel.Style = (Style)animatedStyle;
 			}
 
 
@@ -71,17 +71,17 @@ namespace VRFSelector.View.PipingCompoent
 			this.m_VarPipe_7.FontSize = 9;
 			this.m_VarPipe_8.FontSize = 9;
 			
-			if (o1 != null)
+			if (animatedStyle != null)
 			{
-				this.m_VarPipe_T.Style=(Style)o1;
-				this.m_VarPipe_1.Style = (Style)o1;
-				this.m_VarPipe_2.Style = (Style)o1;
-				this.m_VarPipe_3.Style = (Style)o1;
-				this.m_VarPipe_4.Style = (Style)o1;
-				this.m_VarPipe_5.Style = (Style)o1;
-				this.m_VarPipe_6.Style = (Style)o1;
-				this.m_VarPipe_7.Style = (Style)o1;
-				this.m_VarPipe_8.Style = (Style)o1;
+				this.m_VarPipe_T.Style=(Style)animatedStyle;
+				this.m_VarPipe_1.Style = (Style)animatedStyle;
+				this.m_VarPipe_2.Style = (Style)animatedStyle;
+				this.m_VarPipe_3.Style = (Style)animatedStyle;
+				this.m_VarPipe_4.Style = (Style)animatedStyle;
+				this.m_VarPipe_5.Style = (Style)animatedStyle;
+				this.m_VarPipe_6.Style = (Style)animatedStyle;
+				this.m_VarPipe_7.Style = (Style)animatedStyle;
+				this.m_VarPipe_8.Style = (Style)animatedStyle;
 			}
 			((BaseModel)m_PipeBranchT8).PropertyChanged += new PropertyChangedEventHandler(m_PipeBranchT8_PropertyChanged);
 			Init();

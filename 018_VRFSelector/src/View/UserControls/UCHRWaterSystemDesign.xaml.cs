@@ -64,8 +64,8 @@ namespace VRFSelector.View.UserControls
                     return;
                 }
                 // The new row copies the last row, so each click repeats the most recent entry.
-                HeatingRoomModel d3 = system.FloorHeatingModel.FloorHeatingCollection[system.FloorHeatingModel.FloorHeatingCollection.Count - 1].CloneObject();//克隆最后一个数据对象
-                system.FloorHeatingModel.FloorHeatingCollection.Add(d3);
+                HeatingRoomModel roomCopy = system.FloorHeatingModel.FloorHeatingCollection[system.FloorHeatingModel.FloorHeatingCollection.Count - 1].CloneObject();//克隆最后一个数据对象
+                system.FloorHeatingModel.FloorHeatingCollection.Add(roomCopy);
             }
             catch (Exception ex)
             {
@@ -86,8 +86,8 @@ namespace VRFSelector.View.UserControls
             try
             {
                 Image image = sender as Image;
-                HeatingRoomModel d1 = image.DataContext as HeatingRoomModel;
-                system.FloorHeatingModel.FloorHeatingCollection.Remove(d1);
+                HeatingRoomModel room = image.DataContext as HeatingRoomModel;
+                system.FloorHeatingModel.FloorHeatingCollection.Remove(room);
             }
             catch (Exception ex)
             {

@@ -121,19 +121,19 @@ namespace VRFSelector.View.UserControls
         public static char GetDecimalsSymbol()
         {
             double d = 0.5;
-            string dd = d.ToString();
+            string halfText = d.ToString();
             char dian = '.';
-            if (dd.Contains("."))
+            if (halfText.Contains("."))
             {
                 dian = '.';
             }
-            else if (dd.Contains(","))
+            else if (halfText.Contains(","))
             {
                 dian = ',';
             }
             else
             {
-                dian = dd[1];
+                dian = halfText[1];
             }
             return dian;
         }

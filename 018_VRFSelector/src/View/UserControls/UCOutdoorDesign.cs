@@ -262,8 +262,8 @@ namespace VRFSelector.View.UserControls
                                     xrz.SelectXRZ();
                                     xrz.InitXRZ(i + 1);
                                     vmodr.listSystemXRZ_Add(ODUdesign.Id.ToString(), xrz);
-                                    VRFSelector.Model.BaseIndoor xrz2 = indoorSL.GetBaseIndoor(xrz);
-                                    ODUdesign.ConnectionXRZCollection.Add(xrz2);
+                                    VRFSelector.Model.BaseIndoor xrzIndoor = indoorSL.GetBaseIndoor(xrz);
+                                    ODUdesign.ConnectionXRZCollection.Add(xrzIndoor);
                                 }
                             }
                             else
@@ -313,8 +313,8 @@ namespace VRFSelector.View.UserControls
                                     xrz.SelectXRZ();
                                     xrz.InitXRZ(i + 1);
                                     vmodr.listSystemXRZ_Add(ODUdesign.Id.ToString(), xrz);
-                                    VRFSelector.Model.BaseIndoor xrz2 = indoorSL.GetBaseIndoor(xrz);
-                                    ODUdesign.ConnectionXRZCollection.Add(xrz2);
+                                    VRFSelector.Model.BaseIndoor xrzIndoor = indoorSL.GetBaseIndoor(xrz);
+                                    ODUdesign.ConnectionXRZCollection.Add(xrzIndoor);
                                 }
                             }
                             else
