@@ -151,8 +151,7 @@ namespace VRFSelector.Common
         {
             Type type = typeof(T);
             // Values come back sorted by numeric value, not in declaration order.
-            var tempArray = Enum.GetValues(typeof(T)).Cast<T>().ToList();
-            return tempArray;
+            return Enum.GetValues(typeof(T)).Cast<T>().ToList();
         }
     }
 }

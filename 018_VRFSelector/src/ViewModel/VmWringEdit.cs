@@ -1017,8 +1017,7 @@ namespace VRFSelector.ViewModel
                 currentSys = ProjectHelper.GetCurrProject().m_ProjectSystem.FirstOrDefault(item => item.m_GuidSelf == currentidu.m_GuidSys);
 
                 vmController vmController = new vmController(vmWring.GetOutdoorSystemWring(currentSys), currentIDU);
-                var result = vmController.CheckControllerSelectResult(ControllerType, IDUController, ref mes);
-                return result;
+                return vmController.CheckControllerSelectResult(ControllerType, IDUController, ref mes);
             }
             return false;
         }
@@ -1030,8 +1029,7 @@ namespace VRFSelector.ViewModel
                 currentSys = ProjectHelper.GetCurrProject().m_ProjectSystem.FirstOrDefault(item => item.m_GuidSelf == currentidu.m_GuidSys);
 
                 vmController vmController = new vmController(vmWring.GetOutdoorSystemWring(currentSys), currentIDU);
-                var result = vmController.CheckSafetyAlarmSelectResult(IDUSafetyAlarms, ref mes);
-                return result;
+                return vmController.CheckSafetyAlarmSelectResult(IDUSafetyAlarms, ref mes);
             }
             return false;
         }

@@ -389,8 +389,7 @@ namespace VRFSelector.View.PipingCompoent
         public override CombinedGeometry GetEleRegion()
         {
             // Returns an empty geometry, so no area is reported for this element.
-            CombinedGeometry bd = new CombinedGeometry();
-            return bd;
+            return new CombinedGeometry();
         }
 
         #endregion

@@ -115,8 +115,7 @@ namespace VRFSelector.View.ViewCommon
             {
                 y = (ActualPosition.Y - y) / GridHeight;
             }
-            Point rtn = new Point(x, y);
-            return rtn;
+            return new Point(x, y);
         }
 
         /// <summary>

@@ -73,8 +73,7 @@ namespace VRFSelector.ViewModel.Model.OutdoorModel
         {
             get
             {
-                List<BaseIndoor> tempList = ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.NormalIndoorUnit).ToList();
-                return tempList;
+                return ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.NormalIndoorUnit).ToList();
             }
         }
 
@@ -82,8 +81,7 @@ namespace VRFSelector.ViewModel.Model.OutdoorModel
         {
             get
             {
-                List<BaseIndoor> tempList = ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.FreshAir).ToList();
-                return tempList;
+                return ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.FreshAir).ToList();
             }
         }
 
@@ -91,8 +89,7 @@ namespace VRFSelector.ViewModel.Model.OutdoorModel
         {
             get
             {
-                List<BaseIndoor> tempList = ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.AhuKit).ToList();
-                return tempList;
+                return ConnectionIndoorCollection.Where(p => p.IndoorModel.IduSeries.IndoorSeriesType == IndoorSeriesTypeEnum.AhuKit).ToList();
             }
         }
 
