@@ -46,12 +46,12 @@ namespace Autodesk.AutoCAD.Interop.Common
         internal void Read(string file)
         {
             AcadBlock block = ModelSpace;
-            foreach (var f in File.ReadLines(file).Select(l => l.Split('\t')))
+            foreach (var fields in File.ReadLines(file).Select(l => l.Split('\t')))
             {
-                if (f[0] == "LAYER") Layers.Add(f[1]);
-                else if (f[0] == "BLOCK") block = Blocks.Add(Numbers(f[2]), f[1]);
-                else if (f[0] == "END") block = ModelSpace;
-                else if (f[0] != "") block.Restore(f);
+                if (fields[0] == "LAYER") Layers.Add(fields[1]);
+                else if (fields[0] == "BLOCK") block = Blocks.Add(Numbers(fields[2]), fields[1]);
+                else if (fields[0] == "END") block = ModelSpace;
+                else if (fields[0] != "") block.Restore(fields);
             }
         }
 
