@@ -1442,47 +1442,47 @@ namespace fennoVex
             for (int i = 0; i < pipelineofall.Count; i++)
             {
                 WindowsApplication1.util.LineInfo pipeline = pipelineofall[i];
-                IRow qwe = sheettr.CreateRow(10 + i);
-                ICell asd = qwe.CreateCell(1);
-                asd.SetCellValue(pipeline.name);
-                asd.CellStyle = getcellstyleYoubian(workbook);
-                ICell zxc = qwe.CreateCell(2);
-                zxc.SetCellValue(pipeline.liquidDiameter);
-                zxc.CellStyle = getcellstyleYoubian(workbook);
-                ICell vbn = qwe.CreateCell(3);
-                vbn.SetCellValue(pipeline.gasDiameter);
-                vbn.CellStyle = getcellstyleYoubian(workbook);
-                ICell ghj = qwe.CreateCell(4);
-                ghj.SetCellValue("--");
-                ghj.CellStyle = getcellstyleYoubian(workbook);
-                ICell qazcdc = qwe.CreateCell(5);
-                qazcdc.SetCellValue(pipeline.length);
-                qazcdc.CellStyle = getcellstyleYoubian(workbook);
-                ICell sdfcv = qwe.CreateCell(6);
-                sdfcv.SetCellValue(0);
-                sdfcv.CellStyle = getcellstyleYoubian(workbook);
+                IRow datarow = sheettr.CreateRow(10 + i);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.SetCellValue(pipeline.name);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.SetCellValue(pipeline.liquidDiameter);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.SetCellValue(pipeline.gasDiameter);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.SetCellValue("--");
+                cell4.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.SetCellValue(pipeline.length);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell6 = datarow.CreateCell(6);
+                cell6.SetCellValue(0);
+                cell6.CellStyle = getcellstyleYoubian(workbook);
             }
             // A blank bordered row that closes the pipe table at row 10 + n, so the border runs
             // one row past the data.
-            IRow uiii = sheettr.CreateRow(10 + pipelineofall.Count);
-            ICell ggg = uiii.CreateCell(1);
-            ggg.CellStyle = getcellstyleYoubian(workbook);
-            ggg.SetCellValue("");
-            ICell hhh = uiii.CreateCell(2);
-            hhh.SetCellValue("");
-            hhh.CellStyle = getcellstyleYoubian(workbook);
-            ICell jjj = uiii.CreateCell(3);
-            jjj.SetCellValue("");
-            jjj.CellStyle = getcellstyleYoubian(workbook);
-            ICell lll = uiii.CreateCell(4);
-            lll.SetCellValue("");
-            lll.CellStyle = getcellstyleYoubian(workbook);
-            ICell aaa = uiii.CreateCell(5);
-            aaa.SetCellValue("");
-            aaa.CellStyle = getcellstyleYoubian(workbook);
-            ICell bbb = uiii.CreateCell(6);
-            bbb.SetCellValue("");
-            bbb.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowblank = sheettr.CreateRow(10 + pipelineofall.Count);
+            ICell blankcell1 = rowblank.CreateCell(1);
+            blankcell1.CellStyle = getcellstyleYoubian(workbook);
+            blankcell1.SetCellValue("");
+            ICell blankcell2 = rowblank.CreateCell(2);
+            blankcell2.SetCellValue("");
+            blankcell2.CellStyle = getcellstyleYoubian(workbook);
+            ICell blankcell3 = rowblank.CreateCell(3);
+            blankcell3.SetCellValue("");
+            blankcell3.CellStyle = getcellstyleYoubian(workbook);
+            ICell blankcell4 = rowblank.CreateCell(4);
+            blankcell4.SetCellValue("");
+            blankcell4.CellStyle = getcellstyleYoubian(workbook);
+            ICell blankcell5 = rowblank.CreateCell(5);
+            blankcell5.SetCellValue("");
+            blankcell5.CellStyle = getcellstyleYoubian(workbook);
+            ICell blankcell6 = rowblank.CreateCell(6);
+            blankcell6.SetCellValue("");
+            blankcell6.CellStyle = getcellstyleYoubian(workbook);
 
             // Each merge here repeats the offset of the row created right after it. If a row
             // moves, its AddMergedRegion must move with it.
@@ -1579,21 +1579,21 @@ namespace fennoVex
             wwwq.CellStyle = getcellstyleYoubian(workbook);
             wwwq.SetCellValue(temp["Length of farthest pipe(Actual length)"].getActuralLength());
 
-            IRow siguyuan = sheettr.CreateRow(18 + pipelineofall.Count);
-            ICell dddd = siguyuan.CreateCell(1);
-            dddd.CellStyle = getcellstyleYoubian(workbook);
-            dddd.SetCellValue("Length from ODU to the farthest IDU");
-            ICell zzzz = siguyuan.CreateCell(2);
-            zzzz.CellStyle = getcellstyleYoubian(workbook);
-            ICell er2 = siguyuan.CreateCell(3);
-            er2.CellStyle = getcellstyleYoubian(workbook);
-            ICell uiuiui = siguyuan.CreateCell(4);
-            uiuiui.CellStyle = getcellstyleYoubian(workbook);
-            uiuiui.SetCellValue("Equivalent Length");
-            ICell bbbbb = siguyuan.CreateCell(5);
-            bbbbb.CellStyle = getcellstyleYoubian(workbook);
-            ICell vvvvv = siguyuan.CreateCell(6);
-            vvvvv.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowfareq = sheettr.CreateRow(18 + pipelineofall.Count);
+            ICell fareqcell1 = rowfareq.CreateCell(1);
+            fareqcell1.CellStyle = getcellstyleYoubian(workbook);
+            fareqcell1.SetCellValue("Length from ODU to the farthest IDU");
+            ICell fareqcell2 = rowfareq.CreateCell(2);
+            fareqcell2.CellStyle = getcellstyleYoubian(workbook);
+            ICell fareqcell3 = rowfareq.CreateCell(3);
+            fareqcell3.CellStyle = getcellstyleYoubian(workbook);
+            ICell fareqcell4 = rowfareq.CreateCell(4);
+            fareqcell4.CellStyle = getcellstyleYoubian(workbook);
+            fareqcell4.SetCellValue("Equivalent Length");
+            ICell fareqcell5 = rowfareq.CreateCell(5);
+            fareqcell5.CellStyle = getcellstyleYoubian(workbook);
+            ICell fareqcell6 = rowfareq.CreateCell(6);
+            fareqcell6.CellStyle = getcellstyleYoubian(workbook);
 
 
             sheettr.AddMergedRegion(new CellRangeAddress(19 + pipelineofall.Count, 19 + pipelineofall.Count, 1, 4));
@@ -1815,62 +1815,62 @@ namespace fennoVex
             d9.CellStyle = getcellstyleYoubian(workbook);
 
             // The size rows follow the unit row at 32 + n directly.
-            int and = 33 + pipelineofall.Count;
-            Dictionary<string, double> testdice = new Dictionary<string, double>();
-            Dictionary<string, int> qg = form.getBranchPipeListcount();
-            // If UNIT is neither metric nor British, testdice stays empty and no size rows are
+            int rownum = 33 + pipelineofall.Count;
+            Dictionary<string, double> pipedic = new Dictionary<string, double>();
+            Dictionary<string, int> branchlist = form.getBranchPipeListcount();
+            // If UNIT is neither metric nor British, pipedic stays empty and no size rows are
             // written. getPipeDict must hold "gas_mm" or "gas_inch", or the indexer throws
             // KeyNotFoundException.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
-                testdice = form.getPipeDict()["gas_mm"];
+                pipedic = form.getPipeDict()["gas_mm"];
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                testdice = form.getPipeDict()["gas_inch"];
+                pipedic = form.getPipeDict()["gas_inch"];
             }
-            foreach (KeyValuePair<string, double> kv in testdice)
+            foreach (KeyValuePair<string, double> kv in pipedic)
             {
-                IRow tihuanbiao = sheettr.CreateRow(and);
-                ICell dayaidy = tihuanbiao.CreateCell(1);
-                dayaidy.CellStyle = getcellstyleYoubian(workbook);
-                dayaidy.SetCellValue(kv.Key);
-                ICell aisdoioa = tihuanbiao.CreateCell(2);
-                aisdoioa.CellStyle = getcellstyleYoubian(workbook);
-                aisdoioa.SetCellValue(kv.Value);
-                ICell vzvssd = tihuanbiao.CreateCell(3);
-                vzvssd.CellStyle = getcellstyleYoubian(workbook);
-                vzvssd.SetCellValue("");
-                and += 1;
+                IRow datarow = sheettr.CreateRow(rownum);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Key);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                cell2.SetCellValue(kv.Value);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue("");
+                rownum += 1;
             }
-            and += 1;
+            rownum += 1;
             // The section title merge covers two rows, so the Models/Qty header starts two rows
             // below it, after one blank row above the title.
-            sheettr.AddMergedRegion(new CellRangeAddress(and, and+1, 1, 5));
-            IRow f3rwer = sheettr.CreateRow(and);
-            ICell zhildfg = f3rwer.CreateCell(1);
-            zhildfg.CellStyle = getcellstyleDaziti(workbook);
-            zhildfg.SetCellValue("3.3  Branch Header");
-            and += 2;
-            IRow bt = sheettr.CreateRow(and);
-            ICell llf = bt.CreateCell(1);
-            llf.CellStyle = getcellstyleYoubian(workbook);
-            llf.SetCellValue("Models");
-            ICell fff = bt.CreateCell(2);
-            fff.CellStyle = getcellstyleYoubian(workbook);
-            fff.SetCellValue("Qty");
-            and += 1;
+            sheettr.AddMergedRegion(new CellRangeAddress(rownum, rownum+1, 1, 5));
+            IRow rowheader = sheettr.CreateRow(rownum);
+            ICell headercell = rowheader.CreateCell(1);
+            headercell.CellStyle = getcellstyleDaziti(workbook);
+            headercell.SetCellValue("3.3  Branch Header");
+            rownum += 2;
+            IRow rowbranchtitle = sheettr.CreateRow(rownum);
+            ICell branchtitlecell1 = rowbranchtitle.CreateCell(1);
+            branchtitlecell1.CellStyle = getcellstyleYoubian(workbook);
+            branchtitlecell1.SetCellValue("Models");
+            ICell branchtitlecell2 = rowbranchtitle.CreateCell(2);
+            branchtitlecell2.CellStyle = getcellstyleYoubian(workbook);
+            branchtitlecell2.SetCellValue("Qty");
+            rownum += 1;
             // One row per branch pipe model with its count, taken from getBranchPipeListcount.
-            foreach (KeyValuePair<string, int> kv in qg)
+            foreach (KeyValuePair<string, int> kv in branchlist)
             {
-                IRow wadad = sheettr.CreateRow(and);
-                ICell adsdef = wadad.CreateCell(1);
-                adsdef.CellStyle = getcellstyleYoubian(workbook);
-                adsdef.SetCellValue(kv.Key);
-                ICell dsads = wadad.CreateCell(2);
-                dsads.CellStyle = getcellstyleYoubian(workbook);
-                dsads.SetCellValue(kv.Value);
-                and += 1;
+                IRow datarow = sheettr.CreateRow(rownum);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Key);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                cell2.SetCellValue(kv.Value);
+                rownum += 1;
             }
         }
 
