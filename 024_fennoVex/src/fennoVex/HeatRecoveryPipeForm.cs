@@ -95,9 +95,9 @@ namespace fennoVex
             // flowLayoutPanel1 keep their system names.
             foreach (Control ctrl in panel1.Controls)
             {
-                foreach (string x in XmlOperator.ReadXML(name, "lowtemp").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "lowtemp").Keys)
                 {
-                    if (x == ctrl.Name)
+                    if (key == ctrl.Name)
                     {
                         ctrl.Text = XmlOperator.ReadXML(name, "lowtemp")[ctrl.Name];
                     }

@@ -25,9 +25,9 @@ namespace fennoVex
             // again for every control.
             foreach (Control con in this.Controls)
             {
-                foreach (string name1 in XmlOperator.ReadXML(name, "room1").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "room1").Keys)
                 {
-                    if (name1 == con.Name)
+                    if (key == con.Name)
                     {
                         con.Text = XmlOperator.ReadXML(name, "room1")[con.Name];
                     }

@@ -66,9 +66,9 @@ namespace fennoVex
 		{
 			foreach (Control c in mainhomecontrul)
 			{
-				foreach (string b in XmlOperator.ReadXML(name, "mainhome").Keys)
+				foreach (string key in XmlOperator.ReadXML(name, "mainhome").Keys)
 				{
-					if (b == c.Name)
+					if (key == c.Name)
 					{
 						c.Text = XmlOperator.ReadXML(name, "mainhome")[c.Name];
 					}
@@ -77,9 +77,9 @@ namespace fennoVex
 
 			foreach (ToolStripItem m in menuStrip5.Items)
 			{
-				foreach (string a in XmlOperator.ReadXML(name, "mainhome").Keys)
+				foreach (string key in XmlOperator.ReadXML(name, "mainhome").Keys)
 				{
-					if (a == m.Name)
+					if (key == m.Name)
 					{
 						m.Text = XmlOperator.ReadXML(name, "mainhome")[m.Name];
 					}
@@ -88,9 +88,9 @@ namespace fennoVex
 
 			foreach (Control c in panel3.Controls)
 			{
-				foreach (string b in XmlOperator.ReadXML(name, "mainhome").Keys)
+				foreach (string key in XmlOperator.ReadXML(name, "mainhome").Keys)
 				{
-					if (b == c.Name)
+					if (key == c.Name)
 					{
 						c.Text = XmlOperator.ReadXML(name, "mainhome")[c.Name];
 					}

@@ -26,10 +26,10 @@ namespace fennoVex
             // Controls whose Name has no key in the "cold1" section keep their designer text.
             foreach (Control c in cold1)
             {
-                foreach (String ss in XmlOperator.ReadXML(name, "cold1").Keys)
+                foreach (String key in XmlOperator.ReadXML(name, "cold1").Keys)
                 {
 
-                    if (ss == c.Name)
+                    if (key == c.Name)
                     {
                         c.Text = XmlOperator.ReadXML(name, "cold1")[c.Name];
                     }

@@ -223,25 +223,25 @@ namespace fennoVex
         {
             foreach (Control c in this.Controls)
             {
-                foreach (string j in XmlOperator.ReadXML(name, "indoorst").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "indoorst").Keys)
                 {
-                    if (j == c.Name)
+                    if (key == c.Name)
                         c.Text = XmlOperator.ReadXML(name, "indoorst")[c.Name];
                 }
             }
             foreach (Control c in panel3.Controls)
             {
-                foreach (string j in XmlOperator.ReadXML(name, "indoorst").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "indoorst").Keys)
                 {
-                    if (j == c.Name)
+                    if (key == c.Name)
                         c.Text = XmlOperator.ReadXML(name, "indoorst")[c.Name];
                 }
             }
             foreach (DataGridViewColumn c in dataGridView1.Columns)
             {
-                foreach (string j in XmlOperator.ReadXML(name, "indoorst").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "indoorst").Keys)
                 {
-                    if (j == c.Name)
+                    if (key == c.Name)
                         c.HeaderText = XmlOperator.ReadXML(name, "indoorst")[c.Name];
                 }
 

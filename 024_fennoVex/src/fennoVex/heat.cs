@@ -41,29 +41,29 @@ namespace fennoVex {
         private static Process p;
         private void getxml(String name) {
             foreach (Control con in this.Controls) {
-                foreach (String p in XmlOperator.ReadXML(name,"mainhome").Keys) {
-                    if (p == con.Name) {
+                foreach (String key in XmlOperator.ReadXML(name,"mainhome").Keys) {
+                    if (key == con.Name) {
                         con.Text = XmlOperator.ReadXML(name, "mainhome")[con.Name];
                     }
                 }
             }
             foreach (ToolStripItem con in menuStrip5.Items) {
-                foreach (String p in XmlOperator.ReadXML(name, "mainhome").Keys) {
-                    if (p == con.Name) {
+                foreach (String key in XmlOperator.ReadXML(name, "mainhome").Keys) {
+                    if (key == con.Name) {
                         con.Text = XmlOperator.ReadXML(name, "mainhome")[con.Name];
                     }
                 }
             }
             foreach (Control con in panel3.Controls) {
-                foreach (String p in XmlOperator.ReadXML(name, "mainhome").Keys) {
-                    if (p == con.Name) {
+                foreach (String key in XmlOperator.ReadXML(name, "mainhome").Keys) {
+                    if (key == con.Name) {
                         con.Text = XmlOperator.ReadXML(name, "mainhome")[con.Name];
                     }
                 }
             }
             foreach (Control con in panel2.Controls) {
-                foreach (String p in XmlOperator.ReadXML(name, "mainhome").Keys) {
-                    if (p == con.Name) {
+                foreach (String key in XmlOperator.ReadXML(name, "mainhome").Keys) {
+                    if (key == con.Name) {
                         con.Text = XmlOperator.ReadXML(name, "mainhome")[con.Name];
                     }
                 }

@@ -149,9 +149,9 @@ namespace fennoVex
         {
             foreach (Control ct in this.Controls)
             {
-                foreach (String count in XmlOperator.ReadXML(name, "room1").Keys)
+                foreach (String key in XmlOperator.ReadXML(name, "room1").Keys)
                 {
-                    if (count == ct.Name)
+                    if (key == ct.Name)
                     {
                         ct.Text = XmlOperator.ReadXML(name, "room1")[ct.Name];
                     }
