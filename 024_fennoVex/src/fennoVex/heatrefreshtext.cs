@@ -9,16 +9,16 @@ namespace fennoVex
 		{
 			// Nothing is done unless a node is selected and the outdoor tree's selected node has a
 			// parent.
-			bool flag = Schema.gettreeout().SelectedNode == null || OutDoorUnit.gettreeout().SelectedNode.Parent == null;
-			if (!flag)
+			bool noIndoorSelected = Schema.gettreeout().SelectedNode == null || OutDoorUnit.gettreeout().SelectedNode.Parent == null;
+			if (!noIndoorSelected)
 			{
-				string text = OutDoorUnit.gettreeout().SelectedNode.Parent.Text.Split(new char[]
+				string outword = OutDoorUnit.gettreeout().SelectedNode.Parent.Text.Split(new char[]
 				{
 					' '
 				})[0];
 				// The model key is the first word of the parent label after its first '-'; with no
 				// '-', IndexOf gives -1 and the whole word is used.
-				string text2 = text.Substring(OutDoorUnit.gettreeout().SelectedNode.Parent.Text.Split(new char[]
+				string namestr = outword.Substring(OutDoorUnit.gettreeout().SelectedNode.Parent.Text.Split(new char[]
 				{
 					' '
 				})[0].IndexOf("-") + 1);
@@ -35,7 +35,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -48,7 +48,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -61,7 +61,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -74,7 +74,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -87,7 +87,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -100,7 +100,7 @@ namespace fennoVex
 						"ODU",
 						OutDoorUnit.ass,
 						"-",
-						heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["客户化"],
+						heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["客户化"],
 						" ",
 						OutDoorUnit.percent.ToString(),
 						" % "
@@ -117,12 +117,12 @@ namespace fennoVex
 		/// </summary>
 		public static void getouttext()
 		{
-			double num = 0.0;
-			bool flag = Schema.gettreeout().SelectedNode == null;
-			if (!flag)
+			double sum = 0.0;
+			bool noSelection = Schema.gettreeout().SelectedNode == null;
+			if (!noSelection)
 			{
-				bool flag2 = Schema.gettreeout().SelectedNode.Parent == null;
-				if (flag2)
+				bool isOutdoor = Schema.gettreeout().SelectedNode.Parent == null;
+				if (isOutdoor)
 				{
 					Schema.gettreeout().SelectedNode.Text = Schema.gettreeout().SelectedNode.Text.Split(new char[]
 					{
@@ -131,37 +131,37 @@ namespace fennoVex
 				}
 				else
 				{
-					string text = Schema.gettreeout().SelectedNode.Parent.Text;
-					string text2 = text.Split(new char[]
+					string outname = Schema.gettreeout().SelectedNode.Parent.Text;
+					string outword = outname.Split(new char[]
 					{
 						' '
 					})[0];
-					string text3 = text2.Substring(text2.IndexOf("-") + 1);
+					string namestr = outword.Substring(outword.IndexOf("-") + 1);
 					// Rows[0] throws if the model key finds no row, in both this lookup and the
 					// child lookups below.
-					double num2 = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, text3).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
+					double outcolder = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
 					// Every child of the parent is summed, including the selected node itself.
 					foreach (TreeNode node in Schema.gettreeout().SelectedNode.Parent.Nodes)
 					{
-						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
+						sum += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					// The cast applies to num * 100, and the outdoor rating is rounded. Example: a
+					// The cast applies to sum * 100, and the outdoor rating is rounded. Example: a
 					// total of 14.6 gives 1460, and 11200/1000 = 11.2 rounds to 11, so 1460/11 =
 					// 132. A rating that rounds to 0 throws DivideByZeroException.
-					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
+					int per = (int)(sum * 100) / Convert.ToInt32(outcolder);
 					Schema.gettreeout().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
-						text.Split(new char[]
+						outname.Split(new char[]
 						{
 							' '
 						})[0],
 						" ",
-						num3,
+						per,
 						"%"
 					});
 					// The bounds are inclusive and match the "[50%,135%]" range shown to the user.
-					bool flag3 = num3 >= 50 && num3 <= 135;
-					if (flag3)
+					bool inRange = per >= 50 && per <= 135;
+					if (inRange)
 					{
 						Schema.getlblcapacity().Text = Init.MANZUYAOQIU;
 						Schema.getlblcapacity().ForeColor = Color.Green;
@@ -181,12 +181,12 @@ namespace fennoVex
 		/// </summary>
 		public static void getaddouttext()
 		{
-			double num = 0.0;
-			bool flag = heatAddOutdoorUnit.gettreeadd().SelectedNode == null;
-			if (!flag)
+			double sum = 0.0;
+			bool noSelection = heatAddOutdoorUnit.gettreeadd().SelectedNode == null;
+			if (!noSelection)
 			{
-				bool flag2 = heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent == null;
-				if (flag2)
+				bool isOutdoor = heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent == null;
+				if (isOutdoor)
 				{
 					heatAddOutdoorUnit.gettreeadd().SelectedNode.Text = heatAddOutdoorUnit.gettreeadd().SelectedNode.Text.Split(new char[]
 					{
@@ -195,30 +195,30 @@ namespace fennoVex
 				}
 				else
 				{
-					string text = heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text;
-					string text2 = text.Split(new char[]
+					string outname = heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text;
+					string outword = outname.Split(new char[]
 					{
 						' '
 					})[0];
-					string text3 = text2.Substring(text2.IndexOf("-") + 1);
-					double num2 = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, text3).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
+					string namestr = outword.Substring(outword.IndexOf("-") + 1);
+					double outcolder = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
 					foreach (TreeNode node in heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Nodes)
 					{
-						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
+						sum += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
+					int per = (int)(sum * 100) / Convert.ToInt32(outcolder);
 					heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
-						text.Split(new char[]
+						outname.Split(new char[]
 						{
 							' '
 						})[0],
 						" ",
-						num3,
+						per,
 						"%"
 					});
-					bool flag3 = num3 >= 50 && num3 <= 135;
-					if (flag3)
+					bool inRange = per >= 50 && per <= 135;
+					if (inRange)
 					{
 						heatAddOutdoorUnit.gettreeadd().SelectedNode.Parent.ForeColor = Color.Green;
 					}
@@ -234,12 +234,12 @@ namespace fennoVex
 		/// </summary>
 		public static void getaddouttextedit()
 		{
-			double num = 0.0;
-			bool flag = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode == null;
-			if (!flag)
+			double sum = 0.0;
+			bool noSelection = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode == null;
+			if (!noSelection)
 			{
-				bool flag2 = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent == null;
-				if (flag2)
+				bool isOutdoor = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent == null;
+				if (isOutdoor)
 				{
 					heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text.Split(new char[]
 					{
@@ -248,30 +248,30 @@ namespace fennoVex
 				}
 				else
 				{
-					string text = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text;
-					string text2 = text.Split(new char[]
+					string outname = heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text;
+					string outword = outname.Split(new char[]
 					{
 						' '
 					})[0];
-					string text3 = text2.Substring(text2.IndexOf("-") + 1);
-					double num2 = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, text3).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
+					string namestr = outword.Substring(outword.IndexOf("-") + 1);
+					double outcolder = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
 					foreach (TreeNode node in heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Nodes)
 					{
-						num += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
+						sum += Convert.ToDouble(heatIndoorUnit.db.getAccess(11, node.Text.Substring(node.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"]);
 					}
-					int num3 = (int)(num * 100) / Convert.ToInt32(num2);
+					int per = (int)(sum * 100) / Convert.ToInt32(outcolder);
 					heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Text = string.Concat(new object[]
 					{
-						text.Split(new char[]
+						outname.Split(new char[]
 						{
 							' '
 						})[0],
 						" ",
-						num3,
+						per,
 						"%"
 					});
-					bool flag3 = num3 >= 50 && num3 <= 135;
-					if (flag3)
+					bool inRange = per >= 50 && per <= 135;
+					if (inRange)
 					{
 						heatAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.ForeColor = Color.Green;
 					}
@@ -284,12 +284,12 @@ namespace fennoVex
 		}
 		public static void getouttextshu()
 		{
-			double num = 0.0;
-			bool flag = Schema.gettreeout().SelectedNode == null;
-			if (!flag)
+			double sum = 0.0;
+			bool noSelection = Schema.gettreeout().SelectedNode == null;
+			if (!noSelection)
 			{
-				bool flag2 = Schema.gettreeout().SelectedNode.Parent == null;
-				if (flag2)
+				bool isOutdoor = Schema.gettreeout().SelectedNode.Parent == null;
+				if (isOutdoor)
 				{
 					Schema.gettreeout().SelectedNode.Text = Schema.gettreeout().SelectedNode.Text.Split(new char[]
 					{
@@ -299,19 +299,19 @@ namespace fennoVex
 				else
 				{
 					string nodeparent = ergodic.getnodeparent(Schema.gettreeout().SelectedNode);
-					string text = nodeparent.Split(new char[]
+					string outword = nodeparent.Split(new char[]
 					{
 						' '
 					})[0];
-					string text2 = text.Substring(text.IndexOf("-") + 1);
-					double num2 = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, text2).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
+					string namestr = outword.Substring(outword.IndexOf("-") + 1);
+					double outcolder = Convert.ToDouble(heatIndoorUnit.db.getAccess(12, namestr).Tables[0].Rows[0]["额定制冷量"]) / 1000.0;
 					// ergodic.sum is zeroed before and after the traversal, so each total starts
 					// from zero.
 					ergodic.sum = 0.0;
-					num = ergodic.getnode2(ergodic.getnodeparentnode(Schema.gettreeout().SelectedNode.Parent).Nodes);
+					sum = ergodic.getnode2(ergodic.getnodeparentnode(Schema.gettreeout().SelectedNode.Parent).Nodes);
 					// Here the rating is truncated rather than rounded, so 11.6 gives 11, while
 					// the other methods give 12.
-					int num3 = (int)(num * 100) / (int)num2;
+					int per = (int)(sum * 100) / (int)outcolder;
 					ergodic.sum = 0.0;
 					// The label goes to the node stored by the previous call, because nodenew is
 					// reassigned only on the next line.
@@ -322,17 +322,17 @@ namespace fennoVex
 							' '
 						})[0],
 						" ",
-						num3,
+						per,
 						"%"
 					});
 					ergodic.nodenew = Schema.gettreeout().SelectedNode;
-					bool flag3 = num3 >= 50 && num3 <= 135;
-					if (flag3)
+					bool inRange = per >= 50 && per <= 135;
+					if (inRange)
 					{
 						// The over-100 warning appears only inside the accepted band. Results
 						// outside 50–135 never show it.
-						bool flag4 = num3 >= 100;
-						if (flag4)
+						bool atLeast100 = per >= 100;
+						if (atLeast100)
 						{
 							MessageBox.Show(Init.chaoguo100);
 						}
