@@ -2041,14 +2041,14 @@ namespace fennoVex
             ICell cell5 = row3.CreateCell(2);
             cell5.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             cell5.SetCellValue("Mode");
-            int list1 = 0;
+            int datasum = 0;
             LowTempPipeForm form = mainHome.getPipeline();
             Dictionary<string, int> pipeListDictIndoor = form.getBranchPipeListcount();
             Dictionary<string, int> indoorModelDict = form.getAllIndoorModelToTypeDict();
             Dictionary<string, int> outModelDict = form.getAllOutdoorModelToTypeDict();
             foreach (KeyValuePair<string, int> item in indoorModelDict)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell6 = row4.CreateCell(0);
                 cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2071,11 +2071,11 @@ namespace fennoVex
                         cell8.SetCellValue((string)fennoVex.IndoorUnit.db.getAccess(3, item.Key).Tables[0].Rows[0]["内机类型"]);
                         break;
                 }
-                list1 = list1 + 1;
+                datasum = datasum + 1;
             }
             foreach (KeyValuePair<string, int> item in outModelDict)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell6 = row4.CreateCell(0);
                 cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2094,11 +2094,11 @@ namespace fennoVex
                         cell8.SetCellValue((string)fennoVex.ADO.database.getAccessinordoor(4, item.Key).Tables[0].Rows[0]["外机类型"]);
                         break;
                 }
-                list1 = list1 + 1;
+                datasum = datasum + 1;
             }
             foreach (KeyValuePair<string, int> item in pipeListDictIndoor)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell6 = row4.CreateCell(0);
                 cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2109,7 +2109,7 @@ namespace fennoVex
                 ICell cell8 = row4.CreateCell(2);
                 cell8.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
                 cell8.SetCellValue("Branch pipe");
-                list1 = list1 + 1;
+                datasum = datasum + 1;
             }
         }
         /// <summary>
@@ -2683,13 +2683,13 @@ namespace fennoVex
             ICell cell6 = row3.CreateCell(3);
             cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             cell6.SetCellValue("Total Price");
-            int list1 = 0;
+            int datasum = 0;
             // inoroutcount.incount and outcount are filled by inoroutcount.getincount(), which
             // getexcel calls first. Calling getbudget without that call lists whatever the counts
             // held before.
             foreach (KeyValuePair<string, int> item in inoroutcount.incount)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell7 = row4.CreateCell(0);
                 cell7.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2705,15 +2705,15 @@ namespace fennoVex
                 ICell cell10 = row4.CreateCell(3);
                 cell10.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
                 // Rows are zero-based in NPOI but one-based in formulas, hence the + 3. Data row
-                // index 2 (list1 = 0) becomes "B3*C3", and index 5 becomes "B6*C6".
-                cell10.SetCellFormula("B" + (list1 + 3) + "*C" + (list1 + 3));
-                list1 = list1 + 1;
+                // index 2 (datasum = 0) becomes "B3*C3", and index 5 becomes "B6*C6".
+                cell10.SetCellFormula("B" + (datasum + 3) + "*C" + (datasum + 3));
+                datasum = datasum + 1;
             }
             LowTempPipeForm form = mainHome.getPipeline();
             Dictionary<string, int> pipeListDictIndoor = form.getBranchPipeListcount();
             foreach (KeyValuePair<string, int> item in inoroutcount.outcount)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell7 = row4.CreateCell(0);
                 cell7.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2726,12 +2726,12 @@ namespace fennoVex
                 cell9.SetCellValue(0);
                 ICell cell10 = row4.CreateCell(3);
                 cell10.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-                cell10.SetCellFormula("B" + (list1 + 3) + "*C" + (list1 + 3));
-                list1 = list1 + 1;
+                cell10.SetCellFormula("B" + (datasum + 3) + "*C" + (datasum + 3));
+                datasum = datasum + 1;
             }
             foreach (KeyValuePair<string, int> item in pipeListDictIndoor)
             {
-                IRow row4 = sheet.CreateRow((list1 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell7 = row4.CreateCell(0);
                 cell7.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2744,12 +2744,12 @@ namespace fennoVex
                 cell9.SetCellValue(0);
                 ICell cell10 = row4.CreateCell(3);
                 cell10.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-                cell10.SetCellFormula("B" + (list1 + 3) + "*C" + (list1 + 3));
-                list1 = list1 + 1;
+                cell10.SetCellFormula("B" + (datasum + 3) + "*C" + (datasum + 3));
+                datasum = datasum + 1;
             }
             // The total row is placed directly after the last group, at the index the next data
             // row would have used.
-            IRow rowLast = sheet.CreateRow(list1 + 2);
+            IRow rowLast = sheet.CreateRow(datasum + 2);
             ICell cell13 = rowLast.CreateCell(1);
             cell13.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             ICell cell14 = rowLast.CreateCell(2);
@@ -2759,7 +2759,7 @@ namespace fennoVex
             ICell cell12 = rowLast.CreateCell(0);
             cell12.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             cell12.SetCellValue("Total");
-            int hangtmpp = list1 + 2;
+            int hangtmpp = datasum + 2;
             // hangtmpp equals the zero-based index of the total row, which is also the one-based
             // number of the last data row. With four data rows at indices 2 to 5, the total sits
             // at index 6 and sums B3:B6. With no data rows the range is B3:B2, which a spreadsheet
