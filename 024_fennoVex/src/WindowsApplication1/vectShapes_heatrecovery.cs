@@ -855,7 +855,7 @@ namespace WindowsApplication1
                                 // it acts only as the click above.
                                 if (((e.X / Zoom - dx) - startX) + (e.Y / Zoom - dy) - startY > 12)
                                 {
-                                    s.multiSelect((int)startX, (int)startY, (int)(e.X / Zoom - dx), (int)(e.Y / Zoom - dy), r);
+                                    s.multiSelect(startX, startY, (int)(e.X / Zoom - dx), (int)(e.Y / Zoom - dy), r);
                                 }
                             }
                             changeStatus("");

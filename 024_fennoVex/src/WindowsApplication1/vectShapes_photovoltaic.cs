@@ -1422,7 +1422,7 @@ namespace WindowsApplication1
             {
                 this.dx = 0;
                 // Truncation snaps toward zero. Example: with a grid of 25, dy -70 becomes -50.
-                this.dy = this.gridSize * ((int)(this.dy / this.gridSize));
+                this.dy = this.gridSize * (this.dy / this.gridSize);
             }
             // The origin stays within [-MAX_HEIGHT, 0], so the view never scrolls above the top or
             // beyond the buffer height.
@@ -1449,7 +1449,7 @@ namespace WindowsApplication1
             if ((fit2grid) & (this.gridSize > 0))
             {
                 this.dy = 0;
-                this.dx = this.gridSize * ((int)(this.dx / this.gridSize));
+                this.dx = this.gridSize * (this.dx / this.gridSize);
             }
             // The origin stays within [-MAX_WIDTH, 0].
             if (this.dx > 0)

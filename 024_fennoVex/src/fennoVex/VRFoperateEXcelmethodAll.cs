@@ -142,10 +142,10 @@ namespace fennoVex
                 row1.Height = 20 * 20;
                 ICell cell1 = row1.CreateCell(0);
                 cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                cell1.SetCellValue((string)p.Key);
+                cell1.SetCellValue(p.Key);
                 ICell cell2 = row1.CreateCell(1);
                 cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                cell2.SetCellValue((string)p.Value.ToString());
+                cell2.SetCellValue(p.Value.ToString());
                 ICell cell3 = row1.CreateCell(2);
                 cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 switch (Init.selectlangle)
@@ -878,7 +878,7 @@ namespace fennoVex
                 rowc.Height = 20 * 20;
                 ICell cellc1 = rowc.CreateCell(0);
                 cellc1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                cellc1.SetCellValue((string)p.Key);
+                cellc1.SetCellValue(p.Key);
                 ICell cellc2 = rowc.CreateCell(1);
                 cellc2.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 cellc2.SetCellValue((double)p.Value);

@@ -493,7 +493,7 @@ namespace fennoVex.drawPicture
             //遍历eleCollection
             foreach (string key in eleCollection.Keys)
             {
-                Ele line = (Ele)eleCollection[key];
+                Ele line = eleCollection[key];
 
 
                 // Only the label boxes carry column 4; the new lines carry column 6.

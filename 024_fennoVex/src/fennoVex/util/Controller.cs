@@ -151,7 +151,7 @@ namespace fennoVex.util
    
             while (stack.Count != 0)
             {
-                XNodeAndIndex cur = (XNodeAndIndex)stack.Peek();
+                XNodeAndIndex cur = stack.Peek();
                 string curName = getXmlNodeName(cur.Xn);
                 //check if index is beyond ChildNodes
                 if (cur.Index == cur.Xn.ChildNodes.Count)
