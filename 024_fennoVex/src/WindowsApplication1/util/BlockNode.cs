@@ -356,8 +356,7 @@ namespace WindowsApplication1.util
                 System.Console.WriteLine("NodeName:{0},NodeType:{1}", thisNodeName, nodeType);
                 // The node is built with a null father; the caller sets father and pos. Building
                 // an Indoor node here triggers the capacity lookup.
-                BlockNode bNode = new BlockNode(thisNodeName, nodeType, NodeSystem.LowTemp, null, new Position(i, j), childList);
-                return bNode;
+                return new BlockNode(thisNodeName, nodeType, NodeSystem.LowTemp, null, new Position(i, j), childList);
             }
         }
         /// <summary>

@@ -2009,8 +2009,7 @@ namespace fennoVex.drawPicture
                 }
             }
 
-            Position maxPosition = getMaxPosition(bottomPosition, rightPosition);
-            return maxPosition;
+            return getMaxPosition(bottomPosition, rightPosition);
         }
 
         private Position getMaxPosition(Position a, Position b)

@@ -1683,8 +1683,7 @@ namespace fennoVex.drawPicture
                 }
             }
 
-            Util.Position max = this.getMaxPosition(rightPos, bottomPos);
-            return max;
+            return this.getMaxPosition(rightPos, bottomPos);
         }
 
         private Util.Position getMaxPosition(Position a, Position b)

@@ -1301,8 +1301,7 @@ namespace fennoVex.drawPicture
                     break;
                 }
             }
-            util.Position maxPos = getMaxPosition(topEnd, rightEnd);
-            return maxPos;
+            return getMaxPosition(topEnd, rightEnd);
         }
 
         private util.Position getMaxPosition(util.Position a, util.Position b)

@@ -145,8 +145,7 @@ namespace fennoVex.drawPicture
             public override String ToString()
             {
 
-                String info = String.Format("Type:{0},Limit_Meter:{1},Limit_Feet:{2},ActuralLength:{3},Result:{4}", lengthType, lengthLimit_M, lengthLimit_Feet, actualLength,result);
-                return info;
+                return String.Format("Type:{0},Limit_Meter:{1},Limit_Feet:{2},ActuralLength:{3},Result:{4}", lengthType, lengthLimit_M, lengthLimit_Feet, actualLength,result);
             }
 
             public string getType()
