@@ -25,8 +25,6 @@ namespace fennoVex.ADO
       /// </summary>
       public DataSet getAccessadjust(int type,string outdoortemp,string relativetemp)
         {
-            string J = outdoortemp;
-            string B = relativetemp;
             switch(type)
             {
                 case 0:
@@ -47,8 +45,8 @@ namespace fennoVex.ADO
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
             // Binding is positional: the first value fills the temperature column's ?, the second
             // the humidity column's ?. A null argument is sent as an empty string.
-            adapter.SelectCommand.Parameters.AddWithValue("@p0", J ?? "");
-            adapter.SelectCommand.Parameters.AddWithValue("@p1", B ?? "");
+            adapter.SelectCommand.Parameters.AddWithValue("@p0", outdoortemp ?? "");
+            adapter.SelectCommand.Parameters.AddWithValue("@p1", relativetemp ?? "");
             DataSet ds = new DataSet();
             // Fill opens the closed connection for the query and closes it again, so no explicit
             // Open is needed.
@@ -163,7 +161,6 @@ namespace fennoVex.ADO
         /// </summary>
         public  DataSet getAccess(int type,string model)
         {
-            string C = model;
             switch(type)
             {
                 case 0:
@@ -225,7 +222,7 @@ namespace fennoVex.ADO
              string strSql = "select * from " + para0 + " where " + para1 + " =?";
             
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
-            adapter.SelectCommand.Parameters.AddWithValue("@p0", C ?? "");
+            adapter.SelectCommand.Parameters.AddWithValue("@p0", model ?? "");
             DataSet ds = new DataSet();
             adapter.Fill(ds);
                 
@@ -251,7 +248,6 @@ namespace fennoVex.ADO
 
         public DataSet getAccessxu(int type, double model)
         {
-            double C = model;
             switch (type)
             {
                 case 0:
@@ -332,7 +328,7 @@ namespace fennoVex.ADO
             OleDbConnection con = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=DataBase.mdb;Persist Security Info = False; Jet OLEDB:Database Password = YOUR_DB_PASSWORD");
             // Only rows strictly above the value are returned. A model of 2.8 gives "... >2.8", so
             // a row equal to 2.8 is excluded. The value is inlined as text rather than bound.
-            string strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para1 + " >{0}" ,     C );
+            string strSql = string.Format(System.Globalization.CultureInfo.InvariantCulture, "select * from " + para0 + " where " + para1 + " >{0}" ,     model );
             
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
             DataSet ds = new DataSet();
@@ -561,7 +557,6 @@ namespace fennoVex.ADO
 
        public static DataSet getAccessinordoor(int type,string model)
        {
-            string C = model;
             switch (type)
             {
                 case 0:
@@ -592,7 +587,7 @@ namespace fennoVex.ADO
             string strSql = "select * from " + para0 + " where " + para1 + " =?";
 
             OleDbDataAdapter adapter = new OleDbDataAdapter(strSql, con);
-            adapter.SelectCommand.Parameters.AddWithValue("@p0", C ?? "");
+            adapter.SelectCommand.Parameters.AddWithValue("@p0", model ?? "");
             DataSet ds = new DataSet();
             adapter.Fill(ds);
 
