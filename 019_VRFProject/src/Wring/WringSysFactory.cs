@@ -27,8 +27,7 @@ namespace VRFProject.Wring
         /// </summary>
         public static HeatPumpWringSys CreatWringFactory(BaseODUInfo ODU, HP_IndoorPipingSys m_IndoorPipingSys)
         {
-            HeatPumpWringSys abc = new HeatPumpWringSys(ODU, m_IndoorPipingSys);
-            return abc;
+            return new HeatPumpWringSys(ODU, m_IndoorPipingSys);
         }
         /// <summary>
         /// Heat recovery: mode converters are collected in piping order and each is turned into a
@@ -41,8 +40,7 @@ namespace VRFProject.Wring
             bool IsImperial = !ODU.IsMetric;
             List<BaseModeCvert> ltModeCvert = GetAllModeCvertInOrder(PipingSys);
             ObservableCollection<W_ModeCvert> ltWModeCvert = GetModeCvert(IsImperial, ltModeCvert, ODU.m_strModel);
-            HeatRecoveryWringSys abc = new HeatRecoveryWringSys(ODU, ltWModeCvert);
-            return abc;
+            return new HeatRecoveryWringSys(ODU, ltWModeCvert);
         }
 
         /// <summary>
@@ -55,8 +53,7 @@ namespace VRFProject.Wring
             List<BaseModeCvert> ltModeCvert = GetAllModeCvertInOrder(PipingSys);
             ObservableCollection<W_ModeCvert> ltWModeCvert = GetModeCvert(IsImperial, ltModeCvert, ODU.m_strModel);
             List<W_Generator> ltGenerator = getGeneratorList(PipingSys);
-            HWHeatRecoveryWringSys abc = new HWHeatRecoveryWringSys(ODU, ltWModeCvert,ltGenerator);
-            return abc;
+            return new HWHeatRecoveryWringSys(ODU, ltWModeCvert,ltGenerator);
         }
         /// <summary>
         /// Wraps every generator of the piping system in a wiring entry, in the order of
@@ -81,8 +78,7 @@ namespace VRFProject.Wring
         /// </summary>
         public static HeatWaterWring CreatWringFactory(VRFModel.OutdoorUnit.BaseODUInfo ODU, List<SystemIDU> IDUs, List<Generator> ItGenerator)
         {
-            HeatWaterWring WringSys = new HeatWaterWring(ODU, IDUs, ItGenerator);
-            return WringSys;
+            return new HeatWaterWring(ODU, IDUs, ItGenerator);
         }
 
 
