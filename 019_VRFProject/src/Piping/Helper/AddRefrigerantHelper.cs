@@ -98,16 +98,16 @@ namespace VRFProject.Piping.Helper
                     // 4 indoor units add 0.8 on top of part A.
                     if(SysODU.m_strModel=="VALVAFEN-12WP/A-T(U)")
                     {
-                        Weight aaaa = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
+                        Weight weightA = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
                        
-                        Sum_AreaFresh = aaaa.CalcValue + ltIDU.Count * 0.2;
+                        Sum_AreaFresh = weightA.CalcValue + ltIDU.Count * 0.2;
                     }
                     else
                     {
-                        Weight aaaa = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
-                        double A = aaaa.CalcValue;
-                        Weight bbb = CalcRefrigerant_B(RefrigerantType.R410A, SysODU, ltIDU);
-                        Sum_AreaFresh = A + bbb.CalcValue;
+                        Weight weightA = CalcRefrigerant_A(RefrigerantType.R410A, ltPipes);
+                        double A = weightA.CalcValue;
+                        Weight weightB = CalcRefrigerant_B(RefrigerantType.R410A, SysODU, ltIDU);
+                        Sum_AreaFresh = A + weightB.CalcValue;
                     }
                     break;
 
