@@ -722,13 +722,13 @@ namespace VRFProject.Piping
                 if (flag)
                 {
                     //检查管长合法性
-                    bool fs = CheckPipingLengthLimit();
+                    bool bCheckPipingLengthLimit = CheckPipingLengthLimit();
                     //如果管长合法，就继续配管部分选型
-                    bool ss = PipingSelect();
+                    bool bPipeSelect = PipingSelect();
                     try
                     {
-                        RaisePipingSysHaveDoneEnevt(fs, ss);
-                        if (fs && ss)
+                        RaisePipingSysHaveDoneEnevt(bCheckPipingLengthLimit, bPipeSelect);
+                        if (bCheckPipingLengthLimit && bPipeSelect)
                         {
                             //如果是管长合法并且配管选型没有报错，则进行一系列的检查和操作
                             //第一步计算需要填充的冷媒量
