@@ -379,13 +379,13 @@ namespace VRFProject.Piping.Helper
                 double douLimplimitValue = CheckHelper.GetPipingLimitValue(PipingSys.m_OutdoorPipingSys.m_PipingSysType, PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch, false);
                 Dictionary<P_IDU, List<object>> pathIn = new Dictionary<P_IDU, List<object>>();
                 PipingSys.m_IndoorPipingSys.GetFirstBranchToAllIDUTotalLength(pathIn);
-                List<BasePipe> lender = new List<BasePipe>();
-                List<BasePipe> cender = new List<BasePipe>();
-                double dlength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref lender, 0, 1);
-                double dlengtha = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref cender, 0, 0);
+                List<BasePipe> maxPipes = new List<BasePipe>();
+                List<BasePipe> minPipes = new List<BasePipe>();
+                double maxLength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref maxPipes, 0, 1);
+                double minLength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref minPipes, 0, 0);
                 // The spread is the farthest path length minus the nearest, both measured from the
                 // first branch. Example: 70 - 25 = 45.
-                double douODU_FarestIDULength = dlength - dlengtha;
+                double douODU_FarestIDULength = maxLength - minLength;
                 CheckItem.m_CheckType = PipingCheckItemType.FarestIDU_NearestIDU_From_FirstBranch;
                 CheckItem.m_Limit = new Length { CalcValue = douLimplimitValue };
                 CheckItem.m_Actual = new Length { CalcValue = douODU_FarestIDULength };
@@ -395,8 +395,8 @@ namespace VRFProject.Piping.Helper
                     if (douLimplimitValue < douODU_FarestIDULength)
                     {
                         CheckItem.m_IsSuccess = false;
-                        ltPipes.AddRange(lender);
-                        ltPipes.AddRange(cender);
+                        ltPipes.AddRange(maxPipes);
+                        ltPipes.AddRange(minPipes);
                         CheckItem.AddPipingTip(MesType.Error, "P10004", ltPipes,
                                                CheckItem.m_Limit.UIValue, UnitsSetting.LengthUnit,
                                                CheckItem.m_Actual.UIValue, UnitsSetting.LengthUnit);
@@ -745,12 +745,12 @@ namespace VRFProject.Piping.Helper
                 Dictionary<P_IDU, List<object>> pathIn = new Dictionary<P_IDU, List<object>>();
                 PipingSys.m_IndoorPipingSys.GetFirstBranchToAllIDUTotalLength(pathIn);
 
-                List<BasePipe> lender = new List<BasePipe>();
-                List<BasePipe> cender = new List<BasePipe>();
-                double dlength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref lender, 0, 1);
-                double dlengtha = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref cender, 0, 0);
+                List<BasePipe> maxPipes = new List<BasePipe>();
+                List<BasePipe> minPipes = new List<BasePipe>();
+                double maxLength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref maxPipes, 0, 1);
+                double minLength = PipingSys.m_IndoorPipingSys.GetFarthestOrNearestIDULength(pathIn, ref minPipes, 0, 0);
 
-                double douODU_FarestIDULength = dlength - dlengtha;
+                double douODU_FarestIDULength = maxLength - minLength;
                 // The 40 here is a fixed value and does not come from the limit table. A spread of
                 // exactly 40 still passes. An exception is logged and then the result is true.
                 if (40 < douODU_FarestIDULength)
