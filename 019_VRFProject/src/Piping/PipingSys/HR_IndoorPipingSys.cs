@@ -3014,72 +3014,72 @@ namespace VRFProject.Piping.PipingSys
                 switch (item.m_DevType)
                 {
                     case DevType.BranchY:
-                        BranchY temp1 = item as BranchY;
-                        if (CheckNextDev(temp1.m_Pipe1))
+                        BranchY branchY = item as BranchY;
+                        if (CheckNextDev(branchY.m_Pipe1))
                         {
-                            p.Add(temp1.m_Pipe1);
+                            p.Add(branchY.m_Pipe1);
                         }
-                        if (CheckNextDev(temp1.m_Pipe2))
+                        if (CheckNextDev(branchY.m_Pipe2))
                         {
-                            p.Add(temp1.m_Pipe2);
+                            p.Add(branchY.m_Pipe2);
                         }
                         break;
                     case DevType.BranchYCombined:
-                        BranchCombined temp2 = item as BranchCombined;
-                        p.Add(temp2.m_ToIDU);
+                        BranchCombined branchCombined = item as BranchCombined;
+                        p.Add(branchCombined.m_ToIDU);
                         break;
                     case DevType.BranchT4:
-                        BranchT4 temp3 = item as BranchT4;
-                        if (CheckNextDev(temp3.m_Pipe1))
+                        BranchT4 branchT4 = item as BranchT4;
+                        if (CheckNextDev(branchT4.m_Pipe1))
                         {
-                            p.Add(temp3.m_Pipe1);
+                            p.Add(branchT4.m_Pipe1);
                         }
-                        if (CheckNextDev(temp3.m_Pipe2))
+                        if (CheckNextDev(branchT4.m_Pipe2))
                         {
-                            p.Add(temp3.m_Pipe2);
+                            p.Add(branchT4.m_Pipe2);
                         }
-                        if (CheckNextDev(temp3.m_Pipe3))
+                        if (CheckNextDev(branchT4.m_Pipe3))
                         {
-                            p.Add(temp3.m_Pipe3);
+                            p.Add(branchT4.m_Pipe3);
                         }
-                        if (CheckNextDev(temp3.m_Pipe4))
+                        if (CheckNextDev(branchT4.m_Pipe4))
                         {
-                            p.Add(temp3.m_Pipe4);
+                            p.Add(branchT4.m_Pipe4);
                         }
                         break;
                     case DevType.BranchT8:
-                        BranchT8 temp4 = item as BranchT8;
-                        if (CheckNextDev(temp4.m_Pipe1))
+                        BranchT8 branchT8 = item as BranchT8;
+                        if (CheckNextDev(branchT8.m_Pipe1))
                         {
-                            p.Add(temp4.m_Pipe1);
+                            p.Add(branchT8.m_Pipe1);
                         }
-                        if (CheckNextDev(temp4.m_Pipe2))
+                        if (CheckNextDev(branchT8.m_Pipe2))
                         {
-                            p.Add(temp4.m_Pipe2);
+                            p.Add(branchT8.m_Pipe2);
                         }
-                        if (CheckNextDev(temp4.m_Pipe3))
+                        if (CheckNextDev(branchT8.m_Pipe3))
                         {
-                            p.Add(temp4.m_Pipe3);
+                            p.Add(branchT8.m_Pipe3);
                         }
-                        if (CheckNextDev(temp4.m_Pipe4))
+                        if (CheckNextDev(branchT8.m_Pipe4))
                         {
-                            p.Add(temp4.m_Pipe4);
+                            p.Add(branchT8.m_Pipe4);
                         }
-                        if (CheckNextDev(temp4.m_Pipe5))
+                        if (CheckNextDev(branchT8.m_Pipe5))
                         {
-                            p.Add(temp4.m_Pipe5);
+                            p.Add(branchT8.m_Pipe5);
                         }
-                        if (CheckNextDev(temp4.m_Pipe6))
+                        if (CheckNextDev(branchT8.m_Pipe6))
                         {
-                            p.Add(temp4.m_Pipe6);
+                            p.Add(branchT8.m_Pipe6);
                         }
-                        if (CheckNextDev(temp4.m_Pipe7))
+                        if (CheckNextDev(branchT8.m_Pipe7))
                         {
-                            p.Add(temp4.m_Pipe7);
+                            p.Add(branchT8.m_Pipe7);
                         }
-                        if (CheckNextDev(temp4.m_Pipe8))
+                        if (CheckNextDev(branchT8.m_Pipe8))
                         {
-                            p.Add(temp4.m_Pipe8);
+                            p.Add(branchT8.m_Pipe8);
                         }
                         break;
                 }
@@ -3089,91 +3089,91 @@ namespace VRFProject.Piping.PipingSys
                 switch (item.m_DevType)
                 {
                     case DevType.ModeCvert1:
-                        ModeCvert1 temp1 = item as ModeCvert1;
-                        if (temp1.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
+                        ModeCvert1 modeCvert1 = item as ModeCvert1;
+                        if (modeCvert1.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp1.m_Pipe1);
+                            p.Add(modeCvert1.m_Pipe1);
                         }
-                        if (CheckNextDev(temp1.m_Pipe_Next))
+                        if (CheckNextDev(modeCvert1.m_Pipe_Next))
                         {
-                            p.Add(temp1.m_Pipe_Next);
+                            p.Add(modeCvert1.m_Pipe_Next);
                         }
                         break;
                     case DevType.ModeCvert2:
-                        ModeCvert2 temp2 = item as ModeCvert2;
-                        if (temp2.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
+                        ModeCvert2 modeCvert2 = item as ModeCvert2;
+                        if (modeCvert2.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp2.m_Pipe1);
+                            p.Add(modeCvert2.m_Pipe1);
                         }
-                        if (temp2.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert2.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp2.m_Pipe2);
+                            p.Add(modeCvert2.m_Pipe2);
                         }
-                        if (CheckNextDev(temp2.m_Pipe_Next))
+                        if (CheckNextDev(modeCvert2.m_Pipe_Next))
                         {
-                            p.Add(temp2.m_Pipe_Next);
+                            p.Add(modeCvert2.m_Pipe_Next);
                         }
                         break;
                     case DevType.ModeCvert4:
-                        ModeCvert4 temp4 = item as ModeCvert4;
-                        if (temp4.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
+                        ModeCvert4 modeCvert4 = item as ModeCvert4;
+                        if (modeCvert4.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp4.m_Pipe1);
+                            p.Add(modeCvert4.m_Pipe1);
                         }
-                        if (temp4.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert4.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp4.m_Pipe2);
+                            p.Add(modeCvert4.m_Pipe2);
                         }
-                        if (temp4.m_Pipe3.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert4.m_Pipe3.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp4.m_Pipe3);
+                            p.Add(modeCvert4.m_Pipe3);
                         }
-                        if (temp4.m_Pipe4.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert4.m_Pipe4.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp4.m_Pipe4);
+                            p.Add(modeCvert4.m_Pipe4);
                         }
-                        if (CheckNextDev(temp4.m_Pipe_Next))
+                        if (CheckNextDev(modeCvert4.m_Pipe_Next))
                         {
-                            p.Add(temp4.m_Pipe_Next);
+                            p.Add(modeCvert4.m_Pipe_Next);
                         }
                         break;
                     case DevType.ModeCvert8:
-                        ModeCvert8 temp8 = item as ModeCvert8;
-                        if (temp8.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
+                        ModeCvert8 modeCvert8 = item as ModeCvert8;
+                        if (modeCvert8.m_Pipe1.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe1);
+                            p.Add(modeCvert8.m_Pipe1);
                         }
-                        if (temp8.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe2.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe2);
+                            p.Add(modeCvert8.m_Pipe2);
                         }
-                        if (temp8.m_Pipe3.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe3.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe3);
+                            p.Add(modeCvert8.m_Pipe3);
                         }
-                        if (temp8.m_Pipe4.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe4.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe4);
+                            p.Add(modeCvert8.m_Pipe4);
                         }
-                        if (temp8.m_Pipe5.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe5.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe5);
+                            p.Add(modeCvert8.m_Pipe5);
                         }
-                        if (temp8.m_Pipe6.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe6.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe6);
+                            p.Add(modeCvert8.m_Pipe6);
                         }
-                        if (temp8.m_Pipe7.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe7.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe7);
+                            p.Add(modeCvert8.m_Pipe7);
                         }
-                        if (temp8.m_Pipe8.m_NextDev.m_DevType == DevType.IDU)
+                        if (modeCvert8.m_Pipe8.m_NextDev.m_DevType == DevType.IDU)
                         {
-                            p.Add(temp8.m_Pipe8);
+                            p.Add(modeCvert8.m_Pipe8);
                         }
-                        if (CheckNextDev(temp8.m_Pipe_Next))
+                        if (CheckNextDev(modeCvert8.m_Pipe_Next))
                         {
-                            p.Add(temp8.m_Pipe_Next);
+                            p.Add(modeCvert8.m_Pipe_Next);
                         }
                         break;
                 }
@@ -3205,9 +3205,9 @@ namespace VRFProject.Piping.PipingSys
                 switch (item.m_DevType)
                 {
                     case DevType.BranchY:
-                        BranchY temp1 = item as BranchY;
-                        p.Add(temp1.m_Pipe1);
-                        p.Add(temp1.m_Pipe2);
+                        BranchY branchY = item as BranchY;
+                        p.Add(branchY.m_Pipe1);
+                        p.Add(branchY.m_Pipe2);
                         break;
                     case DevType.BranchYCombined:
                         break;
@@ -3222,24 +3222,24 @@ namespace VRFProject.Piping.PipingSys
                 switch (item.m_DevType)
                 {
                     case DevType.ModeCvert1:
-                        ModeCvert1 temp1 = item as ModeCvert1;
-                        p.Add(temp1.m_Pipe1);
+                        ModeCvert1 modeCvert1 = item as ModeCvert1;
+                        p.Add(modeCvert1.m_Pipe1);
                         break;
                     case DevType.ModeCvert2:
-                        ModeCvert2 temp2 = item as ModeCvert2;
-                        AddPipe_ModeCvert(p, temp2.m_Pipe1, temp2.m_Pipe2);
+                        ModeCvert2 modeCvert2 = item as ModeCvert2;
+                        AddPipe_ModeCvert(p, modeCvert2.m_Pipe1, modeCvert2.m_Pipe2);
                         break;
                     case DevType.ModeCvert4:
-                        ModeCvert4 temp4 = item as ModeCvert4;
-                        AddPipe_ModeCvert(p, temp4.m_Pipe1, temp4.m_Pipe2);
-                        AddPipe_ModeCvert(p, temp4.m_Pipe3, temp4.m_Pipe4);
+                        ModeCvert4 modeCvert4 = item as ModeCvert4;
+                        AddPipe_ModeCvert(p, modeCvert4.m_Pipe1, modeCvert4.m_Pipe2);
+                        AddPipe_ModeCvert(p, modeCvert4.m_Pipe3, modeCvert4.m_Pipe4);
                         break;
                     case DevType.ModeCvert8:
-                        ModeCvert8 temp8 = item as ModeCvert8;
-                        AddPipe_ModeCvert(p, temp8.m_Pipe1, temp8.m_Pipe2);
-                        AddPipe_ModeCvert(p, temp8.m_Pipe3, temp8.m_Pipe4);
-                        AddPipe_ModeCvert(p, temp8.m_Pipe5, temp8.m_Pipe6);
-                        AddPipe_ModeCvert(p, temp8.m_Pipe7, temp8.m_Pipe8);
+                        ModeCvert8 modeCvert8 = item as ModeCvert8;
+                        AddPipe_ModeCvert(p, modeCvert8.m_Pipe1, modeCvert8.m_Pipe2);
+                        AddPipe_ModeCvert(p, modeCvert8.m_Pipe3, modeCvert8.m_Pipe4);
+                        AddPipe_ModeCvert(p, modeCvert8.m_Pipe5, modeCvert8.m_Pipe6);
+                        AddPipe_ModeCvert(p, modeCvert8.m_Pipe7, modeCvert8.m_Pipe8);
                         break;
                 }
             }
@@ -3250,8 +3250,8 @@ namespace VRFProject.Piping.PipingSys
                     case DevType.BlockValveStandard:
                         break;
                     case DevType.BlockValve1:
-                        BlockValve1 temp1 = item as BlockValve1;
-                        p.Add(temp1.m_Pipe1);
+                        BlockValve1 blockValve1 = item as BlockValve1;
+                        p.Add(blockValve1.m_Pipe1);
                         break;
                     case DevType.BlockValve2:
                         break;
