@@ -37,17 +37,17 @@ namespace VRFProject.IndoorUnit
         public void DelRoom(Guid rid)
         {
             // Only the first entry matching the room Guid is removed; an unknown Guid is ignored.
-            RoomInfo ls = this.RoomInfos.FirstOrDefault(item => item.m_Room.m_RoomGuid == rid);
-            if (ls != null)
+            RoomInfo roomInfo = this.RoomInfos.FirstOrDefault(item => item.m_Room.m_RoomGuid == rid);
+            if (roomInfo != null)
             {
-                this.RoomInfos.Remove(ls);
+                this.RoomInfos.Remove(roomInfo);
             }
         }
 
         public RoomInfo GetRoomInfo(Guid roomGuid)
         {
-            RoomInfo ls = this.RoomInfos.FirstOrDefault(item => item.m_Room.m_RoomGuid == roomGuid);
-            return ls;
+            RoomInfo roomInfo = this.RoomInfos.FirstOrDefault(item => item.m_Room.m_RoomGuid == roomGuid);
+            return roomInfo;
         }
 
         /// <summary>
