@@ -535,14 +535,14 @@ namespace VRFProject.Piping
             {
                 case Enum.DevType.BranchY:
                 case Enum.DevType.BranchA:
-                    BranchY tem = branch as BranchY;
-                    result.AddRange(this.AnalyzeBranchPipe(tem.m_branchTotal));
-                    result.AddRange(this.AnalyzeBranchPipe(tem.m_Branch_W));
-                    result.AddRange(this.AnalyzeBranchPipe(tem.m_Branch_Z));
+                    BranchY branchY = branch as BranchY;
+                    result.AddRange(this.AnalyzeBranchPipe(branchY.m_branchTotal));
+                    result.AddRange(this.AnalyzeBranchPipe(branchY.m_Branch_W));
+                    result.AddRange(this.AnalyzeBranchPipe(branchY.m_Branch_Z));
                     break;
                 case Enum.DevType.BranchYCombined:
-                    BranchCombined bcb = branch as BranchCombined;
-                    result.AddRange(this.AnalyzeBranchPipe(bcb.m_branchTotal));
+                    BranchCombined branchCombined = branch as BranchCombined;
+                    result.AddRange(this.AnalyzeBranchPipe(branchCombined.m_branchTotal));
                     break;
                 case Enum.DevType.BranchT4:
                     //暂时没有变管

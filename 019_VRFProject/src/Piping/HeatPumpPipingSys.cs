@@ -881,8 +881,8 @@ namespace VRFProject.Piping
                     break;
                 // Combined branches have only their total pipe checked.
                 case DevType.BranchYCombined:
-                    BranchCombined brr = branch as BranchCombined;
-                    result.AddRange(AnalyzeBranchPipe(brr.m_branchTotal));
+                    BranchCombined branchCombined = branch as BranchCombined;
+                    result.AddRange(AnalyzeBranchPipe(branchCombined.m_branchTotal));
                     break;
                 case DevType.BranchYCombinedKIT:
                     BranchYCombinedKIT yComb = branch as BranchYCombinedKIT;

@@ -1181,20 +1181,20 @@ namespace VRFProject.Piping.Helper
 
                 case DevType.BranchA:
                 case DevType.BranchY:
-                    BranchY Dev25 = Dev as BranchY;
+                    BranchY branchY = Dev as BranchY;
 
-                    IsSuccess = CheckHWPipingLengthIsInputed(Dev25.m_Pipe1.m_NextDev);
-                    IsSuccess = CheckHWPipingLengthIsInputed(Dev25.m_Pipe2.m_NextDev);
+                    IsSuccess = CheckHWPipingLengthIsInputed(branchY.m_Pipe1.m_NextDev);
+                    IsSuccess = CheckHWPipingLengthIsInputed(branchY.m_Pipe2.m_NextDev);
 
-                    if (Dev25.m_Pipe1.m_douLength.CalcValue == 0)
+                    if (branchY.m_Pipe1.m_douLength.CalcValue == 0)
                     {
                         IsSuccess = false;
-                        Dev25.m_Pipe1.m_IsShowError = true;
+                        branchY.m_Pipe1.m_IsShowError = true;
                     }
-                    if (Dev25.m_Pipe2.m_douLength.CalcValue == 0)
+                    if (branchY.m_Pipe2.m_douLength.CalcValue == 0)
                     {
                         IsSuccess = false;
-                        Dev25.m_Pipe2.m_IsShowError = true;
+                        branchY.m_Pipe2.m_IsShowError = true;
                     }
                     break;
                 case DevType.GeneratorBranch:
@@ -1226,40 +1226,40 @@ namespace VRFProject.Piping.Helper
                     break;
                 case DevType.Generator:
 
-                    P_Generator wt = Dev as P_Generator;
+                    P_Generator generator = Dev as P_Generator;
 
                     // Recurses along the water pipe, then tests the pipe toward the outdoor unit
                     // (when connected) and the water pipe.
-                    IsSuccess = CheckHWPipingLengthIsInputed(wt.m_WaterPipe.m_NextDev);
+                    IsSuccess = CheckHWPipingLengthIsInputed(generator.m_WaterPipe.m_NextDev);
                     //热机之间连接管道
-                    if (wt.m_ToOutdoorUnit.m_NextDev != null)
+                    if (generator.m_ToOutdoorUnit.m_NextDev != null)
                     {
-                        if (wt.m_ToOutdoorUnit.m_douLength.CalcValue == 0)
+                        if (generator.m_ToOutdoorUnit.m_douLength.CalcValue == 0)
                         {
                             IsSuccess = false;
-                            wt.m_ToOutdoorUnit.m_IsShowError = true;
+                            generator.m_ToOutdoorUnit.m_IsShowError = true;
                         }
 
                     }
-                    if (wt.m_WaterPipe.m_douLength.CalcValue == 0)
+                    if (generator.m_WaterPipe.m_douLength.CalcValue == 0)
                     {
                         IsSuccess = false;
-                        wt.m_WaterPipe.m_IsShowError = true;
+                        generator.m_WaterPipe.m_IsShowError = true;
                     }
                     break;
 
                 case DevType.SanTong:
-                    SanTong sanTnog = Dev as SanTong;
+                    SanTong sanTong = Dev as SanTong;
 
-                    if (sanTnog.m_WaterPipe1.m_douLength.CalcValue == 0)
+                    if (sanTong.m_WaterPipe1.m_douLength.CalcValue == 0)
                     {
                         IsSuccess = false;
-                        sanTnog.m_WaterPipe1.m_IsShowError = true;
+                        sanTong.m_WaterPipe1.m_IsShowError = true;
                     }
-                    if (sanTnog.m_WaterPipe2.m_douLength.CalcValue == 0)
+                    if (sanTong.m_WaterPipe2.m_douLength.CalcValue == 0)
                     {
                         IsSuccess = false;
-                        sanTnog.m_WaterPipe2.m_IsShowError = true;
+                        sanTong.m_WaterPipe2.m_IsShowError = true;
                     }
                     break;
                 default:

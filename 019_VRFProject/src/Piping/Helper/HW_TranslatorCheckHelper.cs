@@ -728,13 +728,13 @@ namespace VRFProject.Piping.Helper
                 // m_IsShowError, so the error marks are left on the pipes whatever value is
                 // returned.
                 case Enum.DevType.MainPipe:
-                    P_MainPipe mian = Dev as P_MainPipe;
-                    if (mian.m_Pipe.m_douLength.CalcValue == 0)
+                    P_MainPipe mainPipe = Dev as P_MainPipe;
+                    if (mainPipe.m_Pipe.m_douLength.CalcValue == 0)
                     {
                         Result = false;
-                        mian.m_Pipe.m_IsShowError = true;
+                        mainPipe.m_Pipe.m_IsShowError = true;
                     }
-                    Result = CheckHWPipingLengthIsInputed(mian.m_Pipe.m_NextDev) && Result;
+                    Result = CheckHWPipingLengthIsInputed(mainPipe.m_Pipe.m_NextDev) && Result;
                     break;
                 
                 case Enum.DevType.BranchY:
