@@ -133,11 +133,11 @@ namespace VRFCommon.Units
 
         public Pressure Copy()
         {
-            Pressure ene = new Pressure();
-            ene._inWG = this._inWG;
-            ene._Pa = this._Pa;
+            Pressure pressure = new Pressure();
+            pressure._inWG = this._inWG;
+            pressure._Pa = this._Pa;
 
-            return ene;
+            return pressure;
         }
 
         #endregion
