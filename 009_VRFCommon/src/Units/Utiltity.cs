@@ -729,8 +729,8 @@ namespace VRFCommon.Units
         public static string DTConvertNumberString(object obj)
         {
             string re = obj.ToString();
-            double saa = 0.5;
-            string winSp = saa.ToString();
+            double sample = 0.5;
+            string winSp = sample.ToString();
             string f_winSp = winSp.Substring(1, 1);
             if (re.Contains(",") || re.Contains("，"))
             {
@@ -800,8 +800,8 @@ namespace VRFCommon.Units
                 return "0";
             else
             {
-                double saa = 0.5;
-                string winSp = saa.ToString();
+                double sample = 0.5;
+                string winSp = sample.ToString();
                 string f_winSp = winSp.Substring(1, 1);
                 if (winSp.Contains("."))
                     instance = instance.ToString().Replace(",", ".").Replace("，", ".");
