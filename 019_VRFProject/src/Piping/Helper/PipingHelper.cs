@@ -2784,37 +2784,36 @@ namespace VRFProject.Piping.Helper
         /// </summary>
         private static VRFProject.Piping.PipingComponent.BranchPipe NameVariablePipe(VRFProject.Piping.PipingComponent.BranchPipe bp, string deviceName, string construct)
         {
-            VRFProject.Piping.PipingComponent.BranchPipe bpp = bp;
-            if (string.IsNullOrEmpty(bpp.m_varPipe_GH.m_strModel))
+            if (string.IsNullOrEmpty(bp.m_varPipe_GH.m_strModel))
             {
-                bpp.m_varPipe_GH.m_DevName = null;
+                bp.m_varPipe_GH.m_DevName = null;
             }
             else
             {
                 // The format string has no placeholders, so string.Format leaves the joined text
                 // unchanged.
-                bpp.m_varPipe_GH.m_DevName = string.Format(deviceName + "_" + construct + "_HG", new object[0]);
-                bpp.m_varPipe_GH.m_BranchName = deviceName;
+                bp.m_varPipe_GH.m_DevName = string.Format(deviceName + "_" + construct + "_HG", new object[0]);
+                bp.m_varPipe_GH.m_BranchName = deviceName;
             }
-            if (string.IsNullOrEmpty(bpp.m_varPipe_GL.m_strModel))
+            if (string.IsNullOrEmpty(bp.m_varPipe_GL.m_strModel))
             {
-                bpp.m_varPipe_GL.m_DevName = null;
+                bp.m_varPipe_GL.m_DevName = null;
             }
             else
             {
-                bpp.m_varPipe_GL.m_DevName = string.Format(deviceName + "_" + construct + "_LG", new object[0]);
-                bpp.m_varPipe_GL.m_BranchName = deviceName;
+                bp.m_varPipe_GL.m_DevName = string.Format(deviceName + "_" + construct + "_LG", new object[0]);
+                bp.m_varPipe_GL.m_BranchName = deviceName;
             }
-            if (string.IsNullOrEmpty(bpp.m_varPipe_L.m_strModel))
+            if (string.IsNullOrEmpty(bp.m_varPipe_L.m_strModel))
             {
-                bpp.m_varPipe_L.m_DevName = null;
+                bp.m_varPipe_L.m_DevName = null;
             }
             else
             {
-                bpp.m_varPipe_L.m_DevName = string.Format(deviceName + "_" + construct + "_LQ", new object[0]);
-                bpp.m_varPipe_L.m_BranchName = deviceName;
+                bp.m_varPipe_L.m_DevName = string.Format(deviceName + "_" + construct + "_LQ", new object[0]);
+                bp.m_varPipe_L.m_BranchName = deviceName;
             }
-            return bpp;
+            return bp;
         }
     }
 }

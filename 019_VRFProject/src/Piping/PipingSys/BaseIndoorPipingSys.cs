@@ -238,8 +238,7 @@ namespace VRFProject.Piping.PipingSys
                     else UpDataP_IDU(DevIDU, PIDU);
                 }
             }
-            BaseIndoorPipingSys basePipingSys = DevPs;
-            return basePipingSys;
+            return DevPs;
         }
 
         /// <summary>
