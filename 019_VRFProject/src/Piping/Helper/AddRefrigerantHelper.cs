@@ -487,8 +487,8 @@ namespace VRFProject.Piping.Helper
 
             // Matching is by string equality against double.ToString(). The diameter text must
             // format exactly as 6.35 or 9.52 in the current culture to be counted.
-            List<CuPipe> pipesL1 = ltPipes.FindAll(item => item.m_douLiquid.GetValue((PipeDimensionUnit)0) == strL1);
-            List<CuPipe> pipesL2 = ltPipes.FindAll(item => item.m_douLiquid.GetValue((PipeDimensionUnit)0) == strL2);
+            List<CuPipe> pipesL1 = ltPipes.FindAll(item => item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == strL1);
+            List<CuPipe> pipesL2 = ltPipes.FindAll(item => item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == strL2);
 
             Length totalLenL1 = PipingHelper.CalcTotalLength(0, pipesL1.ToList<BasePipe>());
             Length totalLenL2 = PipingHelper.CalcTotalLength(0, pipesL2.ToList<BasePipe>());
@@ -946,8 +946,8 @@ namespace VRFProject.Piping.Helper
             string strL1 = standard[0].ToString();
             string strL2 = standard[1].ToString();
 
-            List<CuPipe> pipesL1 = ltPipes.FindAll(item => item.m_douLiquid.GetValue((PipeDimensionUnit)0) == strL1);
-            List<CuPipe> pipesL2 = ltPipes.FindAll(item => item.m_douLiquid.GetValue((PipeDimensionUnit)0) == strL2);
+            List<CuPipe> pipesL1 = ltPipes.FindAll(item => item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == strL1);
+            List<CuPipe> pipesL2 = ltPipes.FindAll(item => item.m_douLiquid.GetValue(PipeDimensionUnit.Decimal) == strL2);
 
             Length totalLenL1 = PipingHelper.CalcTotalLength(0, pipesL1.ToList<BasePipe>());
             Length totalLenL2 = PipingHelper.CalcTotalLength(0, pipesL2.ToList<BasePipe>());
