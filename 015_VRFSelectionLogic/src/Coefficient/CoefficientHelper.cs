@@ -1719,7 +1719,7 @@ namespace VRFSelectionLogic.Coefficient
                     // 2. Any other value adds no corners, so the result stays 1.
                     switch ((int)para2[0])
                     {
-                        case (int)0:
+                        case 0:
                             // The table chosen by type 0 uses the Drop0 axes.
                             FallHeight = GetLeftRightValue(FallHeight_xml_Normal, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Normal, para[1]);
@@ -1728,7 +1728,7 @@ namespace VRFSelectionLogic.Coefficient
                             GetDoubleParaList(doubleParaList, FallHeight, PipeLength, Capacity);
 
                             break;
-                        case (int)1:
+                        case 1:
                             // The table chosen by type 1 uses the Drop1 axes.
                             FallHeight = GetLeftRightValue(FallHeight_xml_Mini, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Mini, para[1]);
@@ -1737,7 +1737,7 @@ namespace VRFSelectionLogic.Coefficient
                             GetDoubleParaList(doubleParaList, FallHeight, PipeLength, Capacity);
 
                             break;
-                        case (int)2:
+                        case 2:
                             // The table chosen by type 2 uses the Drop2 axes.
                             FallHeight = GetLeftRightValue(FallHeight_xml_Slim, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Slim, para[1]);
@@ -1772,7 +1772,7 @@ namespace VRFSelectionLogic.Coefficient
                 case CoefficientType.GetCoeff_b_H:
                     switch ((int)para2[0])
                     {
-                        case (int)0:
+                        case 0:
                             FallHeight = GetLeftRightValue(FallHeight_xml_Normal, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Normal, para[1]);
                             Capacity = GetLeftRightValue(Capacity_xml_Normal, para[2]);
@@ -1780,7 +1780,7 @@ namespace VRFSelectionLogic.Coefficient
                             GetDoubleParaList(doubleParaList, FallHeight, PipeLength, Capacity);
 
                             break;
-                        case (int)1:
+                        case 1:
                             FallHeight = GetLeftRightValue(FallHeight_xml_Mini, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Mini, para[1]);
                             Capacity = GetLeftRightValue(Capacity_xml_Mini, para[2]);
@@ -1788,7 +1788,7 @@ namespace VRFSelectionLogic.Coefficient
                             GetDoubleParaList(doubleParaList, FallHeight, PipeLength, Capacity);
 
                             break;
-                        case (int)2:
+                        case 2:
                             FallHeight = GetLeftRightValue(FallHeight_xml_Slim, para[0]);
                             PipeLength = GetLeftRightValue(PipeLength_xml_Slim, para[1]);
                             Capacity = GetLeftRightValue(Capacity_xml_Slim, para[2]);
@@ -2008,11 +2008,11 @@ namespace VRFSelectionLogic.Coefficient
                     // Outdoor_C1.
                     switch ((int)para2[0])
                     {
-                        case (int)2:
-                        case (int)6:
+                        case 2:
+                        case 6:
                             Coeff_u_a_Para = GetLeftRightValue(UmatchOutdoor_C2_xml, para[0]);
                             break;
-                        case (int)5:
+                        case 5:
                             Coeff_u_a_Para = GetLeftRightValue(UmatchOutdoor_C1_xml, para[0]);
                             break;
                         default:
@@ -2026,9 +2026,9 @@ namespace VRFSelectionLogic.Coefficient
                     // interpolated.
                     switch ((int)para2[0])
                     {
-                        case (int)2:
-                        case (int)5:
-                        case (int)6:
+                        case 2:
+                        case 5:
+                        case 6:
                             InDBT = GetLeftRightValue(UmatchIndoor_C_DB_xml, para[1]);//DB
                             InWBT = GetLeftRightValue(UmatchIndoor_C_WB_xml, para[2]);//WB
                             break;
@@ -2082,7 +2082,7 @@ namespace VRFSelectionLogic.Coefficient
                     switch ((int)para2[0])
                     {
                         // Type 8 uses the Outdoor_H2 axis, and all other types use Outdoor_H1.
-                        case (int)8:
+                        case 8:
                             Coeff_u_a_Para = GetLeftRightValue(UmatchOutdoor_H2_xml, para[0]);
                             break;
                         default:
