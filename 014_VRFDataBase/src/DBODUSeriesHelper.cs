@@ -251,7 +251,7 @@ namespace VRFDataBase
                                     m_IsHotWater = reader["IsHotWater"].ToString().ToBooleanForDB(),
                                     m_TCL = Convert.ToDouble(reader["TCL"].ToString()),
                                     m_IsSSVBulitIn = reader["IsStandardBlockValve"].ToString().ToBooleanForDB(),
-                                    m_StandardSSV = (int)(String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString())),
+                                    m_StandardSSV = String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString()),
                                     m_SSVGroup = reader["SSVGroup"].ToString(),
                                     m_SelectorType = SelectorType.VRF,
                                     m_MaxIDUConutType = (OduMaxIDUConutType)Convert.ToInt32(reader["OduMaxIDUConutType"].ToString()),
@@ -413,7 +413,7 @@ namespace VRFDataBase
                                 m_IsHotWater = reader["IsHotWater"].ToString().ToBooleanForDB(),
                                 m_TCL = Convert.ToDouble(reader["TCL"].ToString()),
                                 m_IsSSVBulitIn = reader["IsStandardBlockValve"].ToString().ToBooleanForDB(),
-                                m_StandardSSV = (int)(String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString())),
+                                m_StandardSSV = String.IsNullOrEmpty(reader["StandardSSV"].ToString()) ? 0 : Convert.ToInt32(reader["StandardSSV"].ToString()),
                                 m_SSVGroup = reader["SSVGroup"].ToString(),
                                 m_SelectorType = SelectorType.VRF,
                                 //判断室外侧机组可连接室内机的数量
