@@ -595,7 +595,7 @@ namespace VRFProject.Piping
             equLength += m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.CalcValue + m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_iElbows * 0.5;
             // This uses the first outdoor branch and its pipe 2, then adds the indoor path from
             // the first branch.
-            BranchY branchA = m_OutdoorPipingSys.m_obBranch[0] as BranchY;
+            BranchY branchA = m_OutdoorPipingSys.m_obBranch[0];
             equLength += branchA.m_Pipe2.m_douLength.CalcValue + branchA.m_Pipe2.m_iElbows * 0.5;
             equLength += this.m_IndoorPipingSys.FirstBranchToFarestIDULength(1);
             return new Length { CalcValue = equLength };

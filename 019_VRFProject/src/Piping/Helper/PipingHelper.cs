@@ -2434,7 +2434,7 @@ namespace VRFProject.Piping.Helper
         /// </summary>
         public static bool CheckCapaRatio(BasePipingSys PipingSys)
         {
-            ProjectSystem sys = PipingSys.GetProjectSystem() as ProjectSystem;
+            ProjectSystem sys = PipingSys.GetProjectSystem();
             if (sys == null || sys.m_ODUInfo == null || sys.m_ODUDgnContext == null) return true;
 
             var odu = sys.m_ODUInfo;

@@ -451,7 +451,7 @@ namespace VRFProject.Piping.PipingComponent
                     {
                         // An upstream device that has not been copied yet is copied now. That call
                         // may walk on through the rest of the network.
-                        newModel.m_UpstreamDev = m_UpstreamDev.Copy(ref ListOfGuid) as BaseConnDev;
+                        newModel.m_UpstreamDev = m_UpstreamDev.Copy(ref ListOfGuid);
                     }
                     else
                     {

@@ -869,7 +869,7 @@ namespace VRFProject.Piping.PipingSys
                 // Positions are recomputed from the root of the remaining tree, so the devices
                 // beside the removed fitting are laid out again.
                 BaseConnDev Root = PipingHelper.GetRoot(UpstreamDev);
-                PipingHelper.SetPosition_Idr(Root as BaseConnDev, Root.m_ReferPoisiton);
+                PipingHelper.SetPosition_Idr(Root, Root.m_ReferPoisiton);
             }
 
             branchYCombinedKIT.m_CombinedKIT.m_UpstreamDev = null;
@@ -1064,7 +1064,7 @@ namespace VRFProject.Piping.PipingSys
                         break;
                 }
                 BaseConnDev Root = PipingHelper.GetRoot(Up);
-                PipingHelper.SetPosition_Idr(Root as BaseConnDev, Root.m_ReferPoisiton);
+                PipingHelper.SetPosition_Idr(Root, Root.m_ReferPoisiton);
             }            
 
             // The branch leaves m_obBranch before the saved subtrees are traversed, so recursive
@@ -1196,7 +1196,7 @@ namespace VRFProject.Piping.PipingSys
             // recomputed from the root reached through that XDev.
             IDU.m_UpstreamDev = null;
             BaseConnDev Root = PipingHelper.GetRoot(x);
-            PipingHelper.SetPosition_Idr(Root as BaseConnDev, Root.m_ReferPoisiton);
+            PipingHelper.SetPosition_Idr(Root, Root.m_ReferPoisiton);
         }
 
         /// <summary>
@@ -1264,7 +1264,7 @@ namespace VRFProject.Piping.PipingSys
             m_obBranch.Add(pB);
 
             BaseConnDev Root = PipingHelper.GetRoot(pB);
-            PipingHelper.SetPosition_Idr(Root as BaseConnDev, Root.m_ReferPoisiton);
+            PipingHelper.SetPosition_Idr(Root, Root.m_ReferPoisiton);
         }
         #endregion
 

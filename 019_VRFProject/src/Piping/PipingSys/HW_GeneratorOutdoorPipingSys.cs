@@ -225,7 +225,7 @@ namespace VRFProject.Piping.PipingSys
         /// </summary>
         public void ConnIdrToBranchA(BaseConnDev Dev)
         {
-            BranchY BranchA = m_obBranch[0] as BranchY;
+            BranchY BranchA = m_obBranch[0];
             BranchA.m_Pipe2.m_NextDev = Dev;
             Dev.m_UpstreamDev = BranchA;
 
