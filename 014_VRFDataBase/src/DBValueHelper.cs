@@ -132,9 +132,9 @@ namespace VRFDataBase
                     // gives 15, and "12+3" gives 12.
                     if (MCA != null && (MCA.Contains('/') || MCA.Contains('+')))
                     {
-                        String[] temp1 = MCA.Split('/');
-                        String[] temp2 = temp1[0].Split('+');
-                        mca = temp2[0].ToDoubleForDB();
+                        String[] slashParts = MCA.Split('/');
+                        String[] plusParts = slashParts[0].Split('+');
+                        mca = plusParts[0].ToDoubleForDB();
                     }
                     else if (MCA != null)
                     {
@@ -143,9 +143,9 @@ namespace VRFDataBase
                     // MOP follows the same first-number rule as MCA.
                     if (MOP != null && (MOP.Contains('/') || MOP.Contains('+')))
                     {
-                        String[] temp1 = MOP.Split('/');
-                        String[] temp2 = temp1[0].Split('+');
-                        mop = temp2[0].ToDoubleForDB();
+                        String[] slashParts = MOP.Split('/');
+                        String[] plusParts = slashParts[0].Split('+');
+                        mop = plusParts[0].ToDoubleForDB();
                     }
                     else if (MOP != null)
                     {
