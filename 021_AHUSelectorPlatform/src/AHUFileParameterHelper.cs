@@ -49,8 +49,7 @@ namespace AHUSelectorPlatform
             {
                 // Any read or deserialization failure propagates to the caller; no empty list is
                 // returned.
-                List < ExportParameter > exportPatameter = SerializeHelper.DeserizlizeObj<List<ExportParameter>>(path);
-                return exportPatameter;
+                return SerializeHelper.DeserizlizeObj<List<ExportParameter>>(path);
             }
             catch (Exception ex)
             {
