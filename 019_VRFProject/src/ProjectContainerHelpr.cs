@@ -113,9 +113,9 @@ namespace VRFProject
                 }
                 SoftwareHelper.GetInstance().m_SelectionDesignMode = m_Project.m_SelectionDesignMode;
                 //用工程保存的Area和Freq判断，防止保存后修改了area和freq，读取出现问题
-                DBODUSeriesHelper helpe = DBODUSeriesHelper.GetInstance(m_Project.m_ProjectContext.m_Area, m_Project.m_ProjectContext.m_Freq);
-                helpe.m_dicODUSeries.Clear();
-                helpe.GetAllODUSeriesForCurrArea();
+                DBODUSeriesHelper oduSeriesHelper = DBODUSeriesHelper.GetInstance(m_Project.m_ProjectContext.m_Area, m_Project.m_ProjectContext.m_Freq);
+                oduSeriesHelper.m_dicODUSeries.Clear();
+                oduSeriesHelper.GetAllODUSeriesForCurrArea();
 
                 UpdateProject();
                 try
