@@ -864,7 +864,7 @@ namespace VRFProject.Piping.Helper
                 //新风式室内机
                 if (!(item.m_IDUInfo.m_IDUType == IDUType.FreshAir_X ||
                     item.m_IDUInfo.m_IDUType == IDUType.FreshAir_D) ||
-                    item.m_IDUInfo.m_iSeriesID == 73) // 2012-12-07 BUG#2942 GUW-07WP/A(DOAS100W型)数据库中查到是ODU,那么保存工程时查的时候查不到相应行，这种情况需要兼容一下。
+                    item.m_IDUInfo.m_iSeriesID == 73) // GUW-07WP/A(DOAS100W型)数据库中查到是ODU,那么保存工程时查的时候查不到相应行，这种情况需要兼容一下。
                 {
                     IsAllFreshAir = false;
                     break;
