@@ -580,12 +580,12 @@ namespace VRFSelector.SelectionCanvasControls
                     // because the dialog edits vmIndoor and not the DeviceVm.
                     vmDrawing.LoadVmIndoorIduData(cvmIndoor.m_DeviceData.m_DeviceGuid);
 
-                    WinAddIndoorUnit daw = new WinAddIndoorUnit(vmIndoor, 2, true, true);
+                    WinAddIndoorUnit addIndoorWindow = new WinAddIndoorUnit(vmIndoor, 2, true, true);
                     var area = SystemParameters.WorkArea;
-                    daw.Left = area.Left + area.Width / 5;
-                    daw.Top = area.Top + area.Height / 6;
-                    daw.Owner = Window.GetWindow(this);
-                    PageCommon.ShowDialog(daw);
+                    addIndoorWindow.Left = area.Left + area.Width / 5;
+                    addIndoorWindow.Top = area.Top + area.Height / 6;
+                    addIndoorWindow.Owner = Window.GetWindow(this);
+                    PageCommon.ShowDialog(addIndoorWindow);
                     // The dialog leaves its result in m_WaitingIDUs, and only the first entry is
                     // applied. The list is cleared so the next edit does not pick up this one's
                     // result.

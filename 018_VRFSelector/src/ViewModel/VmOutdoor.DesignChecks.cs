@@ -723,11 +723,11 @@ namespace VRFSelector.ViewModel
             {
                 // The cast yields null for a non-UmatchIDU, so the next member access would throw.
                 // Callers must pass the matching type when isOperation is true.
-                UmatchIDU dida = baseIDU as UmatchIDU;
+                UmatchIDU umatchIdu = baseIDU as UmatchIDU;
                 CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = true;
-                BaseODUInfo m_UmatchODUInfo = dida.m_UmatchODUInfo;
-                SetOudoorInfo(m_UmatchODUInfo, context);
-                return CheckUmatchConfirm(mes, dida.m_UmatchODUInfo, isEdit);
+                BaseODUInfo oduInfo = umatchIdu.m_UmatchODUInfo;
+                SetOudoorInfo(oduInfo, context);
+                return CheckUmatchConfirm(mes, umatchIdu.m_UmatchODUInfo, isEdit);
             }
             else
             {
@@ -749,11 +749,11 @@ namespace VRFSelector.ViewModel
             {
                 // This has the same cast contract as the Umatch path: baseIDU must be a RoofTop
                 // when isOperation is true.
-                RoofTop dida = baseIDU as RoofTop;
+                RoofTop roofTop = baseIDU as RoofTop;
                 CurrentOutdoorDesign.OutdoorBaseInfoModel.IsManualSelected = true;
-                BaseODUInfo m_UmatchODUInfo = dida.m_RoofTopODUInfo;
-                SetRoofTopoutdoorInfo(m_UmatchODUInfo, baseIDU);
-                return CheckRoofTopConfirm(mes, dida, isEdit);
+                BaseODUInfo oduInfo = roofTop.m_RoofTopODUInfo;
+                SetRoofTopoutdoorInfo(oduInfo, baseIDU);
+                return CheckRoofTopConfirm(mes, roofTop, isEdit);
             }
             else
             {

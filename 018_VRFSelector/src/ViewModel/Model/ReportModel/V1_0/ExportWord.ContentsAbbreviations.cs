@@ -76,12 +76,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 NoNumber++;
 
                 // Sub-chapter numbers work the same way inside chapter 2: each enabled sub-chapter
-                // takes the head of list2 and removes it. Sub-chapters are listed only when their
+                // takes the head of chapter2SubNumbers and removes it. Sub-chapters are listed only when their
                 // parent chapter is enabled.
-                List<string> list2 = new List<string>();
-                list2.Add("1");
-                list2.Add("2");
-                list2.Add("3");
+                List<string> chapter2SubNumbers = new List<string>();
+                chapter2SubNumbers.Add("1");
+                chapter2SubNumbers.Add("2");
+                chapter2SubNumbers.Add("3");
                 if (chapterSeting.Chapter.chapter2_1)
                 {
                     // This is the sub-chapter level, with a deeper indent and tighter margins than
@@ -93,12 +93,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                            .Append(list[0].TrimEnd() + list2[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W12034"))
+                            .Append(list[0].TrimEnd() + chapter2SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W12034"))
                             .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
                     // The entries are unique, so Remove deletes the first element, the one just
                     // used.
-                    list2.Remove(list2[0]);
+                    chapter2SubNumbers.Remove(chapter2SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.chapter2_2)
                 {
@@ -110,10 +110,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list2[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0017"))
+                        .Append(list[0].TrimEnd() + chapter2SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0017"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list2.Remove(list2[0]);
+                    chapter2SubNumbers.Remove(chapter2SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.chapter2_3)
                 {
@@ -126,10 +126,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list2[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0027"))
+                        .Append(list[0].TrimEnd() + chapter2SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0027"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list2.Remove(list2[0]);
+                    chapter2SubNumbers.Remove(chapter2SubNumbers[0]);
                 }
                 // The parent number is removed only after its sub-chapters are written, because
                 // they build on list[0]. "2." + "1" gives "2.1". Moving this removal above the
@@ -151,14 +151,14 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
                 // These are the sub-chapter numbers for chapter 3. The seven entries match its
                 // seven possible sub-chapters, each of which consumes one.
-                List<string> list3 = new List<string>();
-                list3.Add("1");
-                list3.Add("2");
-                list3.Add("3");
-                list3.Add("4");
-                list3.Add("5");
-                list3.Add("6");
-                list3.Add("7");
+                List<string> chapter3SubNumbers = new List<string>();
+                chapter3SubNumbers.Add("1");
+                chapter3SubNumbers.Add("2");
+                chapter3SubNumbers.Add("3");
+                chapter3SubNumbers.Add("4");
+                chapter3SubNumbers.Add("5");
+                chapter3SubNumbers.Add("6");
+                chapter3SubNumbers.Add("7");
                 if (chapterSeting.Chapter.Vchapter3_1)
                 {
 
@@ -169,10 +169,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0025"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0025"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_2)
                 {
@@ -184,10 +184,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0011"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0011"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_3)
                 {
@@ -198,10 +198,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0012"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0012"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_4)
                 {
@@ -213,10 +213,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W60003"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W60003"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_5)
                 {
@@ -228,10 +228,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W60004"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("W60004"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_6)
                 {
@@ -244,10 +244,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("R0088"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("R0088"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
                 if (chapterSeting.Chapter.Vchapter3_7)
                 {
@@ -259,10 +259,10 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     tCatalog.Rows[NoNumber].Cells[0].MarginBottom = 4;
 
                     tCatalog.Rows[NoNumber].Cells[0].Paragraphs[0]
-                        .Append(list[0].TrimEnd() + list3[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0010"))
+                        .Append(list[0].TrimEnd() + chapter3SubNumbers[0].TrimEnd() + " " + LanguageHelper.GetControlLanguage("RT0010"))
                         .Font(_strFontFamily).FontSize(14);
                     NoNumber++;
-                    list3.Remove(list3[0]);
+                    chapter3SubNumbers.Remove(chapter3SubNumbers[0]);
                 }
 
                 list.Remove(list[0]);

@@ -47,13 +47,13 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             pictureLogo.Height = configInfo.picLogo_WH()[1];
             LeftParagraph.InsertPicture(pictureLogo, 0);
             //插入LOGO名称
-            Xceed.Words.NET.Paragraph p111 = TableLogo.Rows[0].Cells[1].Paragraphs[0];
+            Xceed.Words.NET.Paragraph logoNameParagraph = TableLogo.Rows[0].Cells[1].Paragraphs[0];
 
             // The trailing space separates the bold software name from the smaller italic version
             // text.
-            p111.Append(configInfo.SoftName() + " ").Font(_strFontFamily).FontSize(11).Italic().Bold();
-            p111.Append(coverInfo.m_Version).Font(_strFontFamily).FontSize(9).Italic();
-            p111.Alignment = Xceed.Words.NET.Alignment.right;
+            logoNameParagraph.Append(configInfo.SoftName() + " ").Font(_strFontFamily).FontSize(11).Italic().Bold();
+            logoNameParagraph.Append(coverInfo.m_Version).Font(_strFontFamily).FontSize(9).Italic();
+            logoNameParagraph.Alignment = Xceed.Words.NET.Alignment.right;
             #endregion
 
             #region 封面页脚

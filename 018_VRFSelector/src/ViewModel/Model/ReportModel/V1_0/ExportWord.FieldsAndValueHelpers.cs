@@ -180,33 +180,33 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         // segment.
                         if (item.Contains("~") || item.Contains("～") || item.Contains("-"))
                         {
-                            string[] items42 = PressureRangeSplite(item);
-                            foreach (string item2 in items42)
+                            string[] rangeEnds = PressureRangeSplite(item);
+                            foreach (string rangeEnd in rangeEnds)
                             {
-                                string tilfen1 = "~";
+                                string separator = "~";
                                 // The "~" is replaced when the value equals the last element by
                                 // text, not by position. So for "50~50" both ends match and
                                 // neither gets a "~".
-                                if (item2 == items42[items42.Count() - 1])
+                                if (rangeEnd == rangeEnds[rangeEnds.Count() - 1])
                                 {
-                                    tilfen1 = item == splits[splits.Count() - 1] ? string.Empty : "/";
+                                    separator = item == splits[splits.Count() - 1] ? string.Empty : "/";
                                 }
                                 // Inside a range the "~" after the last end is replaced by the "/"
                                 // before the next segment, or dropped when the range is the last
                                 // segment.
-                                MetricToImperial(item2, ref Pressure_I, tilfen1);
+                                MetricToImperial(rangeEnd, ref Pressure_I, separator);
                             }
                         }
                         else
                         {
-                            string tilfen1 = "/";
+                            string separator = "/";
                             // The trailing "/" is dropped by comparing text, so a segment whose
                             // text repeats the last one also loses its separator.
                             if (item == splits[splits.Count() - 1])
                             {
-                                tilfen1 = string.Empty;
+                                separator = string.Empty;
                             }
-                            MetricToImperial(item, ref Pressure_I, tilfen1);
+                            MetricToImperial(item, ref Pressure_I, separator);
                         }
                     }
                 }
@@ -256,9 +256,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         static private void MetricToImperial(string source, ref string Pressure_I, string linkChart)
         {
             Pressure pressure = new Pressure();
-            double sou = 0;
-            source.ToDoubleForDB(out sou);
-            pressure.SetValue(sou, PressureUnit.Pa);
+            double pascals = 0;
+            source.ToDoubleForDB(out pascals);
+            pressure.SetValue(pascals, PressureUnit.Pa);
             Pressure_I = Pressure_I + NaNToText(pressure.GetValue(PressureUnit.inWG).ToString(), "-");
             Pressure_I = Pressure_I + linkChart;
         }

@@ -32,8 +32,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             Paragraph p2 = document.InsertParagraph();
             // Builds the heading number from the caller's chapter number. For example, title "3"
             // and startTitle 2 give "3.2 ".
-            string c50021 = title + "." + startTitle.ToString() + " " + LanguageHelper.GetControlLanguage("W50021");
-            SetTitleStyle(p2, "Heading3", c50021, _strFontFamily, 14, _colorSmallTitle);
+            string pipingTitle = title + "." + startTitle.ToString() + " " + LanguageHelper.GetControlLanguage("W50021");
+            SetTitleStyle(p2, "Heading3", pipingTitle, _strFontFamily, 14, _colorSmallTitle);
             document.InsertParagraph();
             // Always 0, because used labels are removed from the front of the list rather than
             // skipped by index.

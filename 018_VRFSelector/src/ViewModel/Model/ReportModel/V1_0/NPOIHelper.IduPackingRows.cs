@@ -475,7 +475,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             // A new PipeInfo is the fallback when no indoor unit matches units.Guid_sys. The last
             // matching unit wins.
-            PipeInfo pi2 = new PipeInfo();
+            PipeInfo pipeInfo = new PipeInfo();
             var rootList = ProjectHelper.GetCurrProject().m_ProjectSystem;//Connect the multiple outdoors
             foreach (var rootVal in rootList)
             {
@@ -483,15 +483,15 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 {
                     if (Val.m_GuidSelf == units.Guid_sys)
                     {
-                        pi2 = parametersLogic.GetAHUPipeVaule(Val.m_IDUInfo.m_douUnitCapa, Val.m_IDUInfo.m_IDUSeriesType.m_IsMetric, Val.m_IDUInfo.m_IDUSeriesType.m_RefrigerantType);
+                        pipeInfo = parametersLogic.GetAHUPipeVaule(Val.m_IDUInfo.m_douUnitCapa, Val.m_IDUInfo.m_IDUSeriesType.m_IsMetric, Val.m_IDUInfo.m_IDUSeriesType.m_RefrigerantType);
                     }
                 }
             }
 
             // The values are wrapped in PipeDimension so the same stored size can be shown in mm
             // or in inches.
-            PipeDimension pdLiquid = new PipeDimension { Value = pi2.m_Liquid };
-            PipeDimension pdGasLowEsp = new PipeDimension { Value = pi2.m_Gas_LowEsp };
+            PipeDimension pdLiquid = new PipeDimension { Value = pipeInfo.m_Liquid };
+            PipeDimension pdGasLowEsp = new PipeDimension { Value = pipeInfo.m_Gas_LowEsp };
 
             if (IsMetric)
             {

@@ -309,12 +309,12 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             {
                 double dPI_C = 0;
                 double dPI_H = 0;
-                foreach (BasicUnit enrty in system.m_ODUInfo.m_obBasicUnits)
+                foreach (BasicUnit basicUnit in system.m_ODUInfo.m_obBasicUnits)
                 {
                     // The returned dictionary must contain "PI_C" and "PI_H", or the indexer
                     // throws KeyNotFoundException.
                     Dictionary<string, string> dicRate = dbODUSeriesHelper.GetBaseODURatePower(
-                        system.m_ODUInfo.IsMetric, system.m_ODUInfo, enrty.m_strModel);
+                        system.m_ODUInfo.IsMetric, system.m_ODUInfo, basicUnit.m_strModel);
                     dPI_C += Convert.ToDouble(dicRate["PI_C"]);
                     dPI_H += Convert.ToDouble(dicRate["PI_H"]);
                 }

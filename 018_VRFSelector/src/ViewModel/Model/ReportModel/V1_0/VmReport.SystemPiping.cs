@@ -29,7 +29,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         /// </summary>
         private List<SysPiping> GetCupipeInfo(List<CuPipe> Cupipe)
         {
-            List<SysPiping> lsps = new List<SysPiping>();
+            List<SysPiping> sysPipings = new List<SysPiping>();
             foreach (CuPipe item in Cupipe)
             {
                 SysPiping Sp = new SysPiping();
@@ -51,9 +51,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // specific unit conversion.
                 Sp.m_TotalLength = item.m_douLength.UIValue.ToString();
                 Sp.m_NELBOWS = item.m_iElbows.ToString();
-                lsps.Add(Sp);
+                sysPipings.Add(Sp);
             }
-            return lsps;
+            return sysPipings;
         }
 
         /// <summary>
