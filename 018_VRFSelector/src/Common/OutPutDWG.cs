@@ -412,7 +412,7 @@ namespace VRFSelector.Common
                 // Title blocks come from title.dwg in the template folder. The title1 block is
                 // inserted 480 units left of the given x, at the given scale.
                 cad.GetBlocksFromDwg(path + "title.dwg", 3);
-                cad.InsertBlock((BaseCAD.Layer)0, x - 480, y, "title1", valueDic, scaleX, scaleY);
+                cad.InsertBlock(BaseCAD.Layer.Layer0, x - 480, y, "title1", valueDic, scaleX, scaleY);
             }
             catch (Exception)
             {
