@@ -755,7 +755,7 @@ namespace VALVAFEN.CAD2024
             // table before inserting by name. Inserting by name only works once the definition
             // exists in obj_Doc.Blocks.
             object point1 = acadBlock.Origin;
-            object objects = DbxDoc.CopyObjects(new AcadObject[] { (AcadObject)acadBlock }, obj_Doc.Blocks);
+            object objects = DbxDoc.CopyObjects(new AcadObject[] { acadBlock }, obj_Doc.Blocks);
             object point2 = acadBlock.Origin;
             // The insert goes by block name, so it resolves to whatever definition of that name
             // obj_Doc now holds after the copy.
@@ -826,7 +826,7 @@ namespace VALVAFEN.CAD2024
             foreach (AcadBlock acadBlock in DbxDoc.Blocks)
             {
                 string blockName = acadBlock.Name;
-                DbxDoc.CopyObjects(new AcadObject[] { (AcadObject)acadBlock }, obj_Doc.Blocks);
+                DbxDoc.CopyObjects(new AcadObject[] { acadBlock }, obj_Doc.Blocks);
             }
             // Inserts a block named by the DwgName string itself, so a definition with exactly
             // that name must exist in obj_Doc by now.
@@ -1979,7 +1979,7 @@ namespace VALVAFEN.CAD2024
             }
             // The definition goes into obj_Doc's block table, because a nested insert into
             // tempBlock resolves names there.
-            DbxDoc.CopyObjects(new AcadObject[] { (AcadObject)acadBlock }, obj_Doc.Blocks);
+            DbxDoc.CopyObjects(new AcadObject[] { acadBlock }, obj_Doc.Blocks);
             AcadBlockReference NewObjectDwg2 = tempBlock.InsertBlock(
                                                        new double[] { x, y, 0 },
                                                        blockName, scaleX, scaleY, scaleZ,
