@@ -77,7 +77,7 @@ namespace VRFSelectionCanvas.ReUndoSupport
 				{
 					if (devices.FirstOrDefault(new Func<SelectableDesignerItemViewModelBase, bool>((it) => (object)it == (object)item)) != null)
 					{
-						objects.Add((DeviceVm)device);
+						objects.Add(device);
 					}
 					continue;
 				}
@@ -86,7 +86,7 @@ namespace VRFSelectionCanvas.ReUndoSupport
 				{
 					if (devices.FirstOrDefault(new Func<SelectableDesignerItemViewModelBase, bool>((it) => (object)it == (object)item)) != null)
 					{
-						objects.Add((DeviceVmPipe)pip);
+						objects.Add(pip);
 					}
 					continue;
 				}
