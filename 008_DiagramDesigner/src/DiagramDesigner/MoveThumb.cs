@@ -180,11 +180,11 @@ namespace DiagramDesigner
 			}
 			//设置该设备父Id
 			if (SelectedItems.Count < 0 || SelectEndNodes.Count>1) return;
-			IBaseItem sItem = designerItem as IBaseItem;
+			IBaseItem sItem = designerItem;
 			int[] sPosition = GridHelper.GetItemPostion(sItem);
 			foreach (var t in this.designerCanvas.Children.OfType<Indoor>())
 			{
-				var ic = t as Indoor;
+				var ic = t;
 				// The dragged item is skipped when it is an indoor unit itself.
 				if ((object)ic == sItem) continue;
 				int[] position = GridHelper.GetItemPostion(ic);

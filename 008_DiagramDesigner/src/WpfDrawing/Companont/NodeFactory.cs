@@ -340,7 +340,7 @@ namespace WpfDrawing.Companont
                     // column*120+30.
                     gridIncrement[0] = gridSink[0] - 1;
                     gridIncrement[1] = gridSink[1];
-                    int[] gridTopMax = GetTopMaxGrid(source as ContentControl);
+                    int[] gridTopMax = GetTopMaxGrid(source);
 
                     delta[1] = (gridTopMax[1] + 1) * 70 + 20 - (double)ctr.GetValue(Canvas.TopProperty);
                     int sourceGrid = GridHelper.GetItemPostion(source)[0];
@@ -787,9 +787,9 @@ namespace WpfDrawing.Companont
                     gridIncrement[1] = gridSink[1];
                     int[] gridTopMax = GetTopMaxGrid(source as ContentControl);
 
-                    delta[1] = (gridTopMax[1] + 1) * 70 + 20 - (double)(ctr as ContentControl).GetValue(Canvas.TopProperty);
+                    delta[1] = (gridTopMax[1] + 1) * 70 + 20 - (double)ctr.GetValue(Canvas.TopProperty);
                     int sourceGrid = GridHelper.GetItemPostion(source)[0];
-                    delta[0] = sourceGrid * 120 + 30 - (double)(ctr as ContentControl).GetValue(Canvas.LeftProperty);
+                    delta[0] = sourceGrid * 120 + 30 - (double)ctr.GetValue(Canvas.LeftProperty);
                     ctr.SetValue(Canvas.LeftProperty, (double)ctr.GetValue(Canvas.LeftProperty) + delta[0]);
                     ctr.SetValue(Canvas.TopProperty, (double)ctr.GetValue(Canvas.TopProperty) + delta[1]);
                 }
@@ -882,8 +882,8 @@ namespace WpfDrawing.Companont
                     gridIncrement[0] = gridSink[0] - 1;
                     gridIncrement[1] = gridSink[1] - 1;
 
-                    double sourceTop = (double)(ctr as ContentControl).GetValue(Canvas.TopProperty);
-                    double sourceLeft = (double)(ctr as ContentControl).GetValue(Canvas.LeftProperty);
+                    double sourceTop = (double)ctr.GetValue(Canvas.TopProperty);
+                    double sourceLeft = (double)ctr.GetValue(Canvas.LeftProperty);
                     DesignerItem ctrLeftMax = GetLeftMaxItem(source);
                     int[] gridLeftMax = GridHelper.GetItemPostion(ctrLeftMax);
                     ctr.SetValue(Canvas.LeftProperty, (double)((gridLeftMax[0] + 1) * 120 + 30));
