@@ -1046,7 +1046,7 @@ namespace VRFDataBase
                 value = 0.0;
 
                 IDU.m_strOptionalPressure = reader["OptionalPressure"].ToString();
-                FreshAir_X fX = IDU as FreshAir_X;
+                FreshAir_X fX = IDU;
                 if (fX != null)
                 {
                     fX.m_strMatchODU = reader["MatchODU"].ToString();
