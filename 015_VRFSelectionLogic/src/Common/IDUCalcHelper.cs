@@ -557,7 +557,7 @@ namespace VRFSelectionLogic.Common
         /// </summary>
         public string SatifyPressure_ForDuctUnit(Duct IDU)
         {
-            if (IDU as Duct is Duct)
+            if (IDU is Duct)
             {
                 string model = IDU.m_strModel;
                 bool isMetric = IDU.m_IDUSeriesType.m_IsMetric;

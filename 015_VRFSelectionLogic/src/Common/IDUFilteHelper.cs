@@ -154,7 +154,7 @@ namespace VRFSelectionLogic.Common
                     {
                         if (IDUDgnContext.m_douWindLoad.CalcValue*0.95 <= FreshAir_X.m_WindVol_H.CalcValue && FreshAir_X.m_WindVol_H.CalcValue <= IDUDgnContext.m_douWindLoad.CalcValue * 1.15)
                         {
-                            ltIDU_SatifyWindVol.Add(FreshAir_X as BaseIDUInfo);
+                            ltIDU_SatifyWindVol.Add(FreshAir_X);
                         }
                     }
                 }
@@ -167,7 +167,7 @@ namespace VRFSelectionLogic.Common
                         if ((FreshAir_D.m_iSeriesID == (int)SeriesName_INT.New_AirFlowVariableType) && ((FreshAir_D.m_douWindLow.UIValue < IDUDgnContext.m_douWindLoad.UIValue) && (IDUDgnContext.m_douWindLoad.UIValue <= FreshAir_D.m_douWindHigh.UIValue))
                         || (FreshAir_D.m_iSeriesID != (int)SeriesName_INT.New_AirFlowVariableType) && ((FreshAir_D.m_douWindLow.UIValue <= IDUDgnContext.m_douWindLoad.UIValue) && (IDUDgnContext.m_douWindLoad.UIValue <= FreshAir_D.m_douWindHigh.UIValue)))
                         {
-                            ltIDU_SatifyWindVol.Add(FreshAir_D as BaseIDUInfo);
+                            ltIDU_SatifyWindVol.Add(FreshAir_D);
                         }
                     }
                 }
@@ -201,7 +201,7 @@ namespace VRFSelectionLogic.Common
                         {
                             if (Helper_Calc.SatifyPressure_ForFreshAir_XUnit(FreshAir_X, IDUDgnContext))
                             {
-                                ltIDU_SatifyPressure.Add(FreshAir_X as BaseIDUInfo);
+                                ltIDU_SatifyPressure.Add(FreshAir_X);
                             }
                         }
                     }
@@ -212,7 +212,7 @@ namespace VRFSelectionLogic.Common
                         {
                             if (Helper_Calc.SatifyPressure_ForFreshAir_DUnit(FreshAir_D, IDUDgnContext))
                             {
-                                ltIDU_SatifyPressure.Add(FreshAir_D as BaseIDUInfo);
+                                ltIDU_SatifyPressure.Add(FreshAir_D);
                             }
                         }
                     }
