@@ -557,7 +557,7 @@ namespace VRFSelector
             ButtonBase btn = (ButtonBase)sender;
             if (currentPage != null)
             {
-                ButtonBase preBtn = (ButtonBase)currentPage;  //上一次切换的按钮
+                ButtonBase preBtn = currentPage;  //上一次切换的按钮
                 // The Piping check looks at the previous button, but the Wiring check looks at the
                 // clicked one. The scroll reset therefore runs when leaving Piping for any page
                 // and when entering Wiring from any page.

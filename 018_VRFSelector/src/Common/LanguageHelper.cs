@@ -740,7 +740,7 @@ namespace VRFSelector.Common
                         // content exists before it is walked.
                         Element.UpdateLayout();
                     }
-                    LoadLang(Element as FrameworkElement);
+                    LoadLang(Element);
                 }
             }
         }

@@ -809,7 +809,7 @@ namespace VRFSelector.Common
             {
                 // The indoor drawing starts from the device after the main pipe. m_Pipe is cast to
                 // BasePipe, so the cast fails if it is not one.
-                BaseConnDev baseConnDev = ((BasePipe)pipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe).m_NextDev;
+                BaseConnDev baseConnDev = pipingSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_NextDev;
                 this.DrawDeviceXIndoor_HeatRec_RecursiveFunction(pipingSys, baseConnDev, startPoint);
 
             }
@@ -899,7 +899,7 @@ namespace VRFSelector.Common
             {
                 // The accessories start from the same device after the main pipe as the indoor
                 // drawing.
-                BaseConnDev baseConnDev = ((BasePipe)pipingPumpSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe).m_NextDev;
+                BaseConnDev baseConnDev = pipingPumpSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_NextDev;
                 DrawDeviceAccessories_HeatRec_RecursiveFunction(pipingPumpSys, baseConnDev, startPoint);
             }
             catch (Exception ex)

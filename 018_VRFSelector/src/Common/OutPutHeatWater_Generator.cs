@@ -559,11 +559,11 @@ namespace VRFSelector.Common
 
                         if (ctrller.m_ControllerType == ControllerType.LC)
                         {
-                            lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, drawcurentPoint.X, drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
                         else
                         {
-                            lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR", newblockidu1ControllerAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, drawcurentPoint.X, drawcurentPoint.Y, "WR", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                     }
@@ -576,11 +576,11 @@ namespace VRFSelector.Common
 
                         if (ctrller.m_ControllerType == ControllerType.LC)
                         {
-                            lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, drawcurentPoint.X, drawcurentPoint.Y, "WR2", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
                         else
                         {
-                            lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR1", newblockidu1ControllerAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, drawcurentPoint.X, drawcurentPoint.Y, "WR1", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                         }
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                     }
@@ -650,7 +650,7 @@ namespace VRFSelector.Common
                                 ccAttrs.Add("NAME", string.IsNullOrWhiteSpace(currentSys.m_WringSys.m_LocalCentralController.m_strModelCustomer) ? "" : currentSys.m_WringSys.m_LocalCentralController.m_strModelCustomer);
                             }
                             //调节器
-                            lockEn = cad.InsertBlock(Layer.Data, (double)mrpoint.X, (double)mrpoint.Y, "CC", ccAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, mrpoint.X, mrpoint.Y, "CC", ccAttrs, 100, 100, 1, 0);
                             cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                             // The resistor sits a further 150 units left of the controller.
@@ -699,7 +699,7 @@ namespace VRFSelector.Common
                             mrAttrs.Add("NAME", "Matching resistance");
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)CCpoint.X, (double)CCpoint.Y, "MR", mrAttrs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, CCpoint.X, CCpoint.Y, "MR", mrAttrs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                     }
                     else
@@ -752,7 +752,7 @@ namespace VRFSelector.Common
                                 ccAttrs.Add("NAME", string.IsNullOrWhiteSpace(currentSys.m_WringSys.m_LocalCentralController.m_strModelCustomer) ? "" : currentSys.m_WringSys.m_LocalCentralController.m_strModelCustomer);
                             }
                             //调节器
-                            lockEn = cad.InsertBlock(Layer.Data, (double)mrpoint.X, (double)mrpoint.Y, "CC", ccAttrs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, mrpoint.X, mrpoint.Y, "CC", ccAttrs, 100, 100, 1, 0);
                             cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                             CCpoint.X = mrpoint.X - 150;
@@ -790,7 +790,7 @@ namespace VRFSelector.Common
                             mrAttrs.Add("NAME", "Matching resistance");
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)CCpoint.X, (double)CCpoint.Y, "MR", mrAttrs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, CCpoint.X, CCpoint.Y, "MR", mrAttrs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                     }
                 }
@@ -881,7 +881,7 @@ namespace VRFSelector.Common
                     // example "12.5" + symbol + "(3)".
                     pipingoutdoormainpipeAttrs.Add("GCWTS", string.Format("{0}{1}({2})", pipingWaterSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, pipingWaterSys.m_OutdoorPipingSys.m_MainPipe.m_Pipe.m_iElbows));
                 }
-                lockEn = cad.InsertBlock(Layer.Data, (double)startPoint.X, (double)startPoint.Y, "MARKETL2", pipingoutdoormainpipeAttrs, 100, 100, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, startPoint.X, startPoint.Y, "MARKETL2", pipingoutdoormainpipeAttrs, 100, 100, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                 //绘制线段折线
@@ -924,11 +924,11 @@ namespace VRFSelector.Common
 
                 object lockEn = null;
                 //绘制室外机分线
-                lockEn = cad.InsertBlock(Layer.Data, (double)outdoorPolyPoint.X, (double)outdoorPolyPoint.Y, "POLYL2", new Dictionary<string, string>(), 100, 100, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, outdoorPolyPoint.X, outdoorPolyPoint.Y, "POLYL2", new Dictionary<string, string>(), 100, 100, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                 outdoorPolyPoint.X += 50;
-                lockEn = cad.InsertBlock(Layer.Data, (double)outdoorPolyPoint.X, (double)outdoorPolyPoint.Y, "POLYL1", new Dictionary<string, string>(), 100, 100, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, outdoorPolyPoint.X, outdoorPolyPoint.Y, "POLYL1", new Dictionary<string, string>(), 100, 100, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
             }
             catch (Exception ex)
@@ -952,7 +952,7 @@ namespace VRFSelector.Common
                 //设备向上游添加光线
                 if (device.m_UpstreamDev.m_DevType == DevType.MainPipe)
                 {
-                    lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "LINE", attributs, 100, 100, 1, 0);
+                    lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "LINE", attributs, 100, 100, 1, 0);
                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                 }
 
@@ -970,7 +970,7 @@ namespace VRFSelector.Common
                             p.X += 50;
 
                             attributs.Clear();
-                            lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL", attributs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "POLYL", attributs, 100, 100, 1, 0);
                             cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         }
 
@@ -982,7 +982,7 @@ namespace VRFSelector.Common
 
                         // Outdoor unit blocks are drawn 150 units above the pipe row.
                         p.Y += 150;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "ODU", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "ODU", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
@@ -1010,11 +1010,11 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", br.m_Pipe1.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, br.m_Pipe1.m_iElbows));
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "BRANCHY1", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "BRANCHY1", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "LINE", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "LINE", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
@@ -1028,7 +1028,7 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", br.m_Pipe2.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, br.m_Pipe2.m_iElbows));
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //向下连线
@@ -1036,7 +1036,7 @@ namespace VRFSelector.Common
                         {
                             p.X += 50;
                             attributs.Clear();
-                            lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL", attributs, 100, 100, 1, 0);
+                            lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "POLYL", attributs, 100, 100, 1, 0);
                             cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                             DrawPipingXOutdoor_HeatWater_RecursiveFunction(pipingWaterSys, br.m_Pipe2.m_NextDev, p);
@@ -1240,7 +1240,7 @@ namespace VRFSelector.Common
                         attributs.Clear();
                         // Indoor units are drawn as LINE at the start, the IDU block at +50, and
                         // PARALIST at +100.
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "LINE", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "LINE", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         attributs.Clear();
@@ -1258,7 +1258,7 @@ namespace VRFSelector.Common
                         }
 
                         p.X += 50;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "IDU", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "IDU", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         attributs.Clear();
@@ -1287,7 +1287,7 @@ namespace VRFSelector.Common
 
                         p.X += 50;
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "PARALIST", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "PARALIST", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
@@ -1313,7 +1313,7 @@ namespace VRFSelector.Common
                         {
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", br.m_Pipe1.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, br.m_Pipe1.m_iElbows));
                         }
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "BRANCHY2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "BRANCHY2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //判断是否是分支管分支
@@ -1357,7 +1357,7 @@ namespace VRFSelector.Common
                             case DevType.GeneratorBranch:
                                 if (br.m_UpstreamDev.m_DevType == DevType.MainPipe)
                                 {
-                                    lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL3", attributs, 100, 100, 1, 0);
+                                    lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "POLYL3", attributs, 100, 100, 1, 0);
                                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 }
                                 p.X += 50;
@@ -1369,7 +1369,7 @@ namespace VRFSelector.Common
                             case DevType.BranchA:
                                 if (br.m_UpstreamDev.m_DevType == DevType.MainPipe)
                                 {
-                                    lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "POLYL3", attributs, 100, 100, 1, 0);
+                                    lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "POLYL3", attributs, 100, 100, 1, 0);
                                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 }
                                 p.X += 50;
@@ -1469,7 +1469,7 @@ namespace VRFSelector.Common
                         {
                             p.Y -= 50;
                         }
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL1", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL1", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         // Pipe2's device starts 50 right of its MARKETL1 label.
@@ -1513,7 +1513,7 @@ namespace VRFSelector.Common
                         }
 
                         // A water tank is a leaf: nothing is drawn downstream of it.
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "WATERTANK", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "WATERTANK", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         break;
@@ -1528,7 +1528,7 @@ namespace VRFSelector.Common
                             attributs.Add("NAME", "");
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "HEATINGROOM", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "HEATINGROOM", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         break;
 
@@ -1564,7 +1564,7 @@ namespace VRFSelector.Common
 
                             case DevType.BranchY:
                             case DevType.BranchA:
-                                lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "GENERATOR1", attributs, 100, 100, 1, 0);
+                                lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "GENERATOR1", attributs, 100, 100, 1, 0);
                                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 break;
 
@@ -1602,7 +1602,7 @@ namespace VRFSelector.Common
                                 break;
 
                             case DevType.GeneratorBranch:
-                                lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "GENERATOR2", attributs, 100, 100, 1, 0);
+                                lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "GENERATOR2", attributs, 100, 100, 1, 0);
                                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                                 break;
 
@@ -1625,7 +1625,7 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", generator.m_WaterPipe.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, generator.m_WaterPipe.m_iElbows));
                         }
                         p.X += 50;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
@@ -1646,7 +1646,7 @@ namespace VRFSelector.Common
                             attributs.Add("FAILTOODU", failtoODUStr);
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "TRANSLATOR", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "TRANSLATOR", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //绘制到水箱
@@ -1661,7 +1661,7 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", translator.m_ToWaterTank.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, translator.m_ToWaterTank.m_iElbows));
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
@@ -1687,7 +1687,7 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", translator.m_ToIndoor.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, translator.m_ToIndoor.m_iElbows));
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL5", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL5", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
@@ -1710,7 +1710,7 @@ namespace VRFSelector.Common
                         {
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", brannwater.m_ToGenerator1.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, brannwater.m_ToGenerator1.m_iElbows));
                         }
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "BRANCHY1", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "BRANCHY1", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //绘制支管1(经过热水器)
@@ -1732,7 +1732,7 @@ namespace VRFSelector.Common
                             attributs.Add("GCWTS", string.Format("{0}{1}({2})", brannwater.m_ToGenerator2.m_douLength.GetValue(lgthunit, 1), UnitsSymbol.LengthSymbol, brannwater.m_ToGenerator2.m_iElbows));
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X - 50, (double)p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X - 50, p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //绘制连线(热水器和分支管)
@@ -1764,7 +1764,7 @@ namespace VRFSelector.Common
                             attributs.Add("NAME", "");
                         }
 
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "SANTON", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "SANTON", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         //绘制第一支管段线
@@ -1779,7 +1779,7 @@ namespace VRFSelector.Common
                         }
 
                         p.X += 50;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL2", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                         p.X += 50;
 
@@ -1817,7 +1817,7 @@ namespace VRFSelector.Common
                         }
 
                         p.X -= 25;
-                        lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "MARKETL1", attributs, 100, 100, 1, 0);
+                        lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "MARKETL1", attributs, 100, 100, 1, 0);
                         cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                         p.X += 50;
@@ -1968,7 +1968,7 @@ namespace VRFSelector.Common
                     newblockidu1ControllerAttrs.Add("XJ", "");
                 }
                 newblockidu1ControllerAttrs.Add("NAME", "XK57");
-                lockEn = cad.InsertBlock(Layer.Data, (double)drawcurentPoint.X, (double)drawcurentPoint.Y, "WR", newblockidu1ControllerAttrs, 100, 100, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, drawcurentPoint.X, drawcurentPoint.Y, "WR", newblockidu1ControllerAttrs, 100, 100, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                 drawcurentPoint.X += 50;
             }
@@ -2060,7 +2060,7 @@ namespace VRFSelector.Common
                     // the name is empty, only the localized text is shown.
                     attributes.Add("SYSTEMNAME", string.IsNullOrWhiteSpace(pipingSys.GetSystemName()) ? LanguageHelper.GetControlLanguage("W12114") : pipingSys.GetSystemName() + " " + LanguageHelper.GetControlLanguage("W12114"));
                 }
-                lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "SYSTEMFRAME", attributes, 1, 1, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "SYSTEMFRAME", attributes, 1, 1, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                 // The first outdoor unit lands 2000 right of the frame origin, because -4000 is
@@ -2081,7 +2081,7 @@ namespace VRFSelector.Common
 
                     // The block name comes from each unit's m_BlockName, so that block must exist
                     // in the drawing's block set.
-                    lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, oduitem.m_BlockName, attributes, 1, 1, 1, 0);
+                    lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, oduitem.m_BlockName, attributes, 1, 1, 1, 0);
                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
                 }
             }
@@ -2118,7 +2118,7 @@ namespace VRFSelector.Common
                 {
                     attributes.Add("SYSTEMNAME", string.IsNullOrWhiteSpace(pipingSys.GetSystemName()) ? LanguageHelper.GetControlLanguage("W40001") : pipingSys.GetSystemName() + " " + LanguageHelper.GetControlLanguage("W40001"));
                 }
-                lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, "SYSTEMFRAME", attributes, 1, 1, 1, 0);
+                lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, "SYSTEMFRAME", attributes, 1, 1, 1, 0);
                 cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                 // The first indoor unit lands 800 right of the frame origin (-1600 + 2400) and
@@ -2142,7 +2142,7 @@ namespace VRFSelector.Common
                         attributes.Add("MODEL", string.IsNullOrWhiteSpace(iduitem.m_IDUInfo.m_strModelCustomer) ? "" : iduitem.m_IDUInfo.m_strModelCustomer);
                     }
 
-                    lockEn = cad.InsertBlock(Layer.Data, (double)p.X, (double)p.Y, iduitem.m_IDUInfo.m_BlockName, attributes, 1, 1, 1, 0);
+                    lockEn = cad.InsertBlock(Layer.Data, p.X, p.Y, iduitem.m_IDUInfo.m_BlockName, attributes, 1, 1, 1, 0);
                     cad.SetEntityColor(lockEn, (int)AutoCAD_Color.Black);
 
                     indoorcunt++;

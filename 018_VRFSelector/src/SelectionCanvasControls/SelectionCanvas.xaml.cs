@@ -325,7 +325,7 @@ namespace VRFSelector.SelectionCanvasControls
                 {
                     if (item is DeviceVmBranch)
                     {
-                        (item as INPCBase).PropertyChanged -= Device_PropertyChanged;
+                        item.PropertyChanged -= Device_PropertyChanged;
                     }
                 }
             }
@@ -340,7 +340,7 @@ namespace VRFSelector.SelectionCanvasControls
                 {
                     if (item is DeviceVmBranch)
                     {
-                        (item as INPCBase).PropertyChanged += Device_PropertyChanged;
+                        item.PropertyChanged += Device_PropertyChanged;
                     }
                 }
             }

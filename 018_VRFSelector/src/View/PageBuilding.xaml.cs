@@ -215,7 +215,7 @@ namespace VRFSelector.View
                             // height edit.
                             room.InitRoomIndoor();
                             room.ClearRoomIndoorCheckedStatus();
-                            RoomNode roomPanl = room as RoomNode;
+                            RoomNode roomPanl = room;
                             RoomPanl.DataContext = roomPanl;
                            
                             TxtRoomDesignA.DataContext = roomPanl;

@@ -428,7 +428,7 @@ namespace VRFSelector.View
                         if (vpipeDevVM != null)
                         {
                             SystemFloorNode fn =
-                                        this.vm.GetSystemFloorNode(((DeviceData)(system.m_SystemDeviceData)).m_DeviceGuid, ((DeviceData)(system.m_SystemDeviceData)).m_FloorGuid);
+                                        this.vm.GetSystemFloorNode(system.m_SystemDeviceData.m_DeviceGuid, system.m_SystemDeviceData.m_FloorGuid);
                             // The pipe's indoor/outdoor type is set from its kind only when the
                             // system's own floor node is connected. Otherwise it falls back to
                             // Default.

@@ -295,7 +295,7 @@ namespace VRFSelector.View
                 // The dialog works on a clone, so the row's stored model is not edited in place.
                 // The Id and SysId recorded here identify which unit and system the result belongs
                 // to.
-                vmIndoor.CurrentSelectIndoor = (Indoor)baseIndoor.IndoorModel.CloneObject();
+                vmIndoor.CurrentSelectIndoor = baseIndoor.IndoorModel.CloneObject();
                 vmIndoor.CurrentSelectIndoorId = baseIndoor.Id;
                 vmIndoor.CurrentSelectIndoorSysId = baseIndoor.SysId;
                 vmIndoor.SetManualSelection(baseIndoor.Id);
@@ -317,8 +317,8 @@ namespace VRFSelector.View
                 vmOutdoor.CurrentOutdoorDesign = new OutdoorDesign();
                 // Design conditions are cloned into the outdoor design so the two view models do
                 // not share the same condition objects.
-                vmOutdoor.CurrentOutdoorDesign.CoolingDesignCondition = (OutdoorCoolingDesignCondition)vmIndoor.CurrentSelectIndoor.CoolingDesignCondition.CloneObject();
-                vmOutdoor.CurrentOutdoorDesign.HeatingDesignCondition = (OutdoorHeatingDesignCondition)vmIndoor.CurrentSelectIndoor.HeatingDesignCondition.CloneObject();
+                vmOutdoor.CurrentOutdoorDesign.CoolingDesignCondition = vmIndoor.CurrentSelectIndoor.CoolingDesignCondition.CloneObject();
+                vmOutdoor.CurrentOutdoorDesign.HeatingDesignCondition = vmIndoor.CurrentSelectIndoor.HeatingDesignCondition.CloneObject();
                 vmOutdoor.m_IsIncludeGateWay = vmIndoor.CurrentSelectIndoor.m_IsIncludeGateWay;
                 OutdoorBaseInfo RTUMakeUpInfo = new OutdoorBaseInfo();
                 RTUMakeUpInfo.OutdoorType = vmIndoor.GetOduType(vmIndoor.CurrentSelectIndoor.IduSeries.SeriesFlag);
@@ -328,7 +328,7 @@ namespace VRFSelector.View
             }
             else if (vmIndoor.m_SelectorType == VRFCommon.SelectorType.Umatch)
             {
-                vmIndoor.CurrentSelectIndoor = (Indoor)baseIndoor.IndoorModel.CloneObject();
+                vmIndoor.CurrentSelectIndoor = baseIndoor.IndoorModel.CloneObject();
                 vmIndoor.CurrentSelectIndoorId = baseIndoor.Id;
                 vmIndoor.CurrentSelectIndoorSysId = baseIndoor.SysId;
                 vmIndoor.SetManualSelection(baseIndoor.Id);
@@ -345,8 +345,8 @@ namespace VRFSelector.View
 
                 vmOutdoor.CurrentSelectOutdoorId = vmIndoor.CurrentSelectIndoorSysId;
                 vmOutdoor.CurrentOutdoorDesign = new OutdoorDesign();
-                vmOutdoor.CurrentOutdoorDesign.CoolingDesignCondition = (OutdoorCoolingDesignCondition)vmIndoor.CurrentSelectIndoor.CoolingDesignCondition.CloneObject();
-                vmOutdoor.CurrentOutdoorDesign.HeatingDesignCondition = (OutdoorHeatingDesignCondition)vmIndoor.CurrentSelectIndoor.HeatingDesignCondition.CloneObject();
+                vmOutdoor.CurrentOutdoorDesign.CoolingDesignCondition = vmIndoor.CurrentSelectIndoor.CoolingDesignCondition.CloneObject();
+                vmOutdoor.CurrentOutdoorDesign.HeatingDesignCondition = vmIndoor.CurrentSelectIndoor.HeatingDesignCondition.CloneObject();
                 vmOutdoor.m_IsIncludeGateWay = vmIndoor.CurrentSelectIndoor.m_IsIncludeGateWay;
                 OutdoorBaseInfo outdoorInfo = new OutdoorBaseInfo();
                 outdoorInfo.OutdoorTypeCollection = vmOutdoor.GetOutdoorType(RefrigerantType.R410A, false);
@@ -985,7 +985,7 @@ namespace VRFSelector.View
                 switch (vmIndoor.m_SelectorType)
                 {
                     case VRFCommon.SelectorType.VRF:
-                        vmIndoor.CurrentSelectIndoor = (Indoor)baseIndoor.IndoorModel.CloneObject();
+                        vmIndoor.CurrentSelectIndoor = baseIndoor.IndoorModel.CloneObject();
                         vmIndoor.CurrentSelectIndoorId = baseIndoor.Id;
                         vmIndoor.CurrentSelectIndoorSysId = baseIndoor.SysId;
                         vmIndoor.SetManualSelection(baseIndoor.Id);
@@ -1049,7 +1049,7 @@ namespace VRFSelector.View
             switch (vmIndoor.m_SelectorType)
             {
                 case VRFCommon.SelectorType.VRF:
-                    vmIndoor.CurrentSelectIndoor = (Indoor)currentItem.IndoorModel.CloneObject();
+                    vmIndoor.CurrentSelectIndoor = currentItem.IndoorModel.CloneObject();
                     vmIndoor.CurrentSelectIndoorId = currentItem.Id;
                     vmIndoor.CurrentSelectIndoorSysId = currentItem.SysId;
                     vmIndoor.SetManualSelection(currentItem.Id);

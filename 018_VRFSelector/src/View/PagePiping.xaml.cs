@@ -1232,7 +1232,7 @@ namespace VRFSelector.View
                 else if (e.Source is VP_AHUKIT)
                 {
                     var Vp_indoor = e.Source as VP_AHUKIT;
-                    var irderUnit = (Vp_indoor.m_PipeKIT as P_IDU).m_IDU;
+                    var irderUnit = Vp_indoor.m_PipeKIT.m_IDU;
                     var winh_diffEdit = new Winh_DiffEdit(irderUnit);
                     winh_diffEdit.WindowStartupLocation = WindowStartupLocation.Manual;
                     var pt = this.PointToScreen(e.GetPosition(this));
@@ -1245,7 +1245,7 @@ namespace VRFSelector.View
                 else if (e.Source is VP_CombineKIT)
                 {
                     var Vp_indoor = e.Source as VP_CombineKIT;
-                    var radiator = (Vp_indoor.m_PipeKIT as P_IDU).m_IDU;
+                    var radiator = Vp_indoor.m_PipeKIT.m_IDU;
                     var winh_diffEdit = new Winh_DiffEdit(radiator);
                     winh_diffEdit.WindowStartupLocation = WindowStartupLocation.Manual;
                     var pt = this.PointToScreen(e.GetPosition(this));

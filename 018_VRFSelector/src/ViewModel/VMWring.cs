@@ -164,7 +164,7 @@ namespace VRFSelector.ViewModel
                     case FuncType.CoolingOnly:
                     case FuncType.WaterHeatpump:
                         var wringPump = system.m_WringSys as HeatPumpWringSys;
-                        systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)wringPump).m_ODU);
+                        systemWring.OduCollection = GetOduUnitsInfo(wringPump.m_ODU);
                         foreach (var item in wringPump.m_WIDU)
                         {
                             var idu = GetBaseIndoor(item, _ProjSys.m_SelectorType);
@@ -177,7 +177,7 @@ namespace VRFSelector.ViewModel
                         {
                             system.ResetWringSys();
                             var recovery = system.m_WringSys as HWHeatRecoveryWringSys;
-                            systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)recovery).m_ODU);
+                            systemWring.OduCollection = GetOduUnitsInfo(recovery.m_ODU);
                             systemWring.ModeConvertersCollection = GetModeConvererInfo(recovery);
                             systemWring.lstGroup = GetLstGroup(systemWring.ModeConvertersCollection);
                             foreach (var item in recovery.m_Generator)
@@ -196,14 +196,14 @@ namespace VRFSelector.ViewModel
                             {
                                 return systemWring;
                             }
-                            systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)recovery).m_ODU);
+                            systemWring.OduCollection = GetOduUnitsInfo(recovery.m_ODU);
                             systemWring.ModeConvertersCollection = GetModeConvererInfo(recovery);
                             systemWring.lstGroup = GetLstGroup(systemWring.ModeConvertersCollection);
                         }
                         break;
                     case FuncType.HeatWater:
                         var wringHeatWater = system.m_WringSys as HeatWaterWring;
-                        systemWring.OduCollection = GetOduUnitsInfo(((BaseWringSys)wringHeatWater).m_ODU);
+                        systemWring.OduCollection = GetOduUnitsInfo(wringHeatWater.m_ODU);
                         foreach (var item in wringHeatWater.m_Generator)
                         {
                             GeneratorUnits generator = GetGenerator(item);
@@ -499,7 +499,7 @@ namespace VRFSelector.ViewModel
                 }
 
                 ModeInfo.Model = item.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer;
-                ModeInfo.Name = ((BaseConnDev)item.m_ModeCvert).m_DevName;
+                ModeInfo.Name = item.m_ModeCvert.m_DevName;
                 ModeInfo.SplitCount = item.m_ModeCvert.m_ModeConverter.m_SplitCount;
                 switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
                 {
@@ -550,7 +550,7 @@ namespace VRFSelector.ViewModel
                 }
 
                 ModeInfo.Model = item.m_ModeCvert.m_ModeConverter.m_ModeCvertModelCustomer;
-                ModeInfo.Name = ((BaseConnDev)item.m_ModeCvert).m_DevName;
+                ModeInfo.Name = item.m_ModeCvert.m_DevName;
                 ModeInfo.SplitCount = item.m_ModeCvert.m_ModeConverter.m_SplitCount;
                 switch (ProjectContainerHelpr.GetInstance().GetCurrProject().m_ProjectContext.m_Area)
                 {
@@ -790,7 +790,7 @@ namespace VRFSelector.ViewModel
                 System.Windows.Shapes.Path CenterlizedController = new System.Windows.Shapes.Path();
                 CenterlizedController.Data = connection;
                 CenterlizedController.Stroke = Brushes.Blue;
-                CenterlizedController.StrokeThickness = (double)2;
+                CenterlizedController.StrokeThickness = 2;
                 Canvas.SetLeft(CenterlizedController, 43);
                 Canvas.SetTop(CenterlizedController, 90);
                 DgnCanvas.Children.Add(CenterlizedController);
@@ -1285,7 +1285,7 @@ namespace VRFSelector.ViewModel
                     continue;
                 }
                 UCController cx = new UCController();
-                cx.SetValue(Canvas.LeftProperty, (double)x);
+                cx.SetValue(Canvas.LeftProperty, x);
                 cx.SetValue(Canvas.TopProperty, (double)Y - 20);
                 cx.DataContext = item;
                 DgnCanvas.Children.Add(cx);
@@ -1297,7 +1297,7 @@ namespace VRFSelector.ViewModel
                 foreach (var item in SafetyAlarms)
                 {
                     UCController cx = new UCController();
-                    cx.SetValue(Canvas.LeftProperty, (double)x);
+                    cx.SetValue(Canvas.LeftProperty, x);
                     cx.SetValue(Canvas.TopProperty, (double)Y - 20);
                     cx.DataContext = item;
                     DgnCanvas.Children.Add(cx);
@@ -1423,8 +1423,8 @@ namespace VRFSelector.ViewModel
                 OduPoint.Add(new Point(Odu_X1 + 240, Odu_Y));
                 UCOduModel OduWring = new UCOduModel();
                 OduWring.DataContext = BaseOduUnits[i];
-                OduWring.SetValue(Canvas.LeftProperty, (double)Odu_X1);
-                OduWring.SetValue(Canvas.TopProperty, (double)Odu_Y);
+                OduWring.SetValue(Canvas.LeftProperty, Odu_X1);
+                OduWring.SetValue(Canvas.TopProperty, Odu_Y);
                 OduWring.Width = 240;
                 OduWring.Height = 120;
                 DgnCanvas.Children.Add(OduWring);
@@ -1462,8 +1462,8 @@ namespace VRFSelector.ViewModel
         private void ItIduUnit(Canvas DgnCanvas, double X, double Y, object IduUnit)
         {
             UCIduModel Indoor = new UCIduModel(IduUnit);
-            Indoor.SetValue(Canvas.LeftProperty, (double)X);
-            Indoor.SetValue(Canvas.TopProperty, (double)Y);
+            Indoor.SetValue(Canvas.LeftProperty, X);
+            Indoor.SetValue(Canvas.TopProperty, Y);
             Indoor.DataContext = IduUnit;
             DgnCanvas.Children.Add(Indoor);
         }
@@ -1491,8 +1491,8 @@ namespace VRFSelector.ViewModel
                     if (MC_Info[1] == 0)
                         break;
                     UCModelConvertorOne Mode_1 = new UCModelConvertorOne(MC_Info[1]);
-                    Mode_1.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_1.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_1.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_1.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_1.DataContext = ModelConverter;
                     DgnCanvas.Children.Add(Mode_1);
                     PointH = Mode_1.Height;
@@ -1500,8 +1500,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 2:
                     UCModelConvertorTwo Mode_2 = new UCModelConvertorTwo(MC_Info);
-                    Mode_2.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_2.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_2.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_2.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_2.DataContext = ModelConverter;
                     PointH = Mode_2.Height;
                     DgnCanvas.Children.Add(Mode_2);
@@ -1509,8 +1509,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 4:
                     UCModelConvertorFour Mode_4 = new UCModelConvertorFour(MC_Info);
-                    Mode_4.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_4.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_4.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_4.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_4.DataContext = ModelConverter;
                     PointH = Mode_4.Height;
                     DgnCanvas.Children.Add(Mode_4);
@@ -1518,8 +1518,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 8:
                     UCModelConvertorEight Mode_8 = new UCModelConvertorEight(MC_Info);
-                    Mode_8.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_8.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_8.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_8.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_8.DataContext = ModelConverter;
                     PointH = Mode_8.Height;
                     DgnCanvas.Children.Add(Mode_8);
@@ -1555,8 +1555,8 @@ namespace VRFSelector.ViewModel
                         if (generator != null)
                         {
                             UCModelConvertorOne GenMode = new UCModelConvertorOne(MC_Info[1]);
-                            GenMode.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                            GenMode.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                            GenMode.SetValue(Canvas.LeftProperty, Mode_X);
+                            GenMode.SetValue(Canvas.TopProperty, Mode_Y);
                             GenMode.DataContext = ModelConverter;
                             DgnCanvas.Children.Add(GenMode);
                             PointH = GenMode.Height;
@@ -1568,8 +1568,8 @@ namespace VRFSelector.ViewModel
                         }
                     }
                     UCModelConvertorOne Mode_1 = new UCModelConvertorOne(MC_Info[1]);
-                    Mode_1.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_1.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_1.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_1.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_1.DataContext = ModelConverter;
                     DgnCanvas.Children.Add(Mode_1);
                     PointH = Mode_1.Height;
@@ -1577,8 +1577,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 2:
                     UCModelConvertorTwo Mode_2 = new UCModelConvertorTwo(MC_Info);
-                    Mode_2.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_2.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_2.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_2.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_2.DataContext = ModelConverter;
                     PointH = Mode_2.Height;
                     DgnCanvas.Children.Add(Mode_2);
@@ -1586,8 +1586,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 4:
                     UCModelConvertorFour Mode_4 = new UCModelConvertorFour(MC_Info);
-                    Mode_4.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_4.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_4.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_4.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_4.DataContext = ModelConverter;
                     PointH = Mode_4.Height;
                     DgnCanvas.Children.Add(Mode_4);
@@ -1595,8 +1595,8 @@ namespace VRFSelector.ViewModel
                     break;
                 case 8:
                     UCModelConvertorEight Mode_8 = new UCModelConvertorEight(MC_Info);
-                    Mode_8.SetValue(Canvas.LeftProperty, (double)Mode_X);
-                    Mode_8.SetValue(Canvas.TopProperty, (double)Mode_Y);
+                    Mode_8.SetValue(Canvas.LeftProperty, Mode_X);
+                    Mode_8.SetValue(Canvas.TopProperty, Mode_Y);
                     Mode_8.DataContext = ModelConverter;
                     PointH = Mode_8.Height;
                     DgnCanvas.Children.Add(Mode_8);
@@ -1623,7 +1623,7 @@ namespace VRFSelector.ViewModel
                 // Places the terminating resistor 35 below the outdoor stack when the stack
                 // reaches lower than the last downstream row; otherwise it goes 15 below that row.
                 // For example, Y1 420 and Y2 290 give a top of 455.
-                ucMatchingResistance.SetValue(Canvas.TopProperty, (double)(Y1 > Y2 ? Y1 + 60 - 30 + 5 : Y2 + 15));
+                ucMatchingResistance.SetValue(Canvas.TopProperty, Y1 > Y2 ? Y1 + 60 - 30 + 5 : Y2 + 15);
                 ucMatchingResistance.Width = 120;
                 ucMatchingResistance.Height = 50;
                 DgnCanvas.Children.Add(ucMatchingResistance);

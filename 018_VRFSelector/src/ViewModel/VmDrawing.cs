@@ -1996,7 +1996,7 @@ namespace VRFSelector.ViewModel
             m_VmIndoor.GetIndoorSeries(m_VmIndoor.CurrentSelectIndoor.m_RefrigerantSelected);
             // The first series of the refrigerant is selected by default. An empty series list
             // throws here.
-            m_VmIndoor.CurrentSelectIndoor.IduSeries = m_VmIndoor.IndoorUnitSeriesCollection[0] as BaseIDUSeries;
+            m_VmIndoor.CurrentSelectIndoor.IduSeries = m_VmIndoor.IndoorUnitSeriesCollection[0];
         }
         /// <summary>
         /// 当前设备加载 室内机数据信息
@@ -2028,7 +2028,7 @@ namespace VRFSelector.ViewModel
             BasicIdu.IndoorModel.IduSeries = SelectedBaseIDU;
             // The page edits a clone, so the stored indoor model stays unchanged until it is
             // saved.
-            m_VmIndoor.CurrentSelectIndoor = BasicIdu.IndoorModel.CloneObject() as Model.Indoor;
+            m_VmIndoor.CurrentSelectIndoor = BasicIdu.IndoorModel.CloneObject();
             m_VmIndoor.CurrentSelectIndoorId = BasicIdu.Id;
             m_VmIndoor.CurrentSelectIndoorSysId = BasicIdu.SysId;
             m_VmIndoor.SetManualSelection(BasicIdu.Id);
@@ -2044,7 +2044,7 @@ namespace VRFSelector.ViewModel
         public OutdoorDesign SetOutdoorInfo()
         {
             OutdoorDesign outdoor = new OutdoorDesign();
-            outdoor.OutdoorBaseInfoModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorBaseInfoModel.CloneObject() as OutdoorBaseInfo;
+            outdoor.OutdoorBaseInfoModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorBaseInfoModel.CloneObject();
             //存储值
             outdoor.OutdoorBaseInfoModel.MaxConnectionIndex = (Convert.ToDouble(outdoor.OutdoorBaseInfoModel.MaxConnectionIndex) * 100d).ToString();
             //存储值
@@ -2066,16 +2066,16 @@ namespace VRFSelector.ViewModel
             outdoor.OutdoorBaseInfoModel.OutdoorSeries = outdoor.OutdoorBaseInfoModel.OutdoorSeriesCollection.FirstOrDefault(p => p.SeriesFlag == outdoor.OutdoorBaseInfoModel.OutdoorSeries.SeriesFlag);
             outdoor.OutdoorBaseInfoModel.MaxConnectionIndexCollection = m_VmOutdoor.GetMaxConnectionIndex(outdoor.OutdoorBaseInfoModel.OutdoorSeries, true);
 
-            outdoor.HeatingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.HeatingDesignCondition.CloneObject() as OutdoorHeatingDesignCondition;
-            outdoor.CoolingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.CoolingDesignCondition.CloneObject() as OutdoorCoolingDesignCondition;
-            outdoor.WaterDesignCondition = m_VmOutdoor.CurrentOutdoorShow.WaterDesignCondition.CloneObject() as WaterOutdoorDesignCondition;
-            outdoor.AltitudeDesignCondition = m_VmOutdoor.CurrentOutdoorShow.AltitudeDesignCondition.CloneObject() as AltitudeOutdoorDesignCondition;
+            outdoor.HeatingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.HeatingDesignCondition.CloneObject();
+            outdoor.CoolingDesignCondition = m_VmOutdoor.CurrentOutdoorShow.CoolingDesignCondition.CloneObject();
+            outdoor.WaterDesignCondition = m_VmOutdoor.CurrentOutdoorShow.WaterDesignCondition.CloneObject();
+            outdoor.AltitudeDesignCondition = m_VmOutdoor.CurrentOutdoorShow.AltitudeDesignCondition.CloneObject();
 
 
-            outdoor.OutdoorSelectionModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorSelectionModel.CloneObject() as OutdoorSelection;
+            outdoor.OutdoorSelectionModel = m_VmOutdoor.CurrentOutdoorShow.OutdoorSelectionModel.CloneObject();
 
-            outdoor.WaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.WaterSystemDesignModel.CloneObject() as WaterSystemDesign;
-            outdoor.HRWaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.HRWaterSystemDesignModel.CloneObject() as HRWaterSystemDesign;
+            outdoor.WaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.WaterSystemDesignModel.CloneObject();
+            outdoor.HRWaterSystemDesignModel = m_VmOutdoor.CurrentOutdoorShow.HRWaterSystemDesignModel.CloneObject();
 
             // If no manual bounds were set, the range shown defaults to 50 to 135.
             outdoor.ManualSelectionBasicUnit.LowerBound = m_VmOutdoor.CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound == null ? "50" : m_VmOutdoor.CurrentOutdoorDesign.ManualSelectionBasicUnit.LowerBound;

@@ -38,7 +38,7 @@ namespace VRFSelector.ViewModel
         {
             // The user's language enum value is used as a position in languageList's key order.
             // That order has to line up with the enum's numbering.
-            this.m_CurrentLanguage = LanguageHelper.languageList.Keys.ToList()[(int)PreferenceUnitsModel.vmLogin.userInfo.Language];
+            this.m_CurrentLanguage = LanguageHelper.languageList.Keys.ToList()[PreferenceUnitsModel.vmLogin.userInfo.Language];
             this.m_NewLanguage = "";
             this.m_LanguageCollection = new ObservableCollection<string>(LanguageHelper.languageList.Keys.ToList());
             this.InitLanguageContentCollection();

@@ -650,7 +650,7 @@ namespace VRFSelector.ViewModel
                 {
                     foreach (SystemIDU item in e.NewItems)
                     {
-                        SystemIDU newItem = item as SystemIDU;
+                        SystemIDU newItem = item;
                         BaseIndoor baseIndoor = indoorLogic.GetBaseIndoor(newItem);
                         NotConnectionIndoorCollection.Add(baseIndoor);
                     }
@@ -660,7 +660,7 @@ namespace VRFSelector.ViewModel
                 {
                     foreach (SystemIDU item in e.OldItems)
                     {
-                        SystemIDU RemovedItem = item as SystemIDU;
+                        SystemIDU RemovedItem = item;
                         BaseIndoor indoor = NotConnectionIndoorCollection.FirstOrDefault(p => p.Id == RemovedItem.m_GuidSelf);
                         NotConnectionIndoorCollection.Remove(indoor);
                     }

@@ -317,7 +317,7 @@ namespace VRFSelector.ViewModel
                     // line throws.
                     RoofTop indoorRoofTop = system.m_SysIDU[0].m_IDUInfo as RoofTop;
                     info = indoorRoofTop.m_RoofTopODUInfo;
-                    info.m_obBasicUnits = ((BaseODUInfo)indoorRoofTop.m_RoofTopODUInfo).m_obBasicUnits;
+                    info.m_obBasicUnits = indoorRoofTop.m_RoofTopODUInfo.m_obBasicUnits;
                     // A rooftop unit's actual capacity ratio is fixed at 1.0 here and does not use
                     // the percentage the user entered.
                     info.m_douActualCapaRatio = 1.0;

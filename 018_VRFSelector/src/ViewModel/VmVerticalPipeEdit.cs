@@ -451,7 +451,7 @@ namespace VRFSelector.ViewModel
                     {
                         // The outdoor connection is recalculated from the system's outdoor floor
                         // and its not-connected floor before the edited values are written back.
-                        verticalPipe.UpdataVerticalPipeIsConnectToODU(((DeviceData)projectSystem.m_SystemDeviceData).m_FloorGuid, projectSystem.m_SystemDeviceData.m_NotConnectedFloorGuid);
+                        verticalPipe.UpdataVerticalPipeIsConnectToODU(projectSystem.m_SystemDeviceData.m_FloorGuid, projectSystem.m_SystemDeviceData.m_NotConnectedFloorGuid);
                         m_VerticalPipe.UpdataVerticalPipe(verticalPipe);
                     }
                 }

@@ -1681,8 +1681,8 @@ namespace VRFSelector.ViewModel
 
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -1716,8 +1716,8 @@ namespace VRFSelector.ViewModel
 
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -1749,8 +1749,8 @@ namespace VRFSelector.ViewModel
 
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -1844,8 +1844,8 @@ namespace VRFSelector.ViewModel
                 linePoints.Add(item4);
             }
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         private void InitOutdoorSystemLine(double X, double Y)
@@ -1867,8 +1867,8 @@ namespace VRFSelector.ViewModel
             linePoints.Add(item3);
             linePoints.Add(item4);
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -1916,8 +1916,8 @@ namespace VRFSelector.ViewModel
                 system1.PicName = system.PicName;
             }
             UCAllCentralizedController uCGatewayCtrl = new UCAllCentralizedController(system1,true);
-            uCGatewayCtrl.SetValue(Canvas.LeftProperty, (double)X);
-            uCGatewayCtrl.SetValue(Canvas.TopProperty, (double)Y);
+            uCGatewayCtrl.SetValue(Canvas.LeftProperty, X);
+            uCGatewayCtrl.SetValue(Canvas.TopProperty, Y);
             Canvas.Children.Add(uCGatewayCtrl);
 
             return X + 220;
@@ -1935,8 +1935,8 @@ namespace VRFSelector.ViewModel
 
             uCOduCtrl.DataContext = outdoorCenCtrl;
 
-            uCOduCtrl.SetValue(Canvas.LeftProperty, (double)X);
-            uCOduCtrl.SetValue(Canvas.TopProperty, (double)Y);
+            uCOduCtrl.SetValue(Canvas.LeftProperty, X);
+            uCOduCtrl.SetValue(Canvas.TopProperty, Y);
             Canvas.Children.Add(uCOduCtrl);
             return X + 220; ;
         }
@@ -2015,8 +2015,8 @@ namespace VRFSelector.ViewModel
             }
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -2044,8 +2044,8 @@ namespace VRFSelector.ViewModel
             linePoints.Add(item4);
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
         }
         /// <summary>
@@ -2151,8 +2151,8 @@ namespace VRFSelector.ViewModel
             }
 
             Connector connector = GetConnector(linePoints, Brushes.Blue, new Point(), null);
-            Canvas.SetLeft((UIElement)connector, 0.0);
-            Canvas.SetTop((UIElement)connector, 0.0);
+            Canvas.SetLeft(connector, 0.0);
+            Canvas.SetTop(connector, 0.0);
             Canvas.Children.Add(connector);
             return Y + 300.0;
         }

@@ -194,7 +194,7 @@ namespace VRFSelector.View.Dialog
                 // A pipe on the same floor as the system's outdoor device is marked as connected
                 // straight to the outdoor unit. On any other floor it is marked as the upper-floor
                 // kind.
-                if (((DeviceData)temp.m_SystemDeviceData).m_FloorGuid == vm.m_VerticalPipe.m_DeviceData.m_FloorGuid)
+                if (temp.m_SystemDeviceData.m_FloorGuid == vm.m_VerticalPipe.m_DeviceData.m_FloorGuid)
                 {
                     vm.m_VerticalPipe.m_IsConnectToODU = OutdoorFloorVerticalPipeType.YES;
                 }

@@ -1374,14 +1374,14 @@ namespace VRFSelector.View.Dialog
                 case NotifyCollectionChangedAction.Add:
                     foreach (OutdoorBasicUnit item in e.NewItems)
                     {
-                        OutdoorBasicUnit unit = item as OutdoorBasicUnit;
+                        OutdoorBasicUnit unit = item;
                         unit.PropertyChanged += basicUnit_PropertyChanged;
                     }
                     break;
                 case NotifyCollectionChangedAction.Replace:
                     foreach (OutdoorBasicUnit item in e.NewItems)
                     {
-                        OutdoorBasicUnit unit = item as OutdoorBasicUnit;
+                        OutdoorBasicUnit unit = item;
                         unit.PropertyChanged += basicUnit_PropertyChanged;
                     }
 
@@ -1390,7 +1390,7 @@ namespace VRFSelector.View.Dialog
                     {
                         foreach (OutdoorBasicUnit item in e.OldItems) //释放资源
                         {
-                            OutdoorBasicUnit unit = item as OutdoorBasicUnit;
+                            OutdoorBasicUnit unit = item;
                             unit.PropertyChanged -= basicUnit_PropertyChanged;
                         }
                     }

@@ -83,7 +83,7 @@ namespace VRFSelector.View.PipingCompoent
 				this.m_VarPipe_7.Style = (Style)animatedStyle;
 				this.m_VarPipe_8.Style = (Style)animatedStyle;
 			}
-			((BaseModel)m_PipeBranchT8).PropertyChanged += new PropertyChangedEventHandler(m_PipeBranchT8_PropertyChanged);
+            m_PipeBranchT8.PropertyChanged += new PropertyChangedEventHandler(m_PipeBranchT8_PropertyChanged);
 			Init();
 		}	
 		#endregion contructor

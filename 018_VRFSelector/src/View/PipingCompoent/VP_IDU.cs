@@ -220,7 +220,7 @@ namespace VRFSelector.View.PipingCompoent
 
             // Writes the grid reference back to the model, so a drag also changes the model
             // position.
-            _PipeIDU.m_ReferPoisiton = GridHelper.GetReferPosition((Point)m_ActualPosition);
+            _PipeIDU.m_ReferPoisiton = GridHelper.GetReferPosition(m_ActualPosition);
         }
 
         private void SetPosition()

@@ -155,7 +155,7 @@ namespace VRFSelector.View.PipingCompoent
             if (BranchT4 == null ||
                 BranchT4.m_ModeCvertType == VRFProject.Piping.Enum.ModeCvertType.Parallel)
             {
-                switch (((VRFProject.Piping.PipingComponent.BasePipe)this.m_PipeModeCvert1.m_Pipe_Next).m_NextDev.m_DevType)
+                switch (m_PipeModeCvert1.m_Pipe_Next.m_NextDev.m_DevType)
                 {
                     //分歧管
                     case VRFProject.Piping.Enum.DevType.ModeCvert2:
@@ -193,7 +193,7 @@ namespace VRFSelector.View.PipingCompoent
                 // When the next device is itself a selector group, the pipe stops 20 to the right
                 // of the entrance X and ends on a short vertical stub instead of running straight
                 // into the entrance.
-                switch (((VRFProject.Piping.PipingComponent.BasePipe)this.m_PipeModeCvert1.m_Pipe_Next).m_NextDev.m_DevType)
+                switch (m_PipeModeCvert1.m_Pipe_Next.m_NextDev.m_DevType)
                 {
                     //分歧管
                     case VRFProject.Piping.Enum.DevType.ModeCvert2:
@@ -269,7 +269,7 @@ namespace VRFSelector.View.PipingCompoent
             Canvas.SetLeft(this.m_BranchNameAndModel, base.m_ActualPosition.X + m_BranchNameAndModelOffset.X);
             Canvas.SetTop(this.m_BranchNameAndModel, base.m_ActualPosition.Y + m_BranchNameAndModelOffset.Y);
 
-            ((BaseConnDev)this.m_PipeModeCvert1).m_ReferPoisiton = GridHelper.GetReferPosition(this.m_ActualPosition);
+            m_PipeModeCvert1.m_ReferPoisiton = GridHelper.GetReferPosition(this.m_ActualPosition);
         }
 
         public override Point GetEntrancePosition()

@@ -1088,7 +1088,7 @@ namespace VRFSelector.View.PipingCompoent
             // The headers are aligned in grid cells relative to this converter's reference
             // position. In the SC layout they share its column and step down by rows. Otherwise
             // they share the row below and step right by 2 columns each.
-            if ((m_PipeModeCvert8 as BaseModeCvert).m_ModeCvertType == ModeCvertType.Series)
+            if (m_PipeModeCvert8.m_ModeCvertType == ModeCvertType.Series)
             {
                 if (m_BranchC1 != null)
                 {

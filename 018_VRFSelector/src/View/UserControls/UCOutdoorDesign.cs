@@ -179,7 +179,7 @@ namespace VRFSelector.View.UserControls
                 max = max - 1;
             }
 
-            return (int)max;
+            return max;
         }
         #endregion
 

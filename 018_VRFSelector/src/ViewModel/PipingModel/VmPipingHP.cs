@@ -1407,7 +1407,7 @@ namespace VRFSelector.ViewModel.PipingModel
                 switch (Y.m_DevType)
                 {
                     case VRFProject.Piping.Enum.DevType.BranchY:
-                        VRFProject.Piping.PipingComponent.BranchY YOut = Y as VRFProject.Piping.PipingComponent.BranchY;
+                        VRFProject.Piping.PipingComponent.BranchY YOut = Y;
                         VP_BaseDevELe YEle = PipingCompoentFactory.GetVPEle(YOut.m_GuidSelf);
                         if (YEle != null)
                         {

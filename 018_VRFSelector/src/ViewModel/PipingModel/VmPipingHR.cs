@@ -1700,7 +1700,7 @@ namespace VRFSelector.ViewModel.PipingModel
                 switch (BD.m_DevType)
                 {
                     case DevType.BranchY:
-                        BranchY BYDev = BD as BranchY;
+                        BranchY BYDev = BD;
                         VP_BaseDevELe BY_Ele = PipingCompoentFactory.GetVPEle(BYDev.m_GuidSelf);
                         if (BY_Ele != null)
                         {

@@ -2007,7 +2007,7 @@ namespace VRFSelector.ViewModel.PipingModel
 				switch (OBranch.m_DevType)
 				{
 					case DevType.BranchY://禁止递归分支二通,图形为两个竖线分支都有
-						BranchY YBranch = OBranch as BranchY;
+						BranchY YBranch = OBranch;
 						VP_BaseDevELe BrranchEle = PipingCompoentFactory.GetVPEle(YBranch.m_GuidSelf);
 						if (BrranchEle != null)
 						{

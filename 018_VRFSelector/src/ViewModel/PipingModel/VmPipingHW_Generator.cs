@@ -1187,7 +1187,7 @@ namespace VRFSelector.ViewModel.PipingModel
             {
                 if (baseBranch.m_DevType == DevType.BranchY)
                 {
-                    var by = baseBranch as BranchY;
+                    var by = baseBranch;
                     var byEle = View.PipingCompoent.PipingCompoentFactory.GetVPEle(by.m_GuidSelf);
                     if (byEle != null)
                     {

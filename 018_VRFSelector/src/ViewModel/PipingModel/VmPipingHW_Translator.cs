@@ -627,7 +627,7 @@ namespace VRFSelector.ViewModel.PipingModel
                 for (int i = 0; i < ltIDU.Count; i++)
                 {
                     int Col = i % maxCol;
-                    int Row = (int)(i / maxCol);
+                    int Row = i / maxCol;
                     P_IDU IDU = ltIDU[i];
                     // Columns are 2 grid units apart and rows 1 apart. Example: with 3 per row,
                     // the fifth IDU (i=4) lands at root X+2, Y+1.
@@ -1081,7 +1081,7 @@ namespace VRFSelector.ViewModel.PipingModel
                 {
                     case DevType.BranchY:
                         {
-                            BranchY BranchY = OdrBranch as BranchY;
+                            BranchY BranchY = OdrBranch;
                             VP_BaseDevELe ele = VRFSelector.View.PipingCompoent.PipingCompoentFactory.GetVPEle(BranchY.m_GuidSelf);
                             if (!Object.Equals(ele, null))
                             {

@@ -98,13 +98,13 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Compoent
             {
                 // The cast assumes the device view model derives from DesignerItemViewModelBase;
                 // any other type throws here.
-                IsShowConnectorLayerChange(((DesignerItemViewModelBase)dcm.m_DeviceVm).IsShowConnectors);
+                IsShowConnectorLayerChange(dcm.m_DeviceVm.IsShowConnectors);
 
             }
             //连接点是否可点
             else if (e.PropertyName == "IsHitable")
             {
-                IsHitableLayerChange(((DesignerItemViewModelBase)dcm.m_DeviceVm).IsHitable);
+                IsHitableLayerChange(dcm.m_DeviceVm.IsHitable);
             }
         }
         #endregion

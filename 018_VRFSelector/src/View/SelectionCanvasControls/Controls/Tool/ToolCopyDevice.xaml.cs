@@ -61,7 +61,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             if (dataContext != null)
             {
                 vm = new VmToolCopyDevice(dataContext);
-                (this.canvas as Canvas).DataContext = vm;
+                canvas.DataContext = vm;
                 UpdateMovingCircles();
             }
         }

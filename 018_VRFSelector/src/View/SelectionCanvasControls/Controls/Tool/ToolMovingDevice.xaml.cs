@@ -56,7 +56,7 @@ namespace VRFSelector.View.SelectionCanvasControls.Controls.Tool
             if (dataContext != null)
             {
                 vm = new VmToolMovingDevice(dataContext);
-                (this.canvas as Canvas).DataContext = vm;
+                canvas.DataContext = vm;
                 UpdateMovingCircles();
             }
         }

@@ -348,7 +348,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                 // The serial number starts at 1 on the template row and counts up from there.
                 // ResultInstructionsRow is cast to int here, so it may be declared as some other
                 // numeric type.
-                SetCellValue(sheet, nIndex, ExcelPageSetup.SerialNum, Convert.ToString(nIndex - (int)ExcelPageSetup.ResultInstructionsRow + 1));
+                SetCellValue(sheet, nIndex, ExcelPageSetup.SerialNum, Convert.ToString(nIndex - ExcelPageSetup.ResultInstructionsRow + 1));
                 // The key goes in the middle merged block and the value in the wide last block.
                 // Entries appear in the dictionary's enumeration order, which Dictionary does not
                 // promise to keep sorted.

@@ -101,7 +101,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     // IsCheck reflects only whether the system holds any check items, never
                     // whether the measured values pass their limits. An empty m_CheckItems gives
                     // false even when the limitation list is full.
-                    pipingInfo.IsCheck = ((BasePipingSys)hpPipingSys).m_CheckItems.Count == 0 ? false : true;
+                    pipingInfo.IsCheck = hpPipingSys.m_CheckItems.Count == 0 ? false : true;
                     pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
                 }
                 catch (Exception e)
@@ -210,7 +210,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                     }
 
-                    pipingInfo.IsCheck = ((BasePipingSys)hwHRPipingSys).m_CheckItems.Count == 0 ? false : true;
+                    pipingInfo.IsCheck = hwHRPipingSys.m_CheckItems.Count == 0 ? false : true;
                     pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
                 }
                 catch (Exception e)
@@ -296,7 +296,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         }
                     }
 
-                    pipingInfo.IsCheck = ((BasePipingSys)hrPipingSys).m_CheckItems.Count == 0 ? false : true;
+                    pipingInfo.IsCheck = hrPipingSys.m_CheckItems.Count == 0 ? false : true;
                     pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
                 }
                 catch (Exception e)
@@ -338,7 +338,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             Piping2 pipingInfo = new Piping2();
             // m_OutdoorPipingSys is cast to BaseOutdoorPipingSys to reach m_PipingSysType. Unlike
             // GetPipingInfo, this method applies no "-" blanking by system type afterwards.
-            pipingInfo.m_PipeSysType = ((BaseOutdoorPipingSys)hwtPipingSys.m_OutdoorPipingSys).m_PipingSysType;
+            pipingInfo.m_PipeSysType = hwtPipingSys.m_OutdoorPipingSys.m_PipingSysType;
             pipingInfo.m_PipeType = Pipetype.Piping2;
             List<CuPipe> totalPipes = new List<CuPipe>();
             totalPipes.AddRange(hwtPipingSys.m_IndoorPipingSys.GetAllPipes());
@@ -410,7 +410,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             // As elsewhere, this is true whenever any check item exists, regardless of pass or
             // fail.
-            pipingInfo.IsCheck = ((BasePipingSys)hwtPipingSys).m_CheckItems.Count == 0 ? false : true;
+            pipingInfo.IsCheck = hwtPipingSys.m_CheckItems.Count == 0 ? false : true;
             pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
 
             return pipingInfo;
@@ -425,7 +425,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         {
             HeatWater_GeneratorPipingSys hwtPipingSys = PipingSys as HeatWater_GeneratorPipingSys;
             Piping3 pipingInfo = new Piping3();
-            pipingInfo.m_PipeSysType = ((BaseOutdoorPipingSys)hwtPipingSys.m_OutdoorPipingSys).m_PipingSysType;
+            pipingInfo.m_PipeSysType = hwtPipingSys.m_OutdoorPipingSys.m_PipingSysType;
             pipingInfo.m_PipeType = Pipetype.Piping3;
             List<CuPipe> totalPipes = new List<CuPipe>();
             totalPipes.AddRange(hwtPipingSys.m_IndoorPipingSys.GetAllPipes());
@@ -495,7 +495,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
 
             // True whenever the system holds at least one check item.
-            pipingInfo.IsCheck = ((BasePipingSys)hwtPipingSys).m_CheckItems.Count == 0 ? false : true;
+            pipingInfo.IsCheck = hwtPipingSys.m_CheckItems.Count == 0 ? false : true;
             pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
 
             return pipingInfo;
@@ -511,7 +511,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
         {
             HeatWater_GeneratorPipingSys hwtPipingSys = PipingSys as HeatWater_GeneratorPipingSys;
             Piping4 pipingInfo = new Piping4();
-            pipingInfo.m_PipeSysType = ((BaseOutdoorPipingSys)hwtPipingSys.m_OutdoorPipingSys).m_PipingSysType;
+            pipingInfo.m_PipeSysType = hwtPipingSys.m_OutdoorPipingSys.m_PipingSysType;
             pipingInfo.m_PipeType = Pipetype.Piping4;
             List<CuPipe> totalPipes = new List<CuPipe>();
             totalPipes.AddRange(hwtPipingSys.m_IndoorPipingSys.GetAllPipes());
@@ -600,7 +600,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
 
             // True whenever the system holds at least one check item.
-            pipingInfo.IsCheck = ((BasePipingSys)hwtPipingSys).m_CheckItems.Count == 0 ? false : true;
+            pipingInfo.IsCheck = hwtPipingSys.m_CheckItems.Count == 0 ? false : true;
             pipingInfo.m_Pipes = GetPipesInfo(totalPipes);
 
             return pipingInfo;
