@@ -1363,7 +1363,7 @@ namespace VRFProject.Piping
 
                                     vertpipe = fromVerticalPipe.m_ConnectPipe;
 
-                                    CanvasConnectIdrToMainPipe(vertpipe, upDev as BaseConnDev, nextDev as BaseConnDev);
+                                    CanvasConnectIdrToMainPipe(vertpipe, upDev, nextDev);
 
                                     break;
                                 default:
@@ -1521,9 +1521,9 @@ namespace VRFProject.Piping
                                             {
                                                 if (pipe.m_NextDev == device)
                                                 {
-                                                    if (((DeviceVm)dvVm).m_UpstreamDev != null)
+                                                    if (dvVm.m_UpstreamDev != null)
                                                     {
-                                                        VerticalPipe fromVerticalPipe1 = _PrjSys.GetVerticalPipe(((DeviceVm)dvVm).m_UpstreamDev.m_DeviceData.m_DeviceGuid);
+                                                        VerticalPipe fromVerticalPipe1 = _PrjSys.GetVerticalPipe(dvVm.m_UpstreamDev.m_DeviceData.m_DeviceGuid);
                                                         if (fromVerticalPipe1 != null)
                                                         {
                                                             BranchY tempbranchY1 = fromVerticalPipe1.m_BranchY;
@@ -2179,9 +2179,9 @@ namespace VRFProject.Piping
                                 if (fromVerticalPipe.m_BranchY == null)
                                 {
                                     VerticalPipe fromVerticalPipe1 = null;
-                                    if (((DeviceVm)dvVm).m_UpstreamDev != null && ((DeviceVm)dvVm).m_UpstreamDev is DeviceVmVerticalPipe)
+                                    if (dvVm.m_UpstreamDev != null && dvVm.m_UpstreamDev is DeviceVmVerticalPipe)
                                     {
-                                        DeviceVmVerticalPipe up1 = ((DeviceVm)dvVm).m_UpstreamDev as DeviceVmVerticalPipe;
+                                        DeviceVmVerticalPipe up1 = dvVm.m_UpstreamDev as DeviceVmVerticalPipe;
                                         if (up1 != null)
                                         {
                                             fromVerticalPipe1 = this._PrjSys.GetVerticalPipe(up1.m_DeviceData.m_DeviceGuid);
@@ -2277,9 +2277,9 @@ namespace VRFProject.Piping
                                     if (pipe != null && vmPipe.m_NextDev == device)
                                     {
                                         VerticalPipe upVerticalPipe = null;
-                                        if (((DeviceVm)dvVm).m_UpstreamDev != null)
+                                        if (dvVm.m_UpstreamDev != null)
                                         {
-                                            upVerticalPipe = _PrjSys.GetVerticalPipe(((DeviceVm)dvVm).m_UpstreamDev.m_DeviceData.m_DeviceGuid);
+                                            upVerticalPipe = _PrjSys.GetVerticalPipe(dvVm.m_UpstreamDev.m_DeviceData.m_DeviceGuid);
                                         }
 
                                         if (upVerticalPipe != null)

@@ -721,7 +721,7 @@ namespace VRFProject.Piping
             lock (_lock_name)
             {
                 //从主管依次查找
-                PipingHelper.Named((BaseConnDev)m_OutdoorPipingSys.m_MainPipe, new Dictionary<DevType, int>());
+                PipingHelper.Named(m_OutdoorPipingSys.m_MainPipe, new Dictionary<DevType, int>());
             }
         }
 

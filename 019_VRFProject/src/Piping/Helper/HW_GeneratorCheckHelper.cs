@@ -1116,7 +1116,7 @@ namespace VRFProject.Piping.Helper
 
                 // Every m_SanTong entry is cast to SanTong, so the collection is expected to hold
                 // only that type.
-                SanTong Dev = pipe as SanTong;
+                SanTong Dev = pipe;
 
                 if (Dev.m_WaterPipe1.m_douLength.CalcValue == 0)
                 {

@@ -277,7 +277,7 @@ namespace VRFProject.Piping.PipingSys
                 switch (v.m_DevType)
                 {
                     case DevType.BranchY:
-                        BranchY branch = v as BranchY;
+                        BranchY branch = v;
                         list.Add(branch.m_Pipe1);
                         list.Add(branch.m_Pipe2);
                         break;
@@ -511,7 +511,7 @@ namespace VRFProject.Piping.PipingSys
             switch(DelBranch.m_DevType)
             {
                 case DevType.BranchY:
-                    BranchY BranchY = DelBranch as BranchY;
+                    BranchY BranchY = DelBranch;
                     UpLoad = BranchY.m_UpstreamDev;
                     Branch1 = BranchY.m_Pipe1.m_NextDev;
                     Branch2 = BranchY.m_Pipe2.m_NextDev;

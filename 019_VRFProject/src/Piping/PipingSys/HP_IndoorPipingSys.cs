@@ -186,7 +186,7 @@ namespace VRFProject.Piping.PipingSys
                                 }
                                 else if (pIDU is P_IDU)
                                 {
-                                    DelIDU(pIDU as P_IDU);
+                                    DelIDU(pIDU);
                                 }
 
                                 // Removal from m_obIDU comes after the unit is detached from the
@@ -1389,7 +1389,7 @@ namespace VRFProject.Piping.PipingSys
                     {
                     };
 
-                    Res = ReplaceXDev(Dev, ahuKit as P_IDU);
+                    Res = ReplaceXDev(Dev, ahuKit);
                     //设置位置
                     PipingHelper.SetPosition_Idr(Res, Res.m_ReferPoisiton);
                 }
@@ -1464,7 +1464,7 @@ namespace VRFProject.Piping.PipingSys
                     {
                     };
 
-                    returnRoot = ReplaceAHUXDev(tempX, ahuKit as P_IDU);
+                    returnRoot = ReplaceAHUXDev(tempX, ahuKit);
                 }
             }
 

@@ -2651,7 +2651,7 @@ namespace VRFProject.Piping.PipingSys
                 // device is not a converter.
                 if (item.m_ModeCvertType == ModeCvertType.Series && !(item.m_UpstreamDev is BaseModeCvert))
                 {
-                    GetFirstModeCvertSeriesToAllIDUTotalLength(item as BaseConnDev, new List<object>(), dicIDUs);
+                    GetFirstModeCvertSeriesToAllIDUTotalLength(item, new List<object>(), dicIDUs);
                 }
             }
         }

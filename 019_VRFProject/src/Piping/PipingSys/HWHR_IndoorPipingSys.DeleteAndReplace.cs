@@ -709,7 +709,7 @@ namespace VRFProject.Piping.PipingSys
                     destAHUKIT.m_PipeLiquidToAHU = new CuPipe();
                     destAHUKIT.m_PipeGaseLowToAHU = new CuPipe();
 
-                    resultDev = ReplaceXDev(Dev, (P_IDU)destAHUKIT);
+                    resultDev = ReplaceXDev(Dev, destAHUKIT);
                 }
             }
             else if (ReplacedDev is BaseModeCvert)

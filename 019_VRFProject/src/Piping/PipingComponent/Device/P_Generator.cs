@@ -56,7 +56,7 @@ namespace VRFProject.Piping.PipingComponent.Device
                 // The clone gets a fresh Guid. The map key is still the source Guid, so later
                 // lookups resolve by the original identity.
                 newDev.m_GuidSelf = Guid.NewGuid();
-                ListOfGuid.Add(this.m_GuidSelf, newDev as VRFModel.Common.BaseModel);
+                ListOfGuid.Add(this.m_GuidSelf, newDev);
                 newDev.m_DevType = this.m_DevType;
                 newDev.m_ReferPoisiton = this.m_ReferPoisiton;
                 if (this.m_UpstreamDev != null)

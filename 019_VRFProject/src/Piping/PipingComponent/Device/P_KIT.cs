@@ -33,7 +33,7 @@ namespace VRFProject.Piping.PipingComponent.Device
             this._ImgName = ImgName;
             m_DevType = Enum.DevType.P_KIT;
 
-            iProjectContainerHelpr Helper = ProjectContainerHelpr.GetInstance() as iProjectContainerHelpr;
+            iProjectContainerHelpr Helper = ProjectContainerHelpr.GetInstance();
             Area area = Helper.GetCurrArea();
             FrequenceType FreqType = Helper.GetCurrFreq();
             DBIDUSeriesHelper idbh = DBIDUSeriesHelper.GetInstance(area, FreqType);

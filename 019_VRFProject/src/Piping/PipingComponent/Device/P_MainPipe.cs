@@ -89,7 +89,7 @@ namespace VRFProject.Piping.PipingComponent.Device
                 // Unlike the other devices, which take a new Guid, this node keeps the source
                 // Guid, so the clone and the original share an identity.
                 newDev.m_GuidSelf = this.m_GuidSelf;
-                ListOfGuid.Add(this.m_GuidSelf, newDev as BaseModel);
+                ListOfGuid.Add(this.m_GuidSelf, newDev);
                 newDev.m_DevType = this.m_DevType;
                 newDev.m_ReferPoisiton = this.m_ReferPoisiton;
                 if (this.m_UpstreamDev != null)

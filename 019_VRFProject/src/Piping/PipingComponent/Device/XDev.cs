@@ -52,7 +52,7 @@ namespace VRFProject.Piping.PipingComponent.Device
             if (!ListOfGuid.ContainsKey(this.m_GuidSelf))
             {
                 newDev.m_GuidSelf = Guid.NewGuid();
-                ListOfGuid.Add(this.m_GuidSelf, newDev as VRFModel.Common.BaseModel);
+                ListOfGuid.Add(this.m_GuidSelf, newDev);
                 newDev.m_DevType = this.m_DevType;
                 newDev.m_ReferPoisiton = this.m_ReferPoisiton;
                 if (this.m_UpstreamDev != null)
