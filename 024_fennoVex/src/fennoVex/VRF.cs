@@ -151,11 +151,11 @@ namespace fennoVex
 		{
 		}
 
-		public VRF(VRFOutDoorUnit _outdoor) : this(null, _outdoor, (VRFController)null, (VRFOutput)null)
+		public VRF(VRFOutDoorUnit _outdoor) : this(null, _outdoor, null, null)
 		{
 		}
 
-		public VRF(VRFController _control) : this(null, null, _control, (VRFOutput)null)
+		public VRF(VRFController _control) : this(null, null, _control, null)
 		{
 		}
 		private void menuStrip1_ItemClicked(object sender, ToolStripItemClickedEventArgs e)

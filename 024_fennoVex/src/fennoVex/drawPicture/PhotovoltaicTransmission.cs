@@ -474,7 +474,7 @@ namespace fennoVex.drawPicture
                         if (!eleDict.ContainsKey(lineKey))
                         {
                             Linea line = new Linea(e.getX(), e.getY(), e.getX1() + 100, e.getY(), new Position(e.getPos().row, e.getPos().col + 2), NodeType.Line);
-                            eleCollection.Add(lineKey, (Ele)line);
+                            eleCollection.Add(lineKey, line);
                             board.drawLine(line);
 
                             //控制线和水管的线长标注
@@ -483,7 +483,7 @@ namespace fennoVex.drawPicture
                             Point LocationControllerLineLabel2 = new Point(e.getX() + gridWidth / 2 + 30, e.getY());
                             BoxTesto controllerLineText = new BoxTesto(LocationControllerLineLabel.X, LocationControllerLineLabel.Y, LocationControllerLineLabel2.X, LocationControllerLineLabel2.Y, e.getPos(), NodeType.Length);
                             string textKey = NodeType.Length.ToString() + "-" + e.getPos().row + "-" + e.getPos().col;
-                            eleCollection.Add(textKey, (Ele)controllerLineText);
+                            eleCollection.Add(textKey, controllerLineText);
                             board.drawText(controllerLineText, controllerLineLength);
                         }
                     }
