@@ -175,7 +175,7 @@ namespace Xceed.Words.NET
                     XWPFPictureData data = picture.GetPictureData();
                     if (data == null) continue;
                     string from = "r:embed=\"" + picture.GetCTPicture().blipFill.blip.embed + "\"";
-                    string to = "r:embed=\"" + Xwpf.AddPictureData(data.Data, (int)data.GetPictureType()) + "\"";
+                    string to = "r:embed=\"" + Xwpf.AddPictureData(data.Data, data.GetPictureType()) + "\"";
                     foreach (var drawing in run.GetCTR().GetDrawingList())
                         foreach (var inline in drawing.inline)
                         {
