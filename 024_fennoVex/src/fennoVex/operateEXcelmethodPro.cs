@@ -1920,20 +1920,20 @@ namespace fennoVex
             celzongj.CellStyle = getcellstyleDaziti(workbook);
             celzongj.SetCellValue("3.4     Additional refrigerant required");
 
-            IRow celme = sheettr.CreateRow(6);
-            ICell diallptype = celme.CreateCell(1);
-            diallptype.CellStyle = getcellstyleYoubian(workbook);
-            diallptype.SetCellValue("Refrigerant");
-            ICell diallpmod = celme.CreateCell(2);
-            diallpmod.CellStyle = getcellstyleYoubian(workbook);
-            diallpmod.SetCellValue("Net Weight(lb)");
+            IRow rowtitle = sheettr.CreateRow(6);
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = getcellstyleYoubian(workbook);
+            titlecell1.SetCellValue("Refrigerant");
+            ICell titlecell2 = rowtitle.CreateCell(2);
+            titlecell2.CellStyle = getcellstyleYoubian(workbook);
+            titlecell2.SetCellValue("Net Weight(lb)");
 
-            IRow mulpen = sheettr.CreateRow(7);
-            ICell cellmulpen = mulpen.CreateCell(1);
-            cellmulpen.CellStyle = getcellstyleYoubian(workbook);
-            cellmulpen.SetCellValue("R410A");
-            ICell celdalnu = mulpen.CreateCell(2);
-            celdalnu.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowweight = sheettr.CreateRow(7);
+            ICell weightcell1 = rowweight.CreateCell(1);
+            weightcell1.CellStyle = getcellstyleYoubian(workbook);
+            weightcell1.SetCellValue("R410A");
+            ICell weightcell2 = rowweight.CreateCell(2);
+            weightcell2.CellStyle = getcellstyleYoubian(workbook);
             // The coolant supplement is converted for the "Net Weight(lb)" header. In metric it is
             // multiplied by 2.2046, the kilogram-to-pound factor, so 5 becomes 11.023. In British
             // it is multiplied by 0.0625, which divides by 16, so 40 becomes 2.5. Any other UNIT
@@ -1944,14 +1944,14 @@ namespace fennoVex
                 // so it round-trips as long as the culture does not change in between. A
                 // non-numeric value throws FormatException.
                 Double zongliang = Double.Parse(form.getTotalCoolantSupplement().ToString());
-                Double ff = zongliang * 2.2046d;
-                celdalnu.SetCellValue(Math.Round(ff, 3).ToString());
+                Double weight = zongliang * 2.2046d;
+                weightcell2.SetCellValue(Math.Round(weight, 3).ToString());
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)//磅
             {
                 Double zongliang = Double.Parse(form.getTotalCoolantSupplement().ToString());
-                Double ff = zongliang * 0.0625d;
-                celdalnu.SetCellValue(Math.Round(ff, 3).ToString());
+                Double weight = zongliang * 0.0625d;
+                weightcell2.SetCellValue(Math.Round(weight, 3).ToString());
             }
             sheettr.AddMergedRegion(new CellRangeAddress(9, 10, 1, 5));
             IRow dangshu = sheettr.CreateRow(9);
@@ -1959,10 +1959,10 @@ namespace fennoVex
             shang.CellStyle = getcellstyleDaziti(workbook);
             shang.SetCellValue("3.5  Electric System Config");
 
-            IRow lk = sheettr.CreateRow(11);
-            ICell lkl = lk.CreateCell(1);
-            lkl.CellStyle = getcellstyleWubian(workbook);
-            lkl.SetCellValue("ODU Main");
+            IRow rowodumain = sheettr.CreateRow(11);
+            ICell odumaincell = rowodumain.CreateCell(1);
+            odumaincell.CellStyle = getcellstyleWubian(workbook);
+            odumaincell.SetCellValue("ODU Main");
 
             // Data rows start at 14, under the header at 13.
             int lankeng = 14;
@@ -1988,47 +1988,47 @@ namespace fennoVex
             foreach (KeyValuePair<string, int> kv in outgeshu)
             {
                 DataSet ds = database.getAccessinordoor(4, kv.Key);
-                IRow selectcon = sheettr.CreateRow(lankeng);
-                ICell celorner = selectcon.CreateCell(1);
-                celorner.CellStyle = getcellstyleYoubian(workbook);
-                celorner.SetCellValue(kv.Value);
-                ICell cellprice = selectcon.CreateCell(2);
-                cellprice.CellStyle = getcellstyleYoubian(workbook);
-                cellprice.SetCellValue(kv.Key);
-                ICell cellspe = selectcon.CreateCell(3);
-                cellspe.CellStyle = getcellstyleYoubian(workbook);
-                cellspe.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
-                ICell cellnum = selectcon.CreateCell(4);
-                cellnum.CellStyle = getcellstyleYoubian(workbook);
-                cellnum.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
-                ICell celltype = selectcon.CreateCell(5);
-                celltype.CellStyle = getcellstyleYoubian(workbook);
-                celltype.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
+                IRow datarow = sheettr.CreateRow(lankeng);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Value);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                cell2.SetCellValue(kv.Key);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.CellStyle = getcellstyleYoubian(workbook);
+                cell4.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                cell5.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
                 lankeng += 1;
             }
             lankeng += 1;
             sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 5));
-            IRow shaus = sheettr.CreateRow(lankeng);
-            ICell danpshaus = shaus.CreateCell(1);
-            danpshaus.CellStyle = getcellstyleWubian(workbook);
-            danpshaus.SetCellValue("Outdoor Unit");
+            IRow rowoutdoor = sheettr.CreateRow(lankeng);
+            ICell outdoorcell = rowoutdoor.CreateCell(1);
+            outdoorcell.CellStyle = getcellstyleWubian(workbook);
+            outdoorcell.SetCellValue("Outdoor Unit");
             lankeng += 2;
             sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 2));
-            IRow ludingl = sheettr.CreateRow(lankeng);
-            ICell celmoteprice = ludingl.CreateCell(1);
-            celmoteprice.CellStyle = getcellstyleYoubian(workbook);
-            celmoteprice.SetCellValue("ODU Model");
-            ICell cellqtype = ludingl.CreateCell(2);
-            cellqtype.CellStyle = getcellstyleYoubian(workbook);
-            ICell cellkk = ludingl.CreateCell(3);
-            cellkk.CellStyle = getcellstyleYoubian(workbook);
-            cellkk.SetCellValue("Circuit Breaker(A)");
-            ICell cellhj = ludingl.CreateCell(4);
-            cellhj.CellStyle = getcellstyleYoubian(workbook);
-            cellhj.SetCellValue("MCA(A)");
-            ICell celmo = ludingl.CreateCell(5);
-            celmo.CellStyle = getcellstyleYoubian(workbook);
-            celmo.SetCellValue("MOP(A)");
+            IRow rowoutdoortitle = sheettr.CreateRow(lankeng);
+            ICell outdoortitlecell1 = rowoutdoortitle.CreateCell(1);
+            outdoortitlecell1.CellStyle = getcellstyleYoubian(workbook);
+            outdoortitlecell1.SetCellValue("ODU Model");
+            ICell outdoortitlecell2 = rowoutdoortitle.CreateCell(2);
+            outdoortitlecell2.CellStyle = getcellstyleYoubian(workbook);
+            ICell outdoortitlecell3 = rowoutdoortitle.CreateCell(3);
+            outdoortitlecell3.CellStyle = getcellstyleYoubian(workbook);
+            outdoortitlecell3.SetCellValue("Circuit Breaker(A)");
+            ICell outdoortitlecell4 = rowoutdoortitle.CreateCell(4);
+            outdoortitlecell4.CellStyle = getcellstyleYoubian(workbook);
+            outdoortitlecell4.SetCellValue("MCA(A)");
+            ICell outdoortitlecell5 = rowoutdoortitle.CreateCell(5);
+            outdoortitlecell5.CellStyle = getcellstyleYoubian(workbook);
+            outdoortitlecell5.SetCellValue("MOP(A)");
 
 
             lankeng += 1;
@@ -2037,30 +2037,30 @@ namespace fennoVex
             {
                 DataSet ds = database.getAccessinordoor(4, kv.Key);
                 sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 2));
-                IRow zhigqencn = sheettr.CreateRow(lankeng);
-                ICell cellor = zhigqencn.CreateCell(1);
-                cellor.CellStyle = getcellstyleYoubian(workbook);
-                cellor.SetCellValue(kv.Key);
-                ICell celpric = zhigqencn.CreateCell(2);
-                celpric.CellStyle = getcellstyleYoubian(workbook);
-                ICell celspec = zhigqencn.CreateCell(3);
-                celspec.CellStyle = getcellstyleYoubian(workbook);
-                celspec.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
-                ICell celnumbjk = zhigqencn.CreateCell(4);
-                celnumbjk.CellStyle = getcellstyleYoubian(workbook);
-                celnumbjk.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
-                ICell celtyp = zhigqencn.CreateCell(5);
-                celtyp.CellStyle = getcellstyleYoubian(workbook);
-                celtyp.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
+                IRow datarow = sheettr.CreateRow(lankeng);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Key);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue(ds.Tables[0].Rows[0]["保险丝容量"].ToString());
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.CellStyle = getcellstyleYoubian(workbook);
+                cell4.SetCellValue(ds.Tables[0].Rows[0]["最小电路容量"].ToString());
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                cell5.SetCellValue(ds.Tables[0].Rows[0]["最大过电流保护"].ToString());
                 lankeng += 1;
             }
 
             lankeng += 1;
             sheettr.AddMergedRegion(new CellRangeAddress(lankeng, lankeng, 1, 5));
-            IRow ludingl1 = sheettr.CreateRow(lankeng);
-            ICell danpshaus1 = ludingl1.CreateCell(1);
-            danpshaus1.CellStyle = getcellstyleWubian(workbook);
-            danpshaus1.SetCellValue("IDU Electric");
+            IRow rowidu = sheettr.CreateRow(lankeng);
+            ICell iducell = rowidu.CreateCell(1);
+            iducell.CellStyle = getcellstyleWubian(workbook);
+            iducell.SetCellValue("IDU Electric");
             lankeng += 2;
             IRow tangyaji2 = sheettr.CreateRow(lankeng);
             ICell tangyiaji2 = tangyaji2.CreateCell(1);
@@ -2084,22 +2084,22 @@ namespace fennoVex
             foreach (KeyValuePair<string, int> kv in ingeshu)
             {
                 DataSet ds = database.getAccessinordoor(3, kv.Key);
-                IRow cou = sheettr.CreateRow(lankeng);
-                ICell celcound1 = cou.CreateCell(1);
-                celcound1.CellStyle = getcellstyleYoubian(workbook);
-                celcound1.SetCellValue(kv.Value);
-                ICell celcou = cou.CreateCell(2);
-                celcou.CellStyle = getcellstyleYoubian(workbook);
-                celcou.SetCellValue(kv.Key);
-                ICell celcoun3 = cou.CreateCell(3);
-                celcoun3.CellStyle = getcellstyleYoubian(workbook);
-                celcoun3.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
-                ICell celcoun4 = cou.CreateCell(4);
-                celcoun4.CellStyle = getcellstyleYoubian(workbook);
-                celcoun4.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
-                ICell celcoun5 = cou.CreateCell(5);
-                celcoun5.CellStyle = getcellstyleYoubian(workbook);
-                celcoun5.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                IRow datarow = sheettr.CreateRow(lankeng);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Value);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                cell2.SetCellValue(kv.Key);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.CellStyle = getcellstyleYoubian(workbook);
+                cell4.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                cell5.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
                 lankeng += 1;
             }
         }
