@@ -2348,7 +2348,7 @@ namespace fennoVex
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             ICell cell4 = row3.CreateCell(1);
             cell4.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-            int qi4 = 0;
+            int datasum = 0;
             LowTempPipeForm form1 = mainHome.getPipeline();
             Dictionary<string, double> pipeGasDict = new Dictionary<string, double>();
             // The metric branch writes Chinese headers and the British one English. When UNIT
@@ -2367,7 +2367,7 @@ namespace fennoVex
             }
             foreach (KeyValuePair<string, double> item in pipeGasDict)
             {
-                IRow row4 = sheet.CreateRow((qi4 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell5 = row4.CreateCell(0);
                 cell5.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2375,7 +2375,7 @@ namespace fennoVex
                 ICell cell6 = row4.CreateCell(1);
                 cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
                 cell6.SetCellValue(item.Value.ToString());
-                qi4 = qi4 + 1;
+                datasum = datasum + 1;
             }
         }
         /// <summary>
@@ -2402,7 +2402,7 @@ namespace fennoVex
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             ICell cell4 = row3.CreateCell(1);
             cell4.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
-            int qi4 = 0;
+            int datasum = 0;
             LowTempPipeForm form1 = mainHome.getPipeline();
             Dictionary<string, double> pipeGasDict = new Dictionary<string, double>();
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
@@ -2419,7 +2419,7 @@ namespace fennoVex
             }
             foreach (KeyValuePair<string, double> item in pipeGasDict)
             {
-                IRow row4 = sheet.CreateRow((qi4 + 2));
+                IRow row4 = sheet.CreateRow((datasum + 2));
                 row4.Height = 20 * 20;
                 ICell cell5 = row4.CreateCell(0);
                 cell5.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2427,7 +2427,7 @@ namespace fennoVex
                 ICell cell6 = row4.CreateCell(1);
                 cell6.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
                 cell6.SetCellValue(item.Value.ToString());
-                qi4 = qi4 + 1;
+                datasum = datasum + 1;
             }
         }
         /// <summary>

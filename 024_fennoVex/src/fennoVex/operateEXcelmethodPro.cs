@@ -2124,33 +2124,33 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("List of materials");
 
-            IRow rang = sheet.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru1.SetCellValue("Model");
-            ICell rru2 = rang.CreateCell(1);
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru2.SetCellValue("Quantity");
-            ICell rru3 = rang.CreateCell(2);
-            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru3.SetCellValue("Mode");
+            IRow rowtitle = sheet.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell0.SetCellValue("Model");
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell1.SetCellValue("Quantity");
+            ICell titlecell2 = rowtitle.CreateCell(2);
+            titlecell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell2.SetCellValue("Mode");
             int w = 0;
             LowTempPipeForm form = mainHome.getPipeline();
-            Dictionary<string, int> a = form.getBranchPipeListcount();//获取冷媒分叉管matrix
+            Dictionary<string, int> branchlist = form.getBranchPipeListcount();//获取冷媒分叉管matrix
             Dictionary<string, int> ingeshu = form.getAllIndoorModelToTypeDict();//获取内机个数
             Dictionary<string, int> outgeshu = form.getAllOutdoorModelToTypeDict();//获取外机个数
             foreach (KeyValuePair<string, int> kv in ingeshu)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value.ToString());
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value.ToString());
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // Only "English" and "Chinese" fill the Mode cell. Any other language value leaves
                 // it blank.
                 switch (Init.selectlangle)
@@ -2158,10 +2158,10 @@ namespace fennoVex
                     case "English":
                         // Reads through IndoorUnit.db, not database. Rows[0] throws when the model
                         // has no row.
-                        js.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型英语"].ToString());
+                        cell2.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型英语"].ToString());
                         break;
                     case "Chinese":
-                        js.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型"].ToString());
+                        cell2.SetCellValue(IndoorUnit.db.getAccess(3, kv.Key).Tables[0].Rows[0]["内机类型"].ToString());
                         break;
                 }
 
@@ -2169,42 +2169,42 @@ namespace fennoVex
             }
             foreach (KeyValuePair<string, int> kv in outgeshu)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value.ToString());
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value.ToString());
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // In English the outdoor mode is fixed text. In Chinese it is read from the
                 // outdoor table.
                 switch (Init.selectlangle)
                 {
                     case "English":
-                        js.SetCellValue("Low-temp");
+                        cell2.SetCellValue("Low-temp");
                         break;
                     case "Chinese":
-                        js.SetCellValue(fennoVex.ADO.database.getAccessinordoor(4, kv.Key).Tables[0].Rows[0]["外机类型"].ToString());
+                        cell2.SetCellValue(fennoVex.ADO.database.getAccessinordoor(4, kv.Key).Tables[0].Rows[0]["外机类型"].ToString());
                         break;
                 }
                 w += 1;
             }
-            foreach (KeyValuePair<string, int> kv in a)
+            foreach (KeyValuePair<string, int> kv in branchlist)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key.ToString());
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value.ToString());
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                js.SetCellValue("Branch pipe");
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key.ToString());
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value.ToString());
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell2.SetCellValue("Branch pipe");
                 w += 1;
             }
         }
@@ -2231,57 +2231,57 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Indoor parameters");
 
-            IRow rang = sheet.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru1.SetCellValue("Indoor Model");
-            ICell rru2 = rang.CreateCell(1);
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru2.SetCellValue("Cooling Capacity Imperial unit(btu/h)");
-            ICell rru3 = rang.CreateCell(2);
-            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru3.SetCellValue("Cooling Capacity Metric unit(KW)");
+            IRow rowtitle = sheet.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell0.SetCellValue("Indoor Model");
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell1.SetCellValue("Cooling Capacity Imperial unit(btu/h)");
+            ICell titlecell2 = rowtitle.CreateCell(2);
+            titlecell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell2.SetCellValue("Cooling Capacity Metric unit(KW)");
 
-            ICell rru4 = rang.CreateCell(3);
-            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru4.SetCellValue("Heating Capacity Imperial unit(btu/h)");
-            ICell rru5 = rang.CreateCell(4);
-            rru5.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru5.SetCellValue("Heating Capacity Metric unit(KW)");
+            ICell titlecell3 = rowtitle.CreateCell(3);
+            titlecell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell3.SetCellValue("Heating Capacity Imperial unit(btu/h)");
+            ICell titlecell4 = rowtitle.CreateCell(4);
+            titlecell4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell4.SetCellValue("Heating Capacity Metric unit(KW)");
 
-            ICell rru6 = rang.CreateCell(5);
-            rru6.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru6.SetCellValue("Air Volume Imperial unit(cfm)");
-            ICell rru7 = rang.CreateCell(6);
-            rru7.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru7.SetCellValue("Air Volume Metric unit(mm)");
+            ICell titlecell5 = rowtitle.CreateCell(5);
+            titlecell5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell5.SetCellValue("Air Volume Imperial unit(cfm)");
+            ICell titlecell6 = rowtitle.CreateCell(6);
+            titlecell6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell6.SetCellValue("Air Volume Metric unit(mm)");
 
-            ICell rru8 = rang.CreateCell(7);
-            rru8.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru8.SetCellValue("Static pressure(Pa)");
-            ICell rru9 = rang.CreateCell(8);
-            rru9.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru9.SetCellValue("Sound pressure level(dB(A))");
+            ICell titlecell7 = rowtitle.CreateCell(7);
+            titlecell7.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell7.SetCellValue("Static pressure(Pa)");
+            ICell titlecell8 = rowtitle.CreateCell(8);
+            titlecell8.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell8.SetCellValue("Sound pressure level(dB(A))");
 
-            ICell rru10 = rang.CreateCell(9);
-            rru10.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru10.SetCellValue("Shape of Imperial unit System(in)");
-            ICell rru11 = rang.CreateCell(10);
-            rru11.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru11.SetCellValue("Shape of Metric unit System(mm)");
+            ICell titlecell9 = rowtitle.CreateCell(9);
+            titlecell9.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell9.SetCellValue("Shape of Imperial unit System(in)");
+            ICell titlecell10 = rowtitle.CreateCell(10);
+            titlecell10.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell10.SetCellValue("Shape of Metric unit System(mm)");
 
-            ICell rru12 = rang.CreateCell(11);
-            rru12.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru12.SetCellValue("Power(V)");
-            ICell rru13 = rang.CreateCell(12);
-            rru13.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru13.SetCellValue("Minimum current(A)");
-            ICell rru14 = rang.CreateCell(13);
-            rru14.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru14.SetCellValue("Fusing current(A)");
-            ICell rru15 = rang.CreateCell(14);
-            rru15.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru15.SetCellValue("Static pressure(Pa)");
+            ICell titlecell11 = rowtitle.CreateCell(11);
+            titlecell11.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell11.SetCellValue("Power(V)");
+            ICell titlecell12 = rowtitle.CreateCell(12);
+            titlecell12.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell12.SetCellValue("Minimum current(A)");
+            ICell titlecell13 = rowtitle.CreateCell(13);
+            titlecell13.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell13.SetCellValue("Fusing current(A)");
+            ICell titlecell14 = rowtitle.CreateCell(14);
+            titlecell14.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell14.SetCellValue("Static pressure(Pa)");
 
             int w = 0;
             
@@ -2294,57 +2294,57 @@ namespace fennoVex
                 // times. The lookup still runs once per model.
                 for (int i = 0; i < kv.Value; i++)
                 {
-                    IRow tt = sheet.CreateRow(w + 2);
+                    IRow datarow = sheet.CreateRow(w + 2);
                     // w moves right after the row is created, so the next pass writes to the
                     // following row.
                     w += 1;
-                    tt.Height = 400;
-                    ICell hg = tt.CreateCell(0);
-                    hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hg.SetCellValue(kv.Key);
+                    datarow.Height = 400;
+                    ICell cell0 = datarow.CreateCell(0);
+                    cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell0.SetCellValue(kv.Key);
 
-                    ICell hguy = tt.CreateCell(1);
-                    hguy.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hguy.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
-                    ICell hgih = tt.CreateCell(2);
-                    hgih.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgih.SetCellValue(ds.Tables[0].Rows[0]["制冷量国际制"].ToString());
-                    ICell hgi = tt.CreateCell(3);
-                    hgi.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgi.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
-                    ICell hgj = tt.CreateCell(4);
-                    hgj.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgj.SetCellValue(ds.Tables[0].Rows[0]["制热量国际制"].ToString());
-                    ICell hgk = tt.CreateCell(5);
-                    hgk.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgk.SetCellValue(ds.Tables[0].Rows[0]["风量英制"].ToString());
-                    ICell hgl = tt.CreateCell(6);
-                    hgl.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgl.SetCellValue(ds.Tables[0].Rows[0]["风量国际制"].ToString());
-                    ICell hgm = tt.CreateCell(7);
-                    hgm.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgm.SetCellValue(ds.Tables[0].Rows[0]["静压"].ToString());
-                    ICell hgn = tt.CreateCell(8);
-                    hgn.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgn.SetCellValue(ds.Tables[0].Rows[0]["噪音级"].ToString());
-                    ICell hgo = tt.CreateCell(9);
-                    hgo.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgo.SetCellValue(ds.Tables[0].Rows[0]["外形英制"].ToString());
-                    ICell hgp = tt.CreateCell(10);
-                    hgp.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgp.SetCellValue(ds.Tables[0].Rows[0]["外形国际制"].ToString());
-                    ICell hgq = tt.CreateCell(11);
-                    hgq.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgq.SetCellValue(ds.Tables[0].Rows[0]["电源"].ToString());
-                    ICell hgr = tt.CreateCell(12);
-                    hgr.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgr.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
-                    ICell hgs = tt.CreateCell(13);
-                    hgs.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgs.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
-                    ICell hgt = tt.CreateCell(14);
-                    hgt.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgt.SetCellValue("Static pressure");
+                    ICell cell1 = datarow.CreateCell(1);
+                    cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell1.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                    ICell cell2 = datarow.CreateCell(2);
+                    cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell2.SetCellValue(ds.Tables[0].Rows[0]["制冷量国际制"].ToString());
+                    ICell cell3 = datarow.CreateCell(3);
+                    cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell3.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
+                    ICell cell4 = datarow.CreateCell(4);
+                    cell4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell4.SetCellValue(ds.Tables[0].Rows[0]["制热量国际制"].ToString());
+                    ICell cell5 = datarow.CreateCell(5);
+                    cell5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell5.SetCellValue(ds.Tables[0].Rows[0]["风量英制"].ToString());
+                    ICell cell6 = datarow.CreateCell(6);
+                    cell6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell6.SetCellValue(ds.Tables[0].Rows[0]["风量国际制"].ToString());
+                    ICell cell7 = datarow.CreateCell(7);
+                    cell7.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell7.SetCellValue(ds.Tables[0].Rows[0]["静压"].ToString());
+                    ICell cell8 = datarow.CreateCell(8);
+                    cell8.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell8.SetCellValue(ds.Tables[0].Rows[0]["噪音级"].ToString());
+                    ICell cell9 = datarow.CreateCell(9);
+                    cell9.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell9.SetCellValue(ds.Tables[0].Rows[0]["外形英制"].ToString());
+                    ICell cell10 = datarow.CreateCell(10);
+                    cell10.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell10.SetCellValue(ds.Tables[0].Rows[0]["外形国际制"].ToString());
+                    ICell cell11 = datarow.CreateCell(11);
+                    cell11.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell11.SetCellValue(ds.Tables[0].Rows[0]["电源"].ToString());
+                    ICell cell12 = datarow.CreateCell(12);
+                    cell12.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell12.SetCellValue(ds.Tables[0].Rows[0]["最小电流"].ToString());
+                    ICell cell13 = datarow.CreateCell(13);
+                    cell13.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell13.SetCellValue(ds.Tables[0].Rows[0]["熔断电流"].ToString());
+                    ICell cell14 = datarow.CreateCell(14);
+                    cell14.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell14.SetCellValue("Static pressure");
                 }
             }
 
@@ -2365,31 +2365,31 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Outdoor parameters");
 
-            IRow rang = sheetout.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.SetCellValue("Outdoor Model");
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru2 = rang.CreateCell(1);
-            rru2.SetCellValue("Nominal Cooling capacitybtu/h)");
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru3 = rang.CreateCell(2);
-            rru3.SetCellValue("Rated Cooling capacity(btu/h)");
-            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru4 = rang.CreateCell(3);
-            rru4.SetCellValue("Power input of cooling(KW)");
-            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru5 = rang.CreateCell(4);
-            rru5.SetCellValue("Nominal heating capacity(btu/h)");
-            rru5.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru6 = rang.CreateCell(5);
-            rru6.SetCellValue("Rated heating capacity(btu/h)");
-            rru6.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru7 = rang.CreateCell(6);
-            rru7.SetCellValue("Power input of heating(KW)");
-            rru7.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru8 = rang.CreateCell(7);
-            rru8.SetCellValue("Air mass flow of Imperial unit System(cfm)");
-            rru8.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            IRow rowtitle = sheetout.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.SetCellValue("Outdoor Model");
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.SetCellValue("Nominal Cooling capacitybtu/h)");
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell2 = rowtitle.CreateCell(2);
+            titlecell2.SetCellValue("Rated Cooling capacity(btu/h)");
+            titlecell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell3 = rowtitle.CreateCell(3);
+            titlecell3.SetCellValue("Power input of cooling(KW)");
+            titlecell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell4 = rowtitle.CreateCell(4);
+            titlecell4.SetCellValue("Nominal heating capacity(btu/h)");
+            titlecell4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell5 = rowtitle.CreateCell(5);
+            titlecell5.SetCellValue("Rated heating capacity(btu/h)");
+            titlecell5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell6 = rowtitle.CreateCell(6);
+            titlecell6.SetCellValue("Power input of heating(KW)");
+            titlecell6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell7 = rowtitle.CreateCell(7);
+            titlecell7.SetCellValue("Air mass flow of Imperial unit System(cfm)");
+            titlecell7.CellStyle = Getcellstyle(workbook, stylexls.默认);
             int w = 0;
             foreach (KeyValuePair<string, int> kv in outgeshu)
             {
@@ -2397,34 +2397,34 @@ namespace fennoVex
                 // One row per outdoor unit, repeated kv.Value times from a single lookup.
                 for (int i = 0; i < kv.Value; i++)
                 {
-                    IRow tt = sheetout.CreateRow(w + 2);
+                    IRow datarow = sheetout.CreateRow(w + 2);
                     w += 1;
-                    tt.Height = 400;
-                    ICell hg = tt.CreateCell(0);
-                    hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hg.SetCellValue(kv.Key);
+                    datarow.Height = 400;
+                    ICell cell0 = datarow.CreateCell(0);
+                    cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell0.SetCellValue(kv.Key);
 
-                    ICell hguy = tt.CreateCell(1);
-                    hguy.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hguy.SetCellValue(ds.Tables[0].Rows[0]["标称制冷量"].ToString());
-                    ICell hgih = tt.CreateCell(2);
-                    hgih.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgih.SetCellValue(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
-                    ICell hgi = tt.CreateCell(3);
-                    hgi.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgi.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
-                    ICell hgj = tt.CreateCell(4);
-                    hgj.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgj.SetCellValue(ds.Tables[0].Rows[0]["标称制热量"].ToString());
-                    ICell hgk = tt.CreateCell(5);
-                    hgk.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgk.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
-                    ICell hgl = tt.CreateCell(6);
-                    hgl.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgl.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
-                    ICell hgm = tt.CreateCell(7);
-                    hgm.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    hgm.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
+                    ICell cell1 = datarow.CreateCell(1);
+                    cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell1.SetCellValue(ds.Tables[0].Rows[0]["标称制冷量"].ToString());
+                    ICell cell2 = datarow.CreateCell(2);
+                    cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell2.SetCellValue(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
+                    ICell cell3 = datarow.CreateCell(3);
+                    cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell3.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    ICell cell4 = datarow.CreateCell(4);
+                    cell4.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell4.SetCellValue(ds.Tables[0].Rows[0]["标称制热量"].ToString());
+                    ICell cell5 = datarow.CreateCell(5);
+                    cell5.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell5.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    ICell cell6 = datarow.CreateCell(6);
+                    cell6.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell6.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
+                    ICell cell7 = datarow.CreateCell(7);
+                    cell7.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    cell7.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }
@@ -2445,38 +2445,38 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Gas pipe parameters");
 
-            IRow rang = sheet.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru2 = rang.CreateCell(1);
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            IRow rowtitle = sheet.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
             LowTempPipeForm form = mainHome.getPipeline();
-            Dictionary<string, double> a = new Dictionary<string, double>();
+            Dictionary<string, double> pipedic = new Dictionary<string, double>();
             // For metric the column labels are Chinese text. Any UNIT value other than the two
             // leaves the dictionary empty and the header cells blank.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)//国际
             {
-                a = form.getPipeDict()["gas_mm"];
-                rru1.SetCellValue("管径(mm)");
-                rru2.SetCellValue("管长(m)");
+                pipedic = form.getPipeDict()["gas_mm"];
+                titlecell0.SetCellValue("管径(mm)");
+                titlecell1.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                a = form.getPipeDict()["gas_inch"];
-                rru1.SetCellValue("Diameter(inch)");
-                rru2.SetCellValue("Length(feet)");
+                pipedic = form.getPipeDict()["gas_inch"];
+                titlecell0.SetCellValue("Diameter(inch)");
+                titlecell1.SetCellValue("Length(feet)");
             }
             int w = 0;
-            foreach (KeyValuePair<string, double> kv in a)
+            foreach (KeyValuePair<string, double> kv in pipedic)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell yyi = tt.CreateCell(1);
-                yyi.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                yyi.SetCellValue(kv.Value.ToString());
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value.ToString());
                 w += 1;
             }
         }
@@ -2498,37 +2498,37 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Liquid pipe parameters");
 
-            IRow rang = sheet.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell rru2 = rang.CreateCell(1);
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            Dictionary<string, double> a = new Dictionary<string, double>();
+            IRow rowtitle = sheet.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            Dictionary<string, double> pipedic = new Dictionary<string, double>();
             // Same unit rule as getqiguan, reading the liquid entries. getPipeDict must hold the
             // matching key or the indexer throws KeyNotFoundException.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)//国际
             {
-                a = form.getPipeDict()["liquid_mm"];
-                rru1.SetCellValue("管径(mm)");
-                rru2.SetCellValue("管长(m)");
+                pipedic = form.getPipeDict()["liquid_mm"];
+                titlecell0.SetCellValue("管径(mm)");
+                titlecell1.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                a = form.getPipeDict()["liquid_inch"];
-                rru1.SetCellValue("Diameter(inch)");
-                rru2.SetCellValue("Length(feet)");
+                pipedic = form.getPipeDict()["liquid_inch"];
+                titlecell0.SetCellValue("Diameter(inch)");
+                titlecell1.SetCellValue("Length(feet)");
             }
             int w = 0;
-            foreach (KeyValuePair<string, double> kv in a)
+            foreach (KeyValuePair<string, double> kv in pipedic)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell yyi = tt.CreateCell(1);
-                yyi.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                yyi.SetCellValue(kv.Value.ToString());
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value.ToString());
                 w += 1;
             }
         }
@@ -2729,102 +2729,102 @@ namespace fennoVex
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Budget");
 
-            IRow rang = sheet.CreateRow(1);
-            ICell rru1 = rang.CreateCell(0);
-            rru1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru1.SetCellValue("Model");
-            ICell rru2 = rang.CreateCell(1);
-            rru2.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru2.SetCellValue("Quantity");
-            ICell rru3 = rang.CreateCell(2);
-            rru3.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru3.SetCellValue("Unit Price");
-            ICell rru4 = rang.CreateCell(3);
-            rru4.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            rru4.SetCellValue("Total Price");
+            IRow rowtitle = sheet.CreateRow(1);
+            ICell titlecell0 = rowtitle.CreateCell(0);
+            titlecell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell0.SetCellValue("Model");
+            ICell titlecell1 = rowtitle.CreateCell(1);
+            titlecell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell1.SetCellValue("Quantity");
+            ICell titlecell2 = rowtitle.CreateCell(2);
+            titlecell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell2.SetCellValue("Unit Price");
+            ICell titlecell3 = rowtitle.CreateCell(3);
+            titlecell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            titlecell3.SetCellValue("Total Price");
             int w = 0;
             foreach (KeyValuePair<string, int> kv in inoroutcount.incount)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value);
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // The unit price starts at 0, so every Total Price formula shows 0 until a price
                 // is typed in.
-                js.SetCellValue(0);
-                ICell pf = tt.CreateCell(3);
-                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell2.SetCellValue(0);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // Excel rows are 1-based and data starts at 0-based row 2, so row index w + 2 is
                 // Excel row w + 3. The first item gets "B3*C3", the second "B4*C4".
-                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                cell3.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
                 w += 1;
             }
 
             LowTempPipeForm form = mainHome.getPipeline();
-            Dictionary<string, int> a = form.getBranchPipeListcount();//获取冷媒分叉管matrix
+            Dictionary<string, int> branchlist = form.getBranchPipeListcount();//获取冷媒分叉管matrix
             foreach (KeyValuePair<string, int> kv in inoroutcount.outcount)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key);
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value);
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                js.SetCellValue(0);
-                ICell pf = tt.CreateCell(3);
-                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell2.SetCellValue(0);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // Outdoor rows continue the same w counter, so their formula rows follow the
                 // indoor rows without a gap.
-                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                cell3.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
                 w += 1;
             }
-            foreach (KeyValuePair<string, int> kv in a)
+            foreach (KeyValuePair<string, int> kv in branchlist)
             {
-                IRow tt = sheet.CreateRow(w + 2);
-                tt.Height = 400;
-                ICell hg = tt.CreateCell(0);
-                hg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                hg.SetCellValue(kv.Key.ToString());
-                ICell pg = tt.CreateCell(1);
-                pg.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                pg.SetCellValue(kv.Value);
-                ICell js = tt.CreateCell(2);
-                js.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                js.SetCellValue(0);
-                ICell pf = tt.CreateCell(3);
-                pf.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                IRow datarow = sheet.CreateRow(w + 2);
+                datarow.Height = 400;
+                ICell cell0 = datarow.CreateCell(0);
+                cell0.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell0.SetCellValue(kv.Key.ToString());
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell1.SetCellValue(kv.Value);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                cell2.SetCellValue(0);
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 // Branch pipe rows also continue w, so the formulas stay aligned with their own
                 // row.
-                pf.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
+                cell3.SetCellFormula("B" + (w + 3) + "*C" + (w + 3));
                 w += 1;
             }
-            IRow tt1 = sheet.CreateRow(w + 2);
-            ICell hg1 = tt1.CreateCell(1);
-            hg1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell pg1 = tt1.CreateCell(2);
-            pg1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell js1 = tt1.CreateCell(3);
-            js1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell pf1 = tt1.CreateCell(0);
-            pf1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            pf1.SetCellValue("Total");
+            IRow rowLast = sheet.CreateRow(w + 2);
+            ICell sumcell1 = rowLast.CreateCell(1);
+            sumcell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell sumcell2 = rowLast.CreateCell(2);
+            sumcell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell sumcell3 = rowLast.CreateCell(3);
+            sumcell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell totalcell = rowLast.CreateCell(0);
+            totalcell.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            totalcell.SetCellValue("Total");
             // The total row sits at 0-based w + 2, which is Excel row w + 3, so each sum ends at
             // Excel row w + 2, the last data row. With 4 items the totals read sum(B3:B6) and sit
             // on row 7.
             int hanggongz = w + 2;
-            hg1.SetCellFormula("sum(B3:B" + hanggongz + ")");
-            pg1.SetCellFormula("sum(C3:C" + hanggongz + ")");
-            js1.SetCellFormula("sum(D3:D" + hanggongz + ")");
+            sumcell1.SetCellFormula("sum(B3:B" + hanggongz + ")");
+            sumcell2.SetCellFormula("sum(C3:C" + hanggongz + ")");
+            sumcell3.SetCellFormula("sum(D3:D" + hanggongz + ")");
         }
 
         /// <summary>
