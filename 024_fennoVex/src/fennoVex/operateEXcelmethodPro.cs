@@ -2550,14 +2550,14 @@ namespace fennoVex
             // The image count is the length of AddOutdoorUnit.dsoutarray, or
             // IndoorUnit.System_Count when that list is empty. Index i maps to the file
             // pipe{i}.jpg directly inside path1.
-            int a = AddOutdoorUnit.dsoutarray.Count;
-            if (a == 0)
+            int count = AddOutdoorUnit.dsoutarray.Count;
+            if (count == 0)
             {
-                a = IndoorUnit.System_Count;
+                count = IndoorUnit.System_Count;
             }
             int hang = 1;
             int spacecol = 0;
-            for (int i = 0; i < a; i++)
+            for (int i = 0; i < count; i++)
             {
                 string picname = "pipe" + i + ".jpg";
                 // The first missing index leaves the whole method, not just this pass. If pipe0
@@ -2616,15 +2616,15 @@ namespace fennoVex
 
             // Same count rule and layout as getpipepicture, reading power{i}.jpg from path1.
             // Heights come from the first image, and the loop stops at the first missing file.
-            int a = AddOutdoorUnit.dsoutarray.Count;
-            if (a == 0)
+            int count = AddOutdoorUnit.dsoutarray.Count;
+            if (count == 0)
             {
-                a = IndoorUnit.System_Count;
+                count = IndoorUnit.System_Count;
             }
 
             int hang = 1;
             int spacecol = 0;
-            for (int i = 0; i < a; i++)
+            for (int i = 0; i < count; i++)
             {
                 string picname = "power" + i + ".jpg";
                 if (File.Exists(path1 + "\\" + picname) == false)
@@ -2672,15 +2672,15 @@ namespace fennoVex
 
             // Same count rule and layout as getpipepicture, reading trans{i}.jpg from path1. The
             // header row here also gets the fill lines used on the other sheets.
-            int a = AddOutdoorUnit.dsoutarray.Count;
-            if (a == 0)
+            int count = AddOutdoorUnit.dsoutarray.Count;
+            if (count == 0)
             {
-                a = IndoorUnit.System_Count;
+                count = IndoorUnit.System_Count;
             }
 
             int hang = 1;
             int spacecol = 0;
-            for (int i = 0; i < a; i++)
+            for (int i = 0; i < count; i++)
             {
                 string picname = "trans" + i + ".jpg";
                 if (File.Exists(path1 + "\\" + picname) == false)
