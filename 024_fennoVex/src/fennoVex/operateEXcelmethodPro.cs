@@ -675,12 +675,12 @@ namespace fennoVex
             ICell cellgqt2 = room2.CreateCell(2);
             cellgqt2.CellStyle = getcellstyleYoubian(workbook);
             cellgqt2.SetCellValue(Base.baseganqiucoldorroomin);
-            ICell cellls2rr = room2.CreateCell(3);
-            cellls2rr.CellStyle = getcellstyleYoubian(workbook);
-            cellls2rr.SetCellValue(Base.baseganqiuhot);
-            ICell cellsd2rr = room2.CreateCell(4);
-            cellsd2rr.CellStyle = getcellstyleYoubian(workbook);
-            cellsd2rr.SetCellValue(Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100d));
+            ICell hotincell3 = room2.CreateCell(3);
+            hotincell3.CellStyle = getcellstyleYoubian(workbook);
+            hotincell3.SetCellValue(Base.baseganqiuhot);
+            ICell hotincell4 = room2.CreateCell(4);
+            hotincell4.CellStyle = getcellstyleYoubian(workbook);
+            hotincell4.SetCellValue(Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100d));
 
 
             IRow surroundings2 = sheettr.CreateRow(20 + 2);
@@ -690,12 +690,12 @@ namespace fennoVex
             ICell cellgprt2 = surroundings2.CreateCell(2);
             cellgprt2.CellStyle = getcellstyleYoubian(workbook);
             cellgprt2.SetCellValue("");
-            ICell cellls2rrr = surroundings2.CreateCell(3);
-            cellls2rrr.CellStyle = getcellstyleYoubian(workbook);
-            cellls2rrr.SetCellValue("");
-            ICell cellsd2rrr = surroundings2.CreateCell(4);
-            cellsd2rrr.CellStyle = getcellstyleYoubian(workbook);
-            cellsd2rrr.SetCellValue("");
+            ICell hotoutcell3 = surroundings2.CreateCell(3);
+            hotoutcell3.CellStyle = getcellstyleYoubian(workbook);
+            hotoutcell3.SetCellValue("");
+            ICell hotoutcell4 = surroundings2.CreateCell(4);
+            hotoutcell4.CellStyle = getcellstyleYoubian(workbook);
+            hotoutcell4.SetCellValue("");
 
 
             IRow part2 = sheettr.CreateRow(22+2);
