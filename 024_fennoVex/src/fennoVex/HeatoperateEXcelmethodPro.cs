@@ -315,10 +315,10 @@ namespace fennoVex
             ICell kuangcell2 = rowchange.CreateCell(1);
             kuangcell2.CellStyle = getcellstyleKuang(workbook);
             kuangcell2.SetCellValue("Life");
-            IRow rowaaa = sheettr.CreateRow(4);
-            ICell cellaaa1 = rowaaa.CreateCell(1);
-            cellaaa1.CellStyle = getcellstyleDaziti(workbook);
-            cellaaa1.SetCellValue("Part 1    Project Proposal");
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("Part 1    Project Proposal");
             IRow rowunit = sheettr.CreateRow(6);
             ICell cellunit1 = rowunit.CreateCell(1);
             cellunit1.CellStyle = getcellstyleWubian(workbook);
@@ -417,10 +417,10 @@ namespace fennoVex
             // 9–13, the title is row 15, the header is 17, and the next data begins at 18.
             i++;
             sheettr.AddMergedRegion(new CellRangeAddress(i, i, 1, 5));
-            IRow aaarow = sheettr.CreateRow(i);
-            ICell aaacell = aaarow.CreateCell(1);
-            aaacell.CellStyle = getcellstyleWubian(workbook);
-            aaacell.SetCellValue("Mode Exchanger");
+            IRow rowexchanger = sheettr.CreateRow(i);
+            ICell exchangercell = rowexchanger.CreateCell(1);
+            exchangercell.CellStyle = getcellstyleWubian(workbook);
+            exchangercell.SetCellValue("Mode Exchanger");
             i += 2;
             IRow titelrow = sheettr.CreateRow(i);
             ICell qtycell = titelrow.CreateCell(1);
@@ -455,10 +455,10 @@ namespace fennoVex
             }
             i++;
             sheettr.AddMergedRegion(new CellRangeAddress(i, i, 1, 5));
-            IRow bbbrow = sheettr.CreateRow(i);
-            ICell bbbcell = bbbrow.CreateCell(1);
-            bbbcell.CellStyle = getcellstyleWubian(workbook);
-            bbbcell.SetCellValue("Controller");
+            IRow rowcontroller = sheettr.CreateRow(i);
+            ICell controllercell = rowcontroller.CreateCell(1);
+            controllercell.CellStyle = getcellstyleWubian(workbook);
+            controllercell.SetCellValue("Controller");
             i += 2;
             IRow titelrow2 = sheettr.CreateRow(i);
             ICell qtycell2 = titelrow2.CreateCell(1);
@@ -493,10 +493,10 @@ namespace fennoVex
             }
             i++;
             sheettr.AddMergedRegion(new CellRangeAddress(i, i, 1, 5));
-            IRow ccrow = sheettr.CreateRow(i);
-            ICell cccell = ccrow.CreateCell(1);
-            cccell.CellStyle = getcellstyleWubian(workbook);
-            cccell.SetCellValue("Integrated Controller (including gateway, etc.)");
+            IRow rowintegrated = sheettr.CreateRow(i);
+            ICell integratedcell = rowintegrated.CreateCell(1);
+            integratedcell.CellStyle = getcellstyleWubian(workbook);
+            integratedcell.SetCellValue("Integrated Controller (including gateway, etc.)");
             i += 2;
             IRow titelrow3 = sheettr.CreateRow(i);
             ICell qtycell3 = titelrow3.CreateCell(1);

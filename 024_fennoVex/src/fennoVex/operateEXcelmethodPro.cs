@@ -327,34 +327,34 @@ namespace fennoVex
             // Description and Price stay blank for manual entry.
             foreach (KeyValuePair<string, int> kv in ingeshu)
             {
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(kv.Value);
-                ICell celmodel = furuise.CreateCell(2);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell celqty = datarow.CreateCell(1);
+                celqty.CellStyle = getcellstyleYoubian(workbook);
+                celqty.SetCellValue(kv.Value);
+                ICell celmodel = datarow.CreateCell(2);
                 celmodel.CellStyle = getcellstyleYoubian(workbook);
                 celmodel.SetCellValue(kv.Key);
-                ICell celdescript = furuise.CreateCell(3);
+                ICell celdescript = datarow.CreateCell(3);
                 celdescript.CellStyle = getcellstyleYoubian(workbook);
                 celdescript.SetCellValue("");
-                ICell celnumber = furuise.CreateCell(4);
+                ICell celnumber = datarow.CreateCell(4);
                 celnumber.CellStyle = getcellstyleYoubian(workbook);
                 celnumber.SetCellValue("");
                 hang += 1;
             }
             foreach (KeyValuePair<string, int> kv in outgeshu)
             {
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(kv.Value);
-                ICell celmodel = furuise.CreateCell(2);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell celqty = datarow.CreateCell(1);
+                celqty.CellStyle = getcellstyleYoubian(workbook);
+                celqty.SetCellValue(kv.Value);
+                ICell celmodel = datarow.CreateCell(2);
                 celmodel.CellStyle = getcellstyleYoubian(workbook);
                 celmodel.SetCellValue(kv.Key);
-                ICell celdescript = furuise.CreateCell(3);
+                ICell celdescript = datarow.CreateCell(3);
                 celdescript.CellStyle = getcellstyleYoubian(workbook);
                 celdescript.SetCellValue("");
-                ICell celnumber = furuise.CreateCell(4);
+                ICell celnumber = datarow.CreateCell(4);
                 celnumber.CellStyle = getcellstyleYoubian(workbook);
                 celnumber.SetCellValue("");
                 hang += 1;
@@ -411,17 +411,17 @@ namespace fennoVex
             // One row per controller model with its total from all.
             foreach (KeyValuePair<string, int> kv in all)
             {
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(kv.Value);
-                ICell celmodel = furuise.CreateCell(2);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell celqty = datarow.CreateCell(1);
+                celqty.CellStyle = getcellstyleYoubian(workbook);
+                celqty.SetCellValue(kv.Value);
+                ICell celmodel = datarow.CreateCell(2);
                 celmodel.CellStyle = getcellstyleYoubian(workbook);
                 celmodel.SetCellValue(kv.Key);
-                ICell celdescript = furuise.CreateCell(3);
+                ICell celdescript = datarow.CreateCell(3);
                 celdescript.CellStyle = getcellstyleYoubian(workbook);
                 celdescript.SetCellValue("");
-                ICell celnumber = furuise.CreateCell(4);
+                ICell celnumber = datarow.CreateCell(4);
                 celnumber.CellStyle = getcellstyleYoubian(workbook);
                 celnumber.SetCellValue("");
                 hang += 1;
@@ -452,17 +452,17 @@ namespace fennoVex
             // One row per remote controller model with its total from allgateway.
             foreach (KeyValuePair<string, int> kv in allgateway)
             {
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(kv.Value);
-                ICell celmodel = furuise.CreateCell(2);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell celqty = datarow.CreateCell(1);
+                celqty.CellStyle = getcellstyleYoubian(workbook);
+                celqty.SetCellValue(kv.Value);
+                ICell celmodel = datarow.CreateCell(2);
                 celmodel.CellStyle = getcellstyleYoubian(workbook);
                 celmodel.SetCellValue(kv.Key);
-                ICell celdescript = furuise.CreateCell(3);
+                ICell celdescript = datarow.CreateCell(3);
                 celdescript.CellStyle = getcellstyleYoubian(workbook);
                 celdescript.SetCellValue("");
-                ICell celnumber = furuise.CreateCell(4);
+                ICell celnumber = datarow.CreateCell(4);
                 celnumber.CellStyle = getcellstyleYoubian(workbook);
                 celnumber.SetCellValue("");
                 hang += 1;
