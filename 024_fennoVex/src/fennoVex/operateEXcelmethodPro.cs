@@ -899,36 +899,36 @@ namespace fennoVex
 
 
             sheettr.AddMergedRegion(new CellRangeAddress(18, 18, 2, 5));
-            IRow kenglkengl = sheettr.CreateRow(18);
-            ICell kengl = kenglkengl.CreateCell(1);
-            kengl.CellStyle = getcellstyleYoubian(workbook);
-            ICell kenglshidao = kenglkengl.CreateCell(2);
-            kenglshidao.CellStyle = getcellstyleYoubian(workbook);
-            kenglshidao.SetCellValue("(Rated/Revised/Sensible)");
-            ICell kengluzhileng = kenglkengl.CreateCell(3);
-            kengluzhileng.CellStyle = getcellstyleYoubian(workbook);
-            ICell kenglrongliang = kenglkengl.CreateCell(4);
-            kenglrongliang.CellStyle = getcellstyleYoubian(workbook);
-            ICell kenglshug = kenglkengl.CreateCell(5);
-            kenglshug.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowoutrated = sheettr.CreateRow(18);
+            ICell outratedcell1 = rowoutrated.CreateCell(1);
+            outratedcell1.CellStyle = getcellstyleYoubian(workbook);
+            ICell outratedcell2 = rowoutrated.CreateCell(2);
+            outratedcell2.CellStyle = getcellstyleYoubian(workbook);
+            outratedcell2.SetCellValue("(Rated/Revised/Sensible)");
+            ICell outratedcell3 = rowoutrated.CreateCell(3);
+            outratedcell3.CellStyle = getcellstyleYoubian(workbook);
+            ICell outratedcell4 = rowoutrated.CreateCell(4);
+            outratedcell4.CellStyle = getcellstyleYoubian(workbook);
+            ICell outratedcell5 = rowoutrated.CreateCell(5);
+            outratedcell5.CellStyle = getcellstyleYoubian(workbook);
 
 
-            IRow zhizherng = sheettr.CreateRow(19);
-            ICell cellqytype = zhizherng.CreateCell(1);
-            cellqytype.CellStyle = getcellstyleYoubian(workbook);
-            cellqytype.SetCellValue("Model");
-            ICell cellmod = zhizherng.CreateCell(2);
-            cellmod.CellStyle = getcellstyleYoubian(workbook);
-            cellmod.SetCellValue("MBH");
-            ICell cellpricetype = zhizherng.CreateCell(3);
-            cellpricetype.CellStyle = getcellstyleYoubian(workbook);
-            cellpricetype.SetCellValue("MBH");
-            ICell cellprictype = zhizherng.CreateCell(4);
-            cellprictype.CellStyle = getcellstyleYoubian(workbook);
-            cellprictype.SetCellValue("kW");
-            ICell celllast = zhizherng.CreateCell(5);
-            celllast.CellStyle = getcellstyleYoubian(workbook);
-            celllast.SetCellValue("kW");
+            IRow rowoutunit = sheettr.CreateRow(19);
+            ICell outunitcell1 = rowoutunit.CreateCell(1);
+            outunitcell1.CellStyle = getcellstyleYoubian(workbook);
+            outunitcell1.SetCellValue("Model");
+            ICell outunitcell2 = rowoutunit.CreateCell(2);
+            outunitcell2.CellStyle = getcellstyleYoubian(workbook);
+            outunitcell2.SetCellValue("MBH");
+            ICell outunitcell3 = rowoutunit.CreateCell(3);
+            outunitcell3.CellStyle = getcellstyleYoubian(workbook);
+            outunitcell3.SetCellValue("MBH");
+            ICell outunitcell4 = rowoutunit.CreateCell(4);
+            outunitcell4.CellStyle = getcellstyleYoubian(workbook);
+            outunitcell4.SetCellValue("kW");
+            ICell outunitcell5 = rowoutunit.CreateCell(5);
+            outunitcell5.CellStyle = getcellstyleYoubian(workbook);
+            outunitcell5.SetCellValue("kW");
 
 
             // Outdoor rows start right under the unit row 19, one per model, not per unit.
@@ -936,25 +936,25 @@ namespace fennoVex
             foreach (KeyValuePair<string, int> kv in outgeshu)
             {
                 DataSet ds = database.getAccessinordoor(4, kv.Key);
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(kv.Key);
-                ICell celmodel = furuise.CreateCell(2);
-                celmodel.CellStyle = getcellstyleYoubian(workbook);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(kv.Key);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
                 // int.Parse followed by integer division truncates to whole thousands, so 95500
                 // gives "95". A stored value with a decimal point makes int.Parse throw
                 // FormatException. The result is written as text, not as a number.
-                celmodel.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制冷量"].ToString()) / 1000).ToString());
-                ICell celdescript = furuise.CreateCell(3);
-                celdescript.CellStyle = getcellstyleYoubian(workbook);
-                celdescript.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制热量"].ToString()) / 1000).ToString());
-                ICell celnumber = furuise.CreateCell(4);
-                celnumber.CellStyle = getcellstyleYoubian(workbook);
-                celnumber.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
-                ICell celnumber1 = furuise.CreateCell(5);
-                celnumber1.CellStyle = getcellstyleYoubian(workbook);
-                celnumber1.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
+                cell2.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制冷量"].ToString()) / 1000).ToString());
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制热量"].ToString()) / 1000).ToString());
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.CellStyle = getcellstyleYoubian(workbook);
+                cell4.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                cell5.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
                 hang += 1;
             }
             // Leaves one blank row, then the Indoor Unit title. Another blank row follows before
@@ -992,34 +992,34 @@ namespace fennoVex
             hang += 1;
             // The sub-label spans the two capacity columns C and D.
             sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 2, 3));
-            IRow neijijweif = sheettr.CreateRow(hang);
-            ICell cellneijidd = neijijweif.CreateCell(1);
-            cellneijidd.CellStyle = getcellstyleYoubian(workbook);
-            ICell cellneijilllk = neijijweif.CreateCell(2);
-            cellneijilllk.CellStyle = getcellstyleYoubian(workbook);
-            cellneijilllk.SetCellValue("(Rated/Revised/Sensible)");
-            ICell cellneijiklkl = neijijweif.CreateCell(3);
-            cellneijiklkl.CellStyle = getcellstyleYoubian(workbook);
-            ICell cellneijikewk = neijijweif.CreateCell(4);
-            cellneijikewk.CellStyle = getcellstyleYoubian(workbook);
-            ICell neijioiiie = neijijweif.CreateCell(5);
-            neijioiiie.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowinrated = sheettr.CreateRow(hang);
+            ICell inratedcell1 = rowinrated.CreateCell(1);
+            inratedcell1.CellStyle = getcellstyleYoubian(workbook);
+            ICell inratedcell2 = rowinrated.CreateCell(2);
+            inratedcell2.CellStyle = getcellstyleYoubian(workbook);
+            inratedcell2.SetCellValue("(Rated/Revised/Sensible)");
+            ICell inratedcell3 = rowinrated.CreateCell(3);
+            inratedcell3.CellStyle = getcellstyleYoubian(workbook);
+            ICell inratedcell4 = rowinrated.CreateCell(4);
+            inratedcell4.CellStyle = getcellstyleYoubian(workbook);
+            ICell inratedcell5 = rowinrated.CreateCell(5);
+            inratedcell5.CellStyle = getcellstyleYoubian(workbook);
 
             hang += 1;
-            IRow zhishzengzhrng = sheettr.CreateRow(hang);
-            ICell celqytyperwr = zhishzengzhrng.CreateCell(1);
-            celqytyperwr.CellStyle = getcellstyleYoubian(workbook);
-            ICell celpriccetype = zhishzengzhrng.CreateCell(2);
-            celpriccetype.CellStyle = getcellstyleYoubian(workbook);
-            celpriccetype.SetCellValue("MBH");
-            ICell celpricetfype = zhishzengzhrng.CreateCell(3);
-            celpricetfype.CellStyle = getcellstyleYoubian(workbook);
-            celpricetfype.SetCellValue("MBH");
-            ICell cellprictdtype = zhishzengzhrng.CreateCell(4);
-            cellprictdtype.CellStyle = getcellstyleYoubian(workbook);
-            cellprictdtype.SetCellValue("MBH");
-            ICell celllfast = zhishzengzhrng.CreateCell(5);
-            celllfast.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowinunit = sheettr.CreateRow(hang);
+            ICell inunitcell1 = rowinunit.CreateCell(1);
+            inunitcell1.CellStyle = getcellstyleYoubian(workbook);
+            ICell inunitcell2 = rowinunit.CreateCell(2);
+            inunitcell2.CellStyle = getcellstyleYoubian(workbook);
+            inunitcell2.SetCellValue("MBH");
+            ICell inunitcell3 = rowinunit.CreateCell(3);
+            inunitcell3.CellStyle = getcellstyleYoubian(workbook);
+            inunitcell3.SetCellValue("MBH");
+            ICell inunitcell4 = rowinunit.CreateCell(4);
+            inunitcell4.CellStyle = getcellstyleYoubian(workbook);
+            inunitcell4.SetCellValue("MBH");
+            ICell inunitcell5 = rowinunit.CreateCell(5);
+            inunitcell5.CellStyle = getcellstyleYoubian(workbook);
            
             hang += 1;
             // One row per indoor unit node, not per model, so a model used three times yields
@@ -1029,73 +1029,73 @@ namespace fennoVex
             { 
                 string s= formjiben.getIndoorModel(node.getNodeName());
                 DataSet ds = database.getAccessinordoor(3, s);
-                IRow furuise = sheettr.CreateRow(hang);
-                ICell celfrings = furuise.CreateCell(1);
-                celfrings.CellStyle = getcellstyleYoubian(workbook);
-                celfrings.SetCellValue(s);
-                ICell celmodel = furuise.CreateCell(2);
-                celmodel.CellStyle = getcellstyleYoubian(workbook);
-                celmodel.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
-                ICell celdescript = furuise.CreateCell(3);
-                celdescript.CellStyle = getcellstyleYoubian(workbook);
-                celdescript.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
-                ICell celnumber = furuise.CreateCell(4);
-                celnumber.CellStyle = getcellstyleYoubian(workbook);
+                IRow datarow = sheettr.CreateRow(hang);
+                ICell cell1 = datarow.CreateCell(1);
+                cell1.CellStyle = getcellstyleYoubian(workbook);
+                cell1.SetCellValue(s);
+                ICell cell2 = datarow.CreateCell(2);
+                cell2.CellStyle = getcellstyleYoubian(workbook);
+                cell2.SetCellValue(ds.Tables[0].Rows[0]["制冷量英制"].ToString());
+                ICell cell3 = datarow.CreateCell(3);
+                cell3.CellStyle = getcellstyleYoubian(workbook);
+                cell3.SetCellValue(ds.Tables[0].Rows[0]["制热量英制"].ToString());
+                ICell cell4 = datarow.CreateCell(4);
+                cell4.CellStyle = getcellstyleYoubian(workbook);
                 // allocatedLoad goes on the cooling side of the slash when node.cooling is true,
                 // and on the heating side otherwise. The result is "12/--" or "--/12".
                 if (node.cooling)
                 {
-                    celnumber.SetCellValue(node.allocatedLoad + "/--");
+                    cell4.SetCellValue(node.allocatedLoad + "/--");
                 } else
                 {
-                    celnumber.SetCellValue("--/" + node.allocatedLoad);
+                    cell4.SetCellValue("--/" + node.allocatedLoad);
                 }
-                ICell celnumber1 = furuise.CreateCell(5);
-                celnumber1.CellStyle = getcellstyleYoubian(workbook);
-                celnumber1.SetCellValue("");
+                ICell cell5 = datarow.CreateCell(5);
+                cell5.CellStyle = getcellstyleYoubian(workbook);
+                cell5.SetCellValue("");
                 hang += 1;
             }
             hang += 2;
             sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 6));
-            IRow rownjautouhuan = sheettr.CreateRow(hang);
-            rownjautouhuan.Height = 600;
-            ICell celronjautouhua = rownjautouhuan.CreateCell(1);
-            celronjautouhua.CellStyle = getcellstyleWubian(workbook);
-            celronjautouhua.SetCellValue("Fresh air");
+            IRow rowfresh = sheettr.CreateRow(hang);
+            rowfresh.Height = 600;
+            ICell cellfresh = rowfresh.CreateCell(1);
+            cellfresh.CellStyle = getcellstyleWubian(workbook);
+            cellfresh.SetCellValue("Fresh air");
             hang += 2;
             // Model spans two rows in column B, and Description spans E to F across both rows.
             sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 1, 1, 1));
             sheettr.AddMergedRegion(new CellRangeAddress(hang, hang + 1, 4, 5));
-            IRow neijaittaaioa = sheettr.CreateRow(hang);
-            ICell ceneijajitre = neijaittaaioa.CreateCell(1);
-            ceneijajitre.CellStyle = getcellstyleYoubian(workbook);
-            ceneijajitre.SetCellValue("Model");
-            ICell celkkeltype = neijaittaaioa.CreateCell(2);
-            celkkeltype.CellStyle = getcellstyleYoubian(workbook);
-            celkkeltype.SetCellValue("Rated air flow");
-            ICell cellmlptrpe = neijaittaaioa.CreateCell(3);
-            cellmlptrpe.CellStyle = getcellstyleYoubian(workbook);
-            cellmlptrpe.SetCellValue("Designed air flow");
-            ICell cellytpprype = neijaittaaioa.CreateCell(4);
-            cellytpprype.CellStyle = getcellstyleYoubian(workbook);
-            cellytpprype.SetCellValue("Description");
-            ICell celltpprtype = neijaittaaioa.CreateCell(5);
-            celltpprtype.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowfreshtitle = sheettr.CreateRow(hang);
+            ICell freshtitlecell1 = rowfreshtitle.CreateCell(1);
+            freshtitlecell1.CellStyle = getcellstyleYoubian(workbook);
+            freshtitlecell1.SetCellValue("Model");
+            ICell freshtitlecell2 = rowfreshtitle.CreateCell(2);
+            freshtitlecell2.CellStyle = getcellstyleYoubian(workbook);
+            freshtitlecell2.SetCellValue("Rated air flow");
+            ICell freshtitlecell3 = rowfreshtitle.CreateCell(3);
+            freshtitlecell3.CellStyle = getcellstyleYoubian(workbook);
+            freshtitlecell3.SetCellValue("Designed air flow");
+            ICell freshtitlecell4 = rowfreshtitle.CreateCell(4);
+            freshtitlecell4.CellStyle = getcellstyleYoubian(workbook);
+            freshtitlecell4.SetCellValue("Description");
+            ICell freshtitlecell5 = rowfreshtitle.CreateCell(5);
+            freshtitlecell5.CellStyle = getcellstyleYoubian(workbook);
             hang += 1;
 
-            IRow zhizritret = sheettr.CreateRow(hang);
-            ICell celqtytype1 = zhizritret.CreateCell(1);
-            celqtytype1.CellStyle = getcellstyleYoubian(workbook);
-            ICell celmod1 = zhizritret.CreateCell(2);
-            celmod1.CellStyle = getcellstyleYoubian(workbook);
-            celmod1.SetCellValue("cfm");
-            ICell celpricetype1 = zhizritret.CreateCell(3);
-            celpricetype1.CellStyle = getcellstyleYoubian(workbook);
-            celpricetype1.SetCellValue("cfm");
-            ICell celprictype1 = zhizritret.CreateCell(4);
-            celprictype1.CellStyle = getcellstyleYoubian(workbook);
-            ICell celllast1 = zhizritret.CreateCell(5);
-            celllast1.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowfreshunit = sheettr.CreateRow(hang);
+            ICell freshunitcell1 = rowfreshunit.CreateCell(1);
+            freshunitcell1.CellStyle = getcellstyleYoubian(workbook);
+            ICell freshunitcell2 = rowfreshunit.CreateCell(2);
+            freshunitcell2.CellStyle = getcellstyleYoubian(workbook);
+            freshunitcell2.SetCellValue("cfm");
+            ICell freshunitcell3 = rowfreshunit.CreateCell(3);
+            freshunitcell3.CellStyle = getcellstyleYoubian(workbook);
+            freshunitcell3.SetCellValue("cfm");
+            ICell freshunitcell4 = rowfreshunit.CreateCell(4);
+            freshunitcell4.CellStyle = getcellstyleYoubian(workbook);
+            ICell freshunitcell5 = rowfreshunit.CreateCell(5);
+            freshunitcell5.CellStyle = getcellstyleYoubian(workbook);
             hang += 1;
         }
 
