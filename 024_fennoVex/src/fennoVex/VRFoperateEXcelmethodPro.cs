@@ -119,9 +119,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Cover");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Cover");
             // The logo is read from the application folder. If the file is missing, ReadAllBytes
             // throws FileNotFoundException and no report is written.
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -231,9 +231,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Proposal");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Proposal");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -247,10 +247,10 @@ namespace fennoVex
             ICell yanwuqkCell = rowYanwu.CreateCell(1);
             yanwuqkCell.CellStyle = getcellstyleKuang(workbook);
             yanwuqkCell.SetCellValue("Life");
-            IRow rowyzc = sheettr.CreateRow(4);
-            ICell yzcCell = rowyzc.CreateCell(1);
-            yzcCell.CellStyle = getcellstyleDaziti(workbook);
-            yzcCell.SetCellValue("Part 1    Project Proposal");
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("Part 1    Project Proposal");
             IRow row = sheettr.CreateRow(6);
             ICell cell = row.CreateCell(1);
             cell.CellStyle = getcellstyleWubian(workbook);
@@ -499,9 +499,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Condition");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Condition");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -515,10 +515,10 @@ namespace fennoVex
             ICell yanwuqkCell = rowYanwu.CreateCell(1);
             yanwuqkCell.CellStyle = getcellstyleKuang(workbook);
             yanwuqkCell.SetCellValue("Life");
-            IRow rowyzc = sheettr.CreateRow(4);
-            ICell yzcCell = rowyzc.CreateCell(1);
-            yzcCell.CellStyle = getcellstyleDaziti(workbook);
-            yzcCell.SetCellValue("Part 2    Project Design Conditions");
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("Part 2    Project Design Conditions");
             IRow rowtmp = sheettr.CreateRow(7);
             ICell celltmp = rowtmp.CreateCell(1);
             celltmp.CellStyle = getcellstyleDaziti(workbook);
@@ -728,9 +728,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("System");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("System");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -773,10 +773,10 @@ namespace fennoVex
             ICell yanwuqkCell = rowYanwu.CreateCell(1);
             yanwuqkCell.CellStyle = getcellstyleKuang(workbook);
             yanwuqkCell.SetCellValue("Life");
-            IRow rowyzc = sheettr.CreateRow(4);
-            ICell yzcCell = rowyzc.CreateCell(1);
-            yzcCell.CellStyle = getcellstyleDaziti(workbook);
-            yzcCell.SetCellValue("Part 3     System");
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("Part 3     System");
             IRow row = sheettr.CreateRow(7);
             ICell cell = row.CreateCell(1);
             cell.CellStyle = getcellstyleDaziti(workbook);
@@ -1084,9 +1084,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Indoor");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Indoor");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -1192,9 +1192,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Outdoor");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Outdoor");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -1286,9 +1286,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Piping");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Piping");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -1302,10 +1302,10 @@ namespace fennoVex
             ICell yanwuqkCell = rowYanwu.CreateCell(1);
             yanwuqkCell.CellStyle = getcellstyleKuang(workbook);
             yanwuqkCell.SetCellValue("Life");
-            IRow rowyzc = sheettr.CreateRow(4);
-            ICell yzcCell = rowyzc.CreateCell(1);
-            yzcCell.CellStyle = getcellstyleDaziti(workbook);
-            yzcCell.SetCellValue("3.2  Piping List");//管道尺寸
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("3.2  Piping List");//管道尺寸
             sheettr.AddMergedRegion(new CellRangeAddress(8, 9, 1, 1));
             sheettr.AddMergedRegion(new CellRangeAddress(8, 9, 6, 6));
             IRow rowguanli = sheettr.CreateRow(8);
@@ -1818,9 +1818,9 @@ namespace fennoVex
             where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("SPEC");
+            ICell head = where.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("SPEC");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
             int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
             HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
@@ -1836,10 +1836,10 @@ namespace fennoVex
             ICell yanwuqkCell = rowYanwu.CreateCell(1);
             yanwuqkCell.CellStyle = getcellstyleKuang(workbook);
             yanwuqkCell.SetCellValue("Life");
-            IRow rowyzc = sheettr.CreateRow(4);
-            ICell yzcCell = rowyzc.CreateCell(1);
-            yzcCell.CellStyle = getcellstyleDaziti(workbook);
-            yzcCell.SetCellValue("3.4     Additional refrigerant required");
+            IRow rowpart = sheettr.CreateRow(4);
+            ICell cellpart = rowpart.CreateCell(1);
+            cellpart.CellStyle = getcellstyleDaziti(workbook);
+            cellpart.SetCellValue("3.4     Additional refrigerant required");
             IRow row_parts34 = sheettr.CreateRow(6);
             ICell cell_parts34 = row_parts34.CreateCell(1);
             cell_parts34.CellStyle = getcellstyleYoubian(workbook);
@@ -2024,13 +2024,13 @@ namespace fennoVex
             sheet.SetColumnWidth(2, 20 * 384);
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
+            ICell head = where.CreateCell(0);
             where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("List of materials");
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("List of materials");
             IRow row3 = sheet.CreateRow(1);
             ICell cell3 = row3.CreateCell(0);
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2336,13 +2336,13 @@ namespace fennoVex
             sheet.SetColumnWidth(1, 20 * 384);
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
+            ICell head = where.CreateCell(0);
             where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Gas pipe parameters");
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Gas pipe parameters");
             IRow row3 = sheet.CreateRow(1);
             ICell cell3 = row3.CreateCell(0);
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2390,13 +2390,13 @@ namespace fennoVex
             sheet.SetColumnWidth(1, 20 * 384);
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
+            ICell head = where.CreateCell(0);
             where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Liquid pipe parameters");
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Liquid pipe parameters");
             IRow row3 = sheet.CreateRow(1);
             ICell cell3 = row3.CreateCell(0);
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
@@ -2563,9 +2563,9 @@ namespace fennoVex
             row20.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
             row20.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             row20.Height = 20 * 20;
-            ICell yzc = row20.CreateCell(0);
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Transmition line  diagram");
+            ICell head = row20.CreateCell(0);
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Transmition line  diagram");
             int count = VRFAddOutdoorUnit.dsoutarray.Count;
             if (count == 0)
             {
@@ -2663,13 +2663,13 @@ namespace fennoVex
             sheet.SetColumnWidth(2, 20 * 384);
             IRow where = sheet.CreateRow(0);//
             where.Height = 20 * 20;
-            ICell yzc = where.CreateCell(0);
+            ICell head = where.CreateCell(0);
             where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
-            yzc.CellStyle = getcellstylehead(workbook);
-            yzc.SetCellValue("Budget");
+            head.CellStyle = getcellstylehead(workbook);
+            head.SetCellValue("Budget");
             IRow row3 = sheet.CreateRow(1);
             ICell cell3 = row3.CreateCell(0);
             cell3.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
