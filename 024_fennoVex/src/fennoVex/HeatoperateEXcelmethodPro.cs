@@ -2815,25 +2815,25 @@ namespace fennoVex
             }
             // The total row follows the last branch row directly. It sums quantities, unit prices
             // and totals over all data rows.
-            IRow rowdata2 = sheet.CreateRow(datasum + 2);
-            ICell richcell01 = rowdata2.CreateCell(1);
-            richcell01.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell richcell1a = rowdata2.CreateCell(2);
-            richcell1a.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell richcell2a = rowdata2.CreateCell(3);
-            richcell2a.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            ICell richcell3a = rowdata2.CreateCell(0);
-            richcell3a.CellStyle = Getcellstyle(workbook, stylexls.默认);
-            richcell3a.SetCellValue("Total");
+            IRow rowLast = sheet.CreateRow(datasum + 2);
+            ICell sumcell1 = rowLast.CreateCell(1);
+            sumcell1.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell sumcell2 = rowLast.CreateCell(2);
+            sumcell2.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell sumcell3 = rowLast.CreateCell(3);
+            sumcell3.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            ICell totalcell = rowLast.CreateCell(0);
+            totalcell.CellStyle = Getcellstyle(workbook, stylexls.默认);
+            totalcell.SetCellValue("Total");
             // The total row sits at sheet row datasum + 2. That number is also the Excel row of
             // the last data row, which is sheet row datasum + 1. With 4 data rows, the total is on
             // Excel row 7 and sums B3:B6.
             Int32 sumline = datasum + 2;
             // The range starts at B3, so it covers only the data rows and leaves out the header on
             // Excel row 2.
-            richcell01.SetCellFormula("sum(B3:B" + sumline + ")");
-            richcell1a.SetCellFormula("sum(C3:C" + sumline + ")");
-            richcell2a.SetCellFormula("sum(D3:D" + sumline + ")");
+            sumcell1.SetCellFormula("sum(B3:B" + sumline + ")");
+            sumcell2.SetCellFormula("sum(C3:C" + sumline + ")");
+            sumcell3.SetCellFormula("sum(D3:D" + sumline + ")");
         }
 
         
