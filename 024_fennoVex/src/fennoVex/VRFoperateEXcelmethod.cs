@@ -490,15 +490,15 @@ namespace fennoVex
             int pos = 26;
             for (int i = 0; i < count; i++)
             {
-                string picninename = "pipe" + i + ".jpg";
+                string picturename = "pipe" + i + ".jpg";
                 // Images are numbered from 0, one per outdoor unit, in path1. The first missing
                 // file returns from the method at once, so later images and the length table below
                 // are not written.
-                if (!File.Exists(path1 + "\\" + picninename))
+                if (!File.Exists(path1 + "\\" + picturename))
                 {
                     return;
                 }
-                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picninename);
+                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picturename);
                 int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
                 HSSFPatriarch patriarch = (HSSFPatriarch)sheetpipe.CreateDrawingPatriarch();
                 // 插图片的位置  HSSFClientAnchor（dx1,dy1,dx2,dy2,col1,row1,col2,row2)
@@ -592,14 +592,14 @@ namespace fennoVex
             int pos = 26;
             for (int i = 0; i < count; i++)
             {
-                string picninename = "power" + i + ".jpg";
+                string picturename = "power" + i + ".jpg";
                 // Numbering is the same as for the pipe images, with the "power" prefix. The first
                 // missing file ends this sheet.
-                if (!File.Exists(path1 + "\\" + picninename))
+                if (!File.Exists(path1 + "\\" + picturename))
                 {
                     return;
                 }
-                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picninename);
+                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picturename);
                 int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
                 HSSFPatriarch patriarch = (HSSFPatriarch)sheetpower.CreateDrawingPatriarch();
 
@@ -634,14 +634,14 @@ namespace fennoVex
             int pos = 26;
             for (int i = 0; i < count; i++)
             {
-                string picninename = "trans" + i + ".jpg";
+                string picturename = "trans" + i + ".jpg";
                 // Numbering is the same as for the pipe images, with the "trans" prefix. The first
                 // missing file ends this sheet.
-                if (!File.Exists(path1 + "\\" + picninename))
+                if (!File.Exists(path1 + "\\" + picturename))
                 {
                     return;
                 }
-                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picninename);
+                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picturename);
                 int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
                 HSSFPatriarch patriarch = (HSSFPatriarch)sheettr.CreateDrawingPatriarch();
 
@@ -672,12 +672,12 @@ namespace fennoVex
             {
                 // The same vrfBoard.jpg is added once per outdoor unit, each copy 28 rows below
                 // the previous one, and each is anchored out to column 16.
-                string picninename = "vrfBoard.jpg";
-                if (!File.Exists(path1 + "\\" + picninename))
+                string picturename = "vrfBoard.jpg";
+                if (!File.Exists(path1 + "\\" + picturename))
                 {
                     return;
                 }
-                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picninename);
+                byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picturename);
                 int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);
                 HSSFPatriarch patriarch = (HSSFPatriarch)sheetphy.CreateDrawingPatriarch();
 

@@ -427,28 +427,28 @@ namespace fennoVex
             int j = 0;
             PhotovoltaicPipeForm pipeline = VRF.getPipeline();
 
-            Dictionary<string, double> pq = new Dictionary<string, double>();
+            Dictionary<string, double> pipedict = new Dictionary<string, double>();
 
-            // If Init.UNIT matches neither constant, pq stays empty. The header cells then keep no
+            // If Init.UNIT matches neither constant, pipedict stays empty. The header cells then keep no
             // text and no data rows are written.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER) //输入单位为国际单位制
             {
                 // The indexer throws KeyNotFoundException if getPipeDict() has no "gas_mm" entry.
                 // The same applies to the other three keys.
-                pq = pipeline.getPipeDict()["gas_mm"];
+                pipedict = pipeline.getPipeDict()["gas_mm"];
                 cellhead10.SetCellValue("管径(mm)");
                 cellhead11.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)//输入单位为英制单位
             {
-                pq = pipeline.getPipeDict()["gas_inch"];
+                pipedict = pipeline.getPipeDict()["gas_inch"];
                 cellhead10.SetCellValue("Diameter(inch)");
                 cellhead11.SetCellValue("Length(feet)");
 
             }
 
 
-            foreach (KeyValuePair<string, double> p in pq)
+            foreach (KeyValuePair<string, double> p in pipedict)
             {
                 IRow rowc = sheet.CreateRow(j + 2);
                 j++;
@@ -488,24 +488,24 @@ namespace fennoVex
             int j = 0;
             PhotovoltaicPipeForm pipeline = VRF.getPipeline();
 
-            Dictionary<string, double> pq = new Dictionary<string, double>();
+            Dictionary<string, double> pipedict = new Dictionary<string, double>();
 
             if (Init.UNIT == Init.UNIT_INTERNATIONVER) //输入单位为国际单位制
             {
-                pq = pipeline.getPipeDict()["liquid_mm"];
+                pipedict = pipeline.getPipeDict()["liquid_mm"];
                 cellhead10.SetCellValue("管径(mm)");
                 cellhead11.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)//输入单位为英制单位
             {
-                pq = pipeline.getPipeDict()["liquid_inch"];
+                pipedict = pipeline.getPipeDict()["liquid_inch"];
                 cellhead10.SetCellValue("Diameter(inch)");
                 cellhead11.SetCellValue("Length(feet)");
 
             }
 
 
-            foreach (KeyValuePair<string, double> p in pq)
+            foreach (KeyValuePair<string, double> p in pipedict)
             {
                 IRow rowc = sheet.CreateRow(j + 2);
                 j++;

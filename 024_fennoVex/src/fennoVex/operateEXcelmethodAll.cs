@@ -176,12 +176,12 @@ namespace fennoVex
                 ICell celltempUnit = rowtemp.CreateCell(1);                      //数量
                 celltempUnit.CellStyle = Getcellstyle(workbook, stylexls.默认);
                 celltempUnit.SetCellValue(kv.Value);
-                ICell celltempTypetemp = rowtemp.CreateCell(2);                      //单价
-                celltempTypetemp.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                celltempTypetemp.SetCellValue(0);
-                ICell celltempTypetemp1 = rowtemp.CreateCell(3);                      //树枝管总价
-                celltempTypetemp1.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                celltempTypetemp1.SetCellFormula("B" + (ind + 3) + "*" + "C" + (ind + 3));
+                ICell celltempnumber = rowtemp.CreateCell(2);                      //单价
+                celltempnumber.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                celltempnumber.SetCellValue(0);
+                ICell celltempprice = rowtemp.CreateCell(3);                      //树枝管总价
+                celltempprice.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                celltempprice.SetCellFormula("B" + (ind + 3) + "*" + "C" + (ind + 3));
                 ind++;
             }
             //总计
@@ -685,24 +685,24 @@ namespace fennoVex
             cellname2.CellStyle = Getcellstyle(workbook, stylexls.默认);
             int ind = 0;
             LowTempPipeForm ltpf = mainHome.getPipeline();
-            Dictionary<string, double> dictstr_double = new Dictionary<string, double>();
+            Dictionary<string, double> pipedict = new Dictionary<string, double>();
 
             // When Init.UNIT matches neither unit setting, the dictionary stays empty and the
             // sheet keeps only its title and two blank header cells. The indexer on getPipeDict()
             // throws if the requested key is absent.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
-                dictstr_double = ltpf.getPipeDict()["gas_mm"];
+                pipedict = ltpf.getPipeDict()["gas_mm"];
                 cellname1.SetCellValue("管径(mm)");
                  cellname2.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                dictstr_double = ltpf.getPipeDict()["gas_inch"];
+                pipedict = ltpf.getPipeDict()["gas_inch"];
                 cellname1.SetCellValue("Diameter(inch)");
                  cellname2.SetCellValue("Length(feet)");
             }
-            foreach (KeyValuePair<string, double> kv in dictstr_double)
+            foreach (KeyValuePair<string, double> kv in pipedict)
             {
                 IRow row2 = sheet.CreateRow(ind + 2);//创建表格行
                 row2.Height = (short)(20 * 20);//设置行高
@@ -743,22 +743,22 @@ namespace fennoVex
             cellname2.CellStyle = Getcellstyle(workbook, stylexls.默认);
             int ind = 0;
             LowTempPipeForm ltpf = mainHome.getPipeline();
-            Dictionary<string, double> dictstr_double = new Dictionary<string, double>();
+            Dictionary<string, double> pipedict = new Dictionary<string, double>();
             // The same unit rules as the gas pipe sheet apply: an unmatched Init.UNIT leaves only
             // the title and blank headers.
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
-                dictstr_double = ltpf.getPipeDict()["liquid_mm"];
+                pipedict = ltpf.getPipeDict()["liquid_mm"];
                 cellname1.SetCellValue("管径(mm)");
                  cellname2.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
-                dictstr_double = ltpf.getPipeDict()["liquid_inch"];
+                pipedict = ltpf.getPipeDict()["liquid_inch"];
                 cellname1.SetCellValue("Diameter(inch)");
                   cellname2.SetCellValue("Length(feet)");
             }
-            foreach (KeyValuePair<string, double> kv in dictstr_double)
+            foreach (KeyValuePair<string, double> kv in pipedict)
             {
                 IRow row2 = sheet.CreateRow(ind + 2);//创建表格行
                 row2.Height = (short)(20 * 20);//设置行高
