@@ -32,7 +32,7 @@ namespace fennoVex
             // The stamp joins year, month, day, hour and minute with no zero padding, so different
             // times can give the same name. For example, month 1 with day 12 and month 11 with day
             // 2 both produce "112". Two reports made in the same minute also get the same name.
-            object filehea = path1+ "\\NewReport" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + ".xls";
+            object XlsPath = path1+ "\\NewReport" + DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + ".xls";
             // HSSFWorkbook produces the binary .xls format, which allows at most 65,536 rows and
             // 256 columns per sheet.
             IWorkbook workbook = new HSSFWorkbook();
@@ -47,11 +47,11 @@ namespace fennoVex
             ISheet sheetpower = workbook.CreateSheet("Power supply  diagram");
             ISheet sheettr = workbook.CreateSheet("Transmition line  diagram");
             ISheet sheetbudget = workbook.CreateSheet("Budget");
-            IRow rowpower = sheet.CreateRow(0);
-            rowpower.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            rowpower.CreateCell(0).CellStyle.FillForegroundColor = rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            rowpower.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            rowpower.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            IRow row0 = sheet.CreateRow(0);
+            row0.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            row0.CreateCell(0).CellStyle.FillForegroundColor = row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            row0.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            row0.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
             getlist(workbook, sheet);
             getinparam(workbook, sheetin);
             getoutparam(workbook, sheetout);
@@ -66,7 +66,7 @@ namespace fennoVex
             // The workbook is written only here, after every sheet is built. An exception in any
             // builder means no file is produced. File.Create replaces an existing file with the
             // same name.
-            using (FileStream fs = File.Create(filehea as string))
+            using (FileStream fs = File.Create(XlsPath as string))
             {
                 workbook.Write(fs);
             }
@@ -93,15 +93,15 @@ namespace fennoVex
             cellc.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
             cellc.SetCellValue("List of materials");
             IRow rowt = sheet.CreateRow(1);
-            ICell celltOrder = rowt.CreateCell(0);
-            celltOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            celltOrder.SetCellValue("Model");
-            ICell cellCompleteDate = rowt.CreateCell(1);
-            cellCompleteDate.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            cellCompleteDate.SetCellValue("Quantity");
-            ICell cellCustomerNo = rowt.CreateCell(2);
-            cellCustomerNo.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            cellCustomerNo.SetCellValue("Mode");
+            ICell cellModelHead = rowt.CreateCell(0);
+            cellModelHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            cellModelHead.SetCellValue("Model");
+            ICell cellQuantityHead = rowt.CreateCell(1);
+            cellQuantityHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            cellQuantityHead.SetCellValue("Quantity");
+            ICell cellModeHead = rowt.CreateCell(2);
+            cellModeHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            cellModeHead.SetCellValue("Mode");
             int rowcount = 0;
             HeatRecoveryPipeForm heatform = heat.getheatPipeline();
             Dictionary<string, int> branchpipe = heatform.getBranchPipeListcount();
@@ -114,27 +114,27 @@ namespace fennoVex
             // below the title and the header row.
             foreach (KeyValuePair<string, int> item in indoor)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key);
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 // The count is stored as text, so the quantities on this sheet are not numeric
                 // cells.
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value.ToString());
+                ICell cellMode = itemRow.CreateCell(2);
+                cellMode.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 // Only "English" and "Chinese" fill column C. Any other Init.selectlangle value
                 // leaves the styled cell empty.
                 switch (Init.selectlangle)
                 {
                     case "English":
-                        cellCustomerNoVal.SetCellValue((string)heatIndoorUnit.db.getAccess(3, item.Key).Tables[0].Rows[0]["内机类型英语"]);
+                        cellMode.SetCellValue((string)heatIndoorUnit.db.getAccess(3, item.Key).Tables[0].Rows[0]["内机类型英语"]);
                         break;
                     case "Chinese":
-                        cellCustomerNoVal.SetCellValue((string)heatIndoorUnit.db.getAccess(3, item.Key).Tables[0].Rows[0]["内机类型"]);
+                        cellMode.SetCellValue((string)heatIndoorUnit.db.getAccess(3, item.Key).Tables[0].Rows[0]["内机类型"]);
                         break;
                 }
                 
@@ -142,26 +142,26 @@ namespace fennoVex
             }
             foreach (KeyValuePair<string, int> item in outdoor)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key);
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value.ToString());
+                ICell cellMode = itemRow.CreateCell(2);
+                cellMode.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 switch (Init.selectlangle)
                 {
                     case "English":
                         // In English the outdoor type is fixed text, with no database lookup. The
                         // Chinese branch reads the type from the first row that the lookup
                         // returns.
-                        cellCustomerNoVal.SetCellValue("Heat-reclaim");
+                        cellMode.SetCellValue("Heat-reclaim");
                         break;
                     case "Chinese":
-                        cellCustomerNoVal.SetCellValue((string)database.getAccessinordoor(1, item.Key).Tables[0].Rows[0]["外机类型"]);
+                        cellMode.SetCellValue((string)database.getAccessinordoor(1, item.Key).Tables[0].Rows[0]["外机类型"]);
                         break;
                 }
                 
@@ -169,32 +169,32 @@ namespace fennoVex
             }
             foreach (KeyValuePair<string, int> item in branchpipe)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key.ToString());
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal.SetCellValue("Branch pipe");
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key.ToString());
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value.ToString());
+                ICell cellMode = itemRow.CreateCell(2);
+                cellMode.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellMode.SetCellValue("Branch pipe");
                 rowcount++;
             }
             foreach (KeyValuePair<string, int> item in modelConverter)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key.ToString());
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal.SetCellValue("Mode switch");
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key.ToString());
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value.ToString());
+                ICell cellMode = itemRow.CreateCell(2);
+                cellMode.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellMode.SetCellValue("Mode switch");
                 rowcount++;
             }
         }
@@ -205,16 +205,16 @@ namespace fennoVex
             Dictionary<string, int> indoor = heatform.getAllIndoorModelToTypeDict();
             // The title is merged across A1:O1, the fifteen header columns from index 0 to 14.
             sheet.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(0, 0, 0, 14));
-            IRow rowaa = sheet.CreateRow(0);
+            IRow titleRow = sheet.CreateRow(0);
             sheet.SetColumnWidth(0, 256 * 30);
             sheet.SetColumnWidth(5, 256 * 30);
             sheet.SetColumnWidth(6, 256 * 30);
             sheet.SetColumnWidth(8, 256 * 30);
             sheet.SetColumnWidth(9, 256 * 50);
             sheet.SetColumnWidth(10, 256 * 30);
-            rowaa.Height = 20 * 20;
-            ICell cellcInSheet = rowaa.CreateCell(0);
-            rowaa.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
+            titleRow.Height = 20 * 20;
+            ICell cellcInSheet = titleRow.CreateCell(0);
+            titleRow.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont Itop1 = workbook.CreateFont();
             Itop1.FontHeightInPoints = 20;
             
@@ -342,12 +342,12 @@ namespace fennoVex
             HeatRecoveryPipeForm heatform = heat.getheatPipeline();
             Dictionary<string, int> outdoor = heatform.getAllOutdoorModelToTypeDict();
             sheetout.AddMergedRegion(new NPOI.SS.Util.CellRangeAddress(0, 0, 0, 8));
-            IRow rowaa = sheetout.CreateRow(0);
+            IRow titleRow = sheetout.CreateRow(0);
             sheetout.SetColumnWidth(0, 256 * 30);
             sheetout.SetColumnWidth(5, 256 * 30);
             sheetout.SetColumnWidth(6, 256 * 30);
-            rowaa.Height = 20 * 20;
-            ICell cellcInSheet = rowaa.CreateCell(0);
+            titleRow.Height = 20 * 20;
+            ICell cellcInSheet = titleRow.CreateCell(0);
             cellcInSheet.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
             cellcInSheet.SetCellValue("Outdoor parameters");
             IRow rowin = sheetout.CreateRow(1);
@@ -433,10 +433,10 @@ namespace fennoVex
             cellc.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
             cellc.SetCellValue("Gas pipe parameters");
             IRow rowt = sheet.CreateRow(1);
-            ICell celltOrder = rowt.CreateCell(0);
-            celltOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCompleteDate = rowt.CreateCell(1);
-            cellCompleteDate.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellDiameterHead = rowt.CreateCell(0);
+            cellDiameterHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellLengthHead = rowt.CreateCell(1);
+            cellLengthHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
             int rowcount = 0;
             HeatRecoveryPipeForm heatform = heat.getheatPipeline();
             Dictionary<string, double> pipedict = new Dictionary<string, double>();
@@ -446,28 +446,28 @@ namespace fennoVex
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
                 pipedict = heatform.getPipeDict()["gas_mm"];
-                celltOrder.SetCellValue("管径(mm)");
-                cellCompleteDate.SetCellValue("管长(m)");
+                cellDiameterHead.SetCellValue("管径(mm)");
+                cellLengthHead.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
                 pipedict = heatform.getPipeDict()["gas_inch"];
-                celltOrder.SetCellValue("Diameter(inch)");
-                cellCompleteDate.SetCellValue("Length(feet)");
+                cellDiameterHead.SetCellValue("Diameter(inch)");
+                cellLengthHead.SetCellValue("Length(feet)");
             }
             // Keys are pipe diameters and values are total lengths. Lengths are written as text,
             // so the spreadsheet will not sum them.
             foreach (KeyValuePair<string, double> item in pipedict)
             {
 
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellDiameter = itemRow.CreateCell(0);
+                cellDiameter.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellDiameter.SetCellValue(item.Key);
+                ICell cellLength = itemRow.CreateCell(1);
+                cellLength.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellLength.SetCellValue(item.Value.ToString());
                 rowcount++;
             }
         }
@@ -488,10 +488,10 @@ namespace fennoVex
             cellc.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
             cellc.SetCellValue("Liquid pipe parameters");
             IRow rowt = sheet.CreateRow(1);
-            ICell celltOrder = rowt.CreateCell(0);
-            celltOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCompleteDate = rowt.CreateCell(1);
-            cellCompleteDate.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellDiameterHead = rowt.CreateCell(0);
+            cellDiameterHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellLengthHead = rowt.CreateCell(1);
+            cellLengthHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
             int rowcount = 0;
             HeatRecoveryPipeForm heatform = heat.getheatPipeline();
             Dictionary<string, double> pipedict = new Dictionary<string, double>();
@@ -499,26 +499,26 @@ namespace fennoVex
             if (Init.UNIT == Init.UNIT_INTERNATIONVER)
             {
                 pipedict = heatform.getPipeDict()["liquid_mm"];
-                celltOrder.SetCellValue("管径(mm)");
-                cellCompleteDate.SetCellValue("管长(m)");
+                cellDiameterHead.SetCellValue("管径(mm)");
+                cellLengthHead.SetCellValue("管长(m)");
             }
             else if (Init.UNIT == Init.UNIT_BRITISH)
             {
                 pipedict = heatform.getPipeDict()["liquid_inch"];
-                celltOrder.SetCellValue("Diameter(inch)");
-                cellCompleteDate.SetCellValue("Length(feet)");
+                cellDiameterHead.SetCellValue("Diameter(inch)");
+                cellLengthHead.SetCellValue("Length(feet)");
             }
             foreach (KeyValuePair<string, double> item in pipedict)
             {
 
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value.ToString());
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellDiameter = itemRow.CreateCell(0);
+                cellDiameter.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellDiameter.SetCellValue(item.Key);
+                ICell cellLength = itemRow.CreateCell(1);
+                cellLength.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellLength.SetCellValue(item.Value.ToString());
                 rowcount++;
             }
         }
@@ -772,45 +772,45 @@ namespace fennoVex
             cellc.CellStyle = heatoperateEXcelmethodAll.getcellstylehead(workbook);
             cellc.SetCellValue("Budget");
             IRow rowt = sheet.CreateRow(1);
-            ICell celltOrder = rowt.CreateCell(0);
-            celltOrder.SetCellValue("Model");
-            celltOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCompleteDate = rowt.CreateCell(1);
-            cellCompleteDate.SetCellValue("Quantity");
-            cellCompleteDate.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCustomerNo = rowt.CreateCell(2);
-            cellCustomerNo.SetCellValue("Unit Price");
-            cellCustomerNo.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellModelHead = rowt.CreateCell(0);
+            cellModelHead.SetCellValue("Model");
+            cellModelHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellQuantityHead = rowt.CreateCell(1);
+            cellQuantityHead.SetCellValue("Quantity");
+            cellQuantityHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellUnitPriceHead = rowt.CreateCell(2);
+            cellUnitPriceHead.SetCellValue("Unit Price");
+            cellUnitPriceHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
 
-            ICell cellCustomerNo1 = rowt.CreateCell(3);
-            cellCustomerNo1.SetCellValue("Total Price"); cellCustomerNo1.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellTotalPriceHead = rowt.CreateCell(3);
+            cellTotalPriceHead.SetCellValue("Total Price"); cellTotalPriceHead.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
             int rowcount = 0;
             // Item rows follow a fixed order: indoor counts, outdoor counts, branch pipes, mode
             // converters. The shared rowcount keeps the rows contiguous, and the totals row relies
             // on that.
             foreach (KeyValuePair<string, int> item in inoroutcounthaet.incount)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key);
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 // The quantity is written as a number, unlike the text quantities on the materials
                 // sheet, so the column D formulas and the column B sum can use it.
-                cellCompleteDateVal.SetCellValue(item.Value);
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value);
+                ICell cellUnitPrice = itemRow.CreateCell(2);
+                cellUnitPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 // The unit price is written as 0, so every Total Price formula evaluates to 0
                 // until a price is typed into column C.
-                cellCustomerNoVal.SetCellValue(0);
-                ICell cellCustomerNoVal1 = rowaa.CreateCell(3);
-                cellCustomerNoVal1.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellUnitPrice.SetCellValue(0);
+                ICell cellTotalPrice = itemRow.CreateCell(3);
+                cellTotalPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
                 // Data rows start at 0-based index 2, which is row 3 in the sheet's 1-based
                 // notation, so the row reference is rowcount + 3. For the first item this gives
                 // "B3*C3", quantity times unit price.
-                cellCustomerNoVal1.SetCellFormula("B"+ (rowcount + 3) + "*C"+ (rowcount + 3) + "");
+                cellTotalPrice.SetCellFormula("B"+ (rowcount + 3) + "*C"+ (rowcount + 3) + "");
 
                 rowcount++;
             }
@@ -819,79 +819,79 @@ namespace fennoVex
             Dictionary<string, int> modelConverter = heatform.getModelConverterListandCount();
             foreach (KeyValuePair<string, int> item in inoroutcounthaet.outcount)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key);
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value);
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal.SetCellValue(0);
-                ICell cellCustomerNoVal1 = rowaa.CreateCell(3);
-                cellCustomerNoVal1.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal1.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key);
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value);
+                ICell cellUnitPrice = itemRow.CreateCell(2);
+                cellUnitPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellUnitPrice.SetCellValue(0);
+                ICell cellTotalPrice = itemRow.CreateCell(3);
+                cellTotalPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellTotalPrice.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
                 rowcount++;
             }
             foreach (KeyValuePair<string, int> item in branchpipe)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key.ToString());
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value);
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal.SetCellValue(0);
-                ICell cellCustomerNoVal1 = rowaa.CreateCell(3);
-                cellCustomerNoVal1.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal1.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key.ToString());
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value);
+                ICell cellUnitPrice = itemRow.CreateCell(2);
+                cellUnitPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellUnitPrice.SetCellValue(0);
+                ICell cellTotalPrice = itemRow.CreateCell(3);
+                cellTotalPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellTotalPrice.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
                 rowcount++;
             }
             foreach (KeyValuePair<string, int> item in modelConverter)
             {
-                IRow rowaa = sheet.CreateRow(rowcount + 2);
-                rowaa.Height = 20 * 20;
-                ICell cellOrder = rowaa.CreateCell(0);
-                cellOrder.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellOrder.SetCellValue(item.Key.ToString());
-                ICell cellCompleteDateVal = rowaa.CreateCell(1);
-                cellCompleteDateVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCompleteDateVal.SetCellValue(item.Value);
-                ICell cellCustomerNoVal = rowaa.CreateCell(2);
-                cellCustomerNoVal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal.SetCellValue(0);
-                ICell cellCustomerNoVal1 = rowaa.CreateCell(3);
-                cellCustomerNoVal1.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-                cellCustomerNoVal1.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
+                IRow itemRow = sheet.CreateRow(rowcount + 2);
+                itemRow.Height = 20 * 20;
+                ICell cellModel = itemRow.CreateCell(0);
+                cellModel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellModel.SetCellValue(item.Key.ToString());
+                ICell cellQuantity = itemRow.CreateCell(1);
+                cellQuantity.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellQuantity.SetCellValue(item.Value);
+                ICell cellUnitPrice = itemRow.CreateCell(2);
+                cellUnitPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellUnitPrice.SetCellValue(0);
+                ICell cellTotalPrice = itemRow.CreateCell(3);
+                cellTotalPrice.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+                cellTotalPrice.SetCellFormula("B" + (rowcount + 3) + "*C" + (rowcount + 3) + "");
                 rowcount++;
             }
 
 
 
-            IRow rowaTotala = sheet.CreateRow(rowcount + 2);
-            ICell celltbudgetTotal  = rowaTotala.CreateCell(1);
-            celltbudgetTotal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCustomerNoValbudgetTotal = rowaTotala.CreateCell(2);
-            cellCustomerNoValbudgetTotal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCustomerNoVal1gagaTotal = rowaTotala.CreateCell(3);
-            cellCustomerNoVal1gagaTotal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            ICell cellCustomerNoVal1gaTotal = rowaTotala.CreateCell(0);
-            cellCustomerNoVal1gaTotal.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
-            cellCustomerNoVal1gaTotal.SetCellValue("Total");
+            IRow rowTotal = sheet.CreateRow(rowcount + 2);
+            ICell cellQuantitySum  = rowTotal.CreateCell(1);
+            cellQuantitySum.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellUnitPriceSum = rowTotal.CreateCell(2);
+            cellUnitPriceSum.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellTotalPriceSum = rowTotal.CreateCell(3);
+            cellTotalPriceSum.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            ICell cellTotalLabel = rowTotal.CreateCell(0);
+            cellTotalLabel.CellStyle = heatoperateEXcelmethodAll.Getcellstyle(workbook, stylexls.默认);
+            cellTotalLabel.SetCellValue("Total");
             // The total row sits directly below the last item row. Its 0-based index is rowcount +
             // 2, and the same number is the 1-based number of the last item row. With four items,
             // the items fill rows 3 to 6, totalrow is 6, the sums are B3:B6, C3:C6 and D3:D6, and
             // the total row is row 7.
             int totalrow = rowcount + 2;
-            celltbudgetTotal.SetCellFormula("sum(B3:B" + totalrow + ")");
-            cellCustomerNoValbudgetTotal.SetCellFormula("sum(C3:C" + totalrow + ")");
-            cellCustomerNoVal1gagaTotal.SetCellFormula("sum(D3:D" + totalrow + ")");
+            cellQuantitySum.SetCellFormula("sum(B3:B" + totalrow + ")");
+            cellUnitPriceSum.SetCellFormula("sum(C3:C" + totalrow + ")");
+            cellTotalPriceSum.SetCellFormula("sum(D3:D" + totalrow + ")");
         }
         /// <summary>
         /// Style for the merged title cell in row 0: a 15-point font, centred both ways, with wrap.
