@@ -55,18 +55,18 @@ namespace fennoVex
             }
             foreach (TreeNode tn in this.treeView1.Nodes)
             {
-                foreach (string key2 in XmlOperator.ReadXML(name, "output").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "output").Keys)
                 {
-                    if (key2 == tn.Name)
+                    if (key == tn.Name)
                     {
                         tn.Text = XmlOperator.ReadXML(name, "output")[tn.Name];
                     }
                 }
                 foreach (TreeNode ctn in tn.Nodes)
                 {
-                    foreach (string key3 in XmlOperator.ReadXML(name, "output").Keys)
+                    foreach (string key in XmlOperator.ReadXML(name, "output").Keys)
                     {
-                        if (key3 == ctn.Name)
+                        if (key == ctn.Name)
                         {
                             ctn.Text = XmlOperator.ReadXML(name, "output")[ctn.Name];
                         }
@@ -83,17 +83,17 @@ namespace fennoVex
             TreeNodeCollection nodes = this.treeView1.Nodes;
             foreach (TreeNode node in nodes)
             {
-                string text = node.Text;
-                bool is2 = node.Checked;
-                Console.WriteLine("[Node]Name:" + text + ",Checked:" + is2);
-                TreeNodeCollection nodes2 = node.Nodes;
-                if (nodes2.Count > 0)
+                string nodeName = node.Text;
+                bool nodeChecked = node.Checked;
+                Console.WriteLine("[Node]Name:" + nodeName + ",Checked:" + nodeChecked);
+                TreeNodeCollection childrenNodes = node.Nodes;
+                if (childrenNodes.Count > 0)
                 {
-                    foreach (TreeNode node2 in nodes2)
+                    foreach (TreeNode cNode in childrenNodes)
                     {
-                        string text2 = node2.Text;
-                        bool is4 = node2.Checked;
-                        Console.WriteLine("[ChildNode]Name:" + text2 + ",Checked:" + is4);
+                        string cNodeName = cNode.Text;
+                        bool cNodeChecked = cNode.Checked;
+                        Console.WriteLine("[ChildNode]Name:" + cNodeName + ",Checked:" + cNodeChecked);
                     }
                 }
             }
@@ -132,19 +132,19 @@ namespace fennoVex
                     // Step per item is the integer share of 100 across every checked leaf. For
                     // example, 3 leaves give 33 each. Only pipeline and wiring advance the bar, so
                     // it can stay well short of 100 until it is forced full below.
-                    int num = heatOutput.MAXBAR / count;
+                    int times = heatOutput.MAXBAR / count;
                     this.progressBar1.Value = 0;
-                    int num2 = 0;
+                    int doneCount = 0;
                     if (this.SelectedItemMap.ContainsKey("pipeline"))
                     {
                         HeatRecoveryPipeForm heatPipeline = heat.getheatPipeline();
                         heatPipeline.saveAllPipeImages(selectedPath);
-                        num2++;
+                        doneCount++;
                         // A ProgressBar throws if Value goes above Maximum, so each step is added
                         // only while it still fits.
-                        if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                        if (this.progressBar1.Value + times <= heatOutput.MAXBAR)
                         {
-                            this.progressBar1.Value += num;
+                            this.progressBar1.Value += times;
                         }
                     }
                     if (this.SelectedItemMap.ContainsKey("wiring"))
@@ -156,23 +156,23 @@ namespace fennoVex
                         {
                             wiring.saveAllTransImages(selectedPath);
                             wiring.saveAllPowerImages(selectedPath);
-                            if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                            if (this.progressBar1.Value + times <= heatOutput.MAXBAR)
                             {
-                                this.progressBar1.Value += num;
+                                this.progressBar1.Value += times;
                             }
                         }
-                        num2++;
+                        doneCount++;
                     }
                     // The two format boxes are not part of the tree selection and do not count
                     // toward the step size.
                     if (this.dxf_checkBox.Checked)
                     {
-                        HeatRecoveryPipeForm heatPipeline2 = heat.getheatPipeline();
-                        heatPipeline2.drawAllUnitDXF(selectedPath);
-                        num2++;
-                        if (this.progressBar1.Value + num <= heatOutput.MAXBAR)
+                        HeatRecoveryPipeForm heatPipeline = heat.getheatPipeline();
+                        heatPipeline.drawAllUnitDXF(selectedPath);
+                        doneCount++;
+                        if (this.progressBar1.Value + times <= heatOutput.MAXBAR)
                         {
-                            this.progressBar1.Value += num;
+                            this.progressBar1.Value += times;
                         }
                     }
                     if (this.xls_checkBox.Checked)
@@ -220,12 +220,12 @@ namespace fennoVex
             {
                 if (nodes != null && nodes.Count != 0)
                 {
-                    foreach (TreeNode node2 in nodes)
+                    foreach (TreeNode childNode in nodes)
                     {
-                        node2.Checked = true;
-                        if (!this.SelectedItemMap.ContainsKey(node2.Name))
+                        childNode.Checked = true;
+                        if (!this.SelectedItemMap.ContainsKey(childNode.Name))
                         {
-                            this.SelectedItemMap.Add(node2.Name, true);
+                            this.SelectedItemMap.Add(childNode.Name, true);
                         }
                     }
                 }
@@ -249,12 +249,12 @@ namespace fennoVex
                 }
                 else if (nodes != null && nodes.Count != 0)
                 {
-                    foreach (TreeNode node3 in nodes)
+                    foreach (TreeNode childNode in nodes)
                     {
-                        node3.Checked = false;
-                        if (this.SelectedItemMap.ContainsKey(node3.Name))
+                        childNode.Checked = false;
+                        if (this.SelectedItemMap.ContainsKey(childNode.Name))
                         {
-                            this.SelectedItemMap.Remove(node3.Name);
+                            this.SelectedItemMap.Remove(childNode.Name);
                         }
                     }
                 }
@@ -267,9 +267,9 @@ namespace fennoVex
         private bool allChildrenUnChecked(TreeNode node)
         {
             TreeNodeCollection nodes = node.Nodes;
-            foreach (TreeNode node2 in nodes)
+            foreach (TreeNode childNode in nodes)
             {
-                if (node2.Checked)
+                if (childNode.Checked)
                 {
                     return false;
                 }
