@@ -251,23 +251,23 @@ namespace fennoVex
 
         private void tbHotoutxiang_TextChanged(object sender, EventArgs e)
         {
-            int js = 0;
-            bool jg = true;
+            int decimalPoint = 0;
+            bool isNumber = true;
             string name = tbHotoutxiang.Text.Trim();
-            char[] nc = name.ToArray();
+            char[] charValue = name.ToArray();
             // Only digits and at most one '.' are accepted, so a minus sign triggers the message
             // on every keystroke.
-            for (int i = 0; i < nc.Length; i++)
+            for (int i = 0; i < charValue.Length; i++)
             {
-                if (!Char.IsDigit(nc[i]))
+                if (!Char.IsDigit(charValue[i]))
                 {
-                    if (nc[i].Equals('.'))
-                        js++;
+                    if (charValue[i].Equals('.'))
+                        decimalPoint++;
                     else
-                        jg = false;
+                        isNumber = false;
                 }
             }
-            if (!jg || js > 1)
+            if (!isNumber || decimalPoint > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }
@@ -281,21 +281,21 @@ namespace fennoVex
 
         private void tbHotingan_TextChanged(object sender, EventArgs e)
         {
-            int js = 0;
-            bool jg = true;
+            int decimalPoint = 0;
+            bool isNumber = true;
             string name = tbHotingan.Text.Trim();
-            char[] nc = name.ToArray();
-            for (int i = 0; i < nc.Length; i++)
+            char[] charValue = name.ToArray();
+            for (int i = 0; i < charValue.Length; i++)
             {
-                if (!Char.IsDigit(nc[i]))
+                if (!Char.IsDigit(charValue[i]))
                 {
-                    if (nc[i].Equals('.'))
-                        js++;
+                    if (charValue[i].Equals('.'))
+                        decimalPoint++;
                     else
-                        jg = false;
+                        isNumber = false;
                 }
             }
-            if (!jg || js > 1)
+            if (!isNumber || decimalPoint > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }

@@ -292,7 +292,7 @@ namespace fennoVex
         }
         private void tbingan_TextChanged(object sender, EventArgs e)
         {
-            int t = 0;
+            int count = 0;
             bool filter = true;
             string str = tbingan.Text.Trim();
             char[] CharList = str.ToArray();
@@ -302,7 +302,7 @@ namespace fennoVex
                 {
                     if (chr.Equals('.'))
                     {
-                        t++;
+                        count++;
                     }
                     else
                     {
@@ -310,7 +310,7 @@ namespace fennoVex
                     }
                 }
             }
-            if (!filter || t > 1)
+            if (!filter || count > 1)
             {
                 // Digits and at most one '.' are allowed, so a minus sign or exponent is refused;
                 // an empty box passes.
@@ -325,7 +325,7 @@ namespace fennoVex
         }
         private void tbinxiang_TextChanged(object sender, EventArgs e)
         {
-            int t = 0;
+            int count = 0;
             bool filter = true;
             string str = tbinxiang.Text.Trim();
             char[] CharList = str.ToArray();
@@ -335,7 +335,7 @@ namespace fennoVex
                 {
                     if (chr.Equals('.'))
                     {
-                        t++;
+                        count++;
                     }
                     else
                     {
@@ -343,7 +343,7 @@ namespace fennoVex
                     }
                 }
             }
-            if (!filter || t > 1)
+            if (!filter || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }
@@ -355,7 +355,7 @@ namespace fennoVex
         }
         private void tboutgan_TextChanged(object sender, EventArgs e)
         {
-            int t = 0;
+            int count = 0;
             bool filter = true;
             string str = tboutgan.Text.Trim();
             char[] CharList = str.ToArray();
@@ -365,7 +365,7 @@ namespace fennoVex
                 {
                     if (chr.Equals('.'))
                     {
-                        t++;
+                        count++;
                     }
                     else
                     {
@@ -373,7 +373,7 @@ namespace fennoVex
                     }
                 }
             }
-            if (!filter || t > 1)
+            if (!filter || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }
@@ -420,7 +420,7 @@ namespace fennoVex
 
         private void tbcold_TextChanged(object sender, EventArgs e)
         {
-            int t = 0;
+            int count = 0;
             bool filter = true;
             string str = tbcold.Text.Trim();
             char[] CharList = str.ToArray();
@@ -430,7 +430,7 @@ namespace fennoVex
                 {
                     if (chr.Equals('.'))
                     {
-                        t++;
+                        count++;
                     }
                     else
                     {
@@ -438,7 +438,7 @@ namespace fennoVex
                     }
                 }
             }
-            if (!filter || t > 1)
+            if (!filter || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
                 // Clearing the box re-enters this handler with an empty string, which passes, so
@@ -449,7 +449,7 @@ namespace fennoVex
 
         private void tbroonarea_TextChanged(object sender, EventArgs e)
         {
-            int t = 0;
+            int count = 0;
             bool filter = true;
             string str = tbroonarea.Text.Trim();
             char[] CharList = str.ToArray();
@@ -459,7 +459,7 @@ namespace fennoVex
                 {
                     if (chr.Equals('.'))
                     {
-                        t++;
+                        count++;
                     }
                     else
                     {
@@ -467,7 +467,7 @@ namespace fennoVex
                     }
                 }
             }
-            if (!filter || t > 1)
+            if (!filter || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
                 tbroonarea.Text = "";

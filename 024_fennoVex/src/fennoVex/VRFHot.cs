@@ -265,9 +265,9 @@ namespace fennoVex
         {
             // Stores the trimmed text without checking it; tbHotoutgan_Leave checks it when focus
             // leaves.
-            string huiV;
-            huiV = tbHotoutgan.Text.Trim();
-            Base.baseganqiuhotout = huiV;
+            string value;
+            value = tbHotoutgan.Text.Trim();
+            Base.baseganqiuhotout = value;
         }
         //相对湿度
         private void tbHotoutxiang_TextChanged(object sender, EventArgs e)
@@ -275,71 +275,71 @@ namespace fennoVex
             // Accepts digits and at most one '.', with no sign: "45.5" passes, while "4.5.5" and
             // "-5" show the message. The text is stored even when the message shows, and empty
             // text is stored as null.
-            int a = 0;
-            Boolean ii = true;
-            string gkct = tbHotoutxiang.Text.Trim();
+            int decimalPoint = 0;
+            Boolean isNumber = true;
+            string value = tbHotoutxiang.Text.Trim();
 
-            char[] cc = gkct.ToArray();
-            for (int i = 0; i < cc.Length; i++)
+            char[] charValue = value.ToArray();
+            for (int i = 0; i < charValue.Length; i++)
             {
-                if (!Char.IsDigit(cc[i]))
+                if (!Char.IsDigit(charValue[i]))
                 {
-                    if (cc[i].Equals('.'))
+                    if (charValue[i].Equals('.'))
                     {
-                        a++;
+                        decimalPoint++;
                     }
                     else
                     {
-                        ii = false;
+                        isNumber = false;
                     }
 
                 }
             }
-            if (!ii || a > 1)
+            if (!isNumber || decimalPoint > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }
 
-            if (String.IsNullOrEmpty(gkct))
+            if (String.IsNullOrEmpty(value))
             {
-                gkct = null;
+                value = null;
             }
-            Base.basexiangduihot = gkct;
+            Base.basexiangduihot = value;
         }
         //室内干球温度
         private void tbHotingan_TextChanged(object sender, EventArgs e)
         {
             // Same rule as relative humidity, so a negative indoor temperature is reported.
-            int a = 0;
-            Boolean flag = true;
-            string gkct = tbHotingan.Text.Trim();
-            char[] cc = gkct.ToArray();
-            for (int i = 0; i < cc.Length; i++)
+            int decimalPoint = 0;
+            Boolean isNumber = true;
+            string value = tbHotingan.Text.Trim();
+            char[] charValue = value.ToArray();
+            for (int i = 0; i < charValue.Length; i++)
             {
-                if (!Char.IsDigit(cc[i]))
+                if (!Char.IsDigit(charValue[i]))
                 {
-                    if (cc[i].Equals('.'))
+                    if (charValue[i].Equals('.'))
                     {
-                        a++;
+                        decimalPoint++;
                     }
                     else
                     {
-                        flag = false;
+                        isNumber = false;
                     }
 
                 }
             }
-            if (!flag || a > 1)
+            if (!isNumber || decimalPoint > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
             }
 
-            if (String.IsNullOrEmpty(gkct))
+            if (String.IsNullOrEmpty(value))
             {
-                gkct = null;
+                value = null;
             }
 
-            Base.baseganqiuhot = gkct;
+            Base.baseganqiuhot = value;
         }
 
         private void tbHotoutgan_Leave(object sender, EventArgs e)

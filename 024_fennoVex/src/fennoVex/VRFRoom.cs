@@ -407,7 +407,7 @@ public class VRFRoom : Form
         /// </summary>
         private void tbingan_TextChanged(object sender, EventArgs e)
         {
-            int num = 0;
+            int count = 0;
             string strNum = this.tbingan.Text.Trim();
             bool IsNumber = true;
             string regexjudge = strNum;
@@ -420,7 +420,7 @@ public class VRFRoom : Form
                 {
                     if (chArray[i].Equals('.'))
                     {
-                        num++;
+                        count++;
 
                     }
                     else
@@ -429,7 +429,7 @@ public class VRFRoom : Form
                     }
                 }
             }
-            if (!IsNumber || num > 1)
+            if (!IsNumber || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
 
@@ -446,7 +446,7 @@ public class VRFRoom : Form
 
         private void tbinxiang_TextChanged(object sender, EventArgs e)
         {
-            int num = 0;
+            int count = 0;
             string strNum = this.tbinxiang.Text.Trim();
             bool IsNumber = true;
             string regexjudge = strNum;
@@ -459,7 +459,7 @@ public class VRFRoom : Form
                 {
                     if (chArray[i].Equals('.'))
                     {
-                        num++;
+                        count++;
 
                     }
                     else
@@ -468,7 +468,7 @@ public class VRFRoom : Form
                     }
                 }
             }
-            if (!IsNumber || num > 1)
+            if (!IsNumber || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
 
@@ -485,7 +485,7 @@ public class VRFRoom : Form
 
         private void tboutgan_TextChanged(object sender, EventArgs e)
         {
-            int num = 0;
+            int count = 0;
             string strNum = this.tboutgan.Text.Trim();
             bool IsNumber = true;
             string regexjudge = strNum;
@@ -498,7 +498,7 @@ public class VRFRoom : Form
                 {
                     if (chArray[i].Equals('.'))
                     {
-                        num++;
+                        count++;
 
                     }
                     else
@@ -507,7 +507,7 @@ public class VRFRoom : Form
                     }
                 }
             }
-            if (!IsNumber || num > 1)
+            if (!IsNumber || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
 
@@ -566,7 +566,7 @@ public class VRFRoom : Form
 
         private void tbcold_TextChanged(object sender, EventArgs e)
         {
-            int num = 0;
+            int count = 0;
             string strNum = this.tbcold.Text.Trim();
             bool IsNumber = true;
             string regexjudge = strNum;
@@ -579,7 +579,7 @@ public class VRFRoom : Form
                 {
                     if (chArray[i].Equals('.'))
                     {
-                        num++;
+                        count++;
 
                     }
                     else
@@ -590,7 +590,7 @@ public class VRFRoom : Form
             }
             // Unlike the temperature boxes, invalid density text is cleared. Clearing raises this
             // handler again with empty text, which passes the check.
-            if (!IsNumber || num > 1)
+            if (!IsNumber || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
                 this.tbcold.Text = "";
@@ -606,7 +606,7 @@ public class VRFRoom : Form
 
         private void tbroonarea_TextChanged(object sender, EventArgs e)
         {
-            int num = 0;
+            int count = 0;
             string strNum = this.tbroonarea.Text.Trim();
             bool IsNumber = true;
             string regexjudge = strNum;
@@ -619,7 +619,7 @@ public class VRFRoom : Form
                 {
                     if (chArray[i].Equals('.'))
                     {
-                        num++;
+                        count++;
 
                     }
                     else
@@ -630,7 +630,7 @@ public class VRFRoom : Form
             }
             // Invalid area text is cleared. This also raises the handler again, and the empty text
             // passes.
-            if (!IsNumber || num > 1)
+            if (!IsNumber || count > 1)
             {
                 MessageBox.Show(Init.xiaoshuouxzhengshu);
                 this.tbroonarea.Text = "";
