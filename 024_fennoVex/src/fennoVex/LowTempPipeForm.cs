@@ -61,10 +61,10 @@ namespace fennoVex
         {
             foreach (Control v in panel1.Controls)
             {
-                foreach (String str in XmlOperator.ReadXML(name, "lowtemp").Keys)
+                foreach (String key in XmlOperator.ReadXML(name, "lowtemp").Keys)
                 {
 
-                    if (str == v.Name)
+                    if (key == v.Name)
                     {
                         v.Text = XmlOperator.ReadXML(name, "lowtemp")[v.Name];
                     }

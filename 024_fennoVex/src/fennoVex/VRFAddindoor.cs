@@ -75,9 +75,9 @@ namespace fennoVex
       // into child containers, so this panel needs its own pass.
       foreach (Control control in panel1.Controls)
       {
-        foreach (string s in XmlOperator.ReadXML(name, "addindoor").Keys)
+        foreach (string key in XmlOperator.ReadXML(name, "addindoor").Keys)
         {
-          if (s == control.Name)
+          if (key == control.Name)
           {
             control.Text = XmlOperator.ReadXML(name, "addindoor")[control.Name];
           }
@@ -85,9 +85,9 @@ namespace fennoVex
       }
       foreach (Control control in Controls)
       {
-        foreach (string s in XmlOperator.ReadXML(name, "addindoor").Keys)
+        foreach (string key in XmlOperator.ReadXML(name, "addindoor").Keys)
         {
-          if (s == control.Name)
+          if (key == control.Name)
           {
             control.Text = XmlOperator.ReadXML(name, "addindoor")[control.Name];
           }

@@ -34,9 +34,9 @@ namespace fennoVex
         {
             foreach (Control item in this.Controls)
             {
-                foreach (var item1 in XmlOperator.ReadXML(name, "hand1").Keys)
+                foreach (var key in XmlOperator.ReadXML(name, "hand1").Keys)
                 {
-                    if (item1 == item.Name)
+                    if (key == item.Name)
                     {
                         item.Text = XmlOperator.ReadXML(name, "hand1")[item.Name];
                     }

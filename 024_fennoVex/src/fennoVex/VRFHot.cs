@@ -44,9 +44,9 @@ namespace fennoVex
         {
             foreach (Control item in hot1)
             {
-                foreach (var item1 in XmlOperator.ReadXML(name, "hot1").Keys)
+                foreach (var key in XmlOperator.ReadXML(name, "hot1").Keys)
                 {
-                    if (item1 == item.Name)
+                    if (key == item.Name)
                     {
                         item.Text = XmlOperator.ReadXML(name, "hot1")[item.Name];
                     }

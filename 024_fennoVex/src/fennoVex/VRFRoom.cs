@@ -168,10 +168,10 @@ public class VRFRoom : Form
 			foreach (Control c in Controls)
 			{
 
-				foreach (string str in XmlOperator.ReadXML(name, "room1").Keys)
+				foreach (string key in XmlOperator.ReadXML(name, "room1").Keys)
 				{
 
-					if (str == c.Name)
+					if (key == c.Name)
 					{
 
 						c.Text = XmlOperator.ReadXML(name, "room1")[c.Name];

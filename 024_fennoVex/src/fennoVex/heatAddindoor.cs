@@ -331,18 +331,18 @@ namespace fennoVex
             {
                 // Only direct children of panel1 and the form are relabelled. Forms hosted in
                 // panel2 and panel3 are not.
-                foreach (string s in XmlOperator.ReadXML(name, "addindoor").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "addindoor").Keys)
                 {
-                    if (s == control.Name)
+                    if (key == control.Name)
                         control.Text = XmlOperator.ReadXML(name, "addindoor")[control.Name];
                 }
             }/*获取窗体EMBEDED里面的控件-------------*/
             /*获取窗体里面的控件-------------*/
             foreach (Control control in this.Controls)
             {
-                foreach (string s in XmlOperator.ReadXML(name, "addindoor").Keys)
+                foreach (string key in XmlOperator.ReadXML(name, "addindoor").Keys)
                 {
-                    if (s == control.Name)
+                    if (key == control.Name)
                         control.Text = XmlOperator.ReadXML(name, "addindoor")[control.Name];
                 }
             }/*获取窗体里面的控件-------------*/

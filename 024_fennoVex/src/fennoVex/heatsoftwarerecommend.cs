@@ -62,8 +62,8 @@ namespace fennoVex
 			{
 				foreach (object key in XmlOperator.ReadXML(name, "soft").Keys)
 				{
-					string a = (string)key;
-					if (a == c.Name)
+					string keyName = (string)key;
+					if (keyName == c.Name)
 					{
 						c.Text = XmlOperator.ReadXML(name, "soft")[c.Name];
 					}

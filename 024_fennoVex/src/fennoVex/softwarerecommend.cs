@@ -39,9 +39,9 @@ namespace fennoVex
             // in the "soft" section keeps its current text.
             foreach (Control item in this.Controls)
             {
-                foreach (var item1 in XmlOperator.ReadXML(name, "soft").Keys)
+                foreach (var key in XmlOperator.ReadXML(name, "soft").Keys)
                 {
-                    if (item1 == item.Name)
+                    if (key == item.Name)
                     {
                         item.Text = XmlOperator.ReadXML(name, "soft")[item.Name];
 
