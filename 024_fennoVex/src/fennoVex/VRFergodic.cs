@@ -20,21 +20,21 @@ namespace fennoVex
         public static void getnode()
         {
             // Only five levels are printed, and deeper nodes are skipped.
-            foreach (TreeNode tn in VRFOutDoorUnit.gettreeout().Nodes)
+            foreach (TreeNode node1 in VRFOutDoorUnit.gettreeout().Nodes)
             {
-                Console.WriteLine("&:" + tn.Text);
-                foreach (TreeNode td in tn.Nodes)
+                Console.WriteLine("&:" + node1.Text);
+                foreach (TreeNode node2 in node1.Nodes)
                 {
-                    Console.WriteLine("%%:" + td.Text);
-                    foreach (TreeNode tw in td.Nodes)
+                    Console.WriteLine("%%:" + node2.Text);
+                    foreach (TreeNode node3 in node2.Nodes)
                     {
-                        Console.WriteLine("***" + tw.Text);
-                        foreach (TreeNode tp in tw.Nodes)
+                        Console.WriteLine("***" + node3.Text);
+                        foreach (TreeNode node4 in node3.Nodes)
                         {
-                            Console.WriteLine("@@@@" + tp.Text);
-                            foreach (TreeNode th in tp.Nodes)
+                            Console.WriteLine("@@@@" + node4.Text);
+                            foreach (TreeNode node5 in node4.Nodes)
                             {
-                                Console.WriteLine("^^^^^" + th.Text);
+                                Console.WriteLine("^^^^^" + node5.Text);
                             }
                         }
                     }

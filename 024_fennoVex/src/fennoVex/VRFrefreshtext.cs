@@ -78,7 +78,7 @@ namespace fennoVex
                     // DivideByZeroException.
                     int compacity = (int)VRFIndoorUnit.db.getAccess(12, parent).Tables[0].Rows[0]["额定制冷量"] / 1000;
                     string Nodetag = VRFOutDoorUnit.gettreeout().SelectedNode.Text;
-                    string text = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
+                    string namestr = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
                     foreach (TreeNode n in VRFOutDoorUnit.gettreeout().SelectedNode.Parent.Nodes)
                     {
                         // This sums the imperial cooling column over every sibling, including the
@@ -129,7 +129,7 @@ namespace fennoVex
                     string parent = parenttext.Split(' ')[0].Substring(parenttext.Split(' ')[0].IndexOf("-") + 1);
                     int compacity = (int)VRFIndoorUnit.db.getAccess(12, parent).Tables[0].Rows[0]["额定制冷量"] / 1000;
                     string Nodetag = VRFAddOutdoorUnit.gettreeadd().SelectedNode.Text;
-                    string text = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
+                    string namestr = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
                     foreach (TreeNode n in VRFAddOutdoorUnit.gettreeadd().SelectedNode.Parent.Nodes)
                     {
                         // Children here are looked up with query 3, not query 11 as in the other
@@ -174,7 +174,7 @@ namespace fennoVex
                     string parent = parenttext.Split(' ')[0].Substring(parenttext.Split(' ')[0].IndexOf("-") + 1);
                     int compacity = (int)VRFIndoorUnit.db.getAccess(12, parent).Tables[0].Rows[0]["额定制冷量"] / 1000;
                     string Nodetag = VRFAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Text;
-                    string text = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
+                    string namestr = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
                     foreach (TreeNode n in VRFAddOutdoorEditUnit.gettreeViewaddedit().SelectedNode.Parent.Nodes)
                     {
                         sum += (double)VRFIndoorUnit.db.getAccess(11, n.Text.Substring(n.Text.IndexOf("-") + 1)).Tables[0].Rows[0]["制冷量英制"];
@@ -215,7 +215,7 @@ namespace fennoVex
                     // in the percentage below. For example, 28500 gives 28.5, which becomes 28.
                     double compacity = (double)VRFIndoorUnit.db.getAccess(12, parent).Tables[0].Rows[0]["额定制冷量"] / 1000;
                     string Nodetag = VRFOutDoorUnit.gettreeout().SelectedNode.Text;
-                    string text = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
+                    string namestr = Nodetag.Substring(Nodetag.IndexOf("-") + 1);
 
                     // VRFergodic.sum is shared static state, so it is zeroed before and after the
                     // getnode2 walk.

@@ -36,24 +36,24 @@ namespace fennoVex
             //创建系统剩余内机的节点列表
             XmlElement nodelist0 = doc.CreateElement("内机剩");
             root.AppendChild(nodelist0);
-            foreach (TreeNode t2 in Schema.gettree().Nodes)
+            foreach (TreeNode indoor in Schema.gettree().Nodes)
             {
                 //添加节点  
                 XmlElement element1 = doc.CreateElement("内机名称");
-                element1.InnerText = t2.Text;
+                element1.InnerText = indoor.Text;
                 element1.SetAttribute("indoorname", "ln");
                 nodelist0.AppendChild(element1);
             }
             //创建选择的外机节点列表
             XmlElement nodelist1 = doc.CreateElement("外机选");
             root.AppendChild(nodelist1);
-            foreach (TreeNode t3 in Schema.gettreeout().Nodes)
+            foreach (TreeNode outdoor in Schema.gettreeout().Nodes)
             {
                 //添加节点  
                 XmlElement element1 = doc.CreateElement("外机名称");
                 // Only the text before the first space is kept as the outdoor model, so "X Y" is
                 // saved as "X".
-                element1.InnerText = t3.Text.Split(' ')[0];
+                element1.InnerText = outdoor.Text.Split(' ')[0];
                 element1.SetAttribute("outdoorname", "lnout");
                 nodelist1.AppendChild(element1);
             }
