@@ -1235,7 +1235,7 @@ namespace WindowsApplication1
                 BoxTesto btNew = new BoxTesto(oldIndoorBox.getX(), oldIndoorBox.getY(), oldIndoorBox.getX1(), oldIndoorBox.getY1(), pos, NodeType.Outdoor);
                 RichTextBox rtb = new RichTextBox();
 
-                string num = oldIndoorBox.getName();
+                string oldOutdoorDisplayName = oldIndoorBox.getName();
                 rtb.Text = blockNodeTable[pos.row, pos.col].getNickName() + "-" + model;
                 this.addToElePositionDict(NodeType.Outdoor, pos, btNew);
                 this.s.addTextBox(btNew, rtb, this.CreationPenColor, this.CreationFillColor, this.CreationPenWidth, this.CreationFilled);

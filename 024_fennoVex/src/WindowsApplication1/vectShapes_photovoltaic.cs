@@ -469,17 +469,17 @@ namespace WindowsApplication1
                     startX = this.gridSize * (startX / this.gridSize) + this.AutoScrollPosition.X;
                     startY = this.gridSize * (startY / this.gridSize) - this.AutoScrollPosition.Y;
                 }
-                Graphics ge1 = this.CreateGraphics();
-                ge1.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                ge1.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                Graphics g = this.CreateGraphics();
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                 if (All)
                 {
-                    Graphics ge2 = Graphics.FromImage(offScreenBackBmp);
-                    ge2.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                    ge2.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                    ge2.Clear(Color.White);
+                    Graphics gb = Graphics.FromImage(offScreenBackBmp);
+                    gb.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                    gb.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                    gb.Clear(Color.White);
                     if (BackgroundImage != null)
-                        ge2.DrawImage(BackgroundImage, 0, 0);
+                        gb.DrawImage(BackgroundImage, 0, 0);
 
                     if (this.gridSize > 0)
                     {
@@ -490,29 +490,29 @@ namespace WindowsApplication1
                         for (int x = 0; x <= cols; x++)
                         {
 
-                            ge2.DrawLine(Pengrid, x * gridSize * this.Zoom, (float)0, x * gridSize * this.Zoom, this.Height);
+                            gb.DrawLine(Pengrid, x * gridSize * this.Zoom, (float)0, x * gridSize * this.Zoom, this.Height);
                         }
                         int rows = ((int)((this.Height) / (gridSize * this.Zoom)));
                         for (int y = 0; y <= rows; y++)
                         {
-                            ge2.DrawLine(Pengrid, (float)0, y * gridSize * this.Zoom, this.Width, y * gridSize * this.Zoom);
+                            gb.DrawLine(Pengrid, (float)0, y * gridSize * this.Zoom, this.Width, y * gridSize * this.Zoom);
                         }
                         Pengrid.Dispose();
 
                     }
 
 
-                    s.DrawUnselected(ge2, this.dx, this.dy, this.Zoom);
-                    ge2.Dispose();
+                    s.DrawUnselected(gb, this.dx, this.dy, this.Zoom);
+                    gb.Dispose();
                 }
-                Graphics ge = Graphics.FromImage(offScreenBmp);
-                ge.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
-                ge.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-                ge.Clear(Color.LightBlue);
+                Graphics gf = Graphics.FromImage(offScreenBmp);
+                gf.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                gf.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+                gf.Clear(Color.LightBlue);
 
 
-                ge.DrawImageUnscaled(offScreenBackBmp, 0, 0);
-                s.DrawSelected(ge, this.dx, this.dy, this.Zoom);
+                gf.DrawImageUnscaled(offScreenBackBmp, 0, 0);
+                s.DrawSelected(gf, this.dx, this.dy, this.Zoom);
 
                 //redraw Selection box
                 if ((MouseSx) && (Status == "drawrect"))
@@ -522,12 +522,12 @@ namespace WindowsApplication1
                     p1.StartCap = LineCap.DiamondAnchor;
                     if (Option == "LI")
                     {
-                        ge.DrawLine(p1, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX + this.dx) * this.Zoom, (tempY + this.dy) * this.Zoom);
+                        gf.DrawLine(p1, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX + this.dx) * this.Zoom, (tempY + this.dy) * this.Zoom);
 
                     }
                     else
                     {
-                        ge.DrawRectangle(p1, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX - startX) * this.Zoom, (tempY - startY) * this.Zoom);
+                        gf.DrawRectangle(p1, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX - startX) * this.Zoom, (tempY - startY) * this.Zoom);
                     }
                     p1.Dispose();
                 }
@@ -535,14 +535,14 @@ namespace WindowsApplication1
                 {
                     Pen p2 = new Pen(Color.Green, 1.5f);
                     p2.DashStyle = DashStyle.Dash;
-                    ge.DrawRectangle(p2, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX - startX) * this.Zoom, (tempY - startY) * this.Zoom);
+                    gf.DrawRectangle(p2, (startX + this.dx) * this.Zoom, (startY + this.dy) * this.Zoom, (tempX - startX) * this.Zoom, (tempY - startY) * this.Zoom);
                     p2.Dispose();
                 }
                 //redraw Selection box
 
-                ge1.DrawImageUnscaled(offScreenBmp, 0, this.AutoScrollPosition.Y);
-                ge.Dispose();
-                ge1.Dispose();
+                g.DrawImageUnscaled(offScreenBmp, 0, this.AutoScrollPosition.Y);
+                gf.Dispose();
+                g.Dispose();
             }
             catch (Exception ex)
             {
