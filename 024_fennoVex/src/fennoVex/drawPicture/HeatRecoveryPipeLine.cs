@@ -1024,7 +1024,7 @@ namespace fennoVex.drawPicture
                     Dictionary<string, string> pipe_dimensions = getPipeDimensionsOfOutdoor(outdoorModel);
                     if (pipe_dimensions != null && pipe_dimensions.Count != 0)
                     {
-                        String text2 = "";
+                        String dimensionText = "";
                         BlockNode bNode = blockNodeTable[pos.row, pos.col];
                         // A combined unit below the first may sit on a cell with no position yet.
                         // Filling it in as "ODU<row>-<model>" lets setLineNodeInfo store its pipe
@@ -1039,17 +1039,17 @@ namespace fennoVex.drawPicture
                         if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                         {
                             setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                            text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "     x" + pipe_dimensions["liquid_mm"];
+                            dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "     x" + pipe_dimensions["liquid_mm"];
 
                         }
                         else if (Init.UNIT == Init.UNIT_BRITISH)
                         {
                             setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                            text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + "     x" + pipe_dimensions["liquid_inch"];
+                            dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + "     x" + pipe_dimensions["liquid_inch"];
                         }
 
                         BoxTesto boxTesto2 = new BoxTesto(outdoor_start.X, start.Y + 15, outdoor_start.X + gridHeight / 2, start.Y + 50, pos, NodeType.Line);
-                        board.drawText(boxTesto2, text2);
+                        board.drawText(boxTesto2, dimensionText);
                         board.addToElePositionDict(NodeType.Line, pos, boxTesto2);
                     }
 
@@ -1358,23 +1358,23 @@ namespace fennoVex.drawPicture
                 Dictionary<string, string> pipeUnit = getPipeDimensions(11, bNode.capacity);
                 if (pipeUnit != null && pipeUnit.Count > 0)
                 {
-                    String text2 = "";
+                    String dimensionText = "";
 
                     if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                     {
                         setLineNodeInfo(bNode, pipeUnit["liquid_mm"], pipeUnit["gas_mm"], "-1");
-                        text2 = pipeUnit["gas_mm"] + "x" + pipeUnit["liquid_mm"];
+                        dimensionText = pipeUnit["gas_mm"] + "x" + pipeUnit["liquid_mm"];
 
                     }
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
-                        text2 = pipeUnit["gas_inch"] + "x" + pipeUnit["liquid_inch"];
+                        dimensionText = pipeUnit["gas_inch"] + "x" + pipeUnit["liquid_inch"];
                         setLineNodeInfo(bNode, pipeUnit["liquid_inch"], pipeUnit["gas_inch"], "-1");
                     }
                     Point indoorLinePoint1 = new Point(start1End1.getX() - 15, start1End1.getY() - 20);
                     Point indoorLinePoint2 = new Point(indoorLinePoint1.X + gridWidth / 2, indoorLinePoint1.Y + 20);
                     BoxTesto boxTesto2 = new BoxTesto(indoorLinePoint1.X + 16, indoorLinePoint1.Y, indoorLinePoint2.X, indoorLinePoint2.Y, bNode.pos, NodeType.Line);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                     board.addToElePositionDict(NodeType.Line, bNode.pos, boxTesto2);
                 }
             }
@@ -1499,7 +1499,7 @@ namespace fennoVex.drawPicture
                 // a branch or converter upstream.
                 int childrenCapacity = bNode.getChildrenCapacity(bNode, blockNodeTable);
                 Dictionary<string, string> pipe_dimensions = new Dictionary<string, string>();
-                String text2 = "";
+                String dimensionText = "";
                 if (fBlockNode.type == NodeType.Outdoor)
                 {
                     String model = fBlockNode.getNodeName();
@@ -1525,12 +1525,12 @@ namespace fennoVex.drawPicture
                         if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                         {
                             setLineNodeInfo(bNode2, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                            text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "     x" + pipe_dimensions["liquid_mm"];
+                            dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "     x" + pipe_dimensions["liquid_mm"];
                         }
                         else if (Init.UNIT == Init.UNIT_BRITISH)
                         {
                             setLineNodeInfo(bNode2, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                            text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + "     x" + pipe_dimensions["liquid_inch"];
+                            dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + "     x" + pipe_dimensions["liquid_inch"];
                         }
                     }
 
@@ -1549,7 +1549,7 @@ namespace fennoVex.drawPicture
                             {
                                 setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["gas_mm"], "-1");
                             }
-                            text2 = pipe_dimensions["gas_mm"] + "x" + pipe_dimensions["liquid_mm"];
+                            dimensionText = pipe_dimensions["gas_mm"] + "x" + pipe_dimensions["liquid_mm"];
 
                         }
                         else if (Init.UNIT == Init.UNIT_BRITISH)
@@ -1558,11 +1558,11 @@ namespace fennoVex.drawPicture
                             {
                                 setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["gas_inch"], "-1");
                             }
-                            text2 = pipe_dimensions["gas_inch"] + "x" + pipe_dimensions["liquid_inch"];
+                            dimensionText = pipe_dimensions["gas_inch"] + "x" + pipe_dimensions["liquid_inch"];
                         }
                     }
                 }
-                if (!text2.Equals(""))
+                if (!dimensionText.Equals(""))
                 {
                     Point outdoorLinePoint1 = new Point(start.X, start.Y + gridHeight / 2 - 20);
                     Point outdoorLinePoint2 = new Point(outdoorLinePoint1.X + gridWidth / 2, outdoorLinePoint1.Y + 20);
@@ -1575,7 +1575,7 @@ namespace fennoVex.drawPicture
                     }
                     BoxTesto boxTesto2 = new BoxTesto(outdoorLinePoint1.X + move, outdoorLinePoint1.Y, outdoorLinePoint2.X, outdoorLinePoint2.Y, bNode.pos, NodeType.Line);
                     board.addToElePositionDict(NodeType.Line, bNode.pos, boxTesto2);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                 }
 
                 RichTextBox text = new RichTextBox();
@@ -2738,20 +2738,20 @@ namespace fennoVex.drawPicture
                 }
                 if (pipe_dimensions != null && pipe_dimensions.Count != 0)
                 {
-                    String text2 = "";
+                    String dimensionText = "";
                     if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                        text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
+                        dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
                     }
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                        text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
+                        dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
                     }
 
                     BoxTesto boxTesto2 = new BoxTesto(start.X - 45, start.Y + gridHeight / 2 + 10, start.X, start.Y + gridHeight, bNode.pos, NodeType.Line);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                     // The box is registered under pos while holding bNode.pos, so the coolant sum
                     // finds it next to this cell's length label.
                     board.addToElePositionDict(NodeType.Line, pos, boxTesto2);
@@ -2842,20 +2842,20 @@ namespace fennoVex.drawPicture
                 }
                 if (pipe_dimensions != null && pipe_dimensions.Count != 0)
                 {
-                    String text2 = "";
+                    String dimensionText = "";
                     if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                        text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
+                        dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
                     }
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                        text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
+                        dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
                     }
 
                     BoxTesto boxTesto2 = new BoxTesto(start.X - 45, start.Y + gridHeight / 2 + 10, start.X, start.Y + gridHeight, bNode.pos, NodeType.Line);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                     board.addToElePositionDict(NodeType.Line, pos, boxTesto2);
                 }
             }
@@ -3041,19 +3041,19 @@ namespace fennoVex.drawPicture
                 }
                 if (pipe_dimensions != null && pipe_dimensions.Count != 0)
                 {
-                    String text2 = "";
+                    String dimensionText = "";
                     if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                        text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
+                        dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
                     }
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                        text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
+                        dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
                     }
                     BoxTesto boxTesto2 = new BoxTesto(start.X - 45, start.Y + gridHeight / 2 + 10, start.X, start.Y + gridHeight, bNode.pos, NodeType.Line);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                     board.addToElePositionDict(NodeType.Line, pos, boxTesto2);
                 }
             }
@@ -3231,19 +3231,19 @@ namespace fennoVex.drawPicture
                 }
                 if (pipe_dimensions != null && pipe_dimensions.Count != 0)
                 {
-                    String text2 = "";
+                    String dimensionText = "";
                     if (Init.UNIT == Init.UNIT_INTERNATIONVER)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_mm"], pipe_dimensions["low_gas_mm"], pipe_dimensions["high_gas_mm"]);
-                        text2 = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
+                        dimensionText = pipe_dimensions["low_gas_mm"] + "x" + pipe_dimensions["high_gas_mm"] + "\n" + "x" + pipe_dimensions["liquid_mm"];
                     }
                     else if (Init.UNIT == Init.UNIT_BRITISH)
                     {
                         setLineNodeInfo(bNode, pipe_dimensions["liquid_inch"], pipe_dimensions["low_gas_inch"], pipe_dimensions["high_gas_inch"]);
-                        text2 = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
+                        dimensionText = pipe_dimensions["low_gas_inch"] + "x" + pipe_dimensions["high_gas_inch"] + "\n" + " x" + pipe_dimensions["liquid_inch"];
                     }
                     BoxTesto boxTesto2 = new BoxTesto(start.X - 45, start.Y + gridHeight / 2 + 10, start.X, start.Y + gridHeight, bNode.pos, NodeType.Line);
-                    board.drawText(boxTesto2, text2);
+                    board.drawText(boxTesto2, dimensionText);
                     board.addToElePositionDict(NodeType.Line, pos, boxTesto2);
                 }
             }

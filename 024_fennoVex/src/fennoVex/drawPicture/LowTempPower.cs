@@ -158,16 +158,16 @@ namespace fennoVex.drawPicture
                         string outPowerStr = outdoorPower["power_supply"];
                         string mca = outdoorPower["mca"];
                         string mop = outdoorPower["mop"];
-                        Point x = new Point(s.X + 2, s.Y + gridHeight / 2);
-                        Point e1 = new Point(x.X + gridHeight, x.Y + 20);
-                        board.drawText(x, e1, outPowerStr);
+                        Point ptPowerSupply = new Point(s.X + 2, s.Y + gridHeight / 2);
+                        Point ptPowerSupplyEnd = new Point(ptPowerSupply.X + gridHeight, ptPowerSupply.Y + 20);
+                        board.drawText(ptPowerSupply, ptPowerSupplyEnd, outPowerStr);
                         // ToString turns empty database cells into "", so the rating label is
                         // skipped when either value is missing.
                         if (mca != "" && mop != "")
                         {
-                            Point dd1 = new Point(p1.X - 50, p1.Y - 20);
-                            Point da2 = new Point(p1.X, p1.Y);
-                            board.drawText(dd1, da2, mca + "A," + mop + "A");
+                            Point ptMcaMcp = new Point(p1.X - 50, p1.Y - 20);
+                            Point ptMcaMcpEnd = new Point(p1.X, p1.Y);
+                            board.drawText(ptMcaMcp, ptMcaMcpEnd, mca + "A," + mop + "A");
                         }
                     }
 
@@ -213,9 +213,9 @@ namespace fennoVex.drawPicture
                         p3 = new Point(p2.X, p2.Y - gridHeight / 2);
                         if (powerDict != null && powerDict.Count != 0)
                         {
-                            Point x = new Point(p1.X + gridWidth - 10, p3.Y + 5);
-                            Point e1 = new Point(p2.X, x.Y + 20);
-                            board.drawText(x, e1, powerDict["power_supply"]);
+                            Point ptPowerSupply = new Point(p1.X + gridWidth - 10, p3.Y + 5);
+                            Point ptPowerSupplyEnd = new Point(p2.X, ptPowerSupply.Y + 20);
+                            board.drawText(ptPowerSupply, ptPowerSupplyEnd, powerDict["power_supply"]);
                         }
                     }
                     else
@@ -231,9 +231,9 @@ namespace fennoVex.drawPicture
                     // empty result draws the wire without ratings.
                     if (powerDict != null && powerDict.Count != 0)
                     {
-                        Point dd1 = new Point(p2.X - (gridHeight / 2), p2.Y - 20);
-                        Point da2 = new Point(dd1.X, dd1.Y);
-                        BoxTesto text = new BoxTesto(dd1.X, dd1.Y, da2.X, da2.Y);
+                        Point ptMcaMcp = new Point(p2.X - (gridHeight / 2), p2.Y - 20);
+                        Point ptMcaMcpEnd = new Point(ptMcaMcp.X, ptMcaMcp.Y);
+                        BoxTesto text = new BoxTesto(ptMcaMcp.X, ptMcaMcp.Y, ptMcaMcpEnd.X, ptMcaMcpEnd.Y);
                         board.drawText(text, powerDict["mca"] + "A," + powerDict["mop"] + "A");
                     }
                     Point p = new Point(p1.X - gridWidth / 2, p1.Y - 20);
@@ -246,9 +246,9 @@ namespace fennoVex.drawPicture
 
         private void drawTips(Point s)
         {
-            Point d3 = new Point(s.X, s.Y +  gridHeight / 3);
-            Point d4 = new Point(s.X + gridWidth * 3 / 4, d3.Y);
-            board.drawLine(d3, d4);
+            Point tips_lineHor = new Point(s.X, s.Y +  gridHeight / 3);
+            Point tips_lineEndHor = new Point(s.X + gridWidth * 3 / 4, tips_lineHor.Y);
+            board.drawLine(tips_lineHor, tips_lineEndHor);
             // The legend's "axb" format matches the "mca A, mop A" labels placed on the wires.
             BoxTesto text1 = new BoxTesto(s.X, s.Y + 15, s.X + gridWidth, s.Y + gridHeight - 10);
             string tips = "axb(Current)" + "\na:MCA(Amps)\nb:MOP(Amps)";
