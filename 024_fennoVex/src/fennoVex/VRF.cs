@@ -219,8 +219,8 @@ namespace fennoVex
 			openFileDialog.InitialDirectory = @"C:\Users\designer\Desktop";
 			openFileDialog.Filter = "文本文件|*.txt|所有文件|*.*";
 			DialogResult result = openFileDialog.ShowDialog();
-			string text = openFileDialog.FileName;
-			openProject.openfile(text);
+			string file = openFileDialog.FileName;
+			openProject.openfile(file);
 		}
 		private void button7_Click(object sender, EventArgs e)
 		{
