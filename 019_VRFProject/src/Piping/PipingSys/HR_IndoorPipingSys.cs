@@ -1410,10 +1410,10 @@ namespace VRFProject.Piping.PipingSys
             }
             else if (ReplacedDev is P_IDU)
             {
-                P_IDU temp2 = ReplacedDev as P_IDU;
-                if (temp2 != null)
+                P_IDU destP_IDU = ReplacedDev as P_IDU;
+                if (destP_IDU != null)
                 {
-                    returnRoot = ReplaceXDev(Dev, temp2);
+                    returnRoot = ReplaceXDev(Dev, destP_IDU);
                 }
             }
             else if (ReplacedDev is BaseModeCvert)

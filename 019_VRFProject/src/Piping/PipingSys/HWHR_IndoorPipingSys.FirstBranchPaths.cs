@@ -41,101 +41,101 @@ namespace VRFProject.Piping.PipingSys
 
                     // ModeCvert1 has a single outlet, so m_Pipe1 is redirected without testing
                     // whether it held tempX.
-                    var temp1 = tempX.m_UpstreamDev as ModeCvert1;
+                    var modeCvert1 = tempX.m_UpstreamDev as ModeCvert1;
                     branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                    temp1.m_Pipe1.m_NextDev = branch;
+                    modeCvert1.m_Pipe1.m_NextDev = branch;
                     break;
 
                 case Enum.DevType.ModeCvert2:
 
-                    var temp2 = tempX.m_UpstreamDev as ModeCvert2;
-                    if (temp2.m_Pipe1.m_NextDev == tempX)
+                    var modeCvert2 = tempX.m_UpstreamDev as ModeCvert2;
+                    if (modeCvert2.m_Pipe1.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp2.m_Pipe1.m_NextDev = branch;
+                        modeCvert2.m_Pipe1.m_NextDev = branch;
                     }
-                    else if (temp2.m_Pipe2.m_NextDev == tempX)
+                    else if (modeCvert2.m_Pipe2.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp2.m_Pipe2.m_NextDev = branch;
+                        modeCvert2.m_Pipe2.m_NextDev = branch;
                     }
                     // The branch-usage limit is checked after the outlet has been redirected, so
                     // the count includes the new branch.
-                    PipingHelper.CheckModeCvertBranchUsedLessLimit(temp2);
+                    PipingHelper.CheckModeCvertBranchUsedLessLimit(modeCvert2);
 
                     break;
                 case Enum.DevType.ModeCvert4:
 
-                    var temp4 = tempX.m_UpstreamDev as ModeCvert4;
-                    if (temp4.m_Pipe1.m_NextDev == tempX)
+                    var modeCvert4 = tempX.m_UpstreamDev as ModeCvert4;
+                    if (modeCvert4.m_Pipe1.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp4.m_Pipe1.m_NextDev = branch;
+                        modeCvert4.m_Pipe1.m_NextDev = branch;
                     }
-                    else if (temp4.m_Pipe2.m_NextDev == tempX)
+                    else if (modeCvert4.m_Pipe2.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp4.m_Pipe2.m_NextDev = branch;
+                        modeCvert4.m_Pipe2.m_NextDev = branch;
                     }
-                    else if (temp4.m_Pipe3.m_NextDev == tempX)
+                    else if (modeCvert4.m_Pipe3.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp4.m_Pipe3.m_NextDev = branch;
+                        modeCvert4.m_Pipe3.m_NextDev = branch;
                     }
                     else
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp4.m_Pipe4.m_NextDev = branch;
+                        modeCvert4.m_Pipe4.m_NextDev = branch;
                     }
-                    PipingHelper.CheckModeCvertBranchUsedLessLimit(temp4);
+                    PipingHelper.CheckModeCvertBranchUsedLessLimit(modeCvert4);
 
                     break;
 
                 case Enum.DevType.ModeCvert8:
 
-                    var temp8 = tempX.m_UpstreamDev as ModeCvert8;
+                    var modeCvert8 = tempX.m_UpstreamDev as ModeCvert8;
 
-                    if (temp8.m_Pipe1.m_NextDev == tempX)
+                    if (modeCvert8.m_Pipe1.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe1.m_NextDev = branch;
+                        modeCvert8.m_Pipe1.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe2.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe2.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe2.m_NextDev = branch;
+                        modeCvert8.m_Pipe2.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe3.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe3.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe3.m_NextDev = branch;
+                        modeCvert8.m_Pipe3.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe4.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe4.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe4.m_NextDev = branch;
+                        modeCvert8.m_Pipe4.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe5.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe5.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe5.m_NextDev = branch;
+                        modeCvert8.m_Pipe5.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe6.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe6.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe6.m_NextDev = branch;
+                        modeCvert8.m_Pipe6.m_NextDev = branch;
                     }
-                    else if (temp8.m_Pipe7.m_NextDev == tempX)
+                    else if (modeCvert8.m_Pipe7.m_NextDev == tempX)
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe7.m_NextDev = branch;
+                        modeCvert8.m_Pipe7.m_NextDev = branch;
                     }
                     else
                     {
                         branch.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe8.m_NextDev = branch;
+                        modeCvert8.m_Pipe8.m_NextDev = branch;
                     }
-                    PipingHelper.CheckModeCvertBranchUsedLessLimit(temp8);
+                    PipingHelper.CheckModeCvertBranchUsedLessLimit(modeCvert8);
 
                     break;
             }
@@ -192,41 +192,41 @@ namespace VRFProject.Piping.PipingSys
 
                     case Enum.DevType.ModeCvert1:
 
-                        var temp1 = tempX.m_UpstreamDev as ModeCvert1;
+                        var modeCvert1 = tempX.m_UpstreamDev as ModeCvert1;
                         baseCvert.m_UpstreamDev = tempX.m_UpstreamDev;
                         // Here the upstream mode converter feeds baseCvert through its series
                         // outlet m_Pipe_Next, not through one of its numbered branch pipes as in
                         // the BranchY overload.
-                        temp1.m_Pipe_Next.m_NextDev = baseCvert;
+                        modeCvert1.m_Pipe_Next.m_NextDev = baseCvert;
                         // The series-connection limit is checked right after the link is made, so
-                        // the check sees the new converter already chained behind temp1.
-                        PipingHelper.CheckModeCvertSeriesConnectionLimit(temp1);
+                        // the check sees the new converter already chained behind modeCvert1.
+                        PipingHelper.CheckModeCvertSeriesConnectionLimit(modeCvert1);
 
                         break;
 
                     case Enum.DevType.ModeCvert2:
 
-                        var temp2 = tempX.m_UpstreamDev as ModeCvert2;
+                        var modeCvert2 = tempX.m_UpstreamDev as ModeCvert2;
                         baseCvert.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp2.m_Pipe_Next.m_NextDev = baseCvert;
-                        PipingHelper.CheckModeCvertSeriesConnectionLimit(temp2);
+                        modeCvert2.m_Pipe_Next.m_NextDev = baseCvert;
+                        PipingHelper.CheckModeCvertSeriesConnectionLimit(modeCvert2);
 
                         break;
                     case Enum.DevType.ModeCvert4:
 
-                        var temp4 = tempX.m_UpstreamDev as ModeCvert4;
+                        var modeCvert4 = tempX.m_UpstreamDev as ModeCvert4;
                         baseCvert.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp4.m_Pipe_Next.m_NextDev = baseCvert;
-                        PipingHelper.CheckModeCvertSeriesConnectionLimit(temp4);
+                        modeCvert4.m_Pipe_Next.m_NextDev = baseCvert;
+                        PipingHelper.CheckModeCvertSeriesConnectionLimit(modeCvert4);
 
                         break;
 
                     case Enum.DevType.ModeCvert8:
 
-                        var temp8 = tempX.m_UpstreamDev as ModeCvert8;
+                        var modeCvert8 = tempX.m_UpstreamDev as ModeCvert8;
                         baseCvert.m_UpstreamDev = tempX.m_UpstreamDev;
-                        temp8.m_Pipe_Next.m_NextDev = baseCvert;
-                        PipingHelper.CheckModeCvertSeriesConnectionLimit(temp8);
+                        modeCvert8.m_Pipe_Next.m_NextDev = baseCvert;
+                        PipingHelper.CheckModeCvertSeriesConnectionLimit(modeCvert8);
 
                         break;
                 }
