@@ -1,6 +1,0 @@
-using VRFCommon;
-using VRFModel;
-
-namespace VRFDataBase
-{
-}
