@@ -150,7 +150,7 @@ namespace fennoVex
 
             PhotovoltaicPipeForm vrf = VRF.getPipeline();
 
-            Dictionary<string, int> pipecount = vrf.getBranchPipeListcount();
+            Dictionary<string, int> branchpipe = vrf.getBranchPipeListcount();
             foreach (KeyValuePair<string, int> pair in VRFinoroutcount.outcount)
             {
                 IRow outrow = sheet.CreateRow(count + 2);
@@ -170,7 +170,7 @@ namespace fennoVex
             }
             // Branch-pipe kinds and counts come from the pipeline form; the mode column is fixed
             // text.
-            foreach (KeyValuePair<string, int> pair in pipecount)
+            foreach (KeyValuePair<string, int> pair in branchpipe)
             {
                 IRow outrow = sheet.CreateRow(count + 2);
                 outrow.Height = 20 * 20;
@@ -750,7 +750,7 @@ namespace fennoVex
 
             PhotovoltaicPipeForm vrf = VRF.getPipeline();
 
-            Dictionary<string, int> pipecount = vrf.getBranchPipeListcount();
+            Dictionary<string, int> branchpipe = vrf.getBranchPipeListcount();
             foreach (KeyValuePair<string, int> pair in VRFinoroutcount.outcount)
             {
                 IRow outrow = sheet.CreateRow(count + 2);
@@ -769,7 +769,7 @@ namespace fennoVex
                 cell2z2.SetCellFormula("B" + (count + 3) + "*C" + (count + 3));
                 count++;
             }
-            foreach (KeyValuePair<string, int> pair in pipecount)
+            foreach (KeyValuePair<string, int> pair in branchpipe)
             {
                 IRow outrow = sheet.CreateRow(count + 2);
                 outrow.Height = 20 * 20;
