@@ -631,30 +631,30 @@ namespace fennoVex
                     ICell celltempName = row2.CreateCell(0);                      //室外机编号
                     celltempName.CellStyle = Getcellstyle(workbook, stylexls.默认);
                     celltempName.SetCellValue(kv.Key);
-                    ICell celltempnameingImpericalLCAP = row2.CreateCell(1);                      //标称制冷量
-                    celltempnameingImpericalLCAP.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    ICell celltempNominalCooling = row2.CreateCell(1);                      //标称制冷量
+                    celltempNominalCooling.CellStyle = Getcellstyle(workbook, stylexls.默认);
                     // All outdoor fields go through ToString, so empty database fields become
                     // empty cells rather than errors.
-                    celltempnameingImpericalLCAP.SetCellValue(ds.Tables[0].Rows[0]["标称制冷量"].ToString());
-                    ICell celltempnamingMetric_LCAP = row2.CreateCell(2);                      //额定制冷量
-                    celltempnamingMetric_LCAP.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingMetric_LCAP.SetCellValue(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
-                    ICell celltempnamingImpericalHCAP = row2.CreateCell(3);                      //制冷功率输入
-                    celltempnamingImpericalHCAP.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingImpericalHCAP.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
-                    ICell celltempnamingMetricHCAP = row2.CreateCell(4);                      //标称制热量
-                    celltempnamingMetricHCAP.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingMetricHCAP.SetCellValue(ds.Tables[0].Rows[0]["标称制热量"].ToString());
-                    ICell celltempnamingImpericalAirFolw = row2.CreateCell(5);                      //额定制热量
-                    celltempnamingImpericalAirFolw.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingImpericalAirFolw.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
-                    ICell celltempnamingMetricAirFolw = row2.CreateCell(6);                      //制热功率输入
-                    celltempnamingMetricAirFolw.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingMetricAirFolw.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
+                    celltempNominalCooling.SetCellValue(ds.Tables[0].Rows[0]["标称制冷量"].ToString());
+                    ICell celltempRatedCooling = row2.CreateCell(2);                      //额定制冷量
+                    celltempRatedCooling.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempRatedCooling.SetCellValue(ds.Tables[0].Rows[0]["额定制冷量"].ToString());
+                    ICell celltempCoolingPower = row2.CreateCell(3);                      //制冷功率输入
+                    celltempCoolingPower.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempCoolingPower.SetCellValue(ds.Tables[0].Rows[0]["制冷功率输入"].ToString());
+                    ICell celltempNominalHeating = row2.CreateCell(4);                      //标称制热量
+                    celltempNominalHeating.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempNominalHeating.SetCellValue(ds.Tables[0].Rows[0]["标称制热量"].ToString());
+                    ICell celltempRatedHeating = row2.CreateCell(5);                      //额定制热量
+                    celltempRatedHeating.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempRatedHeating.SetCellValue(ds.Tables[0].Rows[0]["额定制热量"].ToString());
+                    ICell celltempHeatingPower = row2.CreateCell(6);                      //制热功率输入
+                    celltempHeatingPower.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempHeatingPower.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
                
-                    ICell celltempnamingstaticpress = row2.CreateCell(7);                      //空气流量英制
-                    celltempnamingstaticpress.CellStyle = Getcellstyle(workbook, stylexls.默认);
-                    celltempnamingstaticpress.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
+                    ICell celltempAirFlowImperial = row2.CreateCell(7);                      //空气流量英制
+                    celltempAirFlowImperial.CellStyle = Getcellstyle(workbook, stylexls.默认);
+                    celltempAirFlowImperial.SetCellValue(ds.Tables[0].Rows[0]["空气流量英制"].ToString());
                 }
             }
         }
