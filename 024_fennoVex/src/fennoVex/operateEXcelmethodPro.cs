@@ -363,10 +363,10 @@ namespace fennoVex
             // section uses three rows before its header row.
             hang += 1;
             sheettr.AddMergedRegion(new CellRangeAddress(hang, hang, 1, 5));
-            IRow outdoor = sheettr.CreateRow(hang);
-            ICell celoutdoor = outdoor.CreateCell(1);
-            celoutdoor.CellStyle = getcellstyleWubian(workbook);
-            celoutdoor.SetCellValue("Mode Exchanger");
+            IRow exchanger = sheettr.CreateRow(hang);
+            ICell celexchanger = exchanger.CreateCell(1);
+            celexchanger.CellStyle = getcellstyleWubian(workbook);
+            celexchanger.SetCellValue("Mode Exchanger");
             hang += 2;
             //qty
             IRow Hqty = sheettr.CreateRow(hang);
