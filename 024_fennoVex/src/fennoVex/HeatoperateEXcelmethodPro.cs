@@ -585,9 +585,9 @@ namespace fennoVex
             ICell celltemperature = rowtemperature.CreateCell(1);
             celltemperature.CellStyle = getcellstyleDaziti(workbook);
             celltemperature.SetCellValue("2.1 Temperature");
-            IRow rownow = sheettr.CreateRow(10);
-            rownow.Height = 800;
-            ICell lengcell1 = rownow.CreateCell(1);
+            IRow rowcooling = sheettr.CreateRow(10);
+            rowcooling.Height = 800;
+            ICell lengcell1 = rowcooling.CreateCell(1);
             lengcell1.CellStyle = getcellstyleWubian(workbook);
             lengcell1.SetCellValue("Cooling");
             IRow rowtitle = sheettr.CreateRow(12);
@@ -738,10 +738,10 @@ namespace fennoVex
             ICell hotoutcell4 = rowhotout.CreateCell(4);
             hotoutcell4.CellStyle = getcellstyleYoubian(workbook);
             hotoutcell4.SetCellValue("");
-            IRow rowlen = sheettr.CreateRow(24);
-            ICell lencell1 = rowlen.CreateCell(1);
-            lencell1.CellStyle = getcellstyleDaziti(workbook);
-            lencell1.SetCellValue("2.2  Power Supply");
+            IRow rowpower = sheettr.CreateRow(24);
+            ICell cellpower = rowpower.CreateCell(1);
+            cellpower.CellStyle = getcellstyleDaziti(workbook);
+            cellpower.SetCellValue("2.2  Power Supply");
             IRow rowvoltage = sheettr.CreateRow(26);
             ICell cellvoltage = rowvoltage.CreateCell(1);
             cellvoltage.CellStyle = getcellstyleYoubian(workbook);
@@ -758,17 +758,17 @@ namespace fennoVex
             // Voltage, frequency and refrigerant are fixed text. They do not come from project
             // data.
             cellfrequency1.SetCellValue("60");
-            IRow rowthick = sheettr.CreateRow(29);
-            ICell cellthick = rowthick.CreateCell(1);
-            cellthick.CellStyle = getcellstyleDaziti(workbook);
-            cellthick.SetCellValue("2.3  Refrigerant");
-            IRow rowvolume = sheettr.CreateRow(31);
-            ICell cellvolume = rowvolume.CreateCell(1);
-            cellvolume.CellStyle = getcellstyleYoubian(workbook);
-            cellvolume.SetCellValue("Refrigerant");
-            ICell cellvolume1 = rowvolume.CreateCell(2);
-            cellvolume1.CellStyle = getcellstyleYoubian(workbook);
-            cellvolume1.SetCellValue("R410A");
+            IRow rowrefrigerant = sheettr.CreateRow(29);
+            ICell cellrefrigerant = rowrefrigerant.CreateCell(1);
+            cellrefrigerant.CellStyle = getcellstyleDaziti(workbook);
+            cellrefrigerant.SetCellValue("2.3  Refrigerant");
+            IRow rowrefrigeranttype = sheettr.CreateRow(31);
+            ICell cellrefrigeranttype = rowrefrigeranttype.CreateCell(1);
+            cellrefrigeranttype.CellStyle = getcellstyleYoubian(workbook);
+            cellrefrigeranttype.SetCellValue("Refrigerant");
+            ICell cellrefrigeranttype1 = rowrefrigeranttype.CreateCell(2);
+            cellrefrigeranttype1.CellStyle = getcellstyleYoubian(workbook);
+            cellrefrigeranttype1.SetCellValue("R410A");
         }
         /// <summary>
         /// Capacity ratio followed by outdoor, indoor and fresh-air tables. Rows from 20 on are
@@ -849,47 +849,47 @@ namespace fennoVex
             // under its caption with the same width.
             sheettr.AddMergedRegion(new CellRangeAddress(12, 12, 1, 2));
             sheettr.AddMergedRegion(new CellRangeAddress(12, 12, 3, 4));
-            IRow rowdep1 = sheettr.CreateRow(12);
-            ICell celldep1 = rowdep1.CreateCell(1);
-            celldep1.CellStyle = getcellstyleYoubian(workbook);
-            celldep1.SetCellValue("Total capacity of ODU(MBH)");
+            IRow rowratio1 = sheettr.CreateRow(12);
+            ICell cellratio1 = rowratio1.CreateCell(1);
+            cellratio1.CellStyle = getcellstyleYoubian(workbook);
+            cellratio1.SetCellValue("Total capacity of ODU(MBH)");
 
-            ICell celldep2 = rowdep1.CreateCell(2);
-            celldep2.CellStyle = getcellstyleYoubian(workbook);
-            ICell celldep3 = rowdep1.CreateCell(3);
-            celldep3.CellStyle = getcellstyleYoubian(workbook);
-            celldep3.SetCellValue("Total capacity of IDU(MBH)");
+            ICell cellratio2 = rowratio1.CreateCell(2);
+            cellratio2.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellratio3 = rowratio1.CreateCell(3);
+            cellratio3.CellStyle = getcellstyleYoubian(workbook);
+            cellratio3.SetCellValue("Total capacity of IDU(MBH)");
 
-            ICell celldep4 = rowdep1.CreateCell(4);
-            celldep4.CellStyle = getcellstyleYoubian(workbook);
-            ICell celldep5 = rowdep1.CreateCell(5);
-            celldep5.CellStyle = getcellstyleYoubian(workbook);
-            celldep5.SetCellValue("Indoor/Outdoor Capacity Ratio");
+            ICell cellratio4 = rowratio1.CreateCell(4);
+            cellratio4.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellratio5 = rowratio1.CreateCell(5);
+            cellratio5.CellStyle = getcellstyleYoubian(workbook);
+            cellratio5.SetCellValue("Indoor/Outdoor Capacity Ratio");
             sheettr.AddMergedRegion(new CellRangeAddress(13, 13, 1, 2));
             sheettr.AddMergedRegion(new CellRangeAddress(13, 13, 3, 4));
-            IRow rowdep2 = sheettr.CreateRow(13);
-            ICell celldep21 = rowdep2.CreateCell(1);
-            celldep21.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowratio2 = sheettr.CreateRow(13);
+            ICell cellratio21 = rowratio2.CreateCell(1);
+            cellratio21.CellStyle = getcellstyleYoubian(workbook);
             // The outdoor total is shown divided by 1000, so a summed 192000 appears as 192. The
             // indoor total beside it is written unscaled.
-            celldep21.SetCellValue(outdoorsum/1000.0);
+            cellratio21.SetCellValue(outdoorsum/1000.0);
 
-            ICell celldep22 = rowdep2.CreateCell(2);
-            celldep22.CellStyle = getcellstyleYoubian(workbook);
-            ICell celldep23 = rowdep2.CreateCell(3);
-            celldep23.CellStyle = getcellstyleYoubian(workbook);
-            celldep23.SetCellValue(indoorsum);
+            ICell cellratio22 = rowratio2.CreateCell(2);
+            cellratio22.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellratio23 = rowratio2.CreateCell(3);
+            cellratio23.CellStyle = getcellstyleYoubian(workbook);
+            cellratio23.SetCellValue(indoorsum);
 
-            ICell celldep24 = rowdep2.CreateCell(4);
-            celldep24.CellStyle = getcellstyleYoubian(workbook);
-            ICell celldep25 = rowdep2.CreateCell(5);
-            celldep25.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellratio24 = rowratio2.CreateCell(4);
+            cellratio24.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellratio25 = rowratio2.CreateCell(5);
+            cellratio25.CellStyle = getcellstyleYoubian(workbook);
             // The two sums are on different scales. indoorsum is used as read, while outdoorsum is
             // divided by 1000 for display, so the ratio multiplies indoorsum back up by 1000. For
             // example, indoor 180 against outdoor 192000 gives 180 × 1000 / 192000 = 0.9375, shown
             // as 0.94. If there are no outdoor units, outdoorsum is 0 and double division yields
             // Infinity, or NaN when both sums are 0, rather than an exception.
-            celldep25.SetCellValue(Math.Round(indoorsum *1000 / outdoorsum, 2));
+            cellratio25.SetCellValue(Math.Round(indoorsum *1000 / outdoorsum, 2));
 
             sheettr.AddMergedRegion(new CellRangeAddress(15, 15, 1, 6));
             IRow rowninit = sheettr.CreateRow(15);
@@ -898,39 +898,39 @@ namespace fennoVex
             cellninit.CellStyle = getcellstyleWubian(workbook);
             cellninit.SetCellValue("Outdoor Unit");
             sheettr.AddMergedRegion(new CellRangeAddress(17, 19, 1, 1));
-            IRow rowlengths = sheettr.CreateRow(17);
-            ICell cellmode = rowlengths.CreateCell(1);
+            IRow rowheader = sheettr.CreateRow(17);
+            ICell cellmode = rowheader.CreateCell(1);
             cellmode.CellStyle = getcellstyleYoubian(workbook);
             cellmode.SetCellValue("Model");
-            ICell cellmode1 = rowlengths.CreateCell(2);
+            ICell cellmode1 = rowheader.CreateCell(2);
             cellmode1.CellStyle = getcellstyleYoubian(workbook);
             cellmode1.SetCellValue("Cooling Capacity");
-            ICell cellmode2 = rowlengths.CreateCell(3);
+            ICell cellmode2 = rowheader.CreateCell(3);
             cellmode2.CellStyle = getcellstyleYoubian(workbook);
             cellmode2.SetCellValue("Heating Capacity");
-            ICell cellmode3 = rowlengths.CreateCell(4);
+            ICell cellmode3 = rowheader.CreateCell(4);
             cellmode3.CellStyle = getcellstyleYoubian(workbook);
             cellmode3.SetCellValue("Cooling Input Power");
-            ICell cellmode4 = rowlengths.CreateCell(5);
+            ICell cellmode4 = rowheader.CreateCell(5);
             cellmode4.CellStyle = getcellstyleYoubian(workbook);
             cellmode4.SetCellValue("Heating Input Power");
             // The "(Rated/Revised/Sensible)" caption runs across all four value columns on the
             // second header row.
             sheettr.AddMergedRegion(new CellRangeAddress(18, 18, 2, 5));
-            IRow rowliquid = sheettr.CreateRow(18);
-            ICell cellliquid = rowliquid.CreateCell(1);
-            cellliquid.CellStyle = getcellstyleYoubian(workbook);
-            ICell cellliquid1 = rowliquid.CreateCell(2);
-            cellliquid1.CellStyle = getcellstyleYoubian(workbook);
+            IRow rowrated = sheettr.CreateRow(18);
+            ICell cellrated = rowrated.CreateCell(1);
+            cellrated.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellrated1 = rowrated.CreateCell(2);
+            cellrated1.CellStyle = getcellstyleYoubian(workbook);
 
-            cellliquid1.SetCellValue("(Rated/Revised/Sensible)");
-            ICell cellliquid2 = rowliquid.CreateCell(3);
-            cellliquid2.CellStyle = getcellstyleYoubian(workbook);
-            ICell cellliquid3 = rowliquid.CreateCell(4);
-            cellliquid3.CellStyle = getcellstyleYoubian(workbook);
+            cellrated1.SetCellValue("(Rated/Revised/Sensible)");
+            ICell cellrated2 = rowrated.CreateCell(3);
+            cellrated2.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellrated3 = rowrated.CreateCell(4);
+            cellrated3.CellStyle = getcellstyleYoubian(workbook);
             
-            ICell cellliquid4 = rowliquid.CreateCell(5);
-            cellliquid4.CellStyle = getcellstyleYoubian(workbook);
+            ICell cellrated4 = rowrated.CreateCell(5);
+            cellrated4.CellStyle = getcellstyleYoubian(workbook);
             IRow rowunit = sheettr.CreateRow(19);
             ICell cellunit = rowunit.CreateCell(1);
             cellunit.CellStyle = getcellstyleYoubian(workbook);
