@@ -78,11 +78,11 @@ namespace fennoVex
                 ISheet pipePicture = wb.CreateSheet("Pipe arrangement diagram");// 管道排列图
                 ISheet powerPicture = wb.CreateSheet("Power supply  diagram");//电源电路图
                 ISheet trPicture = wb.CreateSheet("Transmition line  diagram");//通信连接图
-                IRow where = Cover.CreateRow(0);//背景颜色
-                where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-                where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-                where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-                where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+                IRow titlerow = Cover.CreateRow(0);//背景颜色
+                titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+                titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+                titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+                titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
                 getCover(wb, Cover);
                 getProposal(wb, proposal);
                 getCondition(wb, condition);
@@ -113,13 +113,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(3, 32 * 320);
             // The title in row 0 is merged across columns 0 to 6 so it centres over the page.
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Cover");
             // The logo is read from the application folder. If the file is missing, ReadAllBytes
@@ -225,13 +225,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(2, 10 * 512);
             sheettr.SetColumnWidth(4, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Proposal");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -493,13 +493,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(2, 10 * 512);
             sheettr.SetColumnWidth(4, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Condition");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -722,13 +722,13 @@ namespace fennoVex
             sheettr.AddMergedRegion(new CellRangeAddress(4, 5, 1, 5));
             sheettr.AddMergedRegion(new CellRangeAddress(7, 8, 1, 5));
             sheettr.AddMergedRegion(new CellRangeAddress(10, 10, 1, 5));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("System");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -1078,13 +1078,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(8, 10 * 512);
             sheettr.SetColumnWidth(9, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Indoor");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -1186,13 +1186,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(8, 10 * 512);
             sheettr.SetColumnWidth(9, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Outdoor");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -1280,13 +1280,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(5, 10 * 512);//设置列宽
             sheettr.SetColumnWidth(6, 10 * 512);//设置列宽
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 6));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("Piping");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -1812,13 +1812,13 @@ namespace fennoVex
             sheettr.SetColumnWidth(4, 10 * 512);
             sheettr.SetColumnWidth(5, 10 * 512);
             sheettr.AddMergedRegion(new CellRangeAddress(0, 0, 0, 7));
-            IRow where = sheettr.CreateRow(0);//背景颜色
-            where.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
-            where.CreateCell(0).CellStyle.FillForegroundColor = where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
-            where.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
-            where.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
+            IRow titlerow = sheettr.CreateRow(0);//背景颜色
+            titlerow.CreateCell(0).CellStyle.FillPattern = FillPattern.Squares;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.Yellow.Index;
+            titlerow.CreateCell(0).CellStyle.FillBackgroundColor = HSSFColor.White.Index;
+            titlerow.CreateCell(0).CellStyle.FillForegroundColor = HSSFColor.White.Index;
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
             head.CellStyle = getcellstylehead(workbook);
             head.SetCellValue("SPEC");
             byte[] bytes = File.ReadAllBytes(Application.StartupPath + "\\jalsato.jpg");
@@ -2022,10 +2022,10 @@ namespace fennoVex
             sheet.AddMergedRegion(new CellRangeAddress(0, 0, 0, 2));
             sheet.SetColumnWidth(0, 20 * 384);
             sheet.SetColumnWidth(2, 20 * 384);
-            IRow where = sheet.CreateRow(0);//
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
+            IRow titlerow = sheet.CreateRow(0);//
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
+            titlerow.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2334,10 +2334,10 @@ namespace fennoVex
             // 设置列的宽度
             sheet.SetColumnWidth(0, 20 * 384);
             sheet.SetColumnWidth(1, 20 * 384);
-            IRow where = sheet.CreateRow(0);//
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
+            IRow titlerow = sheet.CreateRow(0);//
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
+            titlerow.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2388,10 +2388,10 @@ namespace fennoVex
             // 设置列的宽度
             sheet.SetColumnWidth(0, 20 * 384);
             sheet.SetColumnWidth(1, 20 * 384);
-            IRow where = sheet.CreateRow(0);//
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
+            IRow titlerow = sheet.CreateRow(0);//
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
+            titlerow.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
@@ -2661,10 +2661,10 @@ namespace fennoVex
             // 设置列的宽度
             sheet.SetColumnWidth(0, 20 * 384);
             sheet.SetColumnWidth(2, 20 * 384);
-            IRow where = sheet.CreateRow(0);//
-            where.Height = 20 * 20;
-            ICell head = where.CreateCell(0);
-            where.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
+            IRow titlerow = sheet.CreateRow(0);//
+            titlerow.Height = 20 * 20;
+            ICell head = titlerow.CreateCell(0);
+            titlerow.CreateCell(0).CellStyle.Alignment = HorizontalAlignment.Center;
             IFont f = workbook.CreateFont();
             f.FontHeightInPoints = 20;
             f.FontName = "微软雅黑";
