@@ -394,23 +394,23 @@ namespace fennoVex
             }
             i++;
             sheettr.AddMergedRegion(new CellRangeAddress(i, i, 1, 5));
-            IRow rowtmp = sheettr.CreateRow(i);
-            ICell celltmp = rowtmp.CreateCell(1);
-            celltmp.CellStyle = getcellstyleWubian(workbook);
-            celltmp.SetCellValue("Controller");
+            IRow rowcontroller = sheettr.CreateRow(i);
+            ICell cellcontroller = rowcontroller.CreateCell(1);
+            cellcontroller.CellStyle = getcellstyleWubian(workbook);
+            cellcontroller.SetCellValue("Controller");
             i = i + 2;
             //系统控制器
-            IRow rowtmp1 = sheettr.CreateRow(i);
-            ICell cell8col1 = rowtmp1.CreateCell(1);
+            IRow rowcontrollerhead = sheettr.CreateRow(i);
+            ICell cell8col1 = rowcontrollerhead.CreateCell(1);
             cell8col1.CellStyle = getcellstyleYoubian(workbook);
             cell8col1.SetCellValue("Qty");
-            ICell cell8col2 = rowtmp1.CreateCell(2);
+            ICell cell8col2 = rowcontrollerhead.CreateCell(2);
             cell8col2.CellStyle = getcellstyleYoubian(workbook);
             cell8col2.SetCellValue("Models");
-            ICell cell8col3 = rowtmp1.CreateCell(3);
+            ICell cell8col3 = rowcontrollerhead.CreateCell(3);
             cell8col3.CellStyle = getcellstyleYoubian(workbook);
             cell8col3.SetCellValue("Description");
-            ICell cell8col4 = rowtmp1.CreateCell(4);
+            ICell cell8col4 = rowcontrollerhead.CreateCell(4);
             cell8col4.CellStyle = getcellstyleYoubian(workbook);
             cell8col4.SetCellValue("Price");
             i++;
@@ -433,23 +433,23 @@ namespace fennoVex
             }
             i++;
             sheettr.AddMergedRegion(new CellRangeAddress(i, i, 1, 5));
-            IRow rowQt = sheettr.CreateRow(i);
-            ICell celltmp1 = rowQt.CreateCell(1);
-            celltmp1.CellStyle = getcellstyleWubian(workbook);
-            celltmp1.SetCellValue("Integrated Controller (including gateway, etc.)");
+            IRow rowintegrated = sheettr.CreateRow(i);
+            ICell cellintegrated = rowintegrated.CreateCell(1);
+            cellintegrated.CellStyle = getcellstyleWubian(workbook);
+            cellintegrated.SetCellValue("Integrated Controller (including gateway, etc.)");
             i = i + 2;
             //集中控制器
-            IRow rowQt1 = sheettr.CreateRow(i);
-            ICell cell9col1 = rowQt1.CreateCell(1);
+            IRow rowintegratedhead = sheettr.CreateRow(i);
+            ICell cell9col1 = rowintegratedhead.CreateCell(1);
             cell9col1.CellStyle = getcellstyleYoubian(workbook);
             cell9col1.SetCellValue("Qty");
-            ICell cell9col2 = rowQt1.CreateCell(2);
+            ICell cell9col2 = rowintegratedhead.CreateCell(2);
             cell9col2.CellStyle = getcellstyleYoubian(workbook);
             cell9col2.SetCellValue("Models");
-            ICell cell9col3 = rowQt1.CreateCell(3);
+            ICell cell9col3 = rowintegratedhead.CreateCell(3);
             cell9col3.CellStyle = getcellstyleYoubian(workbook);
             cell9col3.SetCellValue("Description");
-            ICell cell9col4 = rowQt1.CreateCell(4);
+            ICell cell9col4 = rowintegratedhead.CreateCell(4);
             cell9col4.CellStyle = getcellstyleYoubian(workbook);
             cell9col4.SetCellValue("Price");
             i++;
@@ -519,10 +519,10 @@ namespace fennoVex
             ICell cellpart = rowpart.CreateCell(1);
             cellpart.CellStyle = getcellstyleDaziti(workbook);
             cellpart.SetCellValue("Part 2    Project Design Conditions");
-            IRow rowtmp = sheettr.CreateRow(7);
-            ICell celltmp = rowtmp.CreateCell(1);
-            celltmp.CellStyle = getcellstyleDaziti(workbook);
-            celltmp.SetCellValue("2.1 Temperature");
+            IRow rowtemperature = sheettr.CreateRow(7);
+            ICell celltemperature = rowtemperature.CreateCell(1);
+            celltemperature.CellStyle = getcellstyleDaziti(workbook);
+            celltemperature.SetCellValue("2.1 Temperature");
             IRow row = sheettr.CreateRow(10);
             // Row height is in twentieths of a point, so 40 * 20 is 40 points.
             row.Height = 40 * 20;
