@@ -1549,16 +1549,16 @@ namespace fennoVex
             ICell er = hang.CreateCell(4);
             er.CellStyle = getcellstyleYoubian(workbook);
 
-            ICell sixtymeters1 = hang.CreateCell(5);
-            sixtymeters1.CellStyle = getcellstyleYoubian(workbook);
+            ICell totalcell5 = hang.CreateCell(5);
+            totalcell5.CellStyle = getcellstyleYoubian(workbook);
             // Every later lookup on temp uses an exact type string. A string that getType() did
             // not produce raises KeyNotFoundException. When there are no systems, key is empty and
             // key[0] throws ArgumentOutOfRangeException.
             Dictionary<string, SystemCheck_Lowtemp.LengthItem> temp = key[0];//现只有 一个项目情况
-            sixtymeters1.SetCellValue(temp["Total length"].getLimit_M());
-            ICell sixtymeters2 = hang.CreateCell(6);
-            sixtymeters2.CellStyle = getcellstyleYoubian(workbook);
-            sixtymeters2.SetCellValue(temp["Total length"].getActuralLength());
+            totalcell5.SetCellValue(temp["Total length"].getLimit_M());
+            ICell totalcell6 = hang.CreateCell(6);
+            totalcell6.CellStyle = getcellstyleYoubian(workbook);
+            totalcell6.SetCellValue(temp["Total length"].getActuralLength());
 
             sheettr.AddMergedRegion(new CellRangeAddress(17 + pipelineofall.Count, 18 + pipelineofall.Count, 1, 3));
             IRow rowfar = sheettr.CreateRow(17 + pipelineofall.Count);
