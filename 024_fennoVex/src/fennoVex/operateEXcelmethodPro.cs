@@ -1976,12 +1976,12 @@ namespace fennoVex
             ICell cellyeg = tangyaji.CreateCell(3);
             cellyeg.CellStyle = getcellstyleYoubian(workbook);
             cellyeg.SetCellValue("Circuit Breaker(A)");
-            ICell cellgyg = tangyaji.CreateCell(4);
-            cellgyg.CellStyle = getcellstyleYoubian(workbook);
-            cellgyg.SetCellValue("MCA(A)");
-            ICell cellggu = tangyaji.CreateCell(5);
-            cellggu.CellStyle = getcellstyleYoubian(workbook);
-            cellggu.SetCellValue("MOP(A)");
+            ICell cellmca = tangyaji.CreateCell(4);
+            cellmca.CellStyle = getcellstyleYoubian(workbook);
+            cellmca.SetCellValue("MCA(A)");
+            ICell cellmop = tangyaji.CreateCell(5);
+            cellmop.CellStyle = getcellstyleYoubian(workbook);
+            cellmop.SetCellValue("MOP(A)");
 
 
             // The ID column receives the model's count (kv.Value), one row per model.
@@ -2072,12 +2072,12 @@ namespace fennoVex
             ICell cellyeg2 = tangyaji2.CreateCell(3);
             cellyeg2.CellStyle = getcellstyleYoubian(workbook);
             cellyeg2.SetCellValue("Circuit Breaker(A)");
-            ICell cellgyg2 = tangyaji2.CreateCell(4);
-            cellgyg2.CellStyle = getcellstyleYoubian(workbook);
-            cellgyg2.SetCellValue("MCA(A)");
-            ICell cellggu2 = tangyaji2.CreateCell(5);
-            cellggu2.CellStyle = getcellstyleYoubian(workbook);
-            cellggu2.SetCellValue("MOP(A)");
+            ICell cellmca2 = tangyaji2.CreateCell(4);
+            cellmca2.CellStyle = getcellstyleYoubian(workbook);
+            cellmca2.SetCellValue("MCA(A)");
+            ICell cellmop2 = tangyaji2.CreateCell(5);
+            cellmop2.CellStyle = getcellstyleYoubian(workbook);
+            cellmop2.SetCellValue("MOP(A)");
 
             // Indoor rows follow the same pattern: count in column B, model in column C.
             lankeng += 1; Dictionary<string, int> ingeshu = form.getAllIndoorModelToTypeDict();//获取内机个数
