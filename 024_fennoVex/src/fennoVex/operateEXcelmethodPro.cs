@@ -887,9 +887,9 @@ namespace fennoVex
             ICell cellwaijirong = waijibiaotou.CreateCell(2);
             cellwaijirong.CellStyle = getcellstyleYoubian(workbook);
             cellwaijirong.SetCellValue("Cooling Capacity");
-            ICell cellwaijirijre = waijibiaotou.CreateCell(3);
-            cellwaijirijre.CellStyle = getcellstyleYoubian(workbook);
-            cellwaijirijre.SetCellValue("Heating Capacity");
+            ICell cellwaijizhire = waijibiaotou.CreateCell(3);
+            cellwaijizhire.CellStyle = getcellstyleYoubian(workbook);
+            cellwaijizhire.SetCellValue("Heating Capacity");
             ICell cellwaijilengliang = waijibiaotou.CreateCell(4);
             cellwaijilengliang.CellStyle = getcellstyleYoubian(workbook);
             cellwaijilengliang.SetCellValue("Cooling Input Power");
@@ -979,15 +979,15 @@ namespace fennoVex
             ICell cellneijirong = neijibiaotou.CreateCell(2);
             cellneijirong.CellStyle = getcellstyleYoubian(workbook);
             cellneijirong.SetCellValue("Cooling Capacity");
-            ICell cellneijirijre = neijibiaotou.CreateCell(3);
-            cellneijirijre.CellStyle = getcellstyleYoubian(workbook);
-            cellneijirijre.SetCellValue("Heating Capacity");
+            ICell cellneijizhire = neijibiaotou.CreateCell(3);
+            cellneijizhire.CellStyle = getcellstyleYoubian(workbook);
+            cellneijizhire.SetCellValue("Heating Capacity");
             ICell cellneijikeng = neijibiaotou.CreateCell(4);
             cellneijikeng.CellStyle = getcellstyleYoubian(workbook);
             cellneijikeng.SetCellValue("Allocated Load(Cooling / Heating)");
-            ICell cellneijiuo = neijibiaotou.CreateCell(5);
-            cellneijiuo.CellStyle = getcellstyleYoubian(workbook);
-            cellneijiuo.SetCellValue("Descriptionr");
+            ICell cellneijishuoming = neijibiaotou.CreateCell(5);
+            cellneijishuoming.CellStyle = getcellstyleYoubian(workbook);
+            cellneijishuoming.SetCellValue("Descriptionr");
 
             hang += 1;
             // The sub-label spans the two capacity columns C and D.
@@ -1306,9 +1306,9 @@ namespace fennoVex
                 ICell cellkeup = jiantou.CreateCell(4);
                 cellkeup.CellStyle = getcellstyleYoubian(workbook);
                 cellkeup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["标称制热量"].ToString()) / 1000).ToString());
-                ICell celllcellzhaoliagnup = jiantou.CreateCell(5);
-                celllcellzhaoliagnup.CellStyle = getcellstyleYoubian(workbook);
-                celllcellzhaoliagnup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["额定制热量"].ToString()) / 1000).ToString());
+                ICell cellzhireliangup = jiantou.CreateCell(5);
+                cellzhireliangup.CellStyle = getcellstyleYoubian(workbook);
+                cellzhireliangup.SetCellValue((int.Parse(ds.Tables[0].Rows[0]["额定制热量"].ToString()) / 1000).ToString());
                 ICell cellzhaoliagnup = jiantou.CreateCell(6);
                 cellzhaoliagnup.CellStyle = getcellstyleYoubian(workbook);
                 cellzhaoliagnup.SetCellValue(ds.Tables[0].Rows[0]["制热功率输入"].ToString());
