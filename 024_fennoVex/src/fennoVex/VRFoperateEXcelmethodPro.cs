@@ -2759,14 +2759,14 @@ namespace fennoVex
             ICell cell12 = rowLast.CreateCell(0);
             cell12.CellStyle = Getcellstyle(workbook, VRFoperateEXcelmethodPro.stylexls.默认);
             cell12.SetCellValue("Total");
-            int hangtmpp = datasum + 2;
-            // hangtmpp equals the zero-based index of the total row, which is also the one-based
+            int sumline = datasum + 2;
+            // sumline equals the zero-based index of the total row, which is also the one-based
             // number of the last data row. With four data rows at indices 2 to 5, the total sits
             // at index 6 and sums B3:B6. With no data rows the range is B3:B2, which a spreadsheet
             // reads the same as B2:B3, so it includes the header row.
-            cell13.SetCellFormula("sum(B3:B" + hangtmpp + ")");
-            cell14.SetCellFormula("sum(C3:C" + hangtmpp + ")");
-            cell15.SetCellFormula("sum(D3:D" + hangtmpp + ")");
+            cell13.SetCellFormula("sum(B3:B" + sumline + ")");
+            cell14.SetCellFormula("sum(C3:C" + sumline + ")");
+            cell15.SetCellFormula("sum(D3:D" + sumline + ")");
         }
 
         //设置单元格样式

@@ -2821,10 +2821,10 @@ namespace fennoVex
             // The total row sits at 0-based w + 2, which is Excel row w + 3, so each sum ends at
             // Excel row w + 2, the last data row. With 4 items the totals read sum(B3:B6) and sit
             // on row 7.
-            int hanggongz = w + 2;
-            sumcell1.SetCellFormula("sum(B3:B" + hanggongz + ")");
-            sumcell2.SetCellFormula("sum(C3:C" + hanggongz + ")");
-            sumcell3.SetCellFormula("sum(D3:D" + hanggongz + ")");
+            int sumline = w + 2;
+            sumcell1.SetCellFormula("sum(B3:B" + sumline + ")");
+            sumcell2.SetCellFormula("sum(C3:C" + sumline + ")");
+            sumcell3.SetCellFormula("sum(D3:D" + sumline + ")");
         }
 
         /// <summary>
