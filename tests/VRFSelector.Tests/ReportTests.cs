@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using NPOI.XWPF.UserModel;
 using VRFCommon;
@@ -101,6 +102,38 @@ namespace VRFSelector.Tests
 
             Assert.Equal(new[] { "IDU 3", "IDU 1", "IDU 2" }, wiring.m_WIDU.Select(w => w.m_IDU.m_IDUName));
             Assert.Equal(new[] { "IDU 1", "IDU 2", "IDU 3" }, report.m_IDUs.Select(w => w.m_IDU.m_IDUName));
+        }
+
+        [Fact]
+        public void ControlGroupHeadingsAreNumberedOncePerGroup()
+        {
+            Common.LanguageHelper.getXMLLanguageList();
+            Common.LanguageHelper.GetLanguageDic("English", false);
+            ReportControlGroup Group(string name, params SelectorType[] types)
+            {
+                ReportControlGroup group = new ReportControlGroup { m_GroupName = name, m_ControlName = "CC" };
+                foreach (SelectorType type in types)
+                {
+                    group.SetGroupSysInfo("ODU", new List<IDUInfo>(), new System.Collections.ObjectModel.ObservableCollection<SystemIDU>(), type);
+                }
+                return group;
+            }
+            // two refrigerant systems, one roof-top unit alone, then one system
+            List<ReportControlGroup> groups = new List<ReportControlGroup>
+            {
+                Group("A", SelectorType.VRF, SelectorType.VRF), Group("B", SelectorType.RoofTop), Group("C", SelectorType.VRF),
+            };
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Groups.docx");
+            using (Xceed.Words.NET.DocX doc = Xceed.Words.NET.DocX.Create(path))
+            {
+                typeof(ViewModel.Model.ReportModel.V1_0.ExportWord).GetMethod("WriteControlGroupInfo", BindingFlags.NonPublic | BindingFlags.Static)
+                    .Invoke(null, new object[] { doc, groups, true, "5." });
+                doc.Save();
+            }
+            using (FileStream fs = File.OpenRead(path))
+            {
+                Assert.Equal(new[] { "5.1 A", "5.2 B", "5.3 C" }, new XWPFDocument(fs).Paragraphs.Select(p => p.Text).Where(t => t.StartsWith("5.")).ToArray());
+            }
         }
     }
 }

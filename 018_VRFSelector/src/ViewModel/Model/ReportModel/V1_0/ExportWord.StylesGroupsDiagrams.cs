@@ -267,12 +267,9 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                                 idxSub++;
                             }
                         }
-                        // controlIndex is also advanced once per non-Heat_Recovery system, so the
-                        // next group heading number skips ahead by the number of such systems in
-                        // this group.
-                        controlIndex++;
                     }
                 }
+                controlIndex++;
             }
         }
 
