@@ -211,7 +211,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             SetCellValue(sheetSystem, 27 + addRowNum, 5, unit.PowerUnitStr, null);
             SetCellValue(sheetSystem, 27 + addRowNum, 6, unit.PowerUnitStr, null);
-            // Power-input columns 7 and 8 are always labelled with the kcalh enum name, whatever
+            // Power-input columns 7 and 8 are always labelled with the kW enum name, whatever
             // energy unit the user prefers. Other power columns follow unit.PowerUnitStr.
             VRFCommon.Units.Enum.EnergyUnit EnergUnit = VRFCommon.Units.Enum.EnergyUnit.kW;
             SetCellValue(sheetSystem, 27 + addRowNum, 7, Enum.GetName(typeof(VRFCommon.Units.Enum.EnergyUnit), EnergUnit), null);

@@ -299,8 +299,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             details.m_RtH = system.m_ODUInfo.m_douCapa_H.UIValue_Capa.ToString();
             // When the power-input value prints as the localised not-a-number text, "0" is stored
             // so the check further down turns it into "/".
-            details.m_RtPIC = (system.m_ODUInfo.m_douPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_C.GetValue(EnergyUnit.W).ToString("f2"));
-            details.m_RtPIH = (system.m_ODUInfo.m_douPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_H.GetValue(EnergyUnit.W).ToString("f2"));
+            details.m_RtPIC = (system.m_ODUInfo.m_douPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_C.GetValue(EnergyUnit.kW).ToString("f2"));
+            details.m_RtPIH = (system.m_ODUInfo.m_douPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_H.GetValue(EnergyUnit.kW).ToString("f2"));
 
             // Rated cooling and heating input matching exactly is taken as a sign that no real
             // combined figures exist; in that case both are rebuilt by summing the rated inputs of
@@ -338,8 +338,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             }
             details.m_ActlTc = system.m_ODUInfo.m_douActual_C.UIValue_Capa.ToString();
             details.m_ActlH = system.m_ODUInfo.m_douActual_H.UIValue_Capa.ToString();
-            details.m_ActlPIC = (system.m_ODUInfo.m_douActualPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_C.GetValue(EnergyUnit.W).ToString("f4"));
-            details.m_ActlPIH = (system.m_ODUInfo.m_douActualPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_H.GetValue(EnergyUnit.W).ToString("f4"));
+            details.m_ActlPIC = (system.m_ODUInfo.m_douActualPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_C.GetValue(EnergyUnit.kW).ToString("f4"));
+            details.m_ActlPIH = (system.m_ODUInfo.m_douActualPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_H.GetValue(EnergyUnit.kW).ToString("f4"));
             // A zero, NaN or not-a-number power input is shown as "/" instead of a number.
             if (details.m_RtPIC == "0" || details.m_RtPIC == "NaN" || details.m_RtPIC == "非数字")
             {
@@ -410,8 +410,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
             details.m_RtTC = system.m_ODUInfo.m_douCapa_C.UIValue_Capa.ToString();
             details.m_RtH = system.m_ODUInfo.m_douCapa_H.UIValue_Capa.ToString();
-            details.m_RtPIC = (system.m_ODUInfo.m_douPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_C.GetValue(EnergyUnit.W).ToString("f2"));
-            details.m_RtPIH = (system.m_ODUInfo.m_douPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_H.GetValue(EnergyUnit.W).ToString("f2"));
+            details.m_RtPIC = (system.m_ODUInfo.m_douPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_C.GetValue(EnergyUnit.kW).ToString("f2"));
+            details.m_RtPIH = (system.m_ODUInfo.m_douPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douPI_H.GetValue(EnergyUnit.kW).ToString("f2"));
 
             // When the rated inputs match, the database is asked for the rated power with an empty
             // model string instead of summing per basic unit. The dictionary strings are used as
@@ -428,8 +428,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             details.m_TotalOdrCapa = system.m_ODUInfo.m_douUnitCapa.UIValue_Capa.ToString();
             details.m_ActlTc = system.m_ODUInfo.m_douActual_C.UIValue_Capa.ToString();
             details.m_ActlH = system.m_ODUInfo.m_douActual_H.UIValue_Capa.ToString();
-            details.m_ActlPIC = (system.m_ODUInfo.m_douActualPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_C.GetValue(EnergyUnit.W).ToString("f4"));
-            details.m_ActlPIH = (system.m_ODUInfo.m_douActualPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_H.GetValue(EnergyUnit.W).ToString("f4"));
+            details.m_ActlPIC = (system.m_ODUInfo.m_douActualPI_C.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_C.GetValue(EnergyUnit.kW).ToString("f4"));
+            details.m_ActlPIH = (system.m_ODUInfo.m_douActualPI_H.UIValue_Capa.ToString() == "非数字" ? "0" : system.m_ODUInfo.m_douActualPI_H.GetValue(EnergyUnit.kW).ToString("f4"));
 
             if (details.m_RtPIC == "0" || details.m_RtPIC == "NaN" || details.m_RtPIC == "非数字")
             {
