@@ -65,10 +65,10 @@ namespace VRFDataBase
         private static string FormatSqlNumber(object value)
         {
             string text = value as string;
-            // Strings are parsed with the invariant culture, so "1234.5" reads the same on any
-            // machine locale. A blank, null or non-numeric string throws.
+            // Strings are parsed with the machine's culture, in which the price lists show and
+            // take prices ("1234,5" on a comma-decimal machine). A blank, null or non-numeric string throws.
             double number = text != null
-                ? double.Parse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture)
+                ? double.Parse(text.Trim(), NumberStyles.Float, CultureInfo.CurrentCulture)
                 : Convert.ToDouble(value, CultureInfo.InvariantCulture);
             // Round-trip formatting keeps the full double precision and always uses '.' as the
             // decimal point, as SQL expects. For example, 0.1 gives "0.1", not a locale form like

@@ -1,6 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Microsoft.Extensions.DependencyInjection;
 using VRFCommon;
 using VRFDataBase.Interface;
@@ -83,6 +85,26 @@ namespace VRFDataBase.Tests
             Assert.Equal(price, helper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.Controller, model));
             Assert.Contains(helper.GetListOfDevicePrice(true, DevicePriceType.Controller, SelectorType.VRF, Area.Europe, FrequenceType._50Hz),
                 p => p.m_Model == model && System.Convert.ToDouble(p.m_Price) == price);
+        }
+
+        [Fact]
+        public void PriceListReadUnderACommaCultureImportsBack()
+        {
+            var helper = DBDevicePriceHelper.GetInstance();
+            _db.Execute("update PipingVariable set Price = 15.25 where VarPipeModel = 'XVP-9.52-12.7'");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var prices = helper.GetListOfDevicePrice(true, DevicePriceType.REPipe, SelectorType.VRF, Area.Europe, FrequenceType._50Hz);
+
+                Assert.True(helper.ImportDevicePriceList(prices, true));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(15.25, helper.GetPriceOfDevice(SelectorType.VRF, DevicePriceType.REPipe, "XVP-9.52-12.7"));
         }
 
         [Fact]
