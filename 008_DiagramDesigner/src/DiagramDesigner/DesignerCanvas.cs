@@ -256,7 +256,7 @@ namespace DiagramDesigner
             base.OnDrop(e);
 
             String xaml = e.Data.GetData("DESIGNER_ITEM") as string;
-            if (!string.IsNullOrEmpty(xaml))
+            if (!string.IsNullOrEmpty(xaml) && IsToolboxXaml(xaml))
             {
                 FrameworkElement designerItem = XamlReader.Load(XmlReader.Create(new StringReader(xaml))) as FrameworkElement;
                 Point point = e.GetPosition(this);
@@ -271,6 +271,30 @@ namespace DiagramDesigner
 
                 e.Handled = true;
             }
+        }
+
+        /// <summary>
+        /// 拖入的标记是否只含工具箱拖出的那类对象：WPF、本程序集和基本类型及x:Null等标记扩展；
+        /// 不含会调用方法或从Source载入别的标记的对象，也不含x:FactoryMethod
+        /// </summary>
+        private static bool IsToolboxXaml(string xaml)
+        {
+            var reader = new System.Xaml.XamlXmlReader(XmlReader.Create(new StringReader(xaml)), XamlReader.GetWpfSchemaContext());
+            var assemblies = new[] { typeof(FrameworkElement).Assembly, typeof(UIElement).Assembly, typeof(DependencyObject).Assembly, typeof(DesignerCanvas).Assembly };
+            var refused = new[] { typeof(System.Windows.Data.DataSourceProvider), typeof(ResourceDictionary), typeof(Frame), typeof(System.Windows.Navigation.NavigationWindow), typeof(DocumentReference), typeof(PageContent) };
+            while (reader.Read())
+            {
+                if (reader.NodeType == System.Xaml.XamlNodeType.StartMember && reader.Member == System.Xaml.XamlLanguage.FactoryMethod)
+                    return false;
+                if (reader.NodeType != System.Xaml.XamlNodeType.StartObject)
+                    continue;
+                Type type = reader.Type.UnderlyingType;
+                bool known = type != null && (type.IsPrimitive || type == typeof(string) || assemblies.Contains(type.Assembly)
+                    || type.Assembly == typeof(NullExtension).Assembly && typeof(MarkupExtension).IsAssignableFrom(type));
+                if (!known || refused.Any(t => t.IsAssignableFrom(type)))
+                    return false;
+            }
+            return true;
         }
 
         protected override System.Windows.Size MeasureOverride(System.Windows.Size constraint)
