@@ -28,17 +28,15 @@ namespace WpfDrawing.Companont
         }
 
         /// <summary>
-        /// The canvas is captured only on the first call after startup or after Dispose. Later
-        /// calls keep that first canvas even if they pass another one, but they always replace the
-        /// group id.
+        /// Every call replaces the canvas and the group id.
         /// </summary>
         public static ConnectorFactory CreateInstance(DesignerCanvas _designerCanvas, Guid _id)
         {
             if (instance == null)
             {
                 instance = new ConnectorFactory();
-                designerCanvas = _designerCanvas;
             }
+            designerCanvas = _designerCanvas;
 
             // Every connector created after this call is stamped with this id, until the next call
             // replaces it.

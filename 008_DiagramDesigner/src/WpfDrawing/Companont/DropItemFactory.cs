@@ -33,13 +33,13 @@ namespace WpfDrawing.Companont
         /// <returns></returns>
         public static DropItemFactory CreateInstance(DesignerCanvas _designerCanvas, Guid _id)
         {
-            // The canvas is bound only on the first call; later calls with another canvas still
-            // return the first one, but the group id is replaced every time.
+            // The canvas and the group id are replaced on every call, so items go to the canvas
+            // dropped on.
             if (instance == null)
             {
                 instance = new DropItemFactory();
-                designerCanvas = _designerCanvas;
             }
+            designerCanvas = _designerCanvas;
             id = _id;
             return instance;
         }
@@ -51,8 +51,8 @@ namespace WpfDrawing.Companont
             if (instance == null)
             {
                 instance = new DropItemFactory();
-                designerCanvas = _designerCanvas;
             }
+            designerCanvas = _designerCanvas;
             return instance;
         }
         #region 初始化控件

@@ -32,9 +32,8 @@ namespace WpfDrawing.Companont
             if (instance == null)
             {
                 instance = new ItemFactory();
-                // Only the first canvas is kept; later calls reuse it.
-                designerCanvas = _designerCanvas;
             }
+            designerCanvas = _designerCanvas;
             // Every call starts a new group id, so each connection made after it forms a fresh
             // group, and the connector and node factories get rebound to it.
             id = Guid.NewGuid();

@@ -26,17 +26,16 @@ namespace WpfDrawing.Companont
         {
         }
         /// <summary>
-        /// The canvas is bound only on the first call, while id and orginGrid are replaced on every
-        /// call. Every node made afterwards gets the latest id and works from the latest origin
-        /// array.
+        /// The canvas, id and orginGrid are replaced on every call. Every node made afterwards gets
+        /// the latest id and works from the latest origin array.
         /// </summary>
         public static NodeFactory CreateInstance(DesignerCanvas _designerCanvas, Guid _id, double[] _orginGrid)
         {
             if (instance == null)
             {
                 instance = new NodeFactory();
-                designerCanvas = _designerCanvas;
             }
+            designerCanvas = _designerCanvas;
             id = _id;
             // The array is kept by reference and the GetNode overloads write a new origin into it,
             // so the caller's array changes too and the next connection starts from the shifted
