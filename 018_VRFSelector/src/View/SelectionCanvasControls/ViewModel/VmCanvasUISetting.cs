@@ -738,7 +738,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
                 // into an array of exactly this length.
                 customSetting.Add(new XElement("Colors", Enumerable.Range(0, 16).Select(i => new XElement("Color", new XAttribute("Value", "3289650")))));
 
-                XElement root = XElement.Load(AppDataPathHelper.GetUserConfigFilePath("CanvasUISetting.xml"));
+                XElement root = XElement.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resourse", "Config", "CanvasUISetting.xml"));
 
                 foreach (UISettingType EM in Enum.GetValues(typeof(UISettingType)))
                 {
