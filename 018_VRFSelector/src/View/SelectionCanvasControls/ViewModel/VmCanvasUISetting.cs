@@ -992,7 +992,7 @@ namespace VRFSelector.View.SelectionCanvasControls.ViewModel
 
         void GetUISettingFromResourse(XElement root, string TempPath, UISettingType uISettingType)
         {
-            string TempPath1 = AppDataPathHelper.GetUserConfigFilePath("CanvasUISetting.xml");
+            string TempPath1 = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resourse", "Config", "CanvasUISetting.xml");
             if (File.Exists(TempPath1))
             {
                 XElement root1 = XElement.Load(TempPath1);
