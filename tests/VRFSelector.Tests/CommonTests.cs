@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -5,6 +6,7 @@ using VRFCommon.Helper;
 using VRFModel.Enum;
 using VRFSelector.Common;
 using VRFSelector.Model;
+using VRFSelector.View.ValidationClass;
 using VRFSelector.ViewModel;
 using VRFSelector.ViewModel.Model.IndoorModel;
 using VRFSelector.ViewModel.Model.WelcomeModel;
@@ -110,6 +112,28 @@ namespace VRFSelector.Tests
             // the row VmIdrDgnCnd.AddInrDgnCnd adds has no name yet
             IdrDgnCnd condition = new IdrDgnCnd();
             Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage003"), 1, 20), condition["m_DgnName"]);
+        }
+
+        [Fact]
+        public void PropertyValidationCollectsTheOutOfRangeMember()
+        {
+            Dictionary<string, string> errors = null;
+            Assert.True(new CoolingRoom().IsPropertyValid<CoolingRoomMetaData>("m_DB_C", 27.0, ref errors));
+            Assert.Null(errors);
+
+            Assert.False(new CoolingRoom().IsPropertyValid<CoolingRoomMetaData>("m_DB_C", 50.0, ref errors));
+            Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 16, 45), errors["m_DB_C"]);
+        }
+
+        private class CoolingRoom
+        {
+            public double m_DB_C { get; set; }
+        }
+
+        private class CoolingRoomMetaData
+        {
+            [TemperatureRange(16.0, 45, ErrorMessage = "ErrorMessage001")]
+            public double m_DB_C { get; set; }
         }
     }
 }

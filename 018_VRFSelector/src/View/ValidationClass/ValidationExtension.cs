@@ -53,17 +53,19 @@ namespace VRFSelector.View.ValidationClass
         }
 
         /// <summary>
-        /// Validates value against the attributes found through Metadata and adds each failure to
-        /// errors, keyed by member name.
+        /// Validates value against the attributes that Metadata gives the named property and adds
+        /// each failure to errors, keyed by member name.
         /// </summary>
-        public static bool IsPropertyValid<Metadata>(this object obj, object value, ref Dictionary<string, string> errors)
+        public static bool IsPropertyValid<Metadata>(this object obj, string propertyName, object value, ref Dictionary<string, string> errors)
         {
             TypeDescriptor.AddProviderTransparent(
                 new AssociatedMetadataTypeTypeDescriptionProvider(obj.GetType(), typeof(Metadata)),
                 obj.GetType());
-            // No MemberName is set on this context, so TryValidateProperty has no member to look
-            // up attributes for.
-            ValidationContext context = new ValidationContext(obj, null, null);
+            // TryValidateProperty looks up the attributes of the member named here.
+            ValidationContext context = new ValidationContext(obj, null, null)
+            {
+                MemberName = propertyName
+            };
 
             List<ValidationResult> validationResults = new List<ValidationResult>();
             Validator.TryValidateProperty(value, context, validationResults);
