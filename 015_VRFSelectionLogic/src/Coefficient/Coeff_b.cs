@@ -3,11 +3,12 @@ using System;
 namespace VRFSelectionLogic.Coefficient
 {
     /// <summary>
-    /// Input key for coefficient b: fall height, pipe length, capacity.
+    /// Input key for coefficient b: outdoor table type, fall height, pipe length, capacity.
     /// </summary>
     [Serializable]
     struct Coeff_b
     {
+        public int ODUCalcType { get; set; }
         public double FallHeight { get; set; }
         public double PipeLength { get; set; }
         public double ODUCapa { get; set; }

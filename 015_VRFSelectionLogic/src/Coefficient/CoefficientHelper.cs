@@ -268,6 +268,7 @@ namespace VRFSelectionLogic.Coefficient
                 ODUCapa = ODUCapa * 10;
                 Coeff_b item_FindCoetitial = new Coeff_b()
                 {
+                    ODUCalcType = m_Type,
                     FallHeight = fallHeight,
                     PipeLength = pipeLength,
                     ODUCapa = ODUCapa
@@ -306,6 +307,7 @@ namespace VRFSelectionLogic.Coefficient
                 ODUCapa = ODUCapa * 10;
                 Coeff_b item_FindCoetitial = new Coeff_b()
                 {
+                    ODUCalcType = m_Type,
                     FallHeight = fallHeight,
                     PipeLength = pipeLength,
                     ODUCapa = ODUCapa
@@ -1752,6 +1754,7 @@ namespace VRFSelectionLogic.Coefficient
                     {
                         Coeff_b item_FindCoetitial = new Coeff_b()
                         {
+                            ODUCalcType = (int)para2[0],
                             FallHeight = item[0],
                             PipeLength = item[1],
                             ODUCapa = item[2]
@@ -1802,6 +1805,7 @@ namespace VRFSelectionLogic.Coefficient
                     {
                         Coeff_b item_FindCoetitial = new Coeff_b()
                         {
+                            ODUCalcType = (int)para2[0],
                             FallHeight = item[0],
                             PipeLength = item[1],
                             ODUCapa = item[2]
