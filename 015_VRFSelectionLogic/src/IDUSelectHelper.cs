@@ -347,7 +347,7 @@ namespace VRFSelectionLogic
                     // on the corrected actual values that the normal and duct paths use.
                     return item.m_douCapa_C.CalcValue >= DgnContext.m_douCoolingLoad.CalcValue * (1 + Setting.m_IdrSafeFactor_C)
                           && item.m_douCapa_H.CalcValue >= DgnContext.m_douHeatingLoad.CalcValue * (1 + Setting.m_IdrSafeFactor_H)
-                          && item.m_douCapa_H.CalcValue >= DgnContext.m_douSensibleLoad.CalcValue * (1 + Setting.m_IdrSafeFactor_SH);  //三个能力均满足条件
+                          && item.m_douCapa_C.CalcValue >= DgnContext.m_douSensibleLoad.CalcValue * (1 + Setting.m_IdrSafeFactor_SH);  //三个能力均满足条件
                 });
 
                 // Only Umatch duct series get the extra pressure filter. If no unit meets the

@@ -9,6 +9,7 @@ using VRFDataBase;
 using VRFModel.Common;
 using VRFModel.Enum;
 using VRFModel.IndoorUnit;
+using VRFModel.OutdoorUnit;
 using VRFProject.IndoorUnit;
 using VRFProject.Project;
 using VRFSelectionLogic.IndoorDesignContext;
@@ -87,6 +88,27 @@ namespace VRFSelectionLogic.Tests
             Assert.Equal("XC-D45Q4/A", unit.m_strModel);
             Assert.Equal(0.964, unit.m_douCoeff_b_C, 3);
             Assert.Equal(4.5 * 0.964, unit.m_douActual_C.CalcValue, 3);
+        }
+
+        [Fact]
+        public void UmatchUnitsMeetTheSensibleLoadWithTheirCoolingCapacity()
+        {
+            // Cooling-only Umatch cassettes of 5.2 and 7.1 kW, each with its matched outdoor unit
+            // (no area of the seed offers a Umatch series), for a room with no heating load.
+            var series = new IDUSeries { m_IDUType = IDUType.Umatch, m_SelectorType = SelectorType.Umatch, m_ltIDU = new List<BaseIDUInfo>() };
+            foreach (double capacity in new[] { 5.2, 7.1 })
+            {
+                var odu = new UmatchODU { m_douUnitCapa = new Energy { CalcValue = capacity }, m_douCapa_C = new Energy { CalcValue = capacity }, m_douCapa_H = new Energy() };
+                odu.m_obBasicUnits.Add(new BasicUnit());
+                series.m_ltIDU.Add(new UmatchIDU { m_strModel = "XU-D" + capacity * 10 + "C/A", m_IDUType = IDUType.Umatch, m_UmatchODUInfo = odu });
+            }
+            NormalIDUDgnContext room = Room(5.0);
+            room.m_douHeatingLoad = new Energy();
+
+            BaseIDUInfo unit = IDUSelectHelper.GetInstance().SelectUnit(new CalcSetting(), new List<IDUSeries> { series }, room, new Mes(), SelectorType.Umatch);
+
+            Assert.Equal("XU-D52C/A", unit.m_strModel);
+            Assert.NotEqual("FailedUnit", unit.m_strImgName);
         }
 
         [Fact]
