@@ -25,13 +25,13 @@ namespace VRFSelector.View.Dialog
         //Cancel button close window
         private void BtnNo_Click(object sender, RoutedEventArgs e)
         {
-            Result = true;
+            Result = false;
             this.Close();
         }
         //OK button close window
         private void BtnYes_Click(object sender, RoutedEventArgs e)
         {
-            Result = false;
+            Result = true;
             this.Close();
         }
         private void BtnEsc_Click(object sender, ExecutedRoutedEventArgs e)
