@@ -559,7 +559,9 @@ namespace VRFSelector.ViewModel.Model
             floorHeatingModel.TotalLoadOfHeating = this.TotalLoadOfHeating;
             foreach (HeatingRoomModel item in this.FloorHeatingCollection)
             {
-                floorHeatingModel.FloorHeatingCollection.Add(item);
+                // Each row is a new model, so editing the clone leaves these rows alone; its
+                // room-type list is filled again by SetFloorCollection or SetHRFloorCollection.
+                floorHeatingModel.FloorHeatingCollection.Add(new HeatingRoomModel { HeatLoadIndex = item.HeatLoadIndex, RoomArea = item.RoomArea, Room = item.Room });
             }
             return floorHeatingModel;
         }
