@@ -224,7 +224,7 @@ namespace VRFDataBase
                     return temp.m_ParameterType;
             }
             // When the series is not cached for this selector, it is loaded by ID and the cache is
-            // searched again. The fallback is FreqAndConstSpeed.
+            // searched again. The fallback is P0.
             GetIndoorSeriesInfo(id, selectorType);
             foreach (var s in m_dicIDUSeries.Keys)
             {

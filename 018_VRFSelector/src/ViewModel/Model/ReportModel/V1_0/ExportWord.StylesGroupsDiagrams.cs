@@ -230,8 +230,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     }
                 }
                 document.InsertParagraph();
-                // After the group table, each system that is not Heat_Recovery gets its own table
-                // of indoor units; Heat_Recovery systems are skipped and get no detail table.
+                // After the group table, each system that is not RoofTop gets its own table
+                // of indoor units; RoofTop systems are skipped and get no detail table.
                 foreach (var item in controlGroup.m_GroupSysInfo)
                 {
                     GroupSysInfo value = item.Value;
