@@ -66,7 +66,8 @@ namespace VRFDataBase
         {
             string text = value as string;
             // Strings are parsed with the machine's culture, in which the price lists show and
-            // take prices ("1234,5" on a comma-decimal machine). A blank, null or non-numeric string throws.
+            // take prices ("1234,5" on a comma-decimal machine). A blank, null or non-numeric
+            // string throws.
             double number = text != null
                 ? double.Parse(text.Trim(), NumberStyles.Float, CultureInfo.CurrentCulture)
                 : Convert.ToDouble(value, CultureInfo.InvariantCulture);

@@ -8,7 +8,7 @@ namespace VRFSelectionLogic.Coefficient
     [Serializable]
     struct Coeff_b
     {
-        public int ODUCalcType { get; set; }
+        public int m_ODUCalcType { get; set; }
         public double FallHeight { get; set; }
         public double PipeLength { get; set; }
         public double ODUCapa { get; set; }

@@ -268,7 +268,7 @@ namespace VRFSelectionLogic.Coefficient
                 ODUCapa = ODUCapa * 10;
                 Coeff_b item_FindCoetitial = new Coeff_b()
                 {
-                    ODUCalcType = m_Type,
+                    m_ODUCalcType = m_Type,
                     FallHeight = fallHeight,
                     PipeLength = pipeLength,
                     ODUCapa = ODUCapa
@@ -307,7 +307,7 @@ namespace VRFSelectionLogic.Coefficient
                 ODUCapa = ODUCapa * 10;
                 Coeff_b item_FindCoetitial = new Coeff_b()
                 {
-                    ODUCalcType = m_Type,
+                    m_ODUCalcType = m_Type,
                     FallHeight = fallHeight,
                     PipeLength = pipeLength,
                     ODUCapa = ODUCapa
@@ -1754,7 +1754,7 @@ namespace VRFSelectionLogic.Coefficient
                     {
                         Coeff_b item_FindCoetitial = new Coeff_b()
                         {
-                            ODUCalcType = (int)para2[0],
+                            m_ODUCalcType = (int)para2[0],
                             FallHeight = item[0],
                             PipeLength = item[1],
                             ODUCapa = item[2]
@@ -1805,7 +1805,7 @@ namespace VRFSelectionLogic.Coefficient
                     {
                         Coeff_b item_FindCoetitial = new Coeff_b()
                         {
-                            ODUCalcType = (int)para2[0],
+                            m_ODUCalcType = (int)para2[0],
                             FallHeight = item[0],
                             PipeLength = item[1],
                             ODUCapa = item[2]
