@@ -559,8 +559,10 @@ namespace VRFSelector.ViewModel.Model
             floorHeatingModel.TotalLoadOfHeating = this.TotalLoadOfHeating;
             foreach (HeatingRoomModel item in this.FloorHeatingCollection)
             {
-                // Each row is a new model, so editing the clone leaves these rows alone; its
-                // room-type list is filled again by SetFloorCollection or SetHRFloorCollection.
+                // Each row is a new model, so editing the clone leaves these rows alone. The row's
+                // own CloneObject is not used: it copies the room-type list, which
+                // SetFloorCollection or SetHRFloorCollection fills again, and it loses Room while
+                // that list is empty.
                 floorHeatingModel.FloorHeatingCollection.Add(new HeatingRoomModel { HeatLoadIndex = item.HeatLoadIndex, RoomArea = item.RoomArea, Room = item.Room });
             }
             return floorHeatingModel;
