@@ -292,16 +292,16 @@ namespace VRFSelector.ViewModel
         private OutdoorBaseInfo GetBaseInfo(ProjectSystem system)
         {
             OutdoorBaseInfo od = new OutdoorBaseInfo();
-            od.m_RefrigerantType = system.m_ODUInfo.m_ODUType.m_RefrigerantType;
-            od.Id = system.m_ODUInfo.m_GuidSelf;
+            od.m_RefrigerantType = system.m_ODUInfo?.m_ODUType.m_RefrigerantType ?? default(RefrigerantType);
+            od.Id = system.m_ODUInfo?.m_GuidSelf ?? Guid.Empty;
             od.Name = system.m_ODUName;
             od.Power = system.m_ODUDgnContext.m_ElectricSource.ToString();
-            od.ImageName = system.m_ODUInfo.m_strImgName;
+            od.ImageName = system.m_ODUInfo?.m_strImgName;
             od.OutdoorType = new OduType() { Name = system.m_ODUDgnContext.m_FuncType.ToString() };
             // POP systems take their series details from the outdoor info itself, and the unit
             // type shows the series flag. Other selector types look the series up from the design
-            // context.
-            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.RoofTop)
+            // context. Without outdoor info neither is read.
+            if (system.m_ODUInfo?.m_ODUType.m_SelectorType == SelectorType.RoofTop)
             {
                 od.OutdoorSeries.SeriesFlag = system.m_ODUInfo.m_strSeriesFlag;
                 od.ImageName = system.m_ODUInfo.m_strImgName;
@@ -314,15 +314,13 @@ namespace VRFSelector.ViewModel
                 od.OutdoorSeries.m_SeriesUnitModel = system.m_ODUInfo.m_strModel;
                 od.OutdoorSeries.m_ODUType = system.m_ODUInfo.m_ODUType;
             }
-            else
+            else if (system.m_ODUInfo != null)
             {
                 od.OutdoorSeries = GetOduSeries(system.m_ODUDgnContext, system.m_ODUInfo);
             }
             od.MaxConnectionIndex = system.m_ODUDgnContext.m_douDgnCapaRatio.ToString();
             od.IsManualSelected = system.m_ODUDgnContext.m_IsManualSelected;
             od.IsCanvas = system.m_ODUDgnContext.m_IsCanvas;
-            // Earlier lines already read m_ODUInfo, so this null check comes after they would have
-            // failed.
             if (system.m_ODUInfo != null)
             {
                 od.OutdoorName = system.m_ODUInfo.m_strModelCustomer;
@@ -441,10 +439,9 @@ namespace VRFSelector.ViewModel
             od.IndoorReqHeating = ODUContext.m_SysIDUReq_H.UIValue_Capa;
             od.IndoorReqSensible =  ODUContext.m_SysIDUReq_S.UIValue_Capa;
 
-            // This dereferences m_ODUInfo even though the block above allows it to be null. POP
-            // systems take the pressure range from the first connected indoor unit as a RoofTop,
+            // POP systems take the pressure range from the first connected indoor unit as a RoofTop,
             // so they need at least one indoor unit and that unit must be a RoofTop.
-            if (system.m_ODUInfo.m_ODUType.m_SelectorType == SelectorType.RoofTop)
+            if (system.m_ODUInfo?.m_ODUType.m_SelectorType == SelectorType.RoofTop)
             {
                 //商服RooTop单独取
                 VRFModel.IndoorUnit.RoofTop temp = system.m_SysIDU[0].m_IDUInfo as VRFModel.IndoorUnit.RoofTop;
