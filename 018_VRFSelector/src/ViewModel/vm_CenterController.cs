@@ -527,8 +527,8 @@ namespace VRFSelector.ViewModel
                             else
                             {
                                 ODUInfo.CtrlImage = "indoor";
-                                // ODUInfo is new here and IduCounts has not been set, so the label
-                                // uses the type's default value.
+                                // IduCounts was set from m_CtrlGroupIDUList above, so the label
+                                // counts this group's IDUs.
                                 ODUInfo.CtrlName = "IDU:" + ODUInfo.IduCounts.ToString();
                             }
 
@@ -1306,9 +1306,9 @@ namespace VRFSelector.ViewModel
             int num = 0;
             foreach (CenterCtrlGroup group in centerCtrlGroupCollection)
             {
-                // Only names containing "Group" count towards the numbering. Names in any other
-                // wording are ignored, so the counter does not grow for them.
-                if (group.Ctrl_GroupName.Contains("Group"))
+                // Only names containing the group prefix of the current language (M40015) count
+                // towards the numbering. Names in any other wording are ignored.
+                if (group.Ctrl_GroupName.Contains(LanguageHelper.GetControlLanguage("M40015")))
                 {
                     string digits = null;
                     string groupName = group.Ctrl_GroupName;
