@@ -330,9 +330,9 @@ namespace VRFProject.Piping
             // This also stores the extra charge in ExtraRefrigerant. The factory charge of each
             // outdoor unit is then added on top of it.
             ExtraRefrigerant = CalcRefrigerant();
-            // wei refers to the same object as ExtraRefrigerant, so the additions below also raise
-            // ExtraRefrigerant itself. For example, an extra 3 plus a factory charge of 10 leaves
-            // 13 in both.
+            // Weight is a value type, so wei is a copy: the additions below leave ExtraRefrigerant
+            // at the extra charge. For example, an extra 3 plus a factory charge of 10 returns 13
+            // and keeps 3.
             Weight wei = ExtraRefrigerant;
             foreach (var item in m_OutdoorPipingSys.m_obODU)
             {

@@ -480,9 +480,9 @@ namespace VRFProject.Piping
         {
             ExtraRefrigerant = CalcRefrigerant();
             Weight result = ExtraRefrigerant;
-            // ExtraRefrigerant and result are the same object, so adding the base charge of each
-            // unit to result also changes ExtraRefrigerant. Example: an extra charge of 2.0 with
-            // units of 5.0 and 4.0 gives 11.0 in both.
+            // Weight is a value type, so result is a copy: adding the base charge of each unit
+            // leaves ExtraRefrigerant at the extra charge. Example: an extra charge of 2.0 with
+            // units of 5.0 and 4.0 returns 11.0 and keeps 2.0.
             foreach (P_ODU pODU in m_OutdoorPipingSys.m_obODU)
             {
                 result.CalcValue += pODU.m_BasicUnit.m_RefCharge.CalcValue;
