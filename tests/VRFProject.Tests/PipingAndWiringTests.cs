@@ -12,6 +12,7 @@ using VRFProject.Piping;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Wring;
+using VRFSelectionCanvas.Model;
 using Xunit;
 
 namespace VRFProject.Tests
@@ -119,6 +120,30 @@ namespace VRFProject.Tests
             Assert.Equal(4, copy.m_Pipe2Symmetry.m_douLength.CalcValue);
             Assert.Equal(5, copy.m_branch.m_Pipe2Symmetry.m_douLength.CalcValue);
             Assert.Equal(292, copy.BranchSymmetryWidth);
+        }
+
+        [Fact]
+        public void RiserBranchTakesTheUpperPipeWhenTheOutdoorUnitMovesBelow()
+        {
+            // The Y branch of a riser whose outdoor unit was above still holds the lower riser in
+            // slot 1; with the outdoor unit now below, slot 1 must take the upper riser.
+            CuPipe up = RiserPipe(), down = RiserPipe();
+            PipeData downData = down.m_PipeData;
+            BranchY branch = new BranchY();
+            branch.m_Pipe1 = down;
+            branch.m_Pipe2.m_NextDev = new XDev { m_UpstreamDev = branch };
+            VerticalPipe riser = new VerticalPipe(null) { m_OutdoorDirection = OutdoorDirection.ToDown,
+                m_PipeUp = up, m_PipeDown = down, m_PipeCurrent = RiserPipe(), m_BranchY = branch };
+
+            riser.UpdateBranchYUpstreamPipe();
+
+            Assert.Same(up, branch.m_Pipe1);
+            Assert.Same(downData, down.m_PipeData);
+        }
+
+        private static CuPipe RiserPipe()
+        {
+            return new CuPipe { m_NextDev = new XDev(), m_PipeData = new PipeData { m_DeviceGuid = Guid.NewGuid() } };
         }
 
         [Fact]

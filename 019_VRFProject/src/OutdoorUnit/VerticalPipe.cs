@@ -523,7 +523,7 @@ namespace VRFProject.OutdoorUnit
                         m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch2, m_PipeCurrent);
                         break;
                     case OutdoorDirection.ToDown:
-                        if (m_BranchY.m_Pipe1 == m_PipeUp)
+                        if (m_BranchY.m_Pipe1 == m_PipeDown)
                         {
                             m_BranchY.ReplaceCanvasBranchPipe(PointPosition.Branch1, m_PipeUp);
                         }
