@@ -2,10 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using VRFCommon.Units;
+using VRFCommon.Units.Enum;
 using VRFModel.Common;
+using VRFModel.Enum;
 using VRFModel.HotWater;
 using VRFProject.IndoorUnit;
 using VRFProject.OutdoorUnit;
+using VRFProject.Piping.Helper;
 using VRFProject.Piping.PipingComponent;
 using VRFProject.Piping.PipingComponent.Device;
 using VRFProject.Piping.PipingSys;
@@ -128,6 +131,21 @@ namespace VRFProject.Tests
             odr.Reset();
             odr.Reset();
             Assert.Single(odr.m_SanTong);
+        }
+
+        [Fact]
+        public void TranslatorFeedingOneUnitWithoutBranchIsSized()
+        {
+            ProjectFixture.NewProject();
+            HP_IndoorPipingSys sys = new HP_IndoorPipingSys(new ObservableCollection<SystemIDU> { ProjectFixture.Indoor("A", 5) }, null, false);
+            P_Translator translator = new P_Translator();
+            P_IDU idu = sys.m_obIDU[0];
+            translator.m_ToIndoor.m_NextDev = idu;
+            idu.m_UpstreamDev = translator;
+
+            HW_PipingSelectHelper.GetInstance().InoodrPipingSelect_Translator(sys, RefrigerantType.R410A);
+
+            Assert.Equal("0", translator.m_ToIndoor.m_douLiquid.GetValue(PipeDimensionUnit.Decimal));
         }
 
         [Fact]

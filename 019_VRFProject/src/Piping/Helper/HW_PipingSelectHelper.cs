@@ -300,7 +300,7 @@ namespace VRFProject.Piping.Helper
 
             Energy MainPipeINCapa = new Energy();
             // Without a first branch, the capacity stays empty and the translator pipe is sized
-            // from a zero capacity.
+            // from a zero capacity; the translator is then the upstream of the single indoor unit.
             if (FirstBranch != null)
             {
                 //对主干管的管径进行选择
@@ -308,7 +308,7 @@ namespace VRFProject.Piping.Helper
             }
 
             //对换热器到首分歧的配管的管径进行选择
-            P_Translator Translator = FirstBranch.m_UpstreamDev as P_Translator;
+            P_Translator Translator = (FirstBranch == null ? IndoorPipingSys.m_obIDU[0].m_UpstreamDev : FirstBranch.m_UpstreamDev) as P_Translator;
             Translator.m_ToIndoor = PipeSelect(Translator.m_ToIndoor, IsUsedImperial, MainPipeINCapa, refType);
         }
 
