@@ -3,11 +3,14 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using VRFCommon.Helper;
+using VRFCommon.Units;
+using VRFCommon.Units.Enum;
 using VRFModel.Enum;
 using VRFSelector.Common;
 using VRFSelector.Model;
 using VRFSelector.View.ValidationClass;
 using VRFSelector.ViewModel;
+using VRFSelector.ViewModel.Model;
 using VRFSelector.ViewModel.Model.IndoorModel;
 using VRFSelector.ViewModel.Model.WelcomeModel;
 using Xunit;
@@ -123,6 +126,23 @@ namespace VRFSelector.Tests
 
             Assert.False(new CoolingRoom().IsPropertyValid<CoolingRoomMetaData>("m_DB_C", 50.0, ref errors));
             Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 16, 45), errors["m_DB_C"]);
+        }
+
+        [Fact]
+        public void StaticPressureIsCheckedInThePressureUnit()
+        {
+            // pressure shown in inWG, capacity in kW; the indoor unit takes 0 to 500 Pa, i.e. 0 to 2 inWG
+            UnitsSetting.PressureUnit = PressureUnit.inWG;
+            UnitsSetting.CapacityUnit = EnergyUnit.kW;
+            try
+            {
+                Assert.Equal(string.Empty, new Indoor { StaticPressure = 1.5 }["StaticPressure"]);
+                Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 0, 2), new Indoor { StaticPressure = 3 }["StaticPressure"]);
+            }
+            finally
+            {
+                UnitsSetting.PressureUnit = PressureUnit.Pa;
+            }
         }
 
         private class CoolingRoom

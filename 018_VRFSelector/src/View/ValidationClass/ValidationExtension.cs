@@ -369,7 +369,7 @@ namespace VRFSelector.View.ValidationClass
         public double PressureMin { get; set; }
         public double PressureMax { get; set; }
         /// <summary>
-        /// The bounds and input are converted with Energy's capacity unit.
+        /// Pressure check in the user's pressure unit, bounds converted from calculation units.
         /// </summary>
         public override bool IsValid(object value)
         {
@@ -378,9 +378,9 @@ namespace VRFSelector.View.ValidationClass
             double d = 0;
             if (double.TryParse(temp, out d))
             {
-                double min = new Energy { CalcValue = PressureMin }.UIValue_Capa;
-                double max = new Energy { CalcValue = PressureMax }.UIValue_Capa;
-                double n = new Energy { UIValue_Capa = d }.UIValue_Capa;
+                double min = new Pressure { CalcValue = PressureMin }.UIValue;
+                double max = new Pressure { CalcValue = PressureMax }.UIValue;
+                double n = new Pressure { UIValue = d }.UIValue;
                 if (min <= n && n <= max)
                 {
                     return true;
@@ -399,8 +399,7 @@ namespace VRFSelector.View.ValidationClass
         public override string FormatErrorMessage(string msg)
         {
             string strMsg = LanguageHelper.GetControlLanguage(ErrorMessage);
-            // The message bounds go through Temperature conversion.
-            strMsg = string.Format(strMsg, new Temperature { CalcValue = PressureMin }.UIValue, new Temperature { CalcValue = PressureMax }.UIValue);
+            strMsg = string.Format(strMsg, new Pressure { CalcValue = PressureMin }.UIValue, new Pressure { CalcValue = PressureMax }.UIValue);
             return strMsg;
         }
     }
