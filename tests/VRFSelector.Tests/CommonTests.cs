@@ -129,19 +129,31 @@ namespace VRFSelector.Tests
         }
 
         [Fact]
-        public void StaticPressureIsCheckedInThePressureUnit()
+        public void IndoorRangesAreCheckedAndShownInTheirOwnUnits()
         {
-            // pressure shown in inWG, capacity in kW; the indoor unit takes 0 to 500 Pa, i.e. 0 to 2 inWG
+            // pressure in inWG, air volume in CFM, capacity in kBtu/h and temperature in °F; the
+            // indoor unit takes 0 to 500 Pa (2 inWG), 0 to 5000 m³/h and 0 to 400 kW
+            LanguageHelper.getXMLLanguageList();
+            LanguageHelper.GetLanguageDic("English", false);
             UnitsSetting.PressureUnit = PressureUnit.inWG;
-            UnitsSetting.CapacityUnit = EnergyUnit.kW;
+            UnitsSetting.WindVolUnit = WindVolUnit.CFM;
+            UnitsSetting.CapacityUnit = EnergyUnit.kBtu;
+            UnitsSetting.TemperatureUnit = TemperatureUnit.F;
             try
             {
+                string message = LanguageHelper.GetControlLanguage("ErrorMessage001");
                 Assert.Equal(string.Empty, new Indoor { StaticPressure = 1.5 }["StaticPressure"]);
-                Assert.Equal(string.Format(LanguageHelper.GetControlLanguage("ErrorMessage001"), 0, 2), new Indoor { StaticPressure = 3 }["StaticPressure"]);
+                Assert.Equal(string.Format(message, 0, 2), new Indoor { StaticPressure = 3 }["StaticPressure"]);
+                Assert.Equal(string.Empty, new Indoor { FreshAir = 2000 }["FreshAir"]);
+                Assert.Equal(string.Format(message, 0, 2942.91), new Indoor { FreshAir = 6000 }["FreshAir"]);
+                Assert.Equal(string.Format(message, 0, 1364.8), new Indoor { Heating = 2000 }["Heating"]);
             }
             finally
             {
                 UnitsSetting.PressureUnit = PressureUnit.Pa;
+                UnitsSetting.WindVolUnit = WindVolUnit.m3h;
+                UnitsSetting.CapacityUnit = EnergyUnit.kW;
+                UnitsSetting.TemperatureUnit = TemperatureUnit.C;
             }
         }
 

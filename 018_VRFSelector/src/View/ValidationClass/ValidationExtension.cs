@@ -349,8 +349,7 @@ namespace VRFSelector.View.ValidationClass
         public override string FormatErrorMessage(string msg)
         {
             string strMsg = LanguageHelper.GetControlLanguage(ErrorMessage);
-            // The message bounds go through Temperature, not Energy.
-            strMsg = string.Format(strMsg, new Temperature { CalcValue = EnergyMin }.UIValue, new Temperature { CalcValue = EnergyMax }.UIValue);
+            strMsg = string.Format(strMsg, new Energy { CalcValue = EnergyMin }.UIValue_Capa, new Energy { CalcValue = EnergyMax }.UIValue_Capa);
             return strMsg;
 
         }
@@ -418,7 +417,7 @@ namespace VRFSelector.View.ValidationClass
         public double WindMin { get; set; }
         public double WindMax { get; set; }
         /// <summary>
-        /// The bounds and input are converted with Energy's capacity unit.
+        /// Air volume check in the user's air volume unit, bounds converted from calculation units.
         /// </summary>
         public override bool IsValid(object value)
         {
@@ -427,9 +426,9 @@ namespace VRFSelector.View.ValidationClass
             double d = 0;
             if (double.TryParse(temp, out d))
             {
-                double min = new Energy { CalcValue = WindMin }.UIValue_Capa;
-                double max = new Energy { CalcValue = WindMax }.UIValue_Capa;
-                double n = new Energy { UIValue_Capa = d }.UIValue_Capa;
+                double min = new WindVol { CalcValue = WindMin }.UIValue;
+                double max = new WindVol { CalcValue = WindMax }.UIValue;
+                double n = new WindVol { UIValue = d }.UIValue;
                 if (min <= n && n <= max)
                 {
                     return true;
@@ -448,8 +447,7 @@ namespace VRFSelector.View.ValidationClass
         public override string FormatErrorMessage(string msg)
         {
             string strMsg = LanguageHelper.GetControlLanguage(ErrorMessage);
-            // The message bounds go through Temperature conversion.
-            strMsg = string.Format(strMsg, new Temperature { CalcValue = WindMin }.UIValue, new Temperature { CalcValue = WindMax }.UIValue);
+            strMsg = string.Format(strMsg, new WindVol { CalcValue = WindMin }.UIValue, new WindVol { CalcValue = WindMax }.UIValue);
             return strMsg;
         }
     }
