@@ -2585,11 +2585,11 @@ namespace VRFDataBase
                         {
                             case IDUType.Umatch:
                             case IDUType.Umatch_FC:
-                                List<UmatchIDU> ltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series);
+                                List<UmatchIDU> ltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series, 1);
                                 Series.m_ltIDU = ltIDU.Cast<BaseIDUInfo>().ToList();
                                 break;
                             case IDUType.Umatch_Duct:
-                                List<UmatchIDU> ItUItltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series);
+                                List<UmatchIDU> ItUItltIDU = InitIDUInfo<UmatchIDU>(Series.m_IDUSeriesType.m_IsMetric, Series, 1);
                                 Series.m_ltIDU = ItUItltIDU.Cast<BaseIDUInfo>().ToList();
                                 break;
                         }

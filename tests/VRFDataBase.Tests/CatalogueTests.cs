@@ -57,6 +57,27 @@ namespace VRFDataBase.Tests
             Assert.Equal(count, helper.GetAllODUSeriesForCurrArea().Values.SelectMany(l => l).Count());
         }
 
+        [Theory]
+        [InlineData(101, SelectorType.Umatch)]
+        public void IndoorSeriesReadByIdComeWithTheirUnits(int id, SelectorType type)
+        {
+            // Switching the frequency away and back empties the cache; the U-Match series read
+            // first keeps it from reloading the area's list.
+            DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._60Hz);
+            var helper = DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz);
+            try
+            {
+                helper.GetIndoorSeriesInfo(101, SelectorType.Umatch);
+                helper.GetIndoorSeriesInfo(id, type);
+
+                Assert.NotEmpty(helper.GetIDUSeries(id, type).Single(s => s.m_iSeriesID == id).m_ltIDU);
+            }
+            finally
+            {
+                DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._60Hz);
+            }
+        }
+
         [Fact]
         public void CoefficientLookupBindsEveryParameter()
         {
