@@ -2644,7 +2644,7 @@ namespace VRFDataBase
                         switch (Series.m_IDUType)
                         {
                             case IDUType.AHU:
-                                List<RoofTop> ltIDU = InitIDUInfo<RoofTop>(Series.m_IDUSeriesType.m_IsMetric, Series);
+                                List<RoofTop> ltIDU = InitIDUInfo<RoofTop>(Series.m_IDUSeriesType.m_IsMetric, Series, 2);
                                 foreach (RoofTop iduInfo in ltIDU)
                                 {
                                     GetRoofTopPressuer(iduInfo);

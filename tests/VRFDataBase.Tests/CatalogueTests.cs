@@ -59,6 +59,7 @@ namespace VRFDataBase.Tests
 
         [Theory]
         [InlineData(101, SelectorType.Umatch)]
+        [InlineData(201, SelectorType.RoofTop)]
         public void IndoorSeriesReadByIdComeWithTheirUnits(int id, SelectorType type)
         {
             // Switching the frequency away and back empties the cache; the U-Match series read
