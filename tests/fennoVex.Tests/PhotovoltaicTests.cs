@@ -195,6 +195,15 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void EachRowOfASingleColumnBoardIsWiredToTheOutdoorBus()
+        {
+            vectShapes_photovoltaic canvas = new vectShapes_photovoltaic(new VScrollBar(), new HScrollBar(), Init.PictureType.PhotovoltaicBoard, 3, 1, new BlockNode(NodeType.Outdoor, "ODU0-" + PhotovoltaicLine.Outdoor), "PVB-300");
+            List<Linea> lines = Field<List<Ele>>(canvas.getShapes(), "List").OfType<Linea>().ToList();
+            // The bus runs down x 150 and the panels start at x 200; rows 1 and 2 centre at y 150 and 250.
+            Assert.All(new[] { 150, 250 }, y => Assert.Contains(lines, l => l.getY() == y && l.getX() <= 150 && l.getX1() >= 200));
+        }
+
+        [Fact]
         public void PipingLaysOutTheSystemWithThePanelAndTheCheckVerifiesIt()
         {
             line.Upto(5);

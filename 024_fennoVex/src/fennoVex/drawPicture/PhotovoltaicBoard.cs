@@ -108,13 +108,13 @@ namespace fennoVex.drawPicture
             System.Drawing.Bitmap image1 = Properties.Resources.vrf_board;
             board.drawImgBox(start, end, NodeType.PVPannel, new Position(row, col), "PVPannel", "", image1);
 
-            // The last column gets no wires, since nothing lies to its right.
+            // 接线
+            Linea line1 = new Linea(start.X - GRID_WIDTH / 2, start.Y + GRID_HEIGTH / 2, start.X + 20, start.Y + GRID_HEIGTH / 2);
+            board.drawLine(line1);
+
+            // The last column gets no right wire, since nothing lies to its right.
             if (col != cols)
             {
-                // 接线
-                Linea line1 = new Linea(start.X - GRID_WIDTH / 2, start.Y + GRID_HEIGTH / 2, start.X + 20, start.Y + GRID_HEIGTH / 2);
-                board.drawLine(line1);
-
                 Linea line2 = new Linea(end.X - 20, start.Y + GRID_HEIGTH / 2, end.X + GRID_WIDTH + 20, start.Y + GRID_HEIGTH / 2);
                 board.drawLine(line2);
             }
