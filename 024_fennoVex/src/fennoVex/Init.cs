@@ -240,7 +240,7 @@ namespace fennoVex
             }
             switch (cboCountry.Text)
             {
-                case "北美":
+                case "North America":
                     Base.getlbllowtemppa().Visible = true;
                     Base.getbtnlowtemppa().Visible = true;
                     Base.getlblguangfupa().Visible = true;
