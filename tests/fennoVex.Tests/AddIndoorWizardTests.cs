@@ -65,6 +65,23 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void EachTypeTheEnglishRecommendPanelsListIsFoundInTheCatalogue()
+        {
+            Init.selectlangle = Init.ENGLISH;
+            new Addindoor();
+            new heatAddindoor();
+            new VRFAddindoor();
+            foreach (ComboBox types in new[] { softwarerecommend.getcbosofttype(), heatsoftwarerecommend.getcbosofttype(), VRFsoftwarerecommend.getcbosofttype() })
+            {
+                // picking a type looks up its Chinese name in the indoor list
+                foreach (object type in types.Items.Cast<object>().ToArray())
+                {
+                    types.SelectedItem = type;
+                }
+            }
+        }
+
+        [Fact]
         public void PhotovoltaicHeatingLoadRecommendsUnitsInItsOwnUnit()
         {
             Init.selectlangle = Init.ENGLISH;
