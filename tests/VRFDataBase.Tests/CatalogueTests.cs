@@ -62,8 +62,9 @@ namespace VRFDataBase.Tests
         [InlineData(201, SelectorType.RoofTop)]
         public void IndoorSeriesReadByIdComeWithTheirUnits(int id, SelectorType type)
         {
-            // Switching the frequency away and back empties the cache; the U-Match series read
-            // first keeps it from reloading the area's list.
+            // Switching the frequency away and back empties the cache, so only loads by ID fill
+            // it. The U-Match series read first keeps the cache from being empty, so GetIDUSeries
+            // does not reload the area's list, which would hide a series the load by ID dropped.
             DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._60Hz);
             var helper = DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._50Hz);
             try
@@ -75,6 +76,7 @@ namespace VRFDataBase.Tests
             }
             finally
             {
+                // the partial cache is dropped for the tests after this one
                 DBIDUSeriesHelper.GetInstance(Area.Europe, FrequenceType._60Hz);
             }
         }
