@@ -79,11 +79,15 @@ namespace VRFSelector.Tests
         }
 
         [Fact]
-        public void SpecificationsWordTablesReportADocumentThatCannotBeOpened()
+        public void SpecificationsTablesReportAFileThatCannotBeOpened()
         {
-            // the V1_0 builder appends to the file the NPOI step wrote; here that file is missing
+            ProjectFixture.NewProject();
+            ReportParametersLogic logic = new ReportParametersLogic();
+            // the V1_0 builders append to the file the NPOI step wrote; here that file is missing
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.doc");
-            Assert.ThrowsAny<Exception>(() => ViewModel.Model.ReportModel.V1_0.ExportWord.ExprotParameterTable(new ReportParametersLogic(), new List<ModelUnits>(), new List<ModelUnits>(), path));
+            Assert.ThrowsAny<Exception>(() => ViewModel.Model.ReportModel.V1_0.ExportWord.ExprotParameterTable(logic, new List<ModelUnits>(), new List<ModelUnits>(), path));
+            List<ModelUnits> idus = new List<ModelUnits>(), odus = new List<ModelUnits>();
+            Assert.ThrowsAny<FileNotFoundException>(() => ViewModel.Model.ReportModel.V1_0.NPOIHelper.ExprotParameterTable(logic, ref idus, ref odus, Path.ChangeExtension(path, ".xls")));
         }
 
         [Fact]

@@ -451,6 +451,7 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
 
         public static void ExprotParameterTable(VRFSelector.ViewModel.Logic.ReportParametersLogic parametersLogic, ref List<ModelUnits> IndoorUnitsList, ref List<ModelUnits> outdoorUnitList, string PathFileName)
         {
+            bool saved = false;
             try
             {
                 // The workbook is read in full from the template before the same path is opened
@@ -483,18 +484,21 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         excelFileStream1.Close();
                         excelFileStream1.Dispose();
                     }
+                    saved = true;
                 }
                 // The finished file opens in its associated program after it is written.
                 if (PathFileName != string.Empty) System.Diagnostics.Process.Start(PathFileName);
             }
             catch (Exception)
             {
-                // An exception is rethrown, as code W12136, only when the path is empty. Every
-                // other failure is swallowed and nothing is reported.
+                // An empty path is rethrown as code W12136; any other failure before the workbook
+                // is written is passed on to the caller. A failure to open the saved file is ignored.
                 if (string.IsNullOrEmpty(PathFileName))
                 {
                     throw new Exception("W12136");
                 }
+                if (!saved)
+                    throw;
             }
         }
 
