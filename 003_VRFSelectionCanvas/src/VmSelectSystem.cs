@@ -67,14 +67,13 @@ namespace VRFSelectionCanvas
             if (systemInfo != null)
             {
                 SystemInfos.Remove(systemInfo);
-                // Whenever any systems remain, the selection moves to the first one, even when a
-                // different system was removed. When the list becomes empty, the selection stays
-                // null only if the removed system was the selected one.
+                // When the selected system is removed, or none was selected, the selection moves
+                // to the first remaining one; removing another system keeps the selection.
                 if (SelectSystemInfo != null && sysGuid == SelectSystemInfo.m_sysGuid)
                 {
                     m_SelectSystemInfo = null;
                 }
-                if (SystemInfos.Count != 0)
+                if (SelectSystemInfo == null && SystemInfos.Count != 0)
                 {
                     m_SelectSystemInfo = SystemInfos[0];
                 }

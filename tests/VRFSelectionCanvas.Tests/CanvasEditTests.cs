@@ -27,6 +27,12 @@ public partial class CanvasEditTests
         var b = Indoor(100, 0, 40, sys);
         var other = Indoor(200, 0, 40, Guid.NewGuid());
         var vm = Canvas(a, b, other);
+        // the user has picked the last of three listed systems
+        VmSelectSystem systems = vm.m_VmSelectSystem;
+        systems.AddSystemInfo(sys, "1");
+        systems.AddSystemInfo(Guid.NewGuid(), "2");
+        systems.AddSystemInfo(other.m_DeviceData.m_SysGuid, "3");
+        systems.m_SelectSystemInfo = systems.m_SystemInfos[2];
 
         var items = vm.GetItem(sys, DeviceAction.DeleteSystem);
         Assert.Equal(new[] { a, b }, items);
@@ -35,6 +41,9 @@ public partial class CanvasEditTests
 
         vm.RemoveItemsCommand.Execute(items);
         Assert.Equal(new[] { other }, vm.Items);
+        // the canvas then drops the system whose last device left, and the pick stays
+        systems.RemoveSystemInfo(sys);
+        Assert.Equal("3", systems.m_SelectSystemInfo.m_systemName);
     }
 
     [Fact]
