@@ -83,6 +83,21 @@ namespace VRFCommon.Tests
         }
     }
 
+    public class UtiltityTests
+    {
+        [Fact]
+        public void HashKeySortReturnsTheKeysInAscendingOrder()
+        {
+            string[] keys = Enumerable.Range(0, 20).Select(i => "k" + i.ToString("00")).ToArray();
+            System.Collections.Hashtable table = new System.Collections.Hashtable();
+            foreach (string key in keys.Reverse())
+            {
+                table.Add(key, key.Length);
+            }
+            Assert.Equal(keys, Units.Utiltity.HashKeySort(table).Keys.Cast<string>());
+        }
+    }
+
     [Collection("UserFolder")]
     public class LoggerTests
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -326,12 +327,12 @@ namespace VRFCommon.Units
         /// Hashtable的key升序排序
         /// </summary>
         /// <param name="ht">Hashtable</param>
-        /// <returns>排序后的Hashtable</returns>
-        public static Hashtable HashKeySort(Hashtable ht)
+        /// <returns>按键排序的OrderedDictionary</returns>
+        public static OrderedDictionary HashKeySort(Hashtable ht)
         {
             ArrayList arrayList = new ArrayList(ht.Keys);
             arrayList.Sort();
-            Hashtable hashtable = new Hashtable();
+            OrderedDictionary hashtable = new OrderedDictionary();
             foreach (string str in arrayList)
             {
                 hashtable.Add(str, ht[str]);
