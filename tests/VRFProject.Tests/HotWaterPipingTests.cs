@@ -161,5 +161,32 @@ namespace VRFProject.Tests
             Assert.Empty(source.m_obIDU);
             Assert.Single(copy.m_obIDU);
         }
+
+        [Fact]
+        public void CombiningOnAnEightWayConverterKeepsTheUnitOnTheSecondOutlet()
+        {
+            // Outlet 1 is a placeholder, outlet 2 already feeds a unit: the combined branch takes
+            // the next free pair, as on the four-way converter, and outlet 2 keeps its unit.
+            foreach (Action<ModeCvert8, BranchCombined> combine in new Action<ModeCvert8, BranchCombined>[] {
+                (c8, com) => HR_PipingSelectHelper.FindCombineBranch(c8, c8.m_Pipe1, c8.m_Pipe2, new P_IDU(new SystemIDU()), com),
+                (c8, com) => HWHR_PipingSelectHelper.FindCombineBranch(c8, c8.m_Pipe1, c8.m_Pipe2, new P_IDU(new SystemIDU()), com),
+                (c8, com) => HWHR_PipingSelectHelper.FindCombineBranch(c8, c8.m_Pipe1, c8.m_Pipe2, new P_HRGenerator(), com) })
+            {
+                ModeCvert8 cvert = new ModeCvert8();
+                foreach (CuPipe pipe in new[] { cvert.m_Pipe1, cvert.m_Pipe3, cvert.m_Pipe4, cvert.m_Pipe5, cvert.m_Pipe6, cvert.m_Pipe7, cvert.m_Pipe8 })
+                {
+                    pipe.m_NextDev = new XDev { m_UpstreamDev = cvert };
+                }
+                P_IDU fed = new P_IDU(new SystemIDU()) { m_UpstreamDev = cvert };
+                cvert.m_Pipe2.m_NextDev = fed;
+                BranchCombined combined = new BranchCombined();
+
+                combine(cvert, combined);
+
+                Assert.Same(fed, cvert.m_Pipe2.m_NextDev);
+                Assert.Same(combined, cvert.m_Pipe3.m_NextDev);
+                Assert.Same(combined, cvert.m_Pipe4.m_NextDev);
+            }
+        }
     }
 }

@@ -207,9 +207,9 @@ namespace VRFProject.Piping.Helper
         public static void FindCombineBranch(ModeCvert8 Cvert8, CuPipe Pipe_First, CuPipe Pipe_Second, P_IDU IDU, BranchCombined CombineBranch)
         {
 
-            // Unlike the 4-outlet version, only the first pipe is checked before both pipes are
-            // rewired.
-            if (Pipe_First.m_NextDev.m_DevType == DevType.XDev)
+            // As in the 4-outlet version, both given pipes must end at an XDev placeholder before
+            // they are rewired.
+            if (Pipe_First.m_NextDev.m_DevType == DevType.XDev && Pipe_Second.m_NextDev.m_DevType == DevType.XDev)
             {
                 CombineBranch.m_UpstreamDev = Cvert8;
                 CombineBranch.m_ToIDU.m_NextDev = IDU;

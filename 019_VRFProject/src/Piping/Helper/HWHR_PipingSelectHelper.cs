@@ -287,9 +287,9 @@ namespace VRFProject.Piping.Helper
 		//查找支路汇流点
 		public static void FindCombineBranch(ModeCvert8 Cvert8, CuPipe Pipe_First, CuPipe Pipe_Second, P_IDU IDU, BranchCombined CombineBranch)
 		{
-			// For the 8-way converter, only the first pipe is tested for an empty slot before both
-			// given pipes are taken over.
-			if (Pipe_First.m_NextDev.m_DevType == DevType.XDev)
+			// As for the 4-way converter, both given pipes must be empty slots before they are
+			// taken over.
+			if (Pipe_First.m_NextDev.m_DevType == DevType.XDev && Pipe_Second.m_NextDev.m_DevType == DevType.XDev)
 			{
 				//如果两边都是空位，且另一边的另一路位都是空位，则将支路点放到两个空位处,且合流也是
 				CombineBranch.m_UpstreamDev = Cvert8;
@@ -355,7 +355,7 @@ namespace VRFProject.Piping.Helper
 		//查找支路汇流点，热水机
 		public static void FindCombineBranch(ModeCvert8 Cvert8, CuPipe Pipe_First, CuPipe Pipe_Second, P_HRGenerator HRGenerator, BranchCombined CombineBranch)
 		{
-			if (Pipe_First.m_NextDev.m_DevType == DevType.XDev)
+			if (Pipe_First.m_NextDev.m_DevType == DevType.XDev && Pipe_Second.m_NextDev.m_DevType == DevType.XDev)
 			{
 				//如果两边都是空位，且另一边的另一路位都是空位，则将支路点放到两个空位处,且合流也是
 				CombineBranch.m_UpstreamDev = Cvert8;
