@@ -79,6 +79,44 @@ namespace VRFSelector.Tests
         }
 
         [Fact]
+        public void SpecificationsExcelGivesMetricAndImperialUnitsOfOneTypeTheirOwnSheets()
+        {
+            ProjectFixture.NewProject();
+            Common.LanguageHelper.getXMLLanguageList();
+            Common.LanguageHelper.GetLanguageDic("English", false);
+            SystemIDU idu = ProjectFixture.NewSystem().m_SysIDU[0];
+            ReportParametersLogic logic = new ReportParametersLogic();
+            // one parameter type with a metric and an imperial single-selector unit
+            List<ModelUnits> idus = new[] { true, false }.Select(metric => new ModelUnits
+            {
+                m_SelectorType = SelectorType.VRF, Counts = 1, Guid_sys = idu.m_GuidSelf, Model = idu.m_IDUInfo.m_strModel,
+                ModelCustomer = idu.m_IDUInfo.m_strModelCustomer, Frequence = idu.m_IDUInfo.m_ElectricSource.Frequence.ToString(),
+                SeriesID = idu.m_IDUInfo.m_iSeriesID, m_IsMetric = metric,
+                m_ParameterType = logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF),
+                m_interfaceTypes = logic.GetParameterInterfaces(logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF), metric),
+            }).ToList();
+            List<ModelUnits> odus = new List<ModelUnits>();
+            // the file the first Excel step wrote, which the V1_0 step adds its sheets to
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.xls");
+            NPOI.HSSF.UserModel.HSSFWorkbook first = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            first.CreateSheet("IDUParams");
+            using (FileStream fs = File.Create(path))
+            {
+                first.Write(fs);
+            }
+
+            ViewModel.Model.ReportModel.V1_0.NPOIHelper.ExprotParameterTable(logic, ref idus, ref odus, path);
+
+            using (FileStream fs = File.OpenRead(path))
+            {
+                NPOI.HSSF.UserModel.HSSFWorkbook wk = new NPOI.HSSF.UserModel.HSSFWorkbook(fs);
+                Assert.Equal(3, wk.NumberOfSheets);
+                Assert.NotEqual(wk.GetSheetName(1), wk.GetSheetName(2));
+            }
+            Assert.Equal(2, idus.Count);
+        }
+
+        [Fact]
         public void SpecificationsTablesReportAFileThatCannotBeOpened()
         {
             ProjectFixture.NewProject();

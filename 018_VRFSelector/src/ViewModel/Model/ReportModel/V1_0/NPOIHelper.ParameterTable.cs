@@ -511,8 +511,8 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
             int pageNumber = 1;
             List<ModelUnits> restIndoorUnitList = new List<ModelUnits>();
             // One sheet goes to each parameter type that has single-selector units, with metric
-            // and imperial units in separate sheets. Both of those sheets share one page number,
-            // which goes up only once per parameter type.
+            // and imperial units in separate sheets. Each sheet takes the next page number, so
+            // no two sheets share a name.
             foreach (ParameterType parameter in Enum.GetValues(typeof(ParameterType)))
             {
                 List<ModelUnits> modelUnits = IndoorUnitsList.FindAll(item => item.m_ParameterType == parameter && item.m_SelectorType == SelectorType.VRF);
@@ -522,13 +522,13 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                     idus = modelUnits.FindAll(item => item.m_IsMetric == true);
                     if (idus.Count > 0)
                     {
-                        CreateIDUParameterSheet(parametersLogic, wk, idus, cellStyle, cellStyleGrey25P, pageNumber);
+                        CreateIDUParameterSheet(parametersLogic, wk, idus, cellStyle, cellStyleGrey25P, pageNumber++);
                     }
 
                     idus = modelUnits.FindAll(item => item.m_IsMetric == false);
                     if (idus.Count > 0)
                     {
-                        CreateIDUParameterSheet(parametersLogic, wk, idus, cellStyle, cellStyleGrey25P, pageNumber);
+                        CreateIDUParameterSheet(parametersLogic, wk, idus, cellStyle, cellStyleGrey25P, pageNumber++);
                     }
 
                     // Exported units move to restIndoorUnitList, so when this method ends the
@@ -539,7 +539,6 @@ namespace VRFSelector.ViewModel.Model.ReportModel.V1_0
                         restIndoorUnitList.Add(item);
                         IndoorUnitsList.Remove(item);
                     }
-                    pageNumber++;
                 }
             }
             IndoorUnitsList = restIndoorUnitList;
