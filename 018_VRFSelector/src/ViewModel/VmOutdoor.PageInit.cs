@@ -513,15 +513,18 @@ namespace VRFSelector.ViewModel
             od.TotalWaterConsum = waterSys.m_douTotalHotWaterReq.UIValue;
             od.TotalWaterTankVolune = waterSys.m_douTotalWaterTankVol.UIValue;
 
-            // One tank fills slot 1 and zeroes the slot 2 drops. The generator drop is read from
-            // index 0, so a generator must exist whenever a tank does.
+            // One tank fills slot 1 and zeroes the slot 2 drops. The generator drop is read only
+            // when a generator was selected, as for two tanks.
             if (waterSys.m_obWaterTanks.Count > 0 && waterSys.m_obWaterTanks.Count < 2)
             {
                 od.WaterTank1Model = waterSys.m_obWaterTanks[0];
                 od.WaterTank2Model = null;
                 od.DropForOdu1 = waterSys.m_obWaterTanks[0].m_FallToODU.UIValue;
                 od.DropForOdu2 = 0;
-                od.GDropForOdu1 = waterSys.m_obGenerator[0].m_FallToODU.UIValue;
+                if (waterSys.m_obGenerator.Count > 0)
+                {
+                    od.GDropForOdu1 = waterSys.m_obGenerator[0].m_FallToODU.UIValue;
+                }
                 od.GDropForOdu2 = 0;
             }
             else if (waterSys.m_obWaterTanks.Count > 1)
