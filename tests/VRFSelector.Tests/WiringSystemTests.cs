@@ -26,5 +26,23 @@ namespace VRFSelector.Tests
             Assert.Empty(system.IDUControllerTypeList);
             Assert.Empty(system.SelectIduConllection);
         }
+
+        [Fact]
+        public void UnitsAddedToOrRemovedFromAClonedControllerLeaveTheOriginalAlone()
+        {
+            System.Guid sys = System.Guid.NewGuid();
+            ControllerWring original = new ControllerWring();
+            string mes = "";
+            WringIDUInfo first = new WringIDUInfo { m_GuidSelf = System.Guid.NewGuid(), m_GuidSys = sys };
+            original.AddWringIDUs(first, ref mes);
+
+            ControllerWring clone = original.CloneObject();
+            clone.AddWringIDUs(new WringIDUInfo { m_GuidSelf = System.Guid.NewGuid(), m_GuidSys = sys }, ref mes);
+            Assert.Single(original.m_WringIUDs);
+
+            clone.RemoveWringIDUs(first);
+            Assert.Single(original.m_WringIUDs);
+            Assert.Same(first, original.m_WringIUDs[0]);
+        }
     }
 }

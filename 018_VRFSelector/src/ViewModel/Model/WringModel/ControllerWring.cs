@@ -115,9 +115,9 @@ namespace VRFSelector.ViewModel.Model.WringModel
         /// <summary> 复制对象 </summary>
         public ControllerWring CloneObject()
         {
-            // m_WringIUDs is assigned by reference, not copied, so adding or removing IDUs on the
-            // clone also changes the source's list. m_IsChecked and m_ViewModelCustomer are not
-            // copied.
+            // m_WringIUDs gets a list of its own (holding the same IDU entries), so adding or
+            // removing IDUs on the clone leaves the source's list alone. m_IsChecked and
+            // m_ViewModelCustomer are not copied.
             ControllerWring controllerWring_new = new ControllerWring();
             controllerWring_new.m_ID = m_ID;
             controllerWring_new.Guid = Guid;
@@ -130,7 +130,7 @@ namespace VRFSelector.ViewModel.Model.WringModel
             controllerWring_new.m_ModelCustomer = m_ModelCustomer;
             controllerWring_new.m_Name = m_Name;
             controllerWring_new.m_Count = m_Count;
-            controllerWring_new.m_WringIUDs = m_WringIUDs;
+            controllerWring_new.m_WringIUDs = new ObservableCollection<WringIDUInfo>(m_WringIUDs);
             controllerWring_new.m_IsFirstIDUControl = m_IsFirstIDUControl;
             controllerWring_new.m_IsMultiControl = m_IsMultiControl;
 
