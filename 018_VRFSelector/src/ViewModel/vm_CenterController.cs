@@ -849,11 +849,11 @@ namespace VRFSelector.ViewModel
                                     controller.Name, bMS_ODU.m_ODUSys.m_SelectorType.ToString(), bMS_ODU.m_ODUSys.m_ODUName));
                                 return false;
                             }
-                            // Indexes the first IDU and its first controller without checking
-                            // counts. A RoofTop system with no IDU or no controller throws here. A
-                            // system already bound to a RoofTop controller cannot also take a
-                            // group controller.
-                            if (bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.GC)
+                            // Indexes the first IDU without checking the count, so a RoofTop
+                            // system with no IDU throws here; a first IDU with no controller
+                            // passes. A system already bound to a RoofTop controller cannot also
+                            // take a group controller.
+                            if (bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController.Count > 0 && bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ControllerType == ControllerType.GC)
                             {
                                 PageCommon.ShowMsg(string.Format(LanguageHelper.GetControlLanguage("W17011"),
                                     bMS_ODU.m_ODUSys.m_ODUName + ":" + bMS_ODU.m_ODUSys.m_SysIDU[0].m_obController[0].m_ModelCustomer));
