@@ -140,6 +140,15 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void IndoorModelListKeepsTheCatalogueCapacityInKilowatts()
+        {
+            // VWM24A: 24 kBtu/h cooling and 26.4 heating, 7.0 and 7.7 kW in the catalogue.
+            heatIndoorUnit.IndoorItem item = heatIndoorUnit.getIndoorModelDict()["VWM24A"];
+            Assert.Equal(7.0, item.getCoolingCapacity(), 1);
+            Assert.Equal(7.7, item.getHeatCapacity(), 1);
+        }
+
+        [Fact]
         public void IndoorListCopiesEditsAndDeletesAUnit()
         {
             DataGridView grid = heatIndoorUnit.getDatagridView();

@@ -195,6 +195,17 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void IndoorModelListKeepsTheCatalogueCapacityInKilowatts()
+        {
+            line.Upto(1);
+
+            // VWM09A: 9 kBtu/h cooling and 9.9 heating, 2.6 and 2.9 kW in the catalogue.
+            IndoorUnit.IndoorItem item = IndoorUnit.getIndoorModelDict()["VWM09A"];
+            Assert.Equal(2.6, item.getCoolingCapacity(), 1);
+            Assert.Equal(2.9, item.getHeatCapacity(), 1);
+        }
+
+        [Fact]
         public void OutdoorTreeShowsTheCapacityRatioOfItsIndoorUnits()
         {
             line.Upto(2);

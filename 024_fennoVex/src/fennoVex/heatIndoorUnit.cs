@@ -111,12 +111,12 @@ namespace fennoVex
                 string power_supply, string min_voltage, double min_current, double blowing_current)
             {
                 this.type = type;
-                // For cooling_btu 12, the _btu field becomes 12000 and the other becomes 12 /
-                // 3412, about 0.00352. Heating is scaled the same way.
+                // cooling_btu is in kBtu/h: for 12, the _btu field becomes 12000 Btu/h and the
+                // other 12 / 3.412, about 3.52 kW. Heating is scaled the same way.
                 this.cooling_capacity_btu = cooling_btu * 1000;
-                this.cooling_capacity = (cooling_btu / 3412);
+                this.cooling_capacity = (cooling_btu / 3.412);
                 this.heat_capacity_btu = heat_btu * 1000;
-                this.heat_capacity = (heat_btu / 3412);
+                this.heat_capacity = (heat_btu / 3.412);
                 this.coolant = coolant;
                 this.gas_pipe_inch = gas_pipe_inch;
                 this.liquid_pipe_inch = liquid_pipe_inch;
