@@ -213,6 +213,16 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void PipingAndDxfTakeAnOutdoorModelWithoutACatalogueRowAsOneUnit()
+        {
+            line.Piping();
+            // Such a model (here from an opened project) is its own combination, as in the
+            // low-temperature piping.
+            Assert.Equal("VQ60WM-A", fennoVex.drawPicture.HeatRecoveryPipeLine.getOutdoorCombination("VQ60WM-A"));
+            Assert.Equal("VQ60WM-A", heat.getheatPipeline().getOutdoorCombination("VQ60WM-A"));
+        }
+
+        [Fact]
         public void ReportWritesDiagramsAndSpreadsheetsThatReadBack()
         {
             line.Wiring();

@@ -289,6 +289,16 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void DxfExportTakesAnOutdoorModelWithoutACatalogueRowAsOneUnit()
+        {
+            line.Upto(4);
+
+            // As the piping drawing does, such a model (here from an opened project) is its own
+            // combination.
+            Assert.Equal("VLT60WL-A", mainHome.getPipeline().getOutdoorCombination("VLT60WL-A"));
+        }
+
+        [Fact]
         public void WiringAndReportWritePicturesDxfAndASpreadsheetNpoiReadsBack()
         {
             line.Upto(5);

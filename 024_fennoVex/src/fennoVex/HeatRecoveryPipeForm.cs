@@ -747,8 +747,12 @@ namespace fennoVex
             if (set.Tables.Count > 0)
             {
                 DataTable table = set.Tables[0];
-                // Needs at least one row, and the column must hold a string, or the cast throws.
-                com = (String)table.Rows[0]["组合方式"];
+                // A model without a row stays as it is; the column must hold a string, or the
+                // cast throws.
+                if (table.Rows.Count > 0)
+                {
+                    com = (String)table.Rows[0]["组合方式"];
+                }
             }
             return com;
         }

@@ -646,7 +646,7 @@ namespace fennoVex
         {
             string combination = model;
             // Models containing 36, 48, 72 or 96 are returned unchanged. Any other model is looked
-            // up, and Rows[0] throws if the table is empty.
+            // up; one without a row is also returned unchanged, as in LowTempPipeLine.
             if (!(model.Contains("36") || model.Contains("48") || model.Contains("72") || model.Contains("96")))
             {
 
@@ -654,7 +654,10 @@ namespace fennoVex
                 if (staticData.Tables.Count > 0)
                 {
                     DataTable staticTable = staticData.Tables[0];
-                    combination = (string)staticTable.Rows[0]["组合方式"];
+                    if (staticTable.Rows.Count > 0)
+                    {
+                        combination = (string)staticTable.Rows[0]["组合方式"];
+                    }
                 }
     
             }

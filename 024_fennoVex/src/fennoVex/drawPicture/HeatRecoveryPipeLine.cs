@@ -1117,7 +1117,7 @@ namespace fennoVex.drawPicture
         {
             // Models containing any of these numbers are taken as single units and returned
             // unchanged without a query. Other models return the combination text from the
-            // database, joined with '+'.
+            // database, joined with '+', or themselves when they have no row.
             String combination = model;
             if (model.Contains("36") || model.Contains("48") || model.Contains("72") || model.Contains("96") || model.Contains("120"))
             {
@@ -1127,7 +1127,10 @@ namespace fennoVex.drawPicture
             if (dataSet.Tables.Count > 0)
             {
                 DataTable dataTable = dataSet.Tables[0];
-                combination = (string)(dataTable.Rows[0]["组合方式"]);
+                if (dataTable.Rows.Count > 0)
+                {
+                    combination = (string)(dataTable.Rows[0]["组合方式"]);
+                }
 
             }
             return combination;
