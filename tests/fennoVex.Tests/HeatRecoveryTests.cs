@@ -253,6 +253,32 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ProposalReportShowsEachDesignTemperatureInItsOwnColumn()
+        {
+            line.Wiring();
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "proposal")).FullName;
+            // The report reads its logos from Application.StartupPath, the test host's folder here.
+            string[] logos = new[] { "gree.jpg", "valvafen.jpg" }.Select(l => Path.Combine(Application.StartupPath, l)).Where(l => !File.Exists(l)).ToArray();
+            try
+            {
+                Array.ForEach(logos, l => File.Copy(Path.GetFileName(l), l));
+                HeatoperateEXcelmethodPro.getexcel(dir);
+            }
+            finally
+            {
+                Array.ForEach(logos, File.Delete);
+            }
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
+            {
+                ISheet condition = new HSSFWorkbook(fs).GetSheet("Condition");
+                // Cooling and heating indoor rows: dry bulb, wet bulb (no value is kept for it) and
+                // relative humidity.
+                Assert.Equal(new[] { Base.baseganqiucoldorroomin, "", "50" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(14).GetCell(c).ToString()));
+                Assert.Equal(new[] { Base.baseganqiuhot, "", "50" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(21).GetCell(c).ToString()));
+            }
+        }
+
+        [Fact]
         public void AddWizardAndReportPageTakeInputUnderMono()
         {
             Assert.True(LowTempLine.WizardFormsEnabled(heat.heatindoor, "ADD_Click"));

@@ -644,7 +644,7 @@ namespace fennoVex
             incell2.SetCellValue(Base.baseganqiucoldorroomin);
             ICell incell3 = rowin.CreateCell(3);
             incell3.CellStyle = getcellstyleYoubian(workbook);
-            incell3.SetCellValue(Base.baseganqiucoldorroomout);
+            incell3.SetCellValue("");
             ICell incell4 = rowin.CreateCell(4);
             incell4.CellStyle = getcellstyleYoubian(workbook);
             // The stored humidity is a fraction that becomes a percentage, so "0.55" shows as 55.
@@ -718,10 +718,10 @@ namespace fennoVex
             hotincell1.SetCellValue("Indoor");
             ICell hotincell2 = rowhotin.CreateCell(2);
             hotincell2.CellStyle = getcellstyleYoubian(workbook);
-            hotincell2.SetCellValue(Base.baseganqiucoldorroomin);
+            hotincell2.SetCellValue(Base.baseganqiuhot);
             ICell hotincell3 = rowhotin.CreateCell(3);
             hotincell3.CellStyle = getcellstyleYoubian(workbook);
-            hotincell3.SetCellValue(Base.baseganqiuhot);
+            hotincell3.SetCellValue("");
             ICell hotincell4 = rowhotin.CreateCell(4);
             hotincell4.CellStyle = getcellstyleYoubian(workbook);
             hotincell4.SetCellValue(Math.Round(Double.Parse(Base.basexiangduicoldorroom) * 100));
