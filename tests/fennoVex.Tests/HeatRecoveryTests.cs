@@ -253,6 +253,21 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ReportWithoutThePipeDiagramsStillListsTheLengthChecks()
+        {
+            line.Piping();
+            // Only the spreadsheet is exported, so the folder holds no pipeN.jpg.
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "nodiagrams")).FullName;
+            heatoperateEXcelmethodAll.getexcel(dir);
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
+            {
+                ISheet pipe = new HSSFWorkbook(fs).GetSheet("Pipe arrangement diagram");
+                Assert.Equal("Type of pipe", pipe.GetRow(0).GetCell(13)?.ToString());
+                Assert.Equal(heat.getheatPipeline().getLengthInfoOfAllSystems()[0][0].getType(), pipe.GetRow(1)?.GetCell(13)?.ToString());
+            }
+        }
+
+        [Fact]
         public void ProposalReportShowsEachDesignTemperatureInItsOwnColumn()
         {
             line.Wiring();

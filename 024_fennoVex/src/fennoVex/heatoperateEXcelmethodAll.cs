@@ -553,9 +553,9 @@ namespace fennoVex
 
                 if (File.Exists(path1 + "\\" + filenamepicture) != true)
                 {
-                    // A missing image ends the whole method, not just this iteration. Later images
-                    // are skipped too, and so is the pipe-length table that follows the loop.
-                    return;
+                    // A missing image ends the loop: later images are skipped, and the pipe-length
+                    // table that follows the loop is still written.
+                    break;
                 }
                 int width = 0;
                 int length = 0;
