@@ -326,6 +326,21 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ListReportWithoutThePipeDiagramsStillListsTheLengthChecks()
+        {
+            line.Upto(5);
+            // The folder holds no pipeN.jpg.
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "nodiagrams")).FullName;
+            LowTempLine.Call(LowTempLine.Internal("fennoVex.operateEXcelmethodAll"), "getexcel", dir);
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
+            {
+                NPOI.SS.UserModel.ISheet pipe = new HSSFWorkbook(fs).GetSheet("Pipe arrangement diagram");
+                Assert.Equal("Type of pipe", pipe.GetRow(0).GetCell(13)?.ToString());
+                Assert.Equal(mainHome.getPipeline().getLengthInfoOfAllSystems()[0][0].getType(), pipe.GetRow(1)?.GetCell(13)?.ToString());
+            }
+        }
+
+        [Fact]
         public void AddWizardAndReportPageTakeInputUnderMono()
         {
             Assert.True(LowTempLine.WizardFormsEnabled(LowTempLine.Field<IndoorUnit>(line.Main, "_indoor"), "ADD_Click"));

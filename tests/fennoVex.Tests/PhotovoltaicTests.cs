@@ -264,6 +264,27 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ListReportsWithoutThePipeDiagramsStillListTheLengthChecks()
+        {
+            line.Upto(6);
+            string type = VRF.getPipeline().getLengthInfoOfAllSystems()[0][0].getType();
+            // The folder holds no pipeN.jpg.
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "nodiagrams")).FullName;
+            Call(Internal("fennoVex.VRFoperateEXcelmethodAll"), "getexcel", dir);
+            using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
+            {
+                ISheet pipe = new HSSFWorkbook(fs).GetSheet("Pipe arrangement diagram");
+                Assert.Equal("Type of pipe", pipe.GetRow(0).GetCell(13)?.ToString());
+                Assert.Equal(type, pipe.GetRow(1)?.GetCell(13)?.ToString());
+            }
+            // The Chinese list report's pipe sheet alone, from the same folder.
+            ISheet chinese = new HSSFWorkbook().CreateSheet("布管图");
+            Call(Internal("fennoVex.VRFoperateEXcelmethod"), "getpipepicture", chinese.Workbook, chinese, dir);
+            Assert.Equal("管道类型", chinese.GetRow(0).GetCell(13)?.ToString());
+            Assert.Equal(type, chinese.GetRow(1)?.GetCell(13)?.ToString());
+        }
+
+        [Fact]
         public void AddWizardAndReportPageTakeInputUnderMono()
         {
             Assert.True(WizardFormsEnabled(Field<VRFIndoorUnit>(line.Main, "_VRFindoor"), "ADD_Click"));

@@ -492,11 +492,11 @@ namespace fennoVex
             {
                 string picturename = "pipe" + i + ".jpg";
                 // Images are numbered from 0, one per outdoor unit, in path1. The first missing
-                // file returns from the method at once, so later images and the length table below
-                // are not written.
+                // file ends the loop, so later images are not written; the length table below
+                // still is.
                 if (!File.Exists(path1 + "\\" + picturename))
                 {
-                    return;
+                    break;
                 }
                 byte[] bytes = System.IO.File.ReadAllBytes(path1 + "\\" + picturename);
                 int pictureIdx = workbook.AddPicture(bytes, PictureType.JPEG);

@@ -547,9 +547,9 @@ namespace fennoVex
                 string index = "pipe" + used + ".jpg";
                 if (!File.Exists(path1 + "\\" + index))
                 {
-                    // The loop stops at the first missing file. Later images are not added, and
-                    // the length-check table further down this method is not written either.
-                    return;
+                    // The loop stops at the first missing file. Later images are not added; the
+                    // length-check table further down this method is still written.
+                    break;
                 }
 
 

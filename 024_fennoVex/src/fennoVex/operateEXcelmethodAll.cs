@@ -805,10 +805,9 @@ namespace fennoVex
 
                 if (!System.IO.File.Exists(path1 + "\\" + picturename))
                 {
-                    // The first missing picture ends the whole method, not only the loop. With
-                    // pipe1.jpg absent only pipe0.jpg is placed, and the length-check table
-                    // further down is never written.
-                    return;
+                    // The first missing picture ends the loop. With pipe1.jpg absent only
+                    // pipe0.jpg is placed; the length-check table further down is still written.
+                    break;
                 }
                 int width1 = 0;
                 int height1 = 0;
