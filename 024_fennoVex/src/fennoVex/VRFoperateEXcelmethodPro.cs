@@ -582,7 +582,7 @@ namespace fennoVex
             cell2.SetCellValue(Base.baseganqiucoldorroomin);
             ICell cell3 = row1.CreateCell(3);
             cell3.CellStyle = getcellstyleYoubian(workbook);
-            cell3.SetCellValue(Base.baseganqiucoldorroomout);
+            cell3.SetCellValue("");
             ICell cell4 = row1.CreateCell(4);
             cell4.CellStyle = getcellstyleYoubian(workbook);
             // The stored humidity is a fraction, so 0.55 shows as 55. Math.Round uses
@@ -656,10 +656,10 @@ namespace fennoVex
             cell14.SetCellValue("Indoor");
             ICell cell15 = row5.CreateCell(2);
             cell15.CellStyle = getcellstyleYoubian(workbook);
-            cell15.SetCellValue(Base.baseganqiucoldorroomin);
+            cell15.SetCellValue(Base.baseganqiuhot);
             ICell cell16 = row5.CreateCell(3);
             cell16.CellStyle = getcellstyleYoubian(workbook);
-            cell16.SetCellValue(Base.baseganqiuhot);
+            cell16.SetCellValue("");
             ICell cell17 = row5.CreateCell(4);
             cell17.CellStyle = getcellstyleYoubian(workbook);
             cell17.SetCellValue(Math.Round(Double.Parse(Base.basexiangduicoldorroom) * 100));
