@@ -322,6 +322,11 @@ namespace fennoVex.Tests
                     .SelectMany(r => r.Cells).Select(c => c.ToString()));
                 Assert.Contains("VWM09", cells);
                 Assert.Contains("VLT36WL", cells);
+                // Cooling and heating indoor rows of the Condition sheet: dry bulb, and wet bulb,
+                // for which no value is kept.
+                NPOI.SS.UserModel.ISheet condition = book.GetSheet("Condition");
+                Assert.Equal(new[] { Base.baseganqiucoldorroomin, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(14).GetCell(c).ToString()));
+                Assert.Equal(new[] { Base.baseganqiuhot, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(21).GetCell(c).ToString()));
             }
         }
 

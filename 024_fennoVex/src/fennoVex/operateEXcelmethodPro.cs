@@ -592,7 +592,7 @@ namespace fennoVex
             cellgqt.SetCellValue(Base.baseganqiucoldorroomin);
             ICell cellls = room.CreateCell(3);
             cellls.CellStyle = getcellstyleYoubian(workbook);
-            cellls.SetCellValue(Base.baseganqiucoldorroomout);
+            cellls.SetCellValue("");
             ICell cellsd = room.CreateCell(4);
             cellsd.CellStyle = getcellstyleYoubian(workbook);
             // The humidity fraction is shown as a whole percentage: "0.55" becomes 55.
@@ -674,10 +674,10 @@ namespace fennoVex
             cellnr2.SetCellValue("Indoor");
             ICell cellgqt2 = room2.CreateCell(2);
             cellgqt2.CellStyle = getcellstyleYoubian(workbook);
-            cellgqt2.SetCellValue(Base.baseganqiucoldorroomin);
+            cellgqt2.SetCellValue(Base.baseganqiuhot);
             ICell hotincell3 = room2.CreateCell(3);
             hotincell3.CellStyle = getcellstyleYoubian(workbook);
-            hotincell3.SetCellValue(Base.baseganqiuhot);
+            hotincell3.SetCellValue("");
             ICell hotincell4 = room2.CreateCell(4);
             hotincell4.CellStyle = getcellstyleYoubian(workbook);
             hotincell4.SetCellValue(Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100d));
