@@ -346,6 +346,21 @@ namespace fennoVex.Tests
         }
 
         [Fact]
+        public void ListReportWrittenOverALargerFileOfTheSameNameKeepsNoOldBytes()
+        {
+            line.Upto(5);
+            string dir = Directory.CreateDirectory(Path.Combine(line.Folder, "again")).FullName;
+            // A larger earlier file under the report's minute-stamped name, for this minute and the next.
+            byte[] old = new byte[1 << 20];
+            foreach (DateTime t in new[] { DateTime.Now, DateTime.Now.AddMinutes(1) })
+            {
+                File.WriteAllBytes(Path.Combine(dir, "NewReport" + t.Year + t.Month + t.Day + t.Hour + t.Minute + ".xls"), old);
+            }
+            LowTempLine.Call(LowTempLine.Internal("fennoVex.operateEXcelmethodAll"), "getexcel", dir);
+            Assert.Contains(new DirectoryInfo(dir).GetFiles("*.xls"), f => f.Length < old.Length);
+        }
+
+        [Fact]
         public void AddWizardAndReportPageTakeInputUnderMono()
         {
             Assert.True(LowTempLine.WizardFormsEnabled(LowTempLine.Field<IndoorUnit>(line.Main, "_indoor"), "ADD_Click"));

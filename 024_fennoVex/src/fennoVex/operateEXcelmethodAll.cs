@@ -75,7 +75,7 @@ namespace fennoVex
             //预算表
             getbudget(workbook, sheetbudj);
             //写出到客户端
-            using (System.IO.FileStream fs = System.IO.File.OpenWrite((string)path))
+            using (System.IO.FileStream fs = System.IO.File.Create((string)path))
             {
                 // Nothing reaches the disk until this call, so an exception in any sheet builder
                 // above leaves no file written.
