@@ -663,7 +663,7 @@ namespace fennoVex
             outcell3.SetCellValue("");
             ICell outcell4 = rowout.CreateCell(4);
             outcell4.CellStyle = getcellstyleYoubian(workbook);
-            outcell4.SetCellValue(Math.Round(Double.Parse(Base.basexiangduihot) * 100));
+            outcell4.SetCellValue("");
             IRow hotrow = sheettr.CreateRow(17);
             hotrow.Height = 800;
             ICell hotcell1 = hotrow.CreateCell(1);
@@ -731,13 +731,13 @@ namespace fennoVex
             hotoutcell1.SetCellValue("Outdoor");
             ICell hotoutcell2 = rowhotout.CreateCell(2);
             hotoutcell2.CellStyle = getcellstyleYoubian(workbook);
-            hotoutcell2.SetCellValue("");
+            hotoutcell2.SetCellValue(Base.baseganqiuhotout);
             ICell hotoutcell3 = rowhotout.CreateCell(3);
             hotoutcell3.CellStyle = getcellstyleYoubian(workbook);
             hotoutcell3.SetCellValue("");
             ICell hotoutcell4 = rowhotout.CreateCell(4);
             hotoutcell4.CellStyle = getcellstyleYoubian(workbook);
-            hotoutcell4.SetCellValue("");
+            hotoutcell4.SetCellValue(Math.Round(Double.Parse(Base.basexiangduihot) * 100));
             IRow rowpower = sheettr.CreateRow(24);
             ICell cellpower = rowpower.CreateCell(1);
             cellpower.CellStyle = getcellstyleDaziti(workbook);

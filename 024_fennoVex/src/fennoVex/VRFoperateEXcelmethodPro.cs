@@ -601,7 +601,7 @@ namespace fennoVex
             cell7.SetCellValue("");
             ICell cell8 = row2.CreateCell(4);
             cell8.CellStyle = getcellstyleYoubian(workbook);
-            cell8.SetCellValue(Math.Round(Double.Parse(Base.basexiangduihot) * 100));
+            cell8.SetCellValue("");
             IRow row3 = sheettr.CreateRow(17);
             row3.Height = 40 * 20;
             ICell cell9 = row3.CreateCell(1);
@@ -669,13 +669,13 @@ namespace fennoVex
             cell18.SetCellValue("Outdoor");
             ICell cell19 = row6.CreateCell(2);
             cell19.CellStyle = getcellstyleYoubian(workbook);
-            cell19.SetCellValue("");
+            cell19.SetCellValue(Base.baseganqiuhotout);
             ICell cell20 = row6.CreateCell(3);
             cell20.CellStyle = getcellstyleYoubian(workbook);
             cell20.SetCellValue("");
             ICell cell21 = row6.CreateCell(4);
             cell21.CellStyle = getcellstyleYoubian(workbook);
-            cell21.SetCellValue("");
+            cell21.SetCellValue(Math.Round(Double.Parse(Base.basexiangduihot) * 100));
             IRow row7 = sheettr.CreateRow(24);
             ICell cell22 = row7.CreateCell(1);
             cell22.CellStyle = getcellstyleDaziti(workbook);

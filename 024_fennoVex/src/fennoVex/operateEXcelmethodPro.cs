@@ -613,7 +613,7 @@ namespace fennoVex
             cellls2.SetCellValue("");
             ICell cellsd2 = surroundings.CreateCell(4);
             cellsd2.CellStyle = getcellstyleYoubian(workbook);
-            cellsd2.SetCellValue(Math.Round(double.Parse(Base.basexiangduihot) * 100d));
+            cellsd2.SetCellValue("");
 
             // The heating block uses the same layout from base 17: title at 17, header at 19,
             // units at 20, rows at 21 and 22.
@@ -689,13 +689,13 @@ namespace fennoVex
             cellsurroundings2.SetCellValue("Outdoor");
             ICell cellgprt2 = surroundings2.CreateCell(2);
             cellgprt2.CellStyle = getcellstyleYoubian(workbook);
-            cellgprt2.SetCellValue("");
+            cellgprt2.SetCellValue(Base.baseganqiuhotout);
             ICell hotoutcell3 = surroundings2.CreateCell(3);
             hotoutcell3.CellStyle = getcellstyleYoubian(workbook);
             hotoutcell3.SetCellValue("");
             ICell hotoutcell4 = surroundings2.CreateCell(4);
             hotoutcell4.CellStyle = getcellstyleYoubian(workbook);
-            hotoutcell4.SetCellValue("");
+            hotoutcell4.SetCellValue(Math.Round(double.Parse(Base.basexiangduihot) * 100d));
 
 
             IRow part2 = sheettr.CreateRow(22+2);
