@@ -285,14 +285,7 @@ namespace fennoVex.Tests
             }
             using (FileStream fs = File.OpenRead(Directory.GetFiles(dir, "*.xls").Single()))
             {
-                ISheet condition = new HSSFWorkbook(fs).GetSheet("Condition");
-                // Cooling and heating indoor rows: dry bulb, wet bulb (no value is kept for it) and
-                // relative humidity.
-                Assert.Equal(new[] { Base.baseganqiucoldorroomin, "", "50" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(14).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhot, "", "50" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(21).GetCell(c).ToString()));
-                // Outdoor rows: cooling keeps only its dry bulb; heating shows its dry bulb and humidity.
-                Assert.Equal(new[] { Base.baseganqiucoldorroomout, "", "" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(15).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhotout, "", Math.Round(double.Parse(Base.basexiangduihot) * 100).ToString() }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(22).GetCell(c).ToString()));
+                LowTempLine.ConditionSheetShowsTheDesignConditions(new HSSFWorkbook(fs).GetSheet("Condition"));
             }
         }
 

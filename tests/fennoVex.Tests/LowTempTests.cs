@@ -100,6 +100,20 @@ namespace fennoVex.Tests
             return false;
         }
 
+        /// <summary>
+        /// The Condition sheet of a proposal report: each design condition in its own row and
+        /// column (dry bulb, wet bulb, humidity); no wet bulb and no cooling outdoor humidity is kept.
+        /// </summary>
+        public static void ConditionSheetShowsTheDesignConditions(NPOI.SS.UserModel.ISheet condition)
+        {
+            string[] Row(int r) => new[] { 2, 3, 4 }.Select(c => condition.GetRow(r).GetCell(c).ToString()).ToArray();
+            string indoorHumidity = Math.Round(double.Parse(Base.basexiangduicoldorroom) * 100).ToString();
+            Assert.Equal(new[] { Base.baseganqiucoldorroomin, "", indoorHumidity }, Row(14));
+            Assert.Equal(new[] { Base.baseganqiucoldorroomout, "", "" }, Row(15));
+            Assert.Equal(new[] { Base.baseganqiuhot, "", indoorHumidity }, Row(21));
+            Assert.Equal(new[] { Base.baseganqiuhotout, "", Math.Round(double.Parse(Base.basexiangduihot) * 100).ToString() }, Row(22));
+        }
+
         public static Type Internal(string name)
         {
             return typeof(Init).Assembly.GetType(name);
@@ -322,14 +336,7 @@ namespace fennoVex.Tests
                     .SelectMany(r => r.Cells).Select(c => c.ToString()));
                 Assert.Contains("VWM09", cells);
                 Assert.Contains("VLT36WL", cells);
-                // Cooling and heating indoor rows of the Condition sheet: dry bulb, and wet bulb,
-                // for which no value is kept.
-                NPOI.SS.UserModel.ISheet condition = book.GetSheet("Condition");
-                Assert.Equal(new[] { Base.baseganqiucoldorroomin, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(14).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhot, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(21).GetCell(c).ToString()));
-                // Outdoor rows: cooling keeps only its dry bulb; heating shows its dry bulb and humidity.
-                Assert.Equal(new[] { Base.baseganqiucoldorroomout, "", "" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(15).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhotout, "", Math.Round(double.Parse(Base.basexiangduihot) * 100).ToString() }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(22).GetCell(c).ToString()));
+                LowTempLine.ConditionSheetShowsTheDesignConditions(book.GetSheet("Condition"));
             }
         }
 

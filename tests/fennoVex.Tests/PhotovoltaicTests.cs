@@ -260,14 +260,7 @@ namespace fennoVex.Tests
                 ISheet system = book.GetSheet("System");
                 IRow idu = Enumerable.Range(0, system.LastRowNum + 1).Select(system.GetRow).First(r => r != null && r.GetCell(1)?.ToString() == "VWM09A");
                 Assert.Equal("9.9", idu.GetCell(3).ToString());
-                // Cooling and heating indoor rows of the Condition sheet: dry bulb, and wet bulb,
-                // for which no value is kept.
-                ISheet condition = book.GetSheet("Condition");
-                Assert.Equal(new[] { Base.baseganqiucoldorroomin, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(14).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhot, "" }, new[] { 2, 3 }.Select(c => condition.GetRow(21).GetCell(c).ToString()));
-                // Outdoor rows: cooling keeps only its dry bulb; heating shows its dry bulb and humidity.
-                Assert.Equal(new[] { Base.baseganqiucoldorroomout, "", "" }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(15).GetCell(c).ToString()));
-                Assert.Equal(new[] { Base.baseganqiuhotout, "", Math.Round(double.Parse(Base.basexiangduihot) * 100).ToString() }, new[] { 2, 3, 4 }.Select(c => condition.GetRow(22).GetCell(c).ToString()));
+                LowTempLine.ConditionSheetShowsTheDesignConditions(book.GetSheet("Condition"));
             }
         }
 
