@@ -28,6 +28,22 @@ namespace VRFSelector.Tests
     [Collection("DataLayer")]
     public class ReportTests
     {
+        /// <summary>
+        /// An indoor unit's row, as VmParameters.GetUnits makes it.
+        /// </summary>
+        private static ModelUnits IndoorRow(ReportParametersLogic logic, SystemIDU idu, bool metric)
+        {
+            ModelUnits m = new ModelUnits
+            {
+                m_SelectorType = SelectorType.VRF, Counts = 1, Guid_sys = idu.m_GuidSelf, Model = idu.m_IDUInfo.m_strModel,
+                ModelCustomer = idu.m_IDUInfo.m_strModelCustomer, Frequence = idu.m_IDUInfo.m_ElectricSource.Frequence.ToString(),
+                SeriesID = idu.m_IDUInfo.m_iSeriesID, m_IsMetric = metric,
+                m_ParameterType = logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF),
+            };
+            m.m_interfaceTypes = logic.GetParameterInterfaces(m.m_ParameterType, m.m_IsMetric);
+            return m;
+        }
+
         [Fact]
         public void SpecificationsWordReportHoldsTheIndoorUnitTables()
         {
@@ -37,19 +53,8 @@ namespace VRFSelector.Tests
             Common.LanguageHelper.GetLanguageDic("English", false);
             ProjectSystem system = ProjectFixture.NewSystem();
             ReportParametersLogic logic = new ReportParametersLogic();
-            List<ModelUnits> idus = new List<ModelUnits>();
-            foreach (SystemIDU idu in system.m_SysIDU.GroupBy(i => i.m_IDUInfo.m_strModel).Select(g => g.First()))
-            {
-                ModelUnits m = new ModelUnits
-                {
-                    m_SelectorType = SelectorType.VRF, Counts = 1, Guid_sys = idu.m_GuidSelf, Model = idu.m_IDUInfo.m_strModel,
-                    ModelCustomer = idu.m_IDUInfo.m_strModelCustomer, Frequence = idu.m_IDUInfo.m_ElectricSource.Frequence.ToString(),
-                    SeriesID = idu.m_IDUInfo.m_iSeriesID, m_IsMetric = idu.m_IDUInfo.m_IDUSeriesType.m_IsMetric,
-                    m_ParameterType = logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF),
-                };
-                m.m_interfaceTypes = logic.GetParameterInterfaces(m.m_ParameterType, m.m_IsMetric);
-                idus.Add(m);
-            }
+            List<ModelUnits> idus = system.m_SysIDU.GroupBy(i => i.m_IDUInfo.m_strModel).Select(g => g.First())
+                .Select(idu => IndoorRow(logic, idu, idu.m_IDUInfo.m_IDUSeriesType.m_IsMetric)).ToList();
             string[] models = idus.Select(m => m.ModelCustomer).ToArray();
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.doc");
 
@@ -87,14 +92,7 @@ namespace VRFSelector.Tests
             SystemIDU idu = ProjectFixture.NewSystem().m_SysIDU[0];
             ReportParametersLogic logic = new ReportParametersLogic();
             // one parameter type with a metric and an imperial single-selector unit
-            List<ModelUnits> idus = new[] { true, false }.Select(metric => new ModelUnits
-            {
-                m_SelectorType = SelectorType.VRF, Counts = 1, Guid_sys = idu.m_GuidSelf, Model = idu.m_IDUInfo.m_strModel,
-                ModelCustomer = idu.m_IDUInfo.m_strModelCustomer, Frequence = idu.m_IDUInfo.m_ElectricSource.Frequence.ToString(),
-                SeriesID = idu.m_IDUInfo.m_iSeriesID, m_IsMetric = metric,
-                m_ParameterType = logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF),
-                m_interfaceTypes = logic.GetParameterInterfaces(logic.GetIDUParameterType(idu.m_IDUInfo.m_iSeriesID, SelectorType.VRF), metric),
-            }).ToList();
+            List<ModelUnits> idus = new[] { true, false }.Select(metric => IndoorRow(logic, idu, metric)).ToList();
             List<ModelUnits> odus = new List<ModelUnits>();
             // the file the first Excel step wrote, which the V1_0 step adds its sheets to
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + "_Specifications.xls");
